@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class AntiCheatTest : MonoBehaviour 
+{
+	void Start () 
+	{
+        
+    }
+	
+	void Update () 
+	{
+        
+	}
+}

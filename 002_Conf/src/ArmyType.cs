@@ -1,0 +1,5 @@
+public enum ArmyType
+{
+    AT_Ground,
+    AT_Air,
+}

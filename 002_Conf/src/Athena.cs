@@ -1,0 +1,25 @@
+using UnityEngine;
+using Conf;
+using Com.Proto;
+using NSNewSkill;
+
+
+[RequireComponent(typeof(Aurora))]
+public class Athena : Hero
+{
+    private Aurora mAurora;
+
+    public Athena() : base()
+    {
+
+    }
+
+    public override void Init(ObjectData data)
+    {
+        base.Init(data);
+        mAttackComponent.Init(this, AttackComponent.AttackType.Shoot, mAnim.AttackPoint);
+        mAurora = mSkill as Aurora;
+        mIdleTimeMin = 3;
+        mIdleTimeMax = 6;
+    }
+}

@@ -1,0 +1,5 @@
+public enum BGMIndex
+{
+	BGM_BUILD,
+	BGM_WAR,
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class BagSlot : MonoBehaviour {
+
+    void Start () {
+    }
+	
+	void Update () {
+	
+	}
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class Bomb : TrapBase
+{
+	public override void AttackDelegate ()
+	{
+		base.AttackDelegate ();
+		EffectManager.instance.EffectBombHit (transform.position);
+	}
+}

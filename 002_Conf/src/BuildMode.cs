@@ -1,0 +1,15 @@
+using UnityEngine;
+using ClientServerCommon;
+
+public class BuildMode : MonoBehaviour
+{
+    void Start()
+    {
+        
+    }
+
+    void Update()
+    {
+        
+    }  
+}

@@ -1,0 +1,10 @@
+using System;
+
+namespace CSV
+{
+    public class CrucialAttribute : Attribute
+    {
+
+    }
+
+}

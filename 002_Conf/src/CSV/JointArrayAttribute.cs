@@ -1,0 +1,9 @@
+using System;
+
+namespace CSV
+{
+    public class JointArrayAttribute : Attribute
+    {
+
+    }
+}

@@ -1,0 +1,16 @@
+using UnityEngine;
+using System;
+using SgLib;
+
+[System.Serializable]
+public class SELimit
+{
+	public string SEName;
+	public float LimitTime;
+}
+
+public class SEData {
+	public AudioClip clip;
+	public float LimitTime;
+	public float Time;
+}

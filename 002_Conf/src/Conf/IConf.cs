@@ -1,0 +1,15 @@
+/*
+ * Configuration contract: an object reports whether it is complete and decodes its own data.
+ */
+using UnityEngine;
+
+using Debugger = CustomGdb.Logger;
+using LuaInterface;
+using CSV;
+
+namespace Conf{
+	public interface IConf{
+		bool IsComplete ();
+		void Decode();
+	}
+}

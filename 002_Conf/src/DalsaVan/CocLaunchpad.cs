@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace DalsaVan
+{
+    public class CocLaunchpad : MonoBehaviour
+    {
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+using DungeonMap;
+
+namespace DalsaVan
+{
+    public class EditDungeonMap : ILaunchpad {
+    }
+}

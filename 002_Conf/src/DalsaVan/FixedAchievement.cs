@@ -1,0 +1,8 @@
+using UnityEngine;
+using AchPanel_NSP;
+
+namespace DalsaVan
+{
+    public class FixedAchievement : ILaunchpad {
+    }
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+
+namespace DalsaVan {
+    public class ILaunchpad : MonoBehaviour {
+
+        
+    }
+
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace DalsaVan
+{
+	public class StickyEventHelper : MonoBehaviour 
+	{
+		
+	}
+}

@@ -1,0 +1,5 @@
+public enum DataType
+{
+	Singleplayer,
+	Multiplayer,
+}

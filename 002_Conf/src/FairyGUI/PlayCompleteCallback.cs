@@ -1,0 +1,7 @@
+/*
+ * Parameterless void delegate for notice that playing has completed.
+ */
+namespace FairyGUI
+{
+	public delegate void PlayCompleteCallback();
+}

@@ -1,0 +1,7 @@
+/*
+ * Timer callback taking one untyped object parameter.
+ */
+namespace FairyGUI
+{
+	public delegate void TimerCallback(object param);
+}

@@ -1,0 +1,7 @@
+/*
+ * Parameterless void hook delegate for transitions.
+ */
+namespace FairyGUI
+{
+	public delegate void TransitionHook();
+}

@@ -1,0 +1,6 @@
+/*
+ * Empty MonoBehaviour; attaching it adds no behaviour to an object.
+ */
+using UnityEngine;
+
+public class GoalCheat : MonoBehaviour {}

@@ -1,0 +1,5 @@
+public enum HellTowerMode
+{
+	SingleAttack,	// 单人模式
+	MultiAttack,	// 多人模式
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class HeroRecoverConf
+{
+    public float lostHpPercent = 0.1f;
+    public string hero_recovery_code = string.Empty;
+}

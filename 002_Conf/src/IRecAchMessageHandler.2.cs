@@ -1,0 +1,5 @@
+public interface IRecAchMessageHandler
+{
+    void OnTargetTapped();
+    void OnTargetPressed(bool press);
+}

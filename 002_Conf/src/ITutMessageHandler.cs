@@ -1,0 +1,4 @@
+public interface ITutMessageHandler
+{
+    void OnTargetTapped();
+}

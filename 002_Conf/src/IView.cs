@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public interface IView
+{
+    void OnMessage(IMessage message);
+}

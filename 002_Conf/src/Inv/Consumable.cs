@@ -1,0 +1,22 @@
+/*
+ * A consumable Item tagged with an EConfig.CType kind through its Type property.
+ */
+using System ;
+using dnet.SharedObjects;
+using Inv ;
+
+namespace Inv
+{
+	public class Consumable : Item 
+	{
+		EConfig.CType mType ;
+
+		CryptoIntVar mPositive = 0 ;
+		CryptoIntVar mDuration = 0 ;
+		public EConfig.CType Type
+		{
+			get { return  mType; }
+			set { mType = value ;}
+		}
+	}
+}

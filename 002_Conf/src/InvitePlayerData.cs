@@ -1,0 +1,12 @@
+/*
+ * Plain record of an invitable player: id, nickname, reputation and experience.
+ */
+using Protocol;
+
+public class InvitePlayerData
+{
+    public string UID;
+    public string NickName;
+    public int ReputationPoint;
+    public int Exp;
+}

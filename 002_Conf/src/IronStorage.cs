@@ -1,0 +1,8 @@
+using UnityEngine;
+using Conf;
+
+public class IronStorage : ResourceGarage {
+    public IronStorage ()
+    {
+    }	
+}

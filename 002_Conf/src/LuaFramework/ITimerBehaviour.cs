@@ -1,0 +1,10 @@
+/*
+ * Single-method contract: TimerUpdate, taking no arguments and returning nothing.
+ */
+namespace LuaFramework
+{
+    public interface ITimerBehaviour
+    {
+        void TimerUpdate();
+    }
+}

@@ -1,0 +1,8 @@
+public class PaySelectEvent : NewBaseEvent
+{
+    public PaySelectEvent( string type )
+        : base( type )
+    { }
+
+    static public string CLICK = "CLICK";
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+class ResourceGaragePacker
+{
+    public WOEObject building;
+    public int capacityMax;
+    public Resource resource;
+
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class SelectLanguage : MonoBehaviour
+{
+    public string m_Language = "EN";
+
+	void Awake ()
+    {
+	}
+}

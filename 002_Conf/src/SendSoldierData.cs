@@ -1,0 +1,5 @@
+public class SendSoldierData
+{
+    public string messageID;
+    public int sendNum;
+}

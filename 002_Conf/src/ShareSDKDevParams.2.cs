@@ -1,0 +1,2 @@
+using UnityEngine;
+using cn.sharesdk.unity3d;

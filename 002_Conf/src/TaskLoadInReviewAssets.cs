@@ -1,0 +1,20 @@
+using UnityEngine;
+using Gof;
+using CocUI;
+using CocKit.Utils;
+
+public class TaskLoadInReviewAssets : LoginTask {
+
+    public TaskLoadInReviewAssets(float processMax = 2.0f) : base(processMax) {
+    }
+
+    public override void Destroy() {
+        base.Destroy();
+    }
+
+    public override void StartTask(LoginTaskManager.OnTaskFinish callback) {
+        base.StartTask(callback);
+
+        InReviewResourceManager.Instance.LoadArmyResources(TaskFinished);
+    }
+}

@@ -1,0 +1,13 @@
+/*
+ * Pairs a login account record with its character record.
+ */
+using cn.sharesdk.unity3d;
+using Newtonsoft.Json;
+using UnityEngine;
+
+public class UserData
+{
+    public LoginAccountData accountData;
+
+    public LoginCharacterData charData;
+}

@@ -1,0 +1,57 @@
+using System.Collections.Generic;
+using SgJson;
+using Inv;
+
+namespace WoeTut
+{
+    public class WoeGetTutorialDataEvent : NSSnsEvent
+    {
+        private const string api_name = "tut.gettutorialdata";
+        public WoeGetTutorialDataEvent()
+            : base(api_name)
+        {
+        }
+
+
+        public WoeTutorialData Data
+        {
+            get
+            {
+                WoeTutorialData wtDat = JsonDataReflector.Instance.getCustomObjectFromJsonData<WoeTutorialData>(RecvData);
+                return wtDat;
+            }
+        }
+    }
+
+    public class WoePickMissionEvent : NSSnsEvent
+    {
+        private const string api_name = "mission.pickNewMission";
+        public WoePickMissionEvent()
+            : base(api_name)
+        {
+        }
+
+        public void SetData(string mid)
+        {
+            addJsonData("mission_id", mid);
+        }
+
+        public ServerMissionData Data
+        {
+            get
+            {
+                ServerMissionData sMData = JsonDataReflector.Instance.getCustomObjectFromJsonData<ServerMissionData>(RecvData);
+                return sMData;
+            }
+        }
+
+        public class ServerMissionData
+        {
+            public int code;
+            public WoeMissionData mission;
+            public ServerResData res;
+            public List<Item> items;
+        }
+    }
+
+}

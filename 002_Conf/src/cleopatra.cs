@@ -1,0 +1,25 @@
+using UnityEngine;
+using Conf;
+using Com.Proto;
+using NSNewSkill;
+
+
+[RequireComponent(typeof(FlashStorm))]
+public class Cleopatra : Hero
+{
+    private FlashStorm mAurora;
+
+    public Cleopatra() : base()
+    {
+
+    }
+
+    public override void Init(ObjectData data)
+    {
+        base.Init(data);
+        mAttackComponent.Init(this, AttackComponent.AttackType.Shoot, mAnim.AttackPoint);
+        mAurora = mSkill as FlashStorm;
+        mIdleTimeMin = 3; 
+        mIdleTimeMax = 6;
+    }
+}
