@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using WOE.SimpleNetwork;
 using SgJson;
 
 public class ProductiveAssets : ScriptableObject

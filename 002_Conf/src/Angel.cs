@@ -1,6 +1,4 @@
 using UnityEngine;
-using Constants;
-using ZToolUtility;
 
 public class Angel : Army
 {

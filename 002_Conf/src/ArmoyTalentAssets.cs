@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using ClientServerCommon;
 
 [Serializable]
 public class GeninusFactor

@@ -1,7 +1,5 @@
 using UnityEngine;
 using Conf;
-using Com.Proto;
-using NSNewSkill;
 
 
 [RequireComponent(typeof(Aurora))]

@@ -1,5 +1,4 @@
 using UnityEngine;
-using CustomLog;
 using System.Collections.Generic;
 
 public class AttackComponent : MonoBehaviour

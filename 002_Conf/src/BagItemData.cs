@@ -5,7 +5,6 @@
  * equipment_list but keeps the heroes.
  */
 using System.Collections.Generic;
-using dnet.SharedObjects;
 using System.Collections;
 using Inv;
 

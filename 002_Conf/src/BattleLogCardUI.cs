@@ -1,9 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Coc.Protocal;
 using Conf;
 
-using WOEDisplayWidget;
 
 [ExecuteInEditMode]
 public class BattleLogCardUI : InboxCardUI

@@ -6,7 +6,6 @@ using System.Linq;
 using System.Reflection;
 
 //每个地方下的祝福列表
-using CocLoader.Lua;
 using IxleRia;
 
 /// <summary>

@@ -1,7 +1,6 @@
 using Conf;
 using CustomAttributes;
 using Gof;
-using InAppShop;
 using Inv;
 using DalsaVan;
 using Sns;
@@ -15,7 +14,6 @@ using System.Linq;
 using CocData;
 using System;
 using System.Text;
-using SocketMsg;
 
 public class BuildSceneManager : LowLimitSceneManager
 {

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Collections;
-using CustomData;
 using System;
 using IxleRia;
 using EWar;

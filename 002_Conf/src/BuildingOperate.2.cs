@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using ResData;
 using Conf;
 
 public abstract class BuildingOperate : MonoBehaviour

@@ -1,7 +1,6 @@
 using UnityEngine;
 using Conf;
 using System;
-using outer_space_msgpack;
 
 public class ButtonEnableCD : MonoBehaviour
 {

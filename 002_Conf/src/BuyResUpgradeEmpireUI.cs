@@ -1,5 +1,4 @@
 using UnityEngine;
-using House;
 
 public class BuyResUpgradeEmpireUI : CocUIBase
 {

@@ -5,7 +5,6 @@
  * there is none.
  */
 using System.Collections.Generic;
-using Protocol;
 
 public class SingleChallengeData
 {

@@ -2,8 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using Conf;
-using SRDebugger;
-using Nest;
 
 /// <summary>
 /// Chat manager.

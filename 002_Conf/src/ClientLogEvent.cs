@@ -1,4 +1,3 @@
-using KeyPair;
 
 
 public class ClientLogEvent : NSSnsEvent

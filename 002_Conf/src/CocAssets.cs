@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using SgLib;
 
 [System.Serializable]
 public class SELimit

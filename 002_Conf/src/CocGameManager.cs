@@ -2,14 +2,10 @@ using System;
 using System.Collections;
 using Conf;
 using IxleRia;
-using Ver1_0;
 using EWar;
 using DalsaVan;
 using UnityEngine;
-using TNetSdk;
-using NS;
 using CocUI;
-using Dota;
 
 public class CocGameManager : MonoBehaviour {
 	public GameMode currentMode;

@@ -10,7 +10,6 @@ using System;
 using System.Security;
 using System.Security.Policy;
 using System.Runtime.CompilerServices;
-using LitJson;
 
 public static class CocUIUtility
 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using SgLib;
 
 public class CreateNewGameEvent : NSSnsEvent
 {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using Debugger;
 using SgJson;
 using Hashtable = System.Collections.Hashtable;
 

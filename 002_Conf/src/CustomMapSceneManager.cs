@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using CustomGdb;
 using CocUI;
 
 public class CustomMapSceneManager : LowLimitSceneManager

@@ -1,9 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using Inv;
-using NUIDL_Name;
 using Conf;
-using NUISM_Name;
 
 public class DailyAchieveCardUI : MonoBehaviour
 {

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using SgLib;
-using SgTracker;
 using SgJson;
 using Inv;
 

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using DG.Tweening;
 using Conf;
 
 // 主场景按键中的的每日礼物

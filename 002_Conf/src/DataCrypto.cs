@@ -5,7 +5,6 @@
  */
 using System;
 using System.Collections;
-using Star;
 
 public class DataCrypto
 {

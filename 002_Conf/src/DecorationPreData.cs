@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using CustomLog;
 
 public class DecorationPreData : ScriptableObject
 {

@@ -1,8 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using WODefine;
-using WOE;
 using DalsaVan;
 public class EffectManager : MonoBehaviour
 {

@@ -1,8 +1,6 @@
 using UnityEngine;
 using System;
-using Protocol;
 using CustomAttributes;
-using CustomEnums;
 
 public class EmpireWarChoiceCardUI : MonoBehaviour
 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using SgLib;
 
 using Debugger = Gdebug.Debugger;
 

@@ -2,12 +2,9 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
-using Utility;
 
 using VersionCheckEx;
-using UnityengineEx;
 using System;
-using SgLib;
 
 public class TorbevelBundle : ScriptableObject
 {

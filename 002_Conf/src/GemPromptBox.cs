@@ -3,7 +3,6 @@ using Conf;
 using CustomAttributes;
 using IxleRia;
 using System;
-using QUALAVEX.CoC.Tutorial.actions;
 
 public class GemPromptBox : CocUIBase
 {

@@ -3,7 +3,6 @@ using System.Collections;
 using cn.sharesdk.unity3d;
 using System.Collections.Generic;
 using SgJson;
-using cn.sharesdk.unity3d.utils;
 using Conf;
 
 public class GetOpponentEvent : NSSnsEvent

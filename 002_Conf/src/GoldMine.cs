@@ -1,5 +1,4 @@
 using UnityEngine;
-using Ultilities;
 
 /// <summary>
 ///  金矿建筑

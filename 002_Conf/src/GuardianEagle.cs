@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Ultilities;
 
 public class GuardianEagle : RotateDefence, IConsumer {
     public AnimControl animControl;

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using Conf;
-using DG.Tweening;
 
 //地火
 public class HellTower : Defence, IConsumer

@@ -1,5 +1,3 @@
-using GFX;
-using GFX.EventRecord;
 using Conf;
 using System.Collections.Generic;
 using UnityEngine;
@@ -7,9 +5,7 @@ using Utils;
 using WoePet;
 using DalsaVan;
 using Gof;
-using AssetboundleUpdate;
 using System.Collections;
-using AnimationPack;
 using Inv;
 using SgJson;
 using EConfig;

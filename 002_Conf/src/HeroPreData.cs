@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using CustomLog;
 
 [System.Serializable]
 public class HeroUpgradePredefinedData

@@ -1,4 +1,3 @@
-using CocKit.Utils;
 using UnityEngine;
 public class HeroRecoverRangeAssets:ScriptableObject{
 	public const string RES_NAME = "HeroRecoverRangeAssets";

@@ -1,6 +1,5 @@
 using UnityEngine;
 using Conf;
-using SmartLocalization;
 
 public class HoroscopeItem : NewEventDispatcher {
 	private const float MOVE_TIME = 0.5f;

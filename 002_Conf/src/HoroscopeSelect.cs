@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using SmartLocalization;
 using Conf;
 
 public class HoroscopeSelect : NewEventDispatcher {

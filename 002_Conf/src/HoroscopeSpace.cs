@@ -1,5 +1,4 @@
 using UnityEngine;
-using SmartLocalization;
 using Conf;
 
 public class HoroscopeSpace : BlessEquipmentSpace {

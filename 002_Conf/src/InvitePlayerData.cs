@@ -1,7 +1,6 @@
 /*
  * Plain record of an invitable player: id, nickname, reputation and experience.
  */
-using Protocol;
 
 public class InvitePlayerData
 {

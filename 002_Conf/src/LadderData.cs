@@ -6,7 +6,6 @@
  */
 using System;
 using System.Collections.Generic;
-using Protocol;
 
 
 public class LadderConfig

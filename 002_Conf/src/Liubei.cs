@@ -1,5 +1,4 @@
 using Conf;
-using GFX;
 using UnityEngine;
 
 [RequireComponent(typeof(Summon_01))]

@@ -3,7 +3,6 @@ using System.Collections;
 using SgJson;
 using Hashtable = System.Collections.Hashtable;
 using Inv;
-using Debugger;
 
 public class LocalBuyItemEvent : NSSnsEvent {
 }

@@ -2,13 +2,9 @@ using System.Collections;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using CocCache;
 using CocUI;
-using NSSns;
 using DalsaVan;
-using NSUIManager;
 using IxleRia;
-using CocOrgLocation;
 
 public class LoginModeEx : MonoBehaviour
 {

@@ -1,7 +1,6 @@
 /*
  * Declares the lucky-hero window as a WindowBase with no members of its own.
  */
-using Client;
 using UnityEngine;
 
 public class LuckyHeroPanel : WindowBase

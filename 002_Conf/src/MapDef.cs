@@ -7,8 +7,6 @@
  * observers registered with it, and reads its skill level from equipped artifacts.
  */
 using UnityEngine;
-using SgLib;
-using Debugger;
 using System.Collections.Generic;
 using Inv;
 

@@ -1,5 +1,3 @@
-using GFX;
-using GFX.EventRecord;
 using UnityEngine;
 
 [RequireComponent(typeof(SupportCall))]

@@ -10,7 +10,6 @@
 using System;
 using System.Reflection;
 using UnityEngine;
-using Star;
 
 /// <summary>
 /// NSChat proxy.

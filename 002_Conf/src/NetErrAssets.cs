@@ -1,5 +1,4 @@
 using UnityEngine;
-using Global;
 
 /// <summary>
 /// 网络连接配置资源

@@ -3,8 +3,6 @@ using UnityEngine;
 using protocol.s2c.Scmd30010;
 using IxleRia;
 using protocol.s2c;
-using Module.Log;
-using DG.Tweening;
 using Conf;
 
 [ExecuteInEditMode]

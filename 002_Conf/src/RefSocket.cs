@@ -9,7 +9,6 @@
 using System;
 using System.Reflection;
 using UnityEngine;
-using Star;
 
 /// <summary>
 /// Ref socket.

@@ -1,6 +1,4 @@
 using UnityEngine;
-using CustomLog;
-using CocLoad;
 
 public class ResourceRobComponent : MonoBehaviour
 {

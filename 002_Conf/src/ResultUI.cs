@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using CustomLog;
-using Soldier;
 
 public class ResultUI : CocUIBase
 {

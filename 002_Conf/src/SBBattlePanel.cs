@@ -2,7 +2,6 @@
  * Declares the boss-battle panel as an SBExploringStepPanel; its private constructor blocks
  * outside construction.
  */
-using Newtonsoft.Json;
 using UnityEngine;
 
 public class SBBattlePanel : SBExploringStepPanel

@@ -6,7 +6,6 @@
  */
 using System.Collections.Generic;
 using System.Globalization;
-using Newtonsoft.Json;
 using UnityEngine;
 
 public partial class SBExploringStepPanel : PanelCtrl

@@ -2,7 +2,6 @@
  * Boss-battle panel with public round-start, fight-end and dot-effect handlers; only the fight-end
  * handler does work.
  */
-using Newtonsoft.Json;
 using UnityEngine;
 
 public class SBPanel : PanelCtrl

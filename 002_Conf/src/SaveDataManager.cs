@@ -9,7 +9,6 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using Protocol;
 
 public class SaveDataManager : MonoBehaviour
 {

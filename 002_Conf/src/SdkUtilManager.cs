@@ -1,7 +1,6 @@
 using UnityEngine;
 
 using System.Reflection;
-using DG.Tweening;
 
 public class SdkUtilManager : MonoBehaviour
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Conf;
-using SgLib;
 using UnityEngine;
 
 public class SendSoldierPanel : MonoBehaviour

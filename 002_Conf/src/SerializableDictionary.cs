@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Runtime.Serialization;
 using UnityEngine;
-using CustomLog;
 
 /// <summary>
 /// Serializable version of the dictionary class.

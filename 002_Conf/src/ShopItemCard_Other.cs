@@ -2,8 +2,6 @@ using UnityEngine;
 using Conf;
 using NordaNor;
 using CocUI;
-using Coc;
-using Cocuh;
 
 public class ShopItemCard_Other : ShopItemCard
 {

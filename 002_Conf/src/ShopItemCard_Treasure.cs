@@ -1,8 +1,6 @@
 using UnityEngine;
 using Conf;
 using NordaNor;
-using Coc;
-using Cocuh;
 
 public class ShopItemCard_Treasure : ShopItemCard
 {

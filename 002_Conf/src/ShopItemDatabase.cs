@@ -2,11 +2,9 @@ using UnityEngine;
 using System.Collections.Generic;
 using System.Text;
 using Conf;
-using Gfan.ShareSDK;
 using NordaNor;
 using System;
 using CocUI;
-using DG.Tweening;
 
 public class ShopItemDatabase
 {

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using CustomLog;
 
 //預開集合：存放所有商店物品│所有用到的物品都必須預開
 public class ShopItemPredefinedData : ScriptableObject

@@ -2,9 +2,7 @@ using UnityEngine;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using CustomLog;
 using Conf;
-using Native;
 using SgJson;
 
 public class ShopUI : CocUIBase

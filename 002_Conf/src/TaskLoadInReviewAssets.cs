@@ -1,7 +1,6 @@
 using UnityEngine;
 using Gof;
 using CocUI;
-using CocKit.Utils;
 
 public class TaskLoadInReviewAssets : LoginTask {
 

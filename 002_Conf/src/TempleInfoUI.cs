@@ -1,5 +1,4 @@
 using UnityEngine;
-using ArabySpecialSlot;
 
 public class TempleInfoUI : MonoBehaviour {
     WOEObjectID tmID;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using CocLoad;
 
 public class TownCenterRobComponent : MonoBehaviour
 {

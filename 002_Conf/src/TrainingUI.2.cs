@@ -1,8 +1,6 @@
 using Conf;
-using DataTable;
 using Inv;
 using SgJson;
-using SnsCsv;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

@@ -1,6 +1,5 @@
 using UnityEngine;
 using Conf;
-using SgLib;
 using CocData;
 
 public class TrainingMagicCard : UnityEngine.MonoBehaviour

@@ -5,7 +5,6 @@ using UnityEngine;
 
 using System;
 using Conf;
-using Ui;
 
 /// <summary>
 /// 铁匠铺强化界面。

@@ -1,6 +1,4 @@
 using UnityEngine;
-using LocalConfig;
-using Debugger;
 using System;
 
 public class UIExpansionBagsTester : MonoBehaviour {

@@ -1,7 +1,5 @@
 using UnityEngine;
 using Inv;
-using Hospital;
-using BarracksPanel_NSP;
 using Conf;
 
 public class UIItemUsedTester : MonoBehaviour

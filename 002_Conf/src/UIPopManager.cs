@@ -5,7 +5,6 @@
  */
 using UnityEngine;
 using System.Collections.Generic;
-using Star;
 
 public class UIPopManager : MonoBehaviour
 {

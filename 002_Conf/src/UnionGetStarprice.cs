@@ -1,7 +1,5 @@
 using UnityEngine;
-using CustomLog;
 using SgJson;
-using GofDG.DotNetUtilities;
 
 public class UnionGetStarprice : NSSnsEvent
 {

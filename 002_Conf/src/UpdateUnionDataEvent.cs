@@ -1,7 +1,5 @@
 using SgJson;
 using UnityEngine;
-using Icon;
-using Icon.alliance;
 
 
 public class UpdateUnionDataEvent : NSSnsEvent

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Cfg;
 using Inv;
 using Conf;
 

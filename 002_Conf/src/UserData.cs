@@ -2,7 +2,6 @@
  * Pairs a login account record with its character record.
  */
 using cn.sharesdk.unity3d;
-using Newtonsoft.Json;
 using UnityEngine;
 
 public class UserData

@@ -2,7 +2,6 @@
  * Holds one achievement's progress and fetches its configuration by Id on first use; ShowReward
  * tells whether the reward for the next unfinished step can be claimed.
  */
-using Protocol;
 using Conf;
 
 public class WOEAchievementData

@@ -1,6 +1,4 @@
 using UnityEngine;
-using CustomLog;
-using CocLoad;
 
 /// <summary>
 /// 装饰物类，我们之所以不区分DecorationNatural和DecorationArtificial，是因为无论数据如何，Unity那边

@@ -1,6 +1,5 @@
 using UnityEngine;
 using Sns;
-using ClassLibrary;
 
 public class WOENatural : WOEBuilding
 {

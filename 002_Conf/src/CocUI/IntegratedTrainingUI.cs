@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using CocUI;
 using CocData;
-using DG.Tweening;
 
 namespace CocUI
 {

@@ -5,8 +5,6 @@ using SgJson;
 using NSSNS;
 using DalsaVan;
 using System.IO;
-using DG.Tweening.Plugins.Core.PathCore;
-using Dbg;
 
 namespace Conf
 {

@@ -4,8 +4,6 @@ using SgJson;
 using NSSNS;
 using System.Collections.Generic;
 using DalsaVan;
-using Dbg;
-using Scene;
 
 namespace Conf
 {

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
-using DataAssets;
 
 namespace Conf {
 	public class BuildingConfManager : BaseConf<BuildingConfManager> {

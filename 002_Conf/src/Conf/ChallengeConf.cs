@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 
 using DalsaVan;
-using NSCombat;
 using SgJson;
 namespace Conf
 {

@@ -3,10 +3,8 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using SgJson;
-using LogUtility;
 
 using DalsaVan;
-using NSCombat;
 
 namespace Conf
 {

@@ -1,5 +1,4 @@
 using EConfig;
-using CryptoConsts;
 
 using System;
 using System.Collections.Generic;

@@ -1,6 +1,5 @@
 using UnityEngine;
 using EConfig;
-using CryptoConsts;
 
 using System;
 using System.Collections;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Reflection;
-using CryptoConsts;
 using EConfig;
 using SgJson;
 using UnityEngine;

@@ -1,6 +1,5 @@
 using System;
 using Conf;
-using protocol.basic_consts;
 using UnityEngine;
 
 public class NewMsgSendRedPacket : NewMsgBase

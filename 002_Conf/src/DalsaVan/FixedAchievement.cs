@@ -1,5 +1,4 @@
 using UnityEngine;
-using AchPanel_NSP;
 
 namespace DalsaVan
 {

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using EWarData;
 using Gof;
 using protocol.s2c;
-using DG.Tweening;
 using protocol;
 
 namespace EWar

@@ -1,9 +1,7 @@
 using System;
-using DataTable;
 using EWar.Battle;
 using EWarData;
 using GameUtils;
-using GameDataEditor;
 
 namespace EWar
 {

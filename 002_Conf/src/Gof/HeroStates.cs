@@ -1,5 +1,4 @@
 using System;
-using GFX;
 using UnityEngine;
 
 namespace Gof

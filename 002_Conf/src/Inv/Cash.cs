@@ -1,7 +1,6 @@
 /*
  * A currency item whose constructor puts it in the wallet by setting place to 2.
  */
-using dnet.SharedObjects;
 using Inv ;
 
 namespace Inv

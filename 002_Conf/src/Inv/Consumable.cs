@@ -2,7 +2,6 @@
  * A consumable Item tagged with an EConfig.CType kind through its Type property.
  */
 using System ;
-using dnet.SharedObjects;
 using Inv ;
 
 namespace Inv

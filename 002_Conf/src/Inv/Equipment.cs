@@ -4,7 +4,6 @@
  * result. IsValid forces true while the item sits in the bag (place 0).
  */
 using System ;
-using dnet.SharedObjects;
 using Inv ;
 
 namespace Inv

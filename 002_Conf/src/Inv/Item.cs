@@ -5,7 +5,6 @@
  * fields through ServerName.
  */
 using System.Collections.Generic ;
-using dnet.SharedObjects;
 using SgJson;
 
 namespace Inv

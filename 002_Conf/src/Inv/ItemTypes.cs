@@ -3,7 +3,6 @@
  * which gives them its Type property. Artifact derives from Equipment, so it inherits the slot,
  * the attribute and the level-requirement validity.
  */
-using dnet.SharedObjects;
 using Inv ;
 
 namespace Inv

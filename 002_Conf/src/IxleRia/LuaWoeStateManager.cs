@@ -7,10 +7,6 @@
 using LuaInterface;
 using LuaFramework;
 using UnityEngine;
-using Dalbenor;
-using Dalbenor.Common;
-using Dalbenor.Tb;
-using Dalbenor.GameData;
 
 
 namespace IxleRia

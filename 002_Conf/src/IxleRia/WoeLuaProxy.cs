@@ -10,7 +10,6 @@ using SgJson;
 
 using UnityEngine;
 
-using DG.Tweening;
 namespace IxleRia
 {
     /// <summary>

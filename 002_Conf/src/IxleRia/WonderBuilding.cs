@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.UI;
 using Gof;
 using CocUI;
 namespace IxleRia

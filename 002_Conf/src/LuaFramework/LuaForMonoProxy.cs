@@ -2,7 +2,6 @@ using LuaInterface;
 using SgJson;
 using MessageID = protocol.s2c.Scmd30666.ViewAPIsScmd30666;
 using UnityEngine;
-using Coc;
 namespace LuaFramework {
     /// <summary>
     /// Unity相关类封装类

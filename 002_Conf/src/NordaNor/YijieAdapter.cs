@@ -8,7 +8,6 @@ using System.Text.RegularExpressions;
 using Conf;
 using Gof;
 using NordaNor;
-using Debugger;
 
 namespace NordaNor
 {

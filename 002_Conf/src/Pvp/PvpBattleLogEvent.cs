@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using cn.sharesdk.unity3d;
 using SgJson;
-using cn.sharesdk.unity3d.utils;
 
 namespace Pvp
 {

@@ -1,7 +1,6 @@
 using UnityEngine;
 using cn.sharesdk.unity3d;
 using SgJson;
-using cn.sharesdk.unity3d.utils;
 
 namespace Pvp
 {

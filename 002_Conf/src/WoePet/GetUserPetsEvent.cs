@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using psr.Extension.SmartPtr;
 using SgJson;
 
 namespace WoePet

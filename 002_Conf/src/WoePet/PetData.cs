@@ -1,4 +1,3 @@
-using psr.Extension.SmartPtr;
 using SgJson;
 
 namespace WoePet

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Collections;
 using SgJson;
 using UnityEngine;
-using CocSameLib;
 using Conf;
 
 namespace WoeTut

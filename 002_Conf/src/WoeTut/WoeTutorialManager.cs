@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using LuaInterface;
 using Conf;
-using Proto;
 
 namespace WoeTut
 {

@@ -8,7 +8,6 @@
 using UnityEngine;
 using System.Collections;
 using cn.sharesdk.unity3d;
-using MiniJSON;
 
 namespace cn.sharesdk.unity3d
 {	

@@ -1,0 +1,73 @@
+// Stand-in for the Unity player: the host program that loads the game's scenes and runs Unity's frame loop.
+using System;
+using System.Diagnostics;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using UnityEngine;
+
+namespace Player
+{
+    public static class Program
+    {
+        const float FrameSeconds = 1f / 30f;
+
+        /// <summary>Usage: Player [--scene NAME] [--frames N] [--seconds S]. Runs until Application.Quit or a limit.</summary>
+        public static int Main(string[] args)
+        {
+            string scene = Scenes.All[0].Key;
+            long frames = long.MaxValue;
+            double seconds = double.MaxValue;
+            for (int i = 0; i + 1 < args.Length; i += 2)
+            {
+                switch (args[i])
+                {
+                    case "--scene": scene = args[i + 1]; break;
+                    case "--frames": frames = long.Parse(args[i + 1]); break;
+                    case "--seconds": seconds = double.Parse(args[i + 1], System.Globalization.CultureInfo.InvariantCulture); break;
+                    default: Console.Error.WriteLine("unknown option " + args[i]); return 2;
+                }
+            }
+            string failure = null;
+            Engine.SceneRequested += name => failure = failure ?? Load(name);
+            failure = Load(scene);
+            var clock = Stopwatch.StartNew();
+            double last = 0;
+            for (long frame = 0; failure == null && frame < frames && clock.Elapsed.TotalSeconds < seconds; frame++)
+            {
+                double now = clock.Elapsed.TotalSeconds;
+                Engine.Tick((float)Math.Max(now - last, 0.001));
+                last = now;
+                if (Engine.QuitRequested) { Engine.ApplicationQuit(); Console.WriteLine("Application.Quit"); return 0; }
+                double rest = FrameSeconds - (clock.Elapsed.TotalSeconds - now);
+                if (rest > 0) Thread.Sleep(TimeSpan.FromSeconds(rest));
+            }
+            if (failure != null) { Console.Error.WriteLine(failure); return 3; }
+            return 0;
+        }
+
+        /// <summary>Loads a scene by name or "#index": destroys the current scene's objects but those kept by DontDestroyOnLoad, then creates the scene's roots. Returns why it could not, or null.</summary>
+        public static string Load(string scene)
+        {
+            int index = scene.StartsWith("#") ? int.Parse(scene.Substring(1)) : Scenes.All.FindIndex(s => s.Key == scene);
+            if (index < 0 || index >= Scenes.All.Count) return "scene " + scene + " is not known to the player";
+            var entry = Scenes.All[index];
+            Assembly[] assemblies = { Assembly.Load("Assembly-CSharp"), Assembly.Load("Plugins"), typeof(MonoBehaviour).Assembly };
+            var roots = entry.Value.Select(r => (r, types: r.classes.Select(c => (c, t: assemblies.Select(a => a.GetType(c)).FirstOrDefault(t => t != null))).ToArray())).ToArray();
+            foreach (var (root, types) in roots)
+                foreach (var (name, type) in types)
+                    if (type == null) return "scene " + entry.Key + ": class " + name + " is still left out of the build";
+            Engine.UnloadScene();
+            Application.loadedLevelName = entry.Key;
+            Application.loadedLevel = index;
+            Console.WriteLine("Loading scene " + entry.Key);
+            foreach (var (root, types) in roots)
+            {
+                var go = new GameObject(root.name);
+                foreach (var (name, type) in types) go.AddComponent(type);
+            }
+            Engine.LevelWasLoaded(index);
+            return null;
+        }
+    }
+}

@@ -1,0 +1,163 @@
+// Stand-in for the Unity engine: the engine's own frame loop, which the player (stubs/Player) drives.
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+
+namespace UnityEngine
+{
+    public static class Engine
+    {
+        internal class Invocation { public string method; public float at; public float repeat; }
+
+        static readonly List<GameObject> sObjects = new List<GameObject>();
+        static readonly List<MonoBehaviour> sBehaviours = new List<MonoBehaviour>();
+        static readonly List<KeyValuePair<Object, float>> sDestroyQueue = new List<KeyValuePair<Object, float>>();
+        static readonly Dictionary<(Type, string), MethodInfo> sMethods = new Dictionary<(Type, string), MethodInfo>();
+        static float sFixedAccumulator;
+
+        /// <summary>Raised with the scene's name (or "#index") when the game asks for a scene; the player loads it at the end of the frame.</summary>
+        public static event Action<string> SceneRequested;
+
+        /// <summary>Raised when the game calls Application.Quit.</summary>
+        public static bool QuitRequested { get; internal set; }
+
+        internal static string sPendingScene;
+
+        internal static void Register(GameObject go) { sObjects.Add(go); }
+
+        internal static void Unregister(GameObject go) { sObjects.Remove(go); }
+
+        internal static List<GameObject> Live() { return sObjects.FindAll(go => !go.mDestroyed); }
+
+        internal static MethodInfo FindMethod(Type type, string name)
+        {
+            if (sMethods.TryGetValue((type, name), out MethodInfo m)) return m;
+            for (Type t = type; t != null && m == null && t != typeof(MonoBehaviour); t = t.BaseType)
+            {
+                foreach (MethodInfo c in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    if (c.Name == name && (m == null || c.GetParameters().Length < m.GetParameters().Length)) m = c;
+            }
+            sMethods[(type, name)] = m;
+            return m;
+        }
+
+        /// <summary>Calls a message such as Update on the behaviour if its class has it; an exception is logged and the loop goes on.</summary>
+        public static bool Call(MonoBehaviour mb, string message, params object[] args)
+        {
+            MethodInfo m = FindMethod(mb.GetType(), message);
+            if (m == null) return false;
+            object[] pass = m.GetParameters().Length == 0 ? null : args;
+            if (pass != null && pass.Length != m.GetParameters().Length) return false;
+            try
+            {
+                object r = m.Invoke(mb, pass);
+                if (r is System.Collections.IEnumerator routine) mb.StartCoroutine(routine);
+            }
+            catch (TargetInvocationException e) { Debug.LogException(e.InnerException ?? e); }
+            return true;
+        }
+
+        internal static void Added(MonoBehaviour mb)
+        {
+            sBehaviours.Add(mb);
+            if (mb.gameObject.activeInHierarchy) Wake(mb);
+        }
+
+        static void Wake(MonoBehaviour mb)
+        {
+            if (!mb.mAwoken) { mb.mAwoken = true; Call(mb, "Awake"); }
+            if (mb.enabled && !mb.mDestroyed && !mb.mOnEnableCalled && mb.gameObject.activeInHierarchy)
+            {
+                mb.mOnEnableCalled = true;
+                Call(mb, "OnEnable");
+            }
+        }
+
+        internal static void ActiveChanged(MonoBehaviour mb, bool nowActive)
+        {
+            if (nowActive) Wake(mb);
+            else if (mb.mOnEnableCalled) { mb.mOnEnableCalled = false; Call(mb, "OnDisable"); }
+        }
+
+        internal static void EnabledChanged(MonoBehaviour mb, bool enabled)
+        {
+            if (enabled) Wake(mb);
+            else if (mb.mOnEnableCalled) { mb.mOnEnableCalled = false; Call(mb, "OnDisable"); }
+        }
+
+        internal static void QueueDestroy(Object obj, float at) { sDestroyQueue.Add(new KeyValuePair<Object, float>(obj, at)); }
+
+        internal static void RequestScene(string scene) { sPendingScene = scene; }
+
+        static List<MonoBehaviour> Running()
+        {
+            sBehaviours.RemoveAll(mb => mb.mDestroyed);
+            return sBehaviours.FindAll(mb => mb.mOnEnableCalled && mb.isActiveAndEnabled);
+        }
+
+        /// <summary>Runs one frame of deltaTime seconds: Start, FixedUpdate, Update, coroutines, Invoke, LateUpdate, end of frame, destruction, and a requested scene load.</summary>
+        public static void Tick(float deltaTime)
+        {
+            Time.Advance(deltaTime);
+            foreach (MonoBehaviour mb in Running())
+                if (!mb.mStarted && !mb.mDestroyed) { mb.mStarted = true; Call(mb, "Start"); }
+            sFixedAccumulator += deltaTime;
+            while (sFixedAccumulator >= Time.fixedDeltaTime)
+            {
+                sFixedAccumulator -= Time.fixedDeltaTime;
+                foreach (MonoBehaviour mb in Running()) if (mb.mStarted && mb.isActiveAndEnabled) Call(mb, "FixedUpdate");
+            }
+            foreach (MonoBehaviour mb in Running()) if (mb.mStarted && mb.isActiveAndEnabled) Call(mb, "Update");
+            StepCoroutines(false);
+            foreach (MonoBehaviour mb in Running()) RunInvokes(mb);
+            foreach (MonoBehaviour mb in Running()) if (mb.mStarted && mb.isActiveAndEnabled) Call(mb, "LateUpdate");
+            StepCoroutines(true);
+            foreach (var pair in sDestroyQueue.ToArray())
+                if (pair.Value <= Time.time) { sDestroyQueue.Remove(pair); pair.Key.DestroyNow(); }
+            if (sPendingScene != null)
+            {
+                string scene = sPendingScene;
+                sPendingScene = null;
+                SceneRequested?.Invoke(scene);
+            }
+        }
+
+        static void StepCoroutines(bool endOfFrame)
+        {
+            foreach (MonoBehaviour mb in sBehaviours.ToArray())
+            {
+                if (mb.mDestroyed || !mb.gameObject.activeInHierarchy) continue;
+                foreach (Coroutine co in mb.mCoroutines.ToArray()) if (co.Ready(endOfFrame)) co.Step();
+            }
+        }
+
+        static void RunInvokes(MonoBehaviour mb)
+        {
+            foreach (Invocation i in mb.mInvokes.ToArray())
+            {
+                if (i.at > Time.time) continue;
+                if (i.repeat > 0f) i.at += i.repeat; else mb.mInvokes.Remove(i);
+                Call(mb, i.method);
+            }
+        }
+
+        /// <summary>Destroys every object of the current scene but those kept by DontDestroyOnLoad, as a scene load does.</summary>
+        public static void UnloadScene()
+        {
+            foreach (GameObject go in Live())
+                if (go.transform.parent == null && !go.mKeepOnLoad) go.DestroyNow();
+        }
+
+        /// <summary>Tells every live behaviour that a scene was loaded.</summary>
+        public static void LevelWasLoaded(int level)
+        {
+            foreach (MonoBehaviour mb in Running()) Call(mb, "OnLevelWasLoaded", level);
+        }
+
+        /// <summary>Calls OnApplicationQuit on every live behaviour.</summary>
+        public static void ApplicationQuit()
+        {
+            foreach (MonoBehaviour mb in Running()) Call(mb, "OnApplicationQuit");
+        }
+    }
+}

@@ -1,0 +1,123 @@
+// Stand-in for the Unity engine: GameObject, a named node of the scene holding a Transform and components.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public sealed class GameObject : Object
+    {
+        internal readonly List<Component> mComponents = new List<Component>();
+        internal bool mKeepOnLoad;
+        bool mActiveSelf = true;
+        Transform mTransform;
+
+        public GameObject() : this("New Game Object") { }
+
+        public GameObject(string name, params Type[] components)
+        {
+            this.name = name;
+            mTransform = new Transform();
+            Attach(mTransform);
+            Engine.Register(this);
+            foreach (Type t in components) AddComponent(t);
+        }
+
+        public Transform transform { get { return mTransform; } }
+
+        public GameObject gameObject { get { return this; } }
+
+        public string tag { get; set; } = "Untagged";
+
+        public int layer { get; set; }
+
+        public bool activeSelf { get { return mActiveSelf; } }
+
+        public bool activeInHierarchy
+        {
+            get { return mActiveSelf && !mDestroyed && (mTransform.parent == null || mTransform.parent.gameObject.activeInHierarchy); }
+        }
+
+        public void SetActive(bool value)
+        {
+            if (value == mActiveSelf) return;
+            bool was = activeInHierarchy;
+            mActiveSelf = value;
+            if (was != activeInHierarchy) mTransform.ActiveChanged(!was);
+        }
+
+        void Attach(Component c)
+        {
+            c.mGameObject = this;
+            c.name = name;
+            mComponents.Add(c);
+        }
+
+        public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
+
+        public Component AddComponent(Type type)
+        {
+            var c = (Component)Activator.CreateInstance(type, true);
+            Attach(c);
+            if (c is MonoBehaviour mb) Engine.Added(mb);
+            return c;
+        }
+
+        public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
+
+        public Component GetComponent(Type type)
+        {
+            foreach (Component c in mComponents) if (type.IsInstanceOfType(c) && !c.mDestroyed) return c;
+            return null;
+        }
+
+        public Component GetComponent(string type)
+        {
+            foreach (Component c in mComponents) if (c.GetType().Name == type && !c.mDestroyed) return c;
+            return null;
+        }
+
+        public T[] GetComponents<T>() { return Array.ConvertAll(GetComponents(typeof(T)), c => (T)(object)c); }
+
+        public Component[] GetComponents(Type type) { return mComponents.FindAll(c => type.IsInstanceOfType(c) && !c.mDestroyed).ToArray(); }
+
+        public T GetComponentInChildren<T>() { return mTransform.GetComponentInChildren<T>(); }
+
+        public T[] GetComponentsInChildren<T>() { return mTransform.GetComponentsInChildren<T>(false); }
+
+        public T[] GetComponentsInChildren<T>(bool includeInactive) { return mTransform.GetComponentsInChildren<T>(includeInactive); }
+
+        public T GetComponentInParent<T>() { return mTransform.GetComponentInParent<T>(); }
+
+        internal void RemoveComponent(Component c) { mComponents.Remove(c); }
+
+        internal override void DestroyNow()
+        {
+            if (mDestroyed) return;
+            foreach (Transform child in mTransform.Children()) child.gameObject.DestroyNow();
+            foreach (Component c in mComponents.ToArray()) if (!(c is Transform)) c.DestroyNow();
+            mTransform.SetParent(null);
+            base.DestroyNow();
+            mTransform.mDestroyed = true;
+            Engine.Unregister(this);
+        }
+
+        public static GameObject Find(string name)
+        {
+            string path = name.TrimStart('/');
+            string first = path.Split('/')[0];
+            foreach (GameObject go in Engine.Live())
+            {
+                if (go.transform.parent != null || !go.activeInHierarchy) continue;
+                if (go.name == path) return go;
+                if (go.name == first && path.Length > first.Length)
+                {
+                    Transform t = go.transform.Find(path.Substring(first.Length + 1));
+                    if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
+                }
+            }
+            if (name.Contains("/")) return null;
+            foreach (GameObject go in Engine.Live()) if (go.name == name && go.activeInHierarchy) return go;
+            return null;
+        }
+    }
+}

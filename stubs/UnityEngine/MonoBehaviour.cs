@@ -1,0 +1,144 @@
+// Stand-in for the Unity engine: MonoBehaviour, the game's script base, with coroutines and Invoke.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Reflection;
+
+namespace UnityEngine
+{
+    public class MonoBehaviour : Behaviour
+    {
+        internal bool mAwoken, mStarted, mOnEnableCalled;
+        internal readonly List<Coroutine> mCoroutines = new List<Coroutine>();
+        internal readonly List<Engine.Invocation> mInvokes = new List<Engine.Invocation>();
+
+        public bool useGUILayout { get; set; } = true;
+
+        public Coroutine StartCoroutine(IEnumerator routine)
+        {
+            var co = new Coroutine(this, routine);
+            mCoroutines.Add(co);
+            co.Step();
+            return co;
+        }
+
+        public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
+
+        public Coroutine StartCoroutine(string methodName, object value)
+        {
+            MethodInfo m = Engine.FindMethod(GetType(), methodName);
+            var routine = (IEnumerator)m.Invoke(this, m.GetParameters().Length == 0 ? null : new[] { value });
+            Coroutine co = StartCoroutine(routine);
+            co.mMethodName = methodName;
+            return co;
+        }
+
+        public void StopCoroutine(Coroutine routine) { routine?.Stop(); }
+
+        public void StopCoroutine(IEnumerator routine)
+        {
+            foreach (Coroutine co in mCoroutines.ToArray()) if (co.mRoutine == routine) co.Stop();
+        }
+
+        public void StopCoroutine(string methodName)
+        {
+            foreach (Coroutine co in mCoroutines.ToArray()) if (co.mMethodName == methodName) co.Stop();
+        }
+
+        public void StopAllCoroutines()
+        {
+            foreach (Coroutine co in mCoroutines.ToArray()) co.Stop();
+        }
+
+        public void Invoke(string methodName, float time) { InvokeRepeating(methodName, time, -1f); }
+
+        public void InvokeRepeating(string methodName, float time, float repeatRate)
+        {
+            mInvokes.Add(new Engine.Invocation { method = methodName, at = Time.time + time, repeat = repeatRate });
+        }
+
+        public void CancelInvoke() { mInvokes.Clear(); }
+
+        public void CancelInvoke(string methodName) { mInvokes.RemoveAll(i => i.method == methodName); }
+
+        public bool IsInvoking(string methodName) { return mInvokes.Exists(i => i.method == methodName); }
+
+        public static void print(object message) { Debug.Log(message); }
+
+        internal override void DestroyNow()
+        {
+            if (mDestroyed) return;
+            if (mOnEnableCalled) { mOnEnableCalled = false; Engine.Call(this, "OnDisable"); }
+            if (mAwoken) Engine.Call(this, "OnDestroy");
+            StopAllCoroutines();
+            mInvokes.Clear();
+            base.DestroyNow();
+        }
+    }
+
+    public class YieldInstruction { }
+
+    public sealed class Coroutine : YieldInstruction
+    {
+        internal readonly MonoBehaviour mOwner;
+        internal readonly IEnumerator mRoutine;
+        internal string mMethodName;
+        internal bool mDone;
+        object mWaitingOn;
+
+        internal Coroutine(MonoBehaviour owner, IEnumerator routine) { mOwner = owner; mRoutine = routine; }
+
+        internal void Stop()
+        {
+            mDone = true;
+            mOwner.mCoroutines.Remove(this);
+        }
+
+        internal bool Ready(bool endOfFrame)
+        {
+            switch (mWaitingOn)
+            {
+                case null: return !endOfFrame;
+                case WaitForEndOfFrame _: return endOfFrame;
+                case WaitForSeconds w: return !endOfFrame && Time.time >= w.mUntil;
+                case Coroutine c: return !endOfFrame && c.mDone;
+                case CustomYieldInstruction y: return !endOfFrame && !y.keepWaiting;
+                default: return !endOfFrame;
+            }
+        }
+
+        internal void Step()
+        {
+            if (mDone) return;
+            bool more;
+            try { more = mRoutine.MoveNext(); }
+            catch (Exception e) { Debug.LogException(e); more = false; }
+            if (!more) { Stop(); return; }
+            object y = mRoutine.Current;
+            if (y is IEnumerator nested) y = mOwner.StartCoroutine(nested);
+            if (y is WaitForSeconds w) w.mUntil = Time.time + w.mSeconds;
+            mWaitingOn = y;
+        }
+    }
+
+    public sealed class WaitForSeconds : YieldInstruction
+    {
+        internal readonly float mSeconds;
+        internal float mUntil;
+
+        public WaitForSeconds(float seconds) { mSeconds = seconds; }
+    }
+
+    public sealed class WaitForEndOfFrame : YieldInstruction { }
+
+    public abstract class CustomYieldInstruction : IEnumerator
+    {
+        public abstract bool keepWaiting { get; }
+
+        public object Current { get { return null; } }
+
+        public bool MoveNext() { return keepWaiting; }
+
+        public void Reset() { }
+    }
+}
