@@ -827,7 +827,7 @@ public class BuildingInfoUI : CocUIBase
         string dmgType = string.Empty;
         if (hellTower != null)
         {
-            if (hellTower.attackMode == AttackMode.AM_Single)
+            if (hellTower.attackMode == HellTowerMode.SingleAttack)
             {
                 dmgType = CocUIUtility.ConvertDamageType(DamageType.DAMAGE_Single);
             }
@@ -851,7 +851,7 @@ public class BuildingInfoUI : CocUIBase
         if (hellTower != null)
         {
             string modeStr = string.Empty;
-            if (hellTower.attackMode == AttackMode.AM_Single)
+            if (hellTower.attackMode == HellTowerMode.SingleAttack)
             {
                 modeStr = string.Format(Conf.LangMappingKeys.IBI_SingleAttackDetailModify);
             }
@@ -905,7 +905,7 @@ public class BuildingInfoUI : CocUIBase
                 Conf.HellTowerUpgradeConf maxData;
                 GetUpgradeData<Conf.HellTowerUpgradeConf>(building.objectID, building.level,
                     out currData, out nextData, out maxData);
-                if (hellTower.attackMode == AttackMode.AM_Single)
+                if (hellTower.attackMode == HellTowerMode.SingleAttack)
                 {
                     CreateUpgradeAttriBar(cDamPerSecSpriteName, Conf.LangMappingKeys.IBI_DAMAGE,
                         (int)currData.singleAttackValue_0, (int)nextData.singleAttackValue_0, (int)maxData.singleAttackValue_0);

@@ -82,7 +82,7 @@ public class ResearchUI : MonoBehaviour {
             }
 
             AvatarConf tc = BaseConf<AvatarConfManager>.Instance.GetConf(it.m_Id);
-            if (tc.barrackType == BarrackType.None) {//地面建造物为兵营
+            if (tc.barrackType == WOEBarrackType.Normal) {//地面建造物为兵营
                 if (inBarrackLevel >= tc.barrackLevel) {
                     enableList.Add(it.m_Id);
                 } else {

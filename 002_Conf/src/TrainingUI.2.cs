@@ -139,7 +139,7 @@ public class TrainingUI : CocUIBase
       Conf.AvatarConf c = Conf.BaseConf<Conf.AvatarConfManager>.Instance.GetConf(availableId);
 
       SoldierCard_Train content = CocUIUtility.CreateInstance<SoldierCard_Train>(m_SoldierCardPrefab, grid);
-      string tip = (c.barrackType == BarrackType.BT_ELIXIR)
+      string tip = (c.barrackType == WOEBarrackType.Normal)
                       ? LangMappingKeys.ITT_LEVELLIMIT
                       : LangMappingKeys.ITT_DARK_LEVELLIMIT;
       content.Init(this, availableId, 0, c.name, string.Format(tip, c.barrackLevel), SoldierCard_Train.UnavailableReason.LevelLimited);
