@@ -1,0 +1,326 @@
+// Stand-in for the game's servers: the HTTP API, one answer per api_name, from and into the player's state.
+using System;
+using System.Collections.Generic;
+using System.Text.Json.Nodes;
+
+namespace Server
+{
+    /// <summary>
+    /// Answers a request object with the data of its answer. err is set for a request that needs
+    /// a session and has none (another device logged in with the player since).
+    /// </summary>
+    public sealed class Api
+    {
+        readonly Players mPlayers;
+        readonly int mServerId = 1;
+
+        public Api(Players players)
+        {
+            mPlayers = players;
+        }
+
+        /// <summary>Seconds since 1970, the clock the client sets from server_ts.</summary>
+        static int Now { get { return (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds(); } }
+
+        public JsonObject Handle(JsonObject req, out int err)
+        {
+            err = 0;
+            string api = (string)req["api_name"] ?? string.Empty;
+            lock (mPlayers.Lock)
+            {
+                JsonObject p = null;
+                if (req["u"] != null)
+                {
+                    p = mPlayers.ByUid(Str(req["u"]));
+                    if (p == null || Int(p["token"]) != Int(req["t"]))
+                    {
+                        err = SnsWire.ErrSession;
+                        return new JsonObject();
+                    }
+                }
+                switch (api)
+                {
+                    case "api.getVirtualServers":
+                        return GetVirtualServers(req);
+                    case "api.loginDevice":
+                        return LoginDevice(req);
+                    case "batch.sendAllMessages":
+                        return Batch(req, p, out err);
+                }
+                if (p == null)
+                {
+                    // everything else belongs to a logged-in player
+                    err = SnsWire.ErrSession;
+                    return new JsonObject();
+                }
+                JsonObject ans;
+                switch (api)
+                {
+                    case "api.getServerTime":
+                        ans = Ok();
+                        ans["server_time"] = Now;
+                        break;
+                    case "api.loginCmdCalls":
+                        ans = LoginCmdCalls(p, req);
+                        break;
+                    case "api.getRoleVar":
+                        ans = RoleVar(p);
+                        break;
+                    case "api.getAllBuildData":
+                        ans = AllBuildData(req["uid"] != null ? mPlayers.ByUid(Str(req["uid"])) ?? p : p);
+                        break;
+                    case "api.cmdsCall":
+                        ans = CmdsCall(p, req);
+                        break;
+                    case "api.setRoleVar":
+                        StoreRole(p, req);
+                        ans = Ok();
+                        break;
+                    case "api.setBuildDatas":
+                    case "api.setAndDeleteBuildDatas":
+                    case "api.deleteBuilds":
+                        StoreBuildings(p, req);
+                        ans = Ok();
+                        break;
+                    case "api.offline":
+                    case "api.postHeartBeat":
+                        ans = Ok();
+                        ans["server_ts"] = Now;
+                        break;
+                    default:
+                        ans = Ok();
+                        break;
+                }
+                mPlayers.Save(p);
+                return ans;
+            }
+        }
+
+        static JsonObject Ok()
+        {
+            return new JsonObject { ["code"] = 0 };
+        }
+
+        JsonObject GetVirtualServers(JsonObject req)
+        {
+            JsonObject ans = Ok();
+            ans["last_play"] = mServerId;
+            ans["servers"] = new JsonArray(new JsonObject
+            {
+                ["name"] = "Local#1",
+                ["players"] = 1,
+                ["online"] = 1,
+                ["server_id"] = mServerId,
+                ["wb_town_limit"] = 0,
+            });
+            return ans;
+        }
+
+        /// <summary>The device's player (a new device gets a new one) and a new session.</summary>
+        JsonObject LoginDevice(JsonObject req)
+        {
+            string device = Str(req["device_id"]);
+            if (string.IsNullOrEmpty(device))
+            {
+                JsonObject bad = Ok();
+                bad["code"] = -1;
+                bad["login"] = -3;
+                return bad;
+            }
+            JsonObject p = mPlayers.ByDevice(device, req["server_id"] != null ? Int(req["server_id"]) : mServerId);
+            int t = mPlayers.NewToken(p);
+            JsonObject ans = Ok();
+            ans["login"] = 0;
+            ans["t"] = t;
+            ans["u"] = (string)p["uid"];
+            ans["uid"] = (string)p["uid"];
+            ans["nickname"] = (string)p["nickname"];
+            ans["server_ts"] = Now;
+            ans["site_id"] = req["site_id"] != null ? Int(req["site_id"]) : 0;
+            ans["server_id"] = Int(p["server_id"]);
+            return ans;
+        }
+
+        /// <summary>The player's role: resources, progress, heroes and castle troops.</summary>
+        JsonObject RoleVar(JsonObject p)
+        {
+            JsonObject role = (JsonObject)p["role"].DeepClone();
+            role["code"] = 0;
+            role["uid"] = (string)p["uid"];
+            role["nickname"] = (string)p["nickname"];
+            role["server_ts"] = Now;
+            return role;
+        }
+
+        JsonObject LoginCmdCalls(JsonObject p, JsonObject req)
+        {
+            JsonObject ans = Ok();
+            ans["getRoleVar"] = RoleVar(p);
+            ans["getItems"] = new JsonObject { ["code"] = 0, ["items"] = p["items"].DeepClone() };
+            ans["getAchievements"] = Stored(p, "achievements");
+            ans["getMissions"] = Stored(p, "missions");
+            ans["getShops"] = Ok();
+            ans["getSinglePlayData"] = Stored(p, "single_play");
+            ans["getAccBuildings"] = new JsonObject { ["code"] = 0, ["items"] = new JsonArray() };
+            ans["trainingQueue"] = Stored(p, "trainingQueue");
+            ans["getUserChallenge"] = Ok();
+            ans["getEquips"] = Ok();
+            ans["getProfile"] = Ok();
+            if (p["tutorial_data"] != null)
+            {
+                ans["tutorial_data"] = new JsonObject { ["missions"] = p["tutorial_data"].DeepClone() };
+            }
+            return ans;
+        }
+
+        static JsonObject Stored(JsonObject p, string key)
+        {
+            JsonObject o = p[key] as JsonObject;
+            return o != null ? (JsonObject)o.DeepClone() : Ok();
+        }
+
+        /// <summary>Each building an object under its build_id, as ToLocalBuildFormat gathers them.</summary>
+        static JsonObject AllBuildData(JsonObject p)
+        {
+            JsonObject ans = (JsonObject)p["buildings"].DeepClone();
+            ans["code"] = 0;
+            return ans;
+        }
+
+        /// <summary>
+        /// The client's periodic save: buildings changed and deleted, resources (gem as a change),
+        /// progress, heroes, training queue, tutorial missions. Answers the gem the player has.
+        /// </summary>
+        JsonObject CmdsCall(JsonObject p, JsonObject req)
+        {
+            StoreBuildings(p, req);
+            StoreRole(p, req);
+            JsonObject role = (JsonObject)p["role"];
+            if (req["gem"] != null)
+            {
+                role["gem"] = Int(role["gem"]) + Int(req["gem"]);
+            }
+            if (req["trainingQueue"] is JsonObject)
+            {
+                p["trainingQueue"] = req["trainingQueue"].DeepClone();
+            }
+            if (req["tutorial_data"] is JsonArray)
+            {
+                p["tutorial_data"] = req["tutorial_data"].DeepClone();
+            }
+            if (req["item_list"] is JsonArray)
+            {
+                p["items"] = req["item_list"].DeepClone();
+            }
+            string nick = Str(req["nickname"]);
+            if (!string.IsNullOrEmpty(nick))
+            {
+                p["nickname"] = nick;
+            }
+            JsonObject ans = Ok();
+            ans["gem"] = Int(role["gem"]);
+            return ans;
+        }
+
+        static readonly string[] sRoleKeys =
+        {
+            "gold", "oil", "iron", "exp", "achieve_point", "castle", "solider_levels", "magic_levels",
+            "obstacle_update_ts", "town", "tutorial", "hero_list", "vault_capacity", "honor_town",
+            "castle_soldiers", "hero_extra_hp", "shield_end_time",
+        };
+
+        static void StoreRole(JsonObject p, JsonObject req)
+        {
+            JsonObject role = (JsonObject)p["role"];
+            foreach (string key in sRoleKeys)
+            {
+                if (req[key] != null)
+                {
+                    role[key] = req[key].DeepClone();
+                }
+            }
+        }
+
+        static void StoreBuildings(JsonObject p, JsonObject req)
+        {
+            JsonObject buildings = (JsonObject)p["buildings"];
+            if (req["build_list"] is JsonArray list)
+            {
+                foreach (JsonNode n in list)
+                {
+                    if (n is JsonObject b && b["build_id"] != null)
+                    {
+                        int id = Int(b["build_id"]);
+                        buildings[id.ToString()] = b.DeepClone();
+                        p["next_build_id"] = Math.Max(Int(p["next_build_id"]), id + 1);
+                    }
+                }
+            }
+            if (req["build_ids"] is JsonArray ids)
+            {
+                foreach (JsonNode n in ids)
+                {
+                    buildings.Remove(Int(n).ToString());
+                }
+            }
+        }
+
+        /// <summary>Each message of a merged request answered in turn; results in the same order.</summary>
+        JsonObject Batch(JsonObject req, JsonObject p, out int err)
+        {
+            err = 0;
+            JsonArray results = new JsonArray();
+            if (req["messages"] is JsonArray msgs)
+            {
+                foreach (JsonNode n in msgs)
+                {
+                    JsonObject m = n as JsonObject;
+                    if (m == null)
+                    {
+                        results.Add(new JsonObject());
+                        continue;
+                    }
+                    if (p != null && m["u"] == null)
+                    {
+                        m["u"] = (string)p["uid"];
+                        m["t"] = Int(p["token"]);
+                    }
+                    int subErr;
+                    results.Add(Handle(m, out subErr));
+                }
+            }
+            JsonObject ans = Ok();
+            ans["results"] = results;
+            return ans;
+        }
+
+        internal static string Str(JsonNode n)
+        {
+            string s;
+            if (n is JsonValue v && v.TryGetValue(out s))
+            {
+                return s;
+            }
+            return n == null ? null : n.ToJsonString();
+        }
+
+        internal static int Int(JsonNode n)
+        {
+            int i;
+            double d;
+            if (n is JsonValue v)
+            {
+                if (v.TryGetValue(out i))
+                {
+                    return i;
+                }
+                if (v.TryGetValue(out d))
+                {
+                    return (int)d;
+                }
+            }
+            int.TryParse(Str(n), out i);
+            return i;
+        }
+    }
+}

@@ -1,0 +1,275 @@
+// Stand-in for the game's servers: the socket server (login, heartbeat, resource audit, chat), framed as MemoryChat (002_Conf/MemoryChat/NSReflector.cs) writes it down.
+using System;
+using System.Buffers.Binary;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Text.Json.Nodes;
+using System.Threading;
+using System.Threading.Tasks;
+
+namespace Server
+{
+    /// <summary>
+    /// Answers Ccmd10000/10011 (login, relogin) with Scmd10004/10011 code 0, Ccmd10006 with
+    /// Scmd10006, Ccmd20000 with Scmd20000 holding the player's gold and food; passes world chat
+    /// (Ccmd30001) to every player as Scmd31001 and guild chat (Ccmd11100) to the guild's players
+    /// as Scmd11150; Ccmd30020 gets the recent world chat; Ccmd10010 closes the connection.
+    /// </summary>
+    public sealed class ChatServer : IDisposable
+    {
+        /// <summary>As NSChatDefs.usedPackSize: frames start with a 4-byte size, else a 2-byte one.</summary>
+        public bool UsedPackSize = false;
+
+        class Client
+        {
+            public TcpClient tcp;
+            public Stream stream;
+            public string uid = string.Empty;
+            public string name = string.Empty;
+            public string guild = string.Empty;
+        }
+
+        readonly TcpListener mListener;
+        readonly Players mPlayers;
+        readonly List<Client> mClients = new List<Client>();
+        readonly List<byte[]> mWorldChat = new List<byte[]>();
+        int mMessageId;
+
+        public ChatServer(int port, Players players)
+        {
+            mPlayers = players;
+            mListener = new TcpListener(IPAddress.Loopback, port);
+        }
+
+        public void Start()
+        {
+            mListener.Start();
+            Task.Run(AcceptLoop);
+        }
+
+        public void Dispose()
+        {
+            mListener.Stop();
+            lock (mClients)
+            {
+                foreach (Client c in mClients)
+                {
+                    c.tcp.Close();
+                }
+                mClients.Clear();
+            }
+        }
+
+        async Task AcceptLoop()
+        {
+            while (true)
+            {
+                TcpClient tcp;
+                try
+                {
+                    tcp = await mListener.AcceptTcpClientAsync();
+                }
+                catch (Exception)
+                {
+                    return;
+                }
+                Client c = new Client { tcp = tcp, stream = tcp.GetStream() };
+                lock (mClients)
+                {
+                    mClients.Add(c);
+                }
+                _ = Task.Run(() => ReadLoop(c));
+            }
+        }
+
+        void ReadLoop(Client c)
+        {
+            try
+            {
+                byte[] head = new byte[UsedPackSize ? 4 : 2];
+                while (true)
+                {
+                    c.stream.ReadExactly(head, 0, head.Length);
+                    int size = UsedPackSize ? BinaryPrimitives.ReadInt32BigEndian(head) : BinaryPrimitives.ReadUInt16BigEndian(head);
+                    byte[] frame = new byte[size];
+                    c.stream.ReadExactly(frame, 0, size);
+                    Reader r = new Reader(frame);
+                    if (!Handle(c, r.Short(), r))
+                    {
+                        break;
+                    }
+                }
+            }
+            catch (Exception)
+            {
+            }
+            lock (mClients)
+            {
+                mClients.Remove(c);
+            }
+            c.tcp.Close();
+        }
+
+        bool Handle(Client c, short protocol, Reader r)
+        {
+            switch (protocol)
+            {
+                case 10000:
+                case 10011:
+                    r.Short();
+                    c.uid = r.Str();
+                    c.name = r.Str();
+                    Send(c, protocol == 10000 ? (short)10004 : (short)10011, new Writer().Short(0));
+                    break;
+                case 10006:
+                    Send(c, 10006, new Writer());
+                    break;
+                case 10010:
+                    return false;
+                case 11000:
+                case 11010:
+                    c.guild = r.Str();
+                    break;
+                case 11100:
+                    GuildChat(c, r.Str());
+                    break;
+                case 20000:
+                    Audit(c);
+                    break;
+                case 30001:
+                    WorldChat(c, r.Short(), r.Short(), r.Str());
+                    break;
+                case 30020:
+                    Writer all = new Writer();
+                    lock (mWorldChat)
+                    {
+                        all.Int(mWorldChat.Count);
+                        foreach (byte[] m in mWorldChat)
+                        {
+                            all.Bytes(m);
+                        }
+                    }
+                    Send(c, 30020, all);
+                    break;
+            }
+            return true;
+        }
+
+        /// <summary>The audit list is taken; the answer holds the gold and food the server has for the player.</summary>
+        void Audit(Client c)
+        {
+            int gold = 0;
+            int food = 0;
+            lock (mPlayers.Lock)
+            {
+                JsonObject p = mPlayers.ByUid(c.uid);
+                if (p != null)
+                {
+                    gold = Api.Int(p["role"]["gold"]);
+                    food = Api.Int(p["role"]["oil"]);
+                }
+            }
+            Send(c, 20000, new Writer().Int(gold).Int(food));
+        }
+
+        void WorldChat(Client c, short type, short color, string text)
+        {
+            int now = (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+            Writer m = new Writer()
+                .Short(type).Int(0).Short(0).Str(c.uid).Str(c.name).Short(color)
+                .Str(c.guild).Str(string.Empty).Short(0).Short(0).Int(now)
+                .Str(text).Str(Interlocked.Increment(ref mMessageId).ToString());
+            lock (mWorldChat)
+            {
+                mWorldChat.Add(m.ToArray());
+                if (mWorldChat.Count > 50)
+                {
+                    mWorldChat.RemoveAt(0);
+                }
+            }
+            foreach (Client o in Others(null))
+            {
+                Send(o, 31001, m);
+            }
+            Send(c, 30001, new Writer().Short(type).Short(0).Short(0));
+        }
+
+        void GuildChat(Client c, string text)
+        {
+            if (string.IsNullOrEmpty(c.guild))
+            {
+                return;
+            }
+            int now = (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+            Writer m = new Writer()
+                .Short(4).Int(now).Str(c.uid).Str(c.name).Short(0)
+                .Str(Interlocked.Increment(ref mMessageId).ToString()).Str(text)
+                .Short(0).Short(0).Short(0).Int(0);
+            foreach (Client o in Others(c.guild))
+            {
+                Send(o, 11150, m);
+            }
+        }
+
+        List<Client> Others(string guild)
+        {
+            lock (mClients)
+            {
+                return mClients.FindAll(o => guild == null || o.guild == guild);
+            }
+        }
+
+        void Send(Client c, short protocol, Writer body)
+        {
+            byte[] bts = body.ToArray();
+            Writer frame = new Writer();
+            if (UsedPackSize)
+            {
+                frame.Int(bts.Length + 2);
+            }
+            else
+            {
+                frame.Short((short)(ushort)(bts.Length + 2));
+            }
+            frame.Short(protocol).Bytes(bts);
+            byte[] all = frame.ToArray();
+            try
+            {
+                lock (c)
+                {
+                    c.stream.Write(all, 0, all.Length);
+                }
+            }
+            catch (Exception)
+            {
+                c.tcp.Close();
+            }
+        }
+
+        /// <summary>Big-endian fields, strings as an int32 byte count and UTF-8.</summary>
+        class Writer
+        {
+            readonly MemoryStream mMs = new MemoryStream();
+
+            public Writer Short(short v) { byte[] b = new byte[2]; BinaryPrimitives.WriteInt16BigEndian(b, v); mMs.Write(b, 0, 2); return this; }
+            public Writer Int(int v) { byte[] b = new byte[4]; BinaryPrimitives.WriteInt32BigEndian(b, v); mMs.Write(b, 0, 4); return this; }
+            public Writer Str(string s) { byte[] b = Encoding.UTF8.GetBytes(s ?? string.Empty); Int(b.Length); mMs.Write(b, 0, b.Length); return this; }
+            public Writer Bytes(byte[] b) { mMs.Write(b, 0, b.Length); return this; }
+            public byte[] ToArray() { return mMs.ToArray(); }
+        }
+
+        class Reader
+        {
+            readonly byte[] mBts;
+            int mPos;
+
+            public Reader(byte[] bts) { mBts = bts; }
+            public short Short() { short v = BinaryPrimitives.ReadInt16BigEndian(mBts.AsSpan(mPos, 2)); mPos += 2; return v; }
+            public int Int() { int v = BinaryPrimitives.ReadInt32BigEndian(mBts.AsSpan(mPos, 4)); mPos += 4; return v; }
+            public string Str() { int n = Int(); string s = Encoding.UTF8.GetString(mBts, mPos, n); mPos += n; return s; }
+        }
+    }
+}

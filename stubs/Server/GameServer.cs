@@ -1,0 +1,257 @@
+// Stand-in for the game's servers: the HTTP front on 127.0.0.1 (gateway, version, announcement, agreement, API, config tables) and the socket server.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Security.Cryptography;
+using System.Text;
+using System.Text.Json.Nodes;
+using System.Threading.Tasks;
+
+namespace Server
+{
+    /// <summary>
+    /// Paths under http://127.0.0.1:port/:
+    ///   POST gateway        the gateway's JSON: code 0, languages, and snsUrl, socketIp, socketPort,
+    ///                       gameConfigUrl, versionCheckUrl, announceUrl, agreementUrl pointing here;
+    ///                       LuaEnable 0, InReview 0
+    ///   GET  version.xml    the newest client version (the --version setting)
+    ///   GET  announce.xml   one notice
+    ///   POST agreement      {"code":0}: no terms to accept
+    ///   POST sns            the HTTP API, in MemorySns's format (SnsWire, Api)
+    ///   GET  config?key=K   K = keys: the list of tables {ver, key, url, md5}; else the table K;
+    ///                       both zlib-compressed JSON, the tables from the Config folder
+    /// </summary>
+    public sealed class GameServer : IDisposable
+    {
+        public const string DefaultVersion = "1.0.0";
+
+        readonly HttpListener mHttp = new HttpListener();
+        readonly ChatServer mChat;
+        readonly Players mPlayers;
+        readonly Api mApi;
+        readonly string mVersion;
+        readonly string mConfigDir;
+
+        public int Port { get; private set; }
+        public int SocketPort { get; private set; }
+        public string BaseUrl { get { return "http://127.0.0.1:" + Port + "/"; } }
+        public string GatewayUrl { get { return BaseUrl + "gateway"; } }
+
+        public GameServer(int port, int socketPort, string dataDir, string version)
+        {
+            Port = port;
+            SocketPort = socketPort;
+            mVersion = version;
+            mConfigDir = Path.Combine(AppContext.BaseDirectory, "Config");
+            mPlayers = new Players(dataDir);
+            mApi = new Api(mPlayers);
+            mChat = new ChatServer(socketPort, mPlayers);
+            mHttp.Prefixes.Add(BaseUrl);
+        }
+
+        public void Start()
+        {
+            mHttp.Start();
+            mChat.Start();
+            Task.Run(Loop);
+        }
+
+        public void Dispose()
+        {
+            mChat.Dispose();
+            mHttp.Close();
+        }
+
+        async Task Loop()
+        {
+            while (true)
+            {
+                HttpListenerContext ctx;
+                try
+                {
+                    ctx = await mHttp.GetContextAsync();
+                }
+                catch (Exception)
+                {
+                    return;
+                }
+                _ = Task.Run(() => Serve(ctx));
+            }
+        }
+
+        void Serve(HttpListenerContext ctx)
+        {
+            HttpListenerRequest req = ctx.Request;
+            HttpListenerResponse resp = ctx.Response;
+            try
+            {
+                byte[] body;
+                using (MemoryStream ms = new MemoryStream())
+                {
+                    req.InputStream.CopyTo(ms);
+                    body = ms.ToArray();
+                }
+                switch (req.Url.AbsolutePath.Trim('/'))
+                {
+                    case "gateway":
+                        Reply(resp, "application/json", Encoding.UTF8.GetBytes(Gateway().ToJsonString()));
+                        break;
+                    case "version.xml":
+                        Reply(resp, "text/xml", Encoding.UTF8.GetBytes("<version_data><version>" + mVersion + "</version><apkurl></apkurl></version_data>"));
+                        break;
+                    case "announce.xml":
+                        Reply(resp, "text/xml", Encoding.UTF8.GetBytes(
+                            "<announce><notices><site_id_i>0</site_id_i><isnew_i>0</isnew_i><id_i>1</id_i>"
+                            + "<title_s>Local server</title_s><text_s>This game talks to a local stand-in server.</text_s><date_s></date_s></notices></announce>"));
+                        break;
+                    case "agreement":
+                        Reply(resp, "application/json", Encoding.UTF8.GetBytes("{\"code\":0}"));
+                        break;
+                    case "sns":
+                        Sns(req, resp, body);
+                        break;
+                    case "config":
+                        byte[] table = Config(req.QueryString["key"]);
+                        if (table == null)
+                        {
+                            resp.StatusCode = 404;
+                            resp.Close();
+                        }
+                        else
+                        {
+                            Reply(resp, "application/octet-stream", table);
+                        }
+                        break;
+                    default:
+                        resp.StatusCode = 404;
+                        resp.Close();
+                        break;
+                }
+            }
+            catch (Exception e)
+            {
+                Console.Error.WriteLine(req.Url + ": " + e);
+                try
+                {
+                    resp.StatusCode = 500;
+                    resp.Close();
+                }
+                catch (Exception)
+                {
+                }
+            }
+        }
+
+        static void Reply(HttpListenerResponse resp, string type, byte[] bts)
+        {
+            resp.StatusCode = 200;
+            resp.ContentType = type;
+            resp.ContentLength64 = bts.Length;
+            resp.OutputStream.Write(bts, 0, bts.Length);
+            resp.Close();
+        }
+
+        JsonObject Gateway()
+        {
+            return new JsonObject
+            {
+                ["code"] = 0,
+                ["languages"] = "2|1|0|3|4|5|6|7|8|9",
+                ["snsUrl"] = BaseUrl + "sns",
+                ["socketIp"] = "127.0.0.1",
+                ["socketPort"] = SocketPort,
+                ["gameConfigUrl"] = BaseUrl + "config?key=keys",
+                ["versionCheckUrl"] = BaseUrl + "version.xml",
+                ["announceUrl"] = BaseUrl + "announce.xml",
+                ["agreementUrl"] = BaseUrl + "agreement",
+                ["LuaEnable"] = 0,
+                ["InReview"] = 0,
+                ["HasLuaInAppStore"] = 0,
+            };
+        }
+
+        /// <summary>
+        /// One API request: the body checked (MD5, then the session signature), answered by Api,
+        /// sent back in the request's own form.
+        /// </summary>
+        void Sns(HttpListenerRequest req, HttpListenerResponse resp, byte[] body)
+        {
+            bool zlib = string.Equals(req.Headers["Content-Encoding"], "deflate", StringComparison.OrdinalIgnoreCase);
+            string md5 = req.Headers["Content-MD5"];
+            int err = 0;
+            JsonObject data = null;
+            JsonObject msg = SnsWire.ReadRequest(body, zlib);
+            if (msg == null)
+            {
+                resp.StatusCode = 400;
+                resp.Close();
+                return;
+            }
+            if (!SnsWire.Md5Matches(body, md5))
+            {
+                err = SnsWire.ErrDataCheck;
+            }
+            else if (req.Headers["X-Sns-Hash"] != null && !HashMatches(msg, body, req.Headers["X-Sns-Hash"]))
+            {
+                err = SnsWire.ErrSession;
+            }
+            else
+            {
+                data = mApi.Handle(msg, out err);
+            }
+            byte[] ans = SnsWire.Answer(err, err == 0 ? string.Empty : "error " + err, data, zlib);
+            if (zlib)
+            {
+                resp.AddHeader("Content-Encoding", "deflate");
+            }
+            if (md5 != null)
+            {
+                resp.AddHeader("Content-MD5", Convert.ToBase64String(MD5.HashData(ans)));
+            }
+            Reply(resp, "application/json", ans);
+        }
+
+        bool HashMatches(JsonObject msg, byte[] body, string hash)
+        {
+            lock (mPlayers.Lock)
+            {
+                JsonObject p = mPlayers.ByUid(Api.Str(msg["u"]));
+                return p != null && SnsWire.Sign((string)p["uid"], Api.Int(p["token"]), body) == hash;
+            }
+        }
+
+        /// <summary>The keys list or a table, compressed; null for an unknown key.</summary>
+        byte[] Config(string key)
+        {
+            if (key == "keys")
+            {
+                JsonArray keys = new JsonArray();
+                foreach (string file in Directory.GetFiles(mConfigDir, "*.json").OrderBy(f => f, StringComparer.Ordinal))
+                {
+                    string name = Path.GetFileNameWithoutExtension(file);
+                    keys.Add(new JsonObject
+                    {
+                        ["ver"] = 1,
+                        ["key"] = name,
+                        ["url"] = BaseUrl + "config?key=" + Uri.EscapeDataString(name),
+                        ["md5"] = Convert.ToHexString(MD5.HashData(Table(file))).ToLowerInvariant(),
+                    });
+                }
+                return SnsWire.Zip(Encoding.UTF8.GetBytes(keys.ToJsonString()));
+            }
+            string path = Path.Combine(mConfigDir, key + ".json");
+            if (string.IsNullOrEmpty(key) || key.IndexOfAny(new[] { '/', '\\' }) >= 0 || !File.Exists(path))
+            {
+                return null;
+            }
+            return Table(path);
+        }
+
+        static byte[] Table(string file)
+        {
+            return SnsWire.Zip(File.ReadAllBytes(file));
+        }
+    }
+}

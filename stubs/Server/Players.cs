@@ -1,0 +1,81 @@
+// Stand-in for the game's servers: each player's state, kept in memory and in one JSON file a player under the data folder.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Security.Cryptography;
+using System.Text.Json;
+using System.Text.Json.Nodes;
+
+namespace Server
+{
+    /// <summary>
+    /// A player is a JsonObject: uid, device_id, server_id, nickname, the session token, role
+    /// (resources and progress), buildings (by build_id), next_build_id, items, and whatever else
+    /// the client stored (trainingQueue, tutorial_data...). A device gets one player.
+    /// </summary>
+    public sealed class Players
+    {
+        readonly string mDir;
+        readonly Dictionary<string, JsonObject> mByUid = new Dictionary<string, JsonObject>();
+        readonly Dictionary<string, string> mUidByDevice = new Dictionary<string, string>();
+        int mNextUid = 10001;
+
+        public Players(string dir)
+        {
+            mDir = dir;
+            Directory.CreateDirectory(dir);
+            foreach (string file in Directory.GetFiles(dir, "*.json"))
+            {
+                JsonObject p = JsonNode.Parse(File.ReadAllText(file)) as JsonObject;
+                if (p == null)
+                {
+                    continue;
+                }
+                string uid = (string)p["uid"];
+                mByUid[uid] = p;
+                mUidByDevice[(string)p["device_id"]] = uid;
+                mNextUid = Math.Max(mNextUid, int.Parse(uid) + 1);
+            }
+        }
+
+        public object Lock { get { return mByUid; } }
+
+        /// <summary>The device's player, made with the starting village when the device is new.</summary>
+        public JsonObject ByDevice(string deviceId, int serverId)
+        {
+            string uid;
+            if (mUidByDevice.TryGetValue(deviceId, out uid))
+            {
+                return mByUid[uid];
+            }
+            uid = (mNextUid++).ToString();
+            JsonObject p = Village.NewPlayer(uid, deviceId, serverId);
+            mByUid[uid] = p;
+            mUidByDevice[deviceId] = uid;
+            Save(p);
+            return p;
+        }
+
+        public JsonObject ByUid(string uid)
+        {
+            JsonObject p;
+            return uid != null && mByUid.TryGetValue(uid, out p) ? p : null;
+        }
+
+        /// <summary>A new session token for the player.</summary>
+        public int NewToken(JsonObject p)
+        {
+            int t = RandomNumberGenerator.GetInt32(1, int.MaxValue);
+            p["token"] = t;
+            Save(p);
+            return t;
+        }
+
+        public void Save(JsonObject p)
+        {
+            string file = Path.Combine(mDir, (string)p["uid"] + ".json");
+            File.WriteAllText(file + ".tmp", p.ToJsonString(new JsonSerializerOptions { WriteIndented = true }));
+            File.Move(file + ".tmp", file, true);
+        }
+    }
+}

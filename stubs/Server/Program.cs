@@ -1,0 +1,49 @@
+// Stand-in for the game's servers: starts the gateway, HTTP API, config tables and socket on 127.0.0.1.
+using System;
+using System.Globalization;
+using System.IO;
+using System.Threading;
+
+namespace Server
+{
+    public static class Program
+    {
+        /// <summary>
+        /// Usage: Server [--port N] [--socket-port N] [--data DIR] [--version V].
+        /// The HTTP port defaults to 8090, the socket port to the HTTP port + 1, the player files
+        /// to ServerData under the working folder. Runs until Ctrl+C.
+        /// </summary>
+        public static int Main(string[] args)
+        {
+            int port = 8090;
+            int socketPort = 0;
+            string data = Path.Combine(Directory.GetCurrentDirectory(), "ServerData");
+            string version = GameServer.DefaultVersion;
+            for (int i = 0; i + 1 < args.Length; i += 2)
+            {
+                switch (args[i])
+                {
+                    case "--port": port = int.Parse(args[i + 1], CultureInfo.InvariantCulture); break;
+                    case "--socket-port": socketPort = int.Parse(args[i + 1], CultureInfo.InvariantCulture); break;
+                    case "--data": data = args[i + 1]; break;
+                    case "--version": version = args[i + 1]; break;
+                    default: Console.Error.WriteLine("unknown option " + args[i]); return 2;
+                }
+            }
+            if (socketPort == 0)
+            {
+                socketPort = port + 1;
+            }
+
+            using (GameServer server = new GameServer(port, socketPort, data, version))
+            {
+                server.Start();
+                Console.WriteLine("Server stand-in: gateway " + server.GatewayUrl + ", socket 127.0.0.1:" + socketPort + ", players in " + data);
+                ManualResetEvent quit = new ManualResetEvent(false);
+                Console.CancelKeyPress += (s, e) => { e.Cancel = true; quit.Set(); };
+                quit.WaitOne();
+            }
+            return 0;
+        }
+    }
+}
