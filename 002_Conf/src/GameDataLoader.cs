@@ -3,7 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
 
-using VersionCheckEx;
+using static VersionCheckEx;
 using System;
 
 public class TorbevelBundle : ScriptableObject

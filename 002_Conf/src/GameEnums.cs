@@ -73,6 +73,8 @@ public enum WOEMessageID
     MSG_ShockBack = 7,
     MSG_ReplayChangedTarget = 8,
     MSG_ReplayDestroy = 9,
+    MSG_ENTER_STATE = MSG_RESERVED_Enter,
+    MSG_UpdateState = MSG_RESERVED_Update,
 }
 
 public enum WOEPurchaseType
@@ -126,6 +128,9 @@ public enum WOEStateID
     STATE_ReplayChangedTarget = 11,
     STATE_ReplayDestroy = 12,
     STATE_FROZE = 13,
+    STATE_NULL = STATE_Gobal,
+    STATE_None = STATE_Gobal,
+    STATE_Init = STATE_Gobal,
 }
 
 public enum WallDirect

@@ -1,8 +1,6 @@
 using UnityEngine;
 
-using Conf = CocConfig.Common.Main;
-using CocDialog.Common.Main;
-using CocConfig.Common.Main;
+using Conf;
 
 public class MagicCard_Complete : MonoBehaviour
 {

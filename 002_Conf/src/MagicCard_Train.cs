@@ -1,6 +1,5 @@
 using UnityEngine;
-using Conf = CocConfig.Common.Main;
-using CocDialog.Common.Main;
+using Conf;
 
 public class MagicCard_Train : MonoBehaviour
 {

@@ -1,9 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Conf = CocConfig.Common.Main;
-using CocDialog.Common.Main;
+using Conf;
 
-using CocConfig.Common.Main;
 
 public class MagicTrainingInfoUI : MonoBehaviour
 {

@@ -3,6 +3,7 @@ using System.Collections;
 using System;
 using System.Reflection;
 using cn.sharesdk.unity3d;
+using Conf;
 
 public class ShareSDKDevParams : ScriptableObject 
 {

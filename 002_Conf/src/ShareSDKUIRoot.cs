@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using cn.sharesdk.unity3d;
+using Conf;
 
 public class ShareSDKUIRoot : MonoBehaviour
 {

@@ -1,6 +1,6 @@
 using UnityEngine;
 using IxleRia;
-using PlatformConfig;
+using static PlatformConfig;
 
 namespace NordaNor
 {

@@ -1,4 +1,4 @@
-using PlatformConfig;
+using static PlatformConfig;
 
 
 namespace NordaNor
