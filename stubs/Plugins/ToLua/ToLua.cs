@@ -12,10 +12,15 @@ namespace LuaInterface
             return LuaState.Get(L).ToVar(Lua.FromIntPtr(L), index);
         }
 
+        /// <summary>The object at index where it is of type (nil too, where type is a class); a number gives an enum value.</summary>
         public static object CheckObject(IntPtr L, int index, Type type)
         {
             object o = ToObject(L, index);
-            if (o != null && !type.IsInstanceOfType(o))
+            if (o is double && type.IsEnum)
+            {
+                return Enum.ToObject(type, (long)(double)o);
+            }
+            if (o == null ? type.IsValueType : !type.IsInstanceOfType(o))
             {
                 throw ArgError(Lua.FromIntPtr(L), index, type.FullName);
             }
