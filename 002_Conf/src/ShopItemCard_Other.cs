@@ -222,7 +222,7 @@ public class ShopItemCard_Other : ShopItemCard
   public override void Init(NewShopItemConfig data)
   {
     this.enabled = false;
-    this._Init((ShopConfig) data, true);
+    this._Init((ShopItemDatabase.ItemBase) data, true);
     CocUIUtility.AutoSetAtlasBySprite(this.m_Icon, data.icon);
     this.m_Icon.spriteName = data.icon;
     this.m_Icon.MakePixelPerfect();
@@ -254,7 +254,7 @@ public class ShopItemCard_Other : ShopItemCard
   {
     this.enabled = false;
     bool isAvailable = data.available_stack > 0;
-    this._Init((ShopConfig) data, isAvailable);
+    this._Init((ShopItemDatabase.ItemBase) data, isAvailable);
     CocUIUtility.AutoSetAtlasBySprite(this.m_Icon, data.icon);
     this.m_Icon.spriteName = data.icon;
     this.m_Icon.MakePixelPerfect();

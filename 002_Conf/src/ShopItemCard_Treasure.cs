@@ -163,10 +163,10 @@ public class ShopItemCard_Treasure : ShopItemCard
 
   public override void Init(AppStoreConfig data)
   {
-    this.mData = (ShopConfig) data;
+    this.mData = (ShopItemDatabase.ItemBase) data;
     this.m_OutgoResourceCount.text = data.sale_str;
     bool isAvailable = true;
-    this._Init((ShopConfig) data, isAvailable);
+    this._Init((ShopItemDatabase.ItemBase) data, isAvailable);
     this.m_Icon.spriteName = data.icon;
     this.m_Icon.MakePixelPerfect();
     this.m_IncomInfo.text = string.Empty;

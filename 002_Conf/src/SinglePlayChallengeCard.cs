@@ -232,7 +232,7 @@ public class SinglePlayChallengeCard : MonoBehaviour
             }
 
             // VIP特权是否用光？（正常情况不会出现，该Proxy按钮已不可用）
-            VipAssets.PrivilegeAssets vip = PlayerManager.instance.Player.vip;
+            VipData vip = PlayerManager.instance.Player.vip;
             int nLeft = vip.GetNumber(VipAssets.PrivilegeType.Dungeons);
             if (nLeft <= 0)
             {
@@ -293,7 +293,7 @@ public class SinglePlayChallengeCard : MonoBehaviour
                 CocGameManager.instance.battleChooseUI.PopupBuyEnergyDialog();
                 return;
             }
-            VipAssets.PrivilegeAssets vip = PlayerManager.instance.Player.vip;
+            VipData vip = PlayerManager.instance.Player.vip;
             int nLeft = vip.GetNumber(VipAssets.PrivilegeType.Dungeons);
             if (nLeft <= 0)
             {

@@ -239,7 +239,7 @@ public class UIFortune : MonoBehaviour
 
     UIItemRef createItemIcon(LootConfig lCf, GameObject goRoot)
     {
-        Conf.ItemConfig itCf = null;
+        ItemConfig itCf = null;
         UIItemRef itRef = null;
         itCf = Conf.BaseConf<Conf.ItemConfManager>.Instance.getItemConfig(lCf.item_code);
 

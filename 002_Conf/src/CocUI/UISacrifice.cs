@@ -265,7 +265,7 @@ public class UISacrifice : MonoBehaviour
 			foreach(Inv.Item it in items)
 			{
 				// Only purple level and an artifact should be sacrificed.
-				if(it.ItCf.quality != Conf.EConfig.QType.purple || !(it.ItCf is Conf.ArtifactConf))
+				if(it.ItCf.quality != EConfig.QType.purple || !(it.ItCf is Conf.ArtifactConf))
 				{
 					continue;
 				}

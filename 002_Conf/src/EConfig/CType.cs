@@ -1,0 +1,10 @@
+/*
+ * The kind of a consumable item.
+ */
+namespace EConfig
+{
+    public enum CType
+    {
+        None
+    }
+}

@@ -1,0 +1,19 @@
+/*
+ * The body slot of an equipment item; artifacts take the two artifact slots, and all stands for
+ * any slot.
+ */
+namespace EConfig
+{
+    public enum Parts
+    {
+        head,
+        neck,
+        weapon,
+        shield,
+        chest,
+        feet,
+        artifact01,
+        artifact02,
+        all
+    }
+}
