@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using SgJson;
-using DalsaVan.VirtualSceneSimulator;
+using static DalsaVan.VirtualSceneSimulator;
 
 public class GetEWarMapSettingEvent : NSSnsEvent
 {

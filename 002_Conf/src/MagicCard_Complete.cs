@@ -1,7 +1,5 @@
 using UnityEngine;
 
-using Conf = CocConfig.Common.Main;
-using CocDialog.Common.Main;
 using CocConfig.Common.Main;
 
 public class MagicCard_Complete : MonoBehaviour

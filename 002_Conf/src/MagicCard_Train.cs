@@ -1,6 +1,4 @@
 using UnityEngine;
-using Conf = CocConfig.Common.Main;
-using CocDialog.Common.Main;
 
 public class MagicCard_Train : MonoBehaviour
 {

@@ -1,7 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Conf = CocConfig.Common.Main;
-using CocDialog.Common.Main;
 
 using CocConfig.Common.Main;
 

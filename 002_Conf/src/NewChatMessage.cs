@@ -1,6 +1,6 @@
 using System;
 using UnityEngine;
-using protocol.s2c.Scmd30010;
+using static protocol.s2c.Scmd30010;
 using IxleRia;
 using protocol.s2c;
 using Conf;

@@ -1,5 +1,6 @@
 using UnityEngine;
 using protocol;
+using s2c = protocol.s2c;
 
 public class NewSystemMsgChat : NewMsgBase
 {

@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using System;
 using protocol;
+using s2c = protocol.s2c;
 using System.Text.RegularExpressions;
 using System.Reflection;
 

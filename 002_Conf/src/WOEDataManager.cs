@@ -3,7 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System;
 using Conf;
-using SetAndDeleteBuildDatas;
+using static SetAndDeleteBuildDatas;
 
 public class WOEDataManager : MonoBehaviour
 {

@@ -1,5 +1,6 @@
 using System;
 using UnityEngine;
+using Gof;
 
 namespace CocUI
 {

@@ -1,6 +1,6 @@
 using UnityEngine;
 using System;
-using DalsaVan.VirtualSceneSimulator;
+using static DalsaVan.VirtualSceneSimulator;
 ///// 建筑卡片
 namespace CocUI
 {

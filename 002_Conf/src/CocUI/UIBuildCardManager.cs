@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using DalsaVan.VirtualSceneSimulator;
+using static DalsaVan.VirtualSceneSimulator;
 
 
 namespace CocUI

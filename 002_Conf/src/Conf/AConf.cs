@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Reflection;
 using SgJson;
-using NSSNS;
 using DalsaVan;
 using System.IO;
 

@@ -1,6 +1,5 @@
 using UnityEngine;
 using SgJson;
-using NSSNS;
 using System.Collections.Generic;
 
 namespace Conf

@@ -3,7 +3,6 @@ using System.Collections;
 using System;
 using System.Collections.Generic;
 using SgJson;
-using NSSNS;
 
 namespace Conf
 {

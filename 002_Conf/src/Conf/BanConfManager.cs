@@ -66,8 +66,8 @@ namespace Conf
         /// <param name="bts">Bts.</param>
         protected override void ParseServerConf(byte[] bts)
         {
-            string str = NSSNS.NSSnsProxy.Instance.DecompressBytes(bts);
-            ArrayList jso = NSSNS.NSSnsProxy.Instance.jsonDecode(str) as ArrayList;
+            string str = NSSnsProxy.Instance.DecompressBytes(bts);
+            ArrayList jso = NSSnsProxy.Instance.jsonDecode(str) as ArrayList;
             mBanCfgs = JsonDataReflector.Instance.getCustomGenericObjectFromArray<List<BanConf>>(jso);
             for (int i = 0; i < mBanCfgs.Count; i++)
             {

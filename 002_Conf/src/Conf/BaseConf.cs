@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using SgJson;
-using NSSNS;
 using DalsaVan;
 using System;
 

@@ -3,7 +3,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using DalsaVan;
-using NSSNS;
 using System;
 
 namespace Conf

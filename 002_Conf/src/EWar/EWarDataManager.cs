@@ -1,7 +1,6 @@
 using System;
 using EWar.Battle;
 using EWarData;
-using GameUtils;
 
 namespace EWar
 {
@@ -120,7 +119,7 @@ namespace EWar
 				if ( gEvt.code == 0 )
 				{
 					mData = gEvt.Data;
-					if ( mUnionWarDataDlg != null && !GameUtils.WOEUtility.IsDelegateTargetIsNull(mUnionWarDataDlg))
+					if ( mUnionWarDataDlg != null && !WOEUtility.IsDelegateTargetIsNull(mUnionWarDataDlg))
 					{
 						mUnionWarDataDlg();
 					}
@@ -133,7 +132,7 @@ namespace EWar
 				if ( bEvt.code == 0 )
 				{
 					mHistoryData = bEvt.Data;
-					if ( mHistoryDlg != null && !GameUtils.WOEUtility.IsDelegateTargetIsNull(mHistoryDlg))
+					if ( mHistoryDlg != null && !WOEUtility.IsDelegateTargetIsNull(mHistoryDlg))
 					{
 						mHistoryDlg();
 					}
@@ -182,7 +181,7 @@ namespace EWar
             oppon.InitExp(mapData.exp);
             oppon.InitAcheivePoint(mapData.achieve_point);
             //! 设置祝福加载（到时候好显示）
-            GameUtils.SendGetEquipsEvent.EquipsData serData = mapData.bless;
+            SendGetEquipsEvent.EquipsData serData = mapData.bless;
             BlessingItemManager.Instance.UpdateItem(serData.equip, BlessingItemManager.ItemPlace.InHero, false);
             BlessingItemManager.Instance.UpdateItem(serData.build, BlessingItemManager.ItemPlace.InBuilding, false);
             BlessingItemManager.Instance.UpdateItem(serData.army, BlessingItemManager.ItemPlace.InArmy, false);
@@ -212,7 +211,7 @@ namespace EWar
             if (bEvt.ServerMapData.code != 0)
 			{
                 DalteRen.instance.PopupUnkowError(bEvt.ServerMapData.code);
-				if (mBattleDlg != null && !GameUtils.WOEUtility.IsDelegateTargetIsNull(mBattleDlg))
+				if (mBattleDlg != null && !WOEUtility.IsDelegateTargetIsNull(mBattleDlg))
 				{
                     mBattleDlg(bEvt.ServerMapData.code);
 				}
@@ -226,7 +225,7 @@ namespace EWar
 			EWarDataManager.Instance.MyLastRewards = mapData.my_reward;
 
             //! 设置祝福加载（到时候好显示）
-            GameUtils.SendGetEquipsEvent.EquipsData serData = mapData.bless;
+            SendGetEquipsEvent.EquipsData serData = mapData.bless;
             BlessingItemManager.Instance.UpdateItem(serData.equip, BlessingItemManager.ItemPlace.InHero, false);
             BlessingItemManager.Instance.UpdateItem(serData.build, BlessingItemManager.ItemPlace.InBuilding, false);
             BlessingItemManager.Instance.UpdateItem(serData.army, BlessingItemManager.ItemPlace.InArmy, false);
@@ -237,7 +236,7 @@ namespace EWar
 		{
 			EWarMapData mapData = args as EWarMapData;
 			SnsGameManager.instance.battleType = SnsGameManager.BattleType.NewUnionBattle;
-            if (mBattleDlg != null && !GameUtils.WOEUtility.IsDelegateTargetIsNull(mBattleDlg))
+            if (mBattleDlg != null && !WOEUtility.IsDelegateTargetIsNull(mBattleDlg))
 			{
                 mBattleDlg(mapData.code);
 			}

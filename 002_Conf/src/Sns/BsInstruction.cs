@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Sns;
 
-using StatisticsLog;
+using static StatisticsLog;
 
 namespace Sns
 {
@@ -106,7 +106,7 @@ namespace Sns
         public ExchangeInstruction() { }
     }
 
-    public class InstructionManager : Fenritor.Singleton<InstructionManager>
+    public class InstructionManager : Gof.Singleton<InstructionManager>
     {
         private List<BsInstruction> mInsts;
         private bool isNewTrainingInstruction = false;
