@@ -1,6 +1,10 @@
 using UnityEngine;
 
+<<<<<<< HEAD
 using Conf;
+=======
+using CocConfig.Common.Main;
+>>>>>>> config
 
 public class MagicCard_Complete : MonoBehaviour
 {

@@ -1,5 +1,8 @@
 using UnityEngine;
+<<<<<<< HEAD
 using Conf;
+=======
+>>>>>>> config
 
 public class MagicCard_Train : MonoBehaviour
 {

@@ -1,7 +1,6 @@
 using System;
 using EWar.Battle;
 using EWarData;
-using GameUtils;
 
 namespace EWar
 {
