@@ -178,7 +178,7 @@ public class AlchemyData : BuildingData
     [ServerName("is_buffered")]
     public bool buffered = false;
 
-    [ServerName("train_list")]
+    [ServerName("alchemy_list")]
     public List<ArmyData> alchemyList;
 
     [ServerName("train_start_time")]
