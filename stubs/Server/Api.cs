@@ -56,9 +56,13 @@ namespace Server
                 JsonObject ans;
                 switch (api)
                 {
-                    case "api.getServerTime":
+                    case "api.getServerTS":
                         ans = Ok();
-                        ans["server_time"] = Now;
+                        ans["server_ts"] = Now;
+                        break;
+                    case "api.getServerUT":
+                        ans = Ok();
+                        ans["ret"] = ValidToken(Str(req["ut"]));
                         break;
                     case "api.loginCmdCalls":
                         ans = LoginCmdCalls(p, req);
@@ -94,6 +98,16 @@ namespace Server
                 mPlayers.Save(p);
                 return ans;
             }
+        }
+
+        /// <summary>
+        /// The session (u, t) of the request is already checked. The token the client's native
+        /// authentication plug-in makes from it can't be checked here (its algorithm is not here):
+        /// only its form, 64 characters, and not the plug-in's failure value, 64 times 'B'.
+        /// </summary>
+        static bool ValidToken(string ut)
+        {
+            return ut != null && ut.Length == 64 && ut != new string('B', 64);
         }
 
         static JsonObject Ok()
