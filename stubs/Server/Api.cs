@@ -25,7 +25,7 @@ namespace Server
         public JsonObject Handle(JsonObject req, out int err)
         {
             err = 0;
-            string api = (string)req["api_name"] ?? string.Empty;
+            string api = Str(req["api_name"]) ?? string.Empty;
             lock (mPlayers.Lock)
             {
                 JsonObject p = null;
@@ -46,20 +46,26 @@ namespace Server
                         return LoginDevice(req);
                     case "batch.sendAllMessages":
                         return Batch(req, p, out err);
+                    case "api.getServerTS":
+                    case "api.postHeartBeat":
+                    case "api.offline":
+                        JsonObject ts = Ok();
+                        ts["server_ts"] = Now;
+                        return ts;
                 }
                 if (p == null)
                 {
-                    // everything else belongs to a logged-in player
-                    err = SnsWire.ErrSession;
-                    return new JsonObject();
+                    // the rest reads or writes a player: no answer without a session
+                    if (sPlayerApis.Contains(api))
+                    {
+                        err = SnsWire.ErrSession;
+                        return new JsonObject();
+                    }
+                    return Ok();
                 }
                 JsonObject ans;
                 switch (api)
                 {
-                    case "api.getServerTS":
-                        ans = Ok();
-                        ans["server_ts"] = Now;
-                        break;
                     case "api.getServerUT":
                         ans = Ok();
                         ans["ret"] = ValidToken(Str(req["ut"]));
@@ -86,11 +92,6 @@ namespace Server
                         StoreBuildings(p, req);
                         ans = Ok();
                         break;
-                    case "api.offline":
-                    case "api.postHeartBeat":
-                        ans = Ok();
-                        ans["server_ts"] = Now;
-                        break;
                     default:
                         ans = Ok();
                         break;
@@ -109,6 +110,12 @@ namespace Server
         {
             return ut != null && ut.Length == 64 && ut != new string('B', 64);
         }
+
+        static readonly HashSet<string> sPlayerApis = new HashSet<string>
+        {
+            "api.getServerUT", "api.loginCmdCalls", "api.getRoleVar", "api.getAllBuildData", "api.cmdsCall",
+            "api.setRoleVar", "api.setBuildDatas", "api.setAndDeleteBuildDatas", "api.deleteBuilds",
+        };
 
         static JsonObject Ok()
         {
@@ -162,6 +169,7 @@ namespace Server
             role["code"] = 0;
             role["uid"] = (string)p["uid"];
             role["nickname"] = (string)p["nickname"];
+            role["server_id"] = Int(p["server_id"]).ToString();
             role["server_ts"] = Now;
             return role;
         }

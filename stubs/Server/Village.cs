@@ -36,7 +36,7 @@ namespace Server
                 ["town"] = 1,
                 ["castle"] = 0,
                 ["tutorial"] = 0,
-                ["solider_levels"] = "",
+                ["solider_levels"] = "1;1;1;1;1;1;1;1;1;1;1",
                 ["magic_levels"] = new JsonArray(),
                 ["obstacle_update_ts"] = now.ToString(),
                 ["hero_list"] = new JsonArray(),
