@@ -1,10 +1,6 @@
 using UnityEngine;
 
-<<<<<<< HEAD
 using Conf;
-=======
-using CocConfig.Common.Main;
->>>>>>> config
 
 public class MagicCard_Complete : MonoBehaviour
 {

@@ -1,8 +1,5 @@
 using UnityEngine;
-<<<<<<< HEAD
 using Conf;
-=======
->>>>>>> config
 
 public class MagicCard_Train : MonoBehaviour
 {
