@@ -2,4 +2,5 @@ public enum ArmyType
 {
     AT_Ground,
     AT_Air,
+    Garrison,
 }

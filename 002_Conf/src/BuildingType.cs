@@ -3,6 +3,7 @@ public enum DamageType
 {
 	DAMAGE_Single,
 	DAMAGE_Area,
+	DamageType_Single = DAMAGE_Single,
 }
 
 
@@ -12,7 +13,8 @@ public enum Direct
 	Up,
 	Down,
 	Left,
-	Right
+	Right,
+	DIRECT_None = None,
 }
 
 
@@ -35,6 +37,7 @@ public enum FavoriteTarget
 	FTT_Jakiro,
 	FTT_Titan,
 	FTT_Tauren,
-	FTT_Centaur
-
+	FTT_Centaur,
+	FTT_None = FTT_Any,
+	FAVORITE_NULL = FTT_Any,
 }

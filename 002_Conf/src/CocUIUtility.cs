@@ -28,6 +28,7 @@ public static class CocUIUtility
     public static bool sShowHpAndAtk = false;
     public static bool ShowEnemyBarColor = false;
     public static bool sUseYijieSdkForE333 = false;
+    public static bool sUseYijieSdkForZALVETO = false;
 
     public static T CreateInstance<T>(T prefab, Transform parent, Vector3 initPosition, Vector3 initScale) where T : MonoBehaviour
     {

@@ -31,6 +31,7 @@ public enum UnionActType
     Quit = 1,
     Kick = 2,
     Get = 3,
+    Join = Add,
 }
 
 public enum UserStatus
@@ -39,12 +40,14 @@ public enum UserStatus
     US_Offline = 1,
     US_Shield = 2,
     US_OnAttack = 3,
+    US_Normal = US_Online,
 }
 
 public enum WOEBarrackType
 {
     Normal = 0,
     BlackIron = 1,
+    Brush = Normal,
 }
 
 public enum WOEBugleID
@@ -84,6 +87,7 @@ public enum WOEPurchaseType
     Food = 2,
     Iron = 3,
     Cash = 4,
+    Diamond = Gem,
 }
 
 public enum WOEResType

@@ -78,6 +78,28 @@ public class PlatformConfig
         Android_Bamen = 2001,	//八门
         Ios_Peldetra = 3001, //越众-PPTV
         Ios_Peldetra_02 = 3002, //越众-YYK
+        _3001 = Ios_Peldetra,
+        _3002 = Ios_Peldetra_02,
+        YYB = YING_YONG_BAO,
+        YIJIE_V3 = YI_JIE,
+        SNOWFISH = SNOW_FISH,
+        IOS_WX = IOS_E333_Jailbreak,
+        IOS_BAMEN = Android_Bamen,
+        FENNETIX_YIJIE_001 = Yijie_Fennetix_01,
+        DEV_BUILD = DEVELOP,
+        ANDROID_E333 = 3003,
+        KOPLAYER = 3004,
+        SITE_ID_IOSPAY_21 = IOS_Pay,
+        SITE_ID_MIVAVIK_22 = IOS_Mivavik,
+        SITE_ID_WOE_25 = IOS_Channel_Android,
+        SITE_ID_COC_26 = IOS_Channel_Coc,
+        SITE_ID_COR_27 = IOS_Channel_Cor,
+        SITE_ID_FENNETIX_31 = IOS_Fennetix_01,
+        SITE_ID_QIYOU_51 = IOS_Qiyou_01,
+        SITE_ID_QIYOU_52 = IOS_Qiyou_02,
+        SITE_ID_QIYOU_53 = IOS_Qiyou_03,
+        SITE_ID_QIYOU_54 = IOS_Qiyou_04,
+        SITE_ID_QIYOU_55 = IOS_Qiyou_05,
     }
 
     public string appKey = string.Empty;

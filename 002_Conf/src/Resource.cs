@@ -41,5 +41,5 @@ public enum Resource
     /// 银元
     /// </summary>
     RESOURCE_Wonder_Silver = 8,
-
+    Gold = RESOURCE_Gold,
 }

@@ -11,6 +11,11 @@ namespace Conf
     /// </summary>
     public class AchievementConfManager : BaseConf<AchievementConfManager>
     {
+        public enum Achievement
+        {
+            LEVEL_UPGRADE_BASE,
+        }
+
         #region CFG_KEY
         /// <summary>
         /// The cfg key.

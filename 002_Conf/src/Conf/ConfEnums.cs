@@ -87,6 +87,7 @@ namespace Conf
 		Quatary = 3,
 		[Ratio(8)]
 		Octuple = 4,
+		PT_None = None,
 	}
 
 	public enum RobSk

@@ -38,6 +38,12 @@ namespace Inv
 		public const int InTheBag = 0 ;
 		public const int InTheHero = 1 ; 
 		public const int InTheWallet = 2 ;
+
+		public struct Type
+		{
+			public const int Stored = InTheBag;
+			public const int EquipmentSlot = InTheHero;
+		}
 		
         public string item_guid;
         public string item_code;
