@@ -1,15 +1,41 @@
 // Stand-in for the Unity engine: Application, the running player's facts and its scene and quit requests.
+using System.Globalization;
 using System.IO;
 
 namespace UnityEngine
 {
     public static class Application
     {
+        public delegate void LogCallback(string condition, string stackTrace, LogType type);
+
+        /// <summary>Raised with every message the game logs through Debug.</summary>
+        public static event LogCallback logMessageReceived;
+
         public static string loadedLevelName { get; set; } = string.Empty;
 
         public static int loadedLevel { get; set; }
 
         public static bool isPlaying { get { return true; } }
+
+        /// <summary>This player runs on Linux.</summary>
+        public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
+
+        public static string bundleIdentifier { get; set; } = string.Empty;
+
+        /// <summary>The language of the machine's culture.</summary>
+        public static SystemLanguage systemLanguage
+        {
+            get
+            {
+                CultureInfo c = CultureInfo.CurrentUICulture;
+                if (c.TwoLetterISOLanguageName == "zh")
+                {
+                    if (c.Name.Contains("Hant") || c.Name.EndsWith("TW") || c.Name.EndsWith("HK") || c.Name.EndsWith("MO")) return SystemLanguage.ChineseTraditional;
+                    return c.Name.Length > 2 ? SystemLanguage.ChineseSimplified : SystemLanguage.Chinese;
+                }
+                return c.TwoLetterISOLanguageName == "en" ? SystemLanguage.English : SystemLanguage.Unknown;
+            }
+        }
 
         public static string persistentDataPath { get { return Folder("persistent"); } }
 
@@ -24,6 +50,17 @@ namespace UnityEngine
             string path = Path.Combine(Directory.GetCurrentDirectory(), "PlayerData", name);
             Directory.CreateDirectory(path);
             return path;
+        }
+
+        static bool sInLogHandler;
+
+        /// <summary>Hands a logged message to the handlers; what a handler logs itself is not handed on again.</summary>
+        internal static void Logged(string condition, string stackTrace, LogType type)
+        {
+            if (sInLogHandler) return;
+            sInLogHandler = true;
+            try { logMessageReceived?.Invoke(condition, stackTrace, type); }
+            finally { sInLogHandler = false; }
         }
 
         public static void LoadLevel(string name) { Engine.RequestScene(name); }

@@ -5,7 +5,7 @@ namespace UnityEngine
 {
     public class Component : Object
     {
-        internal GameObject mGameObject;
+        [NonSerialized] internal GameObject mGameObject;
 
         public GameObject gameObject { get { return mGameObject; } }
 

@@ -1,22 +1,29 @@
-// Stand-in for the Unity engine: Debug, writing the game's log to the console.
+// Stand-in for the Unity engine: Debug, writing the game's log to the console and raising Application.logMessageReceived.
 using System;
 
 namespace UnityEngine
 {
     public static class Debug
     {
-        public static void Log(object message) { Console.WriteLine(message); }
+        static void Write(string text, LogType type)
+        {
+            if (type == LogType.Log) Console.WriteLine(text);
+            else Console.Error.WriteLine((type == LogType.Warning ? "Warning: " : type == LogType.Exception ? "Exception: " : "Error: ") + text);
+            Application.Logged(text, type == LogType.Exception || type == LogType.Error ? Environment.StackTrace : string.Empty, type);
+        }
+
+        public static void Log(object message) { Write(message?.ToString() ?? "Null", LogType.Log); }
 
         public static void Log(object message, Object context) { Log(message); }
 
-        public static void LogWarning(object message) { Console.WriteLine("Warning: " + message); }
+        public static void LogWarning(object message) { Write(message?.ToString() ?? "Null", LogType.Warning); }
 
         public static void LogWarning(object message, Object context) { LogWarning(message); }
 
-        public static void LogError(object message) { Console.Error.WriteLine("Error: " + message); }
+        public static void LogError(object message) { Write(message?.ToString() ?? "Null", LogType.Error); }
 
         public static void LogError(object message, Object context) { LogError(message); }
 
-        public static void LogException(Exception exception) { Console.Error.WriteLine("Exception: " + exception); }
+        public static void LogException(Exception exception) { Write(exception.ToString(), LogType.Exception); }
     }
 }

@@ -57,6 +57,22 @@ namespace UnityEngine
             return true;
         }
 
+        /// <summary>Calls a message by name with one value (or none, if the method takes none), as SendMessage does; false when the class has no such method.</summary>
+        internal static bool Send(MonoBehaviour mb, string message, object value)
+        {
+            MethodInfo m = FindMethod(mb.GetType(), message);
+            if (m == null) return false;
+            int n = m.GetParameters().Length;
+            if (n > 1) return false;
+            try
+            {
+                object r = m.Invoke(mb, n == 0 ? null : new[] { value });
+                if (r is System.Collections.IEnumerator routine) mb.StartCoroutine(routine);
+            }
+            catch (TargetInvocationException e) { Debug.LogException(e.InnerException ?? e); }
+            return true;
+        }
+
         internal static void Added(MonoBehaviour mb)
         {
             sBehaviours.Add(mb);

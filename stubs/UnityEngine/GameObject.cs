@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine: GameObject, a named node of the scene holding a Transform and components.
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 
 namespace UnityEngine
 {
@@ -8,18 +9,27 @@ namespace UnityEngine
     {
         internal readonly List<Component> mComponents = new List<Component>();
         internal bool mKeepOnLoad;
+        /// <summary>A prefab: kept outside the scene, its behaviours not woken until Instantiate copies it in.</summary>
+        internal bool mIsAsset;
         bool mActiveSelf = true;
         Transform mTransform;
 
         public GameObject() : this("New Game Object") { }
 
-        public GameObject(string name, params Type[] components)
+        public GameObject(string name) : this(name, false) { }
+
+        public GameObject(string name, params Type[] components) : this(name, false)
+        {
+            foreach (Type t in components) AddComponent(t);
+        }
+
+        internal GameObject(string name, bool asset)
         {
             this.name = name;
+            mIsAsset = asset;
             mTransform = new Transform();
             Attach(mTransform);
-            Engine.Register(this);
-            foreach (Type t in components) AddComponent(t);
+            if (!asset) Engine.Register(this);
         }
 
         public Transform transform { get { return mTransform; } }
@@ -34,7 +44,7 @@ namespace UnityEngine
 
         public bool activeInHierarchy
         {
-            get { return mActiveSelf && !mDestroyed && (mTransform.parent == null || mTransform.parent.gameObject.activeInHierarchy); }
+            get { return mActiveSelf && !mDestroyed && !mIsAsset && (mTransform.parent == null || mTransform.parent.gameObject.activeInHierarchy); }
         }
 
         public void SetActive(bool value)
@@ -54,13 +64,18 @@ namespace UnityEngine
 
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 
+        /// <summary>Adds a component (and first those its RequireComponent attributes name); a behaviour gets Awake and OnEnable at once.</summary>
         public Component AddComponent(Type type)
         {
+            foreach (RequireComponent r in type.GetCustomAttributes<RequireComponent>(true))
+                if (r.m_Type0 != null && GetComponent(r.m_Type0) == null) AddComponent(r.m_Type0);
             var c = (Component)Activator.CreateInstance(type, true);
             Attach(c);
-            if (c is MonoBehaviour mb) Engine.Added(mb);
+            if (c is MonoBehaviour mb && !mIsAsset) Engine.Added(mb);
             return c;
         }
+
+        internal void AttachCopy(Component c) { Attach(c); }
 
         public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
 
@@ -90,17 +105,56 @@ namespace UnityEngine
 
         internal void RemoveComponent(Component c) { mComponents.Remove(c); }
 
+        public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
+
+        public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
+
+        public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
+
+        /// <summary>Calls the method of that name on every behaviour of this object; with RequireReceiver, none having it is an error.</summary>
+        public void SendMessage(string methodName, object value, SendMessageOptions options)
+        {
+            if (!Deliver(methodName, value) && options == SendMessageOptions.RequireReceiver)
+                Debug.LogError("SendMessage " + methodName + " has no receiver!");
+        }
+
+        public void BroadcastMessage(string methodName) { BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver); }
+
+        public void BroadcastMessage(string methodName, object value) { BroadcastMessage(methodName, value, SendMessageOptions.RequireReceiver); }
+
+        public void BroadcastMessage(string methodName, SendMessageOptions options) { BroadcastMessage(methodName, null, options); }
+
+        /// <summary>SendMessage to this object and every active object below it.</summary>
+        public void BroadcastMessage(string methodName, object value, SendMessageOptions options)
+        {
+            bool any = false;
+            foreach (MonoBehaviour mb in mTransform.GetComponentsInChildren<MonoBehaviour>(false))
+                any |= Engine.Send(mb, methodName, value);
+            if (!any && options == SendMessageOptions.RequireReceiver)
+                Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
+        }
+
+        bool Deliver(string methodName, object value)
+        {
+            if (!activeInHierarchy) return false;
+            bool any = false;
+            foreach (Component c in mComponents.ToArray())
+                if (c is MonoBehaviour mb && !mb.mDestroyed) any |= Engine.Send(mb, methodName, value);
+            return any;
+        }
+
         internal override void DestroyNow()
         {
             if (mDestroyed) return;
             foreach (Transform child in mTransform.Children()) child.gameObject.DestroyNow();
             foreach (Component c in mComponents.ToArray()) if (!(c is Transform)) c.DestroyNow();
-            mTransform.SetParent(null);
+            mTransform.SetParent(null, false);
             base.DestroyNow();
             mTransform.mDestroyed = true;
             Engine.Unregister(this);
         }
 
+        /// <summary>The active object of that name, or at that path of names (a/b/c) from a top object.</summary>
         public static GameObject Find(string name)
         {
             string path = name.TrimStart('/');
@@ -119,5 +173,11 @@ namespace UnityEngine
             foreach (GameObject go in Engine.Live()) if (go.name == name && go.activeInHierarchy) return go;
             return null;
         }
+    }
+
+    public enum SendMessageOptions
+    {
+        RequireReceiver,
+        DontRequireReceiver
     }
 }

@@ -8,9 +8,9 @@ namespace UnityEngine
 {
     public class MonoBehaviour : Behaviour
     {
-        internal bool mAwoken, mStarted, mOnEnableCalled;
-        internal readonly List<Coroutine> mCoroutines = new List<Coroutine>();
-        internal readonly List<Engine.Invocation> mInvokes = new List<Engine.Invocation>();
+        [NonSerialized] internal bool mAwoken, mStarted, mOnEnableCalled;
+        [NonSerialized] internal readonly List<Coroutine> mCoroutines = new List<Coroutine>();
+        [NonSerialized] internal readonly List<Engine.Invocation> mInvokes = new List<Engine.Invocation>();
 
         public bool useGUILayout { get; set; } = true;
 

@@ -7,10 +7,12 @@ namespace UnityEngine
     public class Object
     {
         static int sNextId = 1;
-        readonly int mId = sNextId++;
-        internal bool mDestroyed;
+        [NonSerialized] readonly int mId = sNextId++;
+        [NonSerialized] internal bool mDestroyed;
 
         public string name { get; set; }
+
+        public HideFlags hideFlags { get; set; }
 
         public int GetInstanceID() { return mId; }
 
@@ -35,6 +37,7 @@ namespace UnityEngine
 
         public static void Destroy(Object obj) { Destroy(obj, 0f); }
 
+        /// <summary>Destroys the object at the end of the frame, or t seconds on.</summary>
         public static void Destroy(Object obj, float t)
         {
             if (IsNull(obj)) return;
@@ -59,6 +62,31 @@ namespace UnityEngine
             if (go != null) go.transform.root.gameObject.mKeepOnLoad = true;
         }
 
+        /// <summary>A copy of the object; for a GameObject or a component, of its whole tree, put into the scene.</summary>
+        public static Object Instantiate(Object original)
+        {
+            return Cloner.Clone(original, null, false, Vector3.zero, Quaternion.identity);
+        }
+
+        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
+        {
+            return Cloner.Clone(original, null, true, position, rotation);
+        }
+
+        public static Object Instantiate(Object original, Transform parent)
+        {
+            return Cloner.Clone(original, parent, false, Vector3.zero, Quaternion.identity);
+        }
+
+        public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
+
+        public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Instantiate((Object)original, parent); }
+
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
+        {
+            return (T)Instantiate((Object)original, position, rotation);
+        }
+
         public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
 
         public static Object FindObjectOfType(Type type)
@@ -69,6 +97,7 @@ namespace UnityEngine
 
         public static T[] FindObjectsOfType<T>() where T : Object { return Array.ConvertAll(FindObjectsOfType(typeof(T)), o => (T)o); }
 
+        /// <summary>The live, active objects and enabled components of the scene that are of the type.</summary>
         public static Object[] FindObjectsOfType(Type type)
         {
             var found = new List<Object>();
@@ -81,5 +110,19 @@ namespace UnityEngine
             }
             return found.ToArray();
         }
+    }
+
+    [Flags]
+    public enum HideFlags
+    {
+        None = 0,
+        HideInHierarchy = 1,
+        HideInInspector = 2,
+        DontSaveInEditor = 4,
+        NotEditable = 8,
+        DontSaveInBuild = 16,
+        DontUnloadUnusedAsset = 32,
+        DontSave = 52,
+        HideAndDontSave = 61
     }
 }

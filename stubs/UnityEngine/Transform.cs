@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: Transform, the hierarchy of the scene.
+// Stand-in for the Unity engine: Transform, the hierarchy of the scene and each node's place in it, local and in the world.
 using System.Collections;
 using System.Collections.Generic;
 
@@ -6,8 +6,11 @@ namespace UnityEngine
 {
     public class Transform : Component, IEnumerable
     {
-        Transform mParent;
-        readonly List<Transform> mChildren = new List<Transform>();
+        [System.NonSerialized] Transform mParent;
+        [System.NonSerialized] readonly List<Transform> mChildren = new List<Transform>();
+        Vector3 mLocalPosition;
+        Quaternion mLocalRotation = Quaternion.identity;
+        Vector3 mLocalScale = Vector3.one;
 
         public Transform parent { get { return mParent; } set { SetParent(value); } }
 
@@ -15,24 +18,128 @@ namespace UnityEngine
 
         public int childCount { get { return mChildren.Count; } }
 
+        public int GetChildCount() { return mChildren.Count; }
+
         public Transform GetChild(int index) { return mChildren[index]; }
 
         internal List<Transform> Children() { return new List<Transform>(mChildren); }
 
         public IEnumerator GetEnumerator() { return Children().GetEnumerator(); }
 
+        public Vector3 localPosition { get { return mLocalPosition; } set { mLocalPosition = value; } }
+
+        public Quaternion localRotation { get { return mLocalRotation; } set { mLocalRotation = value; } }
+
+        public Vector3 localScale { get { return mLocalScale; } set { mLocalScale = value; } }
+
+        public Vector3 localEulerAngles { get { return mLocalRotation.eulerAngles; } set { mLocalRotation = Quaternion.Euler(value); } }
+
+        public Matrix4x4 localToWorldMatrix
+        {
+            get
+            {
+                Matrix4x4 local = Matrix4x4.TRS(mLocalPosition, mLocalRotation, mLocalScale);
+                return mParent == null ? local : mParent.localToWorldMatrix * local;
+            }
+        }
+
+        public Matrix4x4 worldToLocalMatrix { get { return localToWorldMatrix.inverse; } }
+
+        public Vector3 position
+        {
+            get { return mParent == null ? mLocalPosition : mParent.localToWorldMatrix.MultiplyPoint3x4(mLocalPosition); }
+            set { mLocalPosition = mParent == null ? value : mParent.worldToLocalMatrix.MultiplyPoint3x4(value); }
+        }
+
+        public Quaternion rotation
+        {
+            get { return mParent == null ? mLocalRotation : mParent.rotation * mLocalRotation; }
+            set { mLocalRotation = mParent == null ? value : Quaternion.Inverse(mParent.rotation) * value; }
+        }
+
+        public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
+
+        /// <summary>The world scale, the product of the scales up the hierarchy (rotation's skew left aside).</summary>
+        public Vector3 lossyScale { get { return mParent == null ? mLocalScale : Vector3.Scale(mParent.lossyScale, mLocalScale); } }
+
+        public Vector3 forward { get { return rotation * Vector3.forward; } }
+
+        public Vector3 TransformPoint(Vector3 position) { return localToWorldMatrix.MultiplyPoint3x4(position); }
+
+        public Vector3 InverseTransformPoint(Vector3 position) { return worldToLocalMatrix.MultiplyPoint3x4(position); }
+
+        public void Translate(Vector3 translation) { Translate(translation, Space.Self); }
+
+        public void Translate(Vector3 translation, Space relativeTo)
+        {
+            if (relativeTo == Space.World) position += translation;
+            else position += rotation * translation;
+        }
+
+        public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z), Space.Self); }
+
+        public void Rotate(Vector3 eulers) { Rotate(eulers, Space.Self); }
+
+        public void Rotate(Vector3 eulers, Space relativeTo)
+        {
+            Quaternion q = Quaternion.Euler(eulers);
+            if (relativeTo == Space.Self) mLocalRotation = mLocalRotation * q;
+            else rotation = q * rotation;
+        }
+
+        public void Rotate(float xAngle, float yAngle, float zAngle) { Rotate(new Vector3(xAngle, yAngle, zAngle), Space.Self); }
+
+        public void RotateAround(Vector3 point, Vector3 axis, float angle)
+        {
+            Quaternion q = Quaternion.AngleAxis(angle, axis);
+            position = point + q * (position - point);
+            rotation = q * rotation;
+        }
+
+        public void LookAt(Transform target) { LookAt(target.position, Vector3.up); }
+
+        public void LookAt(Vector3 worldPosition) { LookAt(worldPosition, Vector3.up); }
+
+        public void LookAt(Vector3 worldPosition, Vector3 worldUp)
+        {
+            Vector3 dir = worldPosition - position;
+            if (dir.sqrMagnitude > 0f) rotation = Quaternion.LookRotation(dir, worldUp);
+        }
+
         public void SetParent(Transform p) { SetParent(p, true); }
 
+        /// <summary>Moves this node under p (or to the top); with worldPositionStays it keeps its place, turn and size in the world.</summary>
         public void SetParent(Transform p, bool worldPositionStays)
         {
             if (p == mParent) return;
             bool was = gameObject != null && gameObject.activeInHierarchy;
+            Vector3 wp = position, ws = lossyScale;
+            Quaternion wr = rotation;
             mParent?.mChildren.Remove(this);
             mParent = p;
             p?.mChildren.Add(this);
+            if (worldPositionStays)
+            {
+                position = wp;
+                rotation = wr;
+                Vector3 ps = p == null ? Vector3.one : p.lossyScale;
+                mLocalScale = new Vector3(Divide(ws.x, ps.x), Divide(ws.y, ps.y), Divide(ws.z, ps.z));
+            }
             if (gameObject != null && was != gameObject.activeInHierarchy) ActiveChanged(!was);
         }
 
+        static float Divide(float a, float b) { return b == 0f ? a : a / b; }
+
+        public void SetSiblingIndex(int index)
+        {
+            if (mParent == null) return;
+            mParent.mChildren.Remove(this);
+            mParent.mChildren.Insert(Mathf.Clamp(index, 0, mParent.mChildren.Count), this);
+        }
+
+        public void SetAsFirstSibling() { SetSiblingIndex(0); }
+
+        /// <summary>The child at the path of names (a/b/c) below this node, inactive ones included.</summary>
         public Transform Find(string path)
         {
             Transform t = this;
@@ -86,10 +193,17 @@ namespace UnityEngine
         {
             for (Transform t = this; t != null; t = t.mParent)
             {
+                if (!t.gameObject.activeInHierarchy) continue;
                 T c = t.gameObject.GetComponent<T>();
                 if (c != null && !(c is Object o && o == null)) return c;
             }
             return default(T);
         }
+    }
+
+    public enum Space
+    {
+        World,
+        Self
     }
 }

@@ -1,0 +1,43 @@
+// Stand-in for the Unity engine: Font and CharacterInfo; a font here has no glyphs, since nothing is drawn.
+namespace UnityEngine
+{
+    public sealed class Font : Object
+    {
+        public delegate void FontTextureRebuildCallback();
+
+        public Material material;
+        public string[] fontNames = new string[0];
+        public CharacterInfo[] characterInfo = new CharacterInfo[0];
+
+        public FontTextureRebuildCallback textureRebuildCallback { get; set; }
+
+        public bool HasCharacter(char c) { return false; }
+
+        public bool GetCharacterInfo(char ch, out CharacterInfo info, int size, FontStyle style)
+        {
+            info = new CharacterInfo();
+            return false;
+        }
+
+        public void RequestCharactersInTexture(string characters, int size, FontStyle style) { }
+    }
+
+    public struct CharacterInfo
+    {
+        public int index;
+        public Rect uv;
+        public Rect vert;
+        public float width;
+        public int size;
+        public FontStyle style;
+        public bool flipped;
+    }
+
+    public enum FontStyle
+    {
+        Normal,
+        Bold,
+        Italic,
+        BoldAndItalic
+    }
+}

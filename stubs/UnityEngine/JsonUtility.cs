@@ -1,0 +1,103 @@
+// Stand-in for the Unity engine: JsonUtility, the engine's JSON of an object's serialized fields, over System.Text.Json.
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using System.Text.Json;
+using System.Text.Json.Serialization;
+using System.Text.Json.Serialization.Metadata;
+
+namespace UnityEngine
+{
+    public static class JsonUtility
+    {
+        static JsonSerializerOptions sOptions;
+
+        /// <summary>The engine's rules: public fields and [SerializeField] ones, no properties, no [NonSerialized]; an engine object is named by its Resources path.</summary>
+        internal static JsonSerializerOptions Options
+        {
+            get
+            {
+                if (sOptions != null) return sOptions;
+                var resolver = new DefaultJsonTypeInfoResolver();
+                resolver.Modifiers.Add(FieldsOnly);
+                var options = new JsonSerializerOptions
+                {
+                    TypeInfoResolver = resolver,
+                    IncludeFields = true,
+                    AllowTrailingCommas = true,
+                    ReadCommentHandling = JsonCommentHandling.Skip,
+                    NumberHandling = JsonNumberHandling.AllowNamedFloatingPointLiterals
+                };
+                options.Converters.Add(new AssetReferenceConverter());
+                sOptions = options;
+                return sOptions;
+            }
+        }
+
+        static void FieldsOnly(JsonTypeInfo info)
+        {
+            if (info.Kind != JsonTypeInfoKind.Object) return;
+            info.Properties.Clear();
+            if (info.CreateObject == null && !info.Type.IsAbstract && !info.Type.IsInterface)
+            {
+                Type type = info.Type;
+                info.CreateObject = () => Activator.CreateInstance(type, true);
+            }
+            foreach (FieldInfo field in SerializedFields(info.Type))
+            {
+                JsonPropertyInfo p = info.CreateJsonPropertyInfo(field.FieldType, field.Name);
+                FieldInfo f = field;
+                p.Get = o => f.GetValue(o);
+                p.Set = (o, v) => f.SetValue(o, v);
+                info.Properties.Add(p);
+            }
+        }
+
+        internal static IEnumerable<FieldInfo> SerializedFields(Type type)
+        {
+            var chain = new List<Type>();
+            for (Type t = type; t != null && t != typeof(object) && t.Assembly != typeof(Object).Assembly; t = t.BaseType) chain.Insert(0, t);
+            foreach (Type t in chain)
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    if (f.IsInitOnly || f.IsNotSerialized || typeof(Delegate).IsAssignableFrom(f.FieldType)) continue;
+                    if (f.IsPublic || f.IsDefined(typeof(SerializeField), true)) yield return f;
+                }
+        }
+
+        public static string ToJson(object obj) { return obj == null ? string.Empty : JsonSerializer.Serialize(obj, obj.GetType(), Options); }
+
+        public static T FromJson<T>(string json) { return (T)FromJson(json, typeof(T)); }
+
+        public static object FromJson(string json, Type type)
+        {
+            if (string.IsNullOrEmpty(json)) return null;
+            return JsonSerializer.Deserialize(json, type, Options);
+        }
+
+        /// <summary>An engine object in JSON: its Resources path as a string, loaded on reading.</summary>
+        sealed class AssetReferenceConverter : JsonConverterFactory
+        {
+            public override bool CanConvert(Type typeToConvert) { return typeof(Object).IsAssignableFrom(typeToConvert); }
+
+            public override JsonConverter CreateConverter(Type typeToConvert, JsonSerializerOptions options)
+            {
+                return (JsonConverter)Activator.CreateInstance(typeof(Reference<>).MakeGenericType(typeToConvert));
+            }
+        }
+
+        sealed class Reference<T> : JsonConverter<T> where T : Object
+        {
+            public override T Read(ref Utf8JsonReader reader, Type typeToConvert, JsonSerializerOptions options)
+            {
+                if (reader.TokenType != JsonTokenType.String) { reader.Skip(); return null; }
+                return Resources.LoadFile(reader.GetString(), typeToConvert) as T;
+            }
+
+            public override void Write(Utf8JsonWriter writer, T value, JsonSerializerOptions options)
+            {
+                if (value == null) writer.WriteNullValue(); else writer.WriteStringValue(value.name);
+            }
+        }
+    }
+}

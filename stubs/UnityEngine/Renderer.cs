@@ -1,0 +1,76 @@
+// Stand-in for the Unity engine: Renderer and its kinds, which keep their materials and draw nothing.
+namespace UnityEngine
+{
+    public class Renderer : Component
+    {
+        public bool enabled = true;
+        public Material sharedMaterial;
+
+        /// <summary>The renderer's own material: the shared one, copied on first use.</summary>
+        public Material material
+        {
+            get
+            {
+                if (sharedMaterial != null && !mOwnMaterial) { sharedMaterial = new Material(sharedMaterial); mOwnMaterial = true; }
+                return sharedMaterial;
+            }
+            set { sharedMaterial = value; mOwnMaterial = true; }
+        }
+
+        bool mOwnMaterial;
+    }
+
+    public class MeshRenderer : Renderer { }
+
+    public class LineRenderer : Renderer
+    {
+        Vector3[] mPositions = new Vector3[2];
+
+        public void SetPosition(int index, Vector3 position)
+        {
+            if (index >= mPositions.Length) System.Array.Resize(ref mPositions, index + 1);
+            mPositions[index] = position;
+        }
+    }
+
+    public class MeshFilter : Component
+    {
+        public Mesh sharedMesh;
+    }
+
+    public class Mesh : Object
+    {
+        public Vector3[] vertices = new Vector3[0];
+        public Vector2[] uv = new Vector2[0];
+        public int[] triangles = new int[0];
+    }
+
+    public class Material : Object
+    {
+        public Shader shader;
+        public Texture mainTexture;
+        public Color color = Color.white;
+        readonly System.Collections.Generic.Dictionary<string, float> mFloats = new System.Collections.Generic.Dictionary<string, float>();
+
+        public Material(Shader shader) { this.shader = shader; name = shader?.name; }
+
+        public Material(Material source)
+        {
+            shader = source.shader;
+            mainTexture = source.mainTexture;
+            color = source.color;
+            name = source.name;
+            foreach (var pair in source.mFloats) mFloats[pair.Key] = pair.Value;
+        }
+
+        public void SetFloat(string name, float value) { mFloats[name] = value; }
+
+        public float GetFloat(string name) { return mFloats.TryGetValue(name, out float v) ? v : 0f; }
+    }
+
+    public class Shader : Object
+    {
+        /// <summary>A shader by name; any name is known here, since nothing is drawn.</summary>
+        public static Shader Find(string name) { return new Shader { name = name }; }
+    }
+}

@@ -1,0 +1,117 @@
+// Stand-in for the Unity engine: Resources, loading the main code's Resources folder (002_Conf/Resources).
+// A file NAME.asset holds a ScriptableObject as JSON of its fields (its class is the one asked for, else the
+// one its "m_Script" key names, else the one named like the file); any other file is a TextAsset. Where no
+// file exists, a blank placeholder of the type asked for stands in (missing art).
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Text.Json;
+
+namespace UnityEngine
+{
+    public static class Resources
+    {
+        static readonly Dictionary<(string, Type), Object> sLoaded = new Dictionary<(string, Type), Object>();
+        static string sFolder;
+
+        /// <summary>002_Conf/Resources, found from the working folder or the engine's folder upwards; null when there is none.</summary>
+        internal static string Folder
+        {
+            get
+            {
+                if (sFolder != null) return sFolder;
+                foreach (string start in new[] { Directory.GetCurrentDirectory(), AppContext.BaseDirectory })
+                    for (DirectoryInfo d = new DirectoryInfo(start); d != null; d = d.Parent)
+                    {
+                        string candidate = Path.Combine(d.FullName, "002_Conf", "Resources");
+                        if (Directory.Exists(candidate)) return sFolder = candidate;
+                    }
+                return null;
+            }
+        }
+
+        public static Object Load(string path) { return Load(path, typeof(Object)); }
+
+        public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
+
+        public static Object Load(string path, Type systemTypeInstance)
+        {
+            if (sLoaded.TryGetValue((path, systemTypeInstance), out Object found) && found != null) return found;
+            Object asset = LoadFile(path, systemTypeInstance) ?? Placeholder(path, systemTypeInstance);
+            sLoaded[(path, systemTypeInstance)] = asset;
+            return asset;
+        }
+
+        /// <summary>The asset of the file at path (no extension) under the Resources folder, or null when there is none.</summary>
+        internal static Object LoadFile(string path, Type type)
+        {
+            if (Folder == null || string.IsNullOrEmpty(path)) return null;
+            string full = Path.Combine(Folder, path.Replace('\\', '/'));
+            string dir = Path.GetDirectoryName(full), name = Path.GetFileName(full);
+            if (!Directory.Exists(dir)) return null;
+            foreach (string file in Directory.GetFiles(dir, name + ".*"))
+            {
+                if (Path.GetFileNameWithoutExtension(file) != name || file.EndsWith(".meta")) continue;
+                Object asset = FromBytes(name, Path.GetExtension(file), File.ReadAllBytes(file), type);
+                if (asset != null) return asset;
+            }
+            return null;
+        }
+
+        /// <summary>Makes the asset of a file's bytes: a ScriptableObject of an .asset file, else a TextAsset; null when it is not of the type asked for.</summary>
+        internal static Object FromBytes(string name, string extension, byte[] bytes, Type type)
+        {
+            Object asset;
+            if (extension == ".asset")
+            {
+                Type soType = typeof(ScriptableObject).IsAssignableFrom(type) && type != typeof(ScriptableObject) ? type : ScriptTypeOf(name, bytes);
+                if (soType == null) return null;
+                asset = (Object)JsonSerializer.Deserialize(bytes, soType, JsonUtility.Options);
+            }
+            else
+                asset = new TextAsset(bytes);
+            if (asset == null || !type.IsInstanceOfType(asset)) return null;
+            asset.name = name;
+            return asset;
+        }
+
+        static Type ScriptTypeOf(string name, byte[] bytes)
+        {
+            using (JsonDocument doc = JsonDocument.Parse(bytes, new JsonDocumentOptions { AllowTrailingCommas = true, CommentHandling = JsonCommentHandling.Skip }))
+            {
+                if (doc.RootElement.ValueKind == JsonValueKind.Object && doc.RootElement.TryGetProperty("m_Script", out JsonElement script) && script.ValueKind == JsonValueKind.String)
+                    name = script.GetString();
+            }
+            foreach (System.Reflection.Assembly a in AppDomain.CurrentDomain.GetAssemblies())
+            {
+                Type t = a.GetType(name, false);
+                if (t != null && typeof(ScriptableObject).IsAssignableFrom(t)) return t;
+            }
+            return null;
+        }
+
+        /// <summary>A blank asset of the type asked for: a prefab (an object outside the scene) for a GameObject or a component, else a new instance.</summary>
+        static Object Placeholder(string path, Type type)
+        {
+            string name = Path.GetFileName(path);
+            if (type == typeof(Object) || type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
+            {
+                var prefab = new GameObject(name, true);
+                if (type == typeof(Object) || type == typeof(GameObject)) return prefab;
+                return type == typeof(Transform) ? prefab.transform : prefab.AddComponent(type);
+            }
+            if (type.IsAbstract) return null;
+            var blank = (Object)Activator.CreateInstance(type, true);
+            blank.name = name;
+            return blank;
+        }
+
+        public static void UnloadAsset(Object assetToUnload)
+        {
+            foreach (var pair in new List<KeyValuePair<(string, Type), Object>>(sLoaded))
+                if (ReferenceEquals(pair.Value, assetToUnload)) sLoaded.Remove(pair.Key);
+        }
+
+        public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation(); }
+    }
+}
