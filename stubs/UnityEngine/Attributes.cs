@@ -3,11 +3,9 @@ using System;
 
 namespace UnityEngine
 {
-    /// <summary>Marks a non-public field to be serialized (JsonUtility and asset files read and write it).</summary>
-    [AttributeUsage(AttributeTargets.Field)]
+    /// <summary>Marks a non-public field to be serialized (JsonUtility, asset files and Instantiate take it).</summary>
     public sealed class SerializeField : Attribute { }
 
-    [AttributeUsage(AttributeTargets.Field)]
     public sealed class HideInInspector : Attribute { }
 
     [AttributeUsage(AttributeTargets.Class)]

@@ -29,6 +29,22 @@ namespace UnityEngine
 
         public T GetComponentInParent<T>() { return transform.GetComponentInParent<T>(); }
 
+        public void SendMessage(string methodName) { mGameObject.SendMessage(methodName); }
+
+        public void SendMessage(string methodName, object value) { mGameObject.SendMessage(methodName, value); }
+
+        public void SendMessage(string methodName, SendMessageOptions options) { mGameObject.SendMessage(methodName, options); }
+
+        public void SendMessage(string methodName, object value, SendMessageOptions options) { mGameObject.SendMessage(methodName, value, options); }
+
+        public void BroadcastMessage(string methodName) { mGameObject.BroadcastMessage(methodName); }
+
+        public void BroadcastMessage(string methodName, object value) { mGameObject.BroadcastMessage(methodName, value); }
+
+        public void BroadcastMessage(string methodName, SendMessageOptions options) { mGameObject.BroadcastMessage(methodName, options); }
+
+        public void BroadcastMessage(string methodName, object value, SendMessageOptions options) { mGameObject.BroadcastMessage(methodName, value, options); }
+
         internal override void DestroyNow()
         {
             if (mDestroyed) return;

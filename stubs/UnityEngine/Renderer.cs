@@ -18,6 +18,24 @@ namespace UnityEngine
         }
 
         bool mOwnMaterial;
+
+        /// <summary>The box in the world around the vertices of the object's mesh (a point at its position when it has none).</summary>
+        public Bounds bounds
+        {
+            get
+            {
+                Mesh mesh = GetComponent<MeshFilter>()?.sharedMesh;
+                if (mesh == null || mesh.vertices.Length == 0) return new Bounds(transform.position, Vector3.zero);
+                Vector3 min = transform.TransformPoint(mesh.vertices[0]), max = min;
+                foreach (Vector3 v in mesh.vertices)
+                {
+                    Vector3 w = transform.TransformPoint(v);
+                    min = new Vector3(Mathf.Min(min.x, w.x), Mathf.Min(min.y, w.y), Mathf.Min(min.z, w.z));
+                    max = new Vector3(Mathf.Max(max.x, w.x), Mathf.Max(max.y, w.y), Mathf.Max(max.z, w.z));
+                }
+                return new Bounds((min + max) * 0.5f, max - min);
+            }
+        }
     }
 
     public class MeshRenderer : Renderer { }
