@@ -1,6 +1,6 @@
 using UnityEngine;
 
-using CocConfig.Common.Main;
+using Conf;
 
 public class MagicCard_Complete : MonoBehaviour
 {

@@ -1,4 +1,5 @@
 using UnityEngine;
+using Conf;
 
 public class MagicCard_Train : MonoBehaviour
 {

@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
+using Conf;
 
-using CocConfig.Common.Main;
 
 public class MagicTrainingInfoUI : MonoBehaviour
 {
