@@ -3,7 +3,6 @@
  */
 using UnityEngine;
 
-using Debugger = CustomGdb.Logger;
 using LuaInterface;
 using CSV;
 

@@ -2,7 +2,6 @@ namespace Conf
 {
     public partial class LangMappingKeys
     {
-        public static string GetString(string key) { return BaseConf<LangConfManager>.Instance.GetString(key); }
         public static string AM_ACHIEVEMENT10DES { get { return BaseConf<LangConfManager>.Instance.GetString("AM_ACHIEVEMENT10DES"); } }
         public static string AM_ACHIEVEMENT10NAME { get { return BaseConf<LangConfManager>.Instance.GetString("AM_ACHIEVEMENT10NAME"); } }
         public static string AM_ACHIEVEMENT11DES { get { return BaseConf<LangConfManager>.Instance.GetString("AM_ACHIEVEMENT11DES"); } }
