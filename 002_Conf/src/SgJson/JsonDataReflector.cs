@@ -5,7 +5,8 @@
  * field out of both directions, IgnoreNull treats its marker text as no value, IgnoreDefault leaves
  * a default value out of the upload. A key missing from the data, or a null value, leaves the
  * field as it was. Types with an implicit conversion from or to a number (CryptoIntVar,
- * CryptoFloatVar ...) are read and written as that number, enums as their number. A parser
+ * CryptoFloatVar ...) are read and written as that number, enums as their number; a string field
+ * given a JSON object or array keeps its JSON text. A parser
  * registered for a type builds every object of exactly that type. A value that cannot be
  * converted leaves its field untouched and is reported to the exception listeners.
  */
@@ -313,6 +314,16 @@ namespace SgJson
             }
             if (tp == typeof(string))
             {
+                if (value is Hashtable || value is ArrayList)
+                {
+                    // A column that holds JSON of its own, parsed later from its text.
+                    return RuntimeJSON.jsonEncode(value);
+                }
+                if (value is double && Math.Floor((double)value) == (double)value && Math.Abs((double)value) < 1e17)
+                {
+                    // Whole numbers (ids) keep all their digits.
+                    return ((long)(double)value).ToString(CultureInfo.InvariantCulture);
+                }
                 return Convert.ToString(value, CultureInfo.InvariantCulture);
             }
             if (tp.IsEnum)
