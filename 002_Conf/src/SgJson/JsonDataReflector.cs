@@ -8,7 +8,9 @@
  * CryptoFloatVar ...) are read and written as that number, enums as their number; a string field
  * given a JSON object or array keeps its JSON text. A parser
  * registered for a type builds every object of exactly that type. A value that cannot be
- * converted leaves its field untouched and is reported to the exception listeners.
+ * converted leaves its field untouched and is reported to the exception listeners. As in the CSV
+ * reader, an object whose Crucial field has no value is not built (null), and fields marked
+ * JointArray are not copied from object to object.
  */
 using System;
 using System.Collections;
@@ -197,6 +199,10 @@ namespace SgJson
             Type tgtTp = tgt.GetType();
             foreach (FieldInfo srcFld in src.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
             {
+                if (Attribute.IsDefined(srcFld, typeof(CSV.JointArrayAttribute)))
+                {
+                    continue;
+                }
                 FieldInfo tgtFld = tgtTp.GetField(srcFld.Name, BindingFlags.Public | BindingFlags.Instance);
                 if (tgtFld == null || tgtFld.IsInitOnly || !tgtFld.FieldType.IsAssignableFrom(srcFld.FieldType))
                 {
@@ -260,7 +266,11 @@ namespace SgJson
         #endregion
 
         #region reading
-        private void FillObject(object tgt, Hashtable hs)
+        /// <summary>
+        /// Sets the fields of tgt from hs; false when a field marked Crucial finds no value, in
+        /// which case the object is not to be used.
+        /// </summary>
+        private bool FillObject(object tgt, Hashtable hs)
         {
             foreach (FieldInfo fld in tgt.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
             {
@@ -269,13 +279,13 @@ namespace SgJson
                     continue;
                 }
                 string key = DownloadName(fld);
-                if (!hs.ContainsKey(key))
-                {
-                    continue;
-                }
-                object value = hs[key];
+                object value = hs.ContainsKey(key) ? hs[key] : null;
                 if (IsNull(fld, value))
                 {
+                    if (Attribute.IsDefined(fld, typeof(CSV.CrucialAttribute)))
+                    {
+                        return false;
+                    }
                     continue;
                 }
 
@@ -288,6 +298,7 @@ namespace SgJson
                     ReportException(tgt.GetType().Name + "." + fld.Name + ": " + e.Message, e);
                 }
             }
+            return true;
         }
 
         private object FromJson(Type tp, object value)
@@ -449,8 +460,7 @@ namespace SgJson
             }
 
             object obj = Activator.CreateInstance(tp, true);
-            FillObject(obj, hs);
-            return obj;
+            return FillObject(obj, hs) ? obj : null;
         }
 
         private static Type ItemType(Type tp)
