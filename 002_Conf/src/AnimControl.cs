@@ -101,7 +101,7 @@ public class AnimControl : MonoBehaviour
             return;
         }
 
-        float angle = Mathf.Atan2(dir.x, dir.z) * Mathf.Rad2Deg;
+        float angle = (float)System.Math.Atan2(dir.x, dir.z) * Mathf.Rad2Deg;
         if (angle < 0)
         {
             angle += 360f;

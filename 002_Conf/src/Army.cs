@@ -327,7 +327,7 @@ public abstract class Army : WOEAvatar
                         //被敵方成員攻擊, 並鎖定目標不是防禦建築
                         if (!enemyArmy.friend
                             && mTarget is WOEBuilding
-                            && mAttackComponent.favoriteTarget == FavoriteTarget.FAVORITE_NULL)
+                            && mAttackComponent.favoriteTarget == FavoriteTarget.FTT_Any)
                         {
                             smanager.TellArmyToAttackEnemy(this.transform.position);
                         }

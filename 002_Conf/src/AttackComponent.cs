@@ -165,7 +165,7 @@ public class AttackComponent : MonoBehaviour
         set { mImmunityID = value; }
     }
 
-    public void Init(WOEObject owner, AttackType type, Transform attackTrans)
+    public void Init(WOEObject owner, AttackType type, Transform attackTrans = null)
     {
         mOwner = owner;
         mAttackType = type;

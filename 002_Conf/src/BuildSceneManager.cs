@@ -1578,7 +1578,7 @@ public class BuildSceneManager : LowLimitSceneManager
         WOEBuilding building3 = MapManager.instance.arrayMap[part3.x, part3.y];
         WOEBuilding building4 = MapManager.instance.arrayMap[part4.x, part4.y];
 
-        if (direct == Direct.DIRECT_None)
+        if (direct == Direct.None)
         {
             if (building2 != null && building2.objectID == objectID && building1 == null)
             {

@@ -453,7 +453,7 @@ public class BuildUI : MonoBehaviour {
 			barracksObjList.Add(ii as Barracks);
 		}
 		for (int index = barracksObjList.Count - 1; index >= 0; --index) {
-			if (barracksObjList[index].BuildingData.buildingState == (int)WOEBuilding.BuildingState.Updating) {
+			if (barracksObjList[index].BuildingData.buildingState == (int)WOEStateID.STATE_Upgrade) {
 				barracksObjList.RemoveAt(index);
 			}
 		}

@@ -1025,7 +1025,7 @@ public class BuildingInfoUI : CocUIBase
                 if (item.enable <= 0)
                     continue;
                 var conf = Conf.BaseConf<Conf.AvatarConfManager>.Instance.GetConf(item.m_Id);
-                if ((building is Barracks && conf.barrackType == WOEBarrackType.Brush)
+                if ((building is Barracks && conf.barrackType == WOEBarrackType.Normal)
                     || (building is DarkOilFactory && conf.barrackType == WOEBarrackType.BlackIron))
                 {
                     if (nextLevel == conf.barrackLevel)

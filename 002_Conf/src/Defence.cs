@@ -130,7 +130,7 @@ public class Defence : WOEBuilding
     }
 
     // 攻击间隔即塔的攻击动画周期
-    protected void CalculateAttackCoolDownTime()
+    public void CalculateAttackCoolDownTime()
     {
         TowerAnim towerAnim = mAnim as TowerAnim;
         if (towerAnim != null)

@@ -73,6 +73,9 @@ public enum WOEMessageID
     MSG_ShockBack = 7,
     MSG_ReplayChangedTarget = 8,
     MSG_ReplayDestroy = 9,
+    // names of the enter message used by the state machines
+    MSG_ENTER_STATE = MSG_RESERVED_Enter,
+    MSG_UpdateState = MSG_RESERVED_Enter,
 }
 
 public enum WOEPurchaseType
@@ -126,6 +129,10 @@ public enum WOEStateID
     STATE_ReplayChangedTarget = 11,
     STATE_ReplayDestroy = 12,
     STATE_FROZE = 13,
+    // names of the global state used by the state machines
+    STATE_NULL = STATE_Gobal,
+    STATE_None = STATE_Gobal,
+    STATE_Init = STATE_Gobal,
 }
 
 public enum WallDirect

@@ -98,7 +98,7 @@ public abstract class HighLimitSceneManger : SceneManager
                 MessageRouter.instance.SendMessage(WOEMessageID.MSG_RESERVED_Enter, obj.uID, obj.uID);
             }
         }
-        else if (obj.objectID > WOEObjectID.HID_Boss && obj.objectID < WOEObjectID.HID_END)
+        else if (obj.objectID > WOEObjectID.HID_Begin && obj.objectID < WOEObjectID.HID_End)
         {
             Hero hero = obj as Hero;
             if (null != hero)
@@ -137,9 +137,9 @@ public abstract class HighLimitSceneManger : SceneManager
 
             }
         }
-        else if (obj.objectID >= WOEObjectID.BID_ArcherTower && obj.objectID <= WOEObjectID.BID_ShieldTower ||
+        else if (obj.objectID >= WOEObjectID.BID_ArcherTower && obj.objectID <= WOEObjectID.BID_AntiAirTower ||
             obj.objectID == WOEObjectID.BID_HellTower || obj.objectID == WOEObjectID.BID_GuardianEagle || obj.objectID == WOEObjectID.BID_SlimeTower ||
-            obj.objectID > WOEObjectID.BID_HID_Placeholder && obj.objectID < WOEObjectID.BID_HID_END)
+            obj.objectID > WOEObjectID.TID_Begin && obj.objectID < WOEObjectID.TID_End)
         {
             WOEStateMachine stateMachine = obj.gameObject.AddComponent<DefenceStateMachine>();
             obj.SetStateMachine(stateMachine);
@@ -247,7 +247,7 @@ public abstract class HighLimitSceneManger : SceneManager
             int rate = (int)Conf.BaseConf<Conf.BuildingConfManager>.Instance.GetData(obj.objectID).destoryRate;
             mDestroyedRate += rate;
 
-            if (obj.objectID == WOEObjectID.BID_Headquarter)
+            if (obj.objectID == WOEObjectID.BID_TownCenter)
             {
                 UpdateAchievementState();
                 mBattleStar++;

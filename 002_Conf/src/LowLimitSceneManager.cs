@@ -18,7 +18,7 @@ public abstract class LowLimitSceneManager : SceneManager
             WOEStateMachine stateMachine = obj.gameObject.AddComponent<NPCStateMachine>();
             obj.SetStateMachine(stateMachine);
         }
-        else if ((obj.objectID >= WOEObjectID.AID_Knight && obj.objectID < WOEObjectID.AID_Knight + PlayerData.SoliderTypeCount) || (obj.objectID > WOEObjectID.HERO_Zombie && obj.objectID < WOEObjectID.ID_None))
+        else if ((obj.objectID >= WOEObjectID.AID_Footman && obj.objectID < WOEObjectID.AID_Footman + PlayerData.SoliderTypeCount) || (obj.objectID > WOEObjectID.HID_Begin && obj.objectID < WOEObjectID.HID_End))
         {		//增加英雄
             WOEStateMachine stateMaachine = obj.gameObject.AddComponent<ArmyStateMachine_BuildMode>();
             obj.SetStateMachine(stateMaachine);

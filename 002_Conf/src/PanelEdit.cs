@@ -130,7 +130,7 @@ public class PanelEdit : MonoBehaviour
         {
             attack.text = (data as Defence).attackComponent.damage.ToString();
             range.text = ((data as Defence)).attackComponent.range.ToString();
-            if ((data as Defence).attackComponent.damageType == DamageType.DamageType_Single)
+            if ((data as Defence).attackComponent.damageType == DamageType.DAMAGE_Single)
             {
                 attackType.text = "Single";
             }

@@ -69,7 +69,7 @@ public class ReplaySceneManager : HighLimitSceneManger
     {
         foreach (WOEObject army in RealEnemyArmyDict.Values)
         {
-            if (WOEObjectID.HERO_Zombie < army.objectID && WOEObjectID.ID_None > army.objectID)
+            if (WOEObjectID.HID_Begin < army.objectID && WOEObjectID.HID_End > army.objectID)
             {
                 army.gameObject.SetActive(false);
             }

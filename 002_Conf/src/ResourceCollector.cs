@@ -145,7 +145,7 @@ public class ResourceCollector : WOEBuilding
         }
         SetCapacity(capacity - collected);
 
-        Sns.InstructionManager.Instance.AddCollectInst((int)mLevel, objectID, uID, mCollectResource, collected);
+        Gof.Singleton<Sns.InstructionManager>.Instance.AddCollectInst((int)mLevel, objectID, uID, mCollectResource, collected);
 
         ResourceCount count = gameObject.AddComponent<ResourceCount>();
         count.Init(mUIYOffset, mCollectResource, collected, transform.position);

@@ -525,7 +525,7 @@ public abstract class SceneManager : MonoBehaviour
         return armyList;
     }
 
-	public WOEObject GetObjectFromID(int uid, bool isNpc)
+	public WOEObject GetObjectFromID(int uid, bool isNpc = false)
     {
         WOEObject obj = null;
 		if(!IsRealReplay)

@@ -1541,7 +1541,7 @@ public class WOEBuilding : WOEObject
     public bool CanAccelerate
     {
         get {
-            if (mAccType == Conf.ProType.PT_None)
+            if (mAccType == Conf.ProType.None)
                 return false;
             Conf.CostConf conf = Conf.BaseConf<Conf.ProductiveConfManager>.Instance.GetAccCostConfig(mAccType, level);
             if (conf == null)
@@ -1556,7 +1556,7 @@ public class WOEBuilding : WOEObject
     // 建筑获得加速道具或状态进入视野
     public virtual void SetAccelerateData(Conf.AccelerateData data)
     {
-        if (mAccType == Conf.ProType.PT_None)
+        if (mAccType == Conf.ProType.None)
             return;
 
         mAccData = data;

@@ -171,6 +171,10 @@ public abstract class WOEObject : MonoBehaviour
     }
     public abstract void Init(ObjectData data);
     public abstract Vector3 GetAttackPosition(WOEObject obj, MapPos startPos);
+    public Vector3 GetAttackPosition(WOEObject obj)
+    {
+        return GetAttackPosition(obj, MapPos.Null);
+    }
 	public virtual void Init(ObjectData data, PlayerData roleData)
 	{
         this.Init(data);

@@ -179,7 +179,7 @@ public class WOEUtility : MonoBehaviour {
 	}
 	
 	public static bool IsFavoriteType(FavoriteTarget ft, WOEObjectID objectID) {
-		if (ft == FavoriteTarget.FTT_None)
+		if (ft == FavoriteTarget.FTT_Any)
 			return false;
 		
 		switch(objectID) {
@@ -235,7 +235,7 @@ public class WOEUtility : MonoBehaviour {
 	}
 
 	public static bool IsLetterDecoration(WOEObjectID objectID) {
-		return objectID >= WOEObjectID.DID_Latter_D && objectID <= WOEObjectID.DID_Latter_Q;
+		return objectID >= WOEObjectID.DID_CopperLetterA && objectID <= WOEObjectID.DID_CopperLetterZ;
 	}
 
     public static BuildingData GetBuildingData(WOEObjectID objectID)
@@ -993,7 +993,7 @@ public class WOEUtility : MonoBehaviour {
     public static Resource ConvertPurchaseTypeToRes(WOEPurchaseType purchaseType) 
     {
         Resource res = Resource.RESOURCE_Gold;
-        if (purchaseType == WOEPurchaseType.Diamond)
+        if (purchaseType == WOEPurchaseType.Gem)
         {
             res = Resource.RESOURCE_Diamond;
         }

@@ -76,7 +76,7 @@ namespace CocUI
 				if (mNeedBarrackLv > 0)
 				{	
 					// 需要升级相应军营等级
-					string id = (armyRef.armyCfg.barrackType == WOEObjectID.BID_Finery)
+					string id = (armyRef.armyCfg.barrackType == WOEBarrackType.Normal)
 								? Conf.LangMappingKeys.ITT_LEVELLIMIT : Conf.LangMappingKeys.ITT_DARK_LEVELLIMIT;
 
 					string str = string.Format(id, mNeedBarrackLv);
