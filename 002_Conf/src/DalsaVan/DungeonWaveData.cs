@@ -1,8 +1,10 @@
+/*
+ * One wave of a dungeon's defenders: the soldiers it sends and the star it belongs to.
+ */
 using System.Collections.Generic;
 
 namespace DalsaVan
 {
-    // 地下城城堡的一波敌军：打完这一波得到 star 颗星
     public class DungeonWaveData
     {
         public int star;
