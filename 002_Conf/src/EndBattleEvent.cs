@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using Debugger = Gdebug.Debugger;
 using System;
 using System.Collections;
 

@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using Debugger = Gdebug.Debugger;
 
 //disable warning about variables assigned but never used
 #pragma warning disable 0219

@@ -1,7 +1,6 @@
 using Conf;
 using System.Collections.Generic;
 using UnityEngine;
-using Utils;
 using WoePet;
 using DalsaVan;
 using Gof;

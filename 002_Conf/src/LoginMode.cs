@@ -1,7 +1,5 @@
 using UnityEngine;
-using Utils;
 using System;
-using Debugger = Utils.Debugger;
 using Object = UnityEngine.Object;
 
 //----------------------------------------------------------------------------

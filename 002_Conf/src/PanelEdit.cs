@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Utils;
 public class PanelEdit : MonoBehaviour
 {
     public UIInput iptMapName;
