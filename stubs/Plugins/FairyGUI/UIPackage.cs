@@ -3,13 +3,11 @@ namespace FairyGUI
 {
     public class UIPackage
     {
-        public string name;
-
         /// <summary>Notes the package by its asset path; its screens are not loaded.</summary>
         public static UIPackage AddPackage(string assetPath)
         {
             UnityEngine.Debug.Log("FairyGUI package " + assetPath + " is not loaded.");
-            return new UIPackage { name = assetPath };
+            return new UIPackage();
         }
 
         /// <summary>The URL of a package's item: null, as no item is loaded.</summary>

@@ -3,15 +3,6 @@ using UnityEngine;
 
 public class IgnoreTimeScale : MonoBehaviour
 {
-    float mRealTimeDelta;
-
     /// <summary>The time of the last frame, not scaled by Time.timeScale.</summary>
-    public float realTimeDelta { get { return mRealTimeDelta; } }
-
-    /// <summary>Reads the frame's unscaled time; call once a frame.</summary>
-    protected float UpdateRealTimeDelta()
-    {
-        mRealTimeDelta = Time.unscaledDeltaTime;
-        return mRealTimeDelta;
-    }
+    protected float UpdateRealTimeDelta() { return Time.unscaledDeltaTime; }
 }

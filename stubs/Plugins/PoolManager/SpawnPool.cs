@@ -11,7 +11,7 @@ namespace PathologicalGames
         readonly List<PrefabPool> mPrefabPools = new List<PrefabPool>();
 
         /// <summary>The node the pool's instances are put under.</summary>
-        public Transform group { get { return transform; } }
+        internal Transform group { get { return transform; } }
 
         void Awake()
         {

@@ -50,7 +50,7 @@ public class tk2dSpriteAnimator : MonoBehaviour
         if (playAutomatically) Play(DefaultClip);
     }
 
-    public tk2dSpriteAnimationClip GetClipById(int id)
+    tk2dSpriteAnimationClip GetClipById(int id)
     {
         if (Library == null || id < 0 || id >= Library.clips.Length) return null;
         return Library.clips[id];
