@@ -93,7 +93,7 @@ namespace LuaFramework {
                 LoadBuiltAtlases();
                 break;
             case LuaSk.Done:
-                SceneManager.LoadScene("VersionCheck");
+                UnityEngine.SceneManagement.SceneManager.LoadScene("VersionCheck");
                 mState = LuaSk.None;
                 break;
             }
@@ -302,7 +302,7 @@ namespace LuaFramework {
         }
         
         public void OnGoClick() {
-            SceneManager.LoadScene("VersionCheck");
+            UnityEngine.SceneManagement.SceneManager.LoadScene("VersionCheck");
         }
         
         private void InitFairyGUI() {
