@@ -21,7 +21,7 @@ public class Facade {
         m_controller = Controller.Instance;
     }
 
-    public virtual void RegisterCommand(string commandName, Type commandType) {
+    public void RegisterCommand(string commandName, Type commandType) {
         m_controller.RegisterCommand(commandName, commandType);
     }
 
