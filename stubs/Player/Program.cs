@@ -1,5 +1,6 @@
 // Stand-in for the Unity player: the host program that loads the game's scenes and runs Unity's frame loop.
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
 using System.Reflection;
@@ -46,6 +47,28 @@ namespace Player
             return 0;
         }
 
+        /// <summary>Gives each public or [SerializeField] field of a GameObject or Component type (or an array of one) that is null a blank object of that type, as Unity hands a scene's objects to its classes.</summary>
+        static void Placeholders(Component owner)
+        {
+            for (Type t = owner.GetType(); t != null && t != typeof(MonoBehaviour); t = t.BaseType)
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    if (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null || f.GetValue(owner) != null) continue;
+                    Type element = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType;
+                    if (element != typeof(GameObject) && !typeof(Component).IsAssignableFrom(element) || element.IsAbstract) continue;
+                    var go = new GameObject(f.Name);
+                    go.transform.SetParent(owner.transform);
+                    object blank = element == typeof(GameObject) ? go : element == typeof(Transform) ? go.transform : (object)go.AddComponent(element);
+                    if (f.FieldType.IsArray)
+                    {
+                        Array one = Array.CreateInstance(element, 1);
+                        one.SetValue(blank, 0);
+                        blank = one;
+                    }
+                    f.SetValue(owner, blank);
+                }
+        }
+
         /// <summary>Loads a scene by name or "#index": destroys the current scene's objects but those kept by DontDestroyOnLoad, then creates the scene's roots. Returns why it could not, or null.</summary>
         public static string Load(string scene)
         {
@@ -61,11 +84,15 @@ namespace Player
             Application.loadedLevelName = entry.Key;
             Application.loadedLevel = index;
             Console.WriteLine("Loading scene " + entry.Key);
+            var created = new List<GameObject>();
             foreach (var (root, types) in roots)
             {
                 var go = new GameObject(root.name);
-                foreach (var (name, type) in types) go.AddComponent(type);
+                go.SetActive(false);
+                foreach (var (name, type) in types) Placeholders(go.AddComponent(type));
+                created.Add(go);
             }
+            foreach (GameObject go in created) go.SetActive(true);
             Engine.LevelWasLoaded(index);
             return null;
         }

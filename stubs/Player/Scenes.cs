@@ -14,10 +14,21 @@ namespace Player
             public Root(string name, params string[] classes) { this.name = name; this.classes = classes; }
         }
 
+        static KeyValuePair<string, Root[]> Scene(string name, params Root[] roots) { return new KeyValuePair<string, Root[]>(name, roots); }
+
         /// <summary>The scenes in build order; index 0 is the boot scene.</summary>
         public static readonly List<KeyValuePair<string, Root[]>> All = new List<KeyValuePair<string, Root[]>>
         {
-            new KeyValuePair<string, Root[]>("Gateway", new[] { new Root("LuaGateway", "LuaFramework.LuaGateway") }),
+            Scene("Gateway", new Root("LuaGateway", "LuaFramework.LuaGateway")),
+            Scene("VersionCheck", new Root("VersionCheckEx", "VersionCheckEx")),
+            Scene("Start", new Root("GlobalObject", "DalteRen", "SocketMessageCenter", "GuildManager"), new Root("Log", "UILabel")),
+            Scene("Login", new Root("LoginModeEx", "LoginModeEx")),
+            Scene("2dtest", new Root("CocGameManager", "CocGameManager"), new Root("SnsGameManager", "SnsGameManager"), new Root("WOECamera", "WOECamera"),
+                new Root("SceneManager", "BuildSceneManager", "BattleSceneManager", "PVPSceneManager", "ReplaySceneManager", "CustomMapSceneManager", "FriendSceneManager", "WonderSceneManager")),
+            Scene("GfanStart", new Root("GlobalObject", "DalteRen", "GfanProxy", "SocketMessageCenter", "GuildManager"), new Root("Log", "UILabel")),
+            Scene("AnimTest", new Root("AnimationTest", "AnimationTest")),
+            Scene("ItemFactory", new Root("UIItemFactoryTest", "UIItemFactoryTest")),
+            Scene("ForgeEditor", new Root("UIStrengthenViewTest", "UIStrengthenViewTest")),
         };
     }
 }
