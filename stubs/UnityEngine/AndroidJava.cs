@@ -7,7 +7,7 @@ namespace UnityEngine
 
     public class AndroidJavaObject : IDisposable
     {
-        public AndroidJavaObject(string className, params object[] args) { }
+        internal AndroidJavaObject(string className) { }
 
         public void Call(string methodName, params object[] args) { }
 

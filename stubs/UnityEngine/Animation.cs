@@ -6,7 +6,7 @@ namespace UnityEngine
 {
     public class AnimationClip : Object
     {
-        public float length;
+        internal float length;
         public WrapMode wrapMode;
     }
 
@@ -17,9 +17,7 @@ namespace UnityEngine
 
         internal AnimationState(AnimationClip clip) { this.clip = clip; }
 
-        public AnimationClip clip { get; }
-
-        public string name { get { return clip.name; } }
+        internal AnimationClip clip { get; }
 
         public float speed { get; set; } = 1f;
 
@@ -36,14 +34,12 @@ namespace UnityEngine
         {
             get
             {
-                if (!mPlaying) return false;
-                WrapMode w = clip.wrapMode;
-                return w == WrapMode.Loop || w == WrapMode.PingPong || w == WrapMode.ClampForever || time < length;
+                return mPlaying && (clip.wrapMode == WrapMode.ClampForever || time < length);
             }
         }
     }
 
-    public class Animation : Behaviour, IEnumerable<AnimationState>
+    public class Animation : Behaviour
     {
         public bool playAutomatically = true;
         public AnimationClip clip;
@@ -92,10 +88,6 @@ namespace UnityEngine
         {
             foreach (AnimationState s in mStates.Values) s.mStartedAt = Time.time;
         }
-
-        public IEnumerator<AnimationState> GetEnumerator() { return mStates.Values.GetEnumerator(); }
-
-        System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator() { return GetEnumerator(); }
     }
 
     public class Animator : Behaviour
@@ -109,10 +101,6 @@ namespace UnityEngine
 
         public void Play(string stateName) { playing = stateName; }
 
-        public void Play(string stateName, int layer) { playing = stateName; }
-
-        public void Play(string stateName, int layer, float normalizedTime) { playing = stateName; }
-
         public void Stop() { playing = null; }
 
         public void Rebind() { playing = null; mIntegers.Clear(); }
@@ -123,9 +111,6 @@ namespace UnityEngine
     public enum WrapMode
     {
         Default = 0,
-        Once = 1,
-        Loop = 2,
-        PingPong = 4,
         ClampForever = 8
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: AnimationCurve and Keyframe, a curve of keys evaluated by Hermite interpolation.
+// Stand-in for the Unity engine: AnimationCurve and Keyframe, a curve of keys evaluated by Hermite interpolation with flat tangents.
 using System;
 
 namespace UnityEngine
@@ -7,15 +7,8 @@ namespace UnityEngine
     {
         public float time;
         public float value;
-        public float inTangent;
-        public float outTangent;
 
-        public Keyframe(float time, float value) { this.time = time; this.value = value; inTangent = 0f; outTangent = 0f; }
-
-        public Keyframe(float time, float value, float inTangent, float outTangent)
-        {
-            this.time = time; this.value = value; this.inTangent = inTangent; this.outTangent = outTangent;
-        }
+        public Keyframe(float time, float value) { this.time = time; this.value = value; }
     }
 
     [Serializable]
@@ -25,7 +18,7 @@ namespace UnityEngine
 
         public AnimationCurve(params Keyframe[] keys) { this.keys = keys; }
 
-        public AnimationCurve() : this(new Keyframe[0]) { }
+        AnimationCurve() : this(new Keyframe[0]) { }
 
         public Keyframe[] keys
         {
@@ -37,7 +30,7 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>The curve's value at time; before the first key and after the last one it holds that key's value.</summary>
+        /// <summary>The curve's value at time, eased between the keys (their tangents are flat); before the first key and after the last one it holds that key's value.</summary>
         public float Evaluate(float time)
         {
             if (mKeys.Length == 0) return 0f;
@@ -49,9 +42,8 @@ namespace UnityEngine
             Keyframe a = mKeys[i - 1], b = mKeys[i];
             float dt = b.time - a.time;
             if (dt <= 0f) return b.value;
-            float t = (time - a.time) / dt, t2 = t * t, t3 = t2 * t;
-            return (2f * t3 - 3f * t2 + 1f) * a.value + (t3 - 2f * t2 + t) * dt * a.outTangent
-                + (-2f * t3 + 3f * t2) * b.value + (t3 - t2) * dt * b.inTangent;
+            float t = (time - a.time) / dt, h = t * t * (3f - 2f * t);
+            return a.value + (b.value - a.value) * h;
         }
     }
 }

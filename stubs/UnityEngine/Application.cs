@@ -39,8 +39,6 @@ namespace UnityEngine
 
         public static string persistentDataPath { get { return Folder("persistent"); } }
 
-        public static string temporaryCachePath { get { return Folder("cache"); } }
-
         public static string streamingAssetsPath { get { return Folder("StreamingAssets"); } }
 
         public static string dataPath { get { return Folder("Data"); } }
@@ -78,7 +76,5 @@ namespace UnityEngine.SceneManagement
     public static class SceneManager
     {
         public static void LoadScene(string sceneName) { Engine.RequestScene(sceneName); }
-
-        public static void LoadScene(int sceneBuildIndex) { Engine.RequestScene("#" + sceneBuildIndex); }
     }
 }

@@ -3,6 +3,5 @@ namespace UnityEngine
 {
     public class AsyncOperation : YieldInstruction
     {
-        public bool isDone { get { return true; } }
     }
 }

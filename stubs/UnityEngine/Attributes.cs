@@ -17,9 +17,7 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Class)]
     public sealed class AddComponentMenu : Attribute
     {
-        public AddComponentMenu(string menuName) { componentMenu = menuName; }
-
-        public string componentMenu { get; }
+        public AddComponentMenu(string menuName) { }
     }
 
     /// <summary>AddComponent adds the required component first when the object lacks it.</summary>
@@ -28,6 +26,6 @@ namespace UnityEngine
     {
         public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
 
-        public Type m_Type0;
+        internal readonly Type m_Type0;
     }
 }

@@ -27,7 +27,7 @@ namespace UnityEngine
             get
             {
                 var list = new List<Camera>();
-                foreach (Camera c in FindObjectsOfType<Camera>()) if (c.enabled) list.Add(c);
+                foreach (Camera c in FindObjectsOfType(typeof(Camera))) if (c.enabled) list.Add(c);
                 return list.ToArray();
             }
         }

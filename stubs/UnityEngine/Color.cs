@@ -16,6 +16,8 @@ namespace UnityEngine
 
         public static Color green { get { return new Color(0f, 1f, 0f, 1f); } }
 
+        public static Color blue { get { return new Color(0f, 0f, 1f, 1f); } }
+
         public static Color white { get { return new Color(1f, 1f, 1f, 1f); } }
 
         public static Color black { get { return new Color(0f, 0f, 0f, 1f); } }
@@ -26,17 +28,7 @@ namespace UnityEngine
 
         public static Color cyan { get { return new Color(0f, 1f, 1f, 1f); } }
 
-        public static Color operator *(Color c, float d) { return new Color(c.r * d, c.g * d, c.b * d, c.a * d); }
-
-        public static Color operator *(Color a, Color b) { return new Color(a.r * b.r, a.g * b.g, a.b * b.b, a.a * b.a); }
-
-        public static bool operator ==(Color a, Color b) { return a.r == b.r && a.g == b.g && a.b == b.b && a.a == b.a; }
-
-        public static bool operator !=(Color a, Color b) { return !(a == b); }
-
-        public static implicit operator Color(Color32 c) { return new Color(c.r / 255f, c.g / 255f, c.b / 255f, c.a / 255f); }
-
-        public override bool Equals(object other) { return other is Color c && this == c; }
+        public override bool Equals(object other) { return other is Color c && r == c.r && g == c.g && b == c.b && a == c.a; }
 
         public override int GetHashCode() { return r.GetHashCode() ^ (g.GetHashCode() << 2) ^ (b.GetHashCode() >> 2) ^ (a.GetHashCode() >> 1); }
 

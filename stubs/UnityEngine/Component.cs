@@ -11,13 +11,9 @@ namespace UnityEngine
 
         public Transform transform { get { return mGameObject?.transform; } }
 
-        public string tag { get { return mGameObject.tag; } set { mGameObject.tag = value; } }
-
         public T GetComponent<T>() { return mGameObject.GetComponent<T>(); }
 
         public Component GetComponent(Type type) { return mGameObject.GetComponent(type); }
-
-        public Component GetComponent(string type) { return mGameObject.GetComponent(type); }
 
         public T[] GetComponents<T>() { return mGameObject.GetComponents<T>(); }
 
@@ -36,14 +32,6 @@ namespace UnityEngine
         public void SendMessage(string methodName, SendMessageOptions options) { mGameObject.SendMessage(methodName, options); }
 
         public void SendMessage(string methodName, object value, SendMessageOptions options) { mGameObject.SendMessage(methodName, value, options); }
-
-        public void BroadcastMessage(string methodName) { mGameObject.BroadcastMessage(methodName); }
-
-        public void BroadcastMessage(string methodName, object value) { mGameObject.BroadcastMessage(methodName, value); }
-
-        public void BroadcastMessage(string methodName, SendMessageOptions options) { mGameObject.BroadcastMessage(methodName, options); }
-
-        public void BroadcastMessage(string methodName, object value, SendMessageOptions options) { mGameObject.BroadcastMessage(methodName, value, options); }
 
         internal override void DestroyNow()
         {

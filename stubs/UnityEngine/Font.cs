@@ -24,20 +24,13 @@ namespace UnityEngine
 
     public struct CharacterInfo
     {
-        public int index;
         public Rect uv;
-        public Rect vert;
-        public float width;
-        public int size;
-        public FontStyle style;
         public bool flipped;
     }
 
     public enum FontStyle
     {
         Normal,
-        Bold,
-        Italic,
-        BoldAndItalic
+        Bold
     }
 }

@@ -48,7 +48,6 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None = 0,
         Escape = 27,
         A = 97,
         B = 98,

@@ -67,13 +67,7 @@ namespace UnityEngine
 
         public static string ToJson(object obj) { return obj == null ? string.Empty : JsonSerializer.Serialize(obj, obj.GetType(), Options); }
 
-        public static T FromJson<T>(string json) { return (T)FromJson(json, typeof(T)); }
-
-        public static object FromJson(string json, Type type)
-        {
-            if (string.IsNullOrEmpty(json)) return null;
-            return JsonSerializer.Deserialize(json, type, Options);
-        }
+        public static T FromJson<T>(string json) { return string.IsNullOrEmpty(json) ? default(T) : JsonSerializer.Deserialize<T>(json, Options); }
 
         /// <summary>An engine object in JSON: its Resources path as a string, loaded on reading.</summary>
         sealed class AssetReferenceConverter : JsonConverterFactory

@@ -9,7 +9,7 @@ namespace UnityEngine
 
         public const float Epsilon = float.Epsilon;
 
-        public const float Deg2Rad = PI / 180f;
+        internal const float Deg2Rad = PI / 180f;
 
         public const float Rad2Deg = 180f / PI;
 
@@ -36,6 +36,8 @@ namespace UnityEngine
         public static float Pow(float f, float p) { return (float)Math.Pow(f, p); }
 
         public static float Sin(float f) { return (float)Math.Sin(f); }
+
+        public static float Atan2(float y, float x) { return (float)Math.Atan2(y, x); }
 
         public static float Log10(float f) { return (float)Math.Log10(f); }
 

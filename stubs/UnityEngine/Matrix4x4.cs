@@ -3,23 +3,20 @@ namespace UnityEngine
 {
     public struct Matrix4x4
     {
-        public float m00, m01, m02, m03;
-        public float m10, m11, m12, m13;
-        public float m20, m21, m22, m23;
-        public float m30, m31, m32, m33;
-
-        public static Matrix4x4 identity { get { return new Matrix4x4 { m00 = 1f, m11 = 1f, m22 = 1f, m33 = 1f }; } }
+        public float m00, m11, m22;
+        internal float m01, m02, m03;
+        internal float m10, m12, m13;
+        internal float m20, m21, m23;
 
         /// <summary>Translation, rotation and scale, applied scale first.</summary>
-        public static Matrix4x4 TRS(Vector3 pos, Quaternion q, Vector3 s)
+        internal static Matrix4x4 TRS(Vector3 pos, Quaternion q, Vector3 s)
         {
             Vector3 r = q * new Vector3(s.x, 0f, 0f), u = q * new Vector3(0f, s.y, 0f), f = q * new Vector3(0f, 0f, s.z);
             return new Matrix4x4
             {
                 m00 = r.x, m01 = u.x, m02 = f.x, m03 = pos.x,
                 m10 = r.y, m11 = u.y, m12 = f.y, m13 = pos.y,
-                m20 = r.z, m21 = u.z, m22 = f.z, m23 = pos.z,
-                m33 = 1f
+                m20 = r.z, m21 = u.z, m22 = f.z, m23 = pos.z
             };
         }
 
@@ -31,12 +28,12 @@ namespace UnityEngine
                 m20 * p.x + m21 * p.y + m22 * p.z + m23);
         }
 
-        public Vector3 MultiplyVector(Vector3 v)
+        internal Vector3 MultiplyVector(Vector3 v)
         {
             return new Vector3(m00 * v.x + m01 * v.y + m02 * v.z, m10 * v.x + m11 * v.y + m12 * v.z, m20 * v.x + m21 * v.y + m22 * v.z);
         }
 
-        public static Matrix4x4 operator *(Matrix4x4 a, Matrix4x4 b)
+        internal static Matrix4x4 Multiply(Matrix4x4 a, Matrix4x4 b)
         {
             return new Matrix4x4
             {
@@ -51,13 +48,12 @@ namespace UnityEngine
                 m20 = a.m20 * b.m00 + a.m21 * b.m10 + a.m22 * b.m20,
                 m21 = a.m20 * b.m01 + a.m21 * b.m11 + a.m22 * b.m21,
                 m22 = a.m20 * b.m02 + a.m21 * b.m12 + a.m22 * b.m22,
-                m23 = a.m20 * b.m03 + a.m21 * b.m13 + a.m22 * b.m23 + a.m23,
-                m33 = 1f
+                m23 = a.m20 * b.m03 + a.m21 * b.m13 + a.m22 * b.m23 + a.m23
             };
         }
 
         /// <summary>The inverse of an affine matrix (its 3x3 part inverted, the translation undone).</summary>
-        public Matrix4x4 inverse
+        internal Matrix4x4 inverse
         {
             get
             {
@@ -68,8 +64,7 @@ namespace UnityEngine
                 {
                     m00 = (m11 * m22 - m12 * m21) * d, m01 = (m02 * m21 - m01 * m22) * d, m02 = (m01 * m12 - m02 * m11) * d,
                     m10 = (m12 * m20 - m10 * m22) * d, m11 = (m00 * m22 - m02 * m20) * d, m12 = (m02 * m10 - m00 * m12) * d,
-                    m20 = (m10 * m21 - m11 * m20) * d, m21 = (m01 * m20 - m00 * m21) * d, m22 = (m00 * m11 - m01 * m10) * d,
-                    m33 = 1f
+                    m20 = (m10 * m21 - m11 * m20) * d, m21 = (m01 * m20 - m00 * m21) * d, m22 = (m00 * m11 - m01 * m10) * d
                 };
                 Vector3 t = i.MultiplyVector(new Vector3(m03, m13, m23));
                 i.m03 = -t.x; i.m13 = -t.y; i.m23 = -t.z;

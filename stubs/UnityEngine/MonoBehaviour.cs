@@ -12,8 +12,6 @@ namespace UnityEngine
         [NonSerialized] internal readonly List<Coroutine> mCoroutines = new List<Coroutine>();
         [NonSerialized] internal readonly List<Engine.Invocation> mInvokes = new List<Engine.Invocation>();
 
-        public bool useGUILayout { get; set; } = true;
-
         public Coroutine StartCoroutine(IEnumerator routine)
         {
             var co = new Coroutine(this, routine);
@@ -22,27 +20,15 @@ namespace UnityEngine
             return co;
         }
 
-        public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
-
-        public Coroutine StartCoroutine(string methodName, object value)
+        public Coroutine StartCoroutine(string methodName)
         {
             MethodInfo m = Engine.FindMethod(GetType(), methodName);
-            var routine = (IEnumerator)m.Invoke(this, m.GetParameters().Length == 0 ? null : new[] { value });
-            Coroutine co = StartCoroutine(routine);
-            co.mMethodName = methodName;
-            return co;
+            return StartCoroutine((IEnumerator)m.Invoke(this, m.GetParameters().Length == 0 ? null : new object[] { null }));
         }
-
-        public void StopCoroutine(Coroutine routine) { routine?.Stop(); }
 
         public void StopCoroutine(IEnumerator routine)
         {
             foreach (Coroutine co in mCoroutines.ToArray()) if (co.mRoutine == routine) co.Stop();
-        }
-
-        public void StopCoroutine(string methodName)
-        {
-            foreach (Coroutine co in mCoroutines.ToArray()) if (co.mMethodName == methodName) co.Stop();
         }
 
         public void StopAllCoroutines()
@@ -50,18 +36,12 @@ namespace UnityEngine
             foreach (Coroutine co in mCoroutines.ToArray()) co.Stop();
         }
 
-        public void Invoke(string methodName, float time) { InvokeRepeating(methodName, time, -1f); }
-
         public void InvokeRepeating(string methodName, float time, float repeatRate)
         {
             mInvokes.Add(new Engine.Invocation { method = methodName, at = Time.time + time, repeat = repeatRate });
         }
 
-        public void CancelInvoke() { mInvokes.Clear(); }
-
         public void CancelInvoke(string methodName) { mInvokes.RemoveAll(i => i.method == methodName); }
-
-        public bool IsInvoking(string methodName) { return mInvokes.Exists(i => i.method == methodName); }
 
         public static void print(object message) { Debug.Log(message); }
 
@@ -82,7 +62,6 @@ namespace UnityEngine
     {
         internal readonly MonoBehaviour mOwner;
         internal readonly IEnumerator mRoutine;
-        internal string mMethodName;
         internal bool mDone;
         object mWaitingOn;
 

@@ -45,9 +45,7 @@ namespace UnityEngine
 
         public static void SetFloat(string key, float value) { Forget(key); Prefs.floats[key] = value; }
 
-        public static float GetFloat(string key) { return GetFloat(key, 0f); }
-
-        public static float GetFloat(string key, float defaultValue) { return Prefs.floats.TryGetValue(key, out float v) ? v : defaultValue; }
+        public static float GetFloat(string key) { return Prefs.floats.TryGetValue(key, out float v) ? v : 0f; }
 
         public static void SetString(string key, string value) { Forget(key); Prefs.strings[key] = value; }
 
@@ -55,18 +53,11 @@ namespace UnityEngine
 
         public static string GetString(string key, string defaultValue) { return Prefs.strings.TryGetValue(key, out string v) ? v : defaultValue; }
 
-        public static void DeleteKey(string key) { Forget(key); }
-
-        public static void DeleteAll() { sStore = new Store(); }
-
         /// <summary>Writes the settings to their file.</summary>
         public static void Save()
         {
             if (sStore == null) return;
             File.WriteAllText(FilePath, JsonSerializer.Serialize(sStore));
         }
-
-        /// <summary>Drops what is held in memory so that the next read loads the file again (a new run of the player).</summary>
-        internal static void Reload() { sStore = null; }
     }
 }

@@ -3,14 +3,7 @@ namespace UnityEngine
 {
     public static class Random
     {
-        static System.Random sRandom = new System.Random();
-        static int sSeed;
-
-        public static int seed
-        {
-            get { return sSeed; }
-            set { sSeed = value; sRandom = new System.Random(value); }
-        }
+        static readonly System.Random sRandom = new System.Random();
 
         /// <summary>A float in [0, 1], both ends included.</summary>
         public static float value { get { return (float)(sRandom.Next(0, 16777217) / 16777216.0); } }

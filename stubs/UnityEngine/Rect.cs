@@ -20,8 +20,6 @@ namespace UnityEngine
 
         public static Rect MinMaxRect(float xmin, float ymin, float xmax, float ymax) { return new Rect(xmin, ymin, xmax - xmin, ymax - ymin); }
 
-        public bool Contains(Vector2 point) { return point.x >= xMin && point.x < xMax && point.y >= yMin && point.y < yMax; }
-
         public static bool operator ==(Rect a, Rect b) { return a.x == b.x && a.y == b.y && a.width == b.width && a.height == b.height; }
 
         public static bool operator !=(Rect a, Rect b) { return !(a == b); }
@@ -38,25 +36,16 @@ namespace UnityEngine
         public Vector3 center;
         public Vector3 size;
 
-        public Bounds(Vector3 center, Vector3 size) { this.center = center; this.size = size; }
-
-        public Vector3 extents { get { return size * 0.5f; } }
-
-        public Vector3 min { get { return center - extents; } }
-
-        public Vector3 max { get { return center + extents; } }
+        internal Bounds(Vector3 center, Vector3 size) { this.center = center; this.size = size; }
     }
 
     public struct Ray
     {
-        Vector3 mDirection;
+        readonly Vector3 mOrigin;
+        readonly Vector3 mDirection;
 
-        public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; mDirection = direction.normalized; }
+        public Ray(Vector3 origin, Vector3 direction) { mOrigin = origin; mDirection = direction.normalized; }
 
-        public Vector3 origin { get; set; }
-
-        public Vector3 direction { get { return mDirection; } set { mDirection = value.normalized; } }
-
-        public Vector3 GetPoint(float distance) { return origin + mDirection * distance; }
+        public Vector3 GetPoint(float distance) { return mOrigin + mDirection * distance; }
     }
 }

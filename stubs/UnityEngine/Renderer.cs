@@ -3,7 +3,6 @@ namespace UnityEngine
 {
     public class Renderer : Component
     {
-        public bool enabled = true;
         public Material sharedMaterial;
 
         /// <summary>The renderer's own material: the shared one, copied on first use.</summary>
@@ -70,7 +69,7 @@ namespace UnityEngine
         public Color color = Color.white;
         readonly System.Collections.Generic.Dictionary<string, float> mFloats = new System.Collections.Generic.Dictionary<string, float>();
 
-        public Material(Shader shader) { this.shader = shader; name = shader?.name; }
+        Material() { }
 
         public Material(Material source)
         {
@@ -82,8 +81,6 @@ namespace UnityEngine
         }
 
         public void SetFloat(string name, float value) { mFloats[name] = value; }
-
-        public float GetFloat(string name) { return mFloats.TryGetValue(name, out float v) ? v : 0f; }
     }
 
     public class Shader : Object

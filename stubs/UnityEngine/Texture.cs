@@ -14,7 +14,7 @@ namespace UnityEngine
     {
         Color32[] mPixels;
 
-        public Texture2D(int width, int height) : this(width, height, TextureFormat.RGBA32, false) { }
+        internal Texture2D(int width, int height) : this(width, height, TextureFormat.RGB24, false) { }
 
         public Texture2D(int width, int height, TextureFormat format, bool mipmap)
         {
@@ -84,7 +84,7 @@ namespace UnityEngine
     {
         public RenderTexture(int width, int height, int depth) : this(width, height, depth, RenderTextureFormat.Default, RenderTextureReadWrite.Default) { }
 
-        public RenderTexture(int width, int height, int depth, RenderTextureFormat format, RenderTextureReadWrite readWrite)
+        internal RenderTexture(int width, int height, int depth, RenderTextureFormat format, RenderTextureReadWrite readWrite)
         {
             this.width = width;
             this.height = height;
@@ -119,8 +119,7 @@ namespace UnityEngine
 
     public enum TextureFormat
     {
-        RGB24 = 3,
-        RGBA32 = 4
+        RGB24 = 3
     }
 
     public enum RenderTextureFormat
@@ -131,8 +130,6 @@ namespace UnityEngine
 
     public enum RenderTextureReadWrite
     {
-        Default,
-        Linear,
-        sRGB
+        Default
     }
 }

@@ -9,21 +9,18 @@ namespace UnityEngine
 
         public static float deltaTime { get; private set; }
 
-        public static float unscaledDeltaTime { get; private set; }
-
         public static float smoothDeltaTime { get; private set; }
 
         public static float fixedDeltaTime { get; set; } = 0.02f;
 
         public static float timeScale { get; set; } = 1f;
 
-        public static int frameCount { get; private set; }
+        static int frameCount { get; set; }
 
         public static float realtimeSinceStartup { get { return (float)sClock.Elapsed.TotalSeconds; } }
 
         internal static void Advance(float dt)
         {
-            unscaledDeltaTime = dt;
             deltaTime = dt * timeScale;
             smoothDeltaTime = frameCount == 0 ? deltaTime : smoothDeltaTime * 0.8f + deltaTime * 0.2f;
             time += deltaTime;

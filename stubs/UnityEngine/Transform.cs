@@ -39,7 +39,7 @@ namespace UnityEngine
             get
             {
                 Matrix4x4 local = Matrix4x4.TRS(mLocalPosition, mLocalRotation, mLocalScale);
-                return mParent == null ? local : mParent.localToWorldMatrix * local;
+                return mParent == null ? local : Matrix4x4.Multiply(mParent.localToWorldMatrix, local);
             }
         }
 
@@ -60,9 +60,10 @@ namespace UnityEngine
         public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
 
         /// <summary>The world scale, the product of the scales up the hierarchy (rotation's skew left aside).</summary>
-        public Vector3 lossyScale { get { return mParent == null ? mLocalScale : Vector3.Scale(mParent.lossyScale, mLocalScale); } }
+        internal Vector3 lossyScale { get { return mParent == null ? mLocalScale : Vector3.Scale(mParent.lossyScale, mLocalScale); } }
 
-        public Vector3 forward { get { return rotation * Vector3.forward; } }
+        /// <summary>The blue axis in the world; setting it turns the node to look along it.</summary>
+        public Vector3 forward { get { return rotation * Vector3.forward; } set { rotation = Quaternion.LookRotation(value); } }
 
         public Vector3 TransformPoint(Vector3 position) { return localToWorldMatrix.MultiplyPoint3x4(position); }
 
@@ -76,18 +77,8 @@ namespace UnityEngine
             else position += rotation * translation;
         }
 
-        public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z), Space.Self); }
-
-        public void Rotate(Vector3 eulers) { Rotate(eulers, Space.Self); }
-
-        public void Rotate(Vector3 eulers, Space relativeTo)
-        {
-            Quaternion q = Quaternion.Euler(eulers);
-            if (relativeTo == Space.Self) mLocalRotation = mLocalRotation * q;
-            else rotation = q * rotation;
-        }
-
-        public void Rotate(float xAngle, float yAngle, float zAngle) { Rotate(new Vector3(xAngle, yAngle, zAngle), Space.Self); }
+        /// <summary>Turns the node by the Euler angles about its own axes.</summary>
+        public void Rotate(float xAngle, float yAngle, float zAngle) { mLocalRotation = mLocalRotation * Quaternion.Euler(xAngle, yAngle, zAngle); }
 
         public void RotateAround(Vector3 point, Vector3 axis, float angle)
         {
@@ -100,7 +91,7 @@ namespace UnityEngine
 
         public void LookAt(Vector3 worldPosition) { LookAt(worldPosition, Vector3.up); }
 
-        public void LookAt(Vector3 worldPosition, Vector3 worldUp)
+        void LookAt(Vector3 worldPosition, Vector3 worldUp)
         {
             Vector3 dir = worldPosition - position;
             if (dir.sqrMagnitude > 0f) rotation = Quaternion.LookRotation(dir, worldUp);
@@ -154,12 +145,6 @@ namespace UnityEngine
         }
 
         public Transform FindChild(string path) { return Find(path); }
-
-        public bool IsChildOf(Transform p)
-        {
-            for (Transform t = this; t != null; t = t.mParent) if (t == p) return true;
-            return false;
-        }
 
         internal void ActiveChanged(bool nowActive)
         {

@@ -23,19 +23,11 @@ namespace UnityEngine
 
         public static Vector3 right { get { return new Vector3(1f, 0f, 0f); } }
 
-        public float this[int index]
-        {
-            get { return index == 0 ? x : (index == 1 ? y : z); }
-            set { if (index == 0) x = value; else if (index == 1) y = value; else z = value; }
-        }
-
         public float sqrMagnitude { get { return x * x + y * y + z * z; } }
 
         public float magnitude { get { return (float)Math.Sqrt(sqrMagnitude); } }
 
         public Vector3 normalized { get { return Normalize(this); } }
-
-        public void Normalize() { this = Normalize(this); }
 
         public void Scale(Vector3 scale) { x *= scale.x; y *= scale.y; z *= scale.z; }
 
@@ -45,9 +37,9 @@ namespace UnityEngine
             return m > 1E-05f ? value / m : zero;
         }
 
-        public static float Dot(Vector3 a, Vector3 b) { return a.x * b.x + a.y * b.y + a.z * b.z; }
+        internal static float Dot(Vector3 a, Vector3 b) { return a.x * b.x + a.y * b.y + a.z * b.z; }
 
-        public static Vector3 Cross(Vector3 a, Vector3 b) { return new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x); }
+        internal static Vector3 Cross(Vector3 a, Vector3 b) { return new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x); }
 
         public static float Distance(Vector3 a, Vector3 b) { return (a - b).magnitude; }
 

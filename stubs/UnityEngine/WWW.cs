@@ -62,7 +62,7 @@ namespace UnityEngine
             }
         }
 
-        public string url { get; }
+        readonly string url;
 
         public bool isDone { get { return mRequest.IsCompleted; } }
 
@@ -106,10 +106,10 @@ namespace UnityEngine
             headers = new Dictionary<string, string> { { "Content-Type", "application/x-www-form-urlencoded" } };
         }
 
-        public Dictionary<string, string> headers { get; }
+        internal Dictionary<string, string> headers { get; }
 
         /// <summary>The fields, url-encoded.</summary>
-        public byte[] data { get { return Encoding.UTF8.GetBytes(mData.ToString()); } }
+        internal byte[] data { get { return Encoding.UTF8.GetBytes(mData.ToString()); } }
 
         public void AddField(string fieldName, string value)
         {
