@@ -170,10 +170,11 @@ namespace UnityEngine
             foreach (MonoBehaviour mb in Running()) Call(mb, "OnLevelWasLoaded", level);
         }
 
-        /// <summary>Calls OnApplicationQuit on every live behaviour.</summary>
+        /// <summary>Calls OnApplicationQuit on every live behaviour, then writes PlayerPrefs to their file, as the player does on quitting.</summary>
         public static void ApplicationQuit()
         {
             foreach (MonoBehaviour mb in Running()) Call(mb, "OnApplicationQuit");
+            PlayerPrefs.Save();
         }
     }
 }

@@ -58,7 +58,6 @@ namespace UnityEngine
         void Attach(Component c)
         {
             c.mGameObject = this;
-            c.name = name;
             mComponents.Add(c);
         }
 

@@ -56,7 +56,7 @@ namespace UnityEngine
         internal static IEnumerable<FieldInfo> SerializedFields(Type type)
         {
             var chain = new List<Type>();
-            for (Type t = type; t != null && t != typeof(object) && t.Assembly != typeof(Object).Assembly; t = t.BaseType) chain.Insert(0, t);
+            for (Type t = type; t != null && t != typeof(object) && !(t.IsClass && t.Assembly == typeof(Object).Assembly); t = t.BaseType) chain.Insert(0, t);
             foreach (Type t in chain)
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
@@ -65,9 +65,29 @@ namespace UnityEngine
                 }
         }
 
-        public static string ToJson(object obj) { return obj == null ? string.Empty : JsonSerializer.Serialize(obj, obj.GetType(), Options); }
+        public static string ToJson(object obj)
+        {
+            if (obj == null) return string.Empty;
+            if (!(obj is Object)) return JsonSerializer.Serialize(obj, obj.GetType(), Options);
+            var fields = new Dictionary<string, JsonElement>();
+            foreach (FieldInfo f in SerializedFields(obj.GetType()))
+                fields[f.Name] = JsonSerializer.SerializeToElement(f.GetValue(obj), f.FieldType, Options);
+            return JsonSerializer.Serialize(fields);
+        }
 
-        public static T FromJson<T>(string json) { return string.IsNullOrEmpty(json) ? default(T) : JsonSerializer.Deserialize<T>(json, Options); }
+        public static T FromJson<T>(string json) { return string.IsNullOrEmpty(json) ? default(T) : (T)Read(JsonDocument.Parse(json, DocumentOptions).RootElement, typeof(T)); }
+
+        internal static readonly JsonDocumentOptions DocumentOptions = new JsonDocumentOptions { AllowTrailingCommas = true, CommentHandling = JsonCommentHandling.Skip };
+
+        /// <summary>An object of the type from JSON of its fields; an engine object (a ScriptableObject) is made and its fields read one by one, since within JSON an engine object is a reference.</summary>
+        internal static object Read(JsonElement json, Type type)
+        {
+            if (!typeof(Object).IsAssignableFrom(type)) return json.Deserialize(type, Options);
+            object target = Activator.CreateInstance(type, true);
+            foreach (FieldInfo f in SerializedFields(type))
+                if (json.TryGetProperty(f.Name, out JsonElement value)) f.SetValue(target, value.Deserialize(f.FieldType, Options));
+            return target;
+        }
 
         /// <summary>An engine object in JSON: its Resources path as a string, loaded on reading.</summary>
         sealed class AssetReferenceConverter : JsonConverterFactory

@@ -10,7 +10,14 @@ namespace UnityEngine
         [NonSerialized] readonly int mId = sNextId++;
         [NonSerialized] internal bool mDestroyed;
 
-        public string name { get; set; }
+        string mName;
+
+        /// <summary>The object's name; a component's is its GameObject's.</summary>
+        public string name
+        {
+            get { return this is Component c && c.mGameObject != null ? c.mGameObject.name : mName; }
+            set { if (this is Component c && c.mGameObject != null) c.mGameObject.name = value; else mName = value; }
+        }
 
         public HideFlags hideFlags { get; set; }
 

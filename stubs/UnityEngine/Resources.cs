@@ -11,7 +11,7 @@ namespace UnityEngine
 {
     public static class Resources
     {
-        static readonly Dictionary<(string, Type), Object> sLoaded = new Dictionary<(string, Type), Object>();
+        static readonly Dictionary<string, List<Object>> sLoaded = new Dictionary<string, List<Object>>();
         static string sFolder;
 
         /// <summary>002_Conf/Resources, found from the working folder or the engine's folder upwards; null when there is none.</summary>
@@ -34,11 +34,14 @@ namespace UnityEngine
 
         public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
 
+        /// <summary>The asset at path of the type asked for; a path loaded before gives the same asset again.</summary>
         public static Object Load(string path, Type systemTypeInstance)
         {
-            if (sLoaded.TryGetValue((path, systemTypeInstance), out Object found) && found != null) return found;
-            Object asset = LoadFile(path, systemTypeInstance) ?? Placeholder(path, systemTypeInstance);
-            sLoaded[(path, systemTypeInstance)] = asset;
+            if (!sLoaded.TryGetValue(path, out List<Object> loaded)) sLoaded[path] = loaded = new List<Object>();
+            Object asset = loaded.Find(o => o != null && systemTypeInstance.IsInstanceOfType(o));
+            if (asset != null) return asset;
+            asset = LoadFile(path, systemTypeInstance) ?? Placeholder(path, systemTypeInstance);
+            if (asset != null) loaded.Add(asset);
             return asset;
         }
 
@@ -64,9 +67,12 @@ namespace UnityEngine
             Object asset;
             if (extension == ".asset")
             {
-                Type soType = typeof(ScriptableObject).IsAssignableFrom(type) && type != typeof(ScriptableObject) ? type : ScriptTypeOf(name, bytes);
-                if (soType == null) return null;
-                asset = (Object)JsonSerializer.Deserialize(bytes, soType, JsonUtility.Options);
+                using (JsonDocument doc = JsonDocument.Parse(bytes, JsonUtility.DocumentOptions))
+                {
+                    Type soType = typeof(ScriptableObject).IsAssignableFrom(type) && type != typeof(ScriptableObject) ? type : ScriptTypeOf(name, doc.RootElement);
+                    if (soType == null) return null;
+                    asset = (Object)JsonUtility.Read(doc.RootElement, soType);
+                }
             }
             else
                 asset = new TextAsset(bytes);
@@ -75,13 +81,10 @@ namespace UnityEngine
             return asset;
         }
 
-        static Type ScriptTypeOf(string name, byte[] bytes)
+        static Type ScriptTypeOf(string name, JsonElement json)
         {
-            using (JsonDocument doc = JsonDocument.Parse(bytes, new JsonDocumentOptions { AllowTrailingCommas = true, CommentHandling = JsonCommentHandling.Skip }))
-            {
-                if (doc.RootElement.ValueKind == JsonValueKind.Object && doc.RootElement.TryGetProperty("m_Script", out JsonElement script) && script.ValueKind == JsonValueKind.String)
-                    name = script.GetString();
-            }
+            if (json.ValueKind == JsonValueKind.Object && json.TryGetProperty("m_Script", out JsonElement script) && script.ValueKind == JsonValueKind.String)
+                name = script.GetString();
             foreach (System.Reflection.Assembly a in AppDomain.CurrentDomain.GetAssemblies())
             {
                 Type t = a.GetType(name, false);
@@ -108,8 +111,7 @@ namespace UnityEngine
 
         public static void UnloadAsset(Object assetToUnload)
         {
-            foreach (var pair in new List<KeyValuePair<(string, Type), Object>>(sLoaded))
-                if (ReferenceEquals(pair.Value, assetToUnload)) sLoaded.Remove(pair.Key);
+            foreach (List<Object> loaded in sLoaded.Values) loaded.RemoveAll(o => ReferenceEquals(o, assetToUnload));
         }
 
         public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation(); }
