@@ -103,6 +103,8 @@ namespace UnityEngine
         }
 
         /// <summary>The live, active objects and enabled components of the scene that are of the type.</summary>
+        public static T[] FindObjectsOfType<T>() where T : Object { return Array.ConvertAll(FindObjectsOfType(typeof(T)), o => (T)o); }
+
         public static Object[] FindObjectsOfType(Type type)
         {
             var found = new List<Object>();

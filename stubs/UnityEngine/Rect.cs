@@ -36,7 +36,11 @@ namespace UnityEngine
         public Vector3 center;
         public Vector3 size;
 
-        internal Bounds(Vector3 center, Vector3 size) { this.center = center; this.size = size; }
+        public Bounds(Vector3 center, Vector3 size) { this.center = center; this.size = size; }
+
+        public Vector3 min { get { return center - size * 0.5f; } }
+
+        public Vector3 max { get { return center + size * 0.5f; } }
     }
 
     public struct Ray

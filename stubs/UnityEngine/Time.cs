@@ -9,6 +9,8 @@ namespace UnityEngine
 
         public static float deltaTime { get; private set; }
 
+        public static float unscaledDeltaTime { get; private set; }
+
         public static float smoothDeltaTime { get; private set; }
 
         public static float fixedDeltaTime { get; set; } = 0.02f;
@@ -21,6 +23,7 @@ namespace UnityEngine
 
         internal static void Advance(float dt)
         {
+            unscaledDeltaTime = dt;
             deltaTime = dt * timeScale;
             smoothDeltaTime = frameCount == 0 ? deltaTime : smoothDeltaTime * 0.8f + deltaTime * 0.2f;
             time += deltaTime;

@@ -33,6 +33,10 @@ namespace UnityEngine
 
         public static Vector2 operator *(float d, Vector2 a) { return new Vector2(a.x * d, a.y * d); }
 
+        public static bool operator ==(Vector2 a, Vector2 b) { return (a - b).sqrMagnitude < 9.99999944E-11f; }
+
+        public static bool operator !=(Vector2 a, Vector2 b) { return !(a == b); }
+
         public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
 
         public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0f); }
