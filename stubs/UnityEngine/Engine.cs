@@ -89,10 +89,12 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>The object of the behaviour became active or inactive: OnEnable, or OnDisable and its coroutines stopped.</summary>
         internal static void ActiveChanged(MonoBehaviour mb, bool nowActive)
         {
-            if (nowActive) Wake(mb);
-            else if (mb.mOnEnableCalled) { mb.mOnEnableCalled = false; Call(mb, "OnDisable"); }
+            if (nowActive) { Wake(mb); return; }
+            mb.StopAllCoroutines();
+            if (mb.mOnEnableCalled) { mb.mOnEnableCalled = false; Call(mb, "OnDisable"); }
         }
 
         internal static void EnabledChanged(MonoBehaviour mb, bool enabled)

@@ -31,6 +31,13 @@ namespace UnityEngine
 
         public static int Max(int a, int b) { return a > b ? a : b; }
 
+        public static float Max(params float[] values)
+        {
+            float m = values.Length > 0 ? values[0] : 0f;
+            foreach (float v in values) if (v > m) m = v;
+            return m;
+        }
+
         public static float Sqrt(float f) { return (float)Math.Sqrt(f); }
 
         public static float Pow(float f, float p) { return (float)Math.Pow(f, p); }

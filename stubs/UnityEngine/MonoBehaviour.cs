@@ -12,8 +12,14 @@ namespace UnityEngine
         [NonSerialized] internal readonly List<Coroutine> mCoroutines = new List<Coroutine>();
         [NonSerialized] internal readonly List<Engine.Invocation> mInvokes = new List<Engine.Invocation>();
 
+        /// <summary>Runs the routine up to its first yield now, then on by the frame loop; an inactive object runs none.</summary>
         public Coroutine StartCoroutine(IEnumerator routine)
         {
+            if (gameObject == null || !gameObject.activeInHierarchy)
+            {
+                Debug.LogError("Coroutine couldn't be started because the game object '" + name + "' is inactive!");
+                return null;
+            }
             var co = new Coroutine(this, routine);
             mCoroutines.Add(co);
             co.Step();

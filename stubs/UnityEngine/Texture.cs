@@ -101,12 +101,10 @@ namespace UnityEngine
 
         public void MarkRestoreExpected() { }
 
-        public static RenderTexture GetTemporary(int width, int height, int depthBuffer, RenderTextureFormat format, RenderTextureReadWrite readWrite)
+        public static RenderTexture GetTemporary(int width, int height, int depthBuffer, RenderTextureFormat format, RenderTextureReadWrite readWrite, int antiAliasing)
         {
             return new RenderTexture(width, height, depthBuffer, format, readWrite);
         }
-
-        public static RenderTexture GetTemporary(int width, int height, int depthBuffer) { return new RenderTexture(width, height, depthBuffer); }
 
         public static void ReleaseTemporary(RenderTexture temp) { }
     }
@@ -114,7 +112,7 @@ namespace UnityEngine
     public static class Graphics
     {
         /// <summary>Copies one texture into another; nothing is drawn, so there is nothing to copy.</summary>
-        public static void Blit(Texture source, RenderTexture dest) { }
+        public static void Blit(Texture source, RenderTexture dest, Material mat) { }
     }
 
     public enum TextureFormat
