@@ -17,7 +17,7 @@ namespace UnityEngine
 
         public static float timeScale { get; set; } = 1f;
 
-        public static int frameCount { get; private set; }
+        static int frameCount { get; set; }
 
         public static float realtimeSinceStartup { get { return (float)sClock.Elapsed.TotalSeconds; } }
 
