@@ -888,7 +888,7 @@ public class ItemDataManager : MonoBehaviour
 
                 AddGainItems(iEvt.Data.GainItems);
 
-                Conf.PlayerData player = PlayerManager.instance.Player;
+                PlayerData player = PlayerManager.instance.Player;
                 player.ChangeResByServerData(iEvt.Data.svRes);
             }
         }
@@ -901,7 +901,7 @@ public class ItemDataManager : MonoBehaviour
 
                 AddGainItems(sEvt.Data.GainItems);
 
-                Conf.PlayerData player = PlayerManager.instance.Player;
+                PlayerData player = PlayerManager.instance.Player;
                 player.ChangeResByServerData(sEvt.Data.svRes);
             }
         }
