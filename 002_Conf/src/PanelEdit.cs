@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Utils;
 public class PanelEdit : MonoBehaviour
 {
     public UIInput iptMapName;
@@ -130,7 +129,7 @@ public class PanelEdit : MonoBehaviour
         {
             attack.text = (data as Defence).attackComponent.damage.ToString();
             range.text = ((data as Defence)).attackComponent.range.ToString();
-            if ((data as Defence).attackComponent.damageType == DamageType.DamageType_Single)
+            if ((data as Defence).attackComponent.damageType == DamageType.DAMAGE_Single)
             {
                 attackType.text = "Single";
             }
