@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    public class JsonTests
+    public class ConfigTests
     {
         [Fact]
         public void SinglePlayAnswerParsesIntoNestedListAndKeepsBestStars()
@@ -22,6 +22,26 @@ namespace Game.Tests
             Assert.Equal("c1", data.challenge_data[0].challenge_id);
             Assert.Equal(1, data.UpdateSingleStart("c1", 3));
             Assert.Null(data.level_data);
+        }
+
+        [Fact]
+        public void ConfigTableRowsParseIntoAvatarConf()
+        {
+            ArrayList rows = RuntimeJSON.jsonDecode(
+                "[{\"id\":203,\"name\":\"Archer\",\"uiYOffset\":1.25,\"barrackType\":1,\"housingSpace\":\"2\"," +
+                "\"favoriteTarget\":\"FTT_Defense\",\"upgradeData\":[{\"laboratoryLevel\":1,\"attackValue\":20,\"movementSpeed\":2.5}]}]") as ArrayList;
+
+            List<Conf.AvatarConf> confs = JsonDataReflector.Instance.getCustomGenericObjectFromArray<List<Conf.AvatarConf>>(rows);
+
+            Conf.AvatarConf archer = confs[0];
+            Assert.Equal(WOEObjectID.AID_Archer, archer.id);
+            Assert.Equal(1.25f, (float)archer.uiYOffset);
+            Assert.Equal(WOEBarrackType.BlackIron, archer.barrackType);
+            Assert.Equal(2, (int)archer.housingSpace);
+            Assert.Equal(FavoriteTarget.FTT_Defense, archer.favoriteTarget);
+            Assert.Equal(-1, archer.throughWall);
+            Assert.Equal(20, (int)archer.upgradeData[0].attackValue);
+            Assert.Equal(2.5f, (float)archer.upgradeData[0].movementSpeed);
         }
 
         [Fact]
@@ -81,12 +101,20 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void CryptoFloatVarRoundTrip()
+        public void CryptoVarsRoundTripThroughTheirMasks()
         {
+            CryptoIntVar i = -7;
+            i++;
+            i += 10;
+            Assert.Equal(4, (int)i);
+            Assert.Equal(0, (int)new CryptoIntVar());
+            Assert.Equal(12, (int)(CryptoIntVar)(CryptoIntDefined)12);
+
             CryptoFloatVar v = 1.567f;
             v = v + 3;
             Assert.Equal(4.567f, (float)v);
             Assert.Equal("0", new CryptoFloatVar().ToString());
+            Assert.Equal(2.5f, (float)(CryptoFloatVar)(CryptoFloatDefined)2.5f);
         }
     }
 }
