@@ -41,6 +41,7 @@ public class AnimControl : MonoBehaviour
     protected float mActionTime = 0f;
     protected bool mActionDone = false;
     protected bool mFirstAttack = true;
+    protected bool mHitNow = false;
     protected System.Collections.Generic.List<Material> mMaterials = new System.Collections.Generic.List<Material>();
 
     public string CurrentActName
@@ -75,15 +76,8 @@ public class AnimControl : MonoBehaviour
         mActionDone = false;
         UpdateActName();
 
-        if (mAction == AnimationType.Attack && mFirstAttack)
-        {
-            // 第一次攻击立即出手
-            mActionDone = true;
-            if (attackActionDelegate != null)
-            {
-                attackActionDelegate();
-            }
-        }
+        // 第一次攻击在下一帧立即出手，之后在周期中间出手
+        mHitNow = mAction == AnimationType.Attack && mFirstAttack;
     }
 
     // 按方向向量转向，2D动画取最接近的8个方向之一（0为+Z，顺时针）
@@ -147,9 +141,10 @@ public class AnimControl : MonoBehaviour
         if (mAction == AnimationType.Attack)
         {
             mActionTime += Time.deltaTime;
-            if (!mActionDone && mActionTime >= AttackActionCompleteTime * 0.5f)
+            if (!mActionDone && (mHitNow || mActionTime >= AttackActionCompleteTime * 0.5f))
             {
                 mActionDone = true;
+                mHitNow = false;
                 if (attackActionDelegate != null)
                 {
                     attackActionDelegate();
