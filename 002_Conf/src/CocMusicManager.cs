@@ -588,7 +588,7 @@ public class CocMusicManager : MonoBehaviour
     /// <summary>
     /// A final hit selects the long clip, and any other hit selects the short one.
     /// </summary>
-    public void PlayLightingAttack(bool isFinalHit)
+    public void PlayLightingAttack(bool isFinalHit = false)
     {
         if (isFinalHit)
         {

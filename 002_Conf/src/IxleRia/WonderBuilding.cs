@@ -24,7 +24,7 @@ namespace IxleRia
             this.InitRect(WOEUtility.OneDimenToTwoDimen(dt.leftTopPos, ObjectType.OT_Building));
             Vector3 pos = WOEUtility.LeftTopToBuildingPos(mBuildingRect);
 
-            pos.y = this.yMoveOffset;
+            pos.y = yMoveOffset;
             this.transform.position = pos;
 
             MapManager.instance.UpdateGraph(this, this.mBuildingRect, true);
