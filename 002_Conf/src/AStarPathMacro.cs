@@ -2,7 +2,7 @@ using UnityEngine;
 
 using System.Collections.Generic;
 
-// 士兵寻路：在整张地图的小格上，为士兵找到去往目标列表中代价最小的攻击位置的路径，
+// 士兵寻路：在整张地图的小格上，为士兵找到去往其目标的攻击位置的路径（路上的城墙按代价绕行或攻击），
 // 路径按士兵的 uID 保存，找到后通知士兵进入移动状态
 public class AStarPathMacro : AStarPathBase
 {
@@ -34,21 +34,28 @@ public class AStarPathMacro : AStarPathBase
         startPos.x = Mathf.Clamp(startPos.x, 0, width - 1);
         startPos.y = Mathf.Clamp(startPos.y, 0, height - 1);
 
-        List<MapPos> bestPath = null;
-        WOEObject bestTarget = null;
-        int bestCost = INFINITY_MAX;
-        foreach (WOEObject target in targetList)
+        // 目标为士兵当前的目标（在列表中时），否则为列表中第一个未被摧毁的目标；
+        // 这样回放时由记录的目标和寻路起点得到同样的路径
+        WOEObject target = avatar.target;
+        if (!IsAlive(target) || !targetList.Contains(target))
         {
-            if (target == null || target.State == WOEStateID.STATE_Destroy)
+            target = null;
+            foreach (WOEObject obj in targetList)
             {
-                continue;
+                if (IsAlive(obj))
+                {
+                    target = obj;
+                    break;
+                }
             }
+        }
 
+        List<MapPos> bestPath = null;
+        if (target != null)
+        {
             MapPos targetPos = WOEUtility.WorldPosToMapPos(target.GetAttackPosition(avatar, startPos), ObjectType.OT_Avatar);
-            if (FindPath(startPos, targetPos) == AStarResult.FOUND && mGCost[targetPos.x, targetPos.y] < bestCost)
+            if (FindPath(startPos, targetPos) == AStarResult.FOUND)
             {
-                bestCost = mGCost[targetPos.x, targetPos.y];
-                bestTarget = target;
                 bestPath = BuildPath(startPos, targetPos);
             }
         }
@@ -85,11 +92,11 @@ public class AStarPathMacro : AStarPathBase
 
             if (wall != null)
             {
-                avatar.target = wall;
+                target = wall;
             }
-            else if (avatar.target != bestTarget)
+            if (avatar.target != target)
             {
-                avatar.target = bestTarget;
+                avatar.target = target;
             }
         }
         mPathDict[avatar.uID] = pathList;
@@ -102,6 +109,11 @@ public class AStarPathMacro : AStarPathBase
         {
             MessageRouter.instance.SendMessage(WOEMessageID.MSG_ChangeState, avatar.uID, avatar.uID, 0);
         }
+    }
+
+    private bool IsAlive(WOEObject obj)
+    {
+        return obj != null && obj.State != WOEStateID.STATE_Destroy && obj.State != WOEStateID.STATE_ReplayDestroy;
     }
 
     // 单次A*：从 startMapPos 到 targetMapPos，代价存于 mGCost，父节点存于 mParentX/mParentY
