@@ -69,7 +69,7 @@ public class AlchemyFactory : WOEBuilding
     {
         base.Init(data);
         mAlchemyData = mBuildingData as AlchemyData;
-        if (mCurState != WOEStateID.STATE_Upgrade)
+        if (mCurState != WOEStateID.STATE_Upgrade && WOECamera.instance.activeSceneManager is BuildSceneManager)
         {
             UpdateTrain();
             StartTrain();

@@ -105,8 +105,14 @@ public class TrainingBuilding : WOEBuilding
         base.Init(data);
         mBarracksData = mBuildingData as BarracksData;
         InitArmyList();
+    }
 
-        if (mCurState != WOEStateID.STATE_Upgrade)
+    // 场景中的军营都建好后，送出离线期间训练完成的士兵，继续训练（只在自己的村庄中）
+    protected override void Start()
+    {
+        base.Start();
+        if (mBarracksData != null && mCurState != WOEStateID.STATE_Upgrade
+            && WOECamera.instance.activeSceneManager is BuildSceneManager)
         {
             CompleteOfflineTrain();
             StartTrain();
