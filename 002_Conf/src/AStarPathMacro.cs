@@ -231,10 +231,14 @@ public class AStarPathMacro : AStarPathBase
         return path;
     }
 
+    // 还没有为该士兵寻过路时返回空路径
     public List<Vector3> GetPath(int pathFinderID)
     {
         List<Vector3> pathList = null;
-        mPathDict.TryGetValue(pathFinderID, out pathList);
+        if (!mPathDict.TryGetValue(pathFinderID, out pathList))
+        {
+            pathList = new List<Vector3>();
+        }
         return pathList;
     }
 
