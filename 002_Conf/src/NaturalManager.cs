@@ -71,7 +71,7 @@ public class NaturalManager : MonoBehaviour {
         }
 
         List<RespawnConf> probConfs = BaseConf<DecorationNaturalConfManager>.Instance.RespawnProbability;
-        List<RespawnData> respawn = null;
+        List<Conf.RespawnData> respawn = null;
         for (int i = 0; i < probConfs.Count; ++i)
         {
             if (PlayerManager.instance.Player.GetLevel() < probConfs[i].levelMax)
