@@ -268,7 +268,7 @@ public class ShopItemCard_Other : ShopItemCard
     this.m_CooldownText.SetActive(true);
     this.m_TimeLabel.gameObject.SetActive(true);
     AutoRefreshCoolDown refreshCoolDown = AutoRefreshCoolDown.AddCoolDown(this.m_TimeLabel);
-    refreshCoolDown.SetPreText(string.Empty, (PostProcessHandlerDelegate) null);
+    refreshCoolDown.SetPreText(string.Empty, (UILabel) null);
     refreshCoolDown.SetEndTime(data.RefreshTime);
     this.m_IncomeResourceIcon.gameObject.SetActive(false);
     this.m_IncomeResourceCount.text = string.Empty;
