@@ -31,6 +31,7 @@ public enum UnionActType
     Quit = 1,
     Kick = 2,
     Get = 3,
+    Join = Add,
 }
 
 public enum UserStatus
@@ -39,12 +40,14 @@ public enum UserStatus
     US_Offline = 1,
     US_Shield = 2,
     US_OnAttack = 3,
+    US_Normal = US_Online,
 }
 
 public enum WOEBarrackType
 {
     Normal = 0,
     BlackIron = 1,
+    Brush = Normal,
 }
 
 public enum WOEBugleID
@@ -73,8 +76,9 @@ public enum WOEMessageID
     MSG_ShockBack = 7,
     MSG_ReplayChangedTarget = 8,
     MSG_ReplayDestroy = 9,
+    // names of the enter message used by the state machines
     MSG_ENTER_STATE = MSG_RESERVED_Enter,
-    MSG_UpdateState = MSG_RESERVED_Update,
+    MSG_UpdateState = MSG_RESERVED_Enter,
 }
 
 public enum WOEPurchaseType
@@ -84,6 +88,7 @@ public enum WOEPurchaseType
     Food = 2,
     Iron = 3,
     Cash = 4,
+    Diamond = Gem,
 }
 
 public enum WOEResType
@@ -128,6 +133,7 @@ public enum WOEStateID
     STATE_ReplayChangedTarget = 11,
     STATE_ReplayDestroy = 12,
     STATE_FROZE = 13,
+    // names of the global state used by the state machines
     STATE_NULL = STATE_Gobal,
     STATE_None = STATE_Gobal,
     STATE_Init = STATE_Gobal,
