@@ -258,9 +258,9 @@ namespace NordaNor
         protected override int CocPay(string orderId, string package_id, string productId, string productName, int productOrignalPrice, int productPrice, string uid, string desc)
         {
             string siteID = ServerConfig.IntSiteID.ToString();
-            if (PayMode.mode == (int)PayMode.PayType.Ali)
+            if (PayMode.mode == (int)NordaNor.PayMode.PayType.Ali)
                 mSdkProxy.Call("AliPay", desc);
-            else if (PayMode.mode == (int)PayMode.PayType.Wx)
+            else if (PayMode.mode == (int)NordaNor.PayMode.PayType.Wx)
             {
                 var dt = RuntimeJSON.jsonDecode(desc) as Hashtable;
                 var req = JsonDataReflector.Instance.getCustomObjectFromJsonData<WxPayReq>(dt);
