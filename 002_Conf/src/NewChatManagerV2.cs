@@ -32,6 +32,7 @@ public class NewChatManagerV2 : MonoBehaviour
     public GameObject SoldierSelect;        //SendSoldierPanel
     public PopNewChatSelect VisitSelect;
     public NewProvokePopupUI ProvokePopup;
+    public NewConfirmPopupUI ConfirmPopup;
     public GameObject ChatTip;
     public UILabel ChatTipNumber;
     public UILabel txtActivePlayers;
@@ -536,13 +537,18 @@ public class NewChatManagerV2 : MonoBehaviour
     }
 
     /// <summary>
-    /// The answer to a horn sent from the world chat: on success it holds the free horns left.
+    /// The answer to a horn sent from the world chat: on success it holds the free horns left; a
+    /// refused one was sent too often.
     /// </summary>
     public void SendGlobalMsgSuccess(Scmd30001 args)
     {
         if (args.b1_code == 0)
         {
             PlayerManager.instance.Player.FreeHorn = args.b0_remain;
+        }
+        else
+        {
+            ConfirmPopup.showProhibit();
         }
     }
 
@@ -678,12 +684,12 @@ public class NewChatManagerV2 : MonoBehaviour
 
     public void ConfirmInvitation(string nickName)
     {
-        DalteRen.instance.popupTips.PushTip(string.Format(LangMappingKeys.IET_INFO_SENT_INVITATION, nickName));
+        ConfirmPopup.showInvitation(nickName);
     }
 
     public void ConfirmShield(string nickName)
     {
-        DalteRen.instance.popupTips.PushTip(string.Format(LangMappingKeys.IET_INFO_BLOCK, nickName));
+        ConfirmPopup.showSheild(nickName);
     }
 
     public void OnSneerClick(SneerClderData sneerData)
