@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -28,7 +29,7 @@ public class UICircleGrid : MonoBehaviour
         {
             float angle = Mathf.PI * 2f * i / list.Count;
             Transform t = list[i];
-            t.localPosition = new Vector3(Mathf.Sin(angle) * radius, Mathf.Cos(angle) * radius, t.localPosition.z);
+            t.localPosition = new Vector3((float)Math.Sin(angle) * radius, (float)Math.Cos(angle) * radius, t.localPosition.z);
         }
     }
 }
