@@ -1,8 +1,11 @@
+using System;
 using System.Collections;
+using System.Collections.Generic;
 using Sett = Conf.GameSettingsConfManager;
 
 /// <summary>
-/// Gets the player's role variables, and what else the server adds, in one api.loginCmdCalls.
+/// Gets the player's bag, role variables, missions, single play, accelerations, guild challenge,
+/// ladder, training queue, equipment, profile and tutorial in one api.loginCmdCalls.
 /// </summary>
 public class TaskNewLoginCmdCalls : LoginTask
 {
@@ -36,16 +39,47 @@ public class TaskNewLoginCmdCalls : LoginTask
         if (evt is NewLoginCmdCallsEvent)
         {
             NewLoginCmdCallsEvent cmdEvt = evt as NewLoginCmdCallsEvent;
+            PlayerData player = PlayerManager.instance.Player;
+
+            // the bag first: the role's heroes take their equipment from it
+            Hashtable items = cmdEvt.GetItems;
+            if (items != null)
+            {
+                BagItemData bag = new BagItemData();
+                bag.deserializeBagItems(items);
+                ItemDataManager.Instance.SelfData = bag;
+                player.itemData = bag;
+            }
 
             Hashtable roleVar = cmdEvt.GetRoleVar;
             if (roleVar != null)
             {
-                GetRoleVatEvent.SetRoleVarData(PlayerManager.instance.Player, roleVar, true);
+                GetRoleVatEvent.SetRoleVarData(player, roleVar, true);
                 if (Sett.Instance.AntiCheatGuaji) //反增加经验
                 {
                     DalteRen.instance.RecordCheckInfo();
                 }
             }
+
+            Hashtable achievements = cmdEvt.GetAchievements;
+            if (achievements != null)
+                GetAllMissionsEvent.SetMissionDatas(achievements);
+
+            Hashtable missions = cmdEvt.GetMissions;
+            if (missions != null)
+                GetAllNewerMissionsEvent.SetNewerMissionDatas(missions);
+
+            Hashtable singlePlay = cmdEvt.GetSinglePlayData;
+            if (singlePlay != null)
+                SinglePlayEvents.RequestAllData.SetSinglePlayResponsed(singlePlay);
+
+            List<AccelerateData> accBuildings = cmdEvt.GetAccBuildings;
+            if (accBuildings != null)
+                ProductiveManager.Instance.OnLoginAccBuildingDataReceived(accBuildings);
+
+            Hashtable challenge = cmdEvt.GetUserChallenge;
+            if (challenge != null)
+                EmpireChallengeEvents.GetChallengeData.SetChallengeResponse(false, Convert.ToInt32(challenge["code"]), challenge);
 
             LadderConfgData ladderCfg = cmdEvt.GetUpwardConfig;
             if (ladderCfg != null)
@@ -54,14 +88,24 @@ public class TaskNewLoginCmdCalls : LoginTask
                 PlayerManager.instance.mLadderCfg.Sort();
             }
 
+            CocData.IntegratedTrainingData training = cmdEvt.GetTrainingData;
+            if (training != null)
+                IntegratedTrainingManager.Instance.LoadTrainingData(training);
+
+            SendGetEquipsEvent.EquipsData equips = cmdEvt.GetEquips;
+            if (equips != null)
+                BlessingItemManager.Instance.OnBlessingItemReceived(equips);
+
             SendGetProfileEvent.GetProfileData profile = cmdEvt.GetProfile;
             if (profile != null && profile.code == 0)
             {
-                PlayerManager.instance.Player.avatar = profile.avatar;
-                PlayerManager.instance.Player.avatar_frame = profile.avatar_frame;
-                PlayerManager.instance.Player.avatar_title = profile.avatar_title;
-                PlayerManager.instance.Player.str_avatar_title = profile.title;
+                player.avatar = profile.avatar;
+                player.avatar_frame = profile.avatar_frame;
+                player.avatar_title = profile.avatar_title;
+                player.str_avatar_title = profile.title;
             }
+
+            WoeTut.WoeTutorialManager.Instance.LoadTutorialData(cmdEvt.TutorialData, null);
 
             TaskFinished();
         }
