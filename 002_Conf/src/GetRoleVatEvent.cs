@@ -203,7 +203,7 @@ public class GetRoleVatEvent : NSSnsEvent
         public int shield_end_time;
         public int group_id;
         public int vip;
-        public List<int> magic_levels;
+        public List<ArmyLevel> magic_levels;
     }
 
     /// <summary>
