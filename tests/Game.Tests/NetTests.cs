@@ -1,0 +1,323 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+using System.Threading;
+using protocol.c2s;
+using protocol.s2c;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// The runtime-loaded network libraries, loaded from ServerConfig's TextAssets and called by
+    /// the names in NSSnsDefs and RefDefs as the game calls them, against the server stand-in
+    /// (stubs/Server) on free ports of 127.0.0.1.
+    /// </summary>
+    public class NetTests : IDisposable
+    {
+        /// <summary>
+        /// Unity's Mono runtime finds an assembly loaded from bytes by its name afterwards, which
+        /// NSSnsProxy and RefHelper rely on (Type.GetType with the assembly's full name).
+        /// </summary>
+        [ModuleInitializer]
+        internal static void FindLoadedAssembliesByName()
+        {
+            AppDomain.CurrentDomain.AssemblyResolve += (s, e) =>
+            {
+                foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
+                {
+                    if (a.FullName == e.Name)
+                    {
+                        return a;
+                    }
+                }
+                return null;
+            };
+        }
+
+        readonly Server.GameServer mServer;
+        readonly string mData;
+
+        public NetTests()
+        {
+            mData = Path.Combine(Path.GetTempPath(), "net-tests-" + Guid.NewGuid().ToString("N"));
+            mServer = new Server.GameServer(FreePort(), FreePort(), mData, Server.GameServer.DefaultVersion);
+            mServer.Start();
+        }
+
+        public void Dispose()
+        {
+            mServer.Dispose();
+            Directory.Delete(mData, true);
+        }
+
+        static int FreePort()
+        {
+            TcpListener l = new TcpListener(IPAddress.Loopback, 0);
+            l.Start();
+            int port = ((IPEndPoint)l.LocalEndpoint).Port;
+            l.Stop();
+            return port;
+        }
+
+        static bool Wait(Action frame, Func<bool> done)
+        {
+            Stopwatch sw = Stopwatch.StartNew();
+            while (sw.Elapsed.TotalSeconds < 5)
+            {
+                frame();
+                if (done())
+                {
+                    return true;
+                }
+                Thread.Sleep(5);
+            }
+            return false;
+        }
+
+        #region MemorySns
+        static readonly Assembly sSns = Assembly.Load(UnityEngine.Resources.Load<UnityEngine.TextAsset>(NSSnsDefs.Lib_MemorySns).bytes);
+
+        static Type SnsType(string name)
+        {
+            return Type.GetType(name + "," + sSns.FullName);
+        }
+
+        /// <summary>A fresh manager with its settings, as NSSnsProxy sets them.</summary>
+        static object NewManager(string url, float timeout, int retries)
+        {
+            Type cfg = SnsType(NSSnsDefs.Cls_NSSnsConfig);
+            cfg.GetField(NSSnsDefs.F_serverUrl).SetValue(null, url);
+            cfg.GetField(NSSnsDefs.F_timeouts).SetValue(null, new List<float> { timeout });
+            cfg.GetField(NSSnsDefs.F_retryTimes).SetValue(null, retries);
+            return Activator.CreateInstance(SnsType(NSSnsDefs.Cls_NSSnsManager), true);
+        }
+
+        static object Call(object mgr, string method, params object[] args)
+        {
+            return mgr.GetType().GetMethod(method).Invoke(mgr, args);
+        }
+
+        /// <summary>
+        /// Stands for an NSSnsEvent: the library's data object in snsData and the methods the
+        /// library calls on an event.
+        /// </summary>
+        class Probe
+        {
+            protected object snsData = Activator.CreateInstance(SnsType(NSSnsDefs.Cls_NSSnsData));
+            public readonly List<string> calls = new List<string>();
+
+            public Probe(string api, bool login)
+            {
+                snsData.GetType().GetField(NSSnsDefs.F_isLogin).SetValue(snsData, login);
+                Send[NSSnsDefs.API_NAME] = api;
+            }
+
+            public Hashtable Send { get { return (Hashtable)snsData.GetType().GetField(NSSnsDefs.F_sendData).GetValue(snsData); } }
+            public Hashtable Recv { get { return (Hashtable)snsData.GetType().GetField(NSSnsDefs.F_recvData).GetValue(snsData); } }
+            public int CodeErr { get { return (int)snsData.GetType().GetField(NSSnsDefs.F_codeErr).GetValue(snsData); } }
+
+            public void encode() { calls.Add("encode"); }
+            public void OnSent() { calls.Add("OnSent"); }
+            public void OnRetry(int cnt) { calls.Add("OnRetry" + cnt); }
+            public void decode() { calls.Add("decode"); }
+            public void OnReceived() { calls.Add("OnReceived"); }
+        }
+
+        static void Run(object mgr, params Probe[] evts)
+        {
+            foreach (Probe p in evts)
+            {
+                Call(mgr, NSSnsDefs.M_addMessage, p);
+            }
+            Assert.True(Wait(() => Call(mgr, NSSnsDefs.M_update, 0.02f), () => evts[evts.Length - 1].calls.Contains("OnReceived")));
+        }
+
+        [Fact]
+        public void QueuedEventsGoInOrderWithTheLoginSessionAndTheirAnswersReachTheListeners()
+        {
+            object mgr = NewManager(mServer.BaseUrl + "sns", 5f, 3);
+            List<string> heard = new List<string>();
+            Call(mgr, NSSnsDefs.M_addListener, new Func<object, bool>(e => { heard.Add("all:" + ((Probe)e).Send["api_name"]); return true; }), false);
+            Call(mgr, NSSnsDefs.M_addListener, new Func<object, bool>(e => { heard.Add("top:" + ((Probe)e).Send["api_name"]); return ((Probe)e).CodeErr == 0; }), true);
+
+            Probe login = new Probe("api.loginDevice", true);
+            login.Send["device_id"] = "device-1";
+            Probe village = new Probe("api.getAllBuildData", false);
+            Run(mgr, login, village);
+
+            Assert.Equal(new[] { "encode", "OnSent", "decode", "OnReceived" }, login.calls);
+            Assert.Equal(0, Convert.ToInt32(login.Recv["login"]));
+            Assert.Equal(Convert.ToInt32(login.Recv["t"]), village.Send["t"]);
+            Assert.Equal(0, village.CodeErr);
+            Assert.Equal(7, CountBuildings(village.Recv));
+            Assert.Equal(new[] { "top:api.loginDevice", "all:api.loginDevice", "top:api.getAllBuildData", "all:api.getAllBuildData" }, heard);
+
+            // a request without the session: the server's error reaches the event, and a top
+            // listener that refuses it keeps it from the others
+            heard.Clear();
+            Probe stray = new Probe("api.getAllBuildData", true);
+            Run(mgr, stray);
+            Assert.Equal(Server.SnsWire.ErrSession, stray.CodeErr);
+            Assert.Equal(new[] { "top:api.getAllBuildData" }, heard);
+        }
+
+        static int CountBuildings(Hashtable reply)
+        {
+            int n = 0;
+            foreach (DictionaryEntry e in reply)
+            {
+                Hashtable b = e.Value as Hashtable;
+                if (b != null && b.ContainsKey("build_id"))
+                {
+                    n++;
+                }
+            }
+            return n;
+        }
+
+        [Fact]
+        public void UnansweredRequestIsRetriedThenEndsInANetworkError()
+        {
+            TcpListener silent = new TcpListener(IPAddress.Loopback, 0);
+            silent.Start();
+            try
+            {
+                object mgr = NewManager("http://127.0.0.1:" + ((IPEndPoint)silent.LocalEndpoint).Port + "/sns", 0.2f, 2);
+                Probe evt = new Probe("api.postHeartBeat", false);
+                Run(mgr, evt);
+
+                Assert.Equal(new[] { "encode", "OnSent", "OnRetry1", "OnRetry2", "decode", "OnReceived" }, evt.calls);
+                Assert.Equal(5002, evt.CodeErr);
+                Assert.Empty(evt.Recv);
+            }
+            finally
+            {
+                silent.Stop();
+            }
+        }
+
+        [Fact]
+        public void ConfigTableComesCompressedAsTheGameDecompressesIt()
+        {
+            object mgr = NewManager(mServer.BaseUrl + "sns", 5f, 3);
+            byte[] keys = new WebClientLike().Get(mServer.BaseUrl + "config?key=keys&v=1&site_id=255&server_id=1");
+            ArrayList lst = Call(mgr, NSSnsDefs.M_jsonDecode, Call(mgr, NSSnsDefs.M_decompressBytes, keys)) as ArrayList;
+            Hashtable settings = null;
+            foreach (Hashtable k in lst)
+            {
+                if ((string)k["key"] == "cnf_client_game_settings")
+                {
+                    settings = k;
+                }
+            }
+            byte[] table = new WebClientLike().Get((string)settings["url"]);
+            Assert.Equal((string)settings["md5"], Convert.ToHexString(System.Security.Cryptography.MD5.HashData(table)).ToLowerInvariant());
+            ArrayList rows = Call(mgr, NSSnsDefs.M_jsonDecode, Call(mgr, NSSnsDefs.M_decompressBytes, table)) as ArrayList;
+            Assert.Contains(rows.Cast<Hashtable>(), r => (string)r["key"] == "HasCheckGoldFood");
+        }
+
+        class WebClientLike
+        {
+            public byte[] Get(string url)
+            {
+                using (System.Net.Http.HttpClient c = new System.Net.Http.HttpClient())
+                {
+                    return c.GetByteArrayAsync(url).Result;
+                }
+            }
+        }
+        #endregion
+
+        #region MemoryChat
+        static readonly Assembly sChat = Assembly.Load(UnityEngine.Resources.Load<UnityEngine.TextAsset>(RefDefs.Lib_MemoryChat).bytes);
+
+        static Type ChatType(string name)
+        {
+            return Type.GetType(name + "," + sChat.FullName);
+        }
+
+        static object ChatInstance(string name)
+        {
+            return ChatType(name).GetProperty(RefDefs.P_Instance).GetValue(null, null);
+        }
+
+        static object ChatCall(object obj, string cls, string method, params object[] args)
+        {
+            return ChatType(cls).GetMethod(method).Invoke(obj, args);
+        }
+
+        [Fact]
+        public void SocketLoginAndAuditListGetTheirAnswersOnUpdate()
+        {
+            object mgr = NewManager(mServer.BaseUrl + "sns", 5f, 3);
+            Probe login = new Probe("api.loginDevice", true);
+            login.Send["device_id"] = "device-2";
+            Run(mgr, login);
+
+            object reflector = ChatInstance(RefDefs.Cls_NSReflector);
+            ChatCall(reflector, RefDefs.Cls_NSReflector, RefDefs.M_setMessageType, typeof(NSMessage));
+            ChatCall(reflector, RefDefs.Cls_NSReflector, RefDefs.M_addRecvType, (short)10004, typeof(Scmd10004));
+            ChatCall(reflector, RefDefs.Cls_NSReflector, RefDefs.M_addRecvType, (short)20000, typeof(Scmd20000));
+            object sock = Activator.CreateInstance(ChatType(RefDefs.Cls_NSSocket));
+            List<object> got = new List<object>();
+            int connectedOn = -1;
+            RefDefs.DlgConnected connected = s =>
+            {
+                connectedOn = Thread.CurrentThread.ManagedThreadId;
+                Ccmd10000 hello = new Ccmd10000();
+                hello.b_acc_id = (string)login.Recv["uid"];
+                ChatCall(s, RefDefs.Cls_NSSocket, RefDefs.M_sendMessage, hello);
+                Ccmd20000 audit = new Ccmd20000();
+                audit.addMessage(new Ccmd20001());
+                audit.addMessage(new Ccmd20009());
+                ChatCall(s, RefDefs.Cls_NSSocket, RefDefs.M_sendMessage, audit);
+                return true;
+            };
+            RefDefs.chatReceivedArguments received = (a, s) => { got.Add(a); return true; };
+            RefDefs.chatException failed = (e, where, s) => got.Add(e);
+            ChatCall(sock, RefDefs.Cls_NSSocket, RefDefs.M_addListener, this, connected, received, failed, false);
+            ChatCall(sock, RefDefs.Cls_NSSocket, RefDefs.M_connect, "127.0.0.1", mServer.SocketPort);
+            try
+            {
+                Assert.True(Wait(() => ChatCall(sock, RefDefs.Cls_NSSocket, RefDefs.M_update), () => got.Count >= 2));
+
+                Assert.Equal(Thread.CurrentThread.ManagedThreadId, connectedOn);
+                Scmd10004 ok = Assert.IsType<Scmd10004>(got[0]);
+                Assert.Equal(10004, ok.protocol);
+                Assert.Equal(0, ok.code);
+                Scmd20000 res = Assert.IsType<Scmd20000>(got[1]);
+                Assert.Equal(750, res.a_currentGold);
+                Assert.Equal(750, res.b_currentFood);
+            }
+            finally
+            {
+                ChatCall(sock, RefDefs.Cls_NSSocket, RefDefs.M_close);
+            }
+        }
+
+        [Fact]
+        public void MaskedValuesComeBackAndAreNotStoredPlain()
+        {
+            object crypto = ChatInstance(RefDefs.Cls_MemCrypto);
+            Func<string, object[], object> call = (m, a) => ChatCall(crypto, RefDefs.Cls_MemCrypto, m, a);
+            uint[] keys = (uint[])call(RefDefs.M_encryptKeys, new object[] { "gold4321" });
+            string data = (string)call(RefDefs.M_encryptVar, new object[] { keys, "123456" });
+            Assert.NotEqual("123456", data);
+            Assert.Equal("123456", call(RefDefs.M_decryptVar, new object[] { keys, data }));
+            uint[] other = (uint[])call(RefDefs.M_encryptKeys, new object[] { "food4321" });
+            Assert.NotEqual(data, call(RefDefs.M_encryptVar, new object[] { other, "123456" }));
+            call(RefDefs.M_setInt32, new object[] { "gem", -7 });
+            Assert.Equal(-7, call(RefDefs.M_getInt32, new object[] { "gem" }));
+            Assert.Equal(0, call(RefDefs.M_getInt32, new object[] { "never set" }));
+        }
+        #endregion
+    }
+}
