@@ -82,6 +82,17 @@ namespace Server
                     case "api.cmdsCall":
                         ans = CmdsCall(p, req);
                         break;
+                    case "battle.searchOpponentV2":
+                        ans = SearchOpponent(p, req);
+                        break;
+                    case "api.getBattleRoleVar":
+                        JsonObject op = mPlayers.ByUid(Str(req["uid"]));
+                        ans = op == null ? Ok() : RoleVar(op);
+                        if (op != null)
+                        {
+                            ans["map"] = AllBuildData(op);
+                        }
+                        break;
                     case "api.setRoleVar":
                         StoreRole(p, req);
                         ans = Ok();
@@ -115,6 +126,7 @@ namespace Server
         {
             "api.getServerUT", "api.loginCmdCalls", "api.getRoleVar", "api.getAllBuildData", "api.cmdsCall",
             "api.setRoleVar", "api.setBuildDatas", "api.setAndDeleteBuildDatas", "api.deleteBuilds",
+            "battle.searchOpponentV2", "api.getBattleRoleVar",
         };
 
         static JsonObject Ok()
@@ -195,6 +207,47 @@ namespace Server
             return ans;
         }
 
+        /// <summary>
+        /// Another player to attack, not one the client asked to skip (fliter_ids) nor one under a
+        /// shield, with the
+        /// trophies a 0 to 3 star result wins or loses; opponent_id -1 when there is none.
+        /// </summary>
+        JsonObject SearchOpponent(JsonObject p, JsonObject req)
+        {
+            HashSet<string> skip = new HashSet<string> { (string)p["uid"] };
+            if (req["fliter_ids"] is JsonArray ids)
+            {
+                foreach (JsonNode n in ids)
+                {
+                    skip.Add(Str(n));
+                }
+            }
+            JsonObject ans = Ok();
+            string found = mPlayers.AnyOther(skip, Now);
+            ans["opponent_id"] = found ?? "-1";
+            if (found == null)
+            {
+                return ans;
+            }
+            ans["battle_id"] = (string)p["uid"] + "-" + found + "-" + Now;
+            ans["attack"] = Stars(0, 10, 20, 30);
+            ans["beattack"] = Stars(-30, -20, -10, 0);
+            ans["attack_honor"] = Stars(0, 1, 2, 3);
+            ans["search_opponent"] = Int(p["searches"]) + 1;
+            p["searches"] = Int(p["searches"]) + 1;
+            return ans;
+        }
+
+        static JsonObject Stars(params int[] values)
+        {
+            JsonObject o = new JsonObject();
+            for (int i = 0; i < values.Length; i++)
+            {
+                o["star_" + i] = values[i];
+            }
+            return o;
+        }
+
         static JsonObject Stored(JsonObject p, string key)
         {
             JsonObject o = p[key] as JsonObject;
@@ -211,7 +264,8 @@ namespace Server
 
         /// <summary>
         /// The client's periodic save: buildings changed and deleted, resources (gem as a change),
-        /// progress, heroes, training queue, tutorial missions. Answers the gem the player has.
+        /// progress, heroes, shield, training queue, tutorial missions. Answers the gem the player
+        /// has and the used items it took.
         /// </summary>
         JsonObject CmdsCall(JsonObject p, JsonObject req)
         {
@@ -230,9 +284,9 @@ namespace Server
             {
                 p["tutorial_data"] = req["tutorial_data"].DeepClone();
             }
-            if (req["item_list"] is JsonArray)
+            if (req["timestamp"] != null)
             {
-                p["items"] = req["item_list"].DeepClone();
+                role["shield_end_time"] = Int(req["timestamp"]);
             }
             string nick = Str(req["nickname"]);
             if (!string.IsNullOrEmpty(nick))
@@ -241,6 +295,11 @@ namespace Server
             }
             JsonObject ans = Ok();
             ans["gem"] = Int(role["gem"]);
+            if (req["item_list"] is JsonArray used)
+            {
+                // the items whose use (a shield) the client reported, taken
+                ans["item"] = used.DeepClone();
+            }
             return ans;
         }
 

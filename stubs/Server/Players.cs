@@ -62,6 +62,19 @@ namespace Server
             return uid != null && mByUid.TryGetValue(uid, out p) ? p : null;
         }
 
+        /// <summary>The uid of a player not in skip and not under a shield at now, or null.</summary>
+        public string AnyOther(ICollection<string> skip, int now)
+        {
+            foreach (KeyValuePair<string, JsonObject> kv in mByUid)
+            {
+                if (!skip.Contains(kv.Key) && Api.Int(kv.Value["role"]["shield_end_time"]) <= now)
+                {
+                    return kv.Key;
+                }
+            }
+            return null;
+        }
+
         /// <summary>A new session token for the player.</summary>
         public int NewToken(JsonObject p)
         {
