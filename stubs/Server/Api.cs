@@ -280,9 +280,23 @@ namespace Server
             {
                 p["trainingQueue"] = req["trainingQueue"].DeepClone();
             }
-            if (req["tutorial_data"] is JsonArray)
+            if (req["tutorial_data"] is JsonArray missions)
             {
-                p["tutorial_data"] = req["tutorial_data"].DeepClone();
+                // only the missions that changed come: kept by id
+                JsonArray kept = p["tutorial_data"] as JsonArray ?? new JsonArray();
+                foreach (JsonNode m in missions)
+                {
+                    string id = Str(m["id"]);
+                    for (int i = kept.Count - 1; i >= 0; i--)
+                    {
+                        if (Str(kept[i]["id"]) == id)
+                        {
+                            kept.RemoveAt(i);
+                        }
+                    }
+                    kept.Add(m.DeepClone());
+                }
+                p["tutorial_data"] = kept;
             }
             if (req["timestamp"] != null)
             {
