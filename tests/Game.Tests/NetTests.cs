@@ -169,6 +169,40 @@ namespace Game.Tests
             Assert.Equal(new[] { "top:api.getAllBuildData" }, heard);
         }
 
+        [Fact]
+        public void WhatTheClientSavesComesBackOnTheNextLoginAfterARestart()
+        {
+            object mgr = NewManager(mServer.BaseUrl + "sns", 5f, 3);
+            Probe login = new Probe("api.loginDevice", true);
+            login.Send["device_id"] = "device-3";
+            Probe save = new Probe("api.cmdsCall", false);
+            Hashtable townCenter = new Hashtable { { "build_id", 1 }, { "build_type", 0 }, { "position", 900 }, { "level", 2 }, { "status", 0 }, { "update_end_time", 0 } };
+            save.Send["build_list"] = new ArrayList { townCenter };
+            save.Send["build_ids"] = new ArrayList { 7 };
+            save.Send["gem"] = -20;
+            save.Send["gold"] = 99;
+            Run(mgr, login, save);
+            Assert.Equal(480, Convert.ToInt32(save.Recv["gem"]));
+
+            using (Server.GameServer again = new Server.GameServer(FreePort(), FreePort(), mData, Server.GameServer.DefaultVersion))
+            {
+                again.Start();
+                object mgr2 = NewManager(again.BaseUrl + "sns", 5f, 3);
+                Probe relogin = new Probe("api.loginDevice", true);
+                relogin.Send["device_id"] = "device-3";
+                Probe role = new Probe("api.loginCmdCalls", false);
+                Probe village = new Probe("api.getAllBuildData", false);
+                Run(mgr2, relogin, role, village);
+
+                Assert.Equal(login.Recv["uid"], relogin.Recv["uid"]);
+                Hashtable roleVar = (Hashtable)role.Recv["getRoleVar"];
+                Assert.Equal(99, Convert.ToInt32(roleVar["gold"]));
+                Assert.Equal(480, Convert.ToInt32(roleVar["gem"]));
+                Assert.Equal(6, CountBuildings(village.Recv));
+                Assert.Equal(2, Convert.ToInt32(((Hashtable)village.Recv["1"])["level"]));
+            }
+        }
+
         static int CountBuildings(Hashtable reply)
         {
             int n = 0;
