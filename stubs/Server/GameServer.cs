@@ -16,7 +16,8 @@ namespace Server
     ///   POST gateway        the gateway's JSON: code 0, languages, and snsUrl, socketIp, socketPort,
     ///                       gameConfigUrl, versionCheckUrl, announceUrl, agreementUrl pointing here;
     ///                       LuaEnable 0, InReview 0
-    ///   GET  version.xml    the newest client version (the --version setting)
+    ///   GET  version.xml    the newest client version (the --version setting), with the upgrade
+    ///                       history "old-new" the client reads
     ///   GET  announce.xml   one notice
     ///   POST agreement      {"code":0}: no terms to accept
     ///   POST sns            the HTTP API, in MemorySns's format (SnsWire, Api)
@@ -99,7 +100,7 @@ namespace Server
                         Reply(resp, "application/json", Encoding.UTF8.GetBytes(Gateway().ToJsonString()));
                         break;
                     case "version.xml":
-                        Reply(resp, "text/xml", Encoding.UTF8.GetBytes("<version_data><version>" + mVersion + "</version><apkurl></apkurl></version_data>"));
+                        Reply(resp, "text/xml", Encoding.UTF8.GetBytes("<version_data><version>" + mVersion + "</version><apkurl></apkurl><history>" + mVersion + "-" + mVersion + "</history></version_data>"));
                         break;
                     case "announce.xml":
                         Reply(resp, "text/xml", Encoding.UTF8.GetBytes(
