@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Text;
 using UnityEngine;
 using CocUI;
-using Res;
 using Conf;
 
 public class CommomUI : MonoBehaviour
