@@ -1,6 +1,5 @@
 using LuaInterface;
 using SgJson;
-using MessageID = protocol.s2c.Scmd30666.ViewAPIsScmd30666;
 using UnityEngine;
 namespace LuaFramework {
     /// <summary>
