@@ -119,7 +119,7 @@ public class ChoosePayUI : MonoBehaviour
             }
             else
             {
-                lines = (int)Math.Ceiling( ( btnLists.Count - 1 ) / maxPerLine );
+                lines = (int)Math.Ceiling( (float)( btnLists.Count - 1 ) / maxPerLine );
             }
 
             var _bgScale = BG.localScale;

@@ -159,6 +159,7 @@ public class EmpireAndRankUI : CocUIBase
 	[System.Flags]
 	public enum PopupButton
 	{
+		None = 0x0,
 		Visit = 0x1,
 		Kick = 0x2,
 		View = 0x4,
@@ -1315,7 +1316,7 @@ public class EmpireAndRankUI : CocUIBase
 	{
 		GuildDetailData guildDetail = PlayerManager.instance.guildDetail;
 		int count = guildDetail.LevelUpStars - guildDetail.Stars;
-		int buyStarRes = GuildManager.instance.buyStarRes;
+		Resource buyStarRes = GuildManager.instance.buyStarRes;
 		int buyStarPrice = GuildManager.instance.buyStarPrice;
 		DalteRen.instance.buyResUpEmpireUI.Init(count, buyStarRes, buyStarPrice);
 	}

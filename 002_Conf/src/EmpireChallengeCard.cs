@@ -258,7 +258,7 @@ public class EmpireChallengeCard : UIDisabled2
         if (evt is SinglePlayEvents.GetSingleMapEvents)
         {
             SinglePlayEvents.GetSingleMapEvents request = evt as SinglePlayEvents.GetSingleMapEvents;
-            if (request.code != SinglePlayEvents.GetSingleMapEvents.ErrorCode.Success)
+            if (request.code != ServerErrorCode.OK)
             {
                 return;
             }

@@ -69,7 +69,7 @@ public class GameInvSort
             foreach (Inv.Item tmp_item in bagIts.items)
             {
                 // Items outside the bag are left out of the ranking and keep their positions.
-                if ( tmp_item.place == Inv.ItemPlace.Bag )
+                if ( tmp_item.place == Inv.Item.InTheBag )
                     items.Add(tmp_item);
             }
             
@@ -94,7 +94,7 @@ public class GameInvSort
 		
 		foreach( Inv.Item it in srcArr )
 		{
-			if( it.place != Inv.ItemPlace.Bag )
+			if( it.place != Inv.Item.InTheBag )
 				continue;
 			
 			tmpSort = new BagSort();

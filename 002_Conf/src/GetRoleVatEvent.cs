@@ -202,7 +202,7 @@ public class GetRoleVatEvent : NSSnsEvent
         public int HeroExtraHp;
         public int shield_end_time;
         public int group_id;
-        public int vip;
+        public VipData vip;
         public List<ArmyLevel> magic_levels;
     }
 

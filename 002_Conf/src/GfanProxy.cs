@@ -22,7 +22,6 @@ public class GfanProxy:MonoBehaviour
 	private void Awake() {
 		DontDestroyOnLoad (this);
 	}
-	#if UNITY_ANDROID
 	public  void initGfanSDK()
 	{
 		AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer"); 
@@ -126,5 +125,4 @@ public class GfanProxy:MonoBehaviour
 			startGfanPay(goodsInfo, goodsInfo, (int)paid_amount,orderId);
 		}
 	}
-	#endif 
 }

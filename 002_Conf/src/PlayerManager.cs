@@ -118,6 +118,20 @@ public class PlayerManager
         }
     }
 
+    // Each guide achievement takes the value as its progress, e.g. the town center's new level.
+    public void UpdateRecAchievements(int[] ids, int value)
+    {
+        foreach (int id in ids)
+        {
+            WOEAchievementData d;
+            if (recAchievements.TryGetValue(id, out d) && d.CurrentValue != value)
+            {
+                d.CurrentValue = value;
+                d.isDirty = true;
+            }
+        }
+    }
+
     // Each guide achievement counts the buildings of this kind at home that reached the level
     // paired with it.
     public void UpdateRecAchievements(int[] ids, int[] levels, WOEObjectID objectID)

@@ -66,7 +66,7 @@ public class PrefabAssets : ScriptableObject
     public UIAtlas atlasCocUISAtlasV2;
 
     // 界面预制
-    public GameObject prefabHammer;
+    public Transform prefabHammer;
     public UIItemRef prefabUIItemRef;
     public UILotteryRef prefabUILotteryRef;
     public UIResRef prefabUIResRef;

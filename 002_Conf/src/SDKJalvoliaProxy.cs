@@ -23,7 +23,6 @@ public class SDKJalvoliaProxy:MonoBehaviour
 	}
 
 
-	#if UNITY_ANDROID
 	public void quitApp()
 	{
 		Debug.Log("quitJalvoliaApp");
@@ -69,5 +68,4 @@ public class SDKJalvoliaProxy:MonoBehaviour
 		AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
 		jo.Call ("startPay", (int)paid_amount,orderId);
 	}
-	#endif 
 }

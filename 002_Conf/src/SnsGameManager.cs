@@ -180,7 +180,7 @@ public class SnsGameManager : MonoBehaviour
 
     bool OnClickInputNameOK(string input)
     {
-        DynamicStrokeFont font = null;
+        Font font = null;
 
         //去掉两头空格
         string trimedStr = input.Trim(new char[] { ' ', '\u3000' });

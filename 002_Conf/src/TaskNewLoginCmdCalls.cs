@@ -73,7 +73,7 @@ public class TaskNewLoginCmdCalls : LoginTask
             if (singlePlay != null)
                 SinglePlayEvents.RequestAllData.SetSinglePlayResponsed(singlePlay);
 
-            List<AccelerateData> accBuildings = cmdEvt.GetAccBuildings;
+            List<Conf.AccelerateData> accBuildings = cmdEvt.GetAccBuildings;
             if (accBuildings != null)
                 ProductiveManager.Instance.OnLoginAccBuildingDataReceived(accBuildings);
 

@@ -1287,7 +1287,7 @@ public class UIHerosAndBags : MonoBehaviour
         ArtifactConf aftCf = eqCnf as ArtifactConf;
         if (null != aftCf)
         {
-            if (aftCf.hero != mCurHeroData.objectID)
+            if (aftCf.hero != (WOEObjectID)mCurHeroData.objectID)
             {
                 // 不同英雄不能装备宝物
                 string tipkey = LangMappingKeys.WM_Aft_CantArmed;

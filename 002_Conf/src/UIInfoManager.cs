@@ -115,9 +115,9 @@ public class UIInfoManager : MonoBehaviour
         rootInfos.SetActive(true);
         if (itRef.ItCf is EquipmentConf) {
             cf = equipmentCf;
-            if (itRef.place == Inv.Place.SLOT)
+            if (itRef.place == Inv.Item.Type.EquipmentSlot)
             { btnArm.gameObject.SetActive(true); }
-            else if (itRef.place == Inv.Place.BAG)
+            else if (itRef.place == Inv.Item.Type.Stored)
             { btnUnarm.gameObject.SetActive(true); }
         }
         else if (itRef.ItCf is ConsumableConf) {

@@ -431,7 +431,7 @@ public class UIItemDialogBox : MonoBehaviour
             setDescription(itRef);
 
             //armed status
-            if (Inv.ItemPlace.PLACE_ARMED == itRef.place)
+            if (Inv.Item.InTheHero == itRef.place)
             {
                 txtArmed.gameObject.SetActive(true);
             }

@@ -49,8 +49,8 @@ public class UILadderController : MonoBehaviour {
 			mNeedRefreshUI = false;
             if (mData.upward_level != mData.last_upward_level) {
                 EmpireAndRankUI rankUI = CocGameManager.instance.empireAndRankUI;
-                rankUI.m_TabGroups[(uint)EmpireAndRankUI.TabGroupEnum.TAB_LEVEL].m_SelectedTabIndex =
-                    (uint)EmpireAndRankUI.LEVEL_TAB_ENUM.UPWARDS_TAB;
+                rankUI.m_TabGroups[(int)EmpireAndRankUI.TabGroup.Rank].m_SelectedTabIndex =
+                    3; // the Rank group's TopWorld2 tab: the ladder page
                 rankUI.Init(EmpireAndRankUI.TabGroup.Rank);
             }
             RefreshUI();
@@ -91,8 +91,8 @@ public class UILadderController : MonoBehaviour {
 	public void OnUpwardsClick()
 	{
 		EmpireAndRankUI rankUI = CocGameManager.instance.empireAndRankUI;
-		rankUI.m_TabGroups[(uint)EmpireAndRankUI.TabGroupEnum.TAB_LEVEL].m_SelectedTabIndex =
-			(uint)EmpireAndRankUI.LEVEL_TAB_ENUM.UPWARDS_TAB;
+		rankUI.m_TabGroups[(int)EmpireAndRankUI.TabGroup.Rank].m_SelectedTabIndex =
+			3; // the Rank group's TopWorld2 tab: the ladder page
 		rankUI.Init(EmpireAndRankUI.TabGroup.Rank);
 	}
 

@@ -225,7 +225,7 @@ namespace Conf
         void OnInappReceived(NSSnsEvent args)
         {
             InappEvent ev = args as InappEvent;
-            if (ev.code == NSSnsEvent.Code.Success)
+            if (ev.code == ServerErrorCode.OK)
             {
                 var pcakageData = JsonDataReflector.Instance.getCustomObjectFromJsonData<RedPacketServerData>(ev.LuaRecvData);
                 mData.cnf_inapp_store = pcakageData.cnf_inapp_store;

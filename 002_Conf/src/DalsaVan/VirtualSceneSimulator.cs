@@ -525,13 +525,13 @@ namespace DalsaVan
             if (obj is SaveHomeMapSettingEvent)
             {
                 SaveHomeMapSettingEvent evt = obj as SaveHomeMapSettingEvent;
-                if (evt.code != NSSearch.Common.SEARCH_OPPONENT_RESULT_CODE.SUCCESS)
+                if (evt.code != ServerErrorCode.OK)
                     DalteRen.instance.PopupUnkowError((int)evt.code);
             }
             else if (obj is SaveAndApplyEWarMapSettingEvent)
             {
                 SaveAndApplyEWarMapSettingEvent evt = obj as SaveAndApplyEWarMapSettingEvent;
-                if (evt.code != NSSearch.Common.SEARCH_OPPONENT_RESULT_CODE.SUCCESS)
+                if (evt.code != ServerErrorCode.OK)
                     DalteRen.instance.PopupUnkowError((int)evt.code);
             }
             else if (obj is GetHomeMapSettingEvent)

@@ -575,7 +575,7 @@ namespace EWar
             if (args is protocol.s2c.Scmd30010)
             {
                 protocol.s2c.Scmd30010 rcmd = args as protocol.s2c.Scmd30010;
-                if (rcmd.a_type == (int)protocol.Command.SNS_UNION_EWAR_SEND_ARMY)
+                if (rcmd.a_type == (int)protocol.s2c.Scmd30010.ChatType.MESSAGE_TYPE_EWAR_SOLIDER)
                 {
                     protocol.s2c.Scmd30010.NewEWarSendArmyMessage dt = rcmd.GetMessageData()
                         as protocol.s2c.Scmd30010.NewEWarSendArmyMessage;

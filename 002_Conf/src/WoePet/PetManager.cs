@@ -97,7 +97,7 @@ namespace WoePet {
         void OnUserPetsReceived(NSSnsEvent evt) {
             if (evt is GetUserPetsEvent) {
                 GetUserPetsEvent gEvt = evt as GetUserPetsEvent;
-                if (gEvt.code == NSDefine.NSErrorCode.NONE) {
+                if (gEvt.code == ServerErrorCode.OK) {
                     UserPets pets = gEvt.Data;
                     string uid = pets.uid;
                     AddPetData (uid, pets);

@@ -8,7 +8,7 @@ namespace WoeTut
     {
         private const string api_name = "tut.gettutorialdata";
         public WoeGetTutorialDataEvent()
-            : base(api_name)
+            : base()
         {
         }
 
@@ -27,7 +27,7 @@ namespace WoeTut
     {
         private const string api_name = "mission.pickNewMission";
         public WoePickMissionEvent()
-            : base(api_name)
+            : base()
         {
         }
 
