@@ -121,7 +121,7 @@ public class ResourceCollector : WOEBuilding
         int seconds = 0;
         if (mProductionRate > 0 && mProductionScale > 0)
         {
-            seconds = Mathf.CeilToInt(capacity * 3600 / (mProductionScale * mProductionRate));
+            seconds = Mathf.CeilToInt(capacity * 3600f / (mProductionScale * mProductionRate));
         }
         mCollectorData.lastClearTime = curTime - seconds;
         mCurCapacity = capacity;
