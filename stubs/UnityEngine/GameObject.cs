@@ -47,6 +47,12 @@ namespace UnityEngine
             get { return mActiveSelf && !mDestroyed && !mIsAsset && (mTransform.parent == null || mTransform.parent.gameObject.activeInHierarchy); }
         }
 
+        /// <summary>Active by its own flag and its parents', whether in the scene or in a prefab.</summary>
+        internal bool activeInTree
+        {
+            get { return mActiveSelf && !mDestroyed && (mTransform.parent == null || mTransform.parent.gameObject.activeInTree); }
+        }
+
         public void SetActive(bool value)
         {
             if (value == mActiveSelf) return;

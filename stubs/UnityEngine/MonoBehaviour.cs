@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: MonoBehaviour, the game's script base, with coroutines and Invoke.
+// Stand-in for the Unity engine: MonoBehaviour, the game's script base, with coroutines and InvokeRepeating.
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -156,7 +156,7 @@ namespace UnityEngine
 
         internal void Collect<T>(List<T> into, bool includeInactive)
         {
-            if (!includeInactive && !gameObject.activeInHierarchy) return;
+            if (!includeInactive && !gameObject.activeInTree) return;
             foreach (Component c in gameObject.mComponents) if (c is T t && !c.mDestroyed) into.Add(t);
             foreach (Transform child in mChildren) child.Collect(into, includeInactive);
         }
@@ -178,7 +178,7 @@ namespace UnityEngine
         {
             for (Transform t = this; t != null; t = t.mParent)
             {
-                if (!t.gameObject.activeInHierarchy) continue;
+                if (!t.gameObject.activeInTree) continue;
                 T c = t.gameObject.GetComponent<T>();
                 if (c != null && !(c is Object o && o == null)) return c;
             }
