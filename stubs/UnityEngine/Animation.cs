@@ -6,7 +6,9 @@ namespace UnityEngine
 {
     public class AnimationClip : Object
     {
-        internal float length;
+        /// <summary>A clip here holds no keys, so it lasts no time.</summary>
+        internal float length { get { return 0f; } }
+
         public WrapMode wrapMode;
     }
 
