@@ -66,7 +66,7 @@ public class PlayerData
     public int FreeHorn;
     public int FreeRecruitNumber;
     public int FreeAskNumber;
-    public int ExpBK;
+    public float ExpBK;
 
     #region flags for the server
     public bool NeedUpdateNickName = false;

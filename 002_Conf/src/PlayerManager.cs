@@ -118,6 +118,20 @@ public class PlayerManager
         }
     }
 
+    // Guide achievements that ask for a level: each takes the level reached.
+    public void UpdateRecAchievements(int[] ids, int level)
+    {
+        foreach (int id in ids)
+        {
+            WOEAchievementData d;
+            if (recAchievements.TryGetValue(id, out d) && d.CurrentValue < level)
+            {
+                d.CurrentValue = level;
+                d.isDirty = true;
+            }
+        }
+    }
+
     // Each guide achievement counts the buildings of this kind at home that reached the level
     // paired with it.
     public void UpdateRecAchievements(int[] ids, int[] levels, WOEObjectID objectID)
