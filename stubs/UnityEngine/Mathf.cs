@@ -9,7 +9,7 @@ namespace UnityEngine
 
         public const float Epsilon = float.Epsilon;
 
-        public const float Deg2Rad = PI / 180f;
+        internal const float Deg2Rad = PI / 180f;
 
         public const float Rad2Deg = 180f / PI;
 
@@ -31,11 +31,20 @@ namespace UnityEngine
 
         public static int Max(int a, int b) { return a > b ? a : b; }
 
+        public static float Max(params float[] values)
+        {
+            float m = values.Length > 0 ? values[0] : 0f;
+            foreach (float v in values) if (v > m) m = v;
+            return m;
+        }
+
         public static float Sqrt(float f) { return (float)Math.Sqrt(f); }
 
         public static float Pow(float f, float p) { return (float)Math.Pow(f, p); }
 
         public static float Sin(float f) { return (float)Math.Sin(f); }
+
+        public static float Atan2(float y, float x) { return (float)Math.Atan2(y, x); }
 
         public static float Log10(float f) { return (float)Math.Log10(f); }
 

@@ -10,7 +10,14 @@ namespace UnityEngine
         [NonSerialized] readonly int mId = sNextId++;
         [NonSerialized] internal bool mDestroyed;
 
-        public string name { get; set; }
+        string mName;
+
+        /// <summary>The object's name; a component's is its GameObject's.</summary>
+        public string name
+        {
+            get { return this is Component c && c.mGameObject != null ? c.mGameObject.name : mName; }
+            set { if (this is Component c && c.mGameObject != null) c.mGameObject.name = value; else mName = value; }
+        }
 
         public HideFlags hideFlags { get; set; }
 
@@ -95,9 +102,9 @@ namespace UnityEngine
             return all.Length > 0 ? all[0] : null;
         }
 
+        /// <summary>The live, active objects and enabled components of the scene that are of the type.</summary>
         public static T[] FindObjectsOfType<T>() where T : Object { return Array.ConvertAll(FindObjectsOfType(typeof(T)), o => (T)o); }
 
-        /// <summary>The live, active objects and enabled components of the scene that are of the type.</summary>
         public static Object[] FindObjectsOfType(Type type)
         {
             var found = new List<Object>();
@@ -115,14 +122,6 @@ namespace UnityEngine
     [Flags]
     public enum HideFlags
     {
-        None = 0,
-        HideInHierarchy = 1,
-        HideInInspector = 2,
-        DontSaveInEditor = 4,
-        NotEditable = 8,
-        DontSaveInBuild = 16,
-        DontUnloadUnusedAsset = 32,
-        DontSave = 52,
         HideAndDontSave = 61
     }
 }

@@ -14,7 +14,7 @@ namespace UnityEngine
     {
         Color32[] mPixels;
 
-        public Texture2D(int width, int height) : this(width, height, TextureFormat.RGBA32, false) { }
+        internal Texture2D(int width, int height) : this(width, height, TextureFormat.RGB24, false) { }
 
         public Texture2D(int width, int height, TextureFormat format, bool mipmap)
         {
@@ -84,7 +84,7 @@ namespace UnityEngine
     {
         public RenderTexture(int width, int height, int depth) : this(width, height, depth, RenderTextureFormat.Default, RenderTextureReadWrite.Default) { }
 
-        public RenderTexture(int width, int height, int depth, RenderTextureFormat format, RenderTextureReadWrite readWrite)
+        internal RenderTexture(int width, int height, int depth, RenderTextureFormat format, RenderTextureReadWrite readWrite)
         {
             this.width = width;
             this.height = height;
@@ -101,12 +101,10 @@ namespace UnityEngine
 
         public void MarkRestoreExpected() { }
 
-        public static RenderTexture GetTemporary(int width, int height, int depthBuffer, RenderTextureFormat format, RenderTextureReadWrite readWrite)
+        public static RenderTexture GetTemporary(int width, int height, int depthBuffer, RenderTextureFormat format, RenderTextureReadWrite readWrite, int antiAliasing)
         {
             return new RenderTexture(width, height, depthBuffer, format, readWrite);
         }
-
-        public static RenderTexture GetTemporary(int width, int height, int depthBuffer) { return new RenderTexture(width, height, depthBuffer); }
 
         public static void ReleaseTemporary(RenderTexture temp) { }
     }
@@ -114,13 +112,12 @@ namespace UnityEngine
     public static class Graphics
     {
         /// <summary>Copies one texture into another; nothing is drawn, so there is nothing to copy.</summary>
-        public static void Blit(Texture source, RenderTexture dest) { }
+        public static void Blit(Texture source, RenderTexture dest, Material mat) { }
     }
 
     public enum TextureFormat
     {
-        RGB24 = 3,
-        RGBA32 = 4
+        RGB24 = 3
     }
 
     public enum RenderTextureFormat
@@ -131,8 +128,6 @@ namespace UnityEngine
 
     public enum RenderTextureReadWrite
     {
-        Default,
-        Linear,
-        sRGB
+        Default
     }
 }
