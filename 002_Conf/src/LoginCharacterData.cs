@@ -1,0 +1,7 @@
+/*
+ * The character half of a login record (UserData); nothing reads its fields yet.
+ */
+
+public class LoginCharacterData
+{
+}
