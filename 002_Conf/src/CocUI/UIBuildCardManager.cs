@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using static DalsaVan.VirtualSceneSimulator;
+using DalsaVan;
 
 
 namespace CocUI

@@ -1,5 +1,4 @@
 using System;
-using EWar.Battle;
 using EWarData;
 
 namespace EWar
