@@ -17,11 +17,11 @@ public class TaskLoadMusicSfx : LoginTask
 
         if (null == CocMusicManager.instance)
         {
-            GameObject prefab = Resources.Load<GameObject>(RES_NAME);
+            CocMusicManager prefab = Resources.Load<CocMusicManager>(RES_NAME);
             if (null != prefab)
             {
-                GameObject go = Object.Instantiate(prefab) as GameObject;
-                Object.DontDestroyOnLoad(go);
+                CocMusicManager musicMgr = Object.Instantiate(prefab) as CocMusicManager;
+                Object.DontDestroyOnLoad(musicMgr.gameObject);
             }
         }
 
