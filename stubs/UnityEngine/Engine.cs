@@ -89,10 +89,12 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>The object of the behaviour became active or inactive: OnEnable, or OnDisable and its coroutines stopped.</summary>
         internal static void ActiveChanged(MonoBehaviour mb, bool nowActive)
         {
-            if (nowActive) Wake(mb);
-            else if (mb.mOnEnableCalled) { mb.mOnEnableCalled = false; Call(mb, "OnDisable"); }
+            if (nowActive) { Wake(mb); return; }
+            mb.StopAllCoroutines();
+            if (mb.mOnEnableCalled) { mb.mOnEnableCalled = false; Call(mb, "OnDisable"); }
         }
 
         internal static void EnabledChanged(MonoBehaviour mb, bool enabled)
@@ -170,10 +172,11 @@ namespace UnityEngine
             foreach (MonoBehaviour mb in Running()) Call(mb, "OnLevelWasLoaded", level);
         }
 
-        /// <summary>Calls OnApplicationQuit on every live behaviour.</summary>
+        /// <summary>Calls OnApplicationQuit on every live behaviour, then writes PlayerPrefs to their file, as the player does on quitting.</summary>
         public static void ApplicationQuit()
         {
             foreach (MonoBehaviour mb in Running()) Call(mb, "OnApplicationQuit");
+            PlayerPrefs.Save();
         }
     }
 }
