@@ -4,10 +4,10 @@ using Xunit;
 namespace Game.Tests
 {
     /// <summary>
-    /// The chat's popups and world message list as the game's own UIPopManager, UIAssistedText and
-    /// UIGlobalMsgGrid run them.
+    /// Popups, dialogs and the world message list as the game's own UIPopManager, UIAssistedText,
+    /// CustomDialogUI and UIGlobalMsgGrid run them.
     /// </summary>
-    public class ChatUiTests
+    public class UiTests
     {
         static UIAssistedText Ticker(GameObject pops, string name)
         {
@@ -62,6 +62,30 @@ namespace Game.Tests
             Assert.Equal(0f, newest.transform.localPosition.y);
             Assert.Equal(-(2 * 20f + middle.padding), middle.transform.localPosition.y);
             Assert.Equal(-(2 * 20f + 20f + 2 * middle.padding), oldest.transform.localPosition.y);
+        }
+    
+        [Fact]
+        public void DialogCentresItsChoicesAndAnswersTheOneClicked()
+        {
+            CustomDialogUI dialog = new GameObject("Dialog").AddComponent<CustomDialogUI>();
+            dialog.m_Title = new GameObject("Title").AddComponent<UILabel>();
+            dialog.m_Message = new GameObject("Message").AddComponent<UILabel>();
+            dialog.rootUI = new GameObject("Root");
+            dialog.rootButtons = new GameObject("Buttons").AddComponent<UICenterGrid>();
+            dialog.rootButtons.cellWidth = 200f;
+            DialogButton prefab = new GameObject("Button").AddComponent<DialogButton>();
+            prefab.txtResult = prefab.gameObject.AddComponent<UILabel>();
+            dialog.prefabBtn = prefab;
+            string answer = null;
+
+            dialog.InitComplex(r => answer = r, "Challenge", "Attack now?", new string[] { "Yes", "No", "Later" });
+
+            Transform buttons = dialog.rootButtons.transform;
+            Assert.Equal(3, buttons.childCount);
+            Assert.Equal(new float[] { -200f, 0f, 200f }, new float[] { buttons.GetChild(0).localPosition.x, buttons.GetChild(1).localPosition.x, buttons.GetChild(2).localPosition.x });
+            buttons.GetChild(2).gameObject.SendMessage("OnClick");
+            Assert.Equal("Later", answer);
+            Assert.False(dialog.rootUI.activeSelf);
         }
     }
 }
