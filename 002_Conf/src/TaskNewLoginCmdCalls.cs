@@ -92,9 +92,12 @@ public class TaskNewLoginCmdCalls : LoginTask
             if (training != null)
                 IntegratedTrainingManager.Instance.LoadTrainingData(training);
 
-            SendGetEquipsEvent.EquipsData equips = cmdEvt.GetEquips;
-            if (equips != null)
-                BlessingItemManager.Instance.OnBlessingItemReceived(equips);
+            if (BlessingItemManager.Instance.IsOpen)
+            {
+                SendGetEquipsEvent.EquipsData equips = cmdEvt.GetEquips;
+                if (equips != null)
+                    BlessingItemManager.Instance.OnBlessingItemReceived(equips);
+            }
 
             SendGetProfileEvent.GetProfileData profile = cmdEvt.GetProfile;
             if (profile != null && profile.code == 0)
