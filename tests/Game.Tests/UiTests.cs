@@ -1,0 +1,91 @@
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// Popups, dialogs and the world message list as the game's own UIPopManager, UIAssistedText,
+    /// CustomDialogUI and UIGlobalMsgGrid run them.
+    /// </summary>
+    public class UiTests
+    {
+        static UIAssistedText Ticker(GameObject pops, string name)
+        {
+            UIAssistedText ticker = pops.AddComponent<UIAssistedText>();
+            ticker.rootDialog = new GameObject(name);
+            ticker.rootDialog.transform.parent = pops.transform;
+            ticker.txtMsg = new GameObject(name + "Text").AddComponent<UILabel>();
+            ticker.startPos = new GameObject(name + "Start").transform;
+            return ticker;
+        }
+
+        [Fact]
+        public void HornInTheTickerClosesTheOtherPopups()
+        {
+            GameObject pops = new GameObject("PopUI");
+            pops.AddComponent<UIPopManager>();
+            UIAssistedText other = Ticker(pops, "Other");
+            UIAssistedText ticker = Ticker(pops, "Ticker");
+            other.setVisible(true);
+            ticker.setVisible(false);
+            Engine.Tick(0.02f);
+
+            ticker.addPlayerText("hello all");
+
+            Assert.True(ticker.IsVisible);
+            Assert.False(other.IsVisible);
+            Assert.Equal("hello all", ticker.txtMsg.text);
+        }
+
+        static MsgGlobal Message(UIGlobalMsgGrid grid, string text, float time)
+        {
+            MsgGlobal msg = new GameObject(text).AddComponent<MsgGlobal>();
+            msg.transform.parent = grid.transform;
+            msg.txtMessage = new GameObject(text + "Text").AddComponent<UILabel>();
+            msg.txtMessage.transform.localScale = new Vector3(20f, 20f, 1f);
+            msg.txtMessage.text = text;
+            msg.initTime = time;
+            return msg;
+        }
+
+        [Fact]
+        public void WorldMessagesStackNewestFirstByTheirTextHeight()
+        {
+            UIGlobalMsgGrid grid = new GameObject("Grid").AddComponent<UIGlobalMsgGrid>();
+            grid.sorted = true;
+            MsgGlobal oldest = Message(grid, "one line", 1f);
+            MsgGlobal newest = Message(grid, "two\nlines", 3f);
+            MsgGlobal middle = Message(grid, "another line", 2f);
+
+            grid.reposition();
+
+            Assert.Equal(0f, newest.transform.localPosition.y);
+            Assert.Equal(-(2 * 20f + middle.padding), middle.transform.localPosition.y);
+            Assert.Equal(-(2 * 20f + 20f + 2 * middle.padding), oldest.transform.localPosition.y);
+        }
+    
+        [Fact]
+        public void DialogCentresItsChoicesAndAnswersTheOneClicked()
+        {
+            CustomDialogUI dialog = new GameObject("Dialog").AddComponent<CustomDialogUI>();
+            dialog.m_Title = new GameObject("Title").AddComponent<UILabel>();
+            dialog.m_Message = new GameObject("Message").AddComponent<UILabel>();
+            dialog.rootUI = new GameObject("Root");
+            dialog.rootButtons = new GameObject("Buttons").AddComponent<UICenterGrid>();
+            dialog.rootButtons.cellWidth = 200f;
+            DialogButton prefab = new GameObject("Button").AddComponent<DialogButton>();
+            prefab.txtResult = prefab.gameObject.AddComponent<UILabel>();
+            dialog.prefabBtn = prefab;
+            string answer = null;
+
+            dialog.InitComplex(r => answer = r, "Challenge", "Attack now?", new string[] { "Yes", "No", "Later" });
+
+            Transform buttons = dialog.rootButtons.transform;
+            Assert.Equal(3, buttons.childCount);
+            Assert.Equal(new float[] { -200f, 0f, 200f }, new float[] { buttons.GetChild(0).localPosition.x, buttons.GetChild(1).localPosition.x, buttons.GetChild(2).localPosition.x });
+            buttons.GetChild(2).gameObject.SendMessage("OnClick");
+            Assert.Equal("Later", answer);
+            Assert.False(dialog.rootUI.activeSelf);
+        }
+    }
+}
