@@ -46,6 +46,13 @@ namespace Server
                         return LoginDevice(req);
                     case "batch.sendAllMessages":
                         return Batch(req, p, out err);
+                    case "api.getuserpets":
+                        // any player's pets, as a visit shows them
+                        JsonObject owner = mPlayers.ByUid(Str(req["uid"])) ?? p;
+                        JsonObject pets = Ok();
+                        pets["uid"] = owner == null ? Str(req["uid"]) : (string)owner["uid"];
+                        pets["pets"] = owner != null && owner["pets"] is JsonArray own ? own.DeepClone() : new JsonArray();
+                        return pets;
                     case "api.getServerTS":
                     case "api.postHeartBeat":
                     case "api.offline":
