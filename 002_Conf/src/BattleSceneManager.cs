@@ -1077,7 +1077,7 @@ public class BattleSceneManager : HighLimitSceneManger
         return robCount;
     }
 
-    internal void SoldierDead(int id, Army army)
+    internal void SoldierDead(int id, Army army = null)
     {
         --mAliveArmyCount;
         CheckAliveArmy();

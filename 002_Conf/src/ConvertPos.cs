@@ -377,7 +377,7 @@ public class NpcCmdCallEvent : NSSnsEvent {
 		addJsonData("uid", PlayerManager.instance.Opponent.GUID);
 		addJsonData("ct", (int)DalteRen.instance.GetServerTime());
 		
-		Hashtable	structJH = WOEDataManager.instance.SaveToString(true);
+		Hashtable	structJH = WOEDataManager.instance.SaveToString(true, true);
 		if(structJH != null)
 		{
 			ArrayList jal = (ArrayList)structJH["map"];

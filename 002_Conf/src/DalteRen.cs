@@ -1021,7 +1021,7 @@ public class DalteRen : MonoBehaviour
 
     public static bool isInResetMode = false;
     public static bool isLockReset = false;
-    public void MessageNeedReset(int code, int errCode, string msgStr = null)
+    public void MessageNeedReset(int code, int errCode = 0, string msgStr = null)
     {
         ReconnectViewUI.Close();
 

@@ -1315,7 +1315,7 @@ public class EmpireAndRankUI : CocUIBase
 	{
 		GuildDetailData guildDetail = PlayerManager.instance.guildDetail;
 		int count = guildDetail.LevelUpStars - guildDetail.Stars;
-		int buyStarRes = GuildManager.instance.buyStarRes;
+		Resource buyStarRes = GuildManager.instance.buyStarRes;
 		int buyStarPrice = GuildManager.instance.buyStarPrice;
 		DalteRen.instance.buyResUpEmpireUI.Init(count, buyStarRes, buyStarPrice);
 	}

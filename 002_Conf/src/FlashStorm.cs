@@ -65,7 +65,7 @@ public class FlashStorm : WOESkill {
 		mHitPoses.RemoveAt(0);
 
 		EffectManager.instance.LightingMagicEffect(hitpos);
-		CocMusicManager.instance.PlayLightingAttack();
+		CocMusicManager.instance.PlayLightingAttack(false);
 		CalculateDamage(hitpos);
 		WOECamera.instance.Shake();
 	}

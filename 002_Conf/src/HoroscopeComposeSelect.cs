@@ -11,7 +11,7 @@ public class HoroscopeComposeSelect : NewEventDispatcher {
 	public void init(HoroscopeComposeSetting.SettingType type) {
 		isClicked = false;
 		Btn_Clicked.SetActive(false);
-		Label.text = Conf.LangMappingKeys.GetString(type.GetName());
+		Label.text = Conf.LangMappingKeys.GetString(EnumExAttribute.GetName(type));
 		switch(type){
 			case HoroscopeComposeSetting.SettingType.Green:{
 				Label.text = Conf.LangMappingKeys.ITEM_BLESS_COMPOSE_SETTING_GREEN;

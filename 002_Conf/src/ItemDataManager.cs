@@ -214,7 +214,7 @@ public class ItemDataManager : MonoBehaviour
         return Conf.ItemConfManager.Instance.getItemConfig(item_code);
 	}
 
-    public List<Item> getExclusionCategories<T>(int place) where T : Item
+    public List<Item> getExclusionCategories<T>(int place = 0) where T : Item
 	{
         List<Item> retVal = null;
 
@@ -233,7 +233,7 @@ public class ItemDataManager : MonoBehaviour
 		return retVal;
 	}
 
-    public List<Item> getCategories<T>(int place) where T : Item
+    public List<Item> getCategories<T>(int place = 0) where T : Item
 	{
         List<Item> retVal = null;
 
@@ -274,7 +274,7 @@ public class ItemDataManager : MonoBehaviour
     /// level		(0-????)
     /// </summary>
 
-    public List<Item> getSameItemsByCode(string item_guid, string item_code, int place, int level)
+    public List<Item> getSameItemsByCode(string item_guid, string item_code, int place = 0, int level = 0)
 	{
 		int isArtifact = -1;
         List<Item> retVal = new List<Item>();
@@ -458,7 +458,7 @@ public class ItemDataManager : MonoBehaviour
     /// <returns>The sort U I cells.</returns>
     /// <param name="rootGo">Root go.</param>
     /// <param name="sorted">If set to <c>true</c> sorted.</param>
-    public List<UICell> getSortUICells(GameObject rootGo, bool sorted)
+    public List<UICell> getSortUICells(GameObject rootGo, bool sorted = true)
     {
         UICell itCell = null;
         List<UICell> gridCells = new List<UICell>();
@@ -523,7 +523,7 @@ public class ItemDataManager : MonoBehaviour
         return -1;
     }
 
-    public Item newDefaultItem(string prop_code, int level)
+    public Item newDefaultItem(string prop_code, int level = 0)
     {
         ItemConfig itCf = null;
 

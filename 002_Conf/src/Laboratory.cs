@@ -209,7 +209,7 @@ public class Laboratory : WOEBuilding
 
         //log
 		Gof.Singleton<Sns.InstructionManager>.Instance.AddResearchInstEx(StatisticsLog.USE_RESOURCE_WHERE_LIST.CompleteResearch,
-			objectID, uID, researchID, (int)mLevel, curLv, useRes);
+			objectID, uID, researchID, (int)mLevel, curLv, useRes, 0);
 
 		//更新界面上的兵种属性和读取的材料
 

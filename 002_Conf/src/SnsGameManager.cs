@@ -265,7 +265,7 @@ public class SnsGameManager : MonoBehaviour
 		{
 			if (currentTime - mLastOpTime >= m_NoOpInterval)
 			{
-				DalteRen.instance.MessageNeedReset();
+				DalteRen.instance.MessageNeedReset(SocketMessageCenter.TIME_ACCESS_PROTECT, SocketMessageCenter.TIME_ACCESS_PROTECT);
 			}
 		}
 

@@ -236,7 +236,7 @@ public class UIEnhancement : MonoBehaviour {
 			m3dHero = null;
 		}
 
-		m3dHero = WOECamera.instance.activeSceneManager.OnCreate((WOEObjectID)heroData.objectID);
+		m3dHero = WOECamera.instance.activeSceneManager.OnCreate((WOEObjectID)heroData.objectID, 1);
 		uiHeroRoot.target = m3dHero;
 		m3dHero.parent = uiHeroRoot.transform;
 		m3dHero.localPosition = Vector3.zero;

@@ -202,7 +202,7 @@ public class UIHerosAndBags : MonoBehaviour
     }
 
     // 刷新当前页,传参为负则注意刷新
-    public void reload(int page)
+    public void reload(int page = -1)
     {
         if (page >= 0)
         {
