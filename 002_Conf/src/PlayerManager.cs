@@ -118,15 +118,15 @@ public class PlayerManager
         }
     }
 
-    // Each guide achievement takes the value as its progress, e.g. the town center's new level.
-    public void UpdateRecAchievements(int[] ids, int value)
+    // Guide achievements that ask for a level: each takes the level reached.
+    public void UpdateRecAchievements(int[] ids, int level)
     {
         foreach (int id in ids)
         {
             WOEAchievementData d;
-            if (recAchievements.TryGetValue(id, out d) && d.CurrentValue != value)
+            if (recAchievements.TryGetValue(id, out d) && d.CurrentValue < level)
             {
-                d.CurrentValue = value;
+                d.CurrentValue = level;
                 d.isDirty = true;
             }
         }

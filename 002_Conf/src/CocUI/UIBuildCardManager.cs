@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using DalsaVan;
-using static DalsaVan.VirtualSceneSimulator;
 
 
 namespace CocUI
