@@ -11,7 +11,7 @@ namespace UnityEngine
     {
         const int MaxDepth = 10;
 
-        internal static Object Clone(Object original, Transform parent, bool placed, Vector3 position, Quaternion rotation)
+        internal static Object Clone(Object original, bool placed, Vector3 position, Quaternion rotation)
         {
             if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
             var map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
@@ -28,7 +28,6 @@ namespace UnityEngine
             foreach (KeyValuePair<Object, Object> pair in new List<KeyValuePair<Object, Object>>(map))
                 if (pair.Key is Component) CopyFields(pair.Key, pair.Value, map);
             root.name = source.name + "(Clone)";
-            if (parent != null) root.transform.SetParent(parent, false);
             if (placed)
             {
                 root.transform.position = position;

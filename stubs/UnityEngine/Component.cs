@@ -31,8 +31,6 @@ namespace UnityEngine
 
         public void SendMessage(string methodName, SendMessageOptions options) { mGameObject.SendMessage(methodName, options); }
 
-        public void SendMessage(string methodName, object value, SendMessageOptions options) { mGameObject.SendMessage(methodName, value, options); }
-
         internal override void DestroyNow()
         {
             if (mDestroyed) return;

@@ -14,8 +14,6 @@ namespace UnityEngine
 
         public static void Log(object message) { Write(message?.ToString() ?? "Null", LogType.Log); }
 
-        public static void Log(object message, Object context) { Log(message); }
-
         public static void LogWarning(object message) { Write(message?.ToString() ?? "Null", LogType.Warning); }
 
         public static void LogWarning(object message, Object context) { LogWarning(message); }

@@ -44,8 +44,6 @@ namespace UnityEngine
 
         public static float Sin(float f) { return (float)Math.Sin(f); }
 
-        public static float Atan2(float y, float x) { return (float)Math.Atan2(y, x); }
-
         public static float Log10(float f) { return (float)Math.Log10(f); }
 
         public static float Ceil(float f) { return (float)Math.Ceiling(f); }

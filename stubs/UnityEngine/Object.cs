@@ -59,8 +59,6 @@ namespace UnityEngine
 
         public static void DestroyObject(Object obj) { Destroy(obj); }
 
-        public static void DestroyObject(Object obj, float t) { Destroy(obj, t); }
-
         internal virtual void DestroyNow() { mDestroyed = true; }
 
         public static void DontDestroyOnLoad(Object target)
@@ -72,22 +70,15 @@ namespace UnityEngine
         /// <summary>A copy of the object; for a GameObject or a component, of its whole tree, put into the scene.</summary>
         public static Object Instantiate(Object original)
         {
-            return Cloner.Clone(original, null, false, Vector3.zero, Quaternion.identity);
+            return Cloner.Clone(original, false, Vector3.zero, Quaternion.identity);
         }
 
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
         {
-            return Cloner.Clone(original, null, true, position, rotation);
-        }
-
-        public static Object Instantiate(Object original, Transform parent)
-        {
-            return Cloner.Clone(original, parent, false, Vector3.zero, Quaternion.identity);
+            return Cloner.Clone(original, true, position, rotation);
         }
 
         public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
-
-        public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Instantiate((Object)original, parent); }
 
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
