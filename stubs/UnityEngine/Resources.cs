@@ -11,7 +11,7 @@ namespace UnityEngine
 {
     public static class Resources
     {
-        static readonly Dictionary<string, List<Object>> sLoaded = new Dictionary<string, List<Object>>();
+        static readonly Dictionary<string, List<Object>> sLoaded = new Dictionary<string, List<Object>>(StringComparer.OrdinalIgnoreCase);
         static string sFolder;
 
         /// <summary>002_Conf/Resources, found from the working folder or the engine's folder upwards; null when there is none.</summary>
@@ -45,17 +45,20 @@ namespace UnityEngine
             return asset;
         }
 
-        /// <summary>The asset of the file at path (no extension) under the Resources folder, or null when there is none.</summary>
+        /// <summary>The asset of the file at path (no extension, letter case aside, as the engine's index has it) under the Resources folder, or null when there is none.</summary>
         internal static Object LoadFile(string path, Type type)
         {
             if (Folder == null || string.IsNullOrEmpty(path)) return null;
-            string full = Path.Combine(Folder, path.Replace('\\', '/'));
-            string dir = Path.GetDirectoryName(full), name = Path.GetFileName(full);
-            if (!Directory.Exists(dir)) return null;
-            foreach (string file in Directory.GetFiles(dir, name + ".*"))
+            string[] parts = path.Replace('\\', '/').Split('/');
+            string dir = Folder;
+            for (int i = 0; i < parts.Length - 1 && dir != null; i++)
+                dir = Array.Find(Directory.GetDirectories(dir), d => string.Equals(Path.GetFileName(d), parts[i], StringComparison.OrdinalIgnoreCase));
+            if (dir == null) return null;
+            string name = parts[parts.Length - 1];
+            foreach (string file in Directory.GetFiles(dir))
             {
-                if (Path.GetFileNameWithoutExtension(file) != name || file.EndsWith(".meta")) continue;
-                Object asset = FromBytes(name, Path.GetExtension(file), File.ReadAllBytes(file), type);
+                if (!string.Equals(Path.GetFileNameWithoutExtension(file), name, StringComparison.OrdinalIgnoreCase) || file.EndsWith(".meta")) continue;
+                Object asset = FromBytes(Path.GetFileNameWithoutExtension(file), Path.GetExtension(file), File.ReadAllBytes(file), type);
                 if (asset != null) return asset;
             }
             return null;
