@@ -1,7 +1,8 @@
 // Stand-in for the Unity engine: Resources, loading the main code's Resources folder (002_Conf/Resources).
 // A file NAME.asset holds a ScriptableObject as JSON of its fields (its class is the one asked for, else the
-// one its "m_Script" key names, else the one named like the file); any other file is a TextAsset. Where no
-// file exists, a blank placeholder of the type asked for stands in (missing art).
+// one its "m_Script" key names, else the one named like the file; a field holding an engine object gives
+// that asset's Resources path); any other file is a TextAsset. Where no file exists, a blank placeholder of
+// the type asked for stands in (missing art).
 using System;
 using System.Collections.Generic;
 using System.IO;
