@@ -159,6 +159,7 @@ public class EmpireAndRankUI : CocUIBase
 	[System.Flags]
 	public enum PopupButton
 	{
+		None = 0x0,
 		Visit = 0x1,
 		Kick = 0x2,
 		View = 0x4,

@@ -35,7 +35,7 @@ public class EmpirePopupUI : MonoBehaviour {
     public static Vector3 sClickPosition;
 
     public const string cKeyHasPersonalRedpack = "hasPersonalRedpack";
-    AvatarData mSelData = null;
+    IxleRia.AvatarData mSelData = null;
 
     void Init(string name, string promoteOffice, EmpireAndRankUI.PopupButton btns) {
         if(btns == EmpireAndRankUI.PopupButton.None) {
@@ -424,7 +424,7 @@ public class EmpirePopupUI : MonoBehaviour {
 
     void InitOppoFightData(LadderRankData dt)
     {
-        mSelData = new AvatarData();
+        mSelData = new IxleRia.AvatarData();
         mSelData.uid = dt.uid;
         mSelData.nickName = dt.nickname;
         PlayerAvatarData info = BaseConf<CnfPlayerAvatarManager>.Instance.GetAvatarData(dt.avatar);
@@ -441,7 +441,7 @@ public class EmpirePopupUI : MonoBehaviour {
 
     void InitOppoFightData(PlayerRankData dt)
     {
-        mSelData = new AvatarData();
+        mSelData = new IxleRia.AvatarData();
         mSelData.uid = dt.UID;
         mSelData.nickName = dt.NickName;
         PlayerAvatarData info = BaseConf<CnfPlayerAvatarManager>.Instance.GetAvatarData(dt.PlayerAvatar);
@@ -458,7 +458,7 @@ public class EmpirePopupUI : MonoBehaviour {
 
     void InitOppoFightData(GuildMemberDetailData dt)
     {
-        mSelData = new AvatarData();
+        mSelData = new IxleRia.AvatarData();
         mSelData.uid = dt.UID;
         mSelData.nickName = dt.NickName;
         PlayerAvatarData info = BaseConf<CnfPlayerAvatarManager>.Instance.GetAvatarData(dt.PlayerAvatar);
