@@ -1,13 +1,13 @@
 /*
  * A mail in the player's inbox. A SystemGift carries a message with resources (GiftId/GiftCount)
  * and items attached; an Invite asks the player into another player's guild. Mails are listed
- * newest first by TimeStamp (seconds since 1970).
+ * newest first by TimeStamp (seconds since 1970; a long, as the inbox card turns it into ticks).
  */
 
 public class WOEMailData
 {
     public string MailId;
-    public int TimeStamp;
+    public long TimeStamp;
 
     public class SystemGift : WOEMailData
     {
