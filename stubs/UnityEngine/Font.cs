@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: Font and CharacterInfo; a font here has no glyphs, since nothing is drawn.
+// Stand-in for the Unity engine: Font and CharacterInfo; a font here is dynamic (it holds every printable character) and draws nothing.
 namespace UnityEngine
 {
     public sealed class Font : Object
@@ -11,7 +11,7 @@ namespace UnityEngine
 
         public FontTextureRebuildCallback textureRebuildCallback { get; set; }
 
-        public bool HasCharacter(char c) { return false; }
+        public bool HasCharacter(char c) { return !char.IsControl(c); }
 
         public bool GetCharacterInfo(char ch, out CharacterInfo info, int size, FontStyle style)
         {
