@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// A label that shows the text of its localization id, again whenever the language changes.
+/// A label that shows the text of its localization id, again whenever L switches the language.
 /// </summary>
 public class UILabelEx : UILabel
 {
@@ -15,11 +15,19 @@ public class UILabelEx : UILabel
         UpdateLanguage();
     }
 
+    /// <summary>
+    /// Reads the text from L, which calls this after it takes a new language; an id L does not
+    /// know keeps the text as it is.
+    /// </summary>
     public void UpdateLanguage()
     {
         if (!string.IsNullOrEmpty(localizationId))
         {
-            text = Conf.LangMappingKeys.GetString(localizationId);
+            string txt = COCLocalization.L.GetString(localizationId);
+            if (null != txt)
+            {
+                text = txt;
+            }
         }
     }
 }
