@@ -4,8 +4,8 @@ using Xunit;
 namespace Game.Tests
 {
     /// <summary>
-    /// Popups, dialogs and the world message list as the game's own UIPopManager, UIAssistedText,
-    /// CustomDialogUI and UIGlobalMsgGrid run them.
+    /// Popups, dialogs, the world message list and labels as the game's own UIPopManager,
+    /// UIAssistedText, CustomDialogUI, UIGlobalMsgGrid and L run them.
     /// </summary>
     public class UiTests
     {
@@ -86,6 +86,26 @@ namespace Game.Tests
             buttons.GetChild(2).gameObject.SendMessage("OnClick");
             Assert.Equal("Later", answer);
             Assert.False(dialog.rootUI.activeSelf);
+        }
+    
+        [Fact]
+        public void LanguageSwitchRetextsTheLabels()
+        {
+            UILabelEx label = new GameObject("Label").AddComponent<UILabelEx>();
+            label.localizationId = "DC_OK";
+            try
+            {
+                COCLocalization.L.SetLanguage("TR", true);
+                Assert.Equal("確定", label.text);
+
+                COCLocalization.L.SetLanguage("EN", true);
+                Assert.Equal("OK", label.text);
+            }
+            finally
+            {
+                COCLocalization.L.SetLanguage("EN", true);
+                Object.Destroy(label.gameObject);
+            }
         }
     }
 }
