@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using SgJson;
 using UnityEngine;
 
 public class DTLoginEvent : NSSnsEvent
