@@ -202,8 +202,8 @@ public class GetRoleVatEvent : NSSnsEvent
         public int HeroExtraHp;
         public int shield_end_time;
         public int group_id;
-        public int vip;
-        public List<int> magic_levels;
+        public VipData vip;
+        public List<ArmyLevel> magic_levels;
     }
 
     /// <summary>

@@ -180,7 +180,7 @@ public class SnsGameManager : MonoBehaviour
 
     bool OnClickInputNameOK(string input)
     {
-        DynamicStrokeFont font = null;
+        Font font = null;
 
         //去掉两头空格
         string trimedStr = input.Trim(new char[] { ' ', '\u3000' });
@@ -265,7 +265,7 @@ public class SnsGameManager : MonoBehaviour
 		{
 			if (currentTime - mLastOpTime >= m_NoOpInterval)
 			{
-				DalteRen.instance.MessageNeedReset();
+				DalteRen.instance.MessageNeedReset(SocketMessageCenter.TIME_ACCESS_PROTECT, SocketMessageCenter.TIME_ACCESS_PROTECT);
 			}
 		}
 

@@ -202,7 +202,7 @@ public class UIHerosAndBags : MonoBehaviour
     }
 
     // 刷新当前页,传参为负则注意刷新
-    public void reload(int page)
+    public void reload(int page = -1)
     {
         if (page >= 0)
         {
@@ -1287,7 +1287,7 @@ public class UIHerosAndBags : MonoBehaviour
         ArtifactConf aftCf = eqCnf as ArtifactConf;
         if (null != aftCf)
         {
-            if (aftCf.hero != mCurHeroData.objectID)
+            if (aftCf.hero != (WOEObjectID)mCurHeroData.objectID)
             {
                 // 不同英雄不能装备宝物
                 string tipkey = LangMappingKeys.WM_Aft_CantArmed;

@@ -47,6 +47,12 @@ namespace UnityEngine
             get { return mActiveSelf && !mDestroyed && !mIsAsset && (mTransform.parent == null || mTransform.parent.gameObject.activeInHierarchy); }
         }
 
+        /// <summary>Active by its own flag and its parents', whether in the scene or in a prefab.</summary>
+        internal bool activeInTree
+        {
+            get { return mActiveSelf && !mDestroyed && (mTransform.parent == null || mTransform.parent.gameObject.activeInTree); }
+        }
+
         public void SetActive(bool value)
         {
             if (value == mActiveSelf) return;
@@ -58,7 +64,6 @@ namespace UnityEngine
         void Attach(Component c)
         {
             c.mGameObject = this;
-            c.name = name;
             mComponents.Add(c);
         }
 
@@ -116,22 +121,6 @@ namespace UnityEngine
         {
             if (!Deliver(methodName, value) && options == SendMessageOptions.RequireReceiver)
                 Debug.LogError("SendMessage " + methodName + " has no receiver!");
-        }
-
-        public void BroadcastMessage(string methodName) { BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-
-        public void BroadcastMessage(string methodName, object value) { BroadcastMessage(methodName, value, SendMessageOptions.RequireReceiver); }
-
-        public void BroadcastMessage(string methodName, SendMessageOptions options) { BroadcastMessage(methodName, null, options); }
-
-        /// <summary>SendMessage to this object and every active object below it.</summary>
-        public void BroadcastMessage(string methodName, object value, SendMessageOptions options)
-        {
-            bool any = false;
-            foreach (MonoBehaviour mb in mTransform.GetComponentsInChildren<MonoBehaviour>(false))
-                any |= Engine.Send(mb, methodName, value);
-            if (!any && options == SendMessageOptions.RequireReceiver)
-                Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
         }
 
         bool Deliver(string methodName, object value)

@@ -9,7 +9,7 @@ namespace UnityEngine
 
         public const float Epsilon = float.Epsilon;
 
-        public const float Deg2Rad = PI / 180f;
+        internal const float Deg2Rad = PI / 180f;
 
         public const float Rad2Deg = 180f / PI;
 
@@ -30,6 +30,13 @@ namespace UnityEngine
         public static float Max(float a, float b) { return a > b ? a : b; }
 
         public static int Max(int a, int b) { return a > b ? a : b; }
+
+        public static float Max(params float[] values)
+        {
+            float m = values.Length > 0 ? values[0] : 0f;
+            foreach (float v in values) if (v > m) m = v;
+            return m;
+        }
 
         public static float Sqrt(float f) { return (float)Math.Sqrt(f); }
 

@@ -10,7 +10,14 @@ namespace UnityEngine
         [NonSerialized] readonly int mId = sNextId++;
         [NonSerialized] internal bool mDestroyed;
 
-        public string name { get; set; }
+        string mName;
+
+        /// <summary>The object's name; a component's is its GameObject's.</summary>
+        public string name
+        {
+            get { return this is Component c && c.mGameObject != null ? c.mGameObject.name : mName; }
+            set { if (this is Component c && c.mGameObject != null) c.mGameObject.name = value; else mName = value; }
+        }
 
         public HideFlags hideFlags { get; set; }
 
@@ -52,8 +59,6 @@ namespace UnityEngine
 
         public static void DestroyObject(Object obj) { Destroy(obj); }
 
-        public static void DestroyObject(Object obj, float t) { Destroy(obj, t); }
-
         internal virtual void DestroyNow() { mDestroyed = true; }
 
         public static void DontDestroyOnLoad(Object target)
@@ -65,22 +70,15 @@ namespace UnityEngine
         /// <summary>A copy of the object; for a GameObject or a component, of its whole tree, put into the scene.</summary>
         public static Object Instantiate(Object original)
         {
-            return Cloner.Clone(original, null, false, Vector3.zero, Quaternion.identity);
+            return Cloner.Clone(original, false, Vector3.zero, Quaternion.identity);
         }
 
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
         {
-            return Cloner.Clone(original, null, true, position, rotation);
-        }
-
-        public static Object Instantiate(Object original, Transform parent)
-        {
-            return Cloner.Clone(original, parent, false, Vector3.zero, Quaternion.identity);
+            return Cloner.Clone(original, true, position, rotation);
         }
 
         public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
-
-        public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Instantiate((Object)original, parent); }
 
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
@@ -95,9 +93,9 @@ namespace UnityEngine
             return all.Length > 0 ? all[0] : null;
         }
 
+        /// <summary>The live, active objects and enabled components of the scene that are of the type.</summary>
         public static T[] FindObjectsOfType<T>() where T : Object { return Array.ConvertAll(FindObjectsOfType(typeof(T)), o => (T)o); }
 
-        /// <summary>The live, active objects and enabled components of the scene that are of the type.</summary>
         public static Object[] FindObjectsOfType(Type type)
         {
             var found = new List<Object>();
@@ -115,14 +113,6 @@ namespace UnityEngine
     [Flags]
     public enum HideFlags
     {
-        None = 0,
-        HideInHierarchy = 1,
-        HideInInspector = 2,
-        DontSaveInEditor = 4,
-        NotEditable = 8,
-        DontSaveInBuild = 16,
-        DontUnloadUnusedAsset = 32,
-        DontSave = 52,
         HideAndDontSave = 61
     }
 }

@@ -1,7 +1,8 @@
 // Stand-in for the Unity engine: Resources, loading the main code's Resources folder (002_Conf/Resources).
 // A file NAME.asset holds a ScriptableObject as JSON of its fields (its class is the one asked for, else the
-// one its "m_Script" key names, else the one named like the file); any other file is a TextAsset. Where no
-// file exists, a blank placeholder of the type asked for stands in (missing art).
+// one its "m_Script" key names, else the one named like the file; a field holding an engine object gives
+// that asset's Resources path); any other file is a TextAsset. Where no file exists, a blank placeholder of
+// the type asked for stands in (missing art).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -11,7 +12,7 @@ namespace UnityEngine
 {
     public static class Resources
     {
-        static readonly Dictionary<(string, Type), Object> sLoaded = new Dictionary<(string, Type), Object>();
+        static readonly Dictionary<string, List<Object>> sLoaded = new Dictionary<string, List<Object>>(StringComparer.OrdinalIgnoreCase);
         static string sFolder;
 
         /// <summary>002_Conf/Resources, found from the working folder or the engine's folder upwards; null when there is none.</summary>
@@ -34,25 +35,31 @@ namespace UnityEngine
 
         public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
 
+        /// <summary>The asset at path of the type asked for; a path loaded before gives the same asset again.</summary>
         public static Object Load(string path, Type systemTypeInstance)
         {
-            if (sLoaded.TryGetValue((path, systemTypeInstance), out Object found) && found != null) return found;
-            Object asset = LoadFile(path, systemTypeInstance) ?? Placeholder(path, systemTypeInstance);
-            sLoaded[(path, systemTypeInstance)] = asset;
+            if (!sLoaded.TryGetValue(path, out List<Object> loaded)) sLoaded[path] = loaded = new List<Object>();
+            Object asset = loaded.Find(o => o != null && systemTypeInstance.IsInstanceOfType(o));
+            if (asset != null) return asset;
+            asset = LoadFile(path, systemTypeInstance) ?? Placeholder(path, systemTypeInstance);
+            if (asset != null) loaded.Add(asset);
             return asset;
         }
 
-        /// <summary>The asset of the file at path (no extension) under the Resources folder, or null when there is none.</summary>
+        /// <summary>The asset of the file at path (no extension, letter case aside, as the engine's index has it) under the Resources folder, or null when there is none.</summary>
         internal static Object LoadFile(string path, Type type)
         {
             if (Folder == null || string.IsNullOrEmpty(path)) return null;
-            string full = Path.Combine(Folder, path.Replace('\\', '/'));
-            string dir = Path.GetDirectoryName(full), name = Path.GetFileName(full);
-            if (!Directory.Exists(dir)) return null;
-            foreach (string file in Directory.GetFiles(dir, name + ".*"))
+            string[] parts = path.Replace('\\', '/').Split('/');
+            string dir = Folder;
+            for (int i = 0; i < parts.Length - 1 && dir != null; i++)
+                dir = Array.Find(Directory.GetDirectories(dir), d => string.Equals(Path.GetFileName(d), parts[i], StringComparison.OrdinalIgnoreCase));
+            if (dir == null) return null;
+            string name = parts[parts.Length - 1];
+            foreach (string file in Directory.GetFiles(dir))
             {
-                if (Path.GetFileNameWithoutExtension(file) != name || file.EndsWith(".meta")) continue;
-                Object asset = FromBytes(name, Path.GetExtension(file), File.ReadAllBytes(file), type);
+                if (!string.Equals(Path.GetFileNameWithoutExtension(file), name, StringComparison.OrdinalIgnoreCase) || file.EndsWith(".meta")) continue;
+                Object asset = FromBytes(Path.GetFileNameWithoutExtension(file), Path.GetExtension(file), File.ReadAllBytes(file), type);
                 if (asset != null) return asset;
             }
             return null;
@@ -64,9 +71,12 @@ namespace UnityEngine
             Object asset;
             if (extension == ".asset")
             {
-                Type soType = typeof(ScriptableObject).IsAssignableFrom(type) && type != typeof(ScriptableObject) ? type : ScriptTypeOf(name, bytes);
-                if (soType == null) return null;
-                asset = (Object)JsonSerializer.Deserialize(bytes, soType, JsonUtility.Options);
+                using (JsonDocument doc = JsonDocument.Parse(bytes, JsonUtility.DocumentOptions))
+                {
+                    Type soType = typeof(ScriptableObject).IsAssignableFrom(type) && type != typeof(ScriptableObject) ? type : ScriptTypeOf(name, doc.RootElement);
+                    if (soType == null) return null;
+                    asset = (Object)JsonUtility.Read(doc.RootElement, soType);
+                }
             }
             else
                 asset = new TextAsset(bytes);
@@ -75,13 +85,10 @@ namespace UnityEngine
             return asset;
         }
 
-        static Type ScriptTypeOf(string name, byte[] bytes)
+        static Type ScriptTypeOf(string name, JsonElement json)
         {
-            using (JsonDocument doc = JsonDocument.Parse(bytes, new JsonDocumentOptions { AllowTrailingCommas = true, CommentHandling = JsonCommentHandling.Skip }))
-            {
-                if (doc.RootElement.ValueKind == JsonValueKind.Object && doc.RootElement.TryGetProperty("m_Script", out JsonElement script) && script.ValueKind == JsonValueKind.String)
-                    name = script.GetString();
-            }
+            if (json.ValueKind == JsonValueKind.Object && json.TryGetProperty("m_Script", out JsonElement script) && script.ValueKind == JsonValueKind.String)
+                name = script.GetString();
             foreach (System.Reflection.Assembly a in AppDomain.CurrentDomain.GetAssemblies())
             {
                 Type t = a.GetType(name, false);
@@ -108,8 +115,7 @@ namespace UnityEngine
 
         public static void UnloadAsset(Object assetToUnload)
         {
-            foreach (var pair in new List<KeyValuePair<(string, Type), Object>>(sLoaded))
-                if (ReferenceEquals(pair.Value, assetToUnload)) sLoaded.Remove(pair.Key);
+            foreach (List<Object> loaded in sLoaded.Values) loaded.RemoveAll(o => ReferenceEquals(o, assetToUnload));
         }
 
         public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation(); }
