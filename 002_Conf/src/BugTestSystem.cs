@@ -1,0 +1,6 @@
+/// <summary>
+/// The bug-test system that a BugTestCtrl holds.
+/// </summary>
+public class BugTestSystem
+{
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Base of a window script (LuckyHeroPanel).
+/// </summary>
+public class WindowBase : MonoBehaviour
+{
+}
