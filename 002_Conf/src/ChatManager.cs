@@ -35,7 +35,7 @@ public class ChatManager : MonoBehaviour
     private float hight;
     public ScrollView scrollControl;
 
-    public MsgBase SelectMessage;
+    public NewMsgBase SelectMessage;
     private string SelectPlayerID;
 
     float time = 0;
@@ -44,7 +44,7 @@ public class ChatManager : MonoBehaviour
     /*
      * 历史消息集合
     */
-    public List<MsgBase> messageList = new List<MsgBase>();
+    public List<NewMsgBase> messageList = new List<NewMsgBase>();
 
     private static ChatManager _instance = null;
 
@@ -332,7 +332,7 @@ public class ChatManager : MonoBehaviour
     /// 删除单条历史记录
     /// </summary>
     /// <param name="removeMessage">被删除的记录</param>
-    public void RemoveMessage(MsgBase removeMessage)
+    public void RemoveMessage(NewMsgBase removeMessage)
     {
         float height = 0;
         for (int i = messageList.Count - 1; i >= 0; i--)
@@ -502,7 +502,7 @@ public class ChatManager : MonoBehaviour
             messageLabel.SetJob(data.c2_player_rank);
         }
 
-        foreach (MsgBase item in messageList)
+        foreach (NewMsgBase item in messageList)
         {
             Vector3 pos = item.gameObject.transform.localPosition;
             pos.y -= messageLabel.height;
@@ -533,7 +533,7 @@ public class ChatManager : MonoBehaviour
             messageLabel.SetJob(data.c2_player_rank);
         }
 
-        foreach (MsgBase item in messageList)
+        foreach (NewMsgBase item in messageList)
         {
             Vector3 pos = item.gameObject.transform.localPosition;
             pos.y -= messageLabel.height;
@@ -560,7 +560,7 @@ public class ChatManager : MonoBehaviour
     private void addSoildRequest(protocol.s2c.Scmd11152 data)
     {
         GameObject messageObject = null;
-        MsgBase messageLabel = null;
+        NewMsgBase messageLabel = null;
         MsgSendSoldier messageLabel2 = null;
         for (int i = 0; i < messageList.Count; i++)
         {
@@ -582,7 +582,7 @@ public class ChatManager : MonoBehaviour
             messageLabel2.SetJob(data.c2_player_rank);
         }
         float sendTotalHeight = messageLabel2.height;
-        List<MsgBase> deleteList = new List<MsgBase>();
+        List<NewMsgBase> deleteList = new List<NewMsgBase>();
         for (int i = messageList.Count - 1; i >= 0; i--)
         {
             messageLabel = messageList[i];
@@ -596,7 +596,7 @@ public class ChatManager : MonoBehaviour
             messageLabel.gameObject.transform.localPosition = pos;
         }
         messageList.Add(messageLabel2);
-        foreach (MsgBase item in deleteList)
+        foreach (NewMsgBase item in deleteList)
         {
             messageList.Remove(item);
             GameObject.Destroy(item.gameObject);
@@ -606,7 +606,7 @@ public class ChatManager : MonoBehaviour
     private void addRedpackMessage(protocol.s2c.Scmd11154 data)
     {
         GameObject messageObject = null;
-        MsgBase messageLabel = null;
+        NewMsgBase messageLabel = null;
         MsgSendSoldier messageLabel2 = null;
         for (int i = 0; i < messageList.Count; i++)
         {
@@ -628,7 +628,7 @@ public class ChatManager : MonoBehaviour
             messageLabel2.SetJob(data.c2_player_rank);
         }
         float sendTotalHeight = messageLabel2.height;
-        List<MsgBase> deleteList = new List<MsgBase>();
+        List<NewMsgBase> deleteList = new List<NewMsgBase>();
         for (int i = messageList.Count - 1; i >= 0; i--)
         {
             messageLabel = messageList[i];
@@ -642,7 +642,7 @@ public class ChatManager : MonoBehaviour
             messageLabel.gameObject.transform.localPosition = pos;
         }
         messageList.Add(messageLabel2);
-        foreach (MsgBase item in deleteList)
+        foreach (NewMsgBase item in deleteList)
         {
             messageList.Remove(item);
             GameObject.Destroy(item.gameObject);
