@@ -54,6 +54,6 @@ public partial class SBExploringStepPanel : PanelCtrl
     public override void Update()
     {
         base.Update();
-        this.SetMegicSkillState(SBSingleton<SBManager>.Instance.GetCurrentTurnIsPlayer(), this.m_SkillName, this.m_SkillDescription);
+        this.SetMegicSkillState(Gof.Singleton<SBManager>.Instance.GetCurrentTurnIsPlayer(), this.m_SkillName, this.m_SkillDescription);
     }
 }
