@@ -40,7 +40,13 @@ namespace UnityEngine
             if (withChildren) foreach (ParticleSystem p in Children()) p.Stop(false);
         }
 
-        public void Pause() { mPaused = true; }
+        public void Pause() { Pause(true); }
+
+        public void Pause(bool withChildren)
+        {
+            mPaused = true;
+            if (withChildren) foreach (ParticleSystem p in Children()) p.Pause(false);
+        }
 
         public void Clear() { }
 
