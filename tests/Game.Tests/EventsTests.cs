@@ -1,0 +1,65 @@
+using System.Collections;
+using System.Reflection;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// The game's server events as NSSnsProxy makes them: what a request sends, and what the game
+    /// takes from the answer.
+    /// </summary>
+    public class EventsTests
+    {
+        /// <summary>Puts the server's answer into the event, as the network library does, and decodes it.</summary>
+        static void Answer(NSSnsEvent evt, Hashtable recv)
+        {
+            object data = typeof(NSSnsEvent).GetField("snsData", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(evt);
+            data.GetType().GetField(NSSnsDefs.F_recvData).SetValue(data, recv);
+            evt.decode();
+        }
+
+        [Fact]
+        public void ServerTimeRequestAndItsAnswer()
+        {
+            GetServerTSEvent evt = new GetServerTSEvent();
+            evt.setData();
+            evt.encode();
+            Assert.Equal("api.getServerTS", evt.LuaSendData["api_name"]);
+
+            Answer(evt, new Hashtable { { "code", 0 }, { "server_ts", 1800000123.0 } });
+            evt.getData();
+
+            Assert.Equal(1800000123.0, evt.server_time);
+        }
+    
+        [Fact]
+        public void RoleVariablesAnswerFillsThePlayer()
+        {
+            PlayerData player = PlayerManager.instance.Player;
+            player.GUID = "role-1";
+            GetRoleVatEvent evt = new GetRoleVatEvent();
+            evt.setData(true);
+            evt.encode();
+            Assert.Equal("api.getRoleVar", evt.LuaSendData["api_name"]);
+            Assert.Equal("role-1", evt.LuaSendData["uid"]);
+            string[] keys = ((string)evt.LuaSendData["var_name"]).Split(',');
+            Assert.Contains("oil", keys);
+            Assert.Contains("w_honor", keys);
+            Assert.Contains("solider_levels", keys);
+
+            Answer(evt, new Hashtable
+            {
+                { "code", 0 }, { "uid", "role-1" }, { "nickname", "Rex" }, { "server_id", "3" },
+                { "gold", 1200 }, { "oil", 800 }, { "iron", 30 }, { "gem", 55 }, { "exp", 400 },
+                { "solider_levels", "2;3" }, { "town", 4 },
+            });
+            evt.getData();
+
+            Assert.Equal("Rex", player.GetNickName());
+            Assert.Equal(3, player.SERVER_ID);
+            Assert.Equal(new[] { 1200, 800, 30, 55 }, new[] { player.GetGold(), player.GetFood(), player.GetIron(), player.GetGem() });
+            Assert.Equal(new[] { 2, 3, 1 }, new[] { player.GetSoldierLevel((WOEObjectID)202), player.GetSoldierLevel((WOEObjectID)203), player.GetSoldierLevel((WOEObjectID)212) });
+            Assert.Equal(4, player.GetTownCenterLevel());
+        }
+    }
+}
