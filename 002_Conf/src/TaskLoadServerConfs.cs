@@ -5,7 +5,8 @@ using Conf;
 
 /// <summary>
 /// Loads the index of the config tables, then each table manager released in ConfManagerFactory,
-/// one after another; when all are in, the player data that rests on them is set up.
+/// one after another (the game settings start the socket events and show the version once loaded);
+/// when all are in, the player data that rests on them is set up.
 /// </summary>
 public class TaskLoadServerConfs : LoginTask
 {
@@ -40,10 +41,6 @@ public class TaskLoadServerConfs : LoginTask
         {
             BaseConf<AchievementConfManager>.Instance.InitPlayerData();
             BaseConf<ItemLimitedConfManager>.Instance.InitPlayerData();
-
-            GameSettingsConfManager settings = BaseConf<GameSettingsConfManager>.Instance;
-            settings.InitSocketEvents();
-            settings.InitVersion();
 
             TaskFinished();
             return;

@@ -1,5 +1,10 @@
+using System;
 using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.IO.Compression;
 using System.Reflection;
+using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
@@ -60,6 +65,61 @@ namespace Game.Tests
             Assert.Equal(new[] { 1200, 800, 30, 55 }, new[] { player.GetGold(), player.GetFood(), player.GetIron(), player.GetGem() });
             Assert.Equal(new[] { 2, 3, 1 }, new[] { player.GetSoldierLevel((WOEObjectID)202), player.GetSoldierLevel((WOEObjectID)203), player.GetSoldierLevel((WOEObjectID)212) });
             Assert.Equal(4, player.GetTownCenterLevel());
+        }
+    
+        /// <summary>Gives a config table manager its table from 002_Conf/Config as the server sends it, compressed.</summary>
+        static void LoadTable(Conf.AConf conf, string key)
+        {
+            DirectoryInfo dir = new DirectoryInfo(AppContext.BaseDirectory);
+            while (!Directory.Exists(Path.Combine(dir.FullName, "002_Conf", "Config")))
+                dir = dir.Parent;
+            byte[] json = File.ReadAllBytes(Path.Combine(dir.FullName, "002_Conf", "Config", key + ".json"));
+            MemoryStream packed = new MemoryStream();
+            using (ZLibStream z = new ZLibStream(packed, CompressionLevel.Optimal, true))
+                z.Write(json, 0, json.Length);
+            conf.GetType().GetMethod("Init", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(conf, null);
+            conf.GetType().GetMethod("ParseServerConf", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(conf, new object[] { packed.ToArray() });
+        }
+
+        [Fact]
+        public void LoginTasksRunInOrderToTheEndOnTheirAnswers()
+        {
+            LoadTable(Conf.BaseConf<Conf.GameSettingsConfManager>.Instance, "cnf_client_game_settings");
+            LoadTable(Conf.BaseConf<Conf.GameplayConfManager>.Instance, "cnf_gameplay");
+            List<string> finished = new List<string>();
+            bool allDone = false;
+            LoginTaskManager tasks = LoginTaskManager.Instance;
+            tasks.Init(() => allDone = true, t => finished.Add(t.GetType().Name));
+            TaskNewLoginCmdCalls cmdCalls = new TaskNewLoginCmdCalls(10);
+            tasks.AddTask(new TaskLoadSimulators(5));
+            tasks.AddTask(cmdCalls);
+            tasks.AddTask(new TaskLoadMusicSfx());
+
+            tasks.RunTasks();
+            NSSnsProxy.Instance.clearQueue();
+            for (int i = 0; i < 10; i++)
+                Engine.Tick(0.05f);
+
+            // the login calls wait for their answer
+            Assert.Equal(new[] { "TaskLoadSimulators" }, finished);
+            Assert.False(allDone);
+
+            NewLoginCmdCallsEvent answer = new NewLoginCmdCallsEvent();
+            Answer(answer, new Hashtable
+            {
+                { "code", 0 },
+                { "getRoleVar", new Hashtable { { "code", 0 }, { "uid", "login-1" }, { "nickname", "Ada" }, { "server_id", "2" }, { "gold", 700 } } },
+            });
+            cmdCalls.snsReceived(answer);
+            for (int i = 0; i < 10; i++)
+                Engine.Tick(0.05f);
+
+            Assert.Equal(new[] { "TaskLoadSimulators", "TaskNewLoginCmdCalls", "TaskLoadMusicSfx" }, finished);
+            Assert.True(allDone);
+            Assert.Equal("Ada", PlayerManager.instance.Player.GetNickName());
+            Assert.Equal(700, PlayerManager.instance.Player.GetGold());
+            Assert.Equal(1f, tasks.percent);
+            tasks.Clear();
         }
     }
 }
