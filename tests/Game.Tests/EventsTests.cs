@@ -95,31 +95,41 @@ namespace Game.Tests
             tasks.AddTask(cmdCalls);
             tasks.AddTask(new TaskLoadMusicSfx());
 
-            tasks.RunTasks();
-            NSSnsProxy.Instance.clearQueue();
-            for (int i = 0; i < 10; i++)
-                Engine.Tick(0.05f);
-
-            // the login calls wait for their answer
-            Assert.Equal(new[] { "TaskLoadSimulators" }, finished);
-            Assert.False(allDone);
-
-            NewLoginCmdCallsEvent answer = new NewLoginCmdCallsEvent();
-            Answer(answer, new Hashtable
+            // the test answers: nothing goes out to a server
+            NSSnsProxy sns = NSSnsProxy.Instance;
+            sns.enabled = false;
+            try
             {
-                { "code", 0 },
-                { "getRoleVar", new Hashtable { { "code", 0 }, { "uid", "login-1" }, { "nickname", "Ada" }, { "server_id", "2" }, { "gold", 700 } } },
-            });
-            cmdCalls.snsReceived(answer);
-            for (int i = 0; i < 10; i++)
-                Engine.Tick(0.05f);
+                tasks.RunTasks();
+                for (int i = 0; i < 10; i++)
+                    Engine.Tick(0.05f);
 
-            Assert.Equal(new[] { "TaskLoadSimulators", "TaskNewLoginCmdCalls", "TaskLoadMusicSfx" }, finished);
-            Assert.True(allDone);
-            Assert.Equal("Ada", PlayerManager.instance.Player.GetNickName());
-            Assert.Equal(700, PlayerManager.instance.Player.GetGold());
-            Assert.Equal(1f, tasks.percent);
-            tasks.Clear();
+                // the login calls wait for their answer
+                Assert.Equal(new[] { "TaskLoadSimulators" }, finished);
+                Assert.False(allDone);
+
+                NewLoginCmdCallsEvent answer = new NewLoginCmdCallsEvent();
+                Answer(answer, new Hashtable
+                {
+                    { "code", 0 },
+                    { "getRoleVar", new Hashtable { { "code", 0 }, { "uid", "login-1" }, { "nickname", "Ada" }, { "server_id", "2" }, { "gold", 700 } } },
+                });
+                cmdCalls.snsReceived(answer);
+                for (int i = 0; i < 10; i++)
+                    Engine.Tick(0.05f);
+
+                Assert.Equal(new[] { "TaskLoadSimulators", "TaskNewLoginCmdCalls", "TaskLoadMusicSfx" }, finished);
+                Assert.True(allDone);
+                Assert.Equal("Ada", PlayerManager.instance.Player.GetNickName());
+                Assert.Equal(700, PlayerManager.instance.Player.GetGold());
+                Assert.Equal(1f, tasks.percent);
+            }
+            finally
+            {
+                tasks.Clear();
+                sns.clearQueue();
+                sns.enabled = true;
+            }
         }
     }
 }
