@@ -68,7 +68,7 @@ namespace Game.Tests
         }
     
         /// <summary>Gives a config table manager its table from 002_Conf/Config as the server sends it, compressed.</summary>
-        static void LoadTable(Conf.AConf conf, string key)
+        internal static void LoadTable(Conf.AConf conf, string key)
         {
             DirectoryInfo dir = new DirectoryInfo(AppContext.BaseDirectory);
             while (!Directory.Exists(Path.Combine(dir.FullName, "002_Conf", "Config")))
