@@ -15,6 +15,18 @@ namespace UnityEngine
         static readonly Dictionary<(Type, string), MethodInfo> sMethods = new Dictionary<(Type, string), MethodInfo>();
         static float sFixedAccumulator;
 
+        static Engine()
+        {
+            // As Unity's Mono runtime does, a type named with its assembly's name is found among the
+            // assemblies already loaded, those loaded from bytes included.
+            AppDomain.CurrentDomain.AssemblyResolve += (s, e) =>
+            {
+                foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
+                    if (a.FullName == e.Name || a.GetName().Name == e.Name) return a;
+                return null;
+            };
+        }
+
         /// <summary>Raised with the scene's name (or "#index") when the game asks for a scene; the player loads it at the end of the frame.</summary>
         public static event Action<string> SceneRequested;
 
