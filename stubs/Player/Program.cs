@@ -1,6 +1,5 @@
 // Stand-in for the Unity player: the host program that loads the game's scenes and runs Unity's frame loop.
 using System;
-using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
 using System.Reflection;
@@ -47,7 +46,7 @@ namespace Player
             return 0;
         }
 
-        /// <summary>Gives each public or [SerializeField] field of a GameObject or Component type (or an array of one) that is null a blank object of that type, as Unity hands a scene's objects to its classes.</summary>
+        /// <summary>Before the scene wakes, gives each public or [SerializeField] field of a GameObject or Component type (or an array of one) that is null a blank object of that type, as Unity hands a scene's objects to its classes.</summary>
         static void Placeholders(Component owner)
         {
             for (Type t = owner.GetType(); t != null && t != typeof(MonoBehaviour); t = t.BaseType)
@@ -84,15 +83,13 @@ namespace Player
             Application.loadedLevelName = entry.Key;
             Application.loadedLevel = index;
             Console.WriteLine("Loading scene " + entry.Key);
-            var created = new List<GameObject>();
+            Engine.BeginLoad();
             foreach (var (root, types) in roots)
             {
                 var go = new GameObject(root.name);
-                go.SetActive(false);
                 foreach (var (name, type) in types) Placeholders(go.AddComponent(type));
-                created.Add(go);
             }
-            foreach (GameObject go in created) go.SetActive(true);
+            Engine.EndLoad();
             Engine.LevelWasLoaded(index);
             return null;
         }

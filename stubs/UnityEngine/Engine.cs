@@ -85,10 +85,24 @@ namespace UnityEngine
             return true;
         }
 
+        static List<MonoBehaviour> sLoading;
+
+        /// <summary>The player loads a scene: the behaviours added until EndLoad wake only once all its objects are there, as in Unity.</summary>
+        public static void BeginLoad() { sLoading = new List<MonoBehaviour>(); }
+
+        /// <summary>Wakes the behaviours of the scene just loaded, in the order they were added.</summary>
+        public static void EndLoad()
+        {
+            List<MonoBehaviour> loaded = sLoading;
+            sLoading = null;
+            foreach (MonoBehaviour mb in loaded) if (!mb.mDestroyed && mb.gameObject.activeInHierarchy) Wake(mb);
+        }
+
         internal static void Added(MonoBehaviour mb)
         {
             sBehaviours.Add(mb);
-            if (mb.gameObject.activeInHierarchy) Wake(mb);
+            if (sLoading != null) sLoading.Add(mb);
+            else if (mb.gameObject.activeInHierarchy) Wake(mb);
         }
 
         static void Wake(MonoBehaviour mb)
@@ -104,6 +118,7 @@ namespace UnityEngine
         /// <summary>The object of the behaviour became active or inactive: OnEnable, or OnDisable and its coroutines stopped.</summary>
         internal static void ActiveChanged(MonoBehaviour mb, bool nowActive)
         {
+            if (nowActive && sLoading != null && sLoading.Contains(mb)) return;
             if (nowActive) { Wake(mb); return; }
             mb.StopAllCoroutines();
             if (mb.mOnEnableCalled) { mb.mOnEnableCalled = false; Call(mb, "OnDisable"); }
