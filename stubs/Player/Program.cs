@@ -46,8 +46,8 @@ namespace Player
             return 0;
         }
 
-        /// <summary>Before the scene wakes, gives each public or [SerializeField] field of a GameObject or Component type (or an array of one) that is null a blank object of that type, as Unity hands a scene's objects to its classes.</summary>
-        static void Placeholders(Component owner)
+        /// <summary>Before the scene wakes, gives each public or [SerializeField] field of a GameObject or Component type (or an array of one) that is null a blank object of that type, as Unity hands a scene's objects to its classes; a blank part of the game's own gets its own parts so, three levels down.</summary>
+        static void Placeholders(Component owner, int depth = 0)
         {
             for (Type t = owner.GetType(); t != null && t != typeof(MonoBehaviour); t = t.BaseType)
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
@@ -58,6 +58,7 @@ namespace Player
                     var go = new GameObject(f.Name);
                     go.transform.SetParent(owner.transform);
                     object blank = element == typeof(GameObject) ? go : element == typeof(Transform) ? go.transform : (object)go.AddComponent(element);
+                    if (blank is MonoBehaviour part && depth < 3) Placeholders(part, depth + 1);
                     if (f.FieldType.IsArray)
                     {
                         Array one = Array.CreateInstance(element, 1);
