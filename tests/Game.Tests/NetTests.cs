@@ -16,9 +16,9 @@ using Xunit;
 namespace Game.Tests
 {
     /// <summary>
-    /// The runtime-loaded network libraries, loaded from ServerConfig's TextAssets and called by
-    /// the names in NSSnsDefs and RefDefs as the game calls them, against the server stand-in
-    /// (stubs/Server) on free ports of 127.0.0.1.
+    /// The runtime-loaded network libraries, loaded from ServerConfig's TextAssets: MemorySns called
+    /// by the names in NSSnsDefs as NSSnsProxy calls them, MemoryChat through the game's NSChatProxy
+    /// and RefHelper; against the server stand-in (stubs/Server) on free ports of 127.0.0.1.
     /// </summary>
     public class NetTests : IDisposable
     {
@@ -83,7 +83,7 @@ namespace Game.Tests
         }
 
         #region MemorySns
-        static readonly Assembly sSns = Assembly.Load(UnityEngine.Resources.Load<UnityEngine.TextAsset>(NSSnsDefs.Lib_MemorySns).bytes);
+        static readonly Assembly sSns = Assembly.Load(AssetsHelper.Instance.SvConfig.snsCf.dynamicAssert.bytes);
 
         static Type SnsType(string name)
         {
@@ -271,21 +271,9 @@ namespace Game.Tests
         #endregion
 
         #region MemoryChat
-        static readonly Assembly sChat = Assembly.Load(UnityEngine.Resources.Load<UnityEngine.TextAsset>(RefDefs.Lib_MemoryChat).bytes);
-
-        static Type ChatType(string name)
-        {
-            return Type.GetType(name + "," + sChat.FullName);
-        }
-
-        static object ChatInstance(string name)
-        {
-            return ChatType(name).GetProperty(RefDefs.P_Instance).GetValue(null, null);
-        }
-
         static object ChatCall(object obj, string cls, string method, params object[] args)
         {
-            return ChatType(cls).GetMethod(method).Invoke(obj, args);
+            return RefHelper.Instance.getMethodInfo(cls, method).Invoke(obj, args);
         }
 
         [Fact]
@@ -296,11 +284,9 @@ namespace Game.Tests
             login.Send["device_id"] = "device-2";
             Run(mgr, login);
 
-            object reflector = ChatInstance(RefDefs.Cls_NSReflector);
-            ChatCall(reflector, RefDefs.Cls_NSReflector, RefDefs.M_setMessageType, typeof(NSMessage));
-            ChatCall(reflector, RefDefs.Cls_NSReflector, RefDefs.M_addRecvType, (short)10004, typeof(Scmd10004));
-            ChatCall(reflector, RefDefs.Cls_NSReflector, RefDefs.M_addRecvType, (short)20000, typeof(Scmd20000));
-            object sock = Activator.CreateInstance(ChatType(RefDefs.Cls_NSSocket));
+            NSChatProxy.Instance.addRecvType(typeof(Scmd10004));
+            NSChatProxy.Instance.addRecvType(typeof(Scmd20000));
+            object sock = RefHelper.Instance.createObject(RefDefs.Cls_NSSocket);
             List<object> got = new List<object>();
             int connectedOn = -1;
             RefDefs.DlgConnected connected = s =>
@@ -340,17 +326,15 @@ namespace Game.Tests
         [Fact]
         public void MaskedValuesComeBackAndAreNotStoredPlain()
         {
-            object crypto = ChatInstance(RefDefs.Cls_MemCrypto);
-            Func<string, object[], object> call = (m, a) => ChatCall(crypto, RefDefs.Cls_MemCrypto, m, a);
-            uint[] keys = (uint[])call(RefDefs.M_encryptKeys, new object[] { "gold4321" });
-            string data = (string)call(RefDefs.M_encryptVar, new object[] { keys, "123456" });
+            NSChatProxy chat = NSChatProxy.Instance;
+            uint[] keys = chat.encryptKeys("gold4321");
+            string data = chat.encryptVar(keys, "123456");
             Assert.NotEqual("123456", data);
-            Assert.Equal("123456", call(RefDefs.M_decryptVar, new object[] { keys, data }));
-            uint[] other = (uint[])call(RefDefs.M_encryptKeys, new object[] { "food4321" });
-            Assert.NotEqual(data, call(RefDefs.M_encryptVar, new object[] { other, "123456" }));
-            call(RefDefs.M_setInt32, new object[] { "gem", -7 });
-            Assert.Equal(-7, call(RefDefs.M_getInt32, new object[] { "gem" }));
-            Assert.Equal(0, call(RefDefs.M_getInt32, new object[] { "never set" }));
+            Assert.Equal("123456", chat.decryptVar(keys, data));
+            Assert.NotEqual(data, chat.encryptVar(chat.encryptKeys("food4321"), "123456"));
+            chat.setInt32("gem", -7);
+            Assert.Equal(-7, chat.getInt32("gem"));
+            Assert.Equal(0, chat.getInt32("never set"));
         }
         #endregion
     }
