@@ -203,6 +203,48 @@ namespace Game.Tests
             }
         }
 
+        [Fact]
+        public void ServerRefusesABodyWhoseMd5OrSessionSignatureIsWrong()
+        {
+            object mgr = NewManager(mServer.BaseUrl + "sns", 5f, 3);
+            Type cfg = SnsType(NSSnsDefs.Cls_NSSnsConfig);
+            Probe login = new Probe("api.loginDevice", true);
+            login.Send["device_id"] = "device-4";
+            Run(mgr, login);
+            cfg.GetField(NSSnsDefs.F_useHash).SetValue(null, true);
+            try
+            {
+                Probe signed = new Probe("api.getAllBuildData", false);
+                Run(mgr, signed);
+                Assert.Equal(0, signed.CodeErr);
+            }
+            finally
+            {
+                cfg.GetField(NSSnsDefs.F_useHash).SetValue(null, false);
+            }
+
+            byte[] body = System.Text.Encoding.UTF8.GetBytes("{\"api_name\":\"api.getAllBuildData\",\"u\":\"" + login.Recv["uid"] + "\",\"t\":" + login.Recv["t"] + "}");
+            Assert.Equal(Server.SnsWire.ErrDataCheck, Post(body, new byte[16], null));
+            Assert.Equal(Server.SnsWire.ErrSession, Post(body, System.Security.Cryptography.MD5.HashData(body), "0123"));
+            Assert.Equal(0, Post(body, System.Security.Cryptography.MD5.HashData(body), null));
+        }
+
+        int Post(byte[] body, byte[] md5, string hash)
+        {
+            using (System.Net.Http.HttpClient c = new System.Net.Http.HttpClient())
+            using (System.Net.Http.ByteArrayContent content = new System.Net.Http.ByteArrayContent(body))
+            {
+                content.Headers.ContentMD5 = md5;
+                System.Net.Http.HttpRequestMessage req = new System.Net.Http.HttpRequestMessage(System.Net.Http.HttpMethod.Post, mServer.BaseUrl + "sns") { Content = content };
+                if (hash != null)
+                {
+                    req.Headers.Add("X-Sns-Hash", hash);
+                }
+                string answer = c.SendAsync(req).Result.Content.ReadAsStringAsync().Result;
+                return System.Text.Json.JsonDocument.Parse(answer).RootElement.GetProperty("err").GetInt32();
+            }
+        }
+
         static int CountBuildings(Hashtable reply)
         {
             int n = 0;
