@@ -9,10 +9,8 @@
  *   body     : the message's public instance fields less the message type's own (protocol and
  *              buffer), in the ordinal order of their names (a_sn, b_acc_id, c_acc_name, d_tick),
  *              each written by its declared type:
- *     bool, byte, sbyte        1 byte (a bool is 0 or 1)
- *     short, ushort            2 bytes
- *     int, uint, float, enum   4 bytes (float as IEEE 754; an enum as its int32 value)
- *     long, ulong, double      8 bytes
+ *     short                    2 bytes
+ *     int                      4 bytes
  *     string                   int32 byte count, then the UTF-8 bytes; null goes as ""
  *     T[] or List<T>           int32 count, then each element; null goes as empty
  *     the message type itself  (an element of List<NSMessage>) int16 protocol, then that
@@ -210,41 +208,13 @@ namespace NSChat
 
     private void writeValue(MemoryStream ms, Type tp, object val)
     {
-      if (tp.IsEnum)
+      if (tp == typeof(short))
       {
-        writeInt(ms, Convert.ToInt64(val), 4);
+        writeInt(ms, (short)val, 2);
       }
-      else if (tp == typeof(bool))
+      else if (tp == typeof(int))
       {
-        ms.WriteByte((bool)val ? (byte)1 : (byte)0);
-      }
-      else if (tp == typeof(byte) || tp == typeof(sbyte))
-      {
-        ms.WriteByte(unchecked((byte)Convert.ToInt64(val)));
-      }
-      else if (tp == typeof(short) || tp == typeof(ushort))
-      {
-        writeInt(ms, Convert.ToInt64(val), 2);
-      }
-      else if (tp == typeof(int) || tp == typeof(uint))
-      {
-        writeInt(ms, Convert.ToInt64(val), 4);
-      }
-      else if (tp == typeof(long))
-      {
-        writeInt(ms, (long)val, 8);
-      }
-      else if (tp == typeof(ulong))
-      {
-        writeInt(ms, unchecked((long)(ulong)val), 8);
-      }
-      else if (tp == typeof(float))
-      {
-        writeInt(ms, BitConverter.SingleToInt32Bits((float)val), 4);
-      }
-      else if (tp == typeof(double))
-      {
-        writeInt(ms, BitConverter.DoubleToInt64Bits((double)val), 8);
+        writeInt(ms, (int)val, 4);
       }
       else if (tp == typeof(string))
       {
@@ -270,9 +240,13 @@ namespace NSChat
         writeInt(ms, (short)mProtocolField.GetValue(val), 2);
         writeFields(ms, val);
       }
-      else
+      else if (tp.IsClass)
       {
         writeFields(ms, val ?? Activator.CreateInstance(tp));
+      }
+      else
+      {
+        throw new NotSupportedException("No wire form for " + tp.Name);
       }
     }
 
@@ -297,53 +271,13 @@ namespace NSChat
 
     private object readValue(Type tp, byte[] bts, ref int pos)
     {
-      if (tp.IsEnum)
-      {
-        return Enum.ToObject(tp, (int)readInt(bts, ref pos, 4));
-      }
-      if (tp == typeof(bool))
-      {
-        return readInt(bts, ref pos, 1) != 0;
-      }
-      if (tp == typeof(byte))
-      {
-        return (byte)readInt(bts, ref pos, 1);
-      }
-      if (tp == typeof(sbyte))
-      {
-        return unchecked((sbyte)readInt(bts, ref pos, 1));
-      }
       if (tp == typeof(short))
       {
         return unchecked((short)readInt(bts, ref pos, 2));
       }
-      if (tp == typeof(ushort))
-      {
-        return (ushort)readInt(bts, ref pos, 2);
-      }
       if (tp == typeof(int))
       {
         return unchecked((int)readInt(bts, ref pos, 4));
-      }
-      if (tp == typeof(uint))
-      {
-        return (uint)readInt(bts, ref pos, 4);
-      }
-      if (tp == typeof(long))
-      {
-        return readInt(bts, ref pos, 8);
-      }
-      if (tp == typeof(ulong))
-      {
-        return unchecked((ulong)readInt(bts, ref pos, 8));
-      }
-      if (tp == typeof(float))
-      {
-        return BitConverter.Int32BitsToSingle(unchecked((int)readInt(bts, ref pos, 4)));
-      }
-      if (tp == typeof(double))
-      {
-        return BitConverter.Int64BitsToDouble(readInt(bts, ref pos, 8));
       }
       if (tp == typeof(string))
       {
@@ -388,7 +322,11 @@ namespace NSChat
         mProtocolField.SetValue(msg, protocol);
         return msg;
       }
-      return readObject(tp, bts, ref pos);
+      if (tp.IsClass)
+      {
+        return readObject(tp, bts, ref pos);
+      }
+      throw new NotSupportedException("No wire form for " + tp.Name);
     }
 
     private static long readInt(byte[] bts, ref int pos, int size)

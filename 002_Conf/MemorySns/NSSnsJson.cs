@@ -107,7 +107,7 @@ namespace Sns
             {
                 sb.Append(Convert.ToInt64(obj, CultureInfo.InvariantCulture).ToString(CultureInfo.InvariantCulture));
             }
-            else if (obj is float || obj is double || obj is decimal)
+            else if (obj is float || obj is double)
             {
                 double d = Convert.ToDouble(obj, CultureInfo.InvariantCulture);
                 if (double.IsNaN(d) || double.IsInfinity(d))
