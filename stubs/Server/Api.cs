@@ -12,11 +12,13 @@ namespace Server
     public sealed class Api
     {
         readonly Players mPlayers;
+        readonly string mVersion;
         readonly int mServerId = 1;
 
-        public Api(Players players)
+        public Api(Players players, string version)
         {
             mPlayers = players;
+            mVersion = version;
         }
 
         /// <summary>Seconds since 1970, the clock the client sets from server_ts.</summary>
@@ -156,7 +158,10 @@ namespace Server
             return ans;
         }
 
-        /// <summary>The device's player (a new device gets a new one) and a new session.</summary>
+        /// <summary>
+        /// The device's player (a new device gets a new one) and a new session; login -2 (version
+        /// error) for a client older than the server's version.
+        /// </summary>
         JsonObject LoginDevice(JsonObject req)
         {
             string device = Str(req["device_id"]);
@@ -166,6 +171,12 @@ namespace Server
                 bad["code"] = -1;
                 bad["login"] = -3;
                 return bad;
+            }
+            if (Older(Str(req["version"]), mVersion))
+            {
+                JsonObject old = Ok();
+                old["login"] = -2;
+                return old;
             }
             JsonObject p = mPlayers.ByDevice(device, req["server_id"] != null ? Int(req["server_id"]) : mServerId);
             int t = mPlayers.NewToken(p);
@@ -179,6 +190,25 @@ namespace Server
             ans["site_id"] = req["site_id"] != null ? Int(req["site_id"]) : 0;
             ans["server_id"] = Int(p["server_id"]);
             return ans;
+        }
+
+        /// <summary>True when version a (dotted numbers) is below b; a missing version is below any.</summary>
+        static bool Older(string a, string b)
+        {
+            string[] x = (a ?? string.Empty).Split('.');
+            string[] y = b.Split('.');
+            for (int i = 0; i < Math.Max(x.Length, y.Length); i++)
+            {
+                int xi = 0;
+                int yi = 0;
+                int.TryParse(i < x.Length ? x[i] : "0", out xi);
+                int.TryParse(i < y.Length ? y[i] : "0", out yi);
+                if (xi != yi)
+                {
+                    return xi < yi;
+                }
+            }
+            return false;
         }
 
         /// <summary>The player's role: resources, progress, heroes and castle troops.</summary>

@@ -47,7 +47,7 @@ namespace Server
             mVersion = version;
             mConfigDir = Path.Combine(AppContext.BaseDirectory, "Config");
             mPlayers = new Players(dataDir);
-            mApi = new Api(mPlayers);
+            mApi = new Api(mPlayers, version);
             mChat = new ChatServer(socketPort, mPlayers);
             mHttp.Prefixes.Add(BaseUrl);
         }

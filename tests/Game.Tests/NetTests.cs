@@ -131,6 +131,15 @@ namespace Game.Tests
             public void OnReceived() { calls.Add("OnReceived"); }
         }
 
+        /// <summary>A device's login, with the version the client sends (DTLoginEvent).</summary>
+        static Probe Login(string device)
+        {
+            Probe login = new Probe("api.loginDevice", true);
+            login.Send["device_id"] = device;
+            login.Send["version"] = AssetsHelper.Instance.SvConfig.platformCf.bundleVersion;
+            return login;
+        }
+
         static void Run(object mgr, params Probe[] evts)
         {
             foreach (Probe p in evts)
@@ -148,8 +157,7 @@ namespace Game.Tests
             Call(mgr, NSSnsDefs.M_addListener, new Func<object, bool>(e => { heard.Add("all:" + ((Probe)e).Send["api_name"]); return true; }), false);
             Call(mgr, NSSnsDefs.M_addListener, new Func<object, bool>(e => { heard.Add("top:" + ((Probe)e).Send["api_name"]); return ((Probe)e).CodeErr == 0; }), true);
 
-            Probe login = new Probe("api.loginDevice", true);
-            login.Send["device_id"] = "device-1";
+            Probe login = Login("device-1");
             Probe village = new Probe("api.getAllBuildData", false);
             Run(mgr, login, village);
 
@@ -173,8 +181,7 @@ namespace Game.Tests
         public void WhatTheClientSavesComesBackOnTheNextLoginAfterARestart()
         {
             object mgr = NewManager(mServer.BaseUrl + "sns", 5f, 3);
-            Probe login = new Probe("api.loginDevice", true);
-            login.Send["device_id"] = "device-3";
+            Probe login = Login("device-3");
             Probe save = new Probe("api.cmdsCall", false);
             Hashtable townCenter = new Hashtable { { "build_id", 1 }, { "build_type", 0 }, { "position", 900 }, { "level", 2 }, { "status", 0 }, { "update_end_time", 0 } };
             save.Send["build_list"] = new ArrayList { townCenter };
@@ -188,8 +195,7 @@ namespace Game.Tests
             {
                 again.Start();
                 object mgr2 = NewManager(again.BaseUrl + "sns", 5f, 3);
-                Probe relogin = new Probe("api.loginDevice", true);
-                relogin.Send["device_id"] = "device-3";
+                Probe relogin = Login("device-3");
                 Probe role = new Probe("api.loginCmdCalls", false);
                 Probe village = new Probe("api.getAllBuildData", false);
                 Run(mgr2, relogin, role, village);
@@ -204,12 +210,11 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ServerRefusesABodyWhoseMd5OrSessionSignatureIsWrong()
+        public void ServerRefusesAnOlderClientAndABodyWhoseMd5OrSessionSignatureIsWrong()
         {
             object mgr = NewManager(mServer.BaseUrl + "sns", 5f, 3);
             Type cfg = SnsType(NSSnsDefs.Cls_NSSnsConfig);
-            Probe login = new Probe("api.loginDevice", true);
-            login.Send["device_id"] = "device-4";
+            Probe login = Login("device-4");
             Run(mgr, login);
             cfg.GetField(NSSnsDefs.F_useHash).SetValue(null, true);
             try
@@ -222,6 +227,12 @@ namespace Game.Tests
             {
                 cfg.GetField(NSSnsDefs.F_useHash).SetValue(null, false);
             }
+
+            Probe older = Login("device-5");
+            older.Send["version"] = "0.9.9";
+            Run(mgr, older);
+            Assert.Equal(-2, Convert.ToInt32(older.Recv["login"]));
+            Assert.False(older.Recv.ContainsKey("uid"));
 
             byte[] body = System.Text.Encoding.UTF8.GetBytes("{\"api_name\":\"api.getAllBuildData\",\"u\":\"" + login.Recv["uid"] + "\",\"t\":" + login.Recv["t"] + "}");
             Assert.Equal(Server.SnsWire.ErrDataCheck, Post(body, new byte[16], null));
@@ -322,8 +333,7 @@ namespace Game.Tests
         public void SocketLoginAndAuditListGetTheirAnswersOnUpdate()
         {
             object mgr = NewManager(mServer.BaseUrl + "sns", 5f, 3);
-            Probe login = new Probe("api.loginDevice", true);
-            login.Send["device_id"] = "device-2";
+            Probe login = Login("device-2");
             Run(mgr, login);
 
             NSChatProxy.Instance.addRecvType(typeof(Scmd10004));
