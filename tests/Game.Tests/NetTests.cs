@@ -3,12 +3,12 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
-using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Threading;
+using Conf;
 using protocol.c2s;
 using protocol.s2c;
 using Xunit;
@@ -16,11 +16,12 @@ using Xunit;
 namespace Game.Tests
 {
     /// <summary>
-    /// The runtime-loaded network libraries, loaded from ServerConfig's TextAssets: MemorySns called
-    /// by the names in NSSnsDefs as NSSnsProxy calls them, MemoryChat through the game's NSChatProxy
-    /// and RefHelper; against the server stand-in (stubs/Server) on free ports of 127.0.0.1.
+    /// The HTTP API and the socket through the game's NSSnsProxy, its events, NSChatProxy and
+    /// SocketMessageCenter, the runtime-loaded MemorySns and MemoryChat (from ServerConfig's
+    /// TextAssets) and the server stand-in (stubs/Server) on free ports of 127.0.0.1; the
+    /// library's queue rules and the server's state and checks through the names in NSSnsDefs.
     /// </summary>
-    public class NetTests : IDisposable
+    public class NetTests : IClassFixture<NetTests.ServerFixture>
     {
         /// <summary>
         /// Unity's Mono runtime finds an assembly loaded from bytes by its name afterwards, which
@@ -42,20 +43,32 @@ namespace Game.Tests
             };
         }
 
+        /// <summary>One server for the class, as the game has one: a login's session holds for the calls after it.</summary>
+        public sealed class ServerFixture : IDisposable
+        {
+            public readonly string Data = Path.Combine(Path.GetTempPath(), "net-tests-" + Guid.NewGuid().ToString("N"));
+            public readonly Server.GameServer Server;
+
+            public ServerFixture()
+            {
+                Server = new Server.GameServer(FreePort(), FreePort(), Data, global::Server.GameServer.DefaultVersion);
+                Server.Start();
+            }
+
+            public void Dispose()
+            {
+                Server.Dispose();
+                Directory.Delete(Data, true);
+            }
+        }
+
         readonly Server.GameServer mServer;
         readonly string mData;
 
-        public NetTests()
+        public NetTests(ServerFixture fixture)
         {
-            mData = Path.Combine(Path.GetTempPath(), "net-tests-" + Guid.NewGuid().ToString("N"));
-            mServer = new Server.GameServer(FreePort(), FreePort(), mData, Server.GameServer.DefaultVersion);
-            mServer.Start();
-        }
-
-        public void Dispose()
-        {
-            mServer.Dispose();
-            Directory.Delete(mData, true);
+            mServer = fixture.Server;
+            mData = fixture.Data;
         }
 
         static int FreePort()
@@ -270,108 +283,255 @@ namespace Game.Tests
             return n;
         }
 
-        [Fact]
-        public void UnansweredRequestIsRetriedThenEndsInANetworkError()
+        #endregion
+
+        #region NSSnsProxy
+        /// <summary>The game's proxy, started (its Start ran) and pointed at url.</summary>
+        static NSSnsProxy Proxy(string url, float timeout, int retries)
         {
-            TcpListener silent = new TcpListener(IPAddress.Loopback, 0);
-            silent.Start();
+            // as DalteRen sets it before any event is sent
+            NSSnsEvent.sDlgIsTargetNull = WOEUtility.IsDelegateTargetIsNull;
+            NSSnsProxy proxy = NSSnsProxy.Instance;
+            UnityEngine.Engine.Tick(0.02f);
+            proxy.setSnsConfig("serverUrl", url);
+            proxy.setSnsConfig("timeouts", new List<float> { timeout });
+            proxy.setSnsConfig("retryTimes", retries);
+            return proxy;
+        }
+
+        static bool Frames(Func<bool> done)
+        {
+            return Wait(() => UnityEngine.Engine.Tick(0.02f), done);
+        }
+
+        [Fact]
+        public void EventSentThroughNSSnsProxyGetsItsAnswerAndReachesTheListeners()
+        {
+            NSSnsProxy proxy = Proxy(mServer.BaseUrl + "sns", 5f, 3);
+            List<object> heard = new List<object>();
+            NSSnsProxy.SnsReceived listener = e => { heard.Add(e); return true; };
+            proxy.addListener(listener);
             try
             {
-                object mgr = NewManager("http://127.0.0.1:" + ((IPEndPoint)silent.LocalEndpoint).Port + "/sns", 0.2f, 2);
-                Probe evt = new Probe("api.postHeartBeat", false);
-                Run(mgr, evt);
+                WoePet.GetUserPetsEvent evt = new WoePet.GetUserPetsEvent();
+                evt.SetData("10001");
+                NSSnsEvent answered = null;
+                evt.SetSnsDlg(e => answered = e);
+                proxy.addToSendQueue(evt);
 
-                Assert.Equal(new[] { "encode", "OnSent", "OnRetry1", "OnRetry2", "decode", "OnReceived" }, evt.calls);
-                Assert.Equal(5002, evt.CodeErr);
-                Assert.Empty(evt.Recv);
+                Assert.True(Frames(() => heard.Contains(evt)));
+                Assert.Same(evt, answered);
+                // its api_name is a private const, which encode sends
+                Assert.Equal("api.getuserpets", evt.LuaSendData["api_name"]);
+                Assert.Equal(ServerErrorCode.OK, evt.code);
+                Assert.Equal("10001", evt.Data.uid);
             }
             finally
             {
-                silent.Stop();
+                proxy.removeListener(listener);
             }
+        }
+
+        /// <summary>Answers every request on a free port with the given body, or holds it unanswered.</summary>
+        sealed class TestListener : IDisposable
+        {
+            readonly HttpListener mHttp = new HttpListener();
+            public readonly string Url;
+
+            public TestListener(string body)
+            {
+                Url = "http://127.0.0.1:" + FreePort() + "/sns";
+                mHttp.Prefixes.Add(Url + "/");
+                mHttp.Start();
+                System.Threading.Tasks.Task.Run(async () =>
+                {
+                    while (mHttp.IsListening)
+                    {
+                        HttpListenerContext ctx;
+                        try { ctx = await mHttp.GetContextAsync(); } catch (Exception) { return; }
+                        if (body == null) continue;
+                        byte[] bts = System.Text.Encoding.UTF8.GetBytes(body);
+                        ctx.Response.OutputStream.Write(bts, 0, bts.Length);
+                        ctx.Response.Close();
+                    }
+                });
+            }
+
+            public void Dispose() { mHttp.Close(); }
         }
 
         [Fact]
-        public void ConfigTableComesCompressedAsTheGameDecompressesIt()
+        public void ServerErrorAndTimeoutReachTheEventAsItsCallersReadThem()
         {
-            object mgr = NewManager(mServer.BaseUrl + "sns", 5f, 3);
-            byte[] keys = new WebClientLike().Get(mServer.BaseUrl + "config?key=keys&v=1&site_id=255&server_id=1");
-            ArrayList lst = Call(mgr, NSSnsDefs.M_jsonDecode, Call(mgr, NSSnsDefs.M_decompressBytes, keys)) as ArrayList;
-            Hashtable settings = null;
-            foreach (Hashtable k in lst)
+            List<int> retries = new List<int>();
+            NSSnsEvent.sOnRetryTrigger = cnt => retries.Add(cnt);
+            try
             {
-                if ((string)k["key"] == "cnf_client_game_settings")
+                using (TestListener failing = new TestListener("{\"err\":9007,\"msg\":\"busy\",\"data\":{}}"))
                 {
-                    settings = k;
+                    NSSnsProxy proxy = Proxy(failing.Url, 5f, 3);
+                    DTLoginEvent login = new DTLoginEvent();
+                    List<object> heard = new List<object>();
+                    NSSnsProxy.SnsReceived listener = e => { heard.Add(e); return true; };
+                    proxy.addListener(listener);
+                    proxy.addToSendQueue(login);
+                    Assert.True(Frames(() => heard.Contains(login)));
+                    proxy.removeListener(listener);
+
+                    Assert.Equal(9007, login.CodeErr);
+                    Assert.Equal(DTLoginEvent.DT_RET.SERVER_ERROR, login.getData());
+                    Assert.Equal(new[] { 0 }, retries);
+                }
+
+                retries.Clear();
+                using (TestListener silent = new TestListener(null))
+                {
+                    NSSnsProxy proxy = Proxy(silent.Url, 0.2f, 1);
+                    WoePet.GetUserPetsEvent evt = new WoePet.GetUserPetsEvent();
+                    NSSnsEvent answered = null;
+                    evt.SetSnsDlg(e => answered = e);
+                    proxy.addToSendQueue(evt);
+                    Assert.True(Frames(() => answered != null));
+
+                    Assert.Equal(5002, evt.CodeErr);
+                    Assert.Equal(new[] { 1, 0 }, retries);
                 }
             }
-            byte[] table = new WebClientLike().Get((string)settings["url"]);
-            Assert.Equal((string)settings["md5"], Convert.ToHexString(System.Security.Cryptography.MD5.HashData(table)).ToLowerInvariant());
-            ArrayList rows = Call(mgr, NSSnsDefs.M_jsonDecode, Call(mgr, NSSnsDefs.M_decompressBytes, table)) as ArrayList;
-            Assert.Contains(rows.Cast<Hashtable>(), r => (string)r["key"] == "HasCheckGoldFood");
-        }
-
-        class WebClientLike
-        {
-            public byte[] Get(string url)
+            finally
             {
-                using (System.Net.Http.HttpClient c = new System.Net.Http.HttpClient())
-                {
-                    return c.GetByteArrayAsync(url).Result;
-                }
+                NSSnsEvent.sOnRetryTrigger = null;
+                Proxy(mServer.BaseUrl + "sns", 5f, 3);
             }
         }
         #endregion
 
-        #region MemoryChat
-        static object ChatCall(object obj, string cls, string method, params object[] args)
+        /// <summary>
+        /// The start chain's calls: the gateway's answer into ServerConfig, the server list, the
+        /// device login and the session check, through the game's own code and events.
+        /// </summary>
+        DTLoginEvent LoginThroughTheGame(string device)
         {
-            return RefHelper.Instance.getMethodInfo(cls, method).Invoke(obj, args);
-        }
-
-        [Fact]
-        public void SocketLoginAndAuditListGetTheirAnswersOnUpdate()
-        {
-            object mgr = NewManager(mServer.BaseUrl + "sns", 5f, 3);
-            Probe login = Login("device-2");
-            Run(mgr, login);
-
-            NSChatProxy.Instance.addRecvType(typeof(Scmd10004));
-            NSChatProxy.Instance.addRecvType(typeof(Scmd20000));
-            object sock = RefHelper.Instance.createObject(RefDefs.Cls_NSSocket);
-            List<object> got = new List<object>();
-            int connectedOn = -1;
-            RefDefs.DlgConnected connected = s =>
+            using (System.Net.Http.HttpClient c = new System.Net.Http.HttpClient())
             {
-                connectedOn = Thread.CurrentThread.ManagedThreadId;
-                Ccmd10000 hello = new Ccmd10000();
-                hello.b_acc_id = (string)login.Recv["uid"];
-                ChatCall(s, RefDefs.Cls_NSSocket, RefDefs.M_sendMessage, hello);
-                Ccmd20000 audit = new Ccmd20000();
-                audit.addMessage(new Ccmd20001());
-                audit.addMessage(new Ccmd20009());
-                ChatCall(s, RefDefs.Cls_NSSocket, RefDefs.M_sendMessage, audit);
-                return true;
-            };
-            RefDefs.chatReceivedArguments received = (a, s) => { got.Add(a); return true; };
-            RefDefs.chatException failed = (e, where, s) => got.Add(e);
-            ChatCall(sock, RefDefs.Cls_NSSocket, RefDefs.M_addListener, this, connected, received, failed, false);
-            ChatCall(sock, RefDefs.Cls_NSSocket, RefDefs.M_connect, "127.0.0.1", mServer.SocketPort);
+                System.Net.Http.FormUrlEncodedContent form = new System.Net.Http.FormUrlEncodedContent(new Dictionary<string, string> { { "plat", "android" }, { "device_id", device } });
+                string text = c.PostAsync(mServer.GatewayUrl, form).Result.Content.ReadAsStringAsync().Result;
+                VersionCheckEx.ReplaceServerConfig(SgJson.RuntimeJSON.jsonDecode(text) as Hashtable);
+            }
+            NSSnsProxy proxy = Proxy(AssetsHelper.Instance.SvConfig.snsCf.snsUrl, 5f, 3);
+            List<object> heard = new List<object>();
+            NSSnsProxy.SnsReceived listener = e => { heard.Add(e); return true; };
+            proxy.addListener(listener);
             try
             {
-                Assert.True(Wait(() => ChatCall(sock, RefDefs.Cls_NSSocket, RefDefs.M_update), () => got.Count >= 2));
+                PlayerManager.instance.Player.DT_ID = device;
+                GetVirtualServersEvent servers = new GetVirtualServersEvent();
+                servers.setData();
+                Send(proxy, servers, heard);
+                servers.getData();
+                Assert.Equal(servers.lastPlay, servers.dataList[0].serverID);
 
-                Assert.Equal(Thread.CurrentThread.ManagedThreadId, connectedOn);
-                Scmd10004 ok = Assert.IsType<Scmd10004>(got[0]);
-                Assert.Equal(10004, ok.protocol);
-                Assert.Equal(0, ok.code);
-                Scmd20000 res = Assert.IsType<Scmd20000>(got[1]);
-                Assert.Equal(750, res.a_currentGold);
-                Assert.Equal(750, res.b_currentFood);
+                DTLoginEvent login = new DTLoginEvent();
+                login.setData(device, ServerConfig.IntSiteID, servers.lastPlay);
+                Send(proxy, login, heard);
+                // what getData takes from the answer (its clock goes to DalteRen, which is not here)
+                Assert.Equal(0, Convert.ToInt32(login.Data["login"]));
+                PlayerManager.instance.Player.GUID = (string)login.Data["uid"];
+
+                GetServerUTEvent ut = new GetServerUTEvent();
+                ut.setData(GameAuthentication.GetValidateValue(Convert.ToString(login.Data["u"]), Convert.ToInt32(login.Data["t"])));
+                Send(proxy, ut, heard);
+                Assert.True(ut.getData());
+                return login;
             }
             finally
             {
-                ChatCall(sock, RefDefs.Cls_NSSocket, RefDefs.M_close);
+                proxy.removeListener(listener);
+            }
+        }
+
+        static void Send(NSSnsProxy proxy, NSSnsEvent evt, List<object> heard)
+        {
+            proxy.addToSendQueue(evt);
+            Assert.True(Frames(() => heard.Contains(evt)), "no answer to " + evt.GetType().Name);
+            Assert.Equal(0, evt.CodeErr);
+        }
+
+        /// <summary>The config tables' index, then each table, downloaded as the login tasks do.</summary>
+        static void LoadConfs(params AConf[] confs)
+        {
+            bool done = false;
+            BaseConf<ConfKeysManager>.Instance.LoadAssets(NSSnsProxy.Instance, () => done = true);
+            Assert.True(Frames(() => done), "no config index");
+            foreach (AConf conf in confs)
+            {
+                done = false;
+                conf.LoadAssets(NSSnsProxy.Instance, () => done = true);
+                Assert.True(Frames(() => done), "no table for " + conf.GetType().Name);
+            }
+        }
+
+        [Fact]
+        public void GatewayLoginConfigRoleAndVillageComeFromTheServerThroughTheGamesEvents()
+        {
+            DTLoginEvent login = LoginThroughTheGame("device-7");
+            Assert.Equal(login.Data["u"], PlayerManager.instance.Player.GUID);
+
+            LoadConfs(BaseConf<GameSettingsConfManager>.Instance);
+            Assert.True(BaseConf<GameSettingsConfManager>.Instance.HasCheckGoldFood);
+
+            NSSnsProxy proxy = NSSnsProxy.Instance;
+            List<object> heard = new List<object>();
+            NSSnsProxy.SnsReceived listener = e => { heard.Add(e); return true; };
+            proxy.addListener(listener);
+            try
+            {
+                NewLoginCmdCallsEvent calls = new NewLoginCmdCallsEvent();
+                calls.SetCmdCallsData();
+                Send(proxy, calls, heard);
+                GetRoleVatEvent.SetRoleVarData(PlayerManager.instance.Player, calls.GetRoleVar, true);
+                Assert.Equal(750, PlayerManager.instance.Player.GetGold());
+                Assert.Equal(500, PlayerManager.instance.Player.GetGem());
+                Assert.Equal(0, PlayerManager.instance.Player.GetTutorial());
+
+                GetAllBuildDataEvent village = new GetAllBuildDataEvent();
+                village.setData(true);
+                Send(proxy, village, heard);
+                village.getData();
+                Assert.Equal(7, CountBuildings(village.build_data));
+            }
+            finally
+            {
+                proxy.removeListener(listener);
+            }
+        }
+
+        #region MemoryChat
+        [Fact]
+        public void CcmdSentThroughSocketMessageCenterGetsItsScmdToItsHandler()
+        {
+            DTLoginEvent login = LoginThroughTheGame("device-8");
+            LoadConfs(BaseConf<GameplayConfManager>.Instance);
+
+            SocketMessageCenter center = new UnityEngine.GameObject("SocketMessageCenter").AddComponent<SocketMessageCenter>();
+            NSChatProxy.Instance.setChatConfig(RefDefs.F_GAME_SERVER, AssetsHelper.Instance.SvConfig.socketCf.socketIp);
+            NSChatProxy.Instance.setChatConfig(RefDefs.F_GAME_PORT, AssetsHelper.Instance.SvConfig.socketCf.socketPort);
+            FieldInfo loggedIn = typeof(SocketMessageCenter).GetField("isLogin", BindingFlags.Instance | BindingFlags.NonPublic);
+            FieldInfo mayAudit = typeof(SocketMessageCenter).GetField("canSendCheckCmdList", BindingFlags.Instance | BindingFlags.NonPublic);
+            try
+            {
+                // Ccmd10000 on connecting, answered by Scmd10004, whose handler logs the socket in
+                center.CreateRequestSocket(PlayerManager.instance.Player.GUID, "player");
+                Assert.True(Frames(() => (bool)loggedIn.GetValue(center)));
+
+                // an audit list waits for its Scmd20000 before the next may go
+                center.SendBuildingDeal(new Ccmd20001());
+                Assert.False((bool)mayAudit.GetValue(center));
+                Assert.True(Frames(() => (bool)mayAudit.GetValue(center)));
+            }
+            finally
+            {
+                center.clearSocket();
+                UnityEngine.Object.DestroyImmediate(center.gameObject);
             }
         }
 
