@@ -405,6 +405,7 @@ namespace Game.Tests
         }
         #endregion
 
+        #region Start chain
         /// <summary>
         /// The start chain's calls: the gateway's answer into ServerConfig, the server list, the
         /// device login and the session check, through the game's own code and events.
@@ -504,6 +505,8 @@ namespace Game.Tests
                 proxy.removeListener(listener);
             }
         }
+
+        #endregion
 
         #region MemoryChat
         [Fact]
