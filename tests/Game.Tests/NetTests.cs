@@ -6,7 +6,6 @@ using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
-using System.Runtime.CompilerServices;
 using System.Threading;
 using Conf;
 using protocol.c2s;
@@ -23,26 +22,6 @@ namespace Game.Tests
     /// </summary>
     public class NetTests : IClassFixture<NetTests.ServerFixture>
     {
-        /// <summary>
-        /// Unity's Mono runtime finds an assembly loaded from bytes by its name afterwards, which
-        /// NSSnsProxy and RefHelper rely on (Type.GetType with the assembly's full name).
-        /// </summary>
-        [ModuleInitializer]
-        internal static void FindLoadedAssembliesByName()
-        {
-            AppDomain.CurrentDomain.AssemblyResolve += (s, e) =>
-            {
-                foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
-                {
-                    if (a.FullName == e.Name)
-                    {
-                        return a;
-                    }
-                }
-                return null;
-            };
-        }
-
         /// <summary>One server for the class, as the game has one: a login's session holds for the calls after it.</summary>
         public sealed class ServerFixture : IDisposable
         {
@@ -51,6 +30,8 @@ namespace Game.Tests
 
             public ServerFixture()
             {
+                // the engine runs, as under the player, before the game loads its libraries
+                UnityEngine.Engine.Tick(0f);
                 Server = new Server.GameServer(FreePort(), FreePort(), Data, global::Server.GameServer.DefaultVersion);
                 Server.Start();
             }
