@@ -28,7 +28,7 @@ public class GameDataLoader: ScriptableObject {
 
 	private static AssetBundle sGameDataAssetBundle = null;
 
-	private static List<InitCallback> sInitCallbacks;
+	private static List<InitCallback> sInitCallbacks = new List<InitCallback>();
 
 	private static InitCallback sNextStep;
 
