@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -11,6 +12,8 @@ namespace Game.Tests
         public void Dispose()
         {
             Engine.UnloadScene();
+            typeof(MapManager).GetField("mInstance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            typeof(AStarPath).GetField("mInstance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         }
 
         static AStarPathMicro NewMicroFinder()
@@ -52,6 +55,26 @@ namespace Game.Tests
             Assert.Equal(AStarPathBase.AStarResult.NONEXISTENT, finder.FindPath(new MapPos(10, 10), new MapPos(10, 10)));
             // the search after a failed one still finds an open way
             Assert.Equal(AStarPathBase.AStarResult.FOUND, finder.FindPath(new MapPos(10, 10), new MapPos(30, 12)));
+        }
+
+        // The soldiers' finder behind AStarPath: a line of buildings across the whole grid leaves no
+        // way through until a gap is opened in it through AStarPath.
+        [Fact]
+        public void MacroSearchThroughAStarPathNeedsAGapInALineOfBuildings()
+        {
+            GameObject go = new GameObject("AStarPath");
+            AStarPathMacro macro = go.AddComponent<AStarPathMacro>();
+            go.AddComponent<AStarPath>();
+            AStarPath.instance.Clear();
+            AStarPath.instance.UpdateGraph(new MapRect(new MapPos(60, 0), 1, 132), WOEObjectID.BID_TownCenter);
+
+            Assert.False(AStarPath.instance.IsWalkable(new MapPos(60, 100)));
+            Assert.Equal(AStarPathBase.AStarResult.NONEXISTENT, macro.FindPath(new MapPos(50, 50), new MapPos(70, 50)));
+
+            AStarPath.instance.UpdateGraph(new MapRect(new MapPos(60, 100), 1, 1), WOEObjectID.BID_TownCenter, false);
+            Assert.True(AStarPath.instance.IsWalkable(new MapPos(60, 100)));
+            Assert.Equal(AStarPathBase.AStarResult.FOUND, macro.FindPath(new MapPos(50, 50), new MapPos(70, 50)));
+            Assert.Equal(AStarPathBase.AStarResult.NONEXISTENT, macro.FindPath(new MapPos(50, 50), new MapPos(132, 50)));
         }
 
         static MapManager NewMap()
