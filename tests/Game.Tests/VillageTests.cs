@@ -1,8 +1,11 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
 using COCLocalization;
 using CSV;
+using SgJson;
 using UnityEngine;
 using Xunit;
 
@@ -12,7 +15,131 @@ namespace Game.Tests
     {
         public void Dispose()
         {
+            if (DalteRen.instance != null) UnityEngine.Object.DestroyImmediate(DalteRen.instance.gameObject);
             Engine.UnloadScene();
+            foreach (Type t in new[] { typeof(DalteRen), typeof(PlayerManager), typeof(CocMusicManager) })
+                t.GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            foreach (Type t in new[] { typeof(WOECamera), typeof(ObjectUIPoolManager), typeof(MapManager), typeof(AStarPath), typeof(MessageRouter) })
+                t.GetField("mInstance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            typeof(SceneManager).GetField("mDictPrefabs", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        }
+
+        // The tables as the server sends them (002_Conf/Config), read by their managers as a
+        // download does: Init, then the rows (the table of speed-ups is empty).
+        static void LoadConf()
+        {
+            MethodInfo init = typeof(Conf.AConf).GetMethod("Init", BindingFlags.NonPublic | BindingFlags.Instance);
+            init.Invoke(Conf.BaseConf<Conf.ProductiveConfManager>.Instance, null);
+
+            string dir = AppContext.BaseDirectory;
+            while (!Directory.Exists(Path.Combine(dir, "002_Conf", "Config"))) dir = Path.GetDirectoryName(dir);
+            Hashtable hash = RuntimeJSON.jsonDecode(File.ReadAllText(Path.Combine(dir, "002_Conf", "Config", "cnf_client_attacks-cnf_client_noattacks.json"))) as Hashtable;
+            Conf.BuildingConfManager conf = Conf.BaseConf<Conf.BuildingConfManager>.Instance;
+            MethodInfo fill = typeof(Conf.BuildingConfManager).GetMethod("FillDataToDict", BindingFlags.NonPublic | BindingFlags.Instance);
+            init.Invoke(conf, null);
+            fill.Invoke(conf, new object[] { hash["cnf_client_attacks"] });
+            fill.Invoke(conf, new object[] { hash["cnf_client_noattacks"] });
+        }
+
+        // The village scene as 2dtest holds it: the scene managers, the camera that picks the
+        // active one, the map, the path finder, the message router and the persistent hub.
+        static BuildSceneManager NewVillage(params WOEObjectID[] prefabIDs)
+        {
+            LoadConf();
+            new GameObject("DalteRen").AddComponent<DalteRen>();
+            new GameObject("MapManager").AddComponent<MapManager>();
+            GameObject astar = new GameObject("AStarPath");
+            astar.AddComponent<AStarPathMacro>();
+            astar.AddComponent<AStarPath>().Clear();
+            new GameObject("MessageRouter").AddComponent<MessageRouter>();
+            GameObject managers = new GameObject("SceneManager");
+            managers.AddComponent<Prefabs>().prefabs = Array.ConvertAll(prefabIDs, NewPrefab);
+            BuildSceneManager build = managers.AddComponent<BuildSceneManager>();
+            build.root = managers.transform;
+            GameObject music = new GameObject("CocMusicManager");
+            music.SetActive(false);
+            CocMusicManager musicManager = music.AddComponent<CocMusicManager>();
+            musicManager.BGMClip = new AudioClip[8];
+            musicManager.SEClip = new AudioClip[0];
+            musicManager.seLimit = new SELimit[0];
+            music.SetActive(true);
+            // the pool of the numbers that rise over a building: a label for each
+            GameObject label = new GameObject("ResourceCountUI");
+            new GameObject("Label").AddComponent<UILabel>().transform.parent = label.transform;
+            GameObject pool = new GameObject("ObjectUIPoolManager");
+            pool.SetActive(false);
+            pool.AddComponent<ObjectUIPoolManager>().prefabs = new[] { new ObjectUIPrefab { type = ObjectUIType.ResourceCount, prefab = label, num = 1 } };
+            pool.SetActive(true);
+            WOECamera camera = new GameObject("Camera").AddComponent<WOECamera>();
+            camera.mCam = new GameObject("Cam").AddComponent<Camera>();
+            camera.mCam3D = new GameObject("Cam3D").AddComponent<Camera>();
+            Engine.Tick(0.02f);
+            camera.SetGameMode(GameMode.MODE_Build);
+            // what BuildSceneManager.OnCreate(List) takes from PlayerManager before it builds the village
+            typeof(SceneManager).GetField("mPlayerData", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(build, PlayerManager.instance.Player);
+            return build;
+        }
+
+        static WOEObject NewPrefab(WOEObjectID id)
+        {
+            // a building's prefab: its animator, and the model under BuildingRoot/BuildingBase
+            GameObject go = new GameObject(id.ToString());
+            go.AddComponent<Animator>();
+            GameObject root = new GameObject("BuildingRoot");
+            root.transform.parent = go.transform;
+            new GameObject("BuildingBase").AddComponent<MeshRenderer>().transform.parent = root.transform;
+            Type type = id == WOEObjectID.BID_Farm ? typeof(Farm) : id == WOEObjectID.BID_TownCenter ? typeof(TownCenter) : typeof(ArcherTower);
+            WOEObject obj = go.AddComponent(type) as WOEObject;
+            obj.objectID = id;
+            return obj;
+        }
+
+        // A village with its town center and a farm (the table's level-1 rows) last cleared the
+        // given hours ago; the player holds food up to what the town center stores.
+        static Farm NewFarm(int hoursAgo)
+        {
+            BuildSceneManager village = NewVillage(WOEObjectID.BID_TownCenter, WOEObjectID.BID_Farm);
+            PlayerManager.instance.recAchievements[5] = new WOEAchievementData();
+            village.OnCreate(new BuildingData(WOEObjectID.BID_TownCenter, 1, new MapPos(20, 20), WOEStateID.STATE_Idle));
+            PlayerManager.instance.Player.InitFoodMax(village.townCenter.maxStoredFood);
+
+            ResourceCollectorData data = new ResourceCollectorData();
+            data.objectID = (int)WOEObjectID.BID_Farm;
+            data.level = 1;
+            data.leftTopPos = WOEUtility.TwoDimenToOneDimen(new MapPos(10, 10), ObjectType.OT_Building);
+            data.buildingState = (int)WOEStateID.STATE_Produce;
+            data.lastClearTime = (int)DalteRen.instance.GetServerTime() - hoursAgo * 3600;
+            return village.OnCreate(data) as Farm;
+        }
+
+        // An hour's food (400 an hour) is collected into the player's resources and empties the farm.
+        [Fact]
+        public void FarmsHourOfFoodIsCollectedIntoThePlayersResources()
+        {
+            Farm farm = NewFarm(1);
+            PlayerData player = PlayerManager.instance.Player;
+            player.InitFood(100);
+
+            Assert.Equal(400, farm.curCapacity);
+            farm.Collect();
+
+            Assert.Equal(500, player.GetFood());
+            Assert.Equal(0, farm.curCapacity);
+        }
+
+        // A farm stops at its capacity (1000), and what the player's stores can't take stays in it.
+        [Fact]
+        public void FarmStopsWhenFullAndKeepsWhatTheStoresCannotTake()
+        {
+            Farm farm = NewFarm(10);
+            PlayerData player = PlayerManager.instance.Player;
+            player.InitFood(player.GetFoodMax() - 300);
+
+            Assert.Equal(1000, farm.curCapacity);
+            farm.Collect();
+
+            Assert.Equal(player.GetFoodMax(), player.GetFood());
+            Assert.Equal(700, farm.curCapacity);
         }
 
         public class CsvRow
