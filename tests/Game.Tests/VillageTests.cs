@@ -17,33 +17,43 @@ namespace Game.Tests
         {
             if (DalteRen.instance != null) UnityEngine.Object.DestroyImmediate(DalteRen.instance.gameObject);
             Engine.UnloadScene();
-            foreach (Type t in new[] { typeof(DalteRen), typeof(PlayerManager), typeof(CocMusicManager) })
+            foreach (Type t in new[] { typeof(DalteRen), typeof(PlayerManager), typeof(CocMusicManager), typeof(SnsGameManager) })
                 t.GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-            foreach (Type t in new[] { typeof(WOECamera), typeof(ObjectUIPoolManager), typeof(MapManager), typeof(AStarPath), typeof(MessageRouter) })
+            foreach (Type t in new[] { typeof(WOECamera), typeof(ObjectUIPoolManager), typeof(MapManager), typeof(AStarPath), typeof(MessageRouter), typeof(RandomManager), typeof(WOEFileLog) })
                 t.GetField("mInstance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             typeof(SceneManager).GetField("mDictPrefabs", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         }
 
-        // The tables as the server sends them (002_Conf/Config), read by their managers as a
-        // download does: Init, then the rows (the table of speed-ups is empty).
+        // The tables as the server sends them (002_Conf/Config, zlib-compressed), read by their
+        // managers as a download does: Init, then ParseServerConf.
         static void LoadConf()
         {
-            MethodInfo init = typeof(Conf.AConf).GetMethod("Init", BindingFlags.NonPublic | BindingFlags.Instance);
-            init.Invoke(Conf.BaseConf<Conf.ProductiveConfManager>.Instance, null);
+            Parse(Conf.BaseConf<Conf.ProductiveConfManager>.Instance, "cnf_client_productive");
+            Parse(Conf.BaseConf<Conf.BuildingConfManager>.Instance, "cnf_client_attacks-cnf_client_noattacks");
+            Parse(Conf.BaseConf<Conf.AvatarConfManager>.Instance, "cnf_client_avatars-cnf_client_avatar_training_times");
+            Parse(Conf.BaseConf<Conf.GameplayConfManager>.Instance, "cnf_gameplay");
+            Parse(Conf.BaseConf<Conf.GameSettingsConfManager>.Instance, "cnf_client_game_settings");
+        }
 
+        static void Parse(Conf.AConf conf, string key)
+        {
             string dir = AppContext.BaseDirectory;
             while (!Directory.Exists(Path.Combine(dir, "002_Conf", "Config"))) dir = Path.GetDirectoryName(dir);
-            Hashtable hash = RuntimeJSON.jsonDecode(File.ReadAllText(Path.Combine(dir, "002_Conf", "Config", "cnf_client_attacks-cnf_client_noattacks.json"))) as Hashtable;
-            Conf.BuildingConfManager conf = Conf.BaseConf<Conf.BuildingConfManager>.Instance;
-            MethodInfo fill = typeof(Conf.BuildingConfManager).GetMethod("FillDataToDict", BindingFlags.NonPublic | BindingFlags.Instance);
-            init.Invoke(conf, null);
-            fill.Invoke(conf, new object[] { hash["cnf_client_attacks"] });
-            fill.Invoke(conf, new object[] { hash["cnf_client_noattacks"] });
+            MemoryStream zipped = new MemoryStream();
+            using (System.IO.Compression.ZLibStream z = new System.IO.Compression.ZLibStream(zipped, System.IO.Compression.CompressionMode.Compress))
+                z.Write(File.ReadAllBytes(Path.Combine(dir, "002_Conf", "Config", key + ".json")));
+            typeof(Conf.AConf).GetMethod("Init", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(conf, null);
+            conf.GetType().GetMethod("ParseServerConf", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(conf, new object[] { zipped.ToArray() });
         }
 
         // The village scene as 2dtest holds it: the scene managers, the camera that picks the
         // active one, the map, the path finder, the message router and the persistent hub.
         static BuildSceneManager NewVillage(params WOEObjectID[] prefabIDs)
+        {
+            return NewScene(GameMode.MODE_Build, prefabIDs) as BuildSceneManager;
+        }
+
+        static SceneManager NewScene(GameMode mode, params WOEObjectID[] prefabIDs)
         {
             LoadConf();
             new GameObject("DalteRen").AddComponent<DalteRen>();
@@ -52,10 +62,14 @@ namespace Game.Tests
             astar.AddComponent<AStarPathMacro>();
             astar.AddComponent<AStarPath>().Clear();
             new GameObject("MessageRouter").AddComponent<MessageRouter>();
+            new GameObject("RandomManager").AddComponent<RandomManager>();
+            new GameObject("WOEFileLog").AddComponent<WOEFileLog>();
+            // a battle on a map of the single-player campaign
+            new GameObject("SnsGameManager").AddComponent<SnsGameManager>().battleType = SnsGameManager.BattleType.LocalBattle;
             GameObject managers = new GameObject("SceneManager");
             managers.AddComponent<Prefabs>().prefabs = Array.ConvertAll(prefabIDs, NewPrefab);
-            BuildSceneManager build = managers.AddComponent<BuildSceneManager>();
-            build.root = managers.transform;
+            managers.AddComponent<BuildSceneManager>().root = managers.transform;
+            managers.AddComponent<BattleSceneManager>().root = managers.transform;
             GameObject music = new GameObject("CocMusicManager");
             music.SetActive(false);
             CocMusicManager musicManager = music.AddComponent<CocMusicManager>();
@@ -74,21 +88,33 @@ namespace Game.Tests
             camera.mCam = new GameObject("Cam").AddComponent<Camera>();
             camera.mCam3D = new GameObject("Cam3D").AddComponent<Camera>();
             Engine.Tick(0.02f);
-            camera.SetGameMode(GameMode.MODE_Build);
-            // what BuildSceneManager.OnCreate(List) takes from PlayerManager before it builds the village
-            typeof(SceneManager).GetField("mPlayerData", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(build, PlayerManager.instance.Player);
-            return build;
+            camera.SetGameMode(mode);
+            // what OnCreate(List) takes from PlayerManager before it builds the scene
+            typeof(SceneManager).GetField("mPlayerData", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(camera.activeSceneManager, PlayerManager.instance.Player);
+            return camera.activeSceneManager;
         }
 
         static WOEObject NewPrefab(WOEObjectID id)
         {
-            // a building's prefab: its animator, and the model under BuildingRoot/BuildingBase
             GameObject go = new GameObject(id.ToString());
-            go.AddComponent<Animator>();
-            GameObject root = new GameObject("BuildingRoot");
-            root.transform.parent = go.transform;
-            new GameObject("BuildingBase").AddComponent<MeshRenderer>().transform.parent = root.transform;
-            Type type = id == WOEObjectID.BID_Farm ? typeof(Farm) : id == WOEObjectID.BID_TownCenter ? typeof(TownCenter) : typeof(ArcherTower);
+            go.AddComponent<AttackComponent>();
+            Type type;
+            if (id == WOEObjectID.AID_Footman)
+            {
+                // a soldier's prefab: its model with the animation under Root, and its shadow
+                type = typeof(Footman);
+                new GameObject("Root").AddComponent<AnimControl>().transform.parent = go.transform;
+                new GameObject("Shadow").transform.parent = go.transform;
+            }
+            else
+            {
+                // a building's prefab: its animator, and the model under BuildingRoot/BuildingBase
+                type = id == WOEObjectID.BID_Farm ? typeof(Farm) : id == WOEObjectID.BID_TownCenter ? typeof(TownCenter) : typeof(ArcherTower);
+                go.AddComponent<Animator>();
+                GameObject root = new GameObject("BuildingRoot");
+                root.transform.parent = go.transform;
+                new GameObject("BuildingBase").AddComponent<MeshRenderer>().transform.parent = root.transform;
+            }
             WOEObject obj = go.AddComponent(type) as WOEObject;
             obj.objectID = id;
             return obj;
@@ -140,6 +166,29 @@ namespace Game.Tests
 
             Assert.Equal(player.GetFoodMax(), player.GetFood());
             Assert.Equal(700, farm.curCapacity);
+        }
+
+        // In battle an archer tower seeking a target leaves a soldier out of its range alone; a
+        // soldier that comes within range is taken as its target and the tower's state machine
+        // turns it to attacking.
+        [Fact]
+        public void DefenceAttacksASoldierInRangeThroughItsStateMachine()
+        {
+            SceneManager battle = NewScene(GameMode.MODE_Battle, WOEObjectID.BID_ArcherTower, WOEObjectID.AID_Footman);
+            Defence tower = battle.OnCreate(new BuildingData(WOEObjectID.BID_ArcherTower, 0, new MapPos(20, 20), WOEStateID.STATE_Seek)) as Defence;
+            Army far = battle.OnCreate(new AvatarData(WOEObjectID.AID_Footman, 1, new MapPos(3, 3), true)) as Army;
+            Assert.True(WOEUtility.Distance(tower.transform.position, far.transform.position) > tower.attackComponent.range);
+
+            Engine.Tick(0.1f);
+            Assert.Equal(WOEStateID.STATE_Seek, tower.State);
+            Assert.Null(tower.target);
+
+            Army near = battle.OnCreate(new AvatarData(WOEObjectID.AID_Footman, 1, new MapPos(70, 70), true)) as Army;
+            Assert.True(WOEUtility.Distance(tower.transform.position, near.transform.position) < tower.attackComponent.range);
+            Engine.Tick(0.1f);
+
+            Assert.Equal(WOEStateID.STATE_Attack, tower.State);
+            Assert.Same(near, tower.target);
         }
 
         public class CsvRow
