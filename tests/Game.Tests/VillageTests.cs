@@ -1,0 +1,244 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using COCLocalization;
+using CSV;
+using SgJson;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class VillageTests : IDisposable
+    {
+        public void Dispose()
+        {
+            if (DalteRen.instance != null) UnityEngine.Object.DestroyImmediate(DalteRen.instance.gameObject);
+            Engine.UnloadScene();
+            foreach (Type t in new[] { typeof(DalteRen), typeof(PlayerManager), typeof(CocMusicManager), typeof(SnsGameManager) })
+                t.GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            foreach (Type t in new[] { typeof(WOECamera), typeof(ObjectUIPoolManager), typeof(MapManager), typeof(AStarPath), typeof(MessageRouter), typeof(RandomManager), typeof(WOEFileLog) })
+                t.GetField("mInstance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            typeof(SceneManager).GetField("mDictPrefabs", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        }
+
+        // The tables as the server sends them (002_Conf/Config, zlib-compressed), read by their
+        // managers as a download does: Init, then ParseServerConf.
+        static void LoadConf()
+        {
+            Parse(Conf.BaseConf<Conf.ProductiveConfManager>.Instance, "cnf_client_productive");
+            Parse(Conf.BaseConf<Conf.BuildingConfManager>.Instance, "cnf_client_attacks-cnf_client_noattacks");
+            Parse(Conf.BaseConf<Conf.AvatarConfManager>.Instance, "cnf_client_avatars-cnf_client_avatar_training_times");
+            Parse(Conf.BaseConf<Conf.GameplayConfManager>.Instance, "cnf_gameplay");
+            Parse(Conf.BaseConf<Conf.GameSettingsConfManager>.Instance, "cnf_client_game_settings");
+        }
+
+        static void Parse(Conf.AConf conf, string key)
+        {
+            string dir = AppContext.BaseDirectory;
+            while (!Directory.Exists(Path.Combine(dir, "002_Conf", "Config"))) dir = Path.GetDirectoryName(dir);
+            MemoryStream zipped = new MemoryStream();
+            using (System.IO.Compression.ZLibStream z = new System.IO.Compression.ZLibStream(zipped, System.IO.Compression.CompressionMode.Compress))
+                z.Write(File.ReadAllBytes(Path.Combine(dir, "002_Conf", "Config", key + ".json")));
+            typeof(Conf.AConf).GetMethod("Init", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(conf, null);
+            conf.GetType().GetMethod("ParseServerConf", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(conf, new object[] { zipped.ToArray() });
+        }
+
+        // The village scene as 2dtest holds it: the scene managers, the camera that picks the
+        // active one, the map, the path finder, the message router and the persistent hub.
+        static BuildSceneManager NewVillage(params WOEObjectID[] prefabIDs)
+        {
+            return NewScene(GameMode.MODE_Build, prefabIDs) as BuildSceneManager;
+        }
+
+        static SceneManager NewScene(GameMode mode, params WOEObjectID[] prefabIDs)
+        {
+            LoadConf();
+            new GameObject("DalteRen").AddComponent<DalteRen>();
+            new GameObject("MapManager").AddComponent<MapManager>();
+            GameObject astar = new GameObject("AStarPath");
+            astar.AddComponent<AStarPathMacro>();
+            astar.AddComponent<AStarPath>().Clear();
+            new GameObject("MessageRouter").AddComponent<MessageRouter>();
+            new GameObject("RandomManager").AddComponent<RandomManager>();
+            new GameObject("WOEFileLog").AddComponent<WOEFileLog>();
+            // a battle on a map of the single-player campaign
+            new GameObject("SnsGameManager").AddComponent<SnsGameManager>().battleType = SnsGameManager.BattleType.LocalBattle;
+            GameObject managers = new GameObject("SceneManager");
+            managers.AddComponent<Prefabs>().prefabs = Array.ConvertAll(prefabIDs, NewPrefab);
+            managers.AddComponent<BuildSceneManager>().root = managers.transform;
+            managers.AddComponent<BattleSceneManager>().root = managers.transform;
+            GameObject music = new GameObject("CocMusicManager");
+            music.SetActive(false);
+            CocMusicManager musicManager = music.AddComponent<CocMusicManager>();
+            musicManager.BGMClip = new AudioClip[8];
+            musicManager.SEClip = new AudioClip[0];
+            musicManager.seLimit = new SELimit[0];
+            music.SetActive(true);
+            // the pool of the numbers that rise over a building: a label for each
+            GameObject label = new GameObject("ResourceCountUI");
+            new GameObject("Label").AddComponent<UILabel>().transform.parent = label.transform;
+            GameObject pool = new GameObject("ObjectUIPoolManager");
+            pool.SetActive(false);
+            pool.AddComponent<ObjectUIPoolManager>().prefabs = new[] { new ObjectUIPrefab { type = ObjectUIType.ResourceCount, prefab = label, num = 1 } };
+            pool.SetActive(true);
+            WOECamera camera = new GameObject("Camera").AddComponent<WOECamera>();
+            camera.mCam = new GameObject("Cam").AddComponent<Camera>();
+            camera.mCam3D = new GameObject("Cam3D").AddComponent<Camera>();
+            Engine.Tick(0.02f);
+            camera.SetGameMode(mode);
+            // what OnCreate(List) takes from PlayerManager before it builds the scene
+            typeof(SceneManager).GetField("mPlayerData", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(camera.activeSceneManager, PlayerManager.instance.Player);
+            return camera.activeSceneManager;
+        }
+
+        static WOEObject NewPrefab(WOEObjectID id)
+        {
+            GameObject go = new GameObject(id.ToString());
+            go.AddComponent<AttackComponent>();
+            Type type;
+            if (id == WOEObjectID.AID_Footman)
+            {
+                // a soldier's prefab: its model with the animation under Root, and its shadow
+                type = typeof(Footman);
+                new GameObject("Root").AddComponent<AnimControl>().transform.parent = go.transform;
+                new GameObject("Shadow").transform.parent = go.transform;
+            }
+            else
+            {
+                // a building's prefab: its animator, and the model under BuildingRoot/BuildingBase
+                type = id == WOEObjectID.BID_Farm ? typeof(Farm) : id == WOEObjectID.BID_TownCenter ? typeof(TownCenter) : typeof(ArcherTower);
+                go.AddComponent<Animator>();
+                GameObject root = new GameObject("BuildingRoot");
+                root.transform.parent = go.transform;
+                new GameObject("BuildingBase").AddComponent<MeshRenderer>().transform.parent = root.transform;
+            }
+            WOEObject obj = go.AddComponent(type) as WOEObject;
+            obj.objectID = id;
+            return obj;
+        }
+
+        // A village with its town center and a farm (the table's level-1 rows) last cleared the
+        // given hours ago; the player holds food up to what the town center stores.
+        static Farm NewFarm(int hoursAgo)
+        {
+            BuildSceneManager village = NewVillage(WOEObjectID.BID_TownCenter, WOEObjectID.BID_Farm);
+            PlayerManager.instance.recAchievements[5] = new WOEAchievementData();
+            village.OnCreate(new BuildingData(WOEObjectID.BID_TownCenter, 1, new MapPos(20, 20), WOEStateID.STATE_Idle));
+            PlayerManager.instance.Player.InitFoodMax(village.townCenter.maxStoredFood);
+
+            ResourceCollectorData data = new ResourceCollectorData();
+            data.objectID = (int)WOEObjectID.BID_Farm;
+            data.level = 1;
+            data.leftTopPos = WOEUtility.TwoDimenToOneDimen(new MapPos(10, 10), ObjectType.OT_Building);
+            data.buildingState = (int)WOEStateID.STATE_Produce;
+            data.lastClearTime = (int)DalteRen.instance.GetServerTime() - hoursAgo * 3600;
+            return village.OnCreate(data) as Farm;
+        }
+
+        // An hour's food (400 an hour) is collected into the player's resources and empties the farm.
+        [Fact]
+        public void FarmsHourOfFoodIsCollectedIntoThePlayersResources()
+        {
+            Farm farm = NewFarm(1);
+            PlayerData player = PlayerManager.instance.Player;
+            player.InitFood(100);
+
+            Assert.Equal(400, farm.curCapacity);
+            farm.Collect();
+
+            Assert.Equal(500, player.GetFood());
+            Assert.Equal(0, farm.curCapacity);
+        }
+
+        // A farm stops at its capacity (1000), and what the player's stores can't take stays in it.
+        [Fact]
+        public void FarmStopsWhenFullAndKeepsWhatTheStoresCannotTake()
+        {
+            Farm farm = NewFarm(10);
+            PlayerData player = PlayerManager.instance.Player;
+            player.InitFood(player.GetFoodMax() - 300);
+
+            Assert.Equal(1000, farm.curCapacity);
+            farm.Collect();
+
+            Assert.Equal(player.GetFoodMax(), player.GetFood());
+            Assert.Equal(700, farm.curCapacity);
+        }
+
+        // In battle an archer tower seeking a target leaves a soldier out of its range alone; a
+        // soldier that comes within range is taken as its target and the tower's state machine
+        // turns it to attacking.
+        [Fact]
+        public void DefenceAttacksASoldierInRangeThroughItsStateMachine()
+        {
+            SceneManager battle = NewScene(GameMode.MODE_Battle, WOEObjectID.BID_ArcherTower, WOEObjectID.AID_Footman);
+            Defence tower = battle.OnCreate(new BuildingData(WOEObjectID.BID_ArcherTower, 0, new MapPos(20, 20), WOEStateID.STATE_Seek)) as Defence;
+            Army far = battle.OnCreate(new AvatarData(WOEObjectID.AID_Footman, 1, new MapPos(3, 3), true)) as Army;
+            Assert.True(WOEUtility.Distance(tower.transform.position, far.transform.position) > tower.attackComponent.range);
+
+            Engine.Tick(0.1f);
+            Assert.Equal(WOEStateID.STATE_Seek, tower.State);
+            Assert.Null(tower.target);
+
+            Army near = battle.OnCreate(new AvatarData(WOEObjectID.AID_Footman, 1, new MapPos(70, 70), true)) as Army;
+            Assert.True(WOEUtility.Distance(tower.transform.position, near.transform.position) < tower.attackComponent.range);
+            Engine.Tick(0.1f);
+
+            Assert.Equal(WOEStateID.STATE_Attack, tower.State);
+            Assert.Same(near, tower.target);
+        }
+
+        public class CsvRow
+        {
+            [Crucial] public string id;
+            public int count;
+            public float rate;
+            public bool on;
+            public string note;
+        }
+
+        // A table's rows come out as objects by column name: quoted cells keep their commas and
+        // doubled quotes, and a row whose crucial cell is empty is dropped.
+        [Fact]
+        public void CsvRowsReadIntoObjectsByColumnName()
+        {
+            string csv = "note,id,count,rate,on\r\n\"a, \"\"b\"\"\",g1,3,1.5,1\r\nplain,,4,2,0\r\n,g3,5,0.25,0";
+
+            List<CsvRow> rows = CSVReader.Instance.ReadCsvDiagram<CsvRow>(csv);
+
+            Assert.Equal(2, rows.Count);
+            Assert.Equal("a, \"b\"", rows[0].note);
+            Assert.Equal(new object[] { "g1", 3, 1.5f, true }, new object[] { rows[0].id, rows[0].count, rows[0].rate, rows[0].on });
+            Assert.Equal(new object[] { "g3", 5, 0.25f, false, null }, new object[] { rows[1].id, rows[1].count, rows[1].rate, rows[1].on, rows[1].note });
+
+            List<Hashtable> table = CSVReader.Instance.ReadCsvDiagram(csv);
+            Assert.Equal(3, table.Count);
+            Assert.Equal("4", table[1]["count"]);
+        }
+
+        // Switching to TR puts TR's texts into L's fields; switching back restores the English ones.
+        [Fact]
+        public void LanguageSwitchToTrAndBack()
+        {
+            string english = L.BN_FARM;
+            try
+            {
+                L.SetLanguage("TR");
+                Assert.Equal(TR.BN_FARM, L.BN_FARM);
+                Assert.NotEqual(english, L.BN_FARM);
+
+                // CN has no texts: each field keeps what it held
+                L.SetLanguage("CN");
+                Assert.Equal(TR.BN_FARM, L.BN_FARM);
+            }
+            finally
+            {
+                L.SetLanguage("EN");
+            }
+            Assert.Equal(english, L.BN_FARM);
+        }
+    }
+}
