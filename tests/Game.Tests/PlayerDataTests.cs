@@ -1,10 +1,127 @@
+using System;
+using System.Collections;
+using System.Reflection;
 using LuaFramework;
+using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
 {
-    public class PlayerDataTests
+    /// <summary>
+    /// The player's state as the login answer fills it, the village changes it and the cmds call
+    /// sends it up, through PlayerManager, PlayerData and the game's events and scene managers.
+    /// Each test starts from a fresh PlayerManager and puts back the singletons it set.
+    /// </summary>
+    public class PlayerDataTests : IDisposable
     {
+        const BindingFlags Private = BindingFlags.NonPublic | BindingFlags.Static | BindingFlags.Instance;
+
+        static void SetStatic(Type type, string field, object value)
+        {
+            type.GetField(field, Private).SetValue(null, value);
+        }
+
+        public PlayerDataTests()
+        {
+            SetStatic(typeof(PlayerManager), "_instance", null);
+        }
+
+        public void Dispose()
+        {
+            SetStatic(typeof(PlayerManager), "_instance", null);
+            SetStatic(typeof(DalteRen), "_instance", null);
+            SetStatic(typeof(WOECamera), "mInstance", null);
+            SetStatic(typeof(WOEDataManager), "_instance", null);
+            SetStatic(typeof(ProcessingMask), "sGameObject", null);
+            SetStatic(typeof(ProcessingMask), "sInstance", null);
+            SetStatic(typeof(Conf.BaseConf<Conf.GameSettingsConfManager>), "sInstance", null);
+            SetStatic(typeof(Conf.BaseConf<Conf.GameplayConfManager>), "sInstance", null);
+            DalteRen.isInResetMode = false;
+            object blessing = typeof(BlessingItemManager).GetField("_Instance", Private).GetValue(null);
+            if (blessing != null)
+            {
+                NSSnsProxy.Instance.removeListener(blessing);
+                SetStatic(typeof(BlessingItemManager), "_Instance", null);
+            }
+        }
+
+        /// <summary>A config table as the server serves it: compressed JSON rows.</summary>
+        static void Table<T>(string rows) where T : class
+        {
+            typeof(T).GetMethod("Init", Private, Type.EmptyTypes).Invoke(Conf.BaseConf<T>.Instance, null);
+            typeof(T).GetMethod("ParseServerConf", Private).Invoke(Conf.BaseConf<T>.Instance, new object[] { NSSnsProxy.Instance.CompressString(rows) });
+        }
+
+        /// <summary>The server's answer, as the network library decodes it, reaches the event's decode.</summary>
+        static T Answered<T>(T evt, string json) where T : NSSnsEvent
+        {
+            object snsData = typeof(NSSnsEvent).GetField("snsData", Private).GetValue(evt);
+            Hashtable recv = (Hashtable)snsData.GetType().GetField("recvData").GetValue(snsData);
+            foreach (DictionaryEntry e in (Hashtable)NSSnsProxy.Instance.jsonDecode(json))
+            {
+                recv[e.Key] = e.Value;
+            }
+            evt.decode();
+            return evt;
+        }
+
+        /// <summary>The hub as the start scene holds it, with its tips line; its Awake (device checks, SDKs) does not run.</summary>
+        static DalteRen Hub()
+        {
+            GameObject go = new GameObject("DalteRen");
+            go.SetActive(false);
+            DalteRen hub = go.AddComponent<DalteRen>();
+            hub.popupTips = new GameObject("Tips").AddComponent<PopupTips>();
+            hub.popupTips.m_MaxTipCount = 3;
+            SetStatic(typeof(DalteRen), "_instance", hub);
+            return hub;
+        }
+
+        /// <summary>The village scene: its managers on "SceneManager" and the camera that finds them.</summary>
+        static BuildSceneManager Village()
+        {
+            GameObject scene = new GameObject("SceneManager");
+            BuildSceneManager village = scene.AddComponent<BuildSceneManager>();
+            scene.AddComponent<WOEDataManager>();
+            village.OnCreate(new System.Collections.Generic.List<ObjectData>());
+            WOECamera cam = new GameObject("Camera").AddComponent<WOECamera>();
+            cam.mCam = cam.gameObject.AddComponent<Camera>();
+            cam.mCam3D = new GameObject("Camera3D").AddComponent<Camera>();
+            Engine.Call(cam, "Start");
+            return village;
+        }
+
+        // Login: the loginCmdCalls answer's getRoleVar becomes the player's account, resources,
+        // levels, town center and tutorial, and the login goes on to the next task.
+        [Fact]
+        public void LoginAnswerFillsThePlayer()
+        {
+            Table<Conf.GameSettingsConfManager>("[]");
+            Table<Conf.GameplayConfManager>("[]");
+            TaskNewLoginCmdCalls task = new TaskNewLoginCmdCalls();
+            LoginTask finished = null;
+            task.StartTask(t => finished = t);
+            NSSnsProxy.Instance.clearQueue();
+            try
+            {
+                task.snsReceived(Answered(new NewLoginCmdCallsEvent(), @"{""code"":0,""getRoleVar"":{
+                    ""uid"":""u42"",""nickname"":""Ann"",""server_id"":""3"",""gem"":480,""gold"":1200,""oil"":900,""iron"":50,
+                    ""exp"":7,""achieve_point"":30,""vault_capacity"":100,""solider_levels"":""2;3;0"",""town"":4,""tutorial"":-1}}"));
+            }
+            finally
+            {
+                task.Destroy();
+            }
+
+            PlayerData p = PlayerManager.instance.Player;
+            Assert.Same(task, finished);
+            Assert.Equal(new object[] { "u42", "Ann", 3, 480, 1200, 900, 50, 7, 30, 100, 4, -1 },
+                new object[] { p.GUID, p.GetNickName(), p.SERVER_ID, p.GetGem(), p.GetGold(), p.GetFood(), p.GetIron(), p.GetExp(), p.GetAcheivePoint(), p.GetVaultCapacity(), p.GetTownCenterLevel(), p.GetTutorial() });
+            Assert.Equal(new[] { 2, 3, 1, 1 }, new[] { p.GetSoldierLevel((WOEObjectID)202), p.GetSoldierLevel((WOEObjectID)203), p.GetSoldierLevel((WOEObjectID)204), p.GetSoldierLevel((WOEObjectID)212) });
+            Assert.True(p.NeedUpdateGemUI && p.NeedUpdateGoldUI);
+            Assert.False(p.NeedUpdateGem || p.NeedUpdateGold);
+        }
+
         // Lua scripts read the player's guild through the game's GuildInfoDataWrap: an elder of a
         // guild that takes members may invite, a plain member or a closed guild may not, and only
         // a player outside any guild may join one.
