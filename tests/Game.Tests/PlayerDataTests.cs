@@ -21,6 +21,15 @@ namespace Game.Tests
             type.GetField(field, Private).SetValue(null, value);
         }
 
+        static readonly System.Collections.Generic.List<GameObject> sMade = new System.Collections.Generic.List<GameObject>();
+
+        static GameObject Made(string name)
+        {
+            GameObject go = new GameObject(name);
+            sMade.Add(go);
+            return go;
+        }
+
         public PlayerDataTests()
         {
             SetStatic(typeof(PlayerManager), "_instance", null);
@@ -28,10 +37,13 @@ namespace Game.Tests
 
         public void Dispose()
         {
+            sMade.ForEach(UnityEngine.Object.DestroyImmediate);
+            sMade.Clear();
             SetStatic(typeof(PlayerManager), "_instance", null);
             SetStatic(typeof(DalteRen), "_instance", null);
             SetStatic(typeof(WOECamera), "mInstance", null);
             SetStatic(typeof(WOEDataManager), "_instance", null);
+            SetStatic(typeof(SceneManager), "mDictPrefabs", null);
             SetStatic(typeof(ProcessingMask), "sGameObject", null);
             SetStatic(typeof(ProcessingMask), "sInstance", null);
             SetStatic(typeof(Conf.BaseConf<Conf.GameSettingsConfManager>), "sInstance", null);
@@ -68,25 +80,31 @@ namespace Game.Tests
         /// <summary>The hub as the start scene holds it, with its tips line; its Awake (device checks, SDKs) does not run.</summary>
         static DalteRen Hub()
         {
-            GameObject go = new GameObject("DalteRen");
+            GameObject go = Made("DalteRen");
             go.SetActive(false);
             DalteRen hub = go.AddComponent<DalteRen>();
-            hub.popupTips = new GameObject("Tips").AddComponent<PopupTips>();
+            hub.popupTips = Made("Tips").AddComponent<PopupTips>();
             hub.popupTips.m_MaxTipCount = 3;
             SetStatic(typeof(DalteRen), "_instance", hub);
             return hub;
         }
 
-        /// <summary>The village scene: its managers on "SceneManager" and the camera that finds them.</summary>
+        /// <summary>
+        /// The village scene: its managers on "SceneManager" (with no building prefabs) and the
+        /// camera that finds them. The village's OnCreate hands the manager the player and sets
+        /// the caps from the town center and storages; with no buildings the player is handed on
+        /// here and the caps are the callers'.
+        /// </summary>
         static BuildSceneManager Village()
         {
-            GameObject scene = new GameObject("SceneManager");
+            GameObject scene = Made("SceneManager");
+            scene.AddComponent<Prefabs>().prefabs = new WOEObject[0];
             BuildSceneManager village = scene.AddComponent<BuildSceneManager>();
             scene.AddComponent<WOEDataManager>();
-            village.OnCreate(new System.Collections.Generic.List<ObjectData>());
-            WOECamera cam = new GameObject("Camera").AddComponent<WOECamera>();
+            typeof(SceneManager).GetField("mPlayerData", Private).SetValue(village, PlayerManager.instance.Player);
+            WOECamera cam = Made("Camera").AddComponent<WOECamera>();
             cam.mCam = cam.gameObject.AddComponent<Camera>();
-            cam.mCam3D = new GameObject("Camera3D").AddComponent<Camera>();
+            cam.mCam3D = Made("Camera3D").AddComponent<Camera>();
             Engine.Call(cam, "Start");
             return village;
         }
@@ -120,6 +138,55 @@ namespace Game.Tests
             Assert.Equal(new[] { 2, 3, 1, 1 }, new[] { p.GetSoldierLevel((WOEObjectID)202), p.GetSoldierLevel((WOEObjectID)203), p.GetSoldierLevel((WOEObjectID)204), p.GetSoldierLevel((WOEObjectID)212) });
             Assert.True(p.NeedUpdateGemUI && p.NeedUpdateGoldUI);
             Assert.False(p.NeedUpdateGem || p.NeedUpdateGold);
+        }
+
+        // Collecting: what the storages hold comes into the player up to the cap, the rest is
+        // left out of the count the collector takes back, and the change is marked for the server.
+        [Fact]
+        public void CollectedGoldComesInUpToTheCap()
+        {
+            BuildSceneManager village = Village();
+            PlayerData p = PlayerManager.instance.Player;
+            p.InitGoldMax(1000);
+            p.InitGold(900);
+
+            Assert.Equal(100, (int)village.ChangeResource(Resource.RESOURCE_Gold, 250));
+            Assert.Equal(1000, p.GetGold());
+            Assert.True(p.NeedUpdateGold);
+            Assert.Equal(0, (int)village.ChangeResource(Resource.RESOURCE_Gold, 50));
+            Assert.Equal(1000, p.GetGold());
+        }
+
+        // A gem spent in the village travels up as the sum of changes in the next cmdsCall, once;
+        // the count it leaves is what the server's answer must not fall below, and an answer
+        // below it is refused while the game resets.
+        [Fact]
+        public void GemChangeIsSentOnceAndAnAnswerBelowItIsRefused()
+        {
+            Hub();
+            Table<Conf.GameplayConfManager>("[]");
+            BuildSceneManager village = Village();
+            PlayerData p = PlayerManager.instance.Player;
+            p.GUID = "u42";
+            p.InitGem(500);
+            village.ChangeResource(Resource.RESOURCE_Diamond, -30);
+
+            CmdCallEvent up = new CmdCallEvent();
+            Assert.True(up.setData());
+            Assert.Equal(-30, up.LuaSendData["gem"]);
+            Assert.False(p.NeedUpdateGem);
+            Assert.Equal(470, p.GetCheckGem());
+            CmdCallEvent again = new CmdCallEvent();
+            again.setData();
+            Assert.False(again.LuaSendData.ContainsKey("gem"));
+
+            Made("Mask").AddComponent<ProcessingMask>().m_Graphics = new GameObject[0];
+            ProcessingMask.Show();
+            DalteRen.isInResetMode = true;
+            Assert.False(Answered(new CmdCallEvent(), @"{""code"":0,""gem"":460}").getData());
+            Assert.Equal(470, p.GetGem());
+            Assert.True(Answered(new CmdCallEvent(), @"{""code"":0,""gem"":475}").getData());
+            Assert.Equal(475, p.GetGem());
         }
 
         // Lua scripts read the player's guild through the game's GuildInfoDataWrap: an elder of a
