@@ -140,6 +140,75 @@ namespace Game.Tests
             Assert.False(p.NeedUpdateGem || p.NeedUpdateGold);
         }
 
+        // An answer may leave parts out: a missing server id, soldier levels, town or tutorial
+        // keeps what the player had, and an answer without the role at all leaves the player as
+        // it was while the login goes on.
+        [Fact]
+        public void LoginAnswerWithoutAPartKeepsWhatThePlayerHad()
+        {
+            Table<Conf.GameSettingsConfManager>("[]");
+            Table<Conf.GameplayConfManager>("[]");
+            PlayerData p = PlayerManager.instance.Player;
+            p.SERVER_ID = 7;
+            p.InitSoldierLevel((WOEObjectID)203, 4);
+            p.InitTownCenterLevel(2);
+            p.InitTutorial(3);
+            TaskNewLoginCmdCalls task = new TaskNewLoginCmdCalls();
+            int finished = 0;
+            task.StartTask(t => finished++);
+            NSSnsProxy.Instance.clearQueue();
+            try
+            {
+                task.snsReceived(Answered(new NewLoginCmdCallsEvent(), @"{""code"":0,""getRoleVar"":{""uid"":""u42"",""gold"":10}}"));
+                Assert.Equal(new object[] { "u42", 7, 4, 2, 3, 10 },
+                    new object[] { p.GUID, p.SERVER_ID, p.GetSoldierLevel((WOEObjectID)203), p.GetTownCenterLevel(), p.GetTutorial(), p.GetGold() });
+
+                task.snsReceived(Answered(new NewLoginCmdCallsEvent(), @"{""code"":0}"));
+            }
+            finally
+            {
+                task.Destroy();
+            }
+            Assert.Equal(10, p.GetGold());
+            Assert.Equal(2, finished);
+        }
+
+        // Scouting: the battle role answer fills the opponent, never the player; a computer
+        // opponent (group above 100) shows under a guild banner.
+        [Fact]
+        public void BattleRoleAnswerFillsTheOpponentNotThePlayer()
+        {
+            PlayerData me = PlayerManager.instance.Player;
+            me.GUID = "me";
+            me.InitGold(5);
+
+            Answered(new GetOpponentOrNpcRoleVarEvent(), @"{""code"":0,""uid"":""npc7"",""nickname"":""Bandit"",""gold"":3000,""oil"":2000,
+                ""group_id"":101,""product_gold"":40,""reduce"":{""gold"":50,""oil"":20},""solider_levels"":""1;5""}").getData();
+
+            PlayerData o = PlayerManager.instance.Opponent;
+            Assert.Equal(new object[] { "npc7", "Bandit", 3000, 2000, 40, 50, 5, true },
+                new object[] { o.GUID, o.GetNickName(), o.GetGold(), o.GetFood(), o.productGold, o.robRatio.gold, o.GetSoldierLevel((WOEObjectID)203), o.GuildInfo.HasGuild });
+            Assert.Equal(new object[] { "me", 5 }, new object[] { me.GUID, me.GetGold() });
+        }
+
+        // After a battle the opponent's changed values go up once each, and nothing goes for a
+        // role the server never named.
+        [Fact]
+        public void OpponentChangesAreSavedOnceAndNotBeforeTheRoleIsKnown()
+        {
+            PlayerData o = PlayerManager.instance.Opponent;
+            o.SetGold(100);
+            Assert.Empty(SetRoleVatEvent.NewSetRoleVat(false));
+
+            o.GUID = "npc7";
+            o.AddSoldierLevel((WOEObjectID)204, 2);
+            Hashtable sent = SetRoleVatEvent.NewSetRoleVat(false);
+            Assert.Equal(new object[] { "npc7", 100, "1;1;3;1;1;1;1;1;1;1;1", false },
+                new object[] { sent["uid"], sent["gold"], sent["solider_levels"], sent.ContainsKey("oil") });
+            Hashtable next = SetRoleVatEvent.NewSetRoleVat(false);
+            Assert.False(next.ContainsKey("gold") || next.ContainsKey("solider_levels"));
+        }
+
         // Collecting: what the storages hold comes into the player up to the cap, the rest is
         // left out of the count the collector takes back, and the change is marked for the server.
         [Fact]
@@ -187,6 +256,26 @@ namespace Game.Tests
             Assert.Equal(470, p.GetGem());
             Assert.True(Answered(new CmdCallEvent(), @"{""code"":0,""gem"":475}").getData());
             Assert.Equal(475, p.GetGem());
+        }
+
+        // Spending more than the player holds is refused before anything is taken; where not
+        // even full storages would do, a tip says to build more. War points the same.
+        [Fact]
+        public void SpendingMoreThanHeldIsRefused()
+        {
+            DalteRen hub = Hub();
+            BuildSceneManager village = Village();
+            PlayerData p = PlayerManager.instance.Player;
+            p.InitGoldMax(1000);
+            p.InitGold(400);
+            p.InitWarPoints(5);
+
+            Assert.False(village.HasEnoughResource(Resource.RESOURCE_Gold, -1500));
+            Assert.False(village.HasEnoughResource(Resource.RESOURCE_WarPoints, -6));
+            Assert.True(village.HasEnoughResource(Resource.RESOURCE_Gold, -400));
+            Assert.True(village.HasEnoughResource(Resource.RESOURCE_WarPoints, -5));
+            // two tips, a line each
+            Assert.Equal(3, hub.popupTips.GetComponent<UILabel>().text.Split('\n').Length);
         }
 
         // Lua scripts read the player's guild through the game's GuildInfoDataWrap: an elder of a
