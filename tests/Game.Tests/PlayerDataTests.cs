@@ -105,6 +105,11 @@ namespace Game.Tests
             WOECamera cam = Made("Camera").AddComponent<WOECamera>();
             cam.mCam = cam.gameObject.AddComponent<Camera>();
             cam.mCam3D = Made("Camera3D").AddComponent<Camera>();
+            cam.worldBottomLeft = Made("WorldBottomLeft").transform;
+            cam.worldTopRight = Made("WorldTopRight").transform;
+            cam.worldTopRight.position = new Vector3(44f, 0f, 44f);
+            cam.seaStart = Made("SeaStart").transform;
+            cam.seaEnd = Made("SeaEnd").transform;
             Engine.Call(cam, "Start");
             return village;
         }
@@ -228,7 +233,7 @@ namespace Game.Tests
 
         // A gem spent in the village travels up as the sum of changes in the next cmdsCall, once;
         // the count it leaves is what the server's answer must not fall below, and an answer
-        // below it is refused while the game resets.
+        // below it is refused (the game resets; here a reset is already under way).
         [Fact]
         public void GemChangeIsSentOnceAndAnAnswerBelowItIsRefused()
         {
@@ -249,7 +254,13 @@ namespace Game.Tests
             again.setData();
             Assert.False(again.LuaSendData.ContainsKey("gem"));
 
-            Made("Mask").AddComponent<ProcessingMask>().m_Graphics = new GameObject[0];
+            // the answer's count is taken only while the game waits on it behind the mask
+            GameObject mask = Made("Mask");
+            mask.SetActive(false);
+            mask.AddComponent<ProcessingMask>().m_Graphics = new GameObject[0];
+            mask.SetActive(true);
+            Assert.False(Answered(new CmdCallEvent(), @"{""code"":0,""gem"":999}").getData());
+            Assert.Equal(470, p.GetGem());
             ProcessingMask.Show();
             DalteRen.isInResetMode = true;
             Assert.False(Answered(new CmdCallEvent(), @"{""code"":0,""gem"":460}").getData());
