@@ -21,12 +21,28 @@ namespace Game.Tests
             type.GetField(field, Private).SetValue(null, value);
         }
 
-        static readonly System.Collections.Generic.List<GameObject> sMade = new System.Collections.Generic.List<GameObject>();
+        // the singletons these tests set, put back as they were after each test
+        static readonly FieldInfo[] sSingletons =
+        {
+            typeof(PlayerManager).GetField("_instance", Private),
+            typeof(DalteRen).GetField("_instance", Private),
+            typeof(DalteRen).GetField("isInResetMode"),
+            typeof(WOECamera).GetField("mInstance", Private),
+            typeof(WOEDataManager).GetField("_instance", Private),
+            typeof(SceneManager).GetField("mDictPrefabs", Private),
+            typeof(ProcessingMask).GetField("sGameObject", Private),
+            typeof(ProcessingMask).GetField("sInstance", Private),
+            typeof(Conf.BaseConf<Conf.GameSettingsConfManager>).GetField("sInstance", Private),
+            typeof(Conf.BaseConf<Conf.GameplayConfManager>).GetField("sInstance", Private),
+            typeof(BlessingItemManager).GetField("_Instance", Private),
+        };
+        readonly object[] mKept = Array.ConvertAll(sSingletons, f => f.GetValue(null));
+        readonly System.Collections.Generic.List<GameObject> mMade = new System.Collections.Generic.List<GameObject>();
 
-        static GameObject Made(string name)
+        GameObject Made(string name)
         {
             GameObject go = new GameObject(name);
-            sMade.Add(go);
+            mMade.Add(go);
             return go;
         }
 
@@ -37,23 +53,15 @@ namespace Game.Tests
 
         public void Dispose()
         {
-            sMade.ForEach(UnityEngine.Object.DestroyImmediate);
-            sMade.Clear();
-            SetStatic(typeof(PlayerManager), "_instance", null);
-            SetStatic(typeof(DalteRen), "_instance", null);
-            SetStatic(typeof(WOECamera), "mInstance", null);
-            SetStatic(typeof(WOEDataManager), "_instance", null);
-            SetStatic(typeof(SceneManager), "mDictPrefabs", null);
-            SetStatic(typeof(ProcessingMask), "sGameObject", null);
-            SetStatic(typeof(ProcessingMask), "sInstance", null);
-            SetStatic(typeof(Conf.BaseConf<Conf.GameSettingsConfManager>), "sInstance", null);
-            SetStatic(typeof(Conf.BaseConf<Conf.GameplayConfManager>), "sInstance", null);
-            DalteRen.isInResetMode = false;
-            object blessing = typeof(BlessingItemManager).GetField("_Instance", Private).GetValue(null);
-            if (blessing != null)
+            mMade.ForEach(UnityEngine.Object.DestroyImmediate);
+            object blessing = sSingletons[sSingletons.Length - 1].GetValue(null);
+            if (blessing != null && blessing != mKept[mKept.Length - 1])
             {
                 NSSnsProxy.Instance.removeListener(blessing);
-                SetStatic(typeof(BlessingItemManager), "_Instance", null);
+            }
+            for (int i = 0; i < sSingletons.Length; i++)
+            {
+                sSingletons[i].SetValue(null, mKept[i]);
             }
         }
 
@@ -78,7 +86,7 @@ namespace Game.Tests
         }
 
         /// <summary>The hub as the start scene holds it, with its tips line; its Awake (device checks, SDKs) does not run.</summary>
-        static DalteRen Hub()
+        DalteRen Hub()
         {
             GameObject go = Made("DalteRen");
             go.SetActive(false);
@@ -95,7 +103,7 @@ namespace Game.Tests
         /// the caps from the town center and storages; with no buildings the player is handed on
         /// here and the caps are the callers'.
         /// </summary>
-        static BuildSceneManager Village()
+        BuildSceneManager Village()
         {
             GameObject scene = Made("SceneManager");
             scene.AddComponent<Prefabs>().prefabs = new WOEObject[0];
