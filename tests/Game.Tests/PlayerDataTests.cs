@@ -240,8 +240,9 @@ namespace Game.Tests
         }
 
         // A gem spent in the village travels up as the sum of changes in the next cmdsCall, once;
-        // the count it leaves is what the server's answer must not fall below, and an answer
-        // below it is refused (the game resets; here a reset is already under way).
+        // the count it leaves is what the server's answer must not fall below: an answer below it
+        // is refused and the game resets (here a reset is already under way); one without a
+        // count leaves the gems as they are.
         [Fact]
         public void GemChangeIsSentOnceAndAnAnswerBelowItIsRefused()
         {
@@ -272,6 +273,7 @@ namespace Game.Tests
             ProcessingMask.Show();
             DalteRen.isInResetMode = true;
             Assert.False(Answered(new CmdCallEvent(), @"{""code"":0,""gem"":460}").getData());
+            Assert.False(Answered(new CmdCallEvent(), @"{""code"":0}").getData());
             Assert.Equal(470, p.GetGem());
             Assert.True(Answered(new CmdCallEvent(), @"{""code"":0,""gem"":475}").getData());
             Assert.Equal(475, p.GetGem());
