@@ -46,29 +46,6 @@ namespace Player
             return 0;
         }
 
-        /// <summary>Before the scene wakes, gives each public or [SerializeField] field of a GameObject or Component type (or an array of one) that is null a blank object of that type, as Unity hands a scene's objects to its classes; a blank part of the game's own gets its own parts so, three levels down.</summary>
-        static void Placeholders(Component owner, int depth = 0)
-        {
-            for (Type t = owner.GetType(); t != null && t != typeof(MonoBehaviour); t = t.BaseType)
-                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                {
-                    if (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null || f.GetValue(owner) != null) continue;
-                    Type element = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType;
-                    if (element != typeof(GameObject) && !typeof(Component).IsAssignableFrom(element) || element.IsAbstract) continue;
-                    var go = new GameObject(f.Name);
-                    go.transform.SetParent(owner.transform);
-                    object blank = element == typeof(GameObject) ? go : element == typeof(Transform) ? go.transform : (object)go.AddComponent(element);
-                    if (blank is MonoBehaviour part && depth < 3) Placeholders(part, depth + 1);
-                    if (f.FieldType.IsArray)
-                    {
-                        Array one = Array.CreateInstance(element, 1);
-                        one.SetValue(blank, 0);
-                        blank = one;
-                    }
-                    f.SetValue(owner, blank);
-                }
-        }
-
         /// <summary>Loads a scene by name or "#index": destroys the current scene's objects but those kept by DontDestroyOnLoad, then creates the scene's roots. Returns why it could not, or null.</summary>
         public static string Load(string scene)
         {
@@ -88,7 +65,7 @@ namespace Player
             foreach (var (root, types) in roots)
             {
                 var go = new GameObject(root.name);
-                foreach (var (name, type) in types) Placeholders(go.AddComponent(type));
+                foreach (var (name, type) in types) Engine.FillBlankParts(go.AddComponent(type));
             }
             Engine.EndLoad();
             Engine.LevelWasLoaded(index);

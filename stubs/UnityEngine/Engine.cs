@@ -53,6 +53,29 @@ namespace UnityEngine
             return m;
         }
 
+        /// <summary>Gives each public or [SerializeField] field of a GameObject or Component type (or an array of one) that is null a blank object of that type, as Unity hands a scene's or a prefab's objects to its classes (the player calls it for a scene's root classes, Resources for a missing prefab); a blank part of the game's own gets its own parts so, three levels down.</summary>
+        public static void FillBlankParts(Component owner, int depth = 0)
+        {
+            for (Type t = owner.GetType(); t != null && t != typeof(MonoBehaviour); t = t.BaseType)
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    if (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null || f.GetValue(owner) != null) continue;
+                    Type element = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType;
+                    if (element != typeof(GameObject) && !typeof(Component).IsAssignableFrom(element) || element.IsAbstract) continue;
+                    var go = new GameObject(f.Name, owner.gameObject.mIsAsset);
+                    go.transform.SetParent(owner.transform);
+                    object blank = element == typeof(GameObject) ? go : element == typeof(Transform) ? go.transform : (object)go.AddComponent(element);
+                    if (blank is MonoBehaviour part && depth < 3) FillBlankParts(part, depth + 1);
+                    if (f.FieldType.IsArray)
+                    {
+                        Array one = Array.CreateInstance(element, 1);
+                        one.SetValue(blank, 0);
+                        blank = one;
+                    }
+                    f.SetValue(owner, blank);
+                }
+        }
+
         /// <summary>Calls a message such as Update on the behaviour if its class has it; an exception is logged and the loop goes on.</summary>
         public static bool Call(MonoBehaviour mb, string message, params object[] args)
         {

@@ -105,7 +105,7 @@ namespace UnityEngine
             public override T Read(ref Utf8JsonReader reader, Type typeToConvert, JsonSerializerOptions options)
             {
                 if (reader.TokenType != JsonTokenType.String) { reader.Skip(); return null; }
-                return Resources.LoadFile(reader.GetString(), typeToConvert) as T;
+                return Resources.Load(reader.GetString(), typeToConvert) as T;
             }
 
             public override void Write(Utf8JsonWriter writer, T value, JsonSerializerOptions options)

@@ -105,7 +105,10 @@ namespace UnityEngine
             {
                 var prefab = new GameObject(name, true);
                 if (type == typeof(Object) || type == typeof(GameObject)) return prefab;
-                return type == typeof(Transform) ? prefab.transform : prefab.AddComponent(type);
+                if (type == typeof(Transform)) return prefab.transform;
+                Component part = prefab.AddComponent(type);
+                Engine.FillBlankParts(part);
+                return part;
             }
             if (type.IsAbstract) return null;
             var blank = (Object)Activator.CreateInstance(type, true);
