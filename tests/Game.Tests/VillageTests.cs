@@ -17,7 +17,7 @@ namespace Game.Tests
         {
             if (DalteRen.instance != null) UnityEngine.Object.DestroyImmediate(DalteRen.instance.gameObject);
             Engine.UnloadScene();
-            foreach (Type t in new[] { typeof(DalteRen), typeof(PlayerManager), typeof(CocMusicManager), typeof(SnsGameManager) })
+            foreach (Type t in new[] { typeof(DalteRen), typeof(PlayerManager), typeof(CocMusicManager), typeof(SnsGameManager), typeof(ReplayManager) })
                 t.GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             foreach (Type t in new[] { typeof(WOECamera), typeof(ObjectUIPoolManager), typeof(MapManager), typeof(AStarPath), typeof(MessageRouter), typeof(RandomManager), typeof(WOEFileLog) })
                 t.GetField("mInstance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
@@ -39,9 +39,14 @@ namespace Game.Tests
         {
             string dir = AppContext.BaseDirectory;
             while (!Directory.Exists(Path.Combine(dir, "002_Conf", "Config"))) dir = Path.GetDirectoryName(dir);
+            ParseText(conf, File.ReadAllText(Path.Combine(dir, "002_Conf", "Config", key + ".json")));
+        }
+
+        static void ParseText(Conf.AConf conf, string json)
+        {
             MemoryStream zipped = new MemoryStream();
             using (System.IO.Compression.ZLibStream z = new System.IO.Compression.ZLibStream(zipped, System.IO.Compression.CompressionMode.Compress))
-                z.Write(File.ReadAllBytes(Path.Combine(dir, "002_Conf", "Config", key + ".json")));
+                z.Write(System.Text.Encoding.UTF8.GetBytes(json));
             typeof(Conf.AConf).GetMethod("Init", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(conf, null);
             conf.GetType().GetMethod("ParseServerConf", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(conf, new object[] { zipped.ToArray() });
         }
@@ -70,6 +75,8 @@ namespace Game.Tests
             managers.AddComponent<Prefabs>().prefabs = Array.ConvertAll(prefabIDs, NewPrefab);
             managers.AddComponent<BuildSceneManager>().root = managers.transform;
             managers.AddComponent<BattleSceneManager>().root = managers.transform;
+            managers.AddComponent<ReplaySceneManager>().root = managers.transform;
+            new GameObject("ReplayManager").AddComponent<ReplayManager>();
             GameObject music = new GameObject("CocMusicManager");
             music.SetActive(false);
             CocMusicManager musicManager = music.AddComponent<CocMusicManager>();
@@ -189,6 +196,41 @@ namespace Game.Tests
 
             Assert.Equal(WOEStateID.STATE_Attack, tower.State);
             Assert.Same(near, tower.target);
+        }
+
+        // A recorded battle replays each thing at its frame: the soldier recorded at frame 2 comes
+        // in at frame 2, and the tower's change of target recorded at frame 5 takes effect a frame
+        // later, as the recording's target events do.
+        [Fact]
+        public void RecordedTargetChangeIsReplayedAtItsFrame()
+        {
+            SceneManager replay = NewScene(GameMode.MODE_Replay, WOEObjectID.BID_ArcherTower, WOEObjectID.AID_Footman);
+            ParseText(Conf.BaseConf<Conf.GameSettingsConfManager>.Instance, "[{\"key\":\"HasRecordEvent\",\"val\":\"1\"}]");
+            Defence tower = replay.OnCreate(new BuildingData(WOEObjectID.BID_ArcherTower, 0, new MapPos(20, 20), WOEStateID.STATE_Seek)) as Defence;
+
+            BattleData battle = PlayerManager.instance.battleData;
+            battle.BattleTime = 50;
+            AvatarData soldier = new AvatarData(WOEObjectID.AID_Footman, 1, new MapPos(70, 70), true);
+            soldier.uniqueID = 100001;
+            RecordData record = new RecordData();
+            record.data = soldier;
+            record.ReleaseTime = 2;
+            battle.BattleReplayData.Add(record);
+            ChangeTargetEvent evt = new ChangeTargetEvent();
+            evt.releaseTime = 5;
+            evt.recvier = tower.uID;
+            evt.rover = soldier.uniqueID;
+            battle.battleReplayEvents.Add(evt);
+
+            ReplayManager.instance.StartReplay();
+            for (int frame = 0; frame < 3; frame++) Engine.Tick(Time.fixedDeltaTime);
+            WOEObject army = replay.GetObjectFromID(soldier.uniqueID);
+            Assert.NotNull(army);
+            for (int frame = 3; frame < 6; frame++) Engine.Tick(Time.fixedDeltaTime);
+            Assert.Null(tower.target);
+
+            Engine.Tick(Time.fixedDeltaTime);
+            Assert.Same(army, tower.target);
         }
 
         public class CsvRow
