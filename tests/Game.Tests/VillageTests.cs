@@ -198,6 +198,30 @@ namespace Game.Tests
             Assert.Same(near, tower.target);
         }
 
+        // A soldier sent at a tower behind a wall gets a path from AStarPath that goes round
+        // through a gap a few cells off its way (cheaper than breaking through), touches no wall
+        // tile, ends on the tower's edge, and makes the tower its target.
+        [Fact]
+        public void SoldiersPathGoesRoundAWallThroughItsGap()
+        {
+            SceneManager battle = NewScene(GameMode.MODE_Battle, WOEObjectID.BID_ArcherTower, WOEObjectID.AID_Footman);
+            Defence tower = battle.OnCreate(new BuildingData(WOEObjectID.BID_ArcherTower, 0, new MapPos(30, 20), WOEStateID.STATE_Seek)) as Defence;
+            Army soldier = battle.OnCreate(new AvatarData(WOEObjectID.AID_Footman, 1, new MapPos(20, 64), true)) as Army;
+            AStarPath.instance.UpdateGraph(new MapRect(new MapPos(60, 0), 1, 55), WOEObjectID.BID_Wall);
+            AStarPath.instance.UpdateGraph(new MapRect(new MapPos(60, 58), 1, 74), WOEObjectID.BID_Wall);
+
+            AStarPath.instance.FindPath(soldier, new List<WOEObject> { tower }, true);
+
+            List<Vector3> path = AStarPath.instance.GetPath(soldier.uID);
+            Assert.NotEmpty(path);
+            List<MapPos> cells = path.ConvertAll(p => WOEUtility.WorldPosToMapPos(p, ObjectType.OT_Avatar));
+            // every cell but the last, the attack position on the tower's edge, is open ground
+            Assert.All(cells.GetRange(0, cells.Count - 1), c => Assert.True(AStarPath.instance.IsWalkable(c)));
+            Assert.Contains(cells, c => c.x == 60 && c.y >= 55 && c.y <= 57);
+            Assert.True(tower.ColliderRect.Contain(cells[cells.Count - 1]));
+            Assert.Same(tower, soldier.target);
+        }
+
         // A recorded battle replays each thing at its frame: the soldier recorded at frame 2 comes
         // in at frame 2, and the tower's change of target recorded at frame 5 takes effect a frame
         // later, as the recording's target events do.
