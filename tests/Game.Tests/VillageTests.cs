@@ -13,8 +13,15 @@ namespace Game.Tests
 {
     public class VillageTests : IDisposable
     {
+        static bool sRecordEventsOn;
+
         public void Dispose()
         {
+            if (sRecordEventsOn)
+            {
+                Parse(Conf.BaseConf<Conf.GameSettingsConfManager>.Instance, "cnf_client_game_settings");
+                sRecordEventsOn = false;
+            }
             if (DalteRen.instance != null) UnityEngine.Object.DestroyImmediate(DalteRen.instance.gameObject);
             Engine.UnloadScene();
             foreach (Type t in new[] { typeof(DalteRen), typeof(PlayerManager), typeof(CocMusicManager), typeof(SnsGameManager), typeof(ReplayManager) })
@@ -229,7 +236,9 @@ namespace Game.Tests
         public void RecordedTargetChangeIsReplayedAtItsFrame()
         {
             SceneManager replay = NewScene(GameMode.MODE_Replay, WOEObjectID.BID_ArcherTower, WOEObjectID.AID_Footman);
+            // the server's settings turn recorded events on
             ParseText(Conf.BaseConf<Conf.GameSettingsConfManager>.Instance, "[{\"key\":\"HasRecordEvent\",\"val\":\"1\"}]");
+            sRecordEventsOn = true;
             Defence tower = replay.OnCreate(new BuildingData(WOEObjectID.BID_ArcherTower, 0, new MapPos(20, 20), WOEStateID.STATE_Seek)) as Defence;
 
             BattleData battle = PlayerManager.instance.battleData;
