@@ -24,10 +24,7 @@ namespace Game.Tests
             }
             if (DalteRen.instance != null) UnityEngine.Object.DestroyImmediate(DalteRen.instance.gameObject);
             Engine.UnloadScene();
-            foreach (Type t in new[] { typeof(DalteRen), typeof(PlayerManager), typeof(CocMusicManager), typeof(SnsGameManager), typeof(ReplayManager) })
-                t.GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-            foreach (Type t in new[] { typeof(WOECamera), typeof(ObjectUIPoolManager), typeof(MapManager), typeof(AStarPath), typeof(MessageRouter), typeof(RandomManager), typeof(WOEFileLog) })
-                t.GetField("mInstance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            ForgetSingletons();
             typeof(SceneManager).GetField("mDictPrefabs", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         }
 
@@ -65,9 +62,19 @@ namespace Game.Tests
             return NewScene(GameMode.MODE_Build, prefabIDs) as BuildSceneManager;
         }
 
+        // singletons another test class left behind would make this scene's stand down or play on
+        static void ForgetSingletons()
+        {
+            foreach (Type t in new[] { typeof(DalteRen), typeof(PlayerManager), typeof(CocMusicManager), typeof(SnsGameManager), typeof(ReplayManager) })
+                t.GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            foreach (Type t in new[] { typeof(WOECamera), typeof(ObjectUIPoolManager), typeof(MapManager), typeof(AStarPath), typeof(MessageRouter), typeof(RandomManager), typeof(WOEFileLog) })
+                t.GetField("mInstance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        }
+
         static SceneManager NewScene(GameMode mode, params WOEObjectID[] prefabIDs)
         {
             LoadConf();
+            ForgetSingletons();
             new GameObject("DalteRen").AddComponent<DalteRen>();
             new GameObject("MapManager").AddComponent<MapManager>();
             GameObject astar = new GameObject("AStarPath");
