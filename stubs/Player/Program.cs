@@ -12,7 +12,10 @@ namespace Player
     {
         const float FrameSeconds = 1f / 30f;
 
-        /// <summary>Usage: Player [--scene NAME] [--frames N] [--seconds S]. Runs until Application.Quit or a limit.</summary>
+        static readonly System.Collections.Generic.List<string> sClicks = new System.Collections.Generic.List<string>();
+
+        /// <summary>Usage: Player [--scene NAME] [--frames N] [--seconds S] [--click OBJECT@SECONDS]... Runs until Application.Quit or a limit.
+        /// A click stands for the person at the screen: S seconds after a scene loads, the active object of that name gets OnClick, as a touch on it would give.</summary>
         public static int Main(string[] args)
         {
             string scene = Scenes.All[0].Key;
@@ -24,6 +27,7 @@ namespace Player
                 {
                     case "--scene": scene = args[i + 1]; break;
                     case "--frames": frames = long.Parse(args[i + 1]); break;
+                    case "--click": sClicks.Add(args[i + 1]); break;
                     case "--seconds": seconds = double.Parse(args[i + 1], System.Globalization.CultureInfo.InvariantCulture); break;
                     default: Console.Error.WriteLine("unknown option " + args[i]); return 2;
                 }
@@ -32,12 +36,23 @@ namespace Player
             Engine.SceneRequested += name => failure = failure ?? Load(name);
             failure = Load(scene);
             var clock = Stopwatch.StartNew();
-            double last = 0;
+            double last = 0, loaded = 0;
+            Engine.SceneRequested += name => loaded = clock.Elapsed.TotalSeconds;
             for (long frame = 0; failure == null && frame < frames && clock.Elapsed.TotalSeconds < seconds; frame++)
             {
                 double now = clock.Elapsed.TotalSeconds;
                 Engine.Tick((float)Math.Max(now - last, 0.001));
                 last = now;
+                foreach (string click in sClicks.ToArray())
+                {
+                    string[] at = click.Split('@');
+                    if (now - loaded < double.Parse(at[1], System.Globalization.CultureInfo.InvariantCulture)) continue;
+                    GameObject target = GameObject.Find(at[0]);
+                    if (target == null) continue;
+                    sClicks.Remove(click);
+                    Console.WriteLine("Click " + at[0]);
+                    target.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+                }
                 if (Engine.QuitRequested) { Engine.ApplicationQuit(); Console.WriteLine("Application.Quit"); return 0; }
                 double rest = FrameSeconds - (clock.Elapsed.TotalSeconds - now);
                 if (rest > 0) Thread.Sleep(TimeSpan.FromSeconds(rest));

@@ -83,8 +83,13 @@ namespace UnityEngine
         internal static object Read(JsonElement json, Type type)
         {
             if (!typeof(Object).IsAssignableFrom(type)) return json.Deserialize(type, Options);
-            object target = Activator.CreateInstance(type, true);
-            foreach (FieldInfo f in SerializedFields(type))
+            return ReadInto(json, Activator.CreateInstance(type, true));
+        }
+
+        /// <summary>Sets the serialized fields of an engine object that the JSON names.</summary>
+        internal static object ReadInto(JsonElement json, object target)
+        {
+            foreach (FieldInfo f in SerializedFields(target.GetType()))
                 if (json.TryGetProperty(f.Name, out JsonElement value)) f.SetValue(target, value.Deserialize(f.FieldType, Options));
             return target;
         }

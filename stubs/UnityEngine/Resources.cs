@@ -65,7 +65,7 @@ namespace UnityEngine
             return null;
         }
 
-        /// <summary>Makes the asset of a file's bytes: a ScriptableObject of an .asset file, else a TextAsset; null when it is not of the type asked for.</summary>
+        /// <summary>Makes the asset of a file's bytes: a ScriptableObject of an .asset file (or, where a component is asked for, a prefab holding it), else a TextAsset; null when it is not of the type asked for.</summary>
         internal static Object FromBytes(string name, string extension, byte[] bytes, Type type)
         {
             Object asset;
@@ -73,6 +73,14 @@ namespace UnityEngine
             {
                 using (JsonDocument doc = JsonDocument.Parse(bytes, JsonUtility.DocumentOptions))
                 {
+                    if (typeof(MonoBehaviour).IsAssignableFrom(type))
+                    {
+                        // a prefab of one component: its fields from the file, its missing parts blank
+                        var prefab = new GameObject(name, true);
+                        var part = (Component)JsonUtility.ReadInto(doc.RootElement, prefab.AddComponent(type));
+                        Engine.FillBlankParts(part);
+                        return part;
+                    }
                     Type soType = typeof(ScriptableObject).IsAssignableFrom(type) && type != typeof(ScriptableObject) ? type : ScriptTypeOf(name, doc.RootElement);
                     if (soType == null) return null;
                     asset = (Object)JsonUtility.Read(doc.RootElement, soType);
