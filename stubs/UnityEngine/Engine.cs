@@ -64,6 +64,7 @@ namespace UnityEngine
                     if (element != typeof(GameObject) && !typeof(Component).IsAssignableFrom(element) || element.IsAbstract) continue;
                     var go = new GameObject(f.Name, owner.gameObject.mIsAsset);
                     go.transform.SetParent(owner.transform);
+                    if (element == typeof(GameObject)) go.SetActive(false); // a blank panel shows nothing until the game shows it
                     object blank = element == typeof(GameObject) ? go : element == typeof(Transform) ? go.transform : (object)go.AddComponent(element);
                     if (blank is MonoBehaviour part && depth < 3) FillBlankParts(part, depth + 1);
                     if (f.FieldType.IsArray)
