@@ -43,6 +43,7 @@ namespace Player
                 double now = clock.Elapsed.TotalSeconds;
                 Engine.Tick((float)Math.Max(now - last, 0.001));
                 last = now;
+                ReportBuildings();
                 foreach (string click in sClicks.ToArray())
                 {
                     string[] at = click.Split('@');
@@ -59,6 +60,17 @@ namespace Player
             }
             if (failure != null) { Console.Error.WriteLine(failure); return 3; }
             return 0;
+        }
+
+        static readonly System.Collections.Generic.HashSet<int> sReported = new System.Collections.Generic.HashSet<int>();
+        static Type sBuildingType;
+
+        /// <summary>Prints each building the game has created since the last frame.</summary>
+        static void ReportBuildings()
+        {
+            sBuildingType = sBuildingType ?? Assembly.Load("Assembly-CSharp").GetType("WOEBuilding");
+            foreach (UnityEngine.Object o in UnityEngine.Object.FindObjectsOfType(sBuildingType))
+                if (sReported.Add(o.GetInstanceID())) Console.WriteLine("Building " + o.name + " at " + ((Component)o).transform.position);
         }
 
         /// <summary>Loads a scene by name or "#index": destroys the current scene's objects but those kept by DontDestroyOnLoad, then creates the scene's roots. Returns why it could not, or null.</summary>

@@ -23,7 +23,7 @@ namespace Player
             Scene("VersionCheck", new Root("VersionCheckEx", "VersionCheckEx")),
             Scene("Start", new Root("GlobalObject", "DalteRen", "SocketMessageCenter", "GuildManager", "SaveDataManager"), new Root("Log", "UILabel")),
             Scene("Login", new Root("LoginModeEx", "LoginModeEx")),
-            Scene("2dtest", new Root("CocGameManager", "CocGameManager"), new Root("SnsGameManager", "SnsGameManager"), new Root("WOECamera", "WOECamera"),
+            Scene("2dtest", new Root("WOECamera", "WOECamera"), new Root("CocGameManager", "CocGameManager"), new Root("SnsGameManager", "SnsGameManager"),
                 new Root("SceneManager", "Prefabs", "BuildSceneManager", "BattleSceneManager", "PVPSceneManager", "ReplaySceneManager", "CustomMapSceneManager", "FriendSceneManager", "WonderSceneManager"),
                 new Root("AStarPath", "AStarPathMacro", "AStarPath"), new Root("MapManager", "MapManager"), new Root("MessageRouter", "MessageRouter"),
                 new Root("ReplayManager", "ReplayManager"), new Root("BuildingAreaManager", "BuildingAreaManager"), new Root("RandomManager", "RandomManager"),
