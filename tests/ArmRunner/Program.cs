@@ -1,0 +1,42 @@
+using System;
+using System.IO;
+using System.Runtime.Loader;
+using System.Threading;
+using Xunit.Runners;
+
+namespace ArmRunner
+{
+    // ArmRunner TESTS.dll [CLASS]: runs the tests of CLASS (all, without it) and prints "N passed, N failed".
+    static class Program
+    {
+        static int Main(string[] args)
+        {
+            int passed = 0, failed = 0, skipped = 0;
+            ManualResetEventSlim done = new ManualResetEventSlim();
+            // The tests and what they use are loaded from the tests' own folder.
+            string folder = Path.GetDirectoryName(Path.GetFullPath(args[0]));
+            AssemblyLoadContext.Default.Resolving += (context, name) =>
+            {
+                string path = Path.Combine(folder, name.Name + ".dll");
+                return File.Exists(path) ? context.LoadFromAssemblyPath(path) : null;
+            };
+            using (AssemblyRunner runner = AssemblyRunner.WithoutAppDomain(args[0]))
+            {
+                runner.OnTestPassed = i => passed++;
+                runner.OnTestSkipped = i => skipped++;
+                runner.OnTestFailed = i =>
+                {
+                    failed++;
+                    Console.WriteLine("FAIL " + i.TestDisplayName + ": " + i.ExceptionMessage + "\n" + i.ExceptionStackTrace);
+                };
+                runner.OnExecutionComplete = i => done.Set();
+                runner.Start(args.Length > 1 ? args[1] : null);
+                done.Wait();
+                while (runner.Status != AssemblyRunnerStatus.Idle)
+                    Thread.Sleep(50);
+            }
+            Console.WriteLine(passed + " passed, " + failed + " failed, " + skipped + " skipped");
+            return failed == 0 && passed > 0 ? 0 : 1;
+        }
+    }
+}
