@@ -6,13 +6,17 @@ using Xunit.Runners;
 
 namespace ArmRunner
 {
-    // ArmRunner TESTS.dll [CLASS]: runs the tests of CLASS (all, without it) and prints "N passed, N failed".
+    // ArmRunner TESTS.dll [CLASS]: runs the tests of CLASS (all, without it) and prints "N passed, N failed";
+    // what the tests themselves print is dropped, as the test host does.
     static class Program
     {
         static int Main(string[] args)
         {
             int passed = 0, failed = 0, skipped = 0;
             ManualResetEventSlim done = new ManualResetEventSlim();
+            TextWriter report = Console.Out;
+            Console.SetOut(TextWriter.Null);
+            Console.SetError(TextWriter.Null);
             // The tests and what they use are loaded from the tests' own folder.
             string folder = Path.GetDirectoryName(Path.GetFullPath(args[0]));
             AssemblyLoadContext.Default.Resolving += (context, name) =>
@@ -27,7 +31,7 @@ namespace ArmRunner
                 runner.OnTestFailed = i =>
                 {
                     failed++;
-                    Console.WriteLine("FAIL " + i.TestDisplayName + ": " + i.ExceptionMessage + "\n" + i.ExceptionStackTrace);
+                    report.WriteLine("FAIL " + i.TestDisplayName + ": " + i.ExceptionMessage + "\n" + i.ExceptionStackTrace);
                 };
                 runner.OnExecutionComplete = i => done.Set();
                 runner.Start(args.Length > 1 ? args[1] : null);
@@ -35,7 +39,7 @@ namespace ArmRunner
                 while (runner.Status != AssemblyRunnerStatus.Idle)
                     Thread.Sleep(50);
             }
-            Console.WriteLine(passed + " passed, " + failed + " failed, " + skipped + " skipped");
+            report.WriteLine(passed + " passed, " + failed + " failed, " + skipped + " skipped");
             return failed == 0 && passed > 0 ? 0 : 1;
         }
     }
