@@ -92,7 +92,20 @@ namespace Player
             foreach (var (root, types) in roots)
             {
                 var go = new GameObject(root.name);
-                foreach (var (name, type) in types) Engine.FillBlankParts(go.AddComponent(type));
+                foreach (var (name, type) in types)
+                {
+                    Component part = go.AddComponent(type);
+                    foreach (var held in root.prefabs)
+                    {
+                        string[] at = held.Key.Split('.');
+                        if (at[0] != name) continue;
+                        FieldInfo field = type.GetField(at[1]);
+                        Array assets = Array.CreateInstance(field.FieldType.GetElementType(), held.Value.Length);
+                        for (int i = 0; i < assets.Length; i++) assets.SetValue(Resources.Load(held.Value[i], assets.GetType().GetElementType()), i);
+                        field.SetValue(part, assets);
+                    }
+                    Engine.FillBlankParts(part);
+                }
             }
             Engine.EndLoad();
             Engine.LevelWasLoaded(index);

@@ -10,6 +10,8 @@ namespace Player
         {
             public string name;
             public string[] classes;
+            /// <summary>The prefabs (Resources paths) that the scene hands to an array field of a class on this root, under "Class.field".</summary>
+            public Dictionary<string, string[]> prefabs = new Dictionary<string, string[]>();
 
             public Root(string name, params string[] classes) { this.name = name; this.classes = classes; }
         }
@@ -24,7 +26,11 @@ namespace Player
             Scene("Start", new Root("GlobalObject", "DalteRen", "SocketMessageCenter", "GuildManager", "SaveDataManager"), new Root("Log", "UILabel")),
             Scene("Login", new Root("LoginModeEx", "LoginModeEx")),
             Scene("2dtest", new Root("WOECamera", "WOECamera"), new Root("CocGameManager", "CocGameManager"), new Root("SnsGameManager", "SnsGameManager"),
-                new Root("SceneManager", "Prefabs", "BuildSceneManager", "BattleSceneManager", "PVPSceneManager", "ReplaySceneManager", "CustomMapSceneManager", "FriendSceneManager", "WonderSceneManager"),
+                new Root("SceneManager", "Prefabs", "BuildSceneManager", "BattleSceneManager", "PVPSceneManager", "ReplaySceneManager", "CustomMapSceneManager", "FriendSceneManager", "WonderSceneManager")
+                {
+                    prefabs = { ["Prefabs.prefabs"] = new[] { "Buildings/BID_TownCenter", "Buildings/BID_Hut", "Buildings/BID_GoldMine", "Buildings/BID_Farm", "Buildings/BID_GoldStorage",
+                        "Buildings/BID_Barn", "Buildings/BID_Barracks", "Buildings/BID_MilitaryCamp", "Buildings/BID_Shrine", "Buildings/BID_ArcherTower" } }
+                },
                 new Root("AStarPath", "AStarPathMacro", "AStarPath"), new Root("MapManager", "MapManager"), new Root("MessageRouter", "MessageRouter"),
                 new Root("ReplayManager", "ReplayManager"), new Root("BuildingAreaManager", "BuildingAreaManager"), new Root("RandomManager", "RandomManager"),
                 new Root("EffectManager", "EffectManager"), new Root("WOEFileLog", "WOEFileLog"), new Root("WOEDataManager", "WOEDataManager"), new Root("Terrains", "DynamicTextureHelper")),

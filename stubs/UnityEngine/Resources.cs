@@ -1,7 +1,8 @@
 // Stand-in for the Unity engine: Resources, loading the main code's Resources folder (002_Conf/Resources).
 // A file NAME.asset holds a ScriptableObject as JSON of its fields (its class is the one asked for, else the
-// one its "m_Script" key names, else the one named like the file; a field holding an engine object gives
-// that asset's Resources path); any other file is a TextAsset. Where no file exists, a blank placeholder of
+// one its "m_Script" key names, else the one named like the file), or a prefab of one component (the class
+// asked for, or the one "m_Script" names under it, with the children "m_Children" lists); a field holding an engine object gives
+// that asset's Resources path. Any other file is a TextAsset. Where no file exists, a blank placeholder of
 // the type asked for stands in (missing art).
 using System;
 using System.Collections.Generic;
@@ -75,13 +76,15 @@ namespace UnityEngine
                 {
                     if (typeof(MonoBehaviour).IsAssignableFrom(type))
                     {
-                        // a prefab of one component: its fields from the file, its missing parts blank
+                        // a prefab of one component (the class "m_Script" names, where it is of the type asked for): its fields from the file, its missing parts blank
                         var prefab = new GameObject(name, true);
-                        var part = (Component)JsonUtility.ReadInto(doc.RootElement, prefab.AddComponent(type));
+                        Type script = ScriptTypeOf(null, doc.RootElement, type);
+                        var part = (Component)JsonUtility.ReadInto(doc.RootElement, prefab.AddComponent(script ?? type));
+                        AddChildren(prefab, doc.RootElement);
                         Engine.FillBlankParts(part);
                         return part;
                     }
-                    Type soType = typeof(ScriptableObject).IsAssignableFrom(type) && type != typeof(ScriptableObject) ? type : ScriptTypeOf(name, doc.RootElement);
+                    Type soType = typeof(ScriptableObject).IsAssignableFrom(type) && type != typeof(ScriptableObject) ? type : ScriptTypeOf(name, doc.RootElement, typeof(ScriptableObject));
                     if (soType == null) return null;
                     asset = (Object)JsonUtility.Read(doc.RootElement, soType);
                 }
@@ -93,14 +96,29 @@ namespace UnityEngine
             return asset;
         }
 
-        static Type ScriptTypeOf(string name, JsonElement json)
+        /// <summary>Adds the children that "m_Children" lists under a prefab's object: each its "m_Name", its "m_Components" (classes by full name) and its own children.</summary>
+        static void AddChildren(GameObject owner, JsonElement json)
+        {
+            if (!json.TryGetProperty("m_Children", out JsonElement children)) return;
+            foreach (JsonElement c in children.EnumerateArray())
+            {
+                var child = new GameObject(c.GetProperty("m_Name").GetString(), true);
+                child.transform.SetParent(owner.transform);
+                if (c.TryGetProperty("m_Components", out JsonElement parts))
+                    foreach (JsonElement p in parts.EnumerateArray()) child.AddComponent(ScriptTypeOf(p.GetString(), default, typeof(Component)));
+                AddChildren(child, c);
+            }
+        }
+
+        static Type ScriptTypeOf(string name, JsonElement json, Type baseType)
         {
             if (json.ValueKind == JsonValueKind.Object && json.TryGetProperty("m_Script", out JsonElement script) && script.ValueKind == JsonValueKind.String)
                 name = script.GetString();
+            if (name == null) return null;
             foreach (System.Reflection.Assembly a in AppDomain.CurrentDomain.GetAssemblies())
             {
                 Type t = a.GetType(name, false);
-                if (t != null && typeof(ScriptableObject).IsAssignableFrom(t)) return t;
+                if (t != null && baseType.IsAssignableFrom(t)) return t;
             }
             return null;
         }
