@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine: the copy Instantiate makes, as the engine clones a prefab: the object tree with its
-// components and their serialized field values; references into the copied tree point into the copy.
+// components and their serialized field values; references into the copied tree point into the copy; and the empty Lists and classes the serializer gives a new component.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -86,6 +86,20 @@ namespace UnityEngine
             if (t.IsArray) return t.GetArrayRank() == 1 && Serializable(t.GetElementType());
             if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) return Serializable(t.GetGenericArguments()[0]);
             return t.IsClass && !t.IsAbstract && t.IsSerializable && t.Assembly != typeof(object).Assembly && !typeof(Delegate).IsAssignableFrom(t);
+        }
+
+        /// <summary>As the engine's serializer does to a new component: each serialized field of the game's that holds a List or a serializable class and is null gets an empty one.</summary>
+        internal static void FillSerialized(object o, int depth = 0)
+        {
+            foreach (FieldInfo f in FieldsToCopy(o.GetType()))
+            {
+                Type t = f.FieldType;
+                if (f.DeclaringType.Assembly == typeof(Object).Assembly || depth >= MaxDepth || f.GetValue(o) != null) continue;
+                if (t.IsArray || t == typeof(string) || typeof(Object).IsAssignableFrom(t) || !t.IsClass || t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) == null) continue;
+                object v = Activator.CreateInstance(t, true);
+                if (!(v is IList)) FillSerialized(v, depth + 1);
+                f.SetValue(o, v);
+            }
         }
 
         static void CopyFields(object from, object to, Dictionary<Object, Object> map, int depth = 0)

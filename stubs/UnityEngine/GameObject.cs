@@ -69,12 +69,13 @@ namespace UnityEngine
 
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 
-        /// <summary>Adds a component (and first those its RequireComponent attributes name); a behaviour gets Awake and OnEnable at once.</summary>
+        /// <summary>Adds a component (and first those its RequireComponent attributes name), its serialized Lists and classes empty, not null; a behaviour gets Awake and OnEnable at once.</summary>
         public Component AddComponent(Type type)
         {
             foreach (RequireComponent r in type.GetCustomAttributes<RequireComponent>(true))
                 if (r.m_Type0 != null && GetComponent(r.m_Type0) == null) AddComponent(r.m_Type0);
             var c = (Component)Activator.CreateInstance(type, true);
+            Cloner.FillSerialized(c);
             Attach(c);
             if (c is MonoBehaviour mb && !mIsAsset) Engine.Added(mb);
             return c;
