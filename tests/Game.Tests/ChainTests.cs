@@ -1,0 +1,121 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text.RegularExpressions;
+using System.Threading;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// The start chain as the README's start command runs it: the player stand-in (stubs/Player) from the
+    /// boot scene's LuaGateway to the village of 2dtest, against the server stand-in (stubs/Server), each a
+    /// child process as a person would start them; the server on free ports of 127.0.0.1, which a copy of
+    /// 002_Conf/Resources in the player's working folder names in its ServerConfig.
+    /// </summary>
+    public class ChainTests
+    {
+        const int LimitSeconds = 120;
+
+        [Fact]
+        public void StartCommandLoadsEachSceneInTurnAndBuildsTheVillage()
+        {
+            string root = AppContext.BaseDirectory;
+            while (!File.Exists(Path.Combine(root, "Game.sln"))) root = Path.GetDirectoryName(root);
+            // the stand-ins are built beside the tests, in the same configuration
+            string bin = Path.GetRelativePath(Path.Combine(root, "tests", "Game.Tests"), AppContext.BaseDirectory);
+            string work = Path.Combine(Path.GetTempPath(), "chain-tests-" + Guid.NewGuid().ToString("N"));
+            string resources = Path.Combine(work, "002_Conf", "Resources");
+            Directory.CreateDirectory(resources);
+            foreach (string file in Directory.GetFiles(Path.Combine(root, "002_Conf", "Resources")))
+                File.Copy(file, Path.Combine(resources, Path.GetFileName(file)));
+            int port = FreePortPair();
+            string config = Path.Combine(resources, "ServerConfig.asset");
+            File.WriteAllText(config, Regex.Replace(File.ReadAllText(config), "809[01]", m => (port + m.Value[3] - '0').ToString()));
+
+            List<string> lines = new List<string>();
+            ManualResetEventSlim serverUp = new ManualResetEventSlim();
+            ManualResetEventSlim built = new ManualResetEventSlim();
+            Process server = null, player = null;
+            try
+            {
+                server = Start(Path.Combine(root, "stubs", "Server", bin, "Server.dll"), "--port " + port + " --data ServerData", work, line => serverUp.Set());
+                Assert.True(serverUp.Wait(TimeSpan.FromSeconds(30)), "the server stand-in did not start");
+                player = Start(Path.Combine(root, "stubs", "Player", bin, "Player.dll"), "--seconds " + LimitSeconds + " --click curServerCard@4", work, line =>
+                {
+                    if (!line.StartsWith("Loading scene ") && !line.StartsWith("Building ")) return;
+                    lock (lines) lines.Add(line);
+                    if (line.StartsWith("Building ")) built.Set();
+                });
+                player.EnableRaisingEvents = true;
+                player.Exited += (s, e) => built.Set();
+                built.Wait(TimeSpan.FromSeconds(LimitSeconds + 10));
+            }
+            finally
+            {
+                foreach (Process p in new[] { player, server })
+                {
+                    if (p == null) continue;
+                    if (!p.HasExited) p.Kill(true);
+                    p.WaitForExit();
+                }
+                Directory.Delete(work, true);
+            }
+
+            lock (lines)
+            {
+                Assert.Equal(new[] { "Gateway", "VersionCheck", "Start", "Login", "2dtest" },
+                    lines.Where(l => l.StartsWith("Loading scene ")).Select(l => l.Substring("Loading scene ".Length)));
+                Assert.Contains(lines, l => l.StartsWith("Building "));
+            }
+        }
+
+        /// <summary>A free port P of 127.0.0.1 whose P + 1 is free too: the server's HTTP and socket ports.</summary>
+        static int FreePortPair()
+        {
+            while (true)
+            {
+                TcpListener first = new TcpListener(IPAddress.Loopback, 0);
+                first.Start();
+                int port = ((IPEndPoint)first.LocalEndpoint).Port;
+                try
+                {
+                    TcpListener next = new TcpListener(IPAddress.Loopback, port + 1);
+                    next.Start();
+                    next.Stop();
+                    return port;
+                }
+                catch (SocketException)
+                {
+                }
+                finally
+                {
+                    first.Stop();
+                }
+            }
+        }
+
+        /// <summary>Runs a built program with dotnet in the folder, handing each line it prints to onLine.</summary>
+        static Process Start(string dll, string args, string folder, Action<string> onLine)
+        {
+            Process p = new Process();
+            p.StartInfo = new ProcessStartInfo("dotnet", "\"" + dll + "\" " + args)
+            {
+                WorkingDirectory = folder,
+                UseShellExecute = false,
+                RedirectStandardOutput = true,
+                RedirectStandardError = true,
+            };
+            p.OutputDataReceived += (s, e) => { if (e.Data != null) onLine(e.Data); };
+            p.ErrorDataReceived += (s, e) => { };
+            p.Start();
+            p.BeginOutputReadLine();
+            p.BeginErrorReadLine();
+            return p;
+        }
+    }
+}
