@@ -20,6 +20,8 @@ namespace Game.Tests
     public class ChainTests
     {
         const int LimitSeconds = 120;
+        /// <summary>The player's line for the town center, the village's first building in the server's answer.</summary>
+        const string TownCenter = "Building BID_TownCenter";
 
         [Fact]
         public void StartCommandLoadsEachSceneInTurnAndBuildsTheVillage()
@@ -29,10 +31,13 @@ namespace Game.Tests
             // the stand-ins are built beside the tests, in the same configuration
             string bin = Path.GetRelativePath(Path.Combine(root, "tests", "Game.Tests"), AppContext.BaseDirectory);
             string work = Path.Combine(Path.GetTempPath(), "chain-tests-" + Guid.NewGuid().ToString("N"));
-            string resources = Path.Combine(work, "002_Conf", "Resources");
-            Directory.CreateDirectory(resources);
-            foreach (string file in Directory.GetFiles(Path.Combine(root, "002_Conf", "Resources")))
-                File.Copy(file, Path.Combine(resources, Path.GetFileName(file)));
+            string source = Path.Combine(root, "002_Conf", "Resources"), resources = Path.Combine(work, "002_Conf", "Resources");
+            foreach (string file in Directory.GetFiles(source, "*", SearchOption.AllDirectories))
+            {
+                string copy = Path.Combine(resources, Path.GetRelativePath(source, file));
+                Directory.CreateDirectory(Path.GetDirectoryName(copy));
+                File.Copy(file, copy);
+            }
             int port = FreePortPair();
             string config = Path.Combine(resources, "ServerConfig.asset");
             File.WriteAllText(config, Regex.Replace(File.ReadAllText(config), "809[01]", m => (port + m.Value[3] - '0').ToString()));
@@ -49,7 +54,7 @@ namespace Game.Tests
                 {
                     if (!line.StartsWith("Loading scene ") && !line.StartsWith("Building ")) return;
                     lock (lines) lines.Add(line);
-                    if (line.StartsWith("Building ")) built.Set();
+                    if (line.StartsWith(TownCenter)) built.Set();
                 });
                 player.EnableRaisingEvents = true;
                 player.Exited += (s, e) => built.Set();
@@ -70,7 +75,7 @@ namespace Game.Tests
             {
                 Assert.Equal(new[] { "Gateway", "VersionCheck", "Start", "Login", "2dtest" },
                     lines.Where(l => l.StartsWith("Loading scene ")).Select(l => l.Substring("Loading scene ".Length)));
-                Assert.Contains(lines, l => l.StartsWith("Building "));
+                Assert.Contains(lines, l => l.StartsWith(TownCenter));
             }
         }
 
