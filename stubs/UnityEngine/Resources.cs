@@ -74,15 +74,16 @@ namespace UnityEngine
             {
                 using (JsonDocument doc = JsonDocument.Parse(bytes, JsonUtility.DocumentOptions))
                 {
-                    if (typeof(MonoBehaviour).IsAssignableFrom(type))
+                    // a prefab of one component (the class "m_Script" names, where it is of the type asked for): its fields from the file, its missing parts blank
+                    Type script = typeof(MonoBehaviour).IsAssignableFrom(type) ? ScriptTypeOf(null, doc.RootElement, type) ?? type
+                        : type == typeof(Object) || type == typeof(GameObject) ? ScriptTypeOf(null, doc.RootElement, typeof(MonoBehaviour)) : null;
+                    if (script != null)
                     {
-                        // a prefab of one component (the class "m_Script" names, where it is of the type asked for): its fields from the file, its missing parts blank
                         var prefab = new GameObject(name, true);
-                        Type script = ScriptTypeOf(null, doc.RootElement, type);
-                        var part = (Component)JsonUtility.ReadInto(doc.RootElement, prefab.AddComponent(script ?? type));
+                        var part = (Component)JsonUtility.ReadInto(doc.RootElement, prefab.AddComponent(script));
                         AddChildren(prefab, doc.RootElement);
                         Engine.FillBlankParts(part);
-                        return part;
+                        return typeof(Component).IsAssignableFrom(type) ? part : prefab;
                     }
                     Type soType = typeof(ScriptableObject).IsAssignableFrom(type) && type != typeof(ScriptableObject) ? type : ScriptTypeOf(name, doc.RootElement, typeof(ScriptableObject));
                     if (soType == null) return null;
