@@ -20,7 +20,7 @@ namespace Game.Tests
     public class ChainTests
     {
         const int LimitSeconds = 120;
-        /// <summary>The player's line for the town center, the village's first building in the server's answer.</summary>
+        /// <summary>The player's line for the town center, the heart of the village in the server's answer.</summary>
         const string TownCenter = "Building BID_TownCenter";
 
         [Fact]
@@ -42,6 +42,8 @@ namespace Game.Tests
             string config = Path.Combine(resources, "ServerConfig.asset");
             File.WriteAllText(config, Regex.Replace(File.ReadAllText(config), "809[01]", m => (port + m.Value[3] - '0').ToString()));
 
+            // each building of a new player's village, as the server stand-in hands it out
+            int village = ((System.Text.Json.Nodes.JsonObject)Server.Village.NewPlayer("uid", "device", 1)["buildings"]).Count;
             List<string> lines = new List<string>();
             ManualResetEventSlim serverUp = new ManualResetEventSlim();
             ManualResetEventSlim built = new ManualResetEventSlim();
@@ -53,8 +55,11 @@ namespace Game.Tests
                 player = Start(Path.Combine(root, "stubs", "Player", bin, "Player.dll"), "--seconds " + LimitSeconds + " --click curServerCard@4", work, line =>
                 {
                     if (!line.StartsWith("Loading scene ") && !line.StartsWith("Building ")) return;
-                    lock (lines) lines.Add(line);
-                    if (line.StartsWith(TownCenter)) built.Set();
+                    lock (lines)
+                    {
+                        lines.Add(line);
+                        if (lines.Count(l => l.StartsWith("Building ")) == village) built.Set();
+                    }
                 });
                 player.EnableRaisingEvents = true;
                 player.Exited += (s, e) => built.Set();
@@ -75,6 +80,7 @@ namespace Game.Tests
             {
                 Assert.Equal(new[] { "Gateway", "VersionCheck", "Start", "Login", "2dtest" },
                     lines.Where(l => l.StartsWith("Loading scene ")).Select(l => l.Substring("Loading scene ".Length)));
+                Assert.Equal(village, lines.Count(l => l.StartsWith("Building ")));
                 Assert.Contains(lines, l => l.StartsWith(TownCenter));
             }
         }
