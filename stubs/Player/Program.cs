@@ -91,7 +91,10 @@ namespace Player
             Engine.BeginLoad();
             foreach (var (root, types) in roots)
             {
-                var go = new GameObject(root.name);
+                // a name "Parent/Child" puts the object under the root of that name
+                string[] path = root.name.Split('/');
+                var go = new GameObject(path[path.Length - 1]);
+                if (path.Length > 1) go.transform.SetParent((GameObject.Find(path[0]) ?? new GameObject(path[0])).transform);
                 foreach (var (name, type) in types)
                 {
                     Component part = go.AddComponent(type);

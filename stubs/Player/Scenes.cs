@@ -5,7 +5,7 @@ namespace Player
 {
     public static class Scenes
     {
-        /// <summary>A root object of a scene: its name and the classes (full names) put on it.</summary>
+        /// <summary>A root object of a scene (or, named "Parent/Child", a child of one): its name and the classes (full names) put on it.</summary>
         public class Root
         {
             public string name;
@@ -29,12 +29,13 @@ namespace Player
                 new Root("SceneManager", "Prefabs", "BuildSceneManager", "BattleSceneManager", "PVPSceneManager", "ReplaySceneManager", "CustomMapSceneManager", "FriendSceneManager", "WonderSceneManager")
                 {
                     prefabs = { ["Prefabs.prefabs"] = new[] { "Buildings/BID_TownCenter", "Buildings/BID_Hut", "Buildings/BID_GoldMine", "Buildings/BID_Farm", "Buildings/BID_GoldStorage",
-                        "Buildings/BID_Barn", "Buildings/BID_Barracks", "Buildings/BID_MilitaryCamp", "Buildings/BID_Shrine", "Buildings/BID_ArcherTower" } }
+                        "Buildings/BID_Barn", "Buildings/BID_Barracks", "Buildings/BID_MilitaryCamp", "Buildings/BID_Shrine", "Buildings/BID_ArcherTower", "Buildings/BID_EmpireCastle", "Buildings/NID_AppleTree" } }
                 },
                 new Root("AStarPath", "AStarPathMacro", "AStarPath"), new Root("MapManager", "MapManager"), new Root("MessageRouter", "MessageRouter"),
                 new Root("ReplayManager", "ReplayManager"), new Root("BuildingAreaManager", "BuildingAreaManager"), new Root("RandomManager", "RandomManager"),
                 new Root("EffectManager", "EffectManager"), new Root("WOEFileLog", "WOEFileLog"), new Root("WOEDataManager", "WOEDataManager"), new Root("Terrains", "DynamicTextureHelper"),
-                new Root("ProcessingMask", "ProcessingMask"), new Root("NaturalManager", "NaturalManager")),
+                new Root("ProcessingMask", "ProcessingMask"), new Root("NaturalManager", "NaturalManager"), new Root("SceneRoot"), new Root("CloudFadeUI", "UIPanel", "UnityEngine.Animation", "CloudFadeUI"),
+                new Root("UI", "UIRoot"), new Root("UI/InGameUI"), new Root("UI/ChatManager", "ChatManager"), new Root("NewChatManagerV2", "NewChatManagerV2")),
             Scene("GfanStart", new Root("GlobalObject", "DalteRen", "GfanProxy", "SocketMessageCenter", "GuildManager", "SaveDataManager"), new Root("Log", "UILabel")),
             Scene("AnimTest", new Root("AnimationTest", "AnimationTest")),
             Scene("ItemFactory", new Root("UIItemFactoryTest", "UIItemFactoryTest")),

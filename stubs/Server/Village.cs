@@ -11,8 +11,8 @@ namespace Server
         /// <summary>
         /// Resources to begin with, the tutorial not yet done (tutorial 0), and the village the
         /// tutorial starts from: town center, gold mine, farm, gold storage, barn, barracks and
-        /// camp, level 1. The tutorial itself has the player build the archer tower, shrine and
-        /// builder's hut.
+        /// camp, level 1, and the empire castle in ruins (level 0). The tutorial itself has the
+        /// player build the archer tower, shrine and builder's hut.
         /// </summary>
         public static JsonObject NewPlayer(string uid, string deviceId, int serverId)
         {
@@ -53,6 +53,7 @@ namespace Server
             Add(buildings, ref id, 5, 27, 26, null);
             Add(buildings, ref id, 6, 20, 13, new JsonObject { ["train_list"] = new JsonArray(), ["is_buffered"] = false, ["train_start_time"] = 0 });
             Add(buildings, ref id, 7, 19, 27, new JsonObject { ["military_list"] = new JsonArray() });
+            Add(buildings, ref id, 13, 30, 13, new JsonObject { ["level"] = 0, ["solider_list"] = new JsonArray(), ["total_vol"] = 0, ["last_request_time"] = 0, ["is_complete"] = 0 });
 
             return new JsonObject
             {

@@ -97,7 +97,7 @@ namespace UnityEngine
             return asset;
         }
 
-        /// <summary>Adds the children that "m_Children" lists under a prefab's object: each its "m_Name", its "m_Components" (classes by full name) and its own children.</summary>
+        /// <summary>Adds the children that "m_Children" lists under a prefab's object: each its "m_Name", its "m_Components" (classes by full name, or objects of a class's fields with its "m_Script") and its own children.</summary>
         static void AddChildren(GameObject owner, JsonElement json)
         {
             if (!json.TryGetProperty("m_Children", out JsonElement children)) return;
@@ -106,7 +106,9 @@ namespace UnityEngine
                 var child = new GameObject(c.GetProperty("m_Name").GetString(), true);
                 child.transform.SetParent(owner.transform);
                 if (c.TryGetProperty("m_Components", out JsonElement parts))
-                    foreach (JsonElement p in parts.EnumerateArray()) child.AddComponent(ScriptTypeOf(p.GetString(), default, typeof(Component)));
+                    foreach (JsonElement p in parts.EnumerateArray())
+                        if (p.ValueKind == JsonValueKind.String) child.AddComponent(ScriptTypeOf(p.GetString(), default, typeof(Component)));
+                        else JsonUtility.ReadInto(p, child.AddComponent(ScriptTypeOf(null, p, typeof(Component))));
                 AddChildren(child, c);
             }
         }

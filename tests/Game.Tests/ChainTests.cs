@@ -58,7 +58,7 @@ namespace Game.Tests
                     lock (lines)
                     {
                         lines.Add(line);
-                        if (lines.Count(l => l.StartsWith("Building ")) == village) built.Set();
+                        if (lines.Count(l => l.StartsWith("Building BID_")) == village) built.Set();
                     }
                 });
                 player.EnableRaisingEvents = true;
@@ -80,7 +80,7 @@ namespace Game.Tests
             {
                 Assert.Equal(new[] { "Gateway", "VersionCheck", "Start", "Login", "2dtest" },
                     lines.Where(l => l.StartsWith("Loading scene ")).Select(l => l.Substring("Loading scene ".Length)));
-                Assert.Equal(village, lines.Count(l => l.StartsWith("Building ")));
+                Assert.Equal(village, lines.Count(l => l.StartsWith("Building BID_")));
                 Assert.Contains(lines, l => l.StartsWith(TownCenter));
             }
         }
