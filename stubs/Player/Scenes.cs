@@ -35,7 +35,7 @@ namespace Player
                 new Root("ReplayManager", "ReplayManager"), new Root("BuildingAreaManager", "BuildingAreaManager"), new Root("RandomManager", "RandomManager"),
                 new Root("EffectManager", "EffectManager"), new Root("WOEFileLog", "WOEFileLog"), new Root("WOEDataManager", "WOEDataManager"), new Root("Terrains", "DynamicTextureHelper"),
                 new Root("ProcessingMask", "ProcessingMask"), new Root("NaturalManager", "NaturalManager"), new Root("SceneRoot"), new Root("CloudFadeUI", "UIPanel", "UnityEngine.Animation", "CloudFadeUI"),
-                new Root("UI", "UIRoot"), new Root("UI/InGameUI"), new Root("UI/ChatManager", "ChatManager"), new Root("NewChatManagerV2", "NewChatManagerV2")),
+                new Root("UI", "UIRoot"), new Root("UI/InGameUI"), new Root("UI/ChatManager", "ChatManager"), new Root("UI/Tutorial", "TutRoot"), new Root("NewChatManagerV2", "NewChatManagerV2")),
             Scene("GfanStart", new Root("GlobalObject", "DalteRen", "GfanProxy", "SocketMessageCenter", "GuildManager", "SaveDataManager"), new Root("Log", "UILabel")),
             Scene("AnimTest", new Root("AnimationTest", "AnimationTest")),
             Scene("ItemFactory", new Root("UIItemFactoryTest", "UIItemFactoryTest")),
