@@ -91,8 +91,24 @@ namespace Player
             Engine.BeginLoad();
             foreach (var (root, types) in roots)
             {
-                var go = new GameObject(root.name);
-                foreach (var (name, type) in types) Engine.FillBlankParts(go.AddComponent(type));
+                // a name "Parent/Child" puts the object under the root of that name
+                string[] path = root.name.Split('/');
+                var go = new GameObject(path[path.Length - 1]);
+                if (path.Length > 1) go.transform.SetParent((GameObject.Find(path[0]) ?? new GameObject(path[0])).transform);
+                foreach (var (name, type) in types)
+                {
+                    Component part = go.AddComponent(type);
+                    foreach (var held in root.prefabs)
+                    {
+                        string[] at = held.Key.Split('.');
+                        if (at[0] != name) continue;
+                        FieldInfo field = type.GetField(at[1]);
+                        Array assets = Array.CreateInstance(field.FieldType.GetElementType(), held.Value.Length);
+                        for (int i = 0; i < assets.Length; i++) assets.SetValue(Resources.Load(held.Value[i], assets.GetType().GetElementType()), i);
+                        field.SetValue(part, assets);
+                    }
+                    Engine.FillBlankParts(part);
+                }
             }
             Engine.EndLoad();
             Engine.LevelWasLoaded(index);
