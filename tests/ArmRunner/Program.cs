@@ -1,13 +1,14 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Runtime.Loader;
 using System.Threading;
 using Xunit.Runners;
 
 namespace ArmRunner
 {
-    // ArmRunner TESTS.dll [CLASS]: runs the tests of CLASS (all, without it) and prints "N passed, N failed";
-    // what the tests themselves print is dropped, as the test host does.
+    // ArmRunner TESTS.dll [CLASS...] [-CLASS...]: runs the tests of the classes named (of all, without any),
+    // less those named with '-', and prints "N passed, N failed"; what the tests print is dropped, as the test host does.
     static class Program
     {
         static int Main(string[] args)
@@ -34,7 +35,15 @@ namespace ArmRunner
                     report.WriteLine("FAIL " + i.TestDisplayName + ": " + i.ExceptionMessage + "\n" + i.ExceptionStackTrace);
                 };
                 runner.OnExecutionComplete = i => done.Set();
-                runner.Start(args.Length > 1 ? args[1] : null);
+                string[] only = args.Skip(1).Where(a => !a.StartsWith("-")).ToArray();
+                string[] without = args.Skip(1).Where(a => a.StartsWith("-")).Select(a => a.Substring(1)).ToArray();
+                runner.TestCaseFilter = t =>
+                {
+                    string name = t.TestMethod.TestClass.Class.Name;
+                    name = name.Substring(name.LastIndexOf('.') + 1);
+                    return (only.Length == 0 || only.Contains(name)) && !without.Contains(name);
+                };
+                runner.Start();
                 done.Wait();
                 while (runner.Status != AssemblyRunnerStatus.Idle)
                     Thread.Sleep(50);
