@@ -135,6 +135,7 @@ namespace UnityEngine
                 var prefab = new GameObject(name, true);
                 if (type == typeof(Object) || type == typeof(GameObject)) return prefab;
                 if (type == typeof(Transform)) return prefab.transform;
+                if (type.IsAbstract) return null;
                 Component part = prefab.AddComponent(type);
                 Engine.FillBlankParts(part);
                 return part;
