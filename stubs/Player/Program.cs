@@ -98,13 +98,12 @@ namespace Player
                 foreach (var (name, type) in types)
                 {
                     Component part = go.AddComponent(type);
-                    foreach (var held in root.prefabs)
+                    foreach (var held in root.prefabs.Where(h => h.Key.StartsWith(name + ".")))
                     {
-                        string[] at = held.Key.Split('.');
-                        if (at[0] != name) continue;
-                        FieldInfo field = type.GetField(at[1]);
-                        Array assets = Array.CreateInstance(field.FieldType.GetElementType(), held.Value.Length);
-                        for (int i = 0; i < assets.Length; i++) assets.SetValue(Resources.Load(held.Value[i], assets.GetType().GetElementType()), i);
+                        FieldInfo field = type.GetField(held.Key.Substring(name.Length + 1));
+                        Type element = field.FieldType.GetElementType();
+                        Array assets = Array.CreateInstance(element, held.Value.Length);
+                        for (int i = 0; i < assets.Length; i++) assets.SetValue(Resources.Load(held.Value[i], element), i);
                         field.SetValue(part, assets);
                     }
                     Engine.FillBlankParts(part);

@@ -91,10 +91,11 @@ namespace UnityEngine
         /// <summary>As the engine's serializer does to a new component: each serialized field of the game's that holds a List or a serializable class and is null gets an empty one.</summary>
         internal static void FillSerialized(object o, int depth = 0)
         {
+            if (depth >= MaxDepth) return;
             foreach (FieldInfo f in FieldsToCopy(o.GetType()))
             {
                 Type t = f.FieldType;
-                if (f.DeclaringType.Assembly == typeof(Object).Assembly || depth >= MaxDepth || f.GetValue(o) != null) continue;
+                if (f.DeclaringType.Assembly == typeof(Object).Assembly || f.GetValue(o) != null) continue;
                 if (t.IsArray || t == typeof(string) || typeof(Object).IsAssignableFrom(t) || !t.IsClass || t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) == null) continue;
                 object v = Activator.CreateInstance(t, true);
                 if (!(v is IList)) FillSerialized(v, depth + 1);
