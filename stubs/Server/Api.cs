@@ -9,7 +9,7 @@ namespace Server
     /// Answers a request object with the data of its answer. err is set for a request that needs
     /// a session and has none (another device logged in with the player since).
     /// </summary>
-    public sealed class Api
+    public sealed partial class Api
     {
         readonly Players mPlayers;
         readonly string mVersion;
