@@ -80,7 +80,7 @@ namespace UnityEngine
             }
         }
 
-        static bool Serializable(Type t)
+        internal static bool Serializable(Type t)
         {
             if (t.IsPrimitive || t.IsEnum || t == typeof(string) || t.IsValueType || typeof(Object).IsAssignableFrom(t)) return true;
             if (t.IsArray) return t.GetArrayRank() == 1 && Serializable(t.GetElementType());

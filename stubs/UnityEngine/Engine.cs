@@ -53,27 +53,55 @@ namespace UnityEngine
             return m;
         }
 
-        /// <summary>Gives each public or [SerializeField] field of a GameObject or Component type (or an array of one) that is null a blank object of that type, as Unity hands a scene's or a prefab's objects to its classes (the player calls it for a scene's root classes, Resources for a missing prefab); a blank part of the game's own gets its own parts so, three levels down.</summary>
-        public static void FillBlankParts(Component owner, int depth = 0)
+        /// <summary>Gives each public or [SerializeField] field of a GameObject or Component type (or an array of one) that is null a blank object of that type, as Unity hands a scene's or a prefab's objects to its classes (the player calls it for a scene's root classes, Resources for a missing prefab); a blank part of the game's own gets its own parts so, three levels down.
+        /// As a scene would have them: a part a scene's class holds that runs a script (a window) is closed until the code opens it; a prefab the class holds (a field named so) is an asset outside the scene, which runs nothing until Instantiate copies it in;
+        /// a field of the class of a part holding it is that part (in a prefab, where that part is outside it, none), and one of its own class none; the serialized classes of a part (one where an array of them is missing) get their parts too.</summary>
+        public static void FillBlankParts(Component owner) { FillBlankParts(owner, owner, new List<Component> { owner }, 0); }
+
+        static void FillBlankParts(object target, Component owner, List<Component> holders, int nesting)
         {
-            for (Type t = owner.GetType(); t != null && t != typeof(MonoBehaviour); t = t.BaseType)
+            int depth = holders.Count - 1;
+            for (Type t = target.GetType(); t != null && t != typeof(MonoBehaviour) && t != typeof(object); t = t.BaseType)
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null || f.GetValue(owner) != null) continue;
+                    if (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
                     Type element = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType;
-                    if (element != typeof(GameObject) && !typeof(Component).IsAssignableFrom(element) || element.IsAbstract) continue;
-                    var go = new GameObject(f.Name, owner.gameObject.mIsAsset);
-                    go.transform.SetParent(owner.transform);
-                    if (element == typeof(GameObject)) go.SetActive(false); // a blank panel shows nothing until the game shows it
+                    Type kind = element.IsGenericType && element.GetGenericTypeDefinition() == typeof(List<>) ? element.GetGenericArguments()[0] : element;
+                    object value = f.GetValue(target);
+                    if (!typeof(Object).IsAssignableFrom(kind) && kind != typeof(string) && kind.IsClass && Cloner.Serializable(f.FieldType) && nesting < 3)
+                    {
+                        if (value == null && f.FieldType.IsArray && element.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null)
+                        {
+                            object item = Activator.CreateInstance(element, true);
+                            Cloner.FillSerialized(item);
+                            Array one = Array.CreateInstance(element, 1);
+                            one.SetValue(item, 0);
+                            f.SetValue(target, value = one);
+                        }
+                        if (value is System.Collections.IList items) { foreach (object item in items) if (item != null) FillBlankParts(item, owner, holders, nesting + 1); }
+                        else if (value != null && !f.FieldType.IsArray) FillBlankParts(value, owner, holders, nesting + 1);
+                        continue;
+                    }
+                    if (value != null || element != typeof(GameObject) && !typeof(Component).IsAssignableFrom(element) || element.IsAbstract) continue;
+                    Component holder = holders.FindLast(h => h.GetType() == element);
+                    if (holder != null)
+                    {
+                        if (holder != owner && !f.FieldType.IsArray && holder.gameObject.mIsAsset == owner.gameObject.mIsAsset) f.SetValue(target, holder);
+                        continue;
+                    }
+                    bool prefab = f.Name.IndexOf("prefab", StringComparison.OrdinalIgnoreCase) >= 0 || f.Name.StartsWith("pfb", StringComparison.OrdinalIgnoreCase);
+                    var go = new GameObject(f.Name, prefab || owner.gameObject.mIsAsset);
+                    if (!prefab) go.transform.SetParent(owner.transform);
+                    if (element == typeof(GameObject) && !prefab || typeof(MonoBehaviour).IsAssignableFrom(element) && depth == 0 && !go.mIsAsset) go.SetActive(false); // a blank panel or window shows nothing until the game shows it
                     object blank = element == typeof(GameObject) ? go : element == typeof(Transform) ? go.transform : (object)go.AddComponent(element);
-                    if (blank is MonoBehaviour part && depth < 3) FillBlankParts(part, depth + 1);
+                    if (blank is MonoBehaviour part && depth < 3) FillBlankParts(part, part, new List<Component>(holders) { part }, 0);
                     if (f.FieldType.IsArray)
                     {
                         Array one = Array.CreateInstance(element, 1);
                         one.SetValue(blank, 0);
                         blank = one;
                     }
-                    f.SetValue(owner, blank);
+                    f.SetValue(target, blank);
                 }
         }
 
