@@ -107,5 +107,24 @@ namespace Game.Tests
                 Object.Destroy(label.gameObject);
             }
         }
+
+        [Fact]
+        public void ClosedHeroWindowWaitsAndItsBagPrefabWakesOnlyInTheCopy()
+        {
+            CocGameManager manager = new GameObject("CocGameManager").AddComponent<CocGameManager>();
+            Engine.FillBlankParts(manager);
+            try
+            {
+                Assert.False(manager.heroUI.gameObject.activeSelf);
+                Assert.Null(UIHerosAndBags.sInstance);
+
+                UIHerosAndBags bag = Object.Instantiate(manager.heroUI.bagPrefab) as UIHerosAndBags;
+
+                Assert.Same(bag, UIHerosAndBags.sInstance);
+                Assert.Null(bag.rootHeroUI);
+                Object.DestroyImmediate(bag.gameObject);
+            }
+            finally { Object.DestroyImmediate(manager.gameObject); }
+        }
     }
 }
