@@ -89,25 +89,34 @@ namespace Player
             Application.loadedLevel = index;
             Console.WriteLine("Loading scene " + entry.Key);
             Engine.BeginLoad();
+            var parts = new System.Collections.Generic.List<(Scenes.Root root, string name, Type type, Component part)>();
             foreach (var (root, types) in roots)
             {
                 // a name "Parent/Child" puts the object under the root of that name
                 string[] path = root.name.Split('/');
-                var go = new GameObject(path[path.Length - 1]);
+                var go = root.asset == null ? new GameObject(path[path.Length - 1]) : UnityEngine.Object.Instantiate(Resources.Load<GameObject>(root.asset));
+                go.name = path[path.Length - 1];
                 if (path.Length > 1) go.transform.SetParent((GameObject.Find(path[0]) ?? new GameObject(path[0])).transform);
-                foreach (var (name, type) in types)
+                foreach (var (name, type) in types) parts.Add((root, name, type, go.AddComponent(type)));
+            }
+            // the fields take the scene's objects once all are there
+            foreach (var (root, name, type, part) in parts)
+            {
+                foreach (var held in root.prefabs.Where(h => h.Key.StartsWith(name + ".")))
                 {
-                    Component part = go.AddComponent(type);
-                    foreach (var held in root.prefabs.Where(h => h.Key.StartsWith(name + ".")))
-                    {
-                        FieldInfo field = type.GetField(held.Key.Substring(name.Length + 1));
-                        Type element = field.FieldType.GetElementType();
-                        Array assets = Array.CreateInstance(element, held.Value.Length);
-                        for (int i = 0; i < assets.Length; i++) assets.SetValue(Resources.Load(held.Value[i], element), i);
-                        field.SetValue(part, assets);
-                    }
-                    Engine.FillBlankParts(part);
+                    FieldInfo field = type.GetField(held.Key.Substring(name.Length + 1));
+                    Type element = field.FieldType.GetElementType();
+                    Array assets = Array.CreateInstance(element, held.Value.Length);
+                    for (int i = 0; i < assets.Length; i++) assets.SetValue(Resources.Load(held.Value[i], element), i);
+                    field.SetValue(part, assets);
                 }
+                foreach (var held in root.objects.Where(h => h.Key.StartsWith(name + ".")))
+                {
+                    FieldInfo field = type.GetField(held.Key.Substring(name.Length + 1));
+                    GameObject target = GameObject.Find(held.Value);
+                    field.SetValue(part, field.FieldType == typeof(GameObject) ? target : (object)target.GetComponent(field.FieldType));
+                }
+                Engine.FillBlankParts(part);
             }
             Engine.EndLoad();
             Engine.LevelWasLoaded(index);

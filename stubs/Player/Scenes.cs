@@ -12,6 +12,10 @@ namespace Player
             public string[] classes;
             /// <summary>The prefabs (Resources paths) that the scene hands to an array field of a class on this root, under "Class.field".</summary>
             public Dictionary<string, string[]> prefabs = new Dictionary<string, string[]>();
+            /// <summary>The scene objects (by name or path, as GameObject.Find takes it) that the scene hands to a field of a class on this root, under "Class.field": the object, or its component of the field's type.</summary>
+            public Dictionary<string, string> objects = new Dictionary<string, string>();
+            /// <summary>The prefab (a Resources path) whose copy the scene holds as this root, with its classes and children; null for a plain object.</summary>
+            public string asset;
 
             public Root(string name, params string[] classes) { this.name = name; this.classes = classes; }
         }
@@ -25,17 +29,26 @@ namespace Player
             Scene("VersionCheck", new Root("VersionCheckEx", "VersionCheckEx")),
             Scene("Start", new Root("GlobalObject", "DalteRen", "SocketMessageCenter", "GuildManager", "SaveDataManager"), new Root("Log", "UILabel")),
             Scene("Login", new Root("LoginModeEx", "LoginModeEx")),
-            Scene("2dtest", new Root("WOECamera", "WOECamera"), new Root("CocGameManager", "CocGameManager"), new Root("SnsGameManager", "SnsGameManager"),
+            Scene("2dtest", new Root("WOECamera", "WOECamera"),
+                new Root("CocGameManager", "CocGameManager")
+                {
+                    objects = { ["CocGameManager.commomUI"] = "UI/CommomUI", ["CocGameManager.buildUI"] = "UI/BuildUI", ["CocGameManager.ShopUI"] = "UI/ShopUI" }
+                },
+                new Root("SnsGameManager", "SnsGameManager"),
                 new Root("SceneManager", "Prefabs", "BuildSceneManager", "BattleSceneManager", "PVPSceneManager", "ReplaySceneManager", "CustomMapSceneManager", "FriendSceneManager", "WonderSceneManager")
                 {
                     prefabs = { ["Prefabs.prefabs"] = new[] { "Buildings/BID_TownCenter", "Buildings/BID_Hut", "Buildings/BID_GoldMine", "Buildings/BID_Farm", "Buildings/BID_GoldStorage",
                         "Buildings/BID_Barn", "Buildings/BID_Barracks", "Buildings/BID_MilitaryCamp", "Buildings/BID_Shrine", "Buildings/BID_ArcherTower", "Buildings/BID_EmpireCastle", "Buildings/NID_AppleTree" } }
                 },
                 new Root("AStarPath", "AStarPathMacro", "AStarPath"), new Root("MapManager", "MapManager"), new Root("MessageRouter", "MessageRouter"),
-                new Root("ReplayManager", "ReplayManager"), new Root("BuildingAreaManager", "BuildingAreaManager"), new Root("RandomManager", "RandomManager"),
+                new Root("ReplayManager", "ReplayManager"), new Root("BuildingAreaManager") { asset = "2dtest/BuildingAreaManager" }, new Root("RandomManager", "RandomManager"),
                 new Root("EffectManager", "EffectManager"), new Root("WOEFileLog", "WOEFileLog"), new Root("WOEDataManager", "WOEDataManager"), new Root("Terrains", "DynamicTextureHelper"),
                 new Root("ProcessingMask", "ProcessingMask"), new Root("NaturalManager", "NaturalManager"), new Root("SceneRoot"), new Root("CloudFadeUI", "UIPanel", "UnityEngine.Animation", "CloudFadeUI"),
-                new Root("UI", "UIRoot"), new Root("UI/InGameUI"), new Root("UI/ChatManager", "ChatManager"), new Root("UI/Tutorial", "TutRoot"), new Root("NewChatManagerV2", "NewChatManagerV2")),
+                new Root("UI", "UIRoot"), new Root("UI/InGameUI"), new Root("UI/CommomUI") { asset = "2dtest/CommomUI" },
+                new Root("UI/BuildUI", "BuildUI") { objects = { ["BuildUI.shopUI"] = "UI/ShopUI", ["BuildUI.OptionUI"] = "UI/OptionUI" } },
+                new Root("UI/ShopUI", "ShopUI"), new Root("UI/OptionUI", "OptionUI"), new Root("ObjectUIPoolManager") { asset = "2dtest/ObjectUIPoolManager" },
+                new Root("RecAchArrowRoot", "RecAchArrowRoot"), new Root("NewUIManager", "NewUIManager"),
+                new Root("UI/ChatManager", "ChatManager"), new Root("UI/Tutorial", "TutRoot"), new Root("NewChatManagerV2", "NewChatManagerV2")),
             Scene("GfanStart", new Root("GlobalObject", "DalteRen", "GfanProxy", "SocketMessageCenter", "GuildManager", "SaveDataManager"), new Root("Log", "UILabel")),
             Scene("AnimTest", new Root("AnimationTest", "AnimationTest")),
             Scene("ItemFactory", new Root("UIItemFactoryTest", "UIItemFactoryTest")),

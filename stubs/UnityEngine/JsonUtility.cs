@@ -86,11 +86,20 @@ namespace UnityEngine
             return ReadInto(json, Activator.CreateInstance(type, true));
         }
 
-        /// <summary>Sets the serialized fields of an engine object that the JSON names.</summary>
-        internal static object ReadInto(JsonElement json, object target)
+        [ThreadStatic] static Transform sWithin;
+
+        /// <summary>Sets the serialized fields of an engine object (of one of the engine's own components, its public fields) that the JSON names; where a prefab is read, a path of its own children (a/b) names that child.</summary>
+        internal static object ReadInto(JsonElement json, object target, Transform within = null)
         {
-            foreach (FieldInfo f in SerializedFields(target.GetType()))
-                if (json.TryGetProperty(f.Name, out JsonElement value)) f.SetValue(target, value.Deserialize(f.FieldType, Options));
+            Transform outer = sWithin;
+            sWithin = within;
+            try
+            {
+                Type type = target.GetType();
+                foreach (FieldInfo f in type.Assembly == typeof(Object).Assembly ? type.GetFields(BindingFlags.Instance | BindingFlags.Public) : SerializedFields(type))
+                    if (json.TryGetProperty(f.Name, out JsonElement value)) f.SetValue(target, value.Deserialize(f.FieldType, Options));
+            }
+            finally { sWithin = outer; }
             return target;
         }
 
@@ -110,6 +119,8 @@ namespace UnityEngine
             public override T Read(ref Utf8JsonReader reader, Type typeToConvert, JsonSerializerOptions options)
             {
                 if (reader.TokenType != JsonTokenType.String) { reader.Skip(); return null; }
+                Transform child = sWithin != null ? sWithin.Find(reader.GetString()) : null;
+                if (child != null) return (typeToConvert == typeof(GameObject) ? child.gameObject : (Object)child.GetComponent(typeToConvert)) as T;
                 return Resources.Load(reader.GetString(), typeToConvert) as T;
             }
 

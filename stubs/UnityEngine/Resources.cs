@@ -1,9 +1,10 @@
 // Stand-in for the Unity engine: Resources, loading the main code's Resources folder (002_Conf/Resources).
 // A file NAME.asset holds a ScriptableObject as JSON of its fields (its class is the one asked for, else the
 // one its "m_Script" key names, else the one named like the file), or a prefab of one component (the class
-// asked for, or the one "m_Script" names under it, with the children "m_Children" lists); a field holding an engine object gives
-// that asset's Resources path. Any other file is a TextAsset. Where no file exists, a blank placeholder of
-// the type asked for stands in (missing art).
+// asked for, or the one "m_Script" names under it, with the children "m_Children" lists; or, asked as a
+// GameObject, of its children alone); a field holding an engine object gives that asset's Resources path, or
+// the path of one of the prefab's own children. Any other file is a TextAsset. Where no file exists, a blank
+// placeholder of the type asked for stands in (missing art).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -77,11 +78,12 @@ namespace UnityEngine
                     // a prefab of one component (the class "m_Script" names, where it is of the type asked for): its fields from the file, its missing parts blank
                     Type script = typeof(MonoBehaviour).IsAssignableFrom(type) ? ScriptTypeOf(null, doc.RootElement, type) ?? type
                         : type == typeof(Object) || type == typeof(GameObject) ? ScriptTypeOf(null, doc.RootElement, typeof(MonoBehaviour)) : null;
-                    if (script != null)
+                    if (script != null || type == typeof(GameObject) && doc.RootElement.TryGetProperty("m_Children", out _))
                     {
                         var prefab = new GameObject(name, true);
-                        var part = (Component)JsonUtility.ReadInto(doc.RootElement, prefab.AddComponent(script));
                         AddChildren(prefab, doc.RootElement);
+                        if (script == null) return prefab; // a prefab of its children alone
+                        var part = (Component)JsonUtility.ReadInto(doc.RootElement, prefab.AddComponent(script), prefab.transform);
                         Engine.FillBlankParts(part);
                         return typeof(Component).IsAssignableFrom(type) ? part : prefab;
                     }
@@ -97,7 +99,7 @@ namespace UnityEngine
             return asset;
         }
 
-        /// <summary>Adds the children that "m_Children" lists under a prefab's object: each its "m_Name", its "m_Components" (classes by full name, or objects of a class's fields with its "m_Script") and its own children.</summary>
+        /// <summary>Adds the children that "m_Children" lists under a prefab's object: each its "m_Name", "m_IsActive" (false: inactive), its "m_Components" (classes by full name, or objects of a class's fields with its "m_Script"; their missing parts blank) and its own children.</summary>
         static void AddChildren(GameObject owner, JsonElement json)
         {
             if (!json.TryGetProperty("m_Children", out JsonElement children)) return;
@@ -105,10 +107,14 @@ namespace UnityEngine
             {
                 var child = new GameObject(c.GetProperty("m_Name").GetString(), true);
                 child.transform.SetParent(owner.transform);
+                if (c.TryGetProperty("m_IsActive", out JsonElement active) && !active.GetBoolean()) child.SetActive(false);
                 if (c.TryGetProperty("m_Components", out JsonElement parts))
                     foreach (JsonElement p in parts.EnumerateArray())
-                        if (p.ValueKind == JsonValueKind.String) child.AddComponent(ScriptTypeOf(p.GetString(), default, typeof(Component)));
-                        else JsonUtility.ReadInto(p, child.AddComponent(ScriptTypeOf(null, p, typeof(Component))));
+                    {
+                        Component part = p.ValueKind == JsonValueKind.String ? child.AddComponent(ScriptTypeOf(p.GetString(), default, typeof(Component)))
+                            : (Component)JsonUtility.ReadInto(p, child.AddComponent(ScriptTypeOf(null, p, typeof(Component))));
+                        if (part is MonoBehaviour mb) Engine.FillBlankParts(mb);
+                    }
                 AddChildren(child, c);
             }
         }
