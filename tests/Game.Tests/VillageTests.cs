@@ -65,7 +65,7 @@ namespace Game.Tests
         // singletons another test class left behind would make this scene's stand down or play on
         static void ForgetSingletons()
         {
-            foreach (Type t in new[] { typeof(DalteRen), typeof(PlayerManager), typeof(CocMusicManager), typeof(SnsGameManager), typeof(ReplayManager) })
+            foreach (Type t in new[] { typeof(DalteRen), typeof(PlayerManager), typeof(CocMusicManager), typeof(SnsGameManager), typeof(ReplayManager), typeof(CocGameManager) })
                 t.GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             foreach (Type t in new[] { typeof(WOECamera), typeof(ObjectUIPoolManager), typeof(MapManager), typeof(AStarPath), typeof(MessageRouter), typeof(RandomManager), typeof(WOEFileLog) })
                 t.GetField("mInstance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
@@ -187,6 +187,32 @@ namespace Game.Tests
 
             Assert.Equal(player.GetFoodMax(), player.GetFood());
             Assert.Equal(700, farm.curCapacity);
+        }
+
+        // A touched farm is selected: 2dtest's CommomUI (its .asset) has given each operate type its
+        // bit from its grid's buttons, and shows the farm's own (Info) over its name; the pool hands
+        // the farm its brief info.
+        [Fact]
+        public void SelectedBuildingShowsItsOperateButtons()
+        {
+            Farm farm = NewFarm(1);
+            UnityEngine.Object.Instantiate(Resources.Load<GameObject>("2dtest/ObjectUIPoolManager"));
+            CocGameManager game = new GameObject("CocGameManager").AddComponent<CocGameManager>();
+            game.enabled = false;
+            game.commomUI = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("2dtest/CommomUI")).GetComponent<CommomUI>();
+            Engine.Tick(0.02f);
+
+            WOECamera.instance.buildSceneManager.OnPress(farm.gameObject, Vector3.zero);
+            for (int frame = 0; frame < 10; frame++) Engine.Tick(0.1f);
+
+            Assert.Equal(WOEBuilding.OperateState.Selected, farm.operateState);
+            Assert.NotEqual(0, BuildingOperate.Type.OPERATE_Info);
+            Assert.NotEqual(BuildingOperate.Type.OPERATE_Info, BuildingOperate.Type.OPERATE_Upgrade);
+            Transform grid = game.commomUI.m_OperateGrid.transform;
+            Assert.True(grid.Find("BOInfo").gameObject.activeSelf);
+            Assert.False(grid.Find("BOUpgrade").gameObject.activeSelf);
+            Assert.True(game.commomUI.m_SelectionName.gameObject.activeSelf);
+            Assert.True(farm.GetComponent<BriefInfo>().active);
         }
 
         // In battle an archer tower seeking a target leaves a soldier out of its range alone; a
