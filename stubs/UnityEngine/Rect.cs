@@ -50,6 +50,10 @@ namespace UnityEngine
 
         public Ray(Vector3 origin, Vector3 direction) { mOrigin = origin; mDirection = direction.normalized; }
 
+        public Vector3 origin { get { return mOrigin; } }
+
+        public Vector3 direction { get { return mDirection; } }
+
         public Vector3 GetPoint(float distance) { return mOrigin + mDirection * distance; }
     }
 }
