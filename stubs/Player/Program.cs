@@ -12,10 +12,16 @@ namespace Player
     {
         const float FrameSeconds = 1f / 30f;
 
-        static readonly System.Collections.Generic.List<string> sClicks = new System.Collections.Generic.List<string>();
+        /// <summary>What the person at the screen does ("click", "touch" or "drag", and on what), each so many seconds after a scene loads.</summary>
+        static readonly System.Collections.Generic.List<(string kind, string what, double at)> sActions = new System.Collections.Generic.List<(string, string, double)>();
 
-        /// <summary>Usage: Player [--scene NAME] [--frames N] [--seconds S] [--click OBJECT@SECONDS]... Runs until Application.Quit or a limit.
-        /// A click stands for the person at the screen: S seconds after a scene loads, the active object of that name gets OnClick, as a touch on it would give.</summary>
+        /// <summary>The mouse in the touch or drag under way, frame by frame: the world point it is over and whether its button is held.</summary>
+        static readonly System.Collections.Generic.Queue<(Vector3 at, bool held)> sMouse = new System.Collections.Generic.Queue<(Vector3, bool)>();
+        static Vector3 sMouseAt;
+
+        /// <summary>Usage: Player [--scene NAME] [--frames N] [--seconds S] [--click OBJECT[:HANDLER[:TEXT]]@S]... [--touch OBJECT@S | --touch X,Z@S]... [--drag OBJECT:X,Z@S]...
+        /// Runs until Application.Quit or a limit. S seconds after a scene loads, the person at the screen clicks the active object of that name (its OnClick, or
+        /// the handler a button wires to, with the text typed), or touches or drags, through the mouse, an object or a ground point where the village's camera shows it.</summary>
         public static int Main(string[] args)
         {
             string scene = Scenes.All[0].Key;
@@ -27,7 +33,12 @@ namespace Player
                 {
                     case "--scene": scene = args[i + 1]; break;
                     case "--frames": frames = long.Parse(args[i + 1]); break;
-                    case "--click": sClicks.Add(args[i + 1]); break;
+                    case "--click":
+                    case "--touch":
+                    case "--drag":
+                        int at = args[i + 1].LastIndexOf('@');
+                        sActions.Add((args[i].Substring(2), args[i + 1].Substring(0, at), double.Parse(args[i + 1].Substring(at + 1), System.Globalization.CultureInfo.InvariantCulture)));
+                        break;
                     case "--seconds": seconds = double.Parse(args[i + 1], System.Globalization.CultureInfo.InvariantCulture); break;
                     default: Console.Error.WriteLine("unknown option " + args[i]); return 2;
                 }
@@ -41,19 +52,12 @@ namespace Player
             for (long frame = 0; failure == null && frame < frames && clock.Elapsed.TotalSeconds < seconds; frame++)
             {
                 double now = clock.Elapsed.TotalSeconds;
+                MoveMouse();
                 Engine.Tick((float)Math.Max(now - last, 0.001));
                 last = now;
                 ReportBuildings();
-                foreach (string click in sClicks.ToArray())
-                {
-                    string[] at = click.Split('@');
-                    if (now - loaded < double.Parse(at[1], System.Globalization.CultureInfo.InvariantCulture)) continue;
-                    GameObject target = GameObject.Find(at[0]);
-                    if (target == null) continue;
-                    sClicks.Remove(click);
-                    Console.WriteLine("Click " + at[0]);
-                    target.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
-                }
+                foreach (var action in sActions.ToArray())
+                    if (now - loaded >= action.at && Act(action.kind, action.what)) sActions.Remove(action);
                 if (Engine.QuitRequested) { Engine.ApplicationQuit(); Console.WriteLine("Application.Quit"); return 0; }
                 double rest = FrameSeconds - (clock.Elapsed.TotalSeconds - now);
                 if (rest > 0) Thread.Sleep(TimeSpan.FromSeconds(rest));
@@ -62,15 +66,82 @@ namespace Player
             return 0;
         }
 
-        static readonly System.Collections.Generic.HashSet<int> sReported = new System.Collections.Generic.HashSet<int>();
+        /// <summary>Does what the person does once what it names is there (false till then). A click sends OnClick, or HANDLER as a button wired to it
+        /// would, to the object's components; TEXT goes to the handler, or, where the handler takes none, into the object's text field first.
+        /// A touch presses and lets go; a drag presses on the object, moves over a few frames to the ground point, holds there and lets go.</summary>
+        static bool Act(string kind, string what)
+        {
+            string[] parts = what.Split(new[] { ':' }, 3);
+            if (kind == "click")
+            {
+                GameObject target = GameObject.Find(parts[0]);
+                if (target == null) return false;
+                Console.WriteLine("Click " + what);
+                if (parts.Length == 1) { target.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver); return true; }
+                UIInput field = parts.Length == 3 && TakesNone(target, parts[1]) ? target.GetComponentInChildren<UIInput>() : null;
+                if (field != null) field.text = parts[2];
+                target.SendMessage(parts[1], parts.Length == 3 ? parts[2] : null);
+                return true;
+            }
+            Vector3? from = PointOf(parts[0]), to = kind == "drag" && parts.Length > 1 ? PointOf(parts[1]) : from;
+            if (sMouse.Count > 0 || WOECamera.instance == null || from == null || to == null) return false;
+            Console.WriteLine((kind == "drag" ? "Drag " : "Touch ") + what);
+            const int steps = 5;
+            for (int i = 0; kind == "drag" && i <= steps; i++) sMouse.Enqueue((Vector3.Lerp(from.Value, to.Value, i / (float)steps), true));
+            sMouse.Enqueue((to.Value, true));
+            sMouse.Enqueue((to.Value, false));
+            return true;
+        }
+
+        /// <summary>The world point of "X,Z" on the ground, or the centre of the named active object's enabled collider (else its position); null while there is no such object.</summary>
+        static Vector3? PointOf(string what)
+        {
+            string[] xz = what.Split(',');
+            var invariant = System.Globalization.CultureInfo.InvariantCulture;
+            if (xz.Length == 2 && float.TryParse(xz[0], System.Globalization.NumberStyles.Float, invariant, out float x) && float.TryParse(xz[1], System.Globalization.NumberStyles.Float, invariant, out float z))
+                return new Vector3(x, 0f, z);
+            GameObject go = GameObject.Find(what);
+            if (go == null) return null;
+            BoxCollider box = go.GetComponentsInChildren<BoxCollider>().FirstOrDefault(b => b.enabled);
+            return box != null ? box.transform.TransformPoint(box.center) : go.transform.position;
+        }
+
+        /// <summary>Whether the handler SendMessage calls on the object takes no argument.</summary>
+        static bool TakesNone(GameObject target, string handler)
+        {
+            foreach (MonoBehaviour mb in target.GetComponents<MonoBehaviour>())
+                for (Type t = mb.GetType(); t != null && t != typeof(MonoBehaviour); t = t.BaseType)
+                    if (t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly).Any(m => m.Name == handler && m.GetParameters().Length == 0)) return true;
+            return false;
+        }
+
+        /// <summary>Gives the engine the mouse for the next frame: the step of the touch or drag under way, at the screen point where the village's camera shows it; else the mouse lies still.</summary>
+        static void MoveMouse()
+        {
+            bool held = false;
+            if (sMouse.Count > 0 && WOECamera.instance != null)
+            {
+                var step = sMouse.Dequeue();
+                sMouseAt = WOECamera.instance.camera.WorldToScreenPoint(step.at);
+                held = step.held;
+            }
+            Input.SetMouse(sMouseAt, held);
+        }
+
+        static readonly System.Collections.Generic.Dictionary<int, Vector3> sReported = new System.Collections.Generic.Dictionary<int, Vector3>();
         static Type sBuildingType;
 
-        /// <summary>Prints each building the game has created since the last frame.</summary>
+        /// <summary>Prints each building the game has created or moved since the last frame.</summary>
         static void ReportBuildings()
         {
             sBuildingType = sBuildingType ?? Assembly.Load("Assembly-CSharp").GetType("WOEBuilding");
             foreach (UnityEngine.Object o in UnityEngine.Object.FindObjectsOfType(sBuildingType))
-                if (sReported.Add(o.GetInstanceID())) Console.WriteLine("Building " + o.name + " at " + ((Component)o).transform.position);
+            {
+                Vector3 at = ((Component)o).transform.position;
+                if (sReported.TryGetValue(o.GetInstanceID(), out Vector3 was) && was == at) continue;
+                sReported[o.GetInstanceID()] = at;
+                Console.WriteLine("Building " + o.name + " at " + at);
+            }
         }
 
         /// <summary>Loads a scene by name or "#index": destroys the current scene's objects but those kept by DontDestroyOnLoad, then creates the scene's roots. Returns why it could not, or null.</summary>
@@ -95,6 +166,7 @@ namespace Player
                 string[] path = root.name.Split('/');
                 var go = new GameObject(path[path.Length - 1]);
                 if (path.Length > 1) go.transform.SetParent((GameObject.Find(path[0]) ?? new GameObject(path[0])).transform);
+                if (root.layer != null) go.layer = LayerMask.NameToLayer(root.layer);
                 foreach (var (name, type) in types)
                 {
                     Component part = go.AddComponent(type);
@@ -106,8 +178,12 @@ namespace Player
                         for (int i = 0; i < assets.Length; i++) assets.SetValue(Resources.Load(held.Value[i], element), i);
                         field.SetValue(part, assets);
                     }
+                    foreach (var value in root.values.Where(v => v.Key.StartsWith(name + ".")))
+                        type.GetField(value.Key.Substring(name.Length + 1)).SetValue(part, value.Value);
                     Engine.FillBlankParts(part);
                 }
+                // turned with the parts it holds
+                go.transform.eulerAngles = root.eulerAngles;
             }
             Engine.EndLoad();
             Engine.LevelWasLoaded(index);

@@ -1,5 +1,6 @@
 // Stand-in for the Unity player: the game's scenes as names, each with its root objects and the classes on them.
 using System.Collections.Generic;
+using UnityEngine;
 
 namespace Player
 {
@@ -12,6 +13,11 @@ namespace Player
             public string[] classes;
             /// <summary>The prefabs (Resources paths) that the scene hands to an array field of a class on this root, under "Class.field".</summary>
             public Dictionary<string, string[]> prefabs = new Dictionary<string, string[]>();
+            /// <summary>The values that the scene sets on fields of a class on this root, under "Class.field".</summary>
+            public Dictionary<string, object> values = new Dictionary<string, object>();
+            /// <summary>The object's layer by name (null: the default layer) and its turn in the world (Euler angles).</summary>
+            public string layer;
+            public Vector3 eulerAngles;
 
             public Root(string name, params string[] classes) { this.name = name; this.classes = classes; }
         }
@@ -25,7 +31,11 @@ namespace Player
             Scene("VersionCheck", new Root("VersionCheckEx", "VersionCheckEx")),
             Scene("Start", new Root("GlobalObject", "DalteRen", "SocketMessageCenter", "GuildManager", "SaveDataManager"), new Root("Log", "UILabel")),
             Scene("Login", new Root("LoginModeEx", "LoginModeEx")),
-            Scene("2dtest", new Root("WOECamera", "WOECamera"), new Root("CocGameManager", "CocGameManager"), new Root("SnsGameManager", "SnsGameManager"),
+            // the camera looks down the map's diagonal, from where WOECamera.Reset puts it, (20, 30, -20), toward the map's centre
+            Scene("2dtest", new Root("WOECamera", "WOECamera") { eulerAngles = new Vector3(45f, -45f, 0f) },
+                // the ground, the map's 44 x 44 cells at height 0: its collider on a child, as a touch takes the parent of the collider hit
+                new Root("Ground") { layer = "Ground" }, new Root("Ground/Collider", "UnityEngine.BoxCollider") { layer = "Ground", values = { ["UnityEngine.BoxCollider.size"] = new Vector3(44f, 0f, 44f) } },
+                new Root("CocGameManager", "CocGameManager"), new Root("SnsGameManager", "SnsGameManager"),
                 new Root("SceneManager", "Prefabs", "BuildSceneManager", "BattleSceneManager", "PVPSceneManager", "ReplaySceneManager", "CustomMapSceneManager", "FriendSceneManager", "WonderSceneManager")
                 {
                     prefabs = { ["Prefabs.prefabs"] = new[] { "Buildings/BID_TownCenter", "Buildings/BID_Hut", "Buildings/BID_GoldMine", "Buildings/BID_Farm", "Buildings/BID_GoldStorage",
