@@ -122,10 +122,10 @@ namespace Server
                     r.Short();
                     c.uid = r.Str();
                     c.name = r.Str();
-                    Send(c, protocol == 10000 ? (short)10004 : (short)10011, new Writer().Short(0));
+                    Answer(c, protocol, protocol == 10000 ? (short)10004 : (short)10011, new Writer().Short(0));
                     break;
                 case 10006:
-                    Send(c, 10006, new Writer());
+                    Answer(c, protocol, 10006, new Writer());
                     break;
                 case 10010:
                     return false;
@@ -152,7 +152,7 @@ namespace Server
                             all.Bytes(m);
                         }
                     }
-                    Send(c, 30020, all);
+                    Answer(c, protocol, 30020, all);
                     break;
             }
             return true;
@@ -172,7 +172,7 @@ namespace Server
                     food = Api.Int(p["role"]["oil"]);
                 }
             }
-            Send(c, 20000, new Writer().Int(gold).Int(food));
+            Answer(c, 20000, 20000, new Writer().Int(gold).Int(food));
         }
 
         void WorldChat(Client c, short type, short color, string text)
@@ -194,7 +194,7 @@ namespace Server
             {
                 Send(o, 31001, m);
             }
-            Send(c, 30001, new Writer().Short(type).Short(0).Short(0));
+            Answer(c, 30001, 30001, new Writer().Short(type).Short(0).Short(0));
         }
 
         void GuildChat(Client c, string text)
@@ -220,6 +220,13 @@ namespace Server
             {
                 return mClients.FindAll(o => guild == null || o.guild == guild);
             }
+        }
+
+        /// <summary>Answers a client's command, and prints the command and the result, 0 (done), one line a request.</summary>
+        void Answer(Client c, short request, short protocol, Writer body)
+        {
+            Send(c, protocol, body);
+            Console.WriteLine("Ccmd" + request + " 0");
         }
 
         void Send(Client c, short protocol, Writer body)

@@ -202,6 +202,7 @@ namespace Server
             {
                 data = mApi.Handle(msg, out err);
             }
+            Console.WriteLine(Api.Str(msg["api_name"]) + " " + (err != 0 ? err : Api.Int(data?["code"])));
             byte[] ans = SnsWire.Answer(err, err == 0 ? string.Empty : "error " + err, data, zlib);
             if (zlib)
             {
