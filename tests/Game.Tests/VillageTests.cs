@@ -23,6 +23,7 @@ namespace Game.Tests
                 sRecordEventsOn = false;
             }
             if (DalteRen.instance != null) UnityEngine.Object.DestroyImmediate(DalteRen.instance.gameObject);
+            Input.SetMouse(Vector3.zero, false);
             Engine.UnloadScene();
             ForgetSingletons();
             typeof(SceneManager).GetField("mDictPrefabs", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
@@ -132,7 +133,7 @@ namespace Game.Tests
                 // a building's prefab: its animator, and the model under BuildingRoot/BuildingBase
                 type = id == WOEObjectID.BID_Farm ? typeof(Farm) : id == WOEObjectID.BID_TownCenter ? typeof(TownCenter) : typeof(ArcherTower);
                 go.AddComponent<Animator>();
-                GameObject root = new GameObject("BuildingRoot");
+                GameObject root = new GameObject("BuildingRoot", typeof(BoxCollider));
                 root.transform.parent = go.transform;
                 new GameObject("BuildingBase").AddComponent<MeshRenderer>().transform.parent = root.transform;
             }
@@ -157,6 +158,67 @@ namespace Game.Tests
             data.buildingState = (int)WOEStateID.STATE_Produce;
             data.lastClearTime = (int)DalteRen.instance.GetServerTime() - hoursAgo * 3600;
             return village.OnCreate(data) as Farm;
+        }
+
+        // The farm's village as 2dtest shows it: the camera looking down the map's diagonal, and the
+        // ground's collider on the Ground layer under the ground object.
+        static Farm NewFarmOnGround()
+        {
+            Farm farm = NewFarm(0);
+            WOECamera.instance.transform.eulerAngles = new Vector3(45f, -45f, 0f);
+            WOECamera.instance.camera.transform.SetParent(WOECamera.instance.transform, false);
+            GameObject ground = new GameObject("Ground");
+            GameObject plane = new GameObject("Collider", typeof(BoxCollider));
+            plane.transform.parent = ground.transform;
+            plane.GetComponent<BoxCollider>().size = new Vector3(44f, 0f, 44f);
+            ground.layer = plane.layer = LayerMask.NameToLayer("Ground");
+            Engine.Tick(0.02f);
+            return farm;
+        }
+
+        // The person's mouse for a frame, over a world point where the village's camera shows it.
+        static void Mouse(Vector3 at, bool held)
+        {
+            Input.SetMouse(WOECamera.instance.camera.WorldToScreenPoint(at), held);
+            Engine.Tick(0.02f);
+        }
+
+        static Vector3 Shown(WOEBuilding building)
+        {
+            BoxCollider box = Array.Find(building.GetComponentsInChildren<BoxCollider>(), b => b.enabled);
+            return box.transform.TransformPoint(box.center);
+        }
+
+        // A touch on the farm reaches the build scene manager through WOECamera's raycast, and it
+        // selects the farm (the building's panels that follow are not in this scene).
+        [Fact]
+        public void TouchOnABuildingSelectsItThroughWOECamera()
+        {
+            Farm farm = NewFarmOnGround();
+
+            Mouse(Shown(farm), true);
+            Mouse(Shown(farm), false);
+
+            Assert.Same(farm.gameObject, WOECamera.instance.activeSceneManager.Selected);
+            Assert.Equal(WOEBuilding.OperateState.Selected, farm.operateState);
+        }
+
+        // A drag of the selected farm to free ground moves it there: it follows the mouse cell by
+        // cell and, let go, takes its new place on the map.
+        [Fact]
+        public void DragMovesASelectedBuildingToAFreePlace()
+        {
+            Farm farm = NewFarmOnGround();
+            Mouse(Shown(farm), true);
+            Mouse(Shown(farm), false);
+            Vector3 from = Shown(farm), to = from + new Vector3(-6f, 0f, -6f);
+
+            for (int i = 0; i <= 5; i++) Mouse(Vector3.Lerp(from, to, i / 5f), true);
+            Mouse(to, false);
+
+            Assert.Equal((4, 16), (farm.BuildingRect.leftTop.x, farm.BuildingRect.leftTop.y));
+            Assert.Equal((4, 16), (farm.OldBuildingRect.leftTop.x, farm.OldBuildingRect.leftTop.y));
+            Assert.Equal(WOEBuilding.OperateState.SelectedAfterMoved, farm.operateState);
         }
 
         // An hour's food (400 an hour) is collected into the player's resources and empties the farm.
