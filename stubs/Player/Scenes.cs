@@ -1,5 +1,6 @@
 // Stand-in for the Unity player: the game's scenes as names, each with its root objects and the classes on them.
 using System.Collections.Generic;
+using UnityEngine;
 
 namespace Player
 {
@@ -16,6 +17,11 @@ namespace Player
             public Dictionary<string, string> objects = new Dictionary<string, string>();
             /// <summary>The prefab (a Resources path) whose copy the scene holds as this root, with its classes and children; null for a plain object.</summary>
             public string asset;
+            /// <summary>The values that the scene sets on fields of a class on this root, under "Class.field".</summary>
+            public Dictionary<string, object> values = new Dictionary<string, object>();
+            /// <summary>The object's layer by name (null: the default layer) and its turn in the world (Euler angles).</summary>
+            public string layer;
+            public Vector3 eulerAngles;
 
             public Root(string name, params string[] classes) { this.name = name; this.classes = classes; }
         }
@@ -29,7 +35,10 @@ namespace Player
             Scene("VersionCheck", new Root("VersionCheckEx", "VersionCheckEx")),
             Scene("Start", new Root("GlobalObject", "DalteRen", "SocketMessageCenter", "GuildManager", "SaveDataManager"), new Root("Log", "UILabel")),
             Scene("Login", new Root("LoginModeEx", "LoginModeEx")),
-            Scene("2dtest", new Root("WOECamera", "WOECamera"),
+            // the camera looks down the map's diagonal, from where WOECamera.Reset puts it, (20, 30, -20), toward the map's centre
+            Scene("2dtest", new Root("WOECamera", "WOECamera") { eulerAngles = new Vector3(45f, -45f, 0f) },
+                // the ground, the map's 44 x 44 cells at height 0: its collider on a child, as a touch takes the parent of the collider hit
+                new Root("Ground") { layer = "Ground" }, new Root("Ground/Collider", "UnityEngine.BoxCollider") { layer = "Ground", values = { ["UnityEngine.BoxCollider.size"] = new Vector3(44f, 0f, 44f) } },
                 new Root("CocGameManager", "CocGameManager")
                 {
                     objects = { ["CocGameManager.commomUI"] = "UI/CommomUI", ["CocGameManager.buildUI"] = "UI/BuildUI", ["CocGameManager.ShopUI"] = "UI/ShopUI" }
