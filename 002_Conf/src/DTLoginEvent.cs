@@ -114,6 +114,7 @@ public class DTLoginEvent : NSSnsEvent
         PlayerManager.instance.Player.GUID = (string)RecvData["uid"];
         UnityEngine.Debug.Log(PlayerManager.instance.Player.GUID);
         PlayerManager.instance.Player.InitNickName((string)RecvData["nickname"]);
+        PlayerManager.instance.Player.roleName = (string)RecvData["nickname"];
 
         if (RecvData.ContainsKey("email"))
         {

@@ -13,6 +13,7 @@ namespace Server
         /// tutorial starts from: town center, gold mine, farm, gold storage, barn, barracks and
         /// camp, level 1, and the empire castle in ruins (level 0). The tutorial itself has the
         /// player build the archer tower, shrine and builder's hut.
+        /// Its name is the default one the client asks to change: "g_" and the uid in 8 digits.
         /// </summary>
         public static JsonObject NewPlayer(string uid, string deviceId, int serverId)
         {
@@ -60,7 +61,7 @@ namespace Server
                 ["uid"] = uid,
                 ["device_id"] = deviceId,
                 ["server_id"] = serverId,
-                ["nickname"] = "g_" + uid,
+                ["nickname"] = "g_" + uid.PadLeft(8, '0'),
                 ["token"] = 0,
                 ["role"] = role,
                 ["buildings"] = buildings,
