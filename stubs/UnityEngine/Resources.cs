@@ -1,7 +1,7 @@
 // Stand-in for the Unity engine: Resources, loading the main code's Resources folder (002_Conf/Resources).
 // A file NAME.asset holds a ScriptableObject as JSON of its fields (its class is the one asked for, else the
 // one its "m_Script" key names, else the one named like the file), or a prefab of one component (the class
-// asked for, or the one "m_Script" names under it, with the children "m_Children" lists); a field holding an engine object gives
+// asked for, or the one "m_Script" names under it, with the components "m_Components" and the children "m_Children" list); a field holding an engine object gives
 // that asset's Resources path. Any other file is a TextAsset. Where no file exists, a blank placeholder of
 // the type asked for stands in (missing art).
 using System;
@@ -81,6 +81,7 @@ namespace UnityEngine
                     {
                         var prefab = new GameObject(name, true);
                         var part = (Component)JsonUtility.ReadInto(doc.RootElement, prefab.AddComponent(script));
+                        AddParts(prefab, doc.RootElement);
                         AddChildren(prefab, doc.RootElement);
                         Engine.FillBlankParts(part);
                         return typeof(Component).IsAssignableFrom(type) ? part : prefab;
@@ -105,12 +106,18 @@ namespace UnityEngine
             {
                 var child = new GameObject(c.GetProperty("m_Name").GetString(), true);
                 child.transform.SetParent(owner.transform);
-                if (c.TryGetProperty("m_Components", out JsonElement parts))
-                    foreach (JsonElement p in parts.EnumerateArray())
-                        if (p.ValueKind == JsonValueKind.String) child.AddComponent(ScriptTypeOf(p.GetString(), default, typeof(Component)));
-                        else JsonUtility.ReadInto(p, child.AddComponent(ScriptTypeOf(null, p, typeof(Component))));
+                AddParts(child, c);
                 AddChildren(child, c);
             }
+        }
+
+        /// <summary>Adds the components that "m_Components" lists on an object of a prefab (the prefab's own object beside its "m_Script", or a child).</summary>
+        static void AddParts(GameObject owner, JsonElement json)
+        {
+            if (!json.TryGetProperty("m_Components", out JsonElement parts)) return;
+            foreach (JsonElement p in parts.EnumerateArray())
+                if (p.ValueKind == JsonValueKind.String) owner.AddComponent(ScriptTypeOf(p.GetString(), default, typeof(Component)));
+                else JsonUtility.ReadInto(p, owner.AddComponent(ScriptTypeOf(null, p, typeof(Component))));
         }
 
         static Type ScriptTypeOf(string name, JsonElement json, Type baseType)

@@ -65,7 +65,7 @@ namespace Game.Tests
         // singletons another test class left behind would make this scene's stand down or play on
         static void ForgetSingletons()
         {
-            foreach (Type t in new[] { typeof(DalteRen), typeof(PlayerManager), typeof(CocMusicManager), typeof(SnsGameManager), typeof(ReplayManager) })
+            foreach (Type t in new[] { typeof(DalteRen), typeof(PlayerManager), typeof(CocMusicManager), typeof(SnsGameManager), typeof(ReplayManager), typeof(CocGameManager) })
                 t.GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             foreach (Type t in new[] { typeof(WOECamera), typeof(ObjectUIPoolManager), typeof(MapManager), typeof(AStarPath), typeof(MessageRouter), typeof(RandomManager), typeof(WOEFileLog) })
                 t.GetField("mInstance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
@@ -299,6 +299,62 @@ namespace Game.Tests
             List<Hashtable> table = CSVReader.Instance.ReadCsvDiagram(csv);
             Assert.Equal(3, table.Count);
             Assert.Equal("4", table[1]["count"]);
+        }
+
+        // The tutorial's "No" builds the archer tower, shrine and builder's hut from their prefabs
+        // into a new village and leaves tutorial mode, so the periodic save goes to the server.
+        [Fact]
+        public void TutorialsNoLeavesTutorialModeWithItsThreeBuildings()
+        {
+            BuildSceneManager village = NewVillage(WOEObjectID.BID_TownCenter);
+            var prefabs = (Dictionary<WOEObjectID, WOEObject>)typeof(SceneManager).GetField("mDictPrefabs", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            WOEObjectID[] built = { WOEObjectID.BID_ArcherTower, WOEObjectID.BID_Shrine, WOEObjectID.BID_Hut };
+            foreach (WOEObjectID id in built) prefabs[id] = Resources.Load<WOEObject>("Buildings/" + id);
+            PlayerManager.instance.recAchievements[5] = new WOEAchievementData();
+            Parse(Conf.BaseConf<Conf.TownLimitedConfManager>.Instance, "cnf_client_townlevel");
+            Parse(Conf.BaseConf<Conf.HeroConfManager>.Instance, "cnf_client_heros-cnf_client_hero_restriction");
+            Parse(Conf.BaseConf<Conf.HeroSkillConfManager>.Instance, "cnf_client_hero_skills-cnf_client_hero_skill_vals");
+            Parse(Conf.BaseConf<Conf.AchievementConfManager>.Instance, "cnf_client_achievements-cnf_client_tutorial_templates");
+            Parse(Conf.BaseConf<Conf.LangConfManager>.Instance, "cnf_client_localization");
+            typeof(Conf.LangConfManager).GetMethod("CachedLocalizations", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Conf.BaseConf<Conf.LangConfManager>.Instance, null);
+            ItemDataManager.Instance.OnLoginItemDataReceived(new Hashtable());
+            village.OnCreate(new BuildingData(WOEObjectID.BID_TownCenter, 1, new MapPos(20, 20), WOEStateID.STATE_Idle));
+            PlayerManager.instance.Player.InitGoldMax(village.townCenter.maxStoredGold);
+            PlayerManager.instance.Player.InitGold(750);
+            PlayerManager.instance.Player.InitTownCenterLevel(1);
+            // no socket here to report the gold spent on (HasCheckGoldFood); the settings come back after the test
+            ParseText(Conf.BaseConf<Conf.GameSettingsConfManager>.Instance, "[]");
+            sRecordEventsOn = true;
+            new GameObject("SaveDataManager").AddComponent<SaveDataManager>();
+            GameObject tutorial = new GameObject("Tutorial");
+            tutorial.SetActive(false);
+            Engine.FillBlankParts(tutorial.AddComponent<TutRoot>());
+            tutorial.SetActive(true);
+            // the game's screens, not yet woken: the operate buttons and the worker count
+            GameObject game = new GameObject("CocGameManager");
+            game.SetActive(false);
+            Engine.FillBlankParts(game.AddComponent<CocGameManager>());
+            typeof(CocGameManager).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, game.GetComponent<CocGameManager>());
+            // the marks a building shows over it: its name and level, and the build confirmation
+            ObjectUIPoolManager.instance.prefabs = new[] { ObjectUi(ObjectUIType.BriefInfo, "Name", "Level"), ObjectUi(ObjectUIType.BuildOrNot, "Confirm", "Cancel") };
+            TutRoot.sTutorialMode = true;
+
+            TutRoot.sInstance.LearnTutorialResult(false);
+
+            Assert.False(TutRoot.sTutorialMode);
+            Assert.Equal(-2, PlayerManager.instance.Player.GetTutorial());
+            Assert.All(built, id => Assert.Equal(1, village.GetBuildingCount(id)));
+        }
+
+        static ObjectUIPrefab ObjectUi(ObjectUIType type, params string[] children)
+        {
+            GameObject ui = new GameObject(type.ToString());
+            foreach (string name in children)
+            {
+                GameObject child = new GameObject(name, typeof(UILabelEx), typeof(UIButtonEx), typeof(UIButtonMessage), typeof(UpdateObjectLevelLabel));
+                child.transform.parent = ui.transform;
+            }
+            return new ObjectUIPrefab { type = type, prefab = ui };
         }
 
         // Switching to TR puts TR's texts into L's fields; switching back restores the English ones.
