@@ -1,10 +1,10 @@
 // Stand-in for the Unity engine: Resources, loading the main code's Resources folder (002_Conf/Resources).
 // A file NAME.asset holds a ScriptableObject as JSON of its fields (its class is the one asked for, else the
 // one its "m_Script" key names, else the one named like the file), or a prefab of one component (the class
-// asked for, or the one "m_Script" names under it, with the children "m_Children" lists; or, asked as a
-// GameObject, of its children alone); a field holding an engine object gives that asset's Resources path, or
-// the path of one of the prefab's own children. Any other file is a TextAsset. Where no file exists, a blank
-// placeholder of the type asked for stands in (missing art).
+// asked for, or the one "m_Script" names under it, with the components "m_Components" and the children
+// "m_Children" list; or, asked as a GameObject, of its children alone); a field holding an engine object gives
+// that asset's Resources path, or the path of one of the prefab's own children. Any other file is a TextAsset.
+// Where no file exists, a blank placeholder of the type asked for stands in (missing art).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -84,6 +84,7 @@ namespace UnityEngine
                         AddChildren(prefab, doc.RootElement);
                         if (script == null) return prefab; // a prefab of its children alone
                         var part = (Component)JsonUtility.ReadInto(doc.RootElement, prefab.AddComponent(script), prefab.transform);
+                        AddParts(prefab, doc.RootElement);
                         Engine.FillBlankParts(part);
                         return typeof(Component).IsAssignableFrom(type) ? part : prefab;
                     }
@@ -108,14 +109,20 @@ namespace UnityEngine
                 var child = new GameObject(c.GetProperty("m_Name").GetString(), true);
                 child.transform.SetParent(owner.transform);
                 if (c.TryGetProperty("m_IsActive", out JsonElement active) && !active.GetBoolean()) child.SetActive(false);
-                if (c.TryGetProperty("m_Components", out JsonElement parts))
-                    foreach (JsonElement p in parts.EnumerateArray())
-                    {
-                        Component part = p.ValueKind == JsonValueKind.String ? child.AddComponent(ScriptTypeOf(p.GetString(), default, typeof(Component)))
-                            : (Component)JsonUtility.ReadInto(p, child.AddComponent(ScriptTypeOf(null, p, typeof(Component))));
-                        if (part is MonoBehaviour mb) Engine.FillBlankParts(mb);
-                    }
+                AddParts(child, c);
                 AddChildren(child, c);
+            }
+        }
+
+        /// <summary>Adds the components that "m_Components" lists on an object of a prefab (the prefab's own object beside its "m_Script", or a child).</summary>
+        static void AddParts(GameObject owner, JsonElement json)
+        {
+            if (!json.TryGetProperty("m_Components", out JsonElement parts)) return;
+            foreach (JsonElement p in parts.EnumerateArray())
+            {
+                Component part = p.ValueKind == JsonValueKind.String ? owner.AddComponent(ScriptTypeOf(p.GetString(), default, typeof(Component)))
+                    : (Component)JsonUtility.ReadInto(p, owner.AddComponent(ScriptTypeOf(null, p, typeof(Component))));
+                if (part is MonoBehaviour mb) Engine.FillBlankParts(mb);
             }
         }
 
