@@ -55,8 +55,15 @@ namespace UnityEngine
 
         /// <summary>Gives each public or [SerializeField] field of a GameObject or Component type (or an array of one) that is null a blank object of that type, as Unity hands a scene's or a prefab's objects to its classes (the player calls it for a scene's root classes, Resources for a missing prefab); a blank part of the game's own gets its own parts so, three levels down.
         /// As a scene would have them: a part a scene's class holds that runs a script (a window) is closed until the code opens it; a prefab the class holds (a field named so) is an asset outside the scene, which runs nothing until Instantiate copies it in;
-        /// a field of the class of a part holding it is that part (in a prefab, where that part is outside it, none), and one of its own class none; the serialized classes of a part (one where an array of them is missing) get their parts too.</summary>
+        /// a field of the class of a part holding it is that part (in a prefab, where that part is outside it, none), and one of its own class or family (below MonoBehaviour) none; the serialized classes of a part (one where an array of them is missing) get their parts too.</summary>
         public static void FillBlankParts(Component owner) { FillBlankParts(owner, owner, new List<Component> { owner }, 0); }
+
+        /// <summary>The class's base just below MonoBehaviour (or Component), the family of the game's objects it belongs to.</summary>
+        static Type Family(Type t)
+        {
+            while (t.BaseType != null && t.BaseType != typeof(MonoBehaviour) && t.BaseType != typeof(Behaviour) && t.BaseType != typeof(Component)) t = t.BaseType;
+            return t;
+        }
 
         static void FillBlankParts(object target, Component owner, List<Component> holders, int nesting)
         {
@@ -89,6 +96,7 @@ namespace UnityEngine
                         if (holder != owner && !f.FieldType.IsArray && holder.gameObject.mIsAsset == owner.gameObject.mIsAsset) f.SetValue(target, holder);
                         continue;
                     }
+                    if (Family(owner.GetType()).IsAssignableFrom(element)) continue; // a link to another of the game's objects of its family (a hero's rally point) is the game's to set
                     bool prefab = f.Name.IndexOf("prefab", StringComparison.OrdinalIgnoreCase) >= 0 || f.Name.StartsWith("pfb", StringComparison.OrdinalIgnoreCase);
                     var go = new GameObject(f.Name, prefab || owner.gameObject.mIsAsset);
                     if (!prefab) go.transform.SetParent(owner.transform);
