@@ -161,6 +161,7 @@ namespace Player
             Console.WriteLine("Loading scene " + entry.Key);
             Engine.BeginLoad();
             var parts = new System.Collections.Generic.List<(Scenes.Root root, string name, Type type, Component part)>();
+            var inactive = new System.Collections.Generic.List<GameObject>();
             foreach (var (root, types) in roots)
             {
                 // a name "Parent/Child" puts the object under the root of that name
@@ -170,6 +171,7 @@ namespace Player
                 if (path.Length > 1) go.transform.SetParent((GameObject.Find(path[0]) ?? new GameObject(path[0])).transform);
                 if (root.layer != null) go.layer = LayerMask.NameToLayer(root.layer);
                 foreach (var (name, type) in types) parts.Add((root, name, type, go.AddComponent(type)));
+                if (!root.active) inactive.Add(go);
             }
             // the fields take the scene's objects once all are there
             foreach (var (root, name, type, part) in parts)
@@ -195,6 +197,8 @@ namespace Player
             // each root turned with the parts it holds
             foreach (var (root, name, type, part) in parts)
                 if (root.eulerAngles != Vector3.zero) part.transform.eulerAngles = root.eulerAngles;
+            // the inactive ones, once the fields have them
+            foreach (GameObject go in inactive) go.SetActive(false);
             Engine.EndLoad();
             Engine.LevelWasLoaded(index);
             return null;

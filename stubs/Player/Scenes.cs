@@ -22,6 +22,8 @@ namespace Player
             /// <summary>The object's layer by name (null: the default layer) and its turn in the world (Euler angles).</summary>
             public string layer;
             public Vector3 eulerAngles;
+            /// <summary>False for an object the scene holds inactive (a window the code opens): it wakes when the code shows it.</summary>
+            public bool active = true;
 
             public Root(string name, params string[] classes) { this.name = name; this.classes = classes; }
         }
@@ -41,7 +43,7 @@ namespace Player
                 new Root("Ground") { layer = "Ground" }, new Root("Ground/Collider", "UnityEngine.BoxCollider") { layer = "Ground", values = { ["UnityEngine.BoxCollider.size"] = new Vector3(44f, 0f, 44f) } },
                 new Root("CocGameManager", "CocGameManager")
                 {
-                    objects = { ["CocGameManager.commomUI"] = "UI/CommomUI", ["CocGameManager.buildUI"] = "UI/BuildUI", ["CocGameManager.ShopUI"] = "UI/ShopUI" }
+                    objects = { ["CocGameManager.commomUI"] = "UI/CommomUI", ["CocGameManager.buildUI"] = "UI/BuildUI", ["CocGameManager.ShopUI"] = "UI/ShopUI", ["CocGameManager.realTrainUI"] = "UI/TrainingUI" }
                 },
                 new Root("SnsGameManager", "SnsGameManager"),
                 new Root("SceneManager", "Prefabs", "BuildSceneManager", "BattleSceneManager", "PVPSceneManager", "ReplaySceneManager", "CustomMapSceneManager", "FriendSceneManager", "WonderSceneManager")
@@ -55,7 +57,7 @@ namespace Player
                 new Root("ProcessingMask", "ProcessingMask"), new Root("NaturalManager", "NaturalManager"), new Root("SceneRoot"), new Root("CloudFadeUI", "UIPanel", "UnityEngine.Animation", "CloudFadeUI"),
                 new Root("UI", "UIRoot"), new Root("UI/InGameUI"), new Root("UI/CommomUI") { asset = "2dtest/CommomUI" },
                 new Root("UI/BuildUI", "BuildUI") { objects = { ["BuildUI.shopUI"] = "UI/ShopUI", ["BuildUI.OptionUI"] = "UI/OptionUI" } },
-                new Root("UI/ShopUI", "ShopUI"), new Root("UI/OptionUI", "OptionUI"), new Root("ObjectUIPoolManager") { asset = "2dtest/ObjectUIPoolManager" },
+                new Root("UI/ShopUI", "ShopUI"), new Root("UI/TrainingUI") { asset = "2dtest/TrainingUI", active = false }, new Root("UI/OptionUI", "OptionUI"), new Root("ObjectUIPoolManager") { asset = "2dtest/ObjectUIPoolManager" },
                 new Root("RecAchArrowRoot", "RecAchArrowRoot"), new Root("NewUIManager", "NewUIManager"),
                 new Root("UI/ChatManager", "ChatManager"), new Root("UI/Tutorial", "TutRoot"), new Root("NewChatManagerV2", "NewChatManagerV2")),
             Scene("GfanStart", new Root("GlobalObject", "DalteRen", "GfanProxy", "SocketMessageCenter", "GuildManager", "SaveDataManager"), new Root("Log", "UILabel")),
