@@ -112,6 +112,18 @@ namespace Server
                         StoreBuildings(p, req);
                         ans = Ok();
                         break;
+                    // the army's speed-ups
+                    case "api.accBuilding":
+                        ans = Accelerate(p, req, Int(req["b_uid"]));
+                        break;
+                    case "train.accTrainingQueue":
+                        ans = Accelerate(p, req, 0);
+                        break;
+                    case "build.accConstruction":
+                    case "build.accSupport":
+                    case "build.accTraining":
+                        ans = UseItem(p, req);
+                        break;
                     default:
                         ans = Ok();
                         break;
@@ -136,6 +148,7 @@ namespace Server
             "api.getServerUT", "api.loginCmdCalls", "api.getRoleVar", "api.getAllBuildData", "api.cmdsCall",
             "api.setRoleVar", "api.setBuildDatas", "api.setAndDeleteBuildDatas", "api.deleteBuilds",
             "battle.searchOpponentV2", "api.getBattleRoleVar",
+            "api.accBuilding", "train.accTrainingQueue", "build.accConstruction", "build.accSupport", "build.accTraining",
         };
 
         static JsonObject Ok()
@@ -232,7 +245,7 @@ namespace Server
             ans["getMissions"] = Stored(p, "missions");
             ans["getShops"] = Ok();
             ans["getSinglePlayData"] = Stored(p, "single_play");
-            ans["getAccBuildings"] = new JsonObject { ["code"] = 0, ["items"] = new JsonArray() };
+            ans["getAccBuildings"] = new JsonObject { ["code"] = 0, ["items"] = p["acc_buildings"] is JsonArray acc ? acc.DeepClone() : new JsonArray() };
             ans["trainingQueue"] = Stored(p, "trainingQueue");
             ans["getUserChallenge"] = Ok();
             ans["getEquips"] = Ok();
