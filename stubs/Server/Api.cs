@@ -124,6 +124,11 @@ namespace Server
                     case "build.accTraining":
                         ans = UseItem(p, req);
                         break;
+                    case "vip.getVip":
+                        // the hero window reads the player's VIP privileges
+                        ans = Ok();
+                        ans["vip"] = p["vip"] is JsonObject vip ? vip.DeepClone() : new JsonObject { ["cost"] = 0, ["privileges"] = new JsonArray(), ["extra"] = new JsonObject { ["level"] = 0, ["expire_time"] = 0 }, ["challenge_times"] = 0 };
+                        break;
                     default:
                         ans = Ok();
                         break;
