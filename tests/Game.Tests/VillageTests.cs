@@ -13,7 +13,7 @@ namespace Game.Tests
 {
     public class VillageTests : IDisposable
     {
-        static bool sRecordEventsOn;
+        internal static bool sRecordEventsOn;
 
         public void Dispose()
         {
@@ -40,14 +40,14 @@ namespace Game.Tests
             Parse(Conf.BaseConf<Conf.GameSettingsConfManager>.Instance, "cnf_client_game_settings");
         }
 
-        static void Parse(Conf.AConf conf, string key)
+        internal static void Parse(Conf.AConf conf, string key)
         {
             string dir = AppContext.BaseDirectory;
             while (!Directory.Exists(Path.Combine(dir, "002_Conf", "Config"))) dir = Path.GetDirectoryName(dir);
             ParseText(conf, File.ReadAllText(Path.Combine(dir, "002_Conf", "Config", key + ".json")));
         }
 
-        static void ParseText(Conf.AConf conf, string json)
+        internal static void ParseText(Conf.AConf conf, string json)
         {
             MemoryStream zipped = new MemoryStream();
             using (System.IO.Compression.ZLibStream z = new System.IO.Compression.ZLibStream(zipped, System.IO.Compression.CompressionMode.Compress))
@@ -58,7 +58,7 @@ namespace Game.Tests
 
         // The village scene as 2dtest holds it: the scene managers, the camera that picks the
         // active one, the map, the path finder, the message router and the persistent hub.
-        static BuildSceneManager NewVillage(params WOEObjectID[] prefabIDs)
+        internal static BuildSceneManager NewVillage(params WOEObjectID[] prefabIDs)
         {
             return NewScene(GameMode.MODE_Build, prefabIDs) as BuildSceneManager;
         }
@@ -434,7 +434,7 @@ namespace Game.Tests
             Assert.All(built, id => Assert.Equal(1, village.GetBuildingCount(id)));
         }
 
-        static ObjectUIPrefab ObjectUi(ObjectUIType type, params string[] children)
+        internal static ObjectUIPrefab ObjectUi(ObjectUIType type, params string[] children)
         {
             GameObject ui = new GameObject(type.ToString());
             foreach (string name in children)
