@@ -81,6 +81,25 @@ namespace Game.Tests
             Assert.Equal((int)WOEObjectID.AID_Footman, kept.avatar_id);
         }
 
+        // With its only barracks upgrading, the training button trains nowhere: a tip says the
+        // barracks are busy.
+        [Fact]
+        public void TrainingWithTheBarracksUpgradingTipsThatTheyAreBusy()
+        {
+            BuildSceneManager village = NewArmyVillage();
+            Barracks barracks = Place<Barracks>(village, new BarracksData(), WOEObjectID.BID_Barracks, 10, 10);
+            barracks.BuildingData.buildingState = (int)WOEStateID.STATE_Upgrade;
+            GameObject tips = new GameObject("PopupTips", typeof(UILabel), typeof(TweenColor));
+            DalteRen.instance.popupTips = tips.AddComponent<PopupTips>();
+            DalteRen.instance.popupTips.m_MaxTipCount = 3;
+            typeof(Conf.LangConfManager).GetMethod("LoadBuiltInStringsFromStream", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Conf.BaseConf<Conf.LangConfManager>.Instance, null);
+
+            typeof(BuildUI).GetMethod("OnTrainingClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(new GameObject("BuildUI").AddComponent<BuildUI>(), null);
+
+            Assert.Contains(Conf.LangMappingKeys.WM_WM_BARRACKS_UPDATEING, tips.GetComponent<UILabel>().text);
+            Assert.Equal("All your barrack is in trainning.", Conf.LangMappingKeys.WM_WM_BARRACKS_UPDATEING);
+        }
+
         // Research in the selected laboratory: the footman's level rises once its research time
         // (its level-1 row's, none) is up.
         [Fact]
