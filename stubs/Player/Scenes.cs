@@ -43,13 +43,13 @@ namespace Player
                 new Root("Ground") { layer = "Ground" }, new Root("Ground/Collider", "UnityEngine.BoxCollider") { layer = "Ground", values = { ["UnityEngine.BoxCollider.size"] = new Vector3(44f, 0f, 44f) } },
                 new Root("CocGameManager", "CocGameManager")
                 {
-                    objects = { ["CocGameManager.commomUI"] = "UI/CommomUI", ["CocGameManager.buildUI"] = "UI/BuildUI", ["CocGameManager.ShopUI"] = "UI/ShopUI", ["CocGameManager.realTrainUI"] = "UI/TrainingUI" }
+                    objects = { ["CocGameManager.commomUI"] = "UI/CommomUI", ["CocGameManager.buildUI"] = "UI/BuildUI", ["CocGameManager.ShopUI"] = "UI/ShopUI", ["CocGameManager.realTrainUI"] = "UI/TrainingUI", ["CocGameManager.heroUI"] = "UI/HeroUI" }
                 },
                 new Root("SnsGameManager", "SnsGameManager"),
                 new Root("SceneManager", "Prefabs", "BuildSceneManager", "BattleSceneManager", "PVPSceneManager", "ReplaySceneManager", "CustomMapSceneManager", "FriendSceneManager", "WonderSceneManager")
                 {
                     prefabs = { ["Prefabs.prefabs"] = new[] { "Buildings/BID_TownCenter", "Buildings/BID_Hut", "Buildings/BID_GoldMine", "Buildings/BID_Farm", "Buildings/BID_GoldStorage",
-                        "Buildings/BID_Barn", "Buildings/BID_Barracks", "Buildings/BID_MilitaryCamp", "Buildings/BID_Shrine", "Buildings/BID_ArcherTower", "Buildings/BID_EmpireCastle", "Buildings/NID_AppleTree", "Buildings/BID_RallyPoint", "Buildings/BID_Laboratory" } }
+                        "Buildings/BID_Barn", "Buildings/BID_Barracks", "Buildings/BID_MilitaryCamp", "Buildings/BID_Shrine", "Buildings/BID_ArcherTower", "Buildings/BID_EmpireCastle", "Buildings/NID_AppleTree", "Buildings/BID_RallyPoint", "Buildings/BID_Laboratory", "Avatar/HID_Mercenary" } }
                 },
                 new Root("AStarPath", "AStarPathMacro", "AStarPath"), new Root("MapManager", "MapManager"), new Root("MessageRouter", "MessageRouter"),
                 new Root("ReplayManager", "ReplayManager"), new Root("BuildingAreaManager") { asset = "2dtest/BuildingAreaManager" }, new Root("RandomManager", "RandomManager"),
@@ -57,7 +57,8 @@ namespace Player
                 new Root("ProcessingMask", "ProcessingMask"), new Root("NaturalManager", "NaturalManager"), new Root("SceneRoot"), new Root("CloudFadeUI", "UIPanel", "UnityEngine.Animation", "CloudFadeUI"),
                 new Root("UI", "UIRoot"), new Root("UI/InGameUI"), new Root("UI/CommomUI") { asset = "2dtest/CommomUI" },
                 new Root("UI/BuildUI", "BuildUI") { objects = { ["BuildUI.shopUI"] = "UI/ShopUI", ["BuildUI.OptionUI"] = "UI/OptionUI" } },
-                new Root("UI/ShopUI", "ShopUI"), new Root("UI/TrainingUI") { asset = "2dtest/TrainingUI", active = false }, new Root("UI/OptionUI", "OptionUI"), new Root("ObjectUIPoolManager") { asset = "2dtest/ObjectUIPoolManager" },
+                new Root("UI/ShopUI", "ShopUI"), new Root("UI/TrainingUI") { asset = "2dtest/TrainingUI", active = false },
+                new Root("UI/HeroUI") { asset = "2dtest/HeroUI", active = false }, new Root("UI/OptionUI", "OptionUI"), new Root("ObjectUIPoolManager") { asset = "2dtest/ObjectUIPoolManager" },
                 new Root("RecAchArrowRoot", "RecAchArrowRoot"), new Root("NewUIManager", "NewUIManager"),
                 new Root("UI/ChatManager", "ChatManager"), new Root("UI/Tutorial", "TutRoot"), new Root("NewChatManagerV2", "NewChatManagerV2")),
             Scene("GfanStart", new Root("GlobalObject", "DalteRen", "GfanProxy", "SocketMessageCenter", "GuildManager", "SaveDataManager"), new Root("Log", "UILabel")),
