@@ -19,7 +19,7 @@ namespace Game.Tests
         {
             BuildSceneManager village = VillageTests.NewVillage(WOEObjectID.BID_TownCenter);
             var prefabs = (Dictionary<WOEObjectID, WOEObject>)typeof(SceneManager).GetField("mDictPrefabs", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
-            foreach (WOEObjectID id in new[] { WOEObjectID.BID_Barracks, WOEObjectID.BID_MilitaryCamp, WOEObjectID.BID_Laboratory })
+            foreach (WOEObjectID id in new[] { WOEObjectID.BID_Barracks, WOEObjectID.BID_MilitaryCamp, WOEObjectID.BID_Laboratory, WOEObjectID.BID_Shrine, WOEObjectID.BID_RallyPoint })
                 prefabs[id] = Resources.Load<WOEObject>("Buildings/" + id);
             VillageTests.Parse(Conf.BaseConf<Conf.ShopItemConfManager>.Instance, "cnf_client_shopitems");
             VillageTests.Parse(Conf.BaseConf<Conf.AchievementConfManager>.Instance, "cnf_client_achievements-cnf_client_tutorial_templates");
@@ -116,6 +116,26 @@ namespace Game.Tests
 
             Assert.False(lab.isResearch);
             Assert.Equal(2, PlayerManager.instance.Player.GetSoldierLevel(WOEObjectID.AID_Footman));
+        }
+
+        // The hero window's defence: the shrine's mercenary is sent to defend, and once the rally
+        // point it places is confirmed (BuildOrNot's Confirm), the hero defends there.
+        [Fact]
+        public void HeroDefendsAtTheConfirmedRallyPoint()
+        {
+            BuildSceneManager village = NewArmyVillage();
+            VillageTests.Parse(Conf.BaseConf<Conf.HeroConfManager>.Instance, "cnf_client_heros-cnf_client_hero_restriction");
+            ItemDataManager.Instance.OnLoginItemDataReceived(new System.Collections.Hashtable());
+            // the shrine hires its mercenary
+            Shrine shrine = Place<Shrine>(village, new BuildingData(), WOEObjectID.BID_Shrine, 10, 10);
+            HeroData hero = PlayerManager.instance.Player.heroDict[WOEObjectID.HID_Mercenary];
+
+            shrine.Defence(WOEObjectID.HID_Mercenary);
+            RallyPoint rp = village.Selected.GetComponent<RallyPoint>();
+            village.Build();
+
+            Assert.Equal(rp.BuildingData.leftTopPos, hero.defencePos);
+            Assert.True(hero.IsDirty);
         }
     }
 }
