@@ -56,6 +56,7 @@ namespace Player
                 Engine.Tick((float)Math.Max(now - last, 0.001));
                 last = now;
                 ReportBuildings();
+                ReportTexts();
                 foreach (var action in sActions.ToArray())
                     if (now - loaded >= action.at && Act(action.kind, action.what)) sActions.Remove(action);
                 if (Engine.QuitRequested) { Engine.ApplicationQuit(); Console.WriteLine("Application.Quit"); return 0; }
@@ -141,6 +142,21 @@ namespace Player
                 if (sReported.TryGetValue(o.GetInstanceID(), out Vector3 was) && was == at) continue;
                 sReported[o.GetInstanceID()] = at;
                 Console.WriteLine("Building " + o.name + " at " + at);
+            }
+        }
+
+        static readonly System.Collections.Generic.Dictionary<string, string> sShown = new System.Collections.Generic.Dictionary<string, string>();
+
+        /// <summary>Prints what the person reads on the tips and the open dialog when it changes.</summary>
+        static void ReportTexts()
+        {
+            foreach (string name in new[] { "PopupTips", "dialogUI" })
+            {
+                GameObject shown = GameObject.Find(name);
+                string text = shown == null ? "" : string.Join(" | ", shown.GetComponentsInChildren<UILabel>().Select(l => l.text).Where(t => !string.IsNullOrEmpty(t)));
+                if (sShown.TryGetValue(name, out string was) && was == text) continue;
+                sShown[name] = text;
+                if (text.Length > 0) Console.WriteLine((name == "PopupTips" ? "Tip " : "Dialog ") + text.Replace("\n", " ").Trim());
             }
         }
 

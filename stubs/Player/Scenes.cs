@@ -35,7 +35,12 @@ namespace Player
         {
             Scene("Gateway", new Root("LuaGateway", "LuaFramework.LuaGateway")),
             Scene("VersionCheck", new Root("VersionCheckEx", "VersionCheckEx")),
-            Scene("Start", new Root("GlobalObject", "DalteRen", "SocketMessageCenter", "GuildManager", "SaveDataManager"), new Root("Log", "UILabel")),
+            Scene("Start", new Root("GlobalObject", "DalteRen", "SocketMessageCenter", "GuildManager", "SaveDataManager")
+                {
+                    objects = { ["DalteRen.dialogUI"] = "GlobalObject/dialogUI", ["DalteRen.popupTips"] = "GlobalObject/PopupTips" }
+                },
+                new Root("GlobalObject/dialogUI") { asset = "Start/DialogUI", active = false },
+                new Root("GlobalObject/PopupTips", "PopupTips") { values = { ["PopupTips.m_MaxTipCount"] = 3, ["PopupTips.m_TipShowDuration"] = 3f } }, new Root("Log", "UILabel")),
             Scene("Login", new Root("LoginModeEx", "LoginModeEx")),
             // the camera looks down the map's diagonal, from where WOECamera.Reset puts it, (20, 30, -20), toward the map's centre
             Scene("2dtest", new Root("WOECamera", "WOECamera") { eulerAngles = new Vector3(45f, -45f, 0f) },
