@@ -231,6 +231,23 @@ public class ResourceCollector : WOEBuilding
         }
     }
 
+    // 操作按钮：升级，及生产中的收取
+    public override int OperateCode
+    {
+        get
+        {
+            var ops = base.OperateCode;
+            if (null == BuildMgr) { return ops; }
+
+            ops |= UpgradeCode;
+            if (State != WOEStateID.STATE_Upgrade)
+            {
+                ops |= BuildingOperate.Type.OPERATE_Collect;
+            }
+            return ops;
+        }
+    }
+
     // 建造场景中生产状态每帧刷新
     protected void Update()
     {

@@ -41,7 +41,7 @@ namespace Player
                 new Root("Ground") { layer = "Ground" }, new Root("Ground/Collider", "UnityEngine.BoxCollider") { layer = "Ground", values = { ["UnityEngine.BoxCollider.size"] = new Vector3(44f, 0f, 44f) } },
                 new Root("CocGameManager", "CocGameManager")
                 {
-                    objects = { ["CocGameManager.commomUI"] = "UI/CommomUI", ["CocGameManager.buildUI"] = "UI/BuildUI", ["CocGameManager.ShopUI"] = "UI/ShopUI" }
+                    objects = { ["CocGameManager.commomUI"] = "UI/CommomUI", ["CocGameManager.buildUI"] = "UI/BuildUI", ["CocGameManager.ShopUI"] = "UI/ShopUI", ["CocGameManager.buildingInfoUI"] = "UI/BuildingInfoUI" }
                 },
                 new Root("SnsGameManager", "SnsGameManager"),
                 new Root("SceneManager", "Prefabs", "BuildSceneManager", "BattleSceneManager", "PVPSceneManager", "ReplaySceneManager", "CustomMapSceneManager", "FriendSceneManager", "WonderSceneManager")
@@ -53,7 +53,7 @@ namespace Player
                 new Root("ReplayManager", "ReplayManager"), new Root("BuildingAreaManager") { asset = "2dtest/BuildingAreaManager" }, new Root("RandomManager", "RandomManager"),
                 new Root("EffectManager", "EffectManager"), new Root("WOEFileLog", "WOEFileLog"), new Root("WOEDataManager", "WOEDataManager"), new Root("Terrains", "DynamicTextureHelper"),
                 new Root("ProcessingMask", "ProcessingMask"), new Root("NaturalManager", "NaturalManager"), new Root("SceneRoot"), new Root("CloudFadeUI", "UIPanel", "UnityEngine.Animation", "CloudFadeUI"),
-                new Root("UI", "UIRoot"), new Root("UI/InGameUI"), new Root("UI/CommomUI") { asset = "2dtest/CommomUI" },
+                new Root("UI", "UIRoot"), new Root("UI/InGameUI"), new Root("UI/CommomUI") { asset = "2dtest/CommomUI" }, new Root("UI/BuildingInfoUI") { asset = "2dtest/BuildingInfoUI" },
                 new Root("UI/BuildUI", "BuildUI") { objects = { ["BuildUI.shopUI"] = "UI/ShopUI", ["BuildUI.OptionUI"] = "UI/OptionUI" } },
                 new Root("UI/ShopUI", "ShopUI"), new Root("UI/OptionUI", "OptionUI"), new Root("ObjectUIPoolManager") { asset = "2dtest/ObjectUIPoolManager" },
                 new Root("RecAchArrowRoot", "RecAchArrowRoot"), new Root("NewUIManager", "NewUIManager"),
