@@ -38,9 +38,10 @@ namespace Game.Tests
             Parse(Conf.BaseConf<Conf.AvatarConfManager>.Instance, "cnf_client_avatars-cnf_client_avatar_training_times");
             Parse(Conf.BaseConf<Conf.GameplayConfManager>.Instance, "cnf_gameplay");
             Parse(Conf.BaseConf<Conf.GameSettingsConfManager>.Instance, "cnf_client_game_settings");
+            Parse(Conf.BaseConf<Conf.TownLimitedConfManager>.Instance, "cnf_client_townlevel");
         }
 
-        static void Parse(Conf.AConf conf, string key)
+        internal static void Parse(Conf.AConf conf, string key)
         {
             string dir = AppContext.BaseDirectory;
             while (!Directory.Exists(Path.Combine(dir, "002_Conf", "Config"))) dir = Path.GetDirectoryName(dir);
@@ -144,7 +145,7 @@ namespace Game.Tests
 
         // A village with its town center and a farm (the table's level-1 rows) last cleared the
         // given hours ago; the player holds food up to what the town center stores.
-        static Farm NewFarm(int hoursAgo)
+        internal static Farm NewFarm(int hoursAgo)
         {
             BuildSceneManager village = NewVillage(WOEObjectID.BID_TownCenter, WOEObjectID.BID_Farm);
             PlayerManager.instance.recAchievements[5] = new WOEAchievementData();
@@ -252,7 +253,7 @@ namespace Game.Tests
         }
 
         // A touched farm is selected: 2dtest's CommomUI (its .asset) has given each operate type its
-        // bit from its grid's buttons, and shows the farm's own (Info) over its name; the pool hands
+        // bit from its grid's buttons, and shows the farm's own (Info, Upgrade) over its name; the pool hands
         // the farm its brief info.
         [Fact]
         public void SelectedBuildingShowsItsOperateButtons()
@@ -272,7 +273,7 @@ namespace Game.Tests
             Assert.NotEqual(BuildingOperate.Type.OPERATE_Info, BuildingOperate.Type.OPERATE_Upgrade);
             Transform grid = game.commomUI.m_OperateGrid.transform;
             Assert.True(grid.Find("BOInfo").gameObject.activeSelf);
-            Assert.False(grid.Find("BOUpgrade").gameObject.activeSelf);
+            Assert.True(grid.Find("BOUpgrade").gameObject.activeSelf);
             Assert.True(game.commomUI.m_SelectionName.gameObject.activeSelf);
             Assert.True(farm.GetComponent<BriefInfo>().active);
         }
