@@ -10,7 +10,7 @@ namespace Game.Tests
         public void Dispose() { new VillageTests().Dispose(); }
 
         // A touched farm, selected, with 2dtest's CommomUI and object-UI pool.
-        static Farm SelectedFarm(int hoursAgo)
+        internal static Farm SelectedFarm(int hoursAgo)
         {
             Farm farm = VillageTests.NewFarm(hoursAgo);
             UnityEngine.Object.Instantiate(Resources.Load<GameObject>("2dtest/ObjectUIPoolManager"));

@@ -258,15 +258,8 @@ namespace Game.Tests
         [Fact]
         public void SelectedBuildingShowsItsOperateButtons()
         {
-            Farm farm = NewFarm(1);
-            UnityEngine.Object.Instantiate(Resources.Load<GameObject>("2dtest/ObjectUIPoolManager"));
-            CocGameManager game = new GameObject("CocGameManager").AddComponent<CocGameManager>();
-            game.enabled = false;
-            game.commomUI = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("2dtest/CommomUI")).GetComponent<CommomUI>();
-            Engine.Tick(0.02f);
-
-            WOECamera.instance.buildSceneManager.OnPress(farm.gameObject, Vector3.zero);
-            for (int frame = 0; frame < 10; frame++) Engine.Tick(0.1f);
+            Farm farm = VillageJobsTests.SelectedFarm(1);
+            CocGameManager game = CocGameManager.instance;
 
             Assert.Equal(WOEBuilding.OperateState.Selected, farm.operateState);
             Assert.NotEqual(0, BuildingOperate.Type.OPERATE_Info);
