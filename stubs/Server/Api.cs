@@ -129,6 +129,10 @@ namespace Server
                         ans = Ok();
                         ans["vip"] = p["vip"] is JsonObject vip ? vip.DeepClone() : new JsonObject { ["cost"] = 0, ["privileges"] = new JsonArray(), ["extra"] = new JsonObject { ["level"] = 0, ["expire_time"] = 0 }, ["challenge_times"] = 0 };
                         break;
+                    // the guilds
+                    case string union when union.StartsWith("union."):
+                        ans = Guild(p, req, api) ?? Ok();
+                        break;
                     default:
                         ans = Ok();
                         break;
@@ -238,6 +242,10 @@ namespace Server
             role["nickname"] = (string)p["nickname"];
             role["server_id"] = Int(p["server_id"]).ToString();
             role["server_ts"] = Now;
+            if (p["union"] != null)
+            {
+                role["union"] = UnionOf(p);
+            }
             return role;
         }
 

@@ -40,6 +40,9 @@ namespace Server
 
         public object Lock { get { return mByUid; } }
 
+        /// <summary>The data folder.</summary>
+        public string Dir { get { return mDir; } }
+
         /// <summary>The device's player, made with the starting village when the device is new.</summary>
         public JsonObject ByDevice(string deviceId, int serverId)
         {

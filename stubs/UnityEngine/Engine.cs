@@ -129,10 +129,14 @@ namespace UnityEngine
             return true;
         }
 
-        /// <summary>Calls a message by name with one value (or none, if the method takes none), as SendMessage does; false when the class has no such method.</summary>
+        /// <summary>Calls a message by name with one value (or none, if the method takes none), as SendMessage does (of overloads, the one taking the value's type); false when the class has no such method.</summary>
         internal static bool Send(MonoBehaviour mb, string message, object value)
         {
-            MethodInfo m = FindMethod(mb.GetType(), message);
+            MethodInfo m = null;
+            for (Type t = mb.GetType(); value != null && t != null && t != typeof(MonoBehaviour); t = t.BaseType)
+                foreach (MethodInfo c in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    if (m == null && c.Name == message && c.GetParameters().Length == 1 && c.GetParameters()[0].ParameterType.IsInstanceOfType(value)) m = c;
+            m = m ?? FindMethod(mb.GetType(), message);
             if (m == null) return false;
             int n = m.GetParameters().Length;
             if (n > 1) return false;

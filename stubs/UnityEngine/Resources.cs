@@ -81,9 +81,10 @@ namespace UnityEngine
                     if (script != null || type == typeof(GameObject) && doc.RootElement.TryGetProperty("m_Children", out _))
                     {
                         var prefab = new GameObject(name, true);
+                        Component part = script == null ? null : prefab.AddComponent(script); // there for its children's parts to name
                         AddChildren(prefab, doc.RootElement);
                         if (script == null) return prefab; // a prefab of its children alone
-                        var part = (Component)JsonUtility.ReadInto(doc.RootElement, prefab.AddComponent(script), prefab.transform);
+                        JsonUtility.ReadInto(doc.RootElement, part, prefab.transform);
                         AddParts(prefab, doc.RootElement);
                         Engine.FillBlankParts(part);
                         return typeof(Component).IsAssignableFrom(type) ? part : prefab;
@@ -109,19 +110,19 @@ namespace UnityEngine
                 var child = new GameObject(c.GetProperty("m_Name").GetString(), true);
                 child.transform.SetParent(owner.transform);
                 if (c.TryGetProperty("m_IsActive", out JsonElement active) && !active.GetBoolean()) child.SetActive(false);
-                AddParts(child, c);
                 AddChildren(child, c);
+                AddParts(child, c);
             }
         }
 
-        /// <summary>Adds the components that "m_Components" lists on an object of a prefab (the prefab's own object beside its "m_Script", or a child).</summary>
+        /// <summary>Adds the components that "m_Components" lists on an object of a prefab (the prefab's own object beside its "m_Script", or a child); their fields name the prefab's children by path, "" the prefab itself.</summary>
         static void AddParts(GameObject owner, JsonElement json)
         {
             if (!json.TryGetProperty("m_Components", out JsonElement parts)) return;
             foreach (JsonElement p in parts.EnumerateArray())
             {
                 Component part = p.ValueKind == JsonValueKind.String ? owner.AddComponent(ScriptTypeOf(p.GetString(), default, typeof(Component)))
-                    : (Component)JsonUtility.ReadInto(p, owner.AddComponent(ScriptTypeOf(null, p, typeof(Component))));
+                    : (Component)JsonUtility.ReadInto(p, owner.AddComponent(ScriptTypeOf(null, p, typeof(Component))), owner.transform.root);
                 if (part is MonoBehaviour mb) Engine.FillBlankParts(mb);
             }
         }
