@@ -150,13 +150,13 @@ namespace Player
         /// <summary>Prints what the person reads on the tips and the open dialog when it changes.</summary>
         static void ReportTexts()
         {
-            foreach (string name in new[] { "PopupTips", "dialogUI" })
+            foreach (string name in new[] { "PopupTips", "dialogUI", "NewsUI" })
             {
                 GameObject shown = GameObject.Find(name);
                 string text = shown == null ? "" : string.Join(" | ", shown.GetComponentsInChildren<UILabel>().Select(l => l.text).Where(t => !string.IsNullOrEmpty(t)));
                 if (sShown.TryGetValue(name, out string was) && was == text) continue;
                 sShown[name] = text;
-                if (text.Length > 0) Console.WriteLine((name == "PopupTips" ? "Tip " : "Dialog ") + text.Replace("\n", " ").Trim());
+                if (text.Length > 0) Console.WriteLine((name == "PopupTips" ? "Tip " : name == "dialogUI" ? "Dialog " : name + " ") + text.Replace("\n", " ").Trim());
             }
         }
 

@@ -124,6 +124,16 @@ namespace Server
                     case "build.accTraining":
                         ans = UseItem(p, req);
                         break;
+                    // news, mail and the leaderboards
+                    case "message.getSystemNews":
+                    case "message.getUserMessages":
+                    case "message.readMessages":
+                    case "message.sendUnionMessage":
+                    case "lb.getTop":
+                    case "lb.getTopWorld":
+                    case "lb.getTopCaesar":
+                        ans = Social(p, req, api);
+                        break;
                     case "vip.getVip":
                         // the hero window reads the player's VIP privileges
                         ans = Ok();

@@ -105,7 +105,7 @@ namespace Server
                     case "announce.xml":
                         Reply(resp, "text/xml", Encoding.UTF8.GetBytes(
                             "<announce><notices><site_id_i>0</site_id_i><isnew_i>0</isnew_i><id_i>1</id_i>"
-                            + "<title_s>Local server</title_s><text_s>This game talks to a local stand-in server.</text_s><date_s></date_s></notices></announce>"));
+                            + "<title_s>" + Api.NoticeTitle + "</title_s><text_s>" + Api.NoticeText + "</text_s><date_s></date_s></notices></announce>"));
                         break;
                     case "agreement":
                         Reply(resp, "application/json", Encoding.UTF8.GetBytes("{\"code\":0}"));

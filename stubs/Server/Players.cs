@@ -62,6 +62,9 @@ namespace Server
             return uid != null && mByUid.TryGetValue(uid, out p) ? p : null;
         }
 
+        /// <summary>Every player.</summary>
+        public List<JsonObject> All { get { return new List<JsonObject>(mByUid.Values); } }
+
         /// <summary>The uid of a player not in skip and not under a shield at now, or null.</summary>
         public string AnyOther(ICollection<string> skip, int now)
         {
