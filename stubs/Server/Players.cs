@@ -36,7 +36,19 @@ namespace Server
                 mUidByDevice[(string)p["device_id"]] = uid;
                 mNextUid = Math.Max(mNextUid, int.Parse(uid) + 1);
             }
+            if (!mByUid.ContainsKey(NeighbourUid))
+            {
+                // the other player whose village a search finds: the starting village, its tutorial done
+                JsonObject n = Village.NewPlayer(NeighbourUid, "neighbour", 1);
+                n["role"]["tutorial"] = -2;
+                mByUid[NeighbourUid] = n;
+                mUidByDevice["neighbour"] = NeighbourUid;
+                Save(n);
+            }
         }
+
+        /// <summary>The uid of the other player the server holds from the start (below the first device's).</summary>
+        public const string NeighbourUid = "10000";
 
         public object Lock { get { return mByUid; } }
 
