@@ -2855,6 +2855,7 @@ public class EmpireAndRankUI : CocUIBase
 		this.mLastTimeGetTopEmpires = -this.m_GetDataInterval;
 		this.mLastTimeGetTopPlayers = -this.m_GetDataInterval;
 		this.mLastTimeGetTopWorld = -this.m_GetDataInterval;
+		this.mLastTimeGetTopCaesars = -this.m_GetDataInterval;
 		this.mLastTimeSearch = -this.m_SearchInterval;
 		this.mLastTimeGetEmpireDetail = -this.m_GetDataInterval;
 		GameSettingsConfManager.DataCfg runtimeConfig = Conf.BaseConf<GameSettingsConfManager>.Instance.GetRuntimeConfig("hasEWar");

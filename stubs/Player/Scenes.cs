@@ -48,7 +48,7 @@ namespace Player
                 new Root("Ground") { layer = "Ground" }, new Root("Ground/Collider", "UnityEngine.BoxCollider") { layer = "Ground", values = { ["UnityEngine.BoxCollider.size"] = new Vector3(44f, 0f, 44f) } },
                 new Root("CocGameManager", "CocGameManager")
                 {
-                    objects = { ["CocGameManager.commomUI"] = "UI/CommomUI", ["CocGameManager.buildUI"] = "UI/BuildUI", ["CocGameManager.ShopUI"] = "UI/ShopUI", ["CocGameManager.realTrainUI"] = "UI/TrainingUI", ["CocGameManager.heroUI"] = "UI/HeroUI", ["CocGameManager.buildingInfoUI"] = "UI/BuildingInfoUI", ["CocGameManager.battleChooseUI"] = "UI/BattleChooseUI" }
+                    objects = { ["CocGameManager.commomUI"] = "UI/CommomUI", ["CocGameManager.buildUI"] = "UI/BuildUI", ["CocGameManager.ShopUI"] = "UI/ShopUI", ["CocGameManager.realTrainUI"] = "UI/TrainingUI", ["CocGameManager.heroUI"] = "UI/HeroUI", ["CocGameManager.buildingInfoUI"] = "UI/BuildingInfoUI", ["CocGameManager.battleChooseUI"] = "UI/BattleChooseUI", ["CocGameManager.empireAndRankUI"] = "UI/EmpireAndRankUI" }
                 },
                 new Root("SnsGameManager", "SnsGameManager"),
                 new Root("SceneManager", "Prefabs", "BuildSceneManager", "BattleSceneManager", "PVPSceneManager", "ReplaySceneManager", "CustomMapSceneManager", "FriendSceneManager", "WonderSceneManager")
@@ -62,7 +62,7 @@ namespace Player
                 new Root("ProcessingMask", "ProcessingMask"), new Root("NaturalManager", "NaturalManager"), new Root("SceneRoot"), new Root("CloudFadeUI", "UIPanel", "UnityEngine.Animation", "CloudFadeUI"),
                 new Root("UI", "UIRoot"), new Root("UI/InGameUI"), new Root("UI/CommomUI") { asset = "2dtest/CommomUI" }, new Root("UI/BuildingInfoUI") { asset = "2dtest/BuildingInfoUI" },
                 new Root("UI/BuildUI", "BuildUI") { objects = { ["BuildUI.shopUI"] = "UI/ShopUI", ["BuildUI.OptionUI"] = "UI/OptionUI", ["BuildUI.battleChooseUI"] = "UI/BattleChooseUI", ["BuildUI.NewsUI"] = "UI/NewsUI" } },
-                new Root("UI/NewsUI") { asset = "2dtest/NewsUI", active = false },
+                new Root("UI/NewsUI") { asset = "2dtest/NewsUI", active = false }, new Root("UI/EmpireAndRankUI") { asset = "2dtest/EmpireAndRankUI", active = false }, new Root("DeferredCardsCreator", "DeferredCardsCreator"),
                 new Root("UI/ShopUI", "ShopUI"), new Root("UI/TrainingUI") { asset = "2dtest/TrainingUI", active = false },
                 new Root("UI/HeroUI") { asset = "2dtest/HeroUI", active = false }, new Root("UI/BattleChooseUI") { asset = "2dtest/BattleChooseUI", active = false }, new Root("UI/OptionUI", "OptionUI"), new Root("ObjectUIPoolManager") { asset = "2dtest/ObjectUIPoolManager" },
                 new Root("RecAchArrowRoot", "RecAchArrowRoot"), new Root("NewUIManager", "NewUIManager"),

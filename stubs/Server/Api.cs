@@ -132,6 +132,8 @@ namespace Server
                     case "lb.getTop":
                     case "lb.getTopWorld":
                     case "lb.getTopCaesar":
+                    case "union.getTopUnions":
+                    case "union.getTopUnionsAwardsDetail":
                         ans = Social(p, req, api);
                         break;
                     case "vip.getVip":

@@ -1,5 +1,7 @@
-// Stand-in for the game's servers, part of the HTTP API (Api): news, mail (message.*) and the leaderboards (lb.*),
+// Stand-in for the game's servers, part of the HTTP API (Api): news, mail (message.*) and the leaderboards (lb.*, the guilds'
+// union.getTopUnions),
 // from the players' kept state.
+using System;
 using System.Collections.Generic;
 using System.Text.Json.Nodes;
 
@@ -67,6 +69,14 @@ namespace Server
                 case "lb.getTopWorld":
                     ans["players"] = Ranked(Int(req["number"]), o => true);
                     break;
+                case "union.getTopUnions":
+                    ans["unions"] = TopUnions(Int(req["start"]), Int(req["number"]));
+                    break;
+                case "union.getTopUnionsAwardsDetail":
+                    // no guild rank wins gems here: no awards table
+                    ans["awards"] = new JsonArray();
+                    ans["total"] = 0;
+                    break;
                 case "lb.getTopCaesar":
                     // the guilds' leaders (role grade 1, Caesar)
                     ans["players"] = Ranked(Int(req["number"]), o => o["union"] is JsonObject u && Int(u["role_grade"]) == 1);
@@ -76,6 +86,42 @@ namespace Server
         }
 
         readonly int mStart = Now;
+
+        /// <summary>
+        /// The guilds (a player's guild: its "union", union_id, name, flag, level, max_num, role_grade) by repute, the
+        /// achievement points of their members, highest first; from start, as many as asked (all for 0).
+        /// </summary>
+        JsonArray TopUnions(int start, int number)
+        {
+            Dictionary<string, JsonObject> unions = new Dictionary<string, JsonObject>();
+            foreach (JsonObject o in mPlayers.All)
+            {
+                if (!(o["union"] is JsonObject u) || string.IsNullOrEmpty(Str(u["union_id"])))
+                {
+                    continue;
+                }
+                JsonObject g;
+                if (!unions.TryGetValue(Str(u["union_id"]), out g))
+                {
+                    unions[Str(u["union_id"])] = g = new JsonObject
+                    {
+                        ["union_id"] = Str(u["union_id"]), ["name"] = Str(u["name"]), ["flag"] = Int(u["flag"]), ["level"] = Math.Max(1, Int(u["level"])),
+                        ["max_num"] = Int(u["max_num"]), ["repute"] = 0, ["cur_num"] = 0,
+                    };
+                }
+                g["repute"] = Int(g["repute"]) + Int(o["role"]["achieve_point"]);
+                g["cur_num"] = Int(g["cur_num"]) + 1;
+            }
+            List<JsonObject> all = new List<JsonObject>(unions.Values);
+            all.Sort((a, b) => Int(b["repute"]).CompareTo(Int(a["repute"])));
+            JsonArray ranked = new JsonArray();
+            for (int i = Math.Max(0, start); i < all.Count && (number <= 0 || i < start + number); i++)
+            {
+                all[i]["rank"] = i + 1;
+                ranked.Add(all[i]);
+            }
+            return ranked;
+        }
 
         /// <summary>The players (as many as asked, all for 0) by achievement points, highest first, with their guild.</summary>
         JsonArray Ranked(int number, System.Func<JsonObject, bool> which)

@@ -88,7 +88,7 @@ namespace UnityEngine
 
         [ThreadStatic] static Transform sWithin;
 
-        /// <summary>Sets the serialized fields of an engine object (of one of the engine's own components, its public fields) that the JSON names; where a prefab is read, a path of its own children (a/b) names that child.</summary>
+        /// <summary>Sets the serialized fields of an engine object (of one of the engine's own components, its public fields) that the JSON names; where a prefab is read, a path of its own children (a/b) names that child, an empty one the prefab's own object.</summary>
         internal static object ReadInto(JsonElement json, object target, Transform within = null)
         {
             Transform outer = sWithin;
@@ -119,7 +119,7 @@ namespace UnityEngine
             public override T Read(ref Utf8JsonReader reader, Type typeToConvert, JsonSerializerOptions options)
             {
                 if (reader.TokenType != JsonTokenType.String) { reader.Skip(); return null; }
-                Transform child = sWithin != null ? sWithin.Find(reader.GetString()) : null;
+                Transform child = sWithin == null ? null : reader.GetString().Length == 0 ? sWithin : sWithin.Find(reader.GetString());
                 if (child != null) return (typeToConvert == typeof(GameObject) ? child.gameObject : (Object)child.GetComponent(typeToConvert)) as T;
                 return Resources.Load(reader.GetString(), typeToConvert) as T;
             }
