@@ -40,7 +40,7 @@ namespace Player
                     objects = { ["DalteRen.dialogUI"] = "GlobalObject/dialogUI", ["DalteRen.popupTips"] = "GlobalObject/PopupTips" }
                 },
                 new Root("GlobalObject/dialogUI") { asset = "Start/DialogUI", active = false },
-                new Root("GlobalObject/PopupTips", "UILabel", "PopupTips") { values = { ["PopupTips.m_MaxTipCount"] = 3, ["PopupTips.m_TipShowDuration"] = 3f } }, new Root("Log", "UILabel")),
+                new Root("GlobalObject/PopupTips", "UILabel", "UIFont", "PopupTips") { objects = { ["UILabel.font"] = "GlobalObject/PopupTips" }, values = { ["UIFont.dynamicFont"] = new Font(), ["PopupTips.m_MaxTipCount"] = 3, ["PopupTips.m_TipShowDuration"] = 3f } }, new Root("Log", "UILabel")),
             Scene("Login", new Root("LoginModeEx", "LoginModeEx")),
             // the camera looks down the map's diagonal, from where WOECamera.Reset puts it, (20, 30, -20), toward the map's centre
             Scene("2dtest", new Root("WOECamera", "WOECamera") { eulerAngles = new Vector3(45f, -45f, 0f) },

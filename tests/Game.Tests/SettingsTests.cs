@@ -1,0 +1,53 @@
+using System;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    // Settings, name and start: the village scene as VillageTests sets it up, with the Start scene's dialog and tips.
+    public class SettingsTests : IDisposable
+    {
+        public void Dispose() { new VillageTests().Dispose(); }
+
+        // The name dialog as SnsGameManager opens it for a default name, the person's text typed in its box.
+        static DialogUI NameDialog(string typed)
+        {
+            VillageTests.NewVillage();
+            VillageTests.Parse(Conf.BaseConf<Conf.BanConfManager>.Instance, "cnf_ban_strings");
+            typeof(Conf.LangConfManager).GetMethod("LoadBuiltInStringsFromStream", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Conf.BaseConf<Conf.LangConfManager>.Instance, null);
+            GameObject tips = new GameObject("PopupTips", typeof(UILabel), typeof(TweenColor));
+            tips.GetComponent<UILabel>().font = tips.AddComponent<UIFont>();
+            tips.GetComponent<UIFont>().dynamicFont = new Font();
+            DalteRen.instance.popupTips = tips.AddComponent<PopupTips>();
+            DalteRen.instance.popupTips.m_MaxTipCount = 3;
+            DalteRen.instance.dialogUI = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Start/DialogUI")).GetComponent<DialogUI>();
+            MethodInfo ok = typeof(SnsGameManager).GetMethod("OnClickInputNameOK", BindingFlags.NonPublic | BindingFlags.Instance);
+            DalteRen.instance.dialogUI.InitInput((DialogUI.deSubmit)Delegate.CreateDelegate(typeof(DialogUI.deSubmit), SnsGameManager.instance, ok));
+            DalteRen.instance.dialogUI.m_InputBox.GetComponent<UIInput>().text = typed;
+            PlayerManager.instance.Player.roleName = "g_00010001";
+            return DalteRen.instance.dialogUI;
+        }
+
+        // A name typed in the dialog is the player's name.
+        [Fact]
+        public void NameTypedInTheDialogIsThePlayersName()
+        {
+            NameDialog("Alice").SendMessage("OnOKClick");
+
+            Assert.Equal("Alice", PlayerManager.instance.Player.roleName);
+            Assert.Equal("Alice", PlayerManager.instance.Player.GetNickName());
+        }
+
+        // A banned name is refused with its tip; the dialog stays for another.
+        [Fact]
+        public void BannedNameIsRefusedWithItsTip()
+        {
+            NameDialog("fuckface").SendMessage("OnOKClick");
+
+            Assert.Equal("g_00010001", PlayerManager.instance.Player.roleName);
+            Assert.Contains("This name is not allowed.", DalteRen.instance.popupTips.GetComponent<UILabel>().text);
+            Assert.True(DalteRen.instance.dialogUI.gameObject.activeSelf);
+        }
+    }
+}
