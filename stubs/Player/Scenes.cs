@@ -39,7 +39,7 @@ namespace Player
                 {
                     objects = { ["DalteRen.dialogUI"] = "GlobalObject/dialogUI", ["DalteRen.popupTips"] = "GlobalObject/PopupTips" }
                 },
-                new Root("GlobalObject/dialogUI") { asset = "Start/DialogUI", active = false },
+                new Root("GlobalObject/dialogUI") { asset = "Start/DialogUI", active = false, layer = "Pop" },
                 new Root("GlobalObject/PopupTips", "UILabel", "UIFont", "PopupTips") { objects = { ["UILabel.font"] = "GlobalObject/PopupTips" }, values = { ["UIFont.dynamicFont"] = new Font(), ["PopupTips.m_MaxTipCount"] = 3, ["PopupTips.m_TipShowDuration"] = 3f } }, new Root("Log", "UILabel")),
             Scene("Login", new Root("LoginModeEx", "LoginModeEx")),
             // the camera looks down the map's diagonal, from where WOECamera.Reset puts it, (20, 30, -20), toward the map's centre
@@ -64,7 +64,7 @@ namespace Player
                 new Root("UI/BuildUI", "BuildUI") { objects = { ["BuildUI.shopUI"] = "UI/ShopUI", ["BuildUI.OptionUI"] = "UI/OptionUI", ["BuildUI.battleChooseUI"] = "UI/BattleChooseUI", ["BuildUI.NewsUI"] = "UI/NewsUI" } },
                 new Root("UI/NewsUI") { asset = "2dtest/NewsUI", active = false }, new Root("UI/EmpireAndRankUI") { asset = "2dtest/EmpireAndRankUI", active = false }, new Root("DeferredCardsCreator", "DeferredCardsCreator"),
                 new Root("UI/ShopUI", "ShopUI"), new Root("UI/TrainingUI") { asset = "2dtest/TrainingUI", active = false },
-                new Root("UI/HeroUI") { asset = "2dtest/HeroUI", active = false }, new Root("UI/BattleChooseUI") { asset = "2dtest/BattleChooseUI", active = false }, new Root("UI/OptionUI", "OptionUI"), new Root("ObjectUIPoolManager") { asset = "2dtest/ObjectUIPoolManager" },
+                new Root("UI/HeroUI") { asset = "2dtest/HeroUI", active = false }, new Root("UI/BattleChooseUI") { asset = "2dtest/BattleChooseUI", active = false }, new Root("UI/OptionUI") { asset = "2dtest/OptionUI", active = false }, new Root("ObjectUIPoolManager") { asset = "2dtest/ObjectUIPoolManager" },
                 new Root("RecAchArrowRoot", "RecAchArrowRoot"), new Root("NewUIManager", "NewUIManager"),
                 new Root("UI/ChatManager", "ChatManager"), new Root("UI/Tutorial", "TutRoot"), new Root("NewChatManagerV2", "NewChatManagerV2")),
             Scene("GfanStart", new Root("GlobalObject", "DalteRen", "GfanProxy", "SocketMessageCenter", "GuildManager", "SaveDataManager"), new Root("Log", "UILabel")),

@@ -49,5 +49,45 @@ namespace Game.Tests
             Assert.Contains("This name is not allowed.", DalteRen.instance.popupTips.GetComponent<UILabel>().text);
             Assert.True(DalteRen.instance.dialogUI.gameObject.activeSelf);
         }
+   
+        // 2dtest's option window, opened as BuildUI's option button opens it.
+        static OptionUI Options()
+        {
+            VillageTests.NewVillage();
+            typeof(Conf.LangConfManager).GetMethod("LoadBuiltInStringsFromStream", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Conf.BaseConf<Conf.LangConfManager>.Instance, null);
+            new GameObject("SaveDataManager").AddComponent<SaveDataManager>();
+            DalteRen.instance.dialogUI = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Start/DialogUI")).GetComponent<DialogUI>();
+            BuildUI build = new GameObject("BuildUI").AddComponent<BuildUI>();
+            build.OptionUI = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("2dtest/OptionUI"));
+            build.OptionUI.SetActive(false);
+            Engine.Tick(0.02f);
+            build.SendMessage("OnClickOption");
+            Engine.Tick(0.02f);
+            return build.OptionUI.GetComponent<OptionUI>();
+        }
+
+        // The music switch turned off is kept in the player's prefs.
+        [Fact]
+        public void MusicSwitchedOffIsKept()
+        {
+            OptionUI options = Options();
+            options.chkMusic.SendMessage("OnClick");
+
+            Assert.Equal(0f, PlayerPrefs.GetFloat("musicVolume"));
+            Assert.Equal("Off", options.lblMusicChecked.text);
+        }
+
+        // A language chosen and confirmed re-texts the window's labels.
+        [Fact]
+        public void ChosenLanguageRetextsTheLabels()
+        {
+            OptionUI options = Options();
+            options.SendMessage("OnClickLanguage");
+            options.SendMessage("OnClickChinaTR");
+            DalteRen.instance.dialogUI.SendMessage("OnOKClick");
+
+            Assert.Equal("語言切換", options.languagePanel.GetComponentInChildren<UILabelEx>().text);
+            Assert.Equal((int)ConfigData.Language.LANGUAGE_TR, PlayerPrefs.GetInt("language"));
+        }
     }
 }
