@@ -48,7 +48,7 @@ namespace Player
                 new Root("Ground") { layer = "Ground" }, new Root("Ground/Collider", "UnityEngine.BoxCollider") { layer = "Ground", values = { ["UnityEngine.BoxCollider.size"] = new Vector3(44f, 0f, 44f) } },
                 new Root("CocGameManager", "CocGameManager")
                 {
-                    objects = { ["CocGameManager.commomUI"] = "UI/CommomUI", ["CocGameManager.buildUI"] = "UI/BuildUI", ["CocGameManager.ShopUI"] = "UI/ShopUI", ["CocGameManager.realTrainUI"] = "UI/TrainingUI", ["CocGameManager.heroUI"] = "UI/HeroUI", ["CocGameManager.buildingInfoUI"] = "UI/BuildingInfoUI", ["CocGameManager.battleChooseUI"] = "UI/BattleChooseUI", ["CocGameManager.empireAndRankUI"] = "UI/EmpireAndRankUI" }
+                    objects = { ["CocGameManager.commomUI"] = "UI/CommomUI", ["CocGameManager.buildUI"] = "UI/BuildUI", ["CocGameManager.ShopUI"] = "UI/ShopUI", ["CocGameManager.realTrainUI"] = "UI/TrainingUI", ["CocGameManager.heroUI"] = "UI/HeroUI", ["CocGameManager.buildingInfoUI"] = "UI/BuildingInfoUI", ["CocGameManager.battleChooseUI"] = "UI/BattleChooseUI", ["CocGameManager.empireAndRankUI"] = "UI/EmpireAndRankUI", ["CocGameManager.AnnounceUI"] = "UI/NewsUI" }
                 },
                 new Root("SnsGameManager", "SnsGameManager"),
                 new Root("SceneManager", "Prefabs", "BuildSceneManager", "BattleSceneManager", "PVPSceneManager", "ReplaySceneManager", "CustomMapSceneManager", "FriendSceneManager", "WonderSceneManager")

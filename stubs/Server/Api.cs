@@ -124,11 +124,14 @@ namespace Server
                     case "build.accTraining":
                         ans = UseItem(p, req);
                         break;
-                    // news, mail and the leaderboards
+                    // news, mail, battle logs and the leaderboards
                     case "message.getSystemNews":
                     case "message.getUserMessages":
                     case "message.readMessages":
                     case "message.sendUnionMessage":
+                    case "battle.getFastBattleLog":
+                    case "battle.getBattleIds":
+                    case "battle.getBattleResult":
                     case "lb.getTop":
                     case "lb.getTopWorld":
                     case "lb.getTopCaesar":

@@ -1,6 +1,5 @@
-// Stand-in for the game's servers, part of the HTTP API (Api): news, mail (message.*) and the leaderboards (lb.*, the guilds'
-// union.getTopUnions),
-// from the players' kept state.
+// Stand-in for the game's servers, part of the HTTP API (Api): news, mail (message.*), the battle logs and the leaderboards (lb.*,
+// the guilds' union.getTopUnions), from the players' kept state.
 using System;
 using System.Collections.Generic;
 using System.Text.Json.Nodes;
@@ -23,7 +22,16 @@ namespace Server
                     ans["data"] = new JsonArray(new JsonObject { ["id"] = "1", ["title"] = NoticeTitle, ["content"] = NoticeText, ["msg_type"] = 0, ["sent_ts"] = mStart, ["display_weight"] = 0 });
                     break;
                 case "message.getUserMessages":
-                    ans["data"] = p["messages"] is JsonArray mails ? mails.DeepClone() : new JsonArray();
+                    if (p["messages"] == null)
+                    {
+                        // a new player's first mail: the server's welcome, with 100 gold
+                        p["messages"] = new JsonArray(new JsonObject
+                        {
+                            ["msg_guid"] = (string)p["uid"] + "-welcome", ["msg_type"] = 1, ["sent_ts"] = Now, ["content"] = "Welcome! Here is some gold to start with.",
+                            ["attach"] = new JsonArray(new JsonObject { ["id"] = 401, ["num"] = 100 }),
+                        });
+                    }
+                    ans["data"] = p["messages"].DeepClone();
                     break;
                 case "message.readMessages":
                     // a read mail is taken from the player's messages
@@ -38,6 +46,12 @@ namespace Server
                     {
                         if (ids.Contains(Str(kept[i]["msg_guid"])))
                         {
+                            // its gifts (gems 400, gold 401, food 402, iron 403) go into the player's stores
+                            foreach (JsonNode a in kept[i]["attach"] as JsonArray ?? new JsonArray())
+                            {
+                                string res = Int(a["id"]) == 400 ? "gem" : Int(a["id"]) == 401 ? "gold" : Int(a["id"]) == 402 ? "oil" : "iron";
+                                p["role"][res] = Int(p["role"][res]) + Int(a["num"]);
+                            }
                             kept.RemoveAt(i);
                             ans["return"] = 1;
                         }
@@ -64,6 +78,44 @@ namespace Server
                     });
                     mPlayers.Save(to);
                     ans["return"] = 1;
+                    break;
+                // the battles against the player, kept in its battle_logs (each as battle.getBattleResult gives it) where a
+                // battle's end puts them: the new ones since the last look, their ids, and the logs of the ids asked
+                case "battle.getFastBattleLog":
+                    JsonArray fast = new JsonArray();
+                    foreach (JsonNode n in p["battle_logs"] as JsonArray ?? new JsonArray())
+                    {
+                        if (Int(n["battle_time"]) > Int(p["battle_logs_seen"]))
+                        {
+                            fast.Add(new JsonObject { ["nickname"] = Str(n["nickname"]), ["exp"] = Int(n["exp"]), ["achieve_point"] = Int(n["achieve_point"]), ["timestamp"] = Int(n["battle_time"]), ["is_world_battle"] = Int(n["is_world_battle"]) });
+                        }
+                    }
+                    p["battle_logs_seen"] = Now;
+                    ans["data"] = fast;
+                    break;
+                case "battle.getBattleIds":
+                    JsonArray battles = new JsonArray();
+                    foreach (JsonNode n in p["battle_logs"] as JsonArray ?? new JsonArray())
+                    {
+                        battles.Add(new JsonObject { ["id"] = Str(n["battle_id"]) });
+                    }
+                    ans["ids"] = battles;
+                    break;
+                case "battle.getBattleResult":
+                    HashSet<string> asked = new HashSet<string>();
+                    foreach (JsonNode n in req["battle_ids"] as JsonArray ?? new JsonArray())
+                    {
+                        asked.Add(Str(n));
+                    }
+                    JsonObject logs = new JsonObject();
+                    foreach (JsonNode n in p["battle_logs"] as JsonArray ?? new JsonArray())
+                    {
+                        if (asked.Contains(Str(n["battle_id"])))
+                        {
+                            logs[Str(n["battle_id"])] = n.DeepClone();
+                        }
+                    }
+                    ans["data"] = logs;
                     break;
                 case "lb.getTop":
                 case "lb.getTopWorld":

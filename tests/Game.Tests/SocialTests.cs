@@ -85,5 +85,25 @@ namespace Game.Tests
             Assert.Equal("Bob", card.m_MainName.text);
             Assert.Equal("Legion", card.m_EmpireName.text);
         }
+    
+        // The mail button opens the battle log; its inbox tab shows the mails the login fetched, a gift with its message.
+        [Fact]
+        public void MailButtonsInboxShowsTheMails()
+        {
+            EmpireAndRankUI mail = RankWindow();
+            new GameObject("SaveDataManager").AddComponent<SaveDataManager>();
+            ArrayList gifts = new ArrayList { new Hashtable { { "id", 401 }, { "num", 100 } } };
+            ArrayList data = new ArrayList { new Hashtable { { "msg_guid", "m-1" }, { "msg_type", 1 }, { "sent_ts", 100 }, { "content", "Welcome!" }, { "attach", gifts } } };
+            Answered(new GetAllMailEvent(), new Hashtable { { "code", 0 }, { "ret", true }, { "data", data } }).getData();
+
+            Click("OnClickGuildOpen");
+            Assert.Equal(EmpireAndRankUI.Page.BattleLog, mail.CurrentPage);
+            Assert.Equal("No battles yet.", mail.m_BattleLogTip.text);
+            mail.transform.Find("Mail/Tabs/Inbox2").gameObject.SendMessage("OnClick");
+
+            InboxSysGiftCardUI card = mail.m_BattleLogGrid.GetComponentInChildren<InboxSysGiftCardUI>();
+            Assert.Equal("m-1", card.mMailData.MailId);
+            Assert.Equal("Welcome!", card.m_Message.text);
+        }
     }
 }
