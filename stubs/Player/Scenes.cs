@@ -66,7 +66,7 @@ namespace Player
                 new Root("UI/ShopUI", "ShopUI"), new Root("UI/TrainingUI") { asset = "2dtest/TrainingUI", active = false },
                 new Root("UI/HeroUI") { asset = "2dtest/HeroUI", active = false }, new Root("UI/BattleChooseUI") { asset = "2dtest/BattleChooseUI", active = false }, new Root("UI/OptionUI", "OptionUI"), new Root("ObjectUIPoolManager") { asset = "2dtest/ObjectUIPoolManager" },
                 new Root("RecAchArrowRoot", "RecAchArrowRoot"), new Root("NewUIManager", "NewUIManager"),
-                new Root("UI/ChatManager", "ChatManager"), new Root("UI/Tutorial", "TutRoot"), new Root("NewChatManagerV2", "NewChatManagerV2")),
+                new Root("UI/ChatManager") { asset = "2dtest/ChatManager" }, new Root("UI/Tutorial", "TutRoot"), new Root("NewChatManagerV2", "NewChatManagerV2")),
             Scene("GfanStart", new Root("GlobalObject", "DalteRen", "GfanProxy", "SocketMessageCenter", "GuildManager", "SaveDataManager"), new Root("Log", "UILabel")),
             Scene("AnimTest", new Root("AnimationTest", "AnimationTest")),
             Scene("ItemFactory", new Root("UIItemFactoryTest", "UIItemFactoryTest")),

@@ -105,5 +105,35 @@ namespace Game.Tests
             Assert.Equal("m-1", card.mMailData.MailId);
             Assert.Equal("Welcome!", card.m_Message.text);
         }
+    
+        // The chat the settings choose (NewChat 0: ChatManager): with a guild, a guild message from the socket shows in its list.
+        [Fact]
+        public void GuildMessageFromTheSocketShowsInTheOldChat()
+        {
+            new GameObject("DalteRen").AddComponent<DalteRen>();
+            EventsTests.LoadTable(Conf.BaseConf<Conf.GameSettingsConfManager>.Instance, "cnf_client_game_settings");
+            new GameObject("SaveDataManager").AddComponent<SaveDataManager>();
+            GameObject ui = new GameObject("UI");
+            ui.AddComponent<UIRoot>();
+            ChatManager chat = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("2dtest/ChatManager")).GetComponent<ChatManager>();
+            chat.transform.parent = ui.transform;
+            Engine.Tick(0.02f);
+            PlayerManager.instance.Player.GuildInfo.HasGuild = true;
+            chat.SetGuildStatus(true);
+
+            protocol.s2c.Scmd11150 msg = new protocol.s2c.Scmd11150();
+            msg.c0_player_id = "p-2";
+            msg.c1_player_name = "Bob";
+            msg.d_message_id = "m-1";
+            msg.e_message = "attack at dawn";
+            GameObject socket = new GameObject("SocketMessageCenter");
+            socket.SetActive(false);
+            socket.AddComponent<SocketMessageCenter>().Scmd11150Handler(msg);
+
+            MsgChat shown = Assert.IsType<MsgChat>(Assert.Single(chat.messageList));
+            Assert.Same(chat.msgGrid.transform, shown.transform.parent);
+            Assert.Equal("Bob", shown.lblPlayerName.text);
+            Assert.Equal("attack at dawn", shown.lblMessage.text);
+        }
     }
 }
