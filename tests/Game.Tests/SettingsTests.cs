@@ -8,7 +8,15 @@ namespace Game.Tests
     // Settings, name and start: the village scene as VillageTests sets it up, with the Start scene's dialog and tips.
     public class SettingsTests : IDisposable
     {
-        public void Dispose() { new VillageTests().Dispose(); }
+        public void Dispose()
+        {
+            new VillageTests().Dispose();
+            // the settings a test saved go, with the language they chose
+            PlayerPrefs.SetInt("language", (int)ConfigData.Language.LANGUAGE_CHINA);
+            PlayerPrefs.SetFloat("musicVolume", SaveDataManager.SOUND_VALUME_MAX);
+            COCLocalization.L.SetLanguage("EN");
+            Conf.LangConfManager.SetLanguage(ConfigData.Language.LANGUAGE_CHINA);
+        }
 
         // The name dialog as SnsGameManager opens it for a default name, the person's text typed in its box.
         static DialogUI NameDialog(string typed)
