@@ -83,7 +83,8 @@ namespace Server
                         ans = LoginCmdCalls(p, req);
                         break;
                     case "api.getRoleVar":
-                        ans = RoleVar(p);
+                        // the role of the uid asked for (a visited friend), else the caller's
+                        ans = RoleVar(mPlayers.ByUid(Str(req["uid"])) ?? p);
                         break;
                     case "api.getAllBuildData":
                         ans = AllBuildData(req["uid"] != null ? mPlayers.ByUid(Str(req["uid"])) ?? p : p);
