@@ -38,9 +38,10 @@ namespace Server
             }
             if (!mByUid.ContainsKey(NeighbourUid))
             {
-                // the other player whose village a search finds: the starting village, its tutorial done
+                // the other player whose village a search finds: the starting village, its tutorial done, trophies won (the top of the ranking)
                 JsonObject n = Village.NewPlayer(NeighbourUid, "neighbour", 1);
                 n["role"]["tutorial"] = -2;
+                n["role"]["achieve_point"] = 120;
                 mByUid[NeighbourUid] = n;
                 mUidByDevice["neighbour"] = NeighbourUid;
                 Save(n);

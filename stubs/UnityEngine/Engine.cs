@@ -134,6 +134,9 @@ namespace UnityEngine
         {
             MethodInfo m = FindMethod(mb.GetType(), message);
             if (m == null) return false;
+            // of a message's overloads, as Unity, the one whose parameter takes the value
+            for (Type t = mb.GetType(); value != null && m.GetParameters().Length == 1 && !m.GetParameters()[0].ParameterType.IsInstanceOfType(value) && t != typeof(MonoBehaviour); t = t.BaseType)
+                m = t.GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, new[] { value.GetType() }, null) ?? m;
             int n = m.GetParameters().Length;
             if (n > 1) return false;
             try

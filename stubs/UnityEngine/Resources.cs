@@ -100,7 +100,7 @@ namespace UnityEngine
             return asset;
         }
 
-        /// <summary>Adds the children that "m_Children" lists under a prefab's object: each its "m_Name", "m_IsActive" (false: inactive), its "m_Components" (classes by full name, or objects of a class's fields with its "m_Script"; their missing parts blank) and its own children.</summary>
+        /// <summary>Adds the children that "m_Children" lists under a prefab's object: each its "m_Name", "m_IsActive" (false: inactive), its own children, and its "m_Components" (classes by full name, or objects of a class's fields with its "m_Script", which may name those children; their missing parts blank).</summary>
         static void AddChildren(GameObject owner, JsonElement json, GameObject prefab)
         {
             if (!json.TryGetProperty("m_Children", out JsonElement children)) return;
@@ -109,8 +109,8 @@ namespace UnityEngine
                 var child = new GameObject(c.GetProperty("m_Name").GetString(), true);
                 child.transform.SetParent(owner.transform);
                 if (c.TryGetProperty("m_IsActive", out JsonElement active) && !active.GetBoolean()) child.SetActive(false);
-                AddParts(child, c, prefab);
                 AddChildren(child, c, prefab);
+                AddParts(child, c, prefab);
             }
         }
 
