@@ -124,7 +124,7 @@ namespace Server
                     case "build.accTraining":
                         ans = UseItem(p, req);
                         break;
-                    // news, mail, battle logs and the leaderboards
+                    // news, mail, battle logs, horns and the leaderboards
                     case "message.getSystemNews":
                     case "message.getUserMessages":
                     case "message.readMessages":
@@ -137,6 +137,8 @@ namespace Server
                     case "lb.getTopCaesar":
                     case "union.getTopUnions":
                     case "union.getTopUnionsAwardsDetail":
+                    case "chat.sendHorn":
+                    case "chat.getFreeBugle":
                         ans = Social(p, req, api);
                         break;
                     case "vip.getVip":

@@ -1,5 +1,5 @@
-// Stand-in for the game's servers, part of the HTTP API (Api): news, mail (message.*), the battle logs and the leaderboards (lb.*,
-// the guilds' union.getTopUnions), from the players' kept state.
+// Stand-in for the game's servers, part of the HTTP API (Api): news, mail (message.*), the battle logs, horns (chat.*) and the
+// leaderboards (lb.*, the guilds' union.getTopUnions), from the players' kept state.
 using System;
 using System.Collections.Generic;
 using System.Text.Json.Nodes;
@@ -42,6 +42,7 @@ namespace Server
                         ids.Add(Str(n));
                     }
                     ans["return"] = 0;
+                    ans["items"] = new JsonArray();
                     for (int i = kept.Count - 1; i >= 0; i--)
                     {
                         if (ids.Contains(Str(kept[i]["msg_guid"])))
@@ -52,12 +53,18 @@ namespace Server
                                 string res = Int(a["id"]) == 400 ? "gem" : Int(a["id"]) == 401 ? "gold" : Int(a["id"]) == 402 ? "oil" : "iron";
                                 p["role"][res] = Int(p["role"][res]) + Int(a["num"]);
                             }
+                            JsonArray bag = p["items"] as JsonArray ?? new JsonArray();
+                            p["items"] = bag;
+                            foreach (JsonNode item in kept[i]["items"] as JsonArray ?? new JsonArray())
+                            {
+                                bag.Add(item.DeepClone());
+                                ((JsonArray)ans["items"]).Add(item.DeepClone());
+                            }
                             kept.RemoveAt(i);
                             ans["return"] = 1;
                         }
                     }
                     ans["gem"] = Int(p["role"]["gem"]);
-                    ans["items"] = new JsonArray();
                     break;
                 case "message.sendUnionMessage":
                     // a guild's invitation, into the mail of the player asked
@@ -121,6 +128,13 @@ namespace Server
                 case "lb.getTopWorld":
                     ans["players"] = Ranked(Int(req["number"]), o => true);
                     break;
+                case "chat.sendHorn":
+                    return Horn(p, req);
+                case "chat.getFreeBugle":
+                    ans["free_bugle"] = FreeHorns(p);
+                    ans["free_recruit"] = 0;
+                    ans["free_ask"] = 0;
+                    break;
                 case "union.getTopUnions":
                     ans["unions"] = TopUnions(Int(req["start"]), Int(req["number"]));
                     break;
@@ -138,6 +152,41 @@ namespace Server
         }
 
         readonly int mStart = Now;
+
+        /// <summary>Passes a message of the world's (uid, name, guild, type, colour, text) to every player on the socket.</summary>
+        public Action<string, string, string, short, short, string> Global;
+
+        /// <summary>
+        /// A horn (chat.sendHorn of a type: a horn item of the player's, item_guid, or else the day's free horn) goes to every
+        /// player; answers the item as it is now or the free horns left. Code 1 without such an item or free horn.
+        /// </summary>
+        JsonObject Horn(JsonObject p, JsonObject req)
+        {
+            JsonObject ans = req["item_guid"] != null ? UseItem(p, req) : Ok();
+            if (req["item_guid"] == null)
+            {
+                int left = FreeHorns(p);
+                ans["code"] = left > 0 ? 0 : 1;
+                p["free_bugle"] = ans["free_bugle"] = Math.Max(0, left - 1);
+            }
+            if (Int(ans["code"]) == 0 && Global != null)
+            {
+                Global((string)p["uid"], (string)p["nickname"], p["union"] is JsonObject u ? Str(u["union_id"]) : string.Empty, (short)Int(req["type"]), 0, Str(req["message"]));
+            }
+            return ans;
+        }
+
+        /// <summary>The player's free horns today: one a day.</summary>
+        static int FreeHorns(JsonObject p)
+        {
+            int today = Now / 86400;
+            if (Int(p["free_bugle_day"]) != today)
+            {
+                p["free_bugle_day"] = today;
+                p["free_bugle"] = 1;
+            }
+            return Int(p["free_bugle"]);
+        }
 
         /// <summary>
         /// The guilds (a player's guild: its "union", union_id, name, flag, level, max_num, role_grade) by repute, the

@@ -177,10 +177,17 @@ namespace Server
 
         void WorldChat(Client c, short type, short color, string text)
         {
+            Global(c.uid, c.name, c.guild, type, color, text);
+            Answer(c, 30001, 30001, new Writer().Short(type).Short(0).Short(0));
+        }
+
+        /// <summary>A message of the world's (a world chat's or a horn's, of that type) to every player as Scmd31001, kept among the recent ones.</summary>
+        public void Global(string uid, string name, string guild, short type, short color, string text)
+        {
             int now = (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
             Writer m = new Writer()
-                .Short(type).Int(0).Short(0).Str(c.uid).Str(c.name).Short(color)
-                .Str(c.guild).Str(string.Empty).Short(0).Short(0).Int(now)
+                .Short(type).Int(0).Short(0).Str(uid).Str(name).Short(color)
+                .Str(guild).Str(string.Empty).Short(0).Short(0).Int(now)
                 .Str(text).Str(Interlocked.Increment(ref mMessageId).ToString());
             lock (mWorldChat)
             {
@@ -194,7 +201,6 @@ namespace Server
             {
                 Send(o, 31001, m);
             }
-            Answer(c, 30001, 30001, new Writer().Short(type).Short(0).Short(0));
         }
 
         void GuildChat(Client c, string text)

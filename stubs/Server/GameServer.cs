@@ -49,6 +49,7 @@ namespace Server
             mPlayers = new Players(dataDir);
             mApi = new Api(mPlayers, version);
             mChat = new ChatServer(socketPort, mPlayers);
+            mApi.Global = mChat.Global;
             mHttp.Prefixes.Add(BaseUrl);
         }
 

@@ -134,6 +134,10 @@ namespace UnityEngine
         {
             MethodInfo m = FindMethod(mb.GetType(), message);
             if (m == null) return false;
+            // of overloads of the name, the one taking the value's type
+            for (Type t = mb.GetType(); value != null && m.GetParameters().Length == 1 && !m.GetParameters()[0].ParameterType.IsInstanceOfType(value) && t != typeof(MonoBehaviour); t = t.BaseType)
+                m = Array.Find(t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly),
+                    c => c.Name == message && c.GetParameters().Length == 1 && c.GetParameters()[0].ParameterType.IsInstanceOfType(value)) ?? m;
             int n = m.GetParameters().Length;
             if (n > 1) return false;
             try

@@ -81,10 +81,18 @@ namespace UnityEngine
                     if (script != null || type == typeof(GameObject) && doc.RootElement.TryGetProperty("m_Children", out _))
                     {
                         var prefab = new GameObject(name, true);
-                        AddChildren(prefab, doc.RootElement, prefab);
+                        // the objects and their parts first, then the parts' fields, which may name any of them
+                        var parts = new List<(Component part, JsonElement json)>();
+                        AddChildren(prefab, doc.RootElement, parts);
+                        var part = script == null ? null : prefab.AddComponent(script);
+                        if (script != null) AddParts(prefab, doc.RootElement, parts);
+                        foreach (var (p, json) in parts)
+                        {
+                            if (json.ValueKind == JsonValueKind.Object) JsonUtility.ReadInto(json, p, prefab.transform);
+                            if (p is MonoBehaviour mb) Engine.FillBlankParts(mb);
+                        }
                         if (script == null) return prefab; // a prefab of its children alone
-                        var part = (Component)JsonUtility.ReadInto(doc.RootElement, prefab.AddComponent(script), prefab.transform);
-                        AddParts(prefab, doc.RootElement, prefab);
+                        JsonUtility.ReadInto(doc.RootElement, part, prefab.transform);
                         Engine.FillBlankParts(part);
                         return typeof(Component).IsAssignableFrom(type) ? part : prefab;
                     }
@@ -101,7 +109,7 @@ namespace UnityEngine
         }
 
         /// <summary>Adds the children that "m_Children" lists under a prefab's object: each its "m_Name", "m_IsActive" (false: inactive), its "m_Components" (classes by full name, or objects of a class's fields with its "m_Script"; their missing parts blank) and its own children.</summary>
-        static void AddChildren(GameObject owner, JsonElement json, GameObject prefab)
+        static void AddChildren(GameObject owner, JsonElement json, List<(Component, JsonElement)> parts)
         {
             if (!json.TryGetProperty("m_Children", out JsonElement children)) return;
             foreach (JsonElement c in children.EnumerateArray())
@@ -109,21 +117,17 @@ namespace UnityEngine
                 var child = new GameObject(c.GetProperty("m_Name").GetString(), true);
                 child.transform.SetParent(owner.transform);
                 if (c.TryGetProperty("m_IsActive", out JsonElement active) && !active.GetBoolean()) child.SetActive(false);
-                AddParts(child, c, prefab);
-                AddChildren(child, c, prefab);
+                AddParts(child, c, parts);
+                AddChildren(child, c, parts);
             }
         }
 
-        /// <summary>Adds the components that "m_Components" lists on an object of a prefab (the prefab's own object beside its "m_Script", or a child); their fields may name the prefab's own objects.</summary>
-        static void AddParts(GameObject owner, JsonElement json, GameObject prefab)
+        /// <summary>Adds the components that "m_Components" lists on an object of a prefab (the prefab's own object beside its "m_Script", or a child), each with its JSON, whose fields may name the prefab's own objects.</summary>
+        static void AddParts(GameObject owner, JsonElement json, List<(Component, JsonElement)> parts)
         {
-            if (!json.TryGetProperty("m_Components", out JsonElement parts)) return;
-            foreach (JsonElement p in parts.EnumerateArray())
-            {
-                Component part = p.ValueKind == JsonValueKind.String ? owner.AddComponent(ScriptTypeOf(p.GetString(), default, typeof(Component)))
-                    : (Component)JsonUtility.ReadInto(p, owner.AddComponent(ScriptTypeOf(null, p, typeof(Component))), prefab.transform);
-                if (part is MonoBehaviour mb) Engine.FillBlankParts(mb);
-            }
+            if (!json.TryGetProperty("m_Components", out JsonElement list)) return;
+            foreach (JsonElement p in list.EnumerateArray())
+                parts.Add((owner.AddComponent(ScriptTypeOf(p.ValueKind == JsonValueKind.String ? p.GetString() : null, p, typeof(Component))), p));
         }
 
         static Type ScriptTypeOf(string name, JsonElement json, Type baseType)
