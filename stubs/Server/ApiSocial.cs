@@ -84,6 +84,10 @@ namespace Server
                         ["union_id"] = Str(union["union_id"]), ["name"] = Str(union["name"]), ["flag"] = Int(union["flag"]),
                     });
                     mPlayers.Save(to);
+                    if (Invite != null)
+                    {
+                        Invite((string)to["uid"], Str(union["union_id"]), Str(union["name"]), (string)p["uid"], (string)p["nickname"]);
+                    }
                     ans["return"] = 1;
                     break;
                 // the battles against the player, kept in its battle_logs (each as battle.getBattleResult gives it) where a
@@ -144,8 +148,8 @@ namespace Server
                     ans["total"] = 0;
                     break;
                 case "lb.getTopCaesar":
-                    // the guilds' leaders (role grade 1, Caesar)
-                    ans["players"] = Ranked(Int(req["number"]), o => o["union"] is JsonObject u && Int(u["role_grade"]) == 1);
+                    // the guilds' leaders (role grade 4, Caesar)
+                    ans["players"] = Ranked(Int(req["number"]), o => o["union"] is JsonObject u && Int(u["role_grade"]) == 4);
                     break;
             }
             return ans;
@@ -155,6 +159,9 @@ namespace Server
 
         /// <summary>Passes a message of the world's (uid, name, guild, type, colour, text) to every player on the socket.</summary>
         public Action<string, string, string, short, short, string> Global;
+
+        /// <summary>Tells the player invited (uid) of a guild's invitation (guild id and name, inviter's uid and name) on the socket.</summary>
+        public Action<string, string, string, string, string> Invite;
 
         /// <summary>
         /// A horn (chat.sendHorn of a type: a horn item of the player's, item_guid, or else the day's free horn) goes to every

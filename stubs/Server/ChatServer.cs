@@ -16,7 +16,8 @@ namespace Server
     /// Answers Ccmd10000/10011 (login, relogin) with Scmd10004/10011 code 0, Ccmd10006 with
     /// Scmd10006, Ccmd20000 with Scmd20000 holding the player's gold and food; passes world chat
     /// (Ccmd30001) to every player as Scmd31001 and guild chat (Ccmd11100) to the guild's players
-    /// as Scmd11150; Ccmd30020 gets the recent world chat; Ccmd10010 closes the connection.
+    /// as Scmd11150; Ccmd30020 gets the recent world chat; Ccmd10010 closes the connection. The HTTP API's horns go to every
+    /// player (Global), a guild's invitation to the player invited (Invite).
     /// </summary>
     public sealed class ChatServer : IDisposable
     {
@@ -217,6 +218,15 @@ namespace Server
             foreach (Client o in Others(c.guild))
             {
                 Send(o, 11150, m);
+            }
+        }
+
+        /// <summary>A guild's invitation to the player uid, wherever it is connected, as Scmd11200 (the client then fetches its mail).</summary>
+        public void Invite(string uid, string guildId, string guildName, string inviterId, string inviterName)
+        {
+            foreach (Client o in Others(null).FindAll(o => o.uid == uid))
+            {
+                Send(o, 11200, new Writer().Str(guildId).Str(guildName).Str(inviterId).Str(inviterName));
             }
         }
 

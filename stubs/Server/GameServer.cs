@@ -50,6 +50,7 @@ namespace Server
             mApi = new Api(mPlayers, version);
             mChat = new ChatServer(socketPort, mPlayers);
             mApi.Global = mChat.Global;
+            mApi.Invite = mChat.Invite;
             mHttp.Prefixes.Add(BaseUrl);
         }
 

@@ -135,5 +135,32 @@ namespace Game.Tests
             Assert.Equal("Bob", shown.lblPlayerName.text);
             Assert.Equal("attack at dawn", shown.lblMessage.text);
         }
+    
+        // A guild's officer invites a ranked player without a guild from the player's popup: the invitation goes by mail.
+        [Fact]
+        public void GuildOfficerInvitesARankedPlayerFromItsPopup()
+        {
+            EmpireAndRankUI ranks = RankWindow();
+            GuildInfoData guild = PlayerManager.instance.Player.GuildInfo;
+            guild.HasGuild = true;
+            guild.GuildID = "u-1";
+            guild.Job = 4;
+            guild.RequirementId = -1;
+            GameObject tips = new GameObject("PopupTips", typeof(UILabel), typeof(TweenColor));
+            DalteRen.instance.popupTips = tips.AddComponent<PopupTips>();
+            DalteRen.instance.popupTips.m_MaxTipCount = 3;
+            Click("OnClickRank");
+            ranks.transform.Find("Rank/Tabs/TopPlayer2").gameObject.SendMessage("OnClick");
+            ArrayList players = new ArrayList { new Hashtable { { "uid", "p-2" }, { "nickname", "Bob" }, { "union_id", "" }, { "flag", 0 }, { "achieve_point", 50 }, { "exp", 0 }, { "rank", 1 }, { "server_id", 0 } } };
+            GuildManager.instance.snsReceived(Answered(new LBGetTopEvent(), new Hashtable { { "code", 0 }, { "ret", true }, { "players", players } }));
+
+            ranks.m_TopListGrid.GetComponentInChildren<PlayerTopCardUI>().SendMessage("OnClick");
+            Assert.True(ranks.m_PopupUI.m_BtnInvite.activeSelf);
+            ranks.m_PopupUI.m_BtnInvite.SendMessage("OnClick");
+            GuildManager.instance.snsReceived(Answered(new SendUnionMailEvent(), new Hashtable { { "code", 0 }, { "return", 1 } }));
+
+            Assert.False(ranks.m_PopupUI.gameObject.activeSelf);
+            Assert.Contains("The invitation is sent.", tips.GetComponent<UILabel>().text);
+        }
     }
 }
