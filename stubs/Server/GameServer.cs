@@ -49,6 +49,8 @@ namespace Server
             mPlayers = new Players(dataDir);
             mApi = new Api(mPlayers, version);
             mChat = new ChatServer(socketPort, mPlayers);
+            mApi.Global = mChat.Global;
+            mApi.Invite = mChat.Invite;
             mHttp.Prefixes.Add(BaseUrl);
         }
 
