@@ -142,6 +142,11 @@ namespace Server
                     case "chat.getFreeBugle":
                         ans = Social(p, req, api);
                         break;
+                    // the feedback window's reports
+                    case "report.getReports":
+                    case "report.send":
+                        ans = Reports(p, req, api);
+                        break;
                     case "vip.getVip":
                         // the hero window reads the player's VIP privileges
                         ans = Ok();

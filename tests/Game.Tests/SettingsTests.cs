@@ -97,5 +97,21 @@ namespace Game.Tests
             Assert.Equal("語言切換", options.languagePanel.GetComponentInChildren<UILabelEx>().text);
             Assert.Equal((int)ConfigData.Language.LANGUAGE_TR, PlayerPrefs.GetInt("language"));
         }
+
+        // The feedback window lists the player's reports when their answer comes: each a title, the first one shown.
+        [Fact]
+        public void FeedbackWindowListsTheReports()
+        {
+            Options();
+            FeedBackUI feedback = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Start/FeedBackUI")).GetComponent<FeedBackUI>();
+            Engine.Tick(0.02f);
+            PlayerManager.instance.feedbackDataList.Add(new FeedbackData { id = "1", reason = "10001@The farm is slow", dealResult = string.Empty });
+
+            feedback.snsReceived(new GetReportsEvent());
+
+            Assert.Single(feedback.HistoryParent.GetComponentsInChildren<FeedBackInfo>(true));
+            Assert.Equal("The farm is slow", feedback.displayContext.text);
+            Assert.Equal("Processing...", feedback.displayDealResult.text);
+        }
     }
 }
