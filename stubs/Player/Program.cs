@@ -75,7 +75,7 @@ namespace Player
             string[] parts = what.Split(new[] { ':' }, 3);
             if (kind == "click")
             {
-                GameObject target = GameObject.Find(parts[0]);
+                GameObject target = FindNth(parts[0]);
                 if (target == null) return false;
                 Console.WriteLine("Click " + what);
                 if (parts.Length == 1) { target.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver); return true; }
@@ -92,6 +92,18 @@ namespace Player
             sMouse.Enqueue((to.Value, true));
             sMouse.Enqueue((to.Value, false));
             return true;
+        }
+
+        /// <summary>The active object of that name, or, named "PATH/NAME#N", the N-th active child of that name under PATH (cards of one prefab side by side).</summary>
+        static GameObject FindNth(string what)
+        {
+            int hash = what.LastIndexOf('#'), slash = what.LastIndexOf('/');
+            if (hash < slash || !int.TryParse(what.Substring(hash + 1), out int n)) return GameObject.Find(what);
+            GameObject parent = GameObject.Find(what.Substring(0, slash));
+            if (parent == null) return null;
+            foreach (Transform c in parent.transform)
+                if (c.gameObject.name == what.Substring(slash + 1, hash - slash - 1) && c.gameObject.activeInHierarchy && --n == 0) return c.gameObject;
+            return null;
         }
 
         /// <summary>The world point of "X,Z" on the ground, or the centre of the named active object's enabled collider (else its position); null while there is no such object.</summary>
@@ -150,13 +162,13 @@ namespace Player
         /// <summary>Prints what the person reads on the tips and the open dialog when it changes.</summary>
         static void ReportTexts()
         {
-            foreach (string name in new[] { "PopupTips", "dialogUI" })
+            foreach (string name in new[] { "PopupTips", "dialogUI", "ShopUI", "gemPrompUI" })
             {
                 GameObject shown = GameObject.Find(name);
                 string text = shown == null ? "" : string.Join(" | ", shown.GetComponentsInChildren<UILabel>().Select(l => l.text).Where(t => !string.IsNullOrEmpty(t)));
                 if (sShown.TryGetValue(name, out string was) && was == text) continue;
                 sShown[name] = text;
-                if (text.Length > 0) Console.WriteLine((name == "PopupTips" ? "Tip " : "Dialog ") + text.Replace("\n", " ").Trim());
+                if (text.Length > 0) Console.WriteLine((name == "PopupTips" ? "Tip " : name == "dialogUI" ? "Dialog " : name + " ") + text.Replace("\n", " ").Trim());
             }
         }
 

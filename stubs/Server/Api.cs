@@ -129,6 +129,10 @@ namespace Server
                         ans = Ok();
                         ans["vip"] = p["vip"] is JsonObject vip ? vip.DeepClone() : new JsonObject { ["cost"] = 0, ["privileges"] = new JsonArray(), ["extra"] = new JsonObject { ["level"] = 0, ["expire_time"] = 0 }, ["challenge_times"] = 0 };
                         break;
+                    // the shop, the bag, VIP and the forge
+                    case "api.exchangeRes":
+                        ans = ExchangeRes(p, req);
+                        break;
                     default:
                         ans = Ok();
                         break;
@@ -248,7 +252,7 @@ namespace Server
             ans["getItems"] = new JsonObject { ["code"] = 0, ["items"] = p["items"].DeepClone() };
             ans["getAchievements"] = Stored(p, "achievements");
             ans["getMissions"] = Stored(p, "missions");
-            ans["getShops"] = Ok();
+            ans["getShops"] = new JsonObject { ["code"] = 0, ["ret"] = true, ["items"] = p["shops"] is JsonArray shops ? shops.DeepClone() : new JsonArray() };
             ans["getSinglePlayData"] = Stored(p, "single_play");
             ans["getAccBuildings"] = new JsonObject { ["code"] = 0, ["items"] = p["acc_buildings"] is JsonArray acc ? acc.DeepClone() : new JsonArray() };
             ans["trainingQueue"] = Stored(p, "trainingQueue");
@@ -361,6 +365,10 @@ namespace Server
             if (!string.IsNullOrEmpty(nick))
             {
                 p["nickname"] = nick;
+            }
+            if (req["item_list"] is JsonArray bought)
+            {
+                BuyShields(p, bought);
             }
             JsonObject ans = Ok();
             ans["gem"] = Int(role["gem"]);

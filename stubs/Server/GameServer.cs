@@ -21,6 +21,7 @@ namespace Server
     ///   GET  announce.xml   one notice
     ///   POST agreement      {"code":0}: no terms to accept
     ///   POST sns            the HTTP API, in MemorySns's format (SnsWire, Api)
+    ///   POST order          the pay platform's order (a form): kept unpaid, answered by the billing stand-in (Api.Order)
     ///   GET  config?key=K   K = keys: the list of tables {ver, key, url, md5}; else the table K;
     ///                       both zlib-compressed JSON, the tables from the Config folder
     /// </summary>
@@ -112,6 +113,11 @@ namespace Server
                         break;
                     case "sns":
                         Sns(req, resp, body);
+                        break;
+                    case "order":
+                        string paid = mApi.Order(System.Web.HttpUtility.ParseQueryString(Encoding.UTF8.GetString(body)));
+                        Console.WriteLine("order " + paid);
+                        Reply(resp, "text/plain", Encoding.UTF8.GetBytes(paid));
                         break;
                     case "config":
                         byte[] table = Config(req.QueryString["key"]);

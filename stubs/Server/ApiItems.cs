@@ -1,0 +1,122 @@
+// Stand-in for the game's servers, part of the HTTP API (Api): the shop (resources for gems, shields), the player's bag,
+// VIP and forge; and the pay platform's order URL with a billing stand-in, where no payment is ever made.
+using System;
+using System.Collections.Specialized;
+using System.IO;
+using System.Text.Json.Nodes;
+
+namespace Server
+{
+    public sealed partial class Api
+    {
+        /// <summary>
+        /// An order the client's pay platform makes at order_url (transaction_id, uid, package_id, amounts): kept in the
+        /// player's orders as unpaid, as the billing stand-in takes no payment; answers the billing result, which the client
+        /// shows. No gems are added.
+        /// </summary>
+        public string Order(NameValueCollection form)
+        {
+            lock (mPlayers.Lock)
+            {
+                JsonObject p = mPlayers.ByUid(form["uid"]);
+                if (p == null)
+                {
+                    return "unknown player";
+                }
+                JsonArray orders = p["orders"] as JsonArray ?? new JsonArray();
+                orders.Add(new JsonObject
+                {
+                    ["transaction_id"] = form["transaction_id"],
+                    ["package_id"] = form["package_id"],
+                    ["paid_amount"] = form["paid_amount"],
+                    ["status"] = "unpaid",
+                });
+                p["orders"] = orders;
+                mPlayers.Save(p);
+                return "unpaid: no payment was made";
+            }
+        }
+
+        /// <summary>
+        /// Resources bought with gems (type gold, oil or iron; num): the gems of cnf_client_formulas' Res row (num / amount,
+        /// rounded up, below its mass) taken, the resource added; answers res, the player's gems and resources. Code 1 when
+        /// the gems are short.
+        /// </summary>
+        JsonObject ExchangeRes(JsonObject p, JsonObject req)
+        {
+            string type = Str(req["type"]);
+            int num = Int(req["num"]);
+            JsonObject row = null;
+            string table = Path.Combine(AppContext.BaseDirectory, "Config", "cnf_client_formulas-cnf_towncenter_formulas.json");
+            foreach (JsonNode r in (JsonArray)JsonNode.Parse(File.ReadAllText(table))["cnf_client_formulas"])
+            {
+                if (Str(r["category"]) == "Res")
+                {
+                    row = (JsonObject)r;
+                }
+            }
+            JsonObject role = (JsonObject)p["role"];
+            int gem = (int)Math.Ceiling(num / (double)Int(row["amount"]));
+            if (num <= 0 || num >= Int(row["mass"]) || (type != "gold" && type != "oil" && type != "iron") || Int(role["gem"]) < gem)
+            {
+                return new JsonObject { ["code"] = 1 };
+            }
+            role["gem"] = Int(role["gem"]) - gem;
+            role[type] = Int(role[type]) + num;
+            JsonObject ans = Ok();
+            ans["res"] = Res(role);
+            return ans;
+        }
+
+        /// <summary>
+        /// The shields the client bought (shop codes in a save's item_list): each one's gems (cnf_client_shopitems' sOut)
+        /// taken and its buy time kept in the player's shops, as the login's getShops hands them back; one still cooling down
+        /// (cnf_client_itemlimiteds' coolDownTime) or not paid for in full is not sold again.
+        /// </summary>
+        static void BuyShields(JsonObject p, JsonArray codes)
+        {
+            JsonObject role = (JsonObject)p["role"];
+            JsonArray shops = p["shops"] as JsonArray ?? new JsonArray();
+            foreach (JsonNode code in codes)
+            {
+                JsonObject row = Row("cnf_client_shopitems.json", "m_Id", code);
+                JsonObject limit = Row("cnf_client_itemlimiteds.json", "objectID", code);
+                JsonNode kept = null;
+                foreach (JsonNode s in shops)
+                {
+                    kept = Int(s["shop_code"]) == Int(code) ? s : kept;
+                }
+                if (row == null || Int(role["gem"]) < Int(row["sOut"]) || kept != null && Now - Int(kept["last_buy_time"]) <= Int(limit?["coolDownTime"]))
+                {
+                    continue;
+                }
+                role["gem"] = Int(role["gem"]) - Int(row["sOut"]);
+                shops.Remove(kept);
+                shops.Add(new JsonObject { ["shop_code"] = Int(code), ["last_buy_time"] = Now });
+            }
+            p["shops"] = shops;
+        }
+
+        /// <summary>The row of a config table whose key names the id (a WOEObjectID by name or number), or null.</summary>
+        static JsonObject Row(string file, string key, JsonNode id)
+        {
+            foreach (JsonNode r in (JsonArray)JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Config", file))))
+            {
+                string v = Str(r[key]);
+                if (v == Str(id) || Enum.TryParse(v, out WOEObjectID named) && (int)named == Int(id))
+                {
+                    return (JsonObject)r;
+                }
+            }
+            return null;
+        }
+
+        /// <summary>The item ids the server's tables name (WOEObjectID's shield and shop items).</summary>
+        enum WOEObjectID { IID_SHIELD_4Hours = 2000, IID_SHIELD_DAY = 2001, IID_SHIELD_2DAY = 2002, IID_SHIELD_WEEK = 2003 }
+
+        static JsonObject Res(JsonObject role)
+        {
+            return new JsonObject { ["gem"] = Int(role["gem"]), ["gold"] = Int(role["gold"]), ["oil"] = Int(role["oil"]), ["iron"] = Int(role["iron"]) };
+        }
+    }
+}
