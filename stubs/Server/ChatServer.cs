@@ -206,6 +206,7 @@ namespace Server
 
         void GuildChat(Client c, string text)
         {
+            Console.WriteLine("Ccmd11100 " + (string.IsNullOrEmpty(c.guild) ? 1 : 0));
             if (string.IsNullOrEmpty(c.guild))
             {
                 return;
