@@ -106,9 +106,8 @@ namespace Game.Tests
             Assert.Equal("Welcome!", card.m_Message.text);
         }
     
-        // The chat the settings choose (NewChat 0: ChatManager): with a guild, a guild message from the socket shows in its list.
-        [Fact]
-        public void GuildMessageFromTheSocketShowsInTheOldChat()
+        /// <summary>2dtest's old chat under the UI root, which the settings (NewChat 0) choose.</summary>
+        static ChatManager OldChat()
         {
             new GameObject("DalteRen").AddComponent<DalteRen>();
             EventsTests.LoadTable(Conf.BaseConf<Conf.GameSettingsConfManager>.Instance, "cnf_client_game_settings");
@@ -118,6 +117,14 @@ namespace Game.Tests
             ChatManager chat = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("2dtest/ChatManager")).GetComponent<ChatManager>();
             chat.transform.parent = ui.transform;
             Engine.Tick(0.02f);
+            return chat;
+        }
+
+        // The chat the settings choose (NewChat 0: ChatManager): with a guild, a guild message from the socket shows in its list.
+        [Fact]
+        public void GuildMessageFromTheSocketShowsInTheOldChat()
+        {
+            ChatManager chat = OldChat();
             PlayerManager.instance.Player.GuildInfo.HasGuild = true;
             chat.SetGuildStatus(true);
 
@@ -161,6 +168,17 @@ namespace Game.Tests
 
             Assert.False(ranks.m_PopupUI.gameObject.activeSelf);
             Assert.Contains("The invitation is sent.", tips.GetComponent<UILabel>().text);
+        }
+    
+        // Without a guild the old chat's send takes the typed text and sends nothing (there is no socket here to send to).
+        [Fact]
+        public void OldChatWithoutAGuildSendsNothing()
+        {
+            ChatManager chat = OldChat();
+            chat.ipMsg.text = "hello";
+            typeof(ChatManager).GetMethod("OnClickSendMessage", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(chat, null);
+            Assert.Equal(string.Empty, chat.ipMsg.text);
+            Assert.Empty(chat.messageList);
         }
     }
 }
