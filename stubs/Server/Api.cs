@@ -139,6 +139,10 @@ namespace Server
                     case "union.getTopUnionsAwardsDetail":
                         ans = Social(p, req, api);
                         break;
+                    // rewards
+                    case "api.updateMission":
+                        ans = UpdateMission(p, req);
+                        break;
                     case "vip.getVip":
                         // the hero window reads the player's VIP privileges
                         ans = Ok();

@@ -1,0 +1,71 @@
+// Stand-in for the game's servers, part of the HTTP API (Api): rewards: the achievements and guide missions (kept as the
+// login's getAchievements and getMissions give them back, a claimed step's gems added).
+using System;
+using System.IO;
+using System.Text.Json.Nodes;
+
+namespace Server
+{
+    public sealed partial class Api
+    {
+        /// <summary>
+        /// api.updateMission: each achievement of mission_list and guide mission of newer_mission_list kept with its value and
+        /// steps done (compelete_lv); a step done since the last save gives its gems (the row's rewardGem for an achievement, the
+        /// guide row's rewardGem for a guide mission); answers the player's resources (res).
+        /// </summary>
+        JsonObject UpdateMission(JsonObject p, JsonObject req)
+        {
+            JsonObject role = (JsonObject)p["role"];
+            JsonArray rows = JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Config", "cnf_client_achievements-cnf_client_tutorial_templates.json")))["cnf_client_achievements"] as JsonArray;
+            JsonObject kept = p["achievements"] as JsonObject ?? new JsonObject { ["code"] = 0, ["ret"] = true, ["data"] = new JsonArray() };
+            JsonObject newer = p["missions"] as JsonObject ?? new JsonObject { ["code"] = 0, ["ret"] = true, ["data"] = new JsonObject { ["mission"] = new JsonArray(), ["cur_index"] = 0 } };
+            Keep(role, rows, (JsonArray)kept["data"], req["mission_list"]);
+            Keep(role, rows, (JsonArray)newer["data"]["mission"], req["newer_mission_list"]);
+            if (req["cur_index"] != null)
+            {
+                newer["data"]["cur_index"] = Int(req["cur_index"]);
+            }
+            p["achievements"] = kept;
+            p["missions"] = newer;
+            JsonObject ans = Ok();
+            ans["res"] = new JsonObject { ["gem"] = Int(role["gem"]), ["gold"] = Int(role["gold"]), ["oil"] = Int(role["oil"]), ["iron"] = Int(role["iron"]) };
+            return ans;
+        }
+
+        /// <summary>Keeps each sent mission in list (id, value, compelete_lv); the gems of the steps it has done since are added to the role.</summary>
+        static void Keep(JsonObject role, JsonArray rows, JsonArray list, JsonNode sent)
+        {
+            if (!(sent is JsonArray missions))
+            {
+                return;
+            }
+            foreach (JsonNode m in missions)
+            {
+                JsonObject old = null;
+                foreach (JsonNode k in list)
+                {
+                    if (Int(k["id"]) == Int(m["id"]))
+                    {
+                        old = (JsonObject)k;
+                    }
+                }
+                int from = old == null ? 0 : Int(old["compelete_lv"]);
+                JsonNode row = null;
+                foreach (JsonNode r in rows)
+                {
+                    if (Int(r["id"]) == Int(m["id"]))
+                    {
+                        row = r;
+                    }
+                }
+                for (int step = from; row != null && step < Int(m["compelete_lv"]); step++)
+                {
+                    JsonNode gems = row["rewardGem"] is JsonValue v && v.TryGetValue(out string s) ? JsonNode.Parse(s) : row["rewardGem"];
+                    role["gem"] = Int(role["gem"]) + (gems is JsonArray a ? (step < a.Count ? Int(a[step]) : 0) : Int(gems));
+                }
+                list.Remove(old);
+                list.Add(new JsonObject { ["id"] = Int(m["id"]), ["value"] = Int(m["value"]), ["compelete_lv"] = Int(m["compelete_lv"]) });
+            }
+        }
+    }
+}

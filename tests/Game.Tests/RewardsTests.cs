@@ -1,0 +1,72 @@
+using System;
+using System.Collections;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    // Achievements, daily gifts, pets, invitations, lottery, blessing and red packets, from where the game offers them.
+    public class RewardsTests : IDisposable
+    {
+        public void Dispose()
+        {
+            foreach (string mask in new[] { "sGameObject", "sInstance" })
+                typeof(ProcessingMask).GetField(mask, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            typeof(WOEDataManager).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            new VillageTests().Dispose();
+        }
+
+        /// <summary>Puts the server's answer into the event, as the network library does.</summary>
+        static T Answered<T>(T evt, Hashtable recv) where T : NSSnsEvent
+        {
+            object data = typeof(NSSnsEvent).GetField("snsData", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(evt);
+            data.GetType().GetField(NSSnsDefs.F_recvData).SetValue(data, recv);
+            evt.decode();
+            return evt;
+        }
+
+        // The achievements button opens the guild and rank window on its achievements: a finished one's claim takes its
+        // step, the save's answer brings the gems it gave, and the card shows the next step.
+        [Fact]
+        public void ClaimedAchievementTakesItsStepAndTheGemsTheServerGave()
+        {
+            BuildSceneManager village = VillageTests.NewVillage(WOEObjectID.BID_TownCenter);
+            typeof(Conf.LangConfManager).GetMethod("LoadBuiltInStringsFromStream", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Conf.BaseConf<Conf.LangConfManager>.Instance, null);
+            VillageTests.Parse(Conf.BaseConf<Conf.AchievementConfManager>.Instance, "cnf_client_achievements-cnf_client_tutorial_templates");
+            PlayerManager.instance.InitAchievements();
+            village.OnCreate(new BuildingData(WOEObjectID.BID_TownCenter, 1, new MapPos(20, 20), WOEStateID.STATE_Idle));
+            PlayerManager.instance.achievements[14].CurrentValue = 1; // a footman trained; the guide missions done
+            PlayerManager.instance.curRecAchieveIndex = 3;
+            typeof(GuildManager).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            new GameObject("GuildManager").AddComponent<GuildManager>();
+            GameObject mask = new GameObject("ProcessingMask");
+            mask.SetActive(false);
+            mask.AddComponent<ProcessingMask>().m_Graphics = new GameObject[0];
+            mask.SetActive(true);
+            new GameObject("WOEDataManager").AddComponent<WOEDataManager>(); // the save the claim sends
+            new GameObject("DeferredCardsCreator").AddComponent<DeferredCardsCreator>();
+            GameObject game = new GameObject("CocGameManager");
+            game.SetActive(false);
+            GameObject window = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("2dtest/EmpireAndRankUI"));
+            window.SetActive(false);
+            EmpireAndRankUI achievements = game.AddComponent<CocGameManager>().empireAndRankUI = window.GetComponent<EmpireAndRankUI>();
+            typeof(CocGameManager).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, game.GetComponent<CocGameManager>());
+            GameObject ui = new GameObject("BuildUI");
+            ui.SetActive(false);
+            BuildUI buildUI = ui.AddComponent<BuildUI>();
+            Engine.FillBlankParts(buildUI);
+            typeof(BuildUI).GetMethod("OnAchievementClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(buildUI, null);
+
+            Transform card = achievements.m_BattleLogGrid.transform.Find("A1_AchievementCard");
+            card.Find("Claim").gameObject.SendMessage("OnClick");
+            Assert.Equal(1, PlayerManager.instance.achievements[14].CompletedStep);
+            typeof(SnsGameManager).GetMethod("OnMissionDataReceived", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(SnsGameManager.instance,
+                new object[] { Answered(new UpdateMissionEvent(), new Hashtable { { "code", 0 }, { "res", new Hashtable { { "gem", 505 }, { "gold", 0 }, { "oil", 0 }, { "iron", 0 } } } }) });
+
+            Assert.Equal(505, PlayerManager.instance.Player.GetGem());
+            Assert.Equal("Train 100 footmen.", card.GetComponent<AchievementCardUI>().m_Description.text);
+            Assert.Equal("1/100", card.GetComponent<AchievementCardUI>().m_ProgressDesc.text);
+        }
+    }
+}
