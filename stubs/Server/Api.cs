@@ -83,7 +83,8 @@ namespace Server
                         ans = LoginCmdCalls(p, req);
                         break;
                     case "api.getRoleVar":
-                        ans = RoleVar(p);
+                        // the role of the uid asked for (a visited friend), else the caller's
+                        ans = RoleVar(mPlayers.ByUid(Str(req["uid"])) ?? p);
                         break;
                     case "api.getAllBuildData":
                         ans = AllBuildData(req["uid"] != null ? mPlayers.ByUid(Str(req["uid"])) ?? p : p);
@@ -124,7 +125,7 @@ namespace Server
                     case "build.accTraining":
                         ans = UseItem(p, req);
                         break;
-                    // news, mail, battle logs and the leaderboards
+                    // news, mail, battle logs, horns and the leaderboards
                     case "message.getSystemNews":
                     case "message.getUserMessages":
                     case "message.readMessages":
@@ -137,6 +138,8 @@ namespace Server
                     case "lb.getTopCaesar":
                     case "union.getTopUnions":
                     case "union.getTopUnionsAwardsDetail":
+                    case "chat.sendHorn":
+                    case "chat.getFreeBugle":
                         ans = Social(p, req, api);
                         break;
                     // rewards
