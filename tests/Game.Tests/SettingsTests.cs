@@ -8,7 +8,15 @@ namespace Game.Tests
     // Settings, name and start: the village scene as VillageTests sets it up, with the Start scene's dialog and tips.
     public class SettingsTests : IDisposable
     {
-        public void Dispose() { new VillageTests().Dispose(); }
+        public void Dispose()
+        {
+            new VillageTests().Dispose();
+            // the settings a test saved go, with the language they chose
+            PlayerPrefs.SetInt("language", (int)ConfigData.Language.LANGUAGE_CHINA);
+            PlayerPrefs.SetFloat("musicVolume", SaveDataManager.SOUND_VALUME_MAX);
+            COCLocalization.L.SetLanguage("EN");
+            Conf.LangConfManager.SetLanguage(ConfigData.Language.LANGUAGE_CHINA);
+        }
 
         // The name dialog as SnsGameManager opens it for a default name, the person's text typed in its box.
         static DialogUI NameDialog(string typed)
@@ -48,6 +56,46 @@ namespace Game.Tests
             Assert.Equal("g_00010001", PlayerManager.instance.Player.roleName);
             Assert.Contains("This name is not allowed.", DalteRen.instance.popupTips.GetComponent<UILabel>().text);
             Assert.True(DalteRen.instance.dialogUI.gameObject.activeSelf);
+        }
+   
+        // 2dtest's option window, opened as BuildUI's option button opens it.
+        static OptionUI Options()
+        {
+            VillageTests.NewVillage();
+            typeof(Conf.LangConfManager).GetMethod("LoadBuiltInStringsFromStream", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Conf.BaseConf<Conf.LangConfManager>.Instance, null);
+            new GameObject("SaveDataManager").AddComponent<SaveDataManager>();
+            DalteRen.instance.dialogUI = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Start/DialogUI")).GetComponent<DialogUI>();
+            BuildUI build = new GameObject("BuildUI").AddComponent<BuildUI>();
+            build.OptionUI = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("2dtest/OptionUI"));
+            build.OptionUI.SetActive(false);
+            Engine.Tick(0.02f);
+            build.SendMessage("OnClickOption");
+            Engine.Tick(0.02f);
+            return build.OptionUI.GetComponent<OptionUI>();
+        }
+
+        // The music switch turned off is kept in the player's prefs.
+        [Fact]
+        public void MusicSwitchedOffIsKept()
+        {
+            OptionUI options = Options();
+            options.chkMusic.SendMessage("OnClick");
+
+            Assert.Equal(0f, PlayerPrefs.GetFloat("musicVolume"));
+            Assert.Equal("Off", options.lblMusicChecked.text);
+        }
+
+        // A language chosen and confirmed re-texts the window's labels.
+        [Fact]
+        public void ChosenLanguageRetextsTheLabels()
+        {
+            OptionUI options = Options();
+            options.SendMessage("OnClickLanguage");
+            options.SendMessage("OnClickChinaTR");
+            DalteRen.instance.dialogUI.SendMessage("OnOKClick");
+
+            Assert.Equal("語言切換", options.languagePanel.GetComponentInChildren<UILabelEx>().text);
+            Assert.Equal((int)ConfigData.Language.LANGUAGE_TR, PlayerPrefs.GetInt("language"));
         }
     }
 }
