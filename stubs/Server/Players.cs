@@ -36,7 +36,20 @@ namespace Server
                 mUidByDevice[(string)p["device_id"]] = uid;
                 mNextUid = Math.Max(mNextUid, int.Parse(uid) + 1);
             }
+            if (!mByUid.ContainsKey(NeighbourUid))
+            {
+                // the other player whose village a search finds: the starting village, its tutorial done, trophies won (the top of the ranking)
+                JsonObject n = Village.NewPlayer(NeighbourUid, "neighbour", 1);
+                n["role"]["tutorial"] = -2;
+                n["role"]["achieve_point"] = 120;
+                mByUid[NeighbourUid] = n;
+                mUidByDevice["neighbour"] = NeighbourUid;
+                Save(n);
+            }
         }
+
+        /// <summary>The uid of the other player the server holds from the start (below the first device's).</summary>
+        public const string NeighbourUid = "10000";
 
         public object Lock { get { return mByUid; } }
 
@@ -61,6 +74,9 @@ namespace Server
             JsonObject p;
             return uid != null && mByUid.TryGetValue(uid, out p) ? p : null;
         }
+
+        /// <summary>Every player.</summary>
+        public List<JsonObject> All { get { return new List<JsonObject>(mByUid.Values); } }
 
         /// <summary>The uid of a player not in skip and not under a shield at now, or null.</summary>
         public string AnyOther(ICollection<string> skip, int now)
