@@ -15,7 +15,7 @@ namespace Game.Tests
 
         // A village with the army's buildings from their prefabs, the object-UI pool of 2dtest (its
         // training and research bars) and the achievements the army's jobs count.
-        static BuildSceneManager NewArmyVillage()
+        internal static BuildSceneManager NewArmyVillage()
         {
             BuildSceneManager village = VillageTests.NewVillage(WOEObjectID.BID_TownCenter);
             var prefabs = (Dictionary<WOEObjectID, WOEObject>)typeof(SceneManager).GetField("mDictPrefabs", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
@@ -42,7 +42,7 @@ namespace Game.Tests
             return village;
         }
 
-        static T Place<T>(BuildSceneManager village, BuildingData data, WOEObjectID id, int x, int y) where T : WOEBuilding
+        internal static T Place<T>(BuildSceneManager village, BuildingData data, WOEObjectID id, int x, int y) where T : WOEBuilding
         {
             data.objectID = (int)id;
             data.level = 1;
