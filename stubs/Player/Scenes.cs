@@ -40,7 +40,7 @@ namespace Player
                     objects = { ["DalteRen.dialogUI"] = "GlobalObject/dialogUI", ["DalteRen.popupTips"] = "GlobalObject/PopupTips" }
                 },
                 new Root("GlobalObject/dialogUI") { asset = "Start/DialogUI", active = false },
-                new Root("GlobalObject/PopupTips", "UILabel", "PopupTips") { values = { ["PopupTips.m_MaxTipCount"] = 3, ["PopupTips.m_TipShowDuration"] = 3f } }, new Root("Log", "UILabel")),
+                new Root("GlobalObject/PopupTips", "UILabel", "UIFont", "PopupTips") { objects = { ["UILabel.font"] = "GlobalObject/PopupTips" }, values = { ["UIFont.dynamicFont"] = new Font(), ["PopupTips.m_MaxTipCount"] = 3, ["PopupTips.m_TipShowDuration"] = 3f } }, new Root("Log", "UILabel")),
             Scene("Login", new Root("LoginModeEx", "LoginModeEx")),
             // the camera looks down the map's diagonal, from where WOECamera.Reset puts it, (20, 30, -20), toward the map's centre
             Scene("2dtest", new Root("WOECamera", "WOECamera") { eulerAngles = new Vector3(45f, -45f, 0f) },
@@ -48,7 +48,7 @@ namespace Player
                 new Root("Ground") { layer = "Ground" }, new Root("Ground/Collider", "UnityEngine.BoxCollider") { layer = "Ground", values = { ["UnityEngine.BoxCollider.size"] = new Vector3(44f, 0f, 44f) } },
                 new Root("CocGameManager", "CocGameManager")
                 {
-                    objects = { ["CocGameManager.commomUI"] = "UI/CommomUI", ["CocGameManager.buildUI"] = "UI/BuildUI", ["CocGameManager.ShopUI"] = "UI/ShopUI", ["CocGameManager.realTrainUI"] = "UI/TrainingUI", ["CocGameManager.heroUI"] = "UI/HeroUI", ["CocGameManager.buildingInfoUI"] = "UI/BuildingInfoUI" }
+                    objects = { ["CocGameManager.commomUI"] = "UI/CommomUI", ["CocGameManager.buildUI"] = "UI/BuildUI", ["CocGameManager.ShopUI"] = "UI/ShopUI", ["CocGameManager.realTrainUI"] = "UI/TrainingUI", ["CocGameManager.heroUI"] = "UI/HeroUI", ["CocGameManager.buildingInfoUI"] = "UI/BuildingInfoUI", ["CocGameManager.battleChooseUI"] = "UI/BattleChooseUI", ["CocGameManager.empireAndRankUI"] = "UI/EmpireAndRankUI", ["CocGameManager.AnnounceUI"] = "UI/NewsUI", ["CocGameManager.FriendUI"] = "UI/FriendUI" }
                 },
                 new Root("SnsGameManager", "SnsGameManager"),
                 new Root("SceneManager", "Prefabs", "BuildSceneManager", "BattleSceneManager", "PVPSceneManager", "ReplaySceneManager", "CustomMapSceneManager", "FriendSceneManager", "WonderSceneManager")
@@ -61,11 +61,12 @@ namespace Player
                 new Root("EffectManager", "EffectManager"), new Root("WOEFileLog", "WOEFileLog"), new Root("WOEDataManager", "WOEDataManager"), new Root("Terrains", "DynamicTextureHelper"),
                 new Root("ProcessingMask", "ProcessingMask"), new Root("NaturalManager", "NaturalManager"), new Root("SceneRoot"), new Root("CloudFadeUI", "UIPanel", "UnityEngine.Animation", "CloudFadeUI"),
                 new Root("UI", "UIRoot"), new Root("UI/InGameUI"), new Root("UI/CommomUI") { asset = "2dtest/CommomUI" }, new Root("UI/BuildingInfoUI") { asset = "2dtest/BuildingInfoUI" },
-                new Root("UI/BuildUI", "BuildUI") { objects = { ["BuildUI.shopUI"] = "UI/ShopUI", ["BuildUI.OptionUI"] = "UI/OptionUI" } },
+                new Root("UI/BuildUI", "BuildUI") { objects = { ["BuildUI.shopUI"] = "UI/ShopUI", ["BuildUI.OptionUI"] = "UI/OptionUI", ["BuildUI.battleChooseUI"] = "UI/BattleChooseUI", ["BuildUI.NewsUI"] = "UI/NewsUI" } },
+                new Root("UI/NewsUI") { asset = "2dtest/NewsUI", active = false }, new Root("UI/EmpireAndRankUI") { asset = "2dtest/EmpireAndRankUI", active = false }, new Root("DeferredCardsCreator", "DeferredCardsCreator"),
                 new Root("UI/ShopUI") { asset = "2dtest/ShopUI" }, new Root("UI/TrainingUI") { asset = "2dtest/TrainingUI", active = false },
-                new Root("UI/HeroUI") { asset = "2dtest/HeroUI", active = false }, new Root("UI/OptionUI", "OptionUI"), new Root("ObjectUIPoolManager") { asset = "2dtest/ObjectUIPoolManager" },
+                new Root("UI/HeroUI") { asset = "2dtest/HeroUI", active = false }, new Root("UI/FriendUI") { asset = "2dtest/FriendUI", active = false }, new Root("UI/BattleChooseUI") { asset = "2dtest/BattleChooseUI", active = false }, new Root("UI/OptionUI", "OptionUI"), new Root("ObjectUIPoolManager") { asset = "2dtest/ObjectUIPoolManager" },
                 new Root("RecAchArrowRoot", "RecAchArrowRoot"), new Root("NewUIManager", "NewUIManager"),
-                new Root("UI/ChatManager", "ChatManager"), new Root("UI/Tutorial", "TutRoot"), new Root("NewChatManagerV2", "NewChatManagerV2")),
+                new Root("UI/ChatManager") { asset = "2dtest/ChatManager" }, new Root("UI/Tutorial", "TutRoot"), new Root("NewChatManagerV2", "NewChatManagerV2")),
             Scene("GfanStart", new Root("GlobalObject", "DalteRen", "GfanProxy", "SocketMessageCenter", "GuildManager", "SaveDataManager"), new Root("Log", "UILabel")),
             Scene("AnimTest", new Root("AnimationTest", "AnimationTest")),
             Scene("ItemFactory", new Root("UIItemFactoryTest", "UIItemFactoryTest")),
