@@ -120,8 +120,8 @@ namespace UnityEngine
             {
                 if (reader.TokenType != JsonTokenType.String) { reader.Skip(); return null; }
                 Transform child = sWithin == null ? null : reader.GetString().Length == 0 ? sWithin : sWithin.Find(reader.GetString());
-                if (child != null) return (typeToConvert == typeof(GameObject) ? child.gameObject : (Object)child.GetComponent(typeToConvert)) as T;
-                return Resources.Load(reader.GetString(), typeToConvert) as T;
+                T own = child == null ? null : (typeToConvert == typeof(GameObject) ? child.gameObject : (Object)child.GetComponent(typeToConvert)) as T;
+                return own ?? Resources.Load(reader.GetString(), typeToConvert) as T; // an asset (a clip) named as a child is the asset
             }
 
             public override void Write(Utf8JsonWriter writer, T value, JsonSerializerOptions options)
