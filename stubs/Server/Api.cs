@@ -142,6 +142,10 @@ namespace Server
                     case "chat.getFreeBugle":
                         ans = Social(p, req, api);
                         break;
+                    // rewards
+                    case "api.updateMission":
+                        ans = UpdateMission(p, req);
+                        break;
                     case "vip.getVip":
                         // the hero window reads the player's VIP privileges
                         ans = Ok();
