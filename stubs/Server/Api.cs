@@ -140,6 +140,12 @@ namespace Server
                     case "union.getTopUnionsAwardsDetail":
                         ans = Social(p, req, api);
                         break;
+                    case "api.getSinglePlayData":
+                    case "api.getSingleWorldData":
+                    case "api.setSingleLevelData":
+                    case "vip.raidSingle":
+                        ans = SingleAnswer(p, req, api);
+                        break;
                     case "vip.getVip":
                         // the hero window reads the player's VIP privileges
                         ans = Ok();
@@ -261,11 +267,11 @@ namespace Server
         {
             JsonObject ans = Ok();
             ans["getRoleVar"] = RoleVar(p);
-            ans["getItems"] = new JsonObject { ["code"] = 0, ["items"] = p["items"].DeepClone() };
+            ans["getItems"] = new JsonObject { ["code"] = 0, ["items"] = p["items"].DeepClone(), ["capacity"] = BagCapacity(p) };
             ans["getAchievements"] = Stored(p, "achievements");
             ans["getMissions"] = Stored(p, "missions");
             ans["getShops"] = Ok();
-            ans["getSinglePlayData"] = Stored(p, "single_play");
+            ans["getSinglePlayData"] = SingleAnswer(p, req, "api.getSinglePlayData");
             ans["getAccBuildings"] = new JsonObject { ["code"] = 0, ["items"] = p["acc_buildings"] is JsonArray acc ? acc.DeepClone() : new JsonArray() };
             ans["trainingQueue"] = Stored(p, "trainingQueue");
             ans["getUserChallenge"] = Ok();
