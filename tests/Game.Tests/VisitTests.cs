@@ -26,6 +26,7 @@ namespace Game.Tests
             VillageTests.NewFarm(0);
             GameObject managers = GameObject.Find("SceneManager");
             managers.AddComponent<FriendSceneManager>().root = new GameObject("FriendRoot").transform;
+            managers.GetComponent<BattleSceneManager>().root = new GameObject("BattleRoot").transform;
             typeof(WOECamera).GetField("mFriendSceneManager", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(WOECamera.instance, managers.GetComponent<FriendSceneManager>());
             new GameObject("Terrains").AddComponent<DynamicTextureHelper>();
             new GameObject("ProcessingMask").AddComponent<ProcessingMask>();
@@ -72,6 +73,43 @@ namespace Game.Tests
             for (int frame = 0; frame < 30; frame++) Engine.Tick(0.1f);
             Assert.Equal(GameMode.MODE_Build, game.currentMode);
             Assert.Same(WOECamera.instance.buildSceneManager, WOECamera.instance.activeSceneManager);
+        }
+
+        // The battle window's single player: the stage's challenge card, with an army in the camp, offers to fight or sweep;
+        // the fight, with energy left, loads the challenge's map from LevelSaveData in battle mode.
+        [Fact]
+        public void StagesChallengeCardFightsOnTheLevelsMap()
+        {
+            CocGameManager game = Game();
+            var prefabs = (System.Collections.Generic.Dictionary<WOEObjectID, WOEObject>)typeof(SceneManager).GetField("mDictPrefabs", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            prefabs[WOEObjectID.BID_MilitaryCamp] = Resources.Load<WOEObject>("Buildings/BID_MilitaryCamp");
+            prefabs[WOEObjectID.BID_GoldStorage] = prefabs[WOEObjectID.BID_Farm];
+            MilitaryCampData campData = new MilitaryCampData { objectID = (int)WOEObjectID.BID_MilitaryCamp, level = 1, leftTopPos = WOEUtility.TwoDimenToOneDimen(new MapPos(30, 30), ObjectType.OT_Building) };
+            ((MilitaryCamp)WOECamera.instance.buildSceneManager.OnCreate(campData)).militaryList.Add(new ArmyData { avatar_id = 202, level = 1, num = 1 });
+            CustomDialogUI dialog = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("2dtest/CustomDialogUI")).GetComponent<CustomDialogUI>();
+            game.battleChooseUI = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("2dtest/BattleChooseUI")).GetComponent<BattleChooseUI>();
+            game.battleChooseUI.transform.parent = new GameObject("UI").AddComponent<UIRoot>().transform;
+            ItemDataManager.Instance.SelfData = new BagItemData { capacity = 40 };
+            PlayerManager.instance.singleData.mCurrentEnergy = PlayerManager.instance.singleData.mMaxEnergy = 10;
+            PlayerManager.instance.singleData.challenge_data = new System.Collections.Generic.List<SingleChallengeData>();
+            typeof(Conf.LangConfManager).GetMethod("LoadBuiltInStringsFromStream", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Conf.BaseConf<Conf.LangConfManager>.Instance, null);
+
+            VillageTests.Parse(Conf.BaseConf<Conf.DungeonConfManager>.Instance, "cnf_client_dungeons-cnf_client_dungeons_armies");
+            game.battleChooseUI.Init();
+            game.battleChooseUI.SendMessage("OnClickSingle");
+            game.battleChooseUI.transform.Find("PanelSingleMap/MapScale/Stage1").SendMessage("OnClick");
+            SinglePlayChallengeCard card = Assert.Single(game.battleChooseUI.m_GridChallengeCard.GetComponentsInChildren<SinglePlayChallengeCard>());
+            card.SendMessage("OnClick");
+            DialogButton[] buttons = dialog.rootButtons.GetComponentsInChildren<DialogButton>();
+            Assert.Equal(new[] { Conf.LangMappingKeys.VIP_BtnEnter, Conf.LangMappingKeys.VIP_BtnSweep }, Array.ConvertAll(buttons, b => b.Result));
+            buttons[0].SendMessage("OnClick");
+            card.SendMessage("CloudFadeInEnd");
+            game.battleChooseUI.RequestEnergyDataReturn();
+
+            Assert.Equal(GameMode.MODE_Battle, game.currentMode);
+            BattleSceneManager battle = Assert.IsType<BattleSceneManager>(WOECamera.instance.activeSceneManager);
+            Assert.NotNull(battle.townCenter);
+            Assert.Equal("Stage1_S1M1_0", SnsGameManager.instance.challenge.UniqueId);
         }
     }
 }
