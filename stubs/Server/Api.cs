@@ -125,7 +125,7 @@ namespace Server
                     case "build.accTraining":
                         ans = UseItem(p, req);
                         break;
-                    // news, mail, battle logs and the leaderboards
+                    // news, mail, battle logs, horns and the leaderboards
                     case "message.getSystemNews":
                     case "message.getUserMessages":
                     case "message.readMessages":
@@ -138,6 +138,8 @@ namespace Server
                     case "lb.getTopCaesar":
                     case "union.getTopUnions":
                     case "union.getTopUnionsAwardsDetail":
+                    case "chat.sendHorn":
+                    case "chat.getFreeBugle":
                         ans = Social(p, req, api);
                         break;
                     case "api.getSinglePlayData":
@@ -145,6 +147,10 @@ namespace Server
                     case "api.setSingleLevelData":
                     case "vip.raidSingle":
                         ans = SingleAnswer(p, req, api);
+                        break;
+                    // rewards
+                    case "api.updateMission":
+                        ans = UpdateMission(p, req);
                         break;
                     case "vip.getVip":
                         // the hero window reads the player's VIP privileges

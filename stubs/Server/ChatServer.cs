@@ -16,7 +16,8 @@ namespace Server
     /// Answers Ccmd10000/10011 (login, relogin) with Scmd10004/10011 code 0, Ccmd10006 with
     /// Scmd10006, Ccmd20000 with Scmd20000 holding the player's gold and food; passes world chat
     /// (Ccmd30001) to every player as Scmd31001 and guild chat (Ccmd11100) to the guild's players
-    /// as Scmd11150; Ccmd30020 gets the recent world chat; Ccmd10010 closes the connection.
+    /// as Scmd11150; Ccmd30020 gets the recent world chat; Ccmd10010 closes the connection. The HTTP API's horns go to every
+    /// player (Global), a guild's invitation to the player invited (Invite).
     /// </summary>
     public sealed class ChatServer : IDisposable
     {
@@ -177,10 +178,17 @@ namespace Server
 
         void WorldChat(Client c, short type, short color, string text)
         {
+            Global(c.uid, c.name, c.guild, type, color, text);
+            Answer(c, 30001, 30001, new Writer().Short(type).Short(0).Short(0));
+        }
+
+        /// <summary>A message of the world's (a world chat's or a horn's, of that type) to every player as Scmd31001, kept among the recent ones.</summary>
+        public void Global(string uid, string name, string guild, short type, short color, string text)
+        {
             int now = (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
             Writer m = new Writer()
-                .Short(type).Int(0).Short(0).Str(c.uid).Str(c.name).Short(color)
-                .Str(c.guild).Str(string.Empty).Short(0).Short(0).Int(now)
+                .Short(type).Int(0).Short(0).Str(uid).Str(name).Short(color)
+                .Str(guild).Str(string.Empty).Short(0).Short(0).Int(now)
                 .Str(text).Str(Interlocked.Increment(ref mMessageId).ToString());
             lock (mWorldChat)
             {
@@ -194,7 +202,6 @@ namespace Server
             {
                 Send(o, 31001, m);
             }
-            Answer(c, 30001, 30001, new Writer().Short(type).Short(0).Short(0));
         }
 
         void GuildChat(Client c, string text)
@@ -211,6 +218,15 @@ namespace Server
             foreach (Client o in Others(c.guild))
             {
                 Send(o, 11150, m);
+            }
+        }
+
+        /// <summary>A guild's invitation to the player uid, wherever it is connected, as Scmd11200 (the client then fetches its mail).</summary>
+        public void Invite(string uid, string guildId, string guildName, string inviterId, string inviterName)
+        {
+            foreach (Client o in Others(null).FindAll(o => o.uid == uid))
+            {
+                Send(o, 11200, new Writer().Str(guildId).Str(guildName).Str(inviterId).Str(inviterName));
             }
         }
 
