@@ -9,8 +9,10 @@ namespace Game.Tests
     /// <summary>
     /// The new chat as NewChatManagerV2 runs it with the game's NewChatMessage views.
     /// </summary>
-    public class ChatTests
+    public class ChatTests : IDisposable
     {
+        public void Dispose() { new VillageTests().Dispose(); }
+
         /// <summary>Gives each null GameObject or component field of owner a blank object, as a scene hands them over.</summary>
         static T Blanks<T>(T owner) where T : Component
         {
