@@ -68,5 +68,19 @@ namespace Game.Tests
             Assert.Equal("Train 100 footmen.", card.GetComponent<AchievementCardUI>().m_Description.text);
             Assert.Equal("1/100", card.GetComponent<AchievementCardUI>().m_ProgressDesc.text);
         }
+        // The login's pets task asks the server for the player's pets (api.getuserpets); its answer finishes the task and
+        // the pet manager keeps them for the heroes that take their pets.
+        [Fact]
+        public void LoginPetsTaskTakesThePlayersPetsFromTheServer()
+        {
+            WoePet.UserPets got = null;
+            WoePet.PetManager.Instance.LoadPetData("10001", pets => got = pets);
+            ArrayList pets = new ArrayList { new Hashtable { { "uid", "10001" }, { "pet_code", "wolf" }, { "place", "hero1" } } };
+            typeof(WoePet.PetManager).GetMethod("OnUserPetsReceived", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(WoePet.PetManager.Instance,
+                new object[] { Answered(new WoePet.GetUserPetsEvent(), new Hashtable { { "code", 0 }, { "uid", "10001" }, { "pets", pets } }) });
+
+            Assert.Equal("wolf", Assert.Single(got.pets).pet_code);
+            Assert.Same(got.pets[0], WoePet.PetManager.Instance.GetPetData("10001", "hero1"));
+        }
     }
 }

@@ -52,15 +52,12 @@ namespace WoePet {
         }
 
         public void LoadPetData(string uid, System.Action<UserPets> dlg) {
-            UserPets userPets = null;
-            if (File.Exists(cKeyUserPets)) {
-                string toadStr = File.ReadAllText (cKeyUserPets);
-                userPets = WOEUtility.ParseJsonObject<UserPets>(toadStr);
-                AddPetData(userPets.uid, userPets);
-            }
-            
             if(null != dlg)
-                dlg(userPets);
+                mDlgDict[uid] = dlg;
+            GetUserPetsEvent evt = new GetUserPetsEvent();
+            evt.SetData(uid);
+            evt.SetSnsDlg(OnUserPetsReceived);
+            NSSnsProxy.Instance.addToSendQueue(evt);
         }
 
         public PetData GetPetData(string uid, string place) {
