@@ -147,10 +147,24 @@ namespace Server
                     case "report.send":
                         ans = Reports(p, req, api);
                         break;
+                    case "api.getSinglePlayData":
+                    case "api.getSingleWorldData":
+                    case "api.setSingleLevelData":
+                    case "vip.raidSingle":
+                        ans = SingleAnswer(p, req, api);
+                        break;
+                    // rewards
+                    case "api.updateMission":
+                        ans = UpdateMission(p, req);
+                        break;
                     case "vip.getVip":
                         // the hero window reads the player's VIP privileges
                         ans = Ok();
                         ans["vip"] = p["vip"] is JsonObject vip ? vip.DeepClone() : new JsonObject { ["cost"] = 0, ["privileges"] = new JsonArray(), ["extra"] = new JsonObject { ["level"] = 0, ["expire_time"] = 0 }, ["challenge_times"] = 0 };
+                        break;
+                    // the shop, the bag, VIP and the forge
+                    case "api.exchangeRes":
+                        ans = ExchangeRes(p, req);
                         break;
                     default:
                         ans = Ok();
@@ -268,11 +282,11 @@ namespace Server
         {
             JsonObject ans = Ok();
             ans["getRoleVar"] = RoleVar(p);
-            ans["getItems"] = new JsonObject { ["code"] = 0, ["items"] = p["items"].DeepClone() };
+            ans["getItems"] = new JsonObject { ["code"] = 0, ["items"] = p["items"].DeepClone(), ["capacity"] = BagCapacity(p) };
             ans["getAchievements"] = Stored(p, "achievements");
             ans["getMissions"] = Stored(p, "missions");
-            ans["getShops"] = Ok();
-            ans["getSinglePlayData"] = Stored(p, "single_play");
+            ans["getShops"] = new JsonObject { ["code"] = 0, ["ret"] = true, ["items"] = p["shops"] is JsonArray shops ? shops.DeepClone() : new JsonArray() };
+            ans["getSinglePlayData"] = SingleAnswer(p, req, "api.getSinglePlayData");
             ans["getAccBuildings"] = new JsonObject { ["code"] = 0, ["items"] = p["acc_buildings"] is JsonArray acc ? acc.DeepClone() : new JsonArray() };
             ans["trainingQueue"] = Stored(p, "trainingQueue");
             ans["getUserChallenge"] = Ok();
@@ -384,6 +398,10 @@ namespace Server
             if (!string.IsNullOrEmpty(nick))
             {
                 p["nickname"] = nick;
+            }
+            if (req["item_list"] is JsonArray bought)
+            {
+                BuyShields(p, bought);
             }
             JsonObject ans = Ok();
             ans["gem"] = Int(role["gem"]);
