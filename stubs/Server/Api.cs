@@ -95,12 +95,7 @@ namespace Server
                         ans = SearchOpponent(p, req);
                         break;
                     case "api.getBattleRoleVar":
-                        JsonObject op = mPlayers.ByUid(Str(req["uid"]));
-                        ans = op == null ? Ok() : RoleVar(op);
-                        if (op != null)
-                        {
-                            ans["map"] = AllBuildData(op);
-                        }
+                        ans = BattleRoleVar(mPlayers.ByUid(Str(req["uid"])));
                         break;
                     case "api.setRoleVar":
                         StoreRole(p, req);
