@@ -119,6 +119,21 @@ namespace Server
                     case "build.accTraining":
                         ans = UseItem(p, req);
                         break;
+                    // news, mail, battle logs and the leaderboards
+                    case "message.getSystemNews":
+                    case "message.getUserMessages":
+                    case "message.readMessages":
+                    case "message.sendUnionMessage":
+                    case "battle.getFastBattleLog":
+                    case "battle.getBattleIds":
+                    case "battle.getBattleResult":
+                    case "lb.getTop":
+                    case "lb.getTopWorld":
+                    case "lb.getTopCaesar":
+                    case "union.getTopUnions":
+                    case "union.getTopUnionsAwardsDetail":
+                        ans = Social(p, req, api);
+                        break;
                     case "vip.getVip":
                         // the hero window reads the player's VIP privileges
                         ans = Ok();
