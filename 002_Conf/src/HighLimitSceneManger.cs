@@ -87,7 +87,7 @@ public abstract class HighLimitSceneManger : SceneManager
             WOEStateMachine stateMachine = obj.gameObject.AddComponent<NPCStateMachine>();
             obj.SetStateMachine(stateMachine);
         }
-        else if (obj.objectID >= WOEObjectID.AID_Archer && obj.objectID < WOEObjectID.AID_Archer + PlayerData.SoliderTypeCount)
+        else if (obj.objectID >= WOEObjectID.AID_Footman && obj.objectID < WOEObjectID.AID_Footman + PlayerData.SoliderTypeCount)
         {
             WOEStateMachine stateMachine = obj.gameObject.AddComponent<ArmyStateMachine_BattleMode>();
             obj.SetStateMachine(stateMachine);

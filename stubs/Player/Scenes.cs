@@ -48,7 +48,7 @@ namespace Player
                 new Root("Ground") { layer = "Ground" }, new Root("Ground/Collider", "UnityEngine.BoxCollider") { layer = "Ground", values = { ["UnityEngine.BoxCollider.size"] = new Vector3(44f, 0f, 44f) } },
                 new Root("CocGameManager", "CocGameManager")
                 {
-                    objects = { ["CocGameManager.commomUI"] = "UI/CommomUI", ["CocGameManager.buildUI"] = "UI/BuildUI", ["CocGameManager.ShopUI"] = "UI/ShopUI", ["CocGameManager.realTrainUI"] = "UI/TrainingUI", ["CocGameManager.heroUI"] = "UI/HeroUI", ["CocGameManager.buildingInfoUI"] = "UI/BuildingInfoUI", ["CocGameManager.battleChooseUI"] = "UI/BattleChooseUI", ["CocGameManager.empireAndRankUI"] = "UI/EmpireAndRankUI", ["CocGameManager.AnnounceUI"] = "UI/NewsUI" }
+                    objects = { ["CocGameManager.commomUI"] = "UI/CommomUI", ["CocGameManager.buildUI"] = "UI/BuildUI", ["CocGameManager.ShopUI"] = "UI/ShopUI", ["CocGameManager.realTrainUI"] = "UI/TrainingUI", ["CocGameManager.heroUI"] = "UI/HeroUI", ["CocGameManager.buildingInfoUI"] = "UI/BuildingInfoUI", ["CocGameManager.battleChooseUI"] = "UI/BattleChooseUI", ["CocGameManager.battleUI"] = "UI/BattleUI", ["CocGameManager.resultUI"] = "UI/ResultUI", ["CocGameManager.empireAndRankUI"] = "UI/EmpireAndRankUI", ["CocGameManager.AnnounceUI"] = "UI/NewsUI" }
                 },
                 new Root("SnsGameManager", "SnsGameManager"),
                 new Root("SceneManager", "Prefabs", "BuildSceneManager", "BattleSceneManager", "PVPSceneManager", "ReplaySceneManager", "CustomMapSceneManager", "FriendSceneManager", "WonderSceneManager")
@@ -64,7 +64,7 @@ namespace Player
                 new Root("UI/BuildUI", "BuildUI") { objects = { ["BuildUI.shopUI"] = "UI/ShopUI", ["BuildUI.OptionUI"] = "UI/OptionUI", ["BuildUI.battleChooseUI"] = "UI/BattleChooseUI", ["BuildUI.NewsUI"] = "UI/NewsUI" } },
                 new Root("UI/NewsUI") { asset = "2dtest/NewsUI", active = false }, new Root("UI/EmpireAndRankUI") { asset = "2dtest/EmpireAndRankUI", active = false }, new Root("DeferredCardsCreator", "DeferredCardsCreator"),
                 new Root("UI/ShopUI", "ShopUI"), new Root("UI/TrainingUI") { asset = "2dtest/TrainingUI", active = false },
-                new Root("UI/HeroUI") { asset = "2dtest/HeroUI", active = false }, new Root("UI/BattleChooseUI") { asset = "2dtest/BattleChooseUI", active = false }, new Root("UI/OptionUI", "OptionUI"), new Root("ObjectUIPoolManager") { asset = "2dtest/ObjectUIPoolManager" },
+                new Root("UI/HeroUI") { asset = "2dtest/HeroUI", active = false }, new Root("UI/BattleChooseUI") { asset = "2dtest/BattleChooseUI", active = false }, new Root("UI/BattleUI") { asset = "2dtest/BattleUI", active = false }, new Root("UI/ResultUI") { asset = "2dtest/ResultUI", active = false }, new Root("UI/LadderUI", "UILadderController"), new Root("UI/OptionUI", "OptionUI"), new Root("ObjectUIPoolManager") { asset = "2dtest/ObjectUIPoolManager" },
                 new Root("RecAchArrowRoot", "RecAchArrowRoot"), new Root("NewUIManager", "NewUIManager"),
                 new Root("UI/ChatManager", "ChatManager"), new Root("UI/Tutorial", "TutRoot"), new Root("NewChatManagerV2", "NewChatManagerV2")),
             Scene("GfanStart", new Root("GlobalObject", "DalteRen", "GfanProxy", "SocketMessageCenter", "GuildManager", "SaveDataManager"), new Root("Log", "UILabel")),

@@ -93,6 +93,14 @@ namespace Server
                         break;
                     case "battle.searchOpponentV2":
                         ans = SearchOpponent(p, req);
+                        MedalAward(p, ans);
+                        break;
+                    case "battle.cmdCalls":
+                    case "battle.saveBattleResult":
+                        ans = SaveBattle(p, req);
+                        break;
+                    case "battle.endBattle":
+                        ans = EndBattle(p);
                         break;
                     case "api.getBattleRoleVar":
                         ans = BattleRoleVar(mPlayers.ByUid(Str(req["uid"])));

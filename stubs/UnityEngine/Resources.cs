@@ -109,8 +109,8 @@ namespace UnityEngine
                 var child = new GameObject(c.GetProperty("m_Name").GetString(), true);
                 child.transform.SetParent(owner.transform);
                 if (c.TryGetProperty("m_IsActive", out JsonElement active) && !active.GetBoolean()) child.SetActive(false);
-                AddParts(child, c, prefab);
                 AddChildren(child, c, prefab);
+                AddParts(child, c, prefab);
             }
         }
 
