@@ -83,7 +83,8 @@ namespace Server
                         ans = LoginCmdCalls(p, req);
                         break;
                     case "api.getRoleVar":
-                        ans = RoleVar(p);
+                        // the role of the uid asked for (a visited friend), else the caller's
+                        ans = RoleVar(mPlayers.ByUid(Str(req["uid"])) ?? p);
                         break;
                     case "api.getAllBuildData":
                         ans = AllBuildData(req["uid"] != null ? mPlayers.ByUid(Str(req["uid"])) ?? p : p);
@@ -127,7 +128,7 @@ namespace Server
                     case "build.accTraining":
                         ans = UseItem(p, req);
                         break;
-                    // news, mail, battle logs and the leaderboards
+                    // news, mail, battle logs, horns and the leaderboards
                     case "message.getSystemNews":
                     case "message.getUserMessages":
                     case "message.readMessages":
@@ -140,12 +141,28 @@ namespace Server
                     case "lb.getTopCaesar":
                     case "union.getTopUnions":
                     case "union.getTopUnionsAwardsDetail":
+                    case "chat.sendHorn":
+                    case "chat.getFreeBugle":
                         ans = Social(p, req, api);
+                        break;
+                    case "api.getSinglePlayData":
+                    case "api.getSingleWorldData":
+                    case "api.setSingleLevelData":
+                    case "vip.raidSingle":
+                        ans = SingleAnswer(p, req, api);
+                        break;
+                    // rewards
+                    case "api.updateMission":
+                        ans = UpdateMission(p, req);
                         break;
                     case "vip.getVip":
                         // the hero window reads the player's VIP privileges
                         ans = Ok();
                         ans["vip"] = p["vip"] is JsonObject vip ? vip.DeepClone() : new JsonObject { ["cost"] = 0, ["privileges"] = new JsonArray(), ["extra"] = new JsonObject { ["level"] = 0, ["expire_time"] = 0 }, ["challenge_times"] = 0 };
+                        break;
+                    // the shop, the bag, VIP and the forge
+                    case "api.exchangeRes":
+                        ans = ExchangeRes(p, req);
                         break;
                     default:
                         ans = Ok();
@@ -263,11 +280,11 @@ namespace Server
         {
             JsonObject ans = Ok();
             ans["getRoleVar"] = RoleVar(p);
-            ans["getItems"] = new JsonObject { ["code"] = 0, ["items"] = p["items"].DeepClone() };
+            ans["getItems"] = new JsonObject { ["code"] = 0, ["items"] = p["items"].DeepClone(), ["capacity"] = BagCapacity(p) };
             ans["getAchievements"] = Stored(p, "achievements");
             ans["getMissions"] = Stored(p, "missions");
-            ans["getShops"] = Ok();
-            ans["getSinglePlayData"] = Stored(p, "single_play");
+            ans["getShops"] = new JsonObject { ["code"] = 0, ["ret"] = true, ["items"] = p["shops"] is JsonArray shops ? shops.DeepClone() : new JsonArray() };
+            ans["getSinglePlayData"] = SingleAnswer(p, req, "api.getSinglePlayData");
             ans["getAccBuildings"] = new JsonObject { ["code"] = 0, ["items"] = p["acc_buildings"] is JsonArray acc ? acc.DeepClone() : new JsonArray() };
             ans["trainingQueue"] = Stored(p, "trainingQueue");
             ans["getUserChallenge"] = Ok();
@@ -379,6 +396,10 @@ namespace Server
             if (!string.IsNullOrEmpty(nick))
             {
                 p["nickname"] = nick;
+            }
+            if (req["item_list"] is JsonArray bought)
+            {
+                BuyShields(p, bought);
             }
             JsonObject ans = Ok();
             ans["gem"] = Int(role["gem"]);

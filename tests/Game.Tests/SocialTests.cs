@@ -105,5 +105,80 @@ namespace Game.Tests
             Assert.Equal("m-1", card.mMailData.MailId);
             Assert.Equal("Welcome!", card.m_Message.text);
         }
+    
+        /// <summary>2dtest's old chat under the UI root, which the settings (NewChat 0) choose.</summary>
+        static ChatManager OldChat()
+        {
+            new GameObject("DalteRen").AddComponent<DalteRen>();
+            EventsTests.LoadTable(Conf.BaseConf<Conf.GameSettingsConfManager>.Instance, "cnf_client_game_settings");
+            new GameObject("SaveDataManager").AddComponent<SaveDataManager>();
+            GameObject ui = new GameObject("UI");
+            ui.AddComponent<UIRoot>();
+            ChatManager chat = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("2dtest/ChatManager")).GetComponent<ChatManager>();
+            chat.transform.parent = ui.transform;
+            Engine.Tick(0.02f);
+            return chat;
+        }
+
+        // The chat the settings choose (NewChat 0: ChatManager): with a guild, a guild message from the socket shows in its list.
+        [Fact]
+        public void GuildMessageFromTheSocketShowsInTheOldChat()
+        {
+            ChatManager chat = OldChat();
+            PlayerManager.instance.Player.GuildInfo.HasGuild = true;
+            chat.SetGuildStatus(true);
+
+            protocol.s2c.Scmd11150 msg = new protocol.s2c.Scmd11150();
+            msg.c0_player_id = "p-2";
+            msg.c1_player_name = "Bob";
+            msg.d_message_id = "m-1";
+            msg.e_message = "attack at dawn";
+            GameObject socket = new GameObject("SocketMessageCenter");
+            socket.SetActive(false);
+            socket.AddComponent<SocketMessageCenter>().Scmd11150Handler(msg);
+
+            MsgChat shown = Assert.IsType<MsgChat>(Assert.Single(chat.messageList));
+            Assert.Same(chat.msgGrid.transform, shown.transform.parent);
+            Assert.Equal("Bob", shown.lblPlayerName.text);
+            Assert.Equal("attack at dawn", shown.lblMessage.text);
+        }
+    
+        // A guild's officer invites a ranked player without a guild from the player's popup: the invitation goes by mail.
+        [Fact]
+        public void GuildOfficerInvitesARankedPlayerFromItsPopup()
+        {
+            EmpireAndRankUI ranks = RankWindow();
+            GuildInfoData guild = PlayerManager.instance.Player.GuildInfo;
+            guild.HasGuild = true;
+            guild.GuildID = "u-1";
+            guild.Job = 4;
+            guild.RequirementId = -1;
+            GameObject tips = new GameObject("PopupTips", typeof(UILabel), typeof(TweenColor));
+            DalteRen.instance.popupTips = tips.AddComponent<PopupTips>();
+            DalteRen.instance.popupTips.m_MaxTipCount = 3;
+            Click("OnClickRank");
+            ranks.transform.Find("Rank/Tabs/TopPlayer2").gameObject.SendMessage("OnClick");
+            ArrayList players = new ArrayList { new Hashtable { { "uid", "p-2" }, { "nickname", "Bob" }, { "union_id", "" }, { "flag", 0 }, { "achieve_point", 50 }, { "exp", 0 }, { "rank", 1 }, { "server_id", 0 } } };
+            GuildManager.instance.snsReceived(Answered(new LBGetTopEvent(), new Hashtable { { "code", 0 }, { "ret", true }, { "players", players } }));
+
+            ranks.m_TopListGrid.GetComponentInChildren<PlayerTopCardUI>().SendMessage("OnClick");
+            Assert.True(ranks.m_PopupUI.m_BtnInvite.activeSelf);
+            ranks.m_PopupUI.m_BtnInvite.SendMessage("OnClick");
+            GuildManager.instance.snsReceived(Answered(new SendUnionMailEvent(), new Hashtable { { "code", 0 }, { "return", 1 } }));
+
+            Assert.False(ranks.m_PopupUI.gameObject.activeSelf);
+            Assert.Contains("The invitation is sent.", tips.GetComponent<UILabel>().text);
+        }
+    
+        // Without a guild the old chat's send takes the typed text and sends nothing (there is no socket here to send to).
+        [Fact]
+        public void OldChatWithoutAGuildSendsNothing()
+        {
+            ChatManager chat = OldChat();
+            chat.ipMsg.text = "hello";
+            typeof(ChatManager).GetMethod("OnClickSendMessage", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(chat, null);
+            Assert.Equal(string.Empty, chat.ipMsg.text);
+            Assert.Empty(chat.messageList);
+        }
     }
 }
