@@ -69,7 +69,7 @@ namespace Server
                 case "message.sendUnionMessage":
                     // a guild's invitation, into the mail of the player asked
                     JsonObject to = mPlayers.ByUid(Str(req["receive_id"]));
-                    JsonObject union = p["union"] as JsonObject;
+                    JsonObject union = GuildOf(p);
                     if (to == null || union == null)
                     {
                         ans["return"] = string.Empty;
@@ -149,13 +149,19 @@ namespace Server
                     break;
                 case "lb.getTopCaesar":
                     // the guilds' leaders (role grade 4, Caesar)
-                    ans["players"] = Ranked(Int(req["number"]), o => o["union"] is JsonObject u && Int(u["role_grade"]) == 4);
+                    ans["players"] = Ranked(Int(req["number"]), o => GuildOf(o) is JsonObject u && Int(u["role_grade"]) == 4);
                     break;
             }
             return ans;
         }
 
         readonly int mStart = Now;
+
+        /// <summary>The player's guild (union_id, name, flag, level, role_grade), null for none.</summary>
+        static JsonObject GuildOf(JsonObject o)
+        {
+            return o["union"] as JsonObject;
+        }
 
         /// <summary>Passes a message of the world's (uid, name, guild, type, colour, text) to every player on the socket.</summary>
         public Action<string, string, string, short, short, string> Global;
@@ -178,7 +184,7 @@ namespace Server
             }
             if (Int(ans["code"]) == 0 && Global != null)
             {
-                Global((string)p["uid"], (string)p["nickname"], p["union"] is JsonObject u ? Str(u["union_id"]) : string.Empty, (short)Int(req["type"]), 0, Str(req["message"]));
+                Global((string)p["uid"], (string)p["nickname"], GuildOf(p) is JsonObject u ? Str(u["union_id"]) : string.Empty, (short)Int(req["type"]), 0, Str(req["message"]));
             }
             return ans;
         }
@@ -204,7 +210,7 @@ namespace Server
             Dictionary<string, JsonObject> unions = new Dictionary<string, JsonObject>();
             foreach (JsonObject o in mPlayers.All)
             {
-                if (!(o["union"] is JsonObject u) || string.IsNullOrEmpty(Str(u["union_id"])))
+                if (!(GuildOf(o) is JsonObject u) || string.IsNullOrEmpty(Str(u["union_id"])))
                 {
                     continue;
                 }
@@ -240,7 +246,7 @@ namespace Server
             for (int i = 0; i < all.Count && (number <= 0 || i < number); i++)
             {
                 JsonObject o = all[i];
-                JsonObject u = o["union"] as JsonObject;
+                JsonObject u = GuildOf(o);
                 ranked.Add(new JsonObject
                 {
                     ["uid"] = (string)o["uid"], ["nickname"] = (string)o["nickname"], ["union_id"] = u == null ? string.Empty : Str(u["union_id"]),
