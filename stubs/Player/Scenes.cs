@@ -37,9 +37,9 @@ namespace Player
             Scene("VersionCheck", new Root("VersionCheckEx", "VersionCheckEx")),
             Scene("Start", new Root("GlobalObject", "DalteRen", "SocketMessageCenter", "GuildManager", "SaveDataManager")
                 {
-                    objects = { ["DalteRen.dialogUI"] = "GlobalObject/dialogUI", ["DalteRen.popupTips"] = "GlobalObject/PopupTips" }
+                    objects = { ["DalteRen.dialogUI"] = "GlobalObject/dialogUI", ["DalteRen.popupTips"] = "GlobalObject/PopupTips", ["DalteRen.InvitationCodeUi"] = "GlobalObject/InvitationCodeUI" }
                 },
-                new Root("GlobalObject/dialogUI") { asset = "Start/DialogUI", active = false, layer = "Pop" },
+                new Root("GlobalObject/dialogUI") { asset = "Start/DialogUI", active = false, layer = "Pop" }, new Root("GlobalObject/InvitationCodeUI") { asset = "Start/InvitationCodeUI", active = false },
                 new Root("GlobalObject/PopupTips", "UILabel", "UIFont", "PopupTips") { objects = { ["UILabel.font"] = "GlobalObject/PopupTips" }, values = { ["UIFont.dynamicFont"] = new Font(), ["PopupTips.m_MaxTipCount"] = 3, ["PopupTips.m_TipShowDuration"] = 3f } }, new Root("Log", "UILabel")),
             Scene("Login", new Root("LoginModeEx", "LoginModeEx")),
             // the camera looks down the map's diagonal, from where WOECamera.Reset puts it, (20, 30, -20), toward the map's centre

@@ -152,6 +152,10 @@ namespace Server
                     case "api.updateMission":
                         ans = UpdateMission(p, req);
                         break;
+                    case "invite.getInviteInfo":
+                    case "invite.inputInviteCode":
+                        ans = InvitationCode(p, req, api);
+                        break;
                     case "vip.getVip":
                         // the hero window reads the player's VIP privileges
                         ans = Ok();

@@ -67,5 +67,34 @@ namespace Server
                 list.Add(new JsonObject { ["id"] = Int(m["id"]), ["value"] = Int(m["value"]), ["compelete_lv"] = Int(m["compelete_lv"]) });
             }
         }
+
+        /// <summary>
+        /// invite.getInviteInfo: the player's own invitation code (I and its uid), the code it was invited with, and the players
+        /// it invited. invite.inputInviteCode: another player's code is kept as the one it was invited with (the inviter's
+        /// invite_list gains it); code 1 for an unknown code, its own, or a second code.
+        /// </summary>
+        JsonObject InvitationCode(JsonObject p, JsonObject req, string api)
+        {
+            if (api == "invite.inputInviteCode")
+            {
+                string code = Str(req["invite_code"]) ?? string.Empty;
+                JsonObject inviter = code.StartsWith("I") ? mPlayers.ByUid(code.Substring(1)) : null;
+                if (inviter == null || inviter == p || p["beinvited_code"] != null)
+                {
+                    return new JsonObject { ["code"] = 1 };
+                }
+                p["beinvited_code"] = code;
+                JsonArray invited = inviter["invite_list"] as JsonArray ?? new JsonArray();
+                invited.Add(new JsonObject { ["uid"] = (string)p["uid"], ["nickname"] = Str(p["nickname"]), ["exp"] = Int(p["role"]["exp"]), ["stage"] = 0, ["award_exp"] = 0 });
+                inviter["invite_list"] = invited;
+                mPlayers.Save(inviter);
+                return Ok();
+            }
+            JsonObject ans = Ok();
+            ans["invite_code"] = "I" + (string)p["uid"];
+            ans["beinvited_code"] = Str(p["beinvited_code"]) ?? string.Empty;
+            ans["invite_list"] = p["invite_list"] is JsonArray list ? list.DeepClone() : new JsonArray();
+            return ans;
+        }
     }
 }

@@ -253,8 +253,21 @@ namespace Server
             return Table(path);
         }
 
+        /// <summary>The game settings the --setting options set (key, val), over the table's rows.</summary>
+        public static readonly Dictionary<string, string> Settings = new Dictionary<string, string>();
+
         static byte[] Table(string file)
         {
+            if (Settings.Count > 0 && Path.GetFileNameWithoutExtension(file) == "cnf_client_game_settings")
+            {
+                JsonArray rows = (JsonArray)JsonNode.Parse(File.ReadAllText(file));
+                foreach (KeyValuePair<string, string> kv in Settings)
+                {
+                    rows.Remove(rows.FirstOrDefault(r => (string)r["key"] == kv.Key));
+                    rows.Add(new JsonObject { ["key"] = kv.Key, ["val"] = kv.Value });
+                }
+                return SnsWire.Zip(Encoding.UTF8.GetBytes(rows.ToJsonString()));
+            }
             return SnsWire.Zip(File.ReadAllBytes(file));
         }
     }

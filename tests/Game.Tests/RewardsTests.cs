@@ -82,5 +82,33 @@ namespace Game.Tests
             Assert.Equal("wolf", Assert.Single(got.pets).pet_code);
             Assert.Same(got.pets[0], WoePet.PetManager.Instance.GetPetData("10001", "hero1"));
         }
+        // With the invitation toggle on, the invitation panel (the name step's) sends nothing for an empty code, and shows
+        // the server's refusal of a wrong one as a tip, staying open.
+        [Fact]
+        public void EmptyInvitationCodeIsNotSentAndAWrongOneIsRefusedWithItsTip()
+        {
+            new GameObject("DalteRen").AddComponent<DalteRen>();
+            GameObject tips = new GameObject("PopupTips", typeof(UILabel), typeof(TweenColor));
+            DalteRen.instance.popupTips = tips.AddComponent<PopupTips>();
+            DalteRen.instance.popupTips.m_MaxTipCount = 3;
+            typeof(Conf.LangConfManager).GetMethod("LoadBuiltInStringsFromStream", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Conf.BaseConf<Conf.LangConfManager>.Instance, null);
+            VillageTests.ParseText(Conf.BaseConf<Conf.GameSettingsConfManager>.Instance, "[{\"key\":\"HasInvitation\",\"val\":\"1\"}]");
+            VillageTests.sRecordEventsOn = true; // the settings come back after the test
+            GameObject ui = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Start/InvitationCodeUI"));
+            ui.SetActive(false);
+            InvitationCodeUI panel = ui.GetComponent<InvitationCodeUI>();
+            panel.Init();
+            InvitationManager.Instance().currentPanel = null;
+
+            ui.SendMessage("OnOKClick");
+            Assert.Null(InvitationManager.Instance().currentPanel);
+            panel.m_InputBox.GetComponent<UIInput>().text = "I12345";
+            ui.SendMessage("OnOKClick");
+            Assert.Same(panel, InvitationManager.Instance().currentPanel);
+            InvitationManager.Instance().onGetEvent(Answered(new InvitationInputEvent(), new Hashtable { { "code", 1 } }));
+
+            Assert.Contains("That invitation code is not valid.", tips.GetComponent<UILabel>().text);
+            Assert.True(ui.activeSelf);
+        }
     }
 }
