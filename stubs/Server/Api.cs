@@ -94,14 +94,17 @@ namespace Server
                         break;
                     case "battle.searchOpponentV2":
                         ans = SearchOpponent(p, req);
+                        MedalAward(p, ans);
+                        break;
+                    case "battle.cmdCalls":
+                    case "battle.saveBattleResult":
+                        ans = SaveBattle(p, req);
+                        break;
+                    case "battle.endBattle":
+                        ans = EndBattle(p);
                         break;
                     case "api.getBattleRoleVar":
-                        JsonObject op = mPlayers.ByUid(Str(req["uid"]));
-                        ans = op == null ? Ok() : RoleVar(op);
-                        if (op != null)
-                        {
-                            ans["map"] = AllBuildData(op);
-                        }
+                        ans = BattleRoleVar(mPlayers.ByUid(Str(req["uid"])));
                         break;
                     case "api.setRoleVar":
                         StoreRole(p, req);
@@ -156,6 +159,10 @@ namespace Server
                     // rewards
                     case "api.updateMission":
                         ans = UpdateMission(p, req);
+                        break;
+                    case "invite.getInviteInfo":
+                    case "invite.inputInviteCode":
+                        ans = InvitationCode(p, req, api);
                         break;
                     case "vip.getVip":
                         // the hero window reads the player's VIP privileges
