@@ -34,7 +34,7 @@ namespace Player
         public static readonly List<KeyValuePair<string, Root[]>> All = new List<KeyValuePair<string, Root[]>>
         {
             Scene("Gateway", new Root("LuaGateway", "LuaFramework.LuaGateway")),
-            Scene("VersionCheck", new Root("VersionCheckEx", "VersionCheckEx")),
+            Scene("VersionCheck", new Root("VersionCheckEx") { asset = "VersionCheck/VersionCheckEx" }),
             Scene("Start", new Root("GlobalObject", "DalteRen", "SocketMessageCenter", "GuildManager", "SaveDataManager")
                 {
                     objects = { ["DalteRen.dialogUI"] = "GlobalObject/dialogUI", ["DalteRen.popupTips"] = "GlobalObject/PopupTips", ["DalteRen.InvitationCodeUi"] = "GlobalObject/InvitationCodeUI", ["DalteRen.feedBack"] = "GlobalObject/FeedBackUI" }

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -112,6 +113,25 @@ namespace Game.Tests
             Assert.Single(feedback.HistoryParent.GetComponentsInChildren<FeedBackInfo>(true));
             Assert.Equal("The farm is slow", feedback.displayContext.text);
             Assert.Equal("Processing...", feedback.displayDealResult.text);
+        }
+
+        // The version check: a server version newer than the client's opens the update dialog; the same version goes on.
+        [Fact]
+        public void NewerServerVersionShowsTheUpdateDialog()
+        {
+            typeof(Conf.LangConfManager).GetMethod("LoadBuiltInStringsFromStream", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Conf.BaseConf<Conf.LangConfManager>.Instance, null);
+            VersionCheckEx check = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("VersionCheck/VersionCheckEx")).GetComponent<VersionCheckEx>();
+            MethodInfo decode = typeof(VersionCheckEx).GetMethod("AndroidXmlDecode", BindingFlags.NonPublic | BindingFlags.Instance);
+            string client = AssetsHelper.Instance.SvConfig.platformCf.bundleVersion, xml = Path.GetTempFileName();
+            File.WriteAllText(xml, "<version_data><version>" + client + "</version><apkurl></apkurl><history></history></version_data>");
+            Func<object> answer = () => { WWW www = new WWW("file://" + xml); while (!www.isDone) Engine.Tick(0.01f); return decode.Invoke(check, new object[] { www }); };
+            Assert.Equal("LatestVersion", answer().ToString());
+            Assert.False(check.m_DialogRoot.activeSelf);
+
+            File.WriteAllText(xml, "<version_data><version>99.0.0</version><apkurl></apkurl><history></history></version_data>");
+            Assert.Equal("NewVersion", answer().ToString());
+            Assert.True(check.m_DialogRoot.activeSelf);
+            Assert.Equal("A new version is available.", check.m_DialogLblMessage.text);
         }
     }
 }
