@@ -75,7 +75,7 @@ namespace Player
             string[] parts = what.Split(new[] { ':' }, 3);
             if (kind == "click")
             {
-                GameObject target = GameObject.Find(parts[0]);
+                GameObject target = Named(parts[0]);
                 if (target == null) return false;
                 Console.WriteLine("Click " + what);
                 if (parts.Length == 1) { target.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver); return true; }
@@ -105,6 +105,18 @@ namespace Player
             if (go == null) return null;
             BoxCollider box = go.GetComponentsInChildren<BoxCollider>().FirstOrDefault(b => b.enabled);
             return box != null ? box.transform.TransformPoint(box.center) : go.transform.position;
+        }
+
+        /// <summary>The active object of that name, as GameObject.Find gives it; NAME#N is the N-th active one of that name among its siblings (two buttons made from one prefab).</summary>
+        static GameObject Named(string what)
+        {
+            int hash = what.LastIndexOf('#');
+            if (hash < 0 || !int.TryParse(what.Substring(hash + 1), out int n)) return GameObject.Find(what);
+            GameObject first = GameObject.Find(what.Substring(0, hash));
+            Transform parent = first == null ? null : first.transform.parent;
+            for (int i = 0; parent != null && i < parent.childCount; i++)
+                if (parent.GetChild(i).name == first.name && parent.GetChild(i).gameObject.activeInHierarchy && --n == 0) return parent.GetChild(i).gameObject;
+            return null;
         }
 
         /// <summary>Whether the handler SendMessage calls on the object takes no argument.</summary>
