@@ -75,7 +75,7 @@ namespace Player
             string[] parts = what.Split(new[] { ':' }, 3);
             if (kind == "click")
             {
-                GameObject target = Named(parts[0]);
+                GameObject target = FindNth(parts[0]);
                 if (target == null) return false;
                 Console.WriteLine("Click " + what);
                 if (parts.Length == 1) { target.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver); return true; }
@@ -94,6 +94,18 @@ namespace Player
             return true;
         }
 
+        /// <summary>The active object of that name, or, named "PATH/NAME#N", the N-th active child of that name under PATH (cards of one prefab side by side).</summary>
+        static GameObject FindNth(string what)
+        {
+            int hash = what.LastIndexOf('#'), slash = what.LastIndexOf('/');
+            if (hash < slash || !int.TryParse(what.Substring(hash + 1), out int n)) return GameObject.Find(what);
+            GameObject parent = GameObject.Find(what.Substring(0, slash));
+            if (parent == null) return null;
+            foreach (Transform c in parent.transform)
+                if (c.gameObject.name == what.Substring(slash + 1, hash - slash - 1) && c.gameObject.activeInHierarchy && --n == 0) return c.gameObject;
+            return null;
+        }
+
         /// <summary>The world point of "X,Z" on the ground, or the centre of the named active object's enabled collider (else its position); null while there is no such object.</summary>
         static Vector3? PointOf(string what)
         {
@@ -105,18 +117,6 @@ namespace Player
             if (go == null) return null;
             BoxCollider box = go.GetComponentsInChildren<BoxCollider>().FirstOrDefault(b => b.enabled);
             return box != null ? box.transform.TransformPoint(box.center) : go.transform.position;
-        }
-
-        /// <summary>The active object of that name, as GameObject.Find gives it; NAME#N is the N-th active one of that name among its siblings (two buttons made from one prefab).</summary>
-        static GameObject Named(string what)
-        {
-            int hash = what.LastIndexOf('#');
-            if (hash < 0 || !int.TryParse(what.Substring(hash + 1), out int n)) return GameObject.Find(what);
-            GameObject first = GameObject.Find(what.Substring(0, hash));
-            Transform parent = first == null ? null : first.transform.parent;
-            for (int i = 0; parent != null && i < parent.childCount; i++)
-                if (parent.GetChild(i).name == first.name && parent.GetChild(i).gameObject.activeInHierarchy && --n == 0) return parent.GetChild(i).gameObject;
-            return null;
         }
 
         /// <summary>Whether the handler SendMessage calls on the object takes no argument.</summary>
@@ -162,7 +162,7 @@ namespace Player
         /// <summary>Prints what the person reads on the tips and the open dialog when it changes.</summary>
         static void ReportTexts()
         {
-            foreach (string name in new[] { "PopupTips", "dialogUI", "NewsUI", "EmpireAndRankUI", "ChatManager", "OptionUI" })
+            foreach (string name in new[] { "PopupTips", "dialogUI", "NewsUI", "EmpireAndRankUI", "ChatManager", "OptionUI", "ShopUI", "gemPrompUI", "FeedBackUI" })
             {
                 GameObject shown = GameObject.Find(name);
                 string text = shown == null ? "" : string.Join(" | ", shown.GetComponentsInChildren<UILabel>().Select(l => l.text).Where(t => !string.IsNullOrEmpty(t)));

@@ -94,14 +94,17 @@ namespace Server
                         break;
                     case "battle.searchOpponentV2":
                         ans = SearchOpponent(p, req);
+                        MedalAward(p, ans);
+                        break;
+                    case "battle.cmdCalls":
+                    case "battle.saveBattleResult":
+                        ans = SaveBattle(p, req);
+                        break;
+                    case "battle.endBattle":
+                        ans = EndBattle(p);
                         break;
                     case "api.getBattleRoleVar":
-                        JsonObject op = mPlayers.ByUid(Str(req["uid"]));
-                        ans = op == null ? Ok() : RoleVar(op);
-                        if (op != null)
-                        {
-                            ans["map"] = AllBuildData(op);
-                        }
+                        ans = BattleRoleVar(mPlayers.ByUid(Str(req["uid"])));
                         break;
                     case "api.setRoleVar":
                         StoreRole(p, req);
@@ -142,6 +145,11 @@ namespace Server
                     case "chat.getFreeBugle":
                         ans = Social(p, req, api);
                         break;
+                    // the feedback window's reports
+                    case "report.getReports":
+                    case "report.send":
+                        ans = Reports(p, req, api);
+                        break;
                     case "api.getSinglePlayData":
                     case "api.getSingleWorldData":
                     case "api.setSingleLevelData":
@@ -152,10 +160,18 @@ namespace Server
                     case "api.updateMission":
                         ans = UpdateMission(p, req);
                         break;
+                    case "invite.getInviteInfo":
+                    case "invite.inputInviteCode":
+                        ans = InvitationCode(p, req, api);
+                        break;
                     case "vip.getVip":
                         // the hero window reads the player's VIP privileges
                         ans = Ok();
                         ans["vip"] = p["vip"] is JsonObject vip ? vip.DeepClone() : new JsonObject { ["cost"] = 0, ["privileges"] = new JsonArray(), ["extra"] = new JsonObject { ["level"] = 0, ["expire_time"] = 0 }, ["challenge_times"] = 0 };
+                        break;
+                    // the shop, the bag, VIP and the forge
+                    case "api.exchangeRes":
+                        ans = ExchangeRes(p, req);
                         break;
                     default:
                         ans = Ok();
@@ -276,7 +292,7 @@ namespace Server
             ans["getItems"] = new JsonObject { ["code"] = 0, ["items"] = p["items"].DeepClone(), ["capacity"] = BagCapacity(p) };
             ans["getAchievements"] = Stored(p, "achievements");
             ans["getMissions"] = Stored(p, "missions");
-            ans["getShops"] = Ok();
+            ans["getShops"] = new JsonObject { ["code"] = 0, ["ret"] = true, ["items"] = p["shops"] is JsonArray shops ? shops.DeepClone() : new JsonArray() };
             ans["getSinglePlayData"] = SingleAnswer(p, req, "api.getSinglePlayData");
             ans["getAccBuildings"] = new JsonObject { ["code"] = 0, ["items"] = p["acc_buildings"] is JsonArray acc ? acc.DeepClone() : new JsonArray() };
             ans["trainingQueue"] = Stored(p, "trainingQueue");
@@ -389,6 +405,10 @@ namespace Server
             if (!string.IsNullOrEmpty(nick))
             {
                 p["nickname"] = nick;
+            }
+            if (req["item_list"] is JsonArray bought)
+            {
+                BuyShields(p, bought);
             }
             JsonObject ans = Ok();
             ans["gem"] = Int(role["gem"]);

@@ -21,6 +21,7 @@ namespace Server
     ///   GET  announce.xml   one notice
     ///   POST agreement      {"code":0}: no terms to accept
     ///   POST sns            the HTTP API, in MemorySns's format (SnsWire, Api)
+    ///   POST order          the pay platform's order (a form): kept unpaid, answered by the billing stand-in (Api.Order)
     ///   GET  config?key=K   K = keys: the list of tables {ver, key, url, md5}; else the table K;
     ///                       both zlib-compressed JSON, the tables from the Config folder
     /// </summary>
@@ -114,6 +115,11 @@ namespace Server
                         break;
                     case "sns":
                         Sns(req, resp, body);
+                        break;
+                    case "order":
+                        string paid = mApi.Order(System.Web.HttpUtility.ParseQueryString(Encoding.UTF8.GetString(body)));
+                        Console.WriteLine("order " + paid);
+                        Reply(resp, "text/plain", Encoding.UTF8.GetBytes(paid));
                         break;
                     case "config":
                         byte[] table = Config(req.QueryString["key"]);
@@ -253,8 +259,21 @@ namespace Server
             return Table(path);
         }
 
+        /// <summary>The game settings the --setting options set (key, val), over the table's rows.</summary>
+        public static readonly Dictionary<string, string> Settings = new Dictionary<string, string>();
+
         static byte[] Table(string file)
         {
+            if (Settings.Count > 0 && Path.GetFileNameWithoutExtension(file) == "cnf_client_game_settings")
+            {
+                JsonArray rows = (JsonArray)JsonNode.Parse(File.ReadAllText(file));
+                foreach (KeyValuePair<string, string> kv in Settings)
+                {
+                    rows.Remove(rows.FirstOrDefault(r => (string)r["key"] == kv.Key));
+                    rows.Add(new JsonObject { ["key"] = kv.Key, ["val"] = kv.Value });
+                }
+                return SnsWire.Zip(Encoding.UTF8.GetBytes(rows.ToJsonString()));
+            }
             return SnsWire.Zip(File.ReadAllBytes(file));
         }
     }
