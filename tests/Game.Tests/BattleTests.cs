@@ -1,0 +1,41 @@
+using System;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class BattleTests : IDisposable
+    {
+        public void Dispose()
+        {
+            new VillageTests().Dispose();
+        }
+
+        static SceneManager NewBattle(params WOEObjectID[] prefabIDs)
+        {
+            return (SceneManager)typeof(VillageTests).GetMethod("NewScene", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { GameMode.MODE_Battle, prefabIDs });
+        }
+
+        // A footman deployed in battle takes the battle's army state machine (the soldiers' range starts at the footman,
+        // not the archer after it): it walks to the farm and fights it down.
+        [Fact]
+        public void DeployedFootmanWalksToAFarmAndDestroysIt()
+        {
+            SceneManager battle = NewBattle(WOEObjectID.BID_Farm, WOEObjectID.AID_Footman);
+            var prefabs = (System.Collections.Generic.Dictionary<WOEObjectID, WOEObject>)typeof(SceneManager).GetField("mDictPrefabs", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            prefabs[WOEObjectID.AID_Footman] = Resources.Load<WOEObject>("Avatar/SOLDIER_WORKER");
+            ObjectUIPoolManager.instance.prefabs = Resources.Load<ObjectUIPoolManager>("2dtest/ObjectUIPoolManager").prefabs; // the farm's health bar
+            WOEObject farm = battle.OnCreate(new BuildingData(WOEObjectID.BID_Farm, 1, new MapPos(20, 20), WOEStateID.STATE_Idle));
+            Army footman = battle.OnCreate(new AvatarData(WOEObjectID.AID_Footman, 1, new MapPos(30, 60), true)) as Army;
+            Assert.IsType<ArmyStateMachine_BattleMode>(footman.GetComponent<WOEStateMachine>());
+            Vector3 start = footman.transform.position;
+
+            for (int i = 0; i < 1200 && farm.State != WOEStateID.STATE_Destroy; i++)
+                Engine.Tick(0.1f);
+
+            Assert.NotEqual(start, footman.transform.position);
+            Assert.Equal(WOEStateID.STATE_Destroy, farm.State);
+        }
+    }
+}
