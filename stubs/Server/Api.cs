@@ -145,6 +145,11 @@ namespace Server
                     case "chat.getFreeBugle":
                         ans = Social(p, req, api);
                         break;
+                    // the feedback window's reports
+                    case "report.getReports":
+                    case "report.send":
+                        ans = Reports(p, req, api);
+                        break;
                     case "api.getSinglePlayData":
                     case "api.getSingleWorldData":
                     case "api.setSingleLevelData":
