@@ -63,7 +63,7 @@ namespace Player
                 new Root("UI", "UIRoot"), new Root("UI/InGameUI"), new Root("UI/CommomUI") { asset = "2dtest/CommomUI" }, new Root("UI/BuildingInfoUI") { asset = "2dtest/BuildingInfoUI" },
                 new Root("UI/BuildUI", "BuildUI") { objects = { ["BuildUI.shopUI"] = "UI/ShopUI", ["BuildUI.OptionUI"] = "UI/OptionUI", ["BuildUI.battleChooseUI"] = "UI/BattleChooseUI", ["BuildUI.NewsUI"] = "UI/NewsUI" } },
                 new Root("UI/NewsUI") { asset = "2dtest/NewsUI", active = false }, new Root("UI/EmpireAndRankUI") { asset = "2dtest/EmpireAndRankUI", active = false }, new Root("DeferredCardsCreator", "DeferredCardsCreator"),
-                new Root("UI/ShopUI") { asset = "2dtest/ShopUI" },
+                new Root("UI/ShopUI") { asset = "2dtest/ShopUI" }, new Root("UI/AutoUIChooser") { asset = "2dtest/AutoUIChooser" },
                 new Root("UI/TrainingUI") { asset = "2dtest/TrainingUI", active = false },
                 new Root("UI/HeroUI") { asset = "2dtest/HeroUI", active = false }, new Root("UI/FriendUI") { asset = "2dtest/FriendUI", active = false }, new Root("UI/BattleChooseUI") { asset = "2dtest/BattleChooseUI", active = false }, new Root("UI/OptionUI") { asset = "2dtest/OptionUI", active = false }, new Root("ObjectUIPoolManager") { asset = "2dtest/ObjectUIPoolManager" },
                 new Root("UI/CustomDialogUI") { asset = "2dtest/CustomDialogUI" },

@@ -155,7 +155,7 @@ namespace Server
                     case "vip.getVip":
                         // the hero window reads the player's VIP privileges
                         ans = Ok();
-                        ans["vip"] = p["vip"] is JsonObject vip ? vip.DeepClone() : new JsonObject { ["cost"] = 0, ["privileges"] = new JsonArray(), ["extra"] = new JsonObject { ["level"] = 0, ["expire_time"] = 0 }, ["challenge_times"] = 0 };
+                        ans["vip"] = Vip(p);
                         break;
                     // the shop, the bag, VIP and the forge
                     case "api.exchangeRes":
@@ -270,6 +270,7 @@ namespace Server
             role["nickname"] = (string)p["nickname"];
             role["server_id"] = Int(p["server_id"]).ToString();
             role["server_ts"] = Now;
+            role["vip"] = Vip(p);
             return role;
         }
 

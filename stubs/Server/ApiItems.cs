@@ -114,6 +114,15 @@ namespace Server
         /// <summary>The item ids the server's tables name (WOEObjectID's shield and shop items).</summary>
         enum WOEObjectID { IID_SHIELD_4Hours = 2000, IID_SHIELD_DAY = 2001, IID_SHIELD_2DAY = 2002, IID_SHIELD_WEEK = 2003 }
 
+        /// <summary>
+        /// The player's VIP data as the client reads it (the role's vip and vip.getVip): cost (what was paid, which no
+        /// payment here raises), privileges, extra and challenge_times.
+        /// </summary>
+        static JsonNode Vip(JsonObject p)
+        {
+            return p["vip"] is JsonObject vip ? vip.DeepClone() : new JsonObject { ["cost"] = 0, ["privileges"] = new JsonArray(), ["extra"] = new JsonObject { ["level"] = 0, ["expire_time"] = 0 }, ["challenge_times"] = 0 };
+        }
+
         static JsonObject Res(JsonObject role)
         {
             return new JsonObject { ["gem"] = Int(role["gem"]), ["gold"] = Int(role["gold"]), ["oil"] = Int(role["oil"]), ["iron"] = Int(role["iron"]) };

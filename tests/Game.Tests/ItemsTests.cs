@@ -66,5 +66,26 @@ namespace Game.Tests
             Assert.True(CocGameManager.instance.gemPrompUI.enterGemShopRoot.activeSelf);
             Assert.Equal(0, PlayerManager.instance.GetItemData(WOEObjectID.IID_SHIELD_WEEK).lastBuyTime);
         }
+
+        // The VIP button opens the VIP preview: the player's level (0 of a cost of 0, the role's vip) and, a card a level,
+        // what each level gives (cnf_client_vips).
+        [Fact]
+        public void VipButtonShowsTheLevelAndWhatEachGives()
+        {
+            VillageTests.NewVillage(WOEObjectID.BID_TownCenter);
+            VillageTests.Parse(Conf.BaseConf<Conf.VipConfManager>.Instance, "cnf_client_vips");
+            typeof(Conf.LangConfManager).GetMethod("LoadBuiltInStringsFromStream", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Conf.BaseConf<Conf.LangConfManager>.Instance, null);
+            PlayerManager.instance.Player.vip = new VipData();
+            GameObject chooser = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("2dtest/AutoUIChooser"));
+            Engine.Tick(0.02f);
+
+            chooser.transform.Find("btnVip").SendMessage("OnClick");
+            for (int frame = 0; frame < 3; frame++) Engine.Tick(0.1f);
+
+            Assert.Equal("VIP 0", VipPreviewUI.sInstance.vipBar.txtVipVal.text);
+            PrivilegeCard[] cards = VipPreviewUI.sInstance.RootPrevileges.GetComponentsInChildren<PrivilegeCard>();
+            Assert.Equal(2, cards.Length);
+            Assert.Equal("2 more challenges a day\n1 free hero recoveries a day\n", cards[0].txtPrevilege.text);
+        }
     }
 }
