@@ -37,9 +37,10 @@ namespace Player
             Scene("VersionCheck", new Root("VersionCheckEx", "VersionCheckEx")),
             Scene("Start", new Root("GlobalObject", "DalteRen", "SocketMessageCenter", "GuildManager", "SaveDataManager")
                 {
-                    objects = { ["DalteRen.dialogUI"] = "GlobalObject/dialogUI", ["DalteRen.popupTips"] = "GlobalObject/PopupTips" }
+                    objects = { ["DalteRen.dialogUI"] = "GlobalObject/dialogUI", ["DalteRen.popupTips"] = "GlobalObject/PopupTips", ["DalteRen.InvitationCodeUi"] = "GlobalObject/InvitationCodeUI", ["DalteRen.feedBack"] = "GlobalObject/FeedBackUI" }
                 },
-                new Root("GlobalObject/dialogUI") { asset = "Start/DialogUI", active = false, layer = "Pop" },
+                new Root("GlobalObject/dialogUI") { asset = "Start/DialogUI", active = false, layer = "Pop" }, new Root("GlobalObject/InvitationCodeUI") { asset = "Start/InvitationCodeUI", active = false },
+                new Root("GlobalObject/FeedBackUI") { asset = "Start/FeedBackUI", active = false },
                 new Root("GlobalObject/PopupTips", "UILabel", "UIFont", "PopupTips") { objects = { ["UILabel.font"] = "GlobalObject/PopupTips" }, values = { ["UIFont.dynamicFont"] = new Font(), ["PopupTips.m_MaxTipCount"] = 3, ["PopupTips.m_TipShowDuration"] = 3f } }, new Root("Log", "UILabel")),
             Scene("Login", new Root("LoginModeEx", "LoginModeEx")),
             // the camera looks down the map's diagonal, from where WOECamera.Reset puts it, (20, 30, -20), toward the map's centre
@@ -48,7 +49,7 @@ namespace Player
                 new Root("Ground") { layer = "Ground" }, new Root("Ground/Collider", "UnityEngine.BoxCollider") { layer = "Ground", values = { ["UnityEngine.BoxCollider.size"] = new Vector3(44f, 0f, 44f) } },
                 new Root("CocGameManager", "CocGameManager")
                 {
-                    objects = { ["CocGameManager.commomUI"] = "UI/CommomUI", ["CocGameManager.buildUI"] = "UI/BuildUI", ["CocGameManager.ShopUI"] = "UI/ShopUI", ["CocGameManager.realTrainUI"] = "UI/TrainingUI", ["CocGameManager.heroUI"] = "UI/HeroUI", ["CocGameManager.buildingInfoUI"] = "UI/BuildingInfoUI", ["CocGameManager.battleChooseUI"] = "UI/BattleChooseUI", ["CocGameManager.empireAndRankUI"] = "UI/EmpireAndRankUI", ["CocGameManager.AnnounceUI"] = "UI/NewsUI", ["CocGameManager.FriendUI"] = "UI/FriendUI" }
+                    objects = { ["CocGameManager.commomUI"] = "UI/CommomUI", ["CocGameManager.buildUI"] = "UI/BuildUI", ["CocGameManager.ShopUI"] = "UI/ShopUI", ["CocGameManager.realTrainUI"] = "UI/TrainingUI", ["CocGameManager.heroUI"] = "UI/HeroUI", ["CocGameManager.buildingInfoUI"] = "UI/BuildingInfoUI", ["CocGameManager.battleChooseUI"] = "UI/BattleChooseUI", ["CocGameManager.battleUI"] = "UI/BattleUI", ["CocGameManager.resultUI"] = "UI/ResultUI", ["CocGameManager.empireAndRankUI"] = "UI/EmpireAndRankUI", ["CocGameManager.AnnounceUI"] = "UI/NewsUI", ["CocGameManager.FriendUI"] = "UI/FriendUI" }
                 },
                 new Root("SnsGameManager", "SnsGameManager"),
                 new Root("SceneManager", "Prefabs", "BuildSceneManager", "BattleSceneManager", "PVPSceneManager", "ReplaySceneManager", "CustomMapSceneManager", "FriendSceneManager", "WonderSceneManager")
@@ -65,7 +66,7 @@ namespace Player
                 new Root("UI/NewsUI") { asset = "2dtest/NewsUI", active = false }, new Root("UI/EmpireAndRankUI") { asset = "2dtest/EmpireAndRankUI", active = false }, new Root("DeferredCardsCreator", "DeferredCardsCreator"),
                 new Root("UI/ShopUI") { asset = "2dtest/ShopUI" }, new Root("UI/AutoUIChooser") { asset = "2dtest/AutoUIChooser" },
                 new Root("UI/TrainingUI") { asset = "2dtest/TrainingUI", active = false },
-                new Root("UI/HeroUI") { asset = "2dtest/HeroUI", active = false }, new Root("UI/FriendUI") { asset = "2dtest/FriendUI", active = false }, new Root("UI/BattleChooseUI") { asset = "2dtest/BattleChooseUI", active = false }, new Root("UI/OptionUI") { asset = "2dtest/OptionUI", active = false }, new Root("ObjectUIPoolManager") { asset = "2dtest/ObjectUIPoolManager" },
+                new Root("UI/HeroUI") { asset = "2dtest/HeroUI", active = false }, new Root("UI/FriendUI") { asset = "2dtest/FriendUI", active = false }, new Root("UI/BattleChooseUI") { asset = "2dtest/BattleChooseUI", active = false }, new Root("UI/BattleUI") { asset = "2dtest/BattleUI", active = false }, new Root("UI/ResultUI") { asset = "2dtest/ResultUI", active = false }, new Root("UI/LadderUI", "UILadderController"), new Root("UI/OptionUI") { asset = "2dtest/OptionUI", active = false }, new Root("ObjectUIPoolManager") { asset = "2dtest/ObjectUIPoolManager" },
                 new Root("UI/CustomDialogUI") { asset = "2dtest/CustomDialogUI" },
                 new Root("RecAchArrowRoot", "RecAchArrowRoot"), new Root("NewUIManager", "NewUIManager"),
                 new Root("UI/ChatManager") { asset = "2dtest/ChatManager" }, new Root("UI/Tutorial", "TutRoot"), new Root("NewChatManagerV2", "NewChatManagerV2")),

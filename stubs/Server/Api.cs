@@ -94,14 +94,17 @@ namespace Server
                         break;
                     case "battle.searchOpponentV2":
                         ans = SearchOpponent(p, req);
+                        MedalAward(p, ans);
+                        break;
+                    case "battle.cmdCalls":
+                    case "battle.saveBattleResult":
+                        ans = SaveBattle(p, req);
+                        break;
+                    case "battle.endBattle":
+                        ans = EndBattle(p);
                         break;
                     case "api.getBattleRoleVar":
-                        JsonObject op = mPlayers.ByUid(Str(req["uid"]));
-                        ans = op == null ? Ok() : RoleVar(op);
-                        if (op != null)
-                        {
-                            ans["map"] = AllBuildData(op);
-                        }
+                        ans = BattleRoleVar(mPlayers.ByUid(Str(req["uid"])));
                         break;
                     case "api.setRoleVar":
                         StoreRole(p, req);
@@ -142,6 +145,11 @@ namespace Server
                     case "chat.getFreeBugle":
                         ans = Social(p, req, api);
                         break;
+                    // the feedback window's reports
+                    case "report.getReports":
+                    case "report.send":
+                        ans = Reports(p, req, api);
+                        break;
                     case "api.getSinglePlayData":
                     case "api.getSingleWorldData":
                     case "api.setSingleLevelData":
@@ -151,6 +159,10 @@ namespace Server
                     // rewards
                     case "api.updateMission":
                         ans = UpdateMission(p, req);
+                        break;
+                    case "invite.getInviteInfo":
+                    case "invite.inputInviteCode":
+                        ans = InvitationCode(p, req, api);
                         break;
                     case "vip.getVip":
                         // the hero window reads the player's VIP privileges
