@@ -62,6 +62,7 @@ namespace Player
                 new Root("ProcessingMask", "ProcessingMask"), new Root("NaturalManager", "NaturalManager"), new Root("SceneRoot"), new Root("CloudFadeUI", "UIPanel", "UnityEngine.Animation", "CloudFadeUI"),
                 new Root("UI", "UIRoot"), new Root("UI/InGameUI"), new Root("UI/CommomUI") { asset = "2dtest/CommomUI" }, new Root("UI/BuildingInfoUI") { asset = "2dtest/BuildingInfoUI" },
                 new Root("UI/BuildUI", "BuildUI") { objects = { ["BuildUI.shopUI"] = "UI/ShopUI", ["BuildUI.OptionUI"] = "UI/OptionUI", ["BuildUI.battleChooseUI"] = "UI/BattleChooseUI", ["BuildUI.NewsUI"] = "UI/NewsUI" } },
+                new Root("UI/DailyGift", "UISprite", "TweenColor", "UnityEngine.BoxCollider", "DailyGiftChooser") { objects = { ["DailyGiftChooser.tweener"] = "UI/DailyGift", ["DailyGiftChooser.dailyGiftRoot"] = "UI" } },
                 new Root("UI/NewsUI") { asset = "2dtest/NewsUI", active = false }, new Root("UI/EmpireAndRankUI") { asset = "2dtest/EmpireAndRankUI", active = false }, new Root("DeferredCardsCreator", "DeferredCardsCreator"),
                 new Root("UI/ShopUI") { asset = "2dtest/ShopUI" },
                 new Root("UI/TrainingUI") { asset = "2dtest/TrainingUI", active = false },

@@ -156,6 +156,10 @@ namespace Server
                     case "invite.inputInviteCode":
                         ans = InvitationCode(p, req, api);
                         break;
+                    case "event.getLoginReward":
+                    case "event.receiveLoginRewardV2":
+                        ans = LoginReward(p, api);
+                        break;
                     case "vip.getVip":
                         // the hero window reads the player's VIP privileges
                         ans = Ok();

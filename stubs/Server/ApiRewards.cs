@@ -96,5 +96,36 @@ namespace Server
             ans["invite_list"] = p["invite_list"] is JsonArray list ? list.DeepClone() : new JsonArray();
             return ans;
         }
+
+        /// <summary>
+        /// The daily login gift: event.getLoginReward answers the days taken (day) and whether today's is still there (interval
+        /// 1, else -1: taken today, UTC); event.receiveLoginRewardV2 takes it: the next day's row of DailyAssets (the client's
+        /// gift table; after the last day, day 1 again) into the role's gold, oil and gems, kept with the day it was taken.
+        /// Code 1 for a gift already taken today.
+        /// </summary>
+        JsonObject LoginReward(JsonObject p, string api)
+        {
+            JsonObject kept = p["login_reward"] as JsonObject ?? new JsonObject { ["day"] = 0, ["taken"] = -1 };
+            bool open = Int(kept["taken"]) != Now / 86400;
+            if (api == "event.getLoginReward")
+            {
+                return new JsonObject { ["code"] = 0, ["day"] = Int(kept["day"]), ["time"] = Now, ["interval"] = open ? 1 : -1, ["achieve"] = -1 };
+            }
+            if (!open)
+            {
+                return new JsonObject { ["code"] = 1 };
+            }
+            JsonArray days = (JsonArray)JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Config", "DailyAssets.asset")))["dailyCfgs"];
+            JsonNode gift = days[Int(kept["day"]) % days.Count];
+            JsonObject role = (JsonObject)p["role"];
+            foreach (string res in new[] { "gold", "oil", "gem" })
+            {
+                role[res] = Int(role[res]) + Int(gift[res]);
+            }
+            kept["day"] = Int(gift["day"]);
+            kept["taken"] = Now / 86400;
+            p["login_reward"] = kept;
+            return new JsonObject { ["code"] = 0, ["gold"] = Int(role["gold"]), ["oil"] = Int(role["oil"]), ["gem"] = Int(role["gem"]), ["items"] = new JsonArray() };
+        }
     }
 }

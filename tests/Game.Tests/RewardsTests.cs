@@ -14,6 +14,7 @@ namespace Game.Tests
             foreach (string mask in new[] { "sGameObject", "sInstance" })
                 typeof(ProcessingMask).GetField(mask, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             typeof(WOEDataManager).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            typeof(DailyGiftsUI).GetField("sInstance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             new VillageTests().Dispose();
         }
 
@@ -24,6 +25,15 @@ namespace Game.Tests
             data.GetType().GetField(NSSnsDefs.F_recvData).SetValue(data, recv);
             evt.decode();
             return evt;
+        }
+
+        /// <summary>The mask that stands while the game waits on the server.</summary>
+        static void Mask()
+        {
+            GameObject mask = new GameObject("ProcessingMask");
+            mask.SetActive(false);
+            mask.AddComponent<ProcessingMask>().m_Graphics = new GameObject[0];
+            mask.SetActive(true);
         }
 
         // The achievements button opens the guild and rank window on its achievements: a finished one's claim takes its
@@ -40,10 +50,7 @@ namespace Game.Tests
             PlayerManager.instance.curRecAchieveIndex = 3;
             typeof(GuildManager).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             new GameObject("GuildManager").AddComponent<GuildManager>();
-            GameObject mask = new GameObject("ProcessingMask");
-            mask.SetActive(false);
-            mask.AddComponent<ProcessingMask>().m_Graphics = new GameObject[0];
-            mask.SetActive(true);
+            Mask();
             new GameObject("WOEDataManager").AddComponent<WOEDataManager>(); // the save the claim sends
             new GameObject("DeferredCardsCreator").AddComponent<DeferredCardsCreator>();
             GameObject game = new GameObject("CocGameManager");
@@ -109,6 +116,37 @@ namespace Game.Tests
 
             Assert.Contains("That invitation code is not valid.", tips.GetComponent<UILabel>().text);
             Assert.True(ui.activeSelf);
+        }
+        // The daily gift button's window shows the gift table's days; today's card (the server's answer: no day taken yet)
+        // takes its gift, and the server's answer sets the stores.
+        [Fact]
+        public void DailyGiftCardTakesTodaysGift()
+        {
+            BuildSceneManager village = VillageTests.NewVillage(WOEObjectID.BID_TownCenter);
+            VillageTests.Parse(Conf.BaseConf<Conf.AchievementConfManager>.Instance, "cnf_client_achievements-cnf_client_tutorial_templates");
+            PlayerManager.instance.InitAchievements();
+            village.OnCreate(new BuildingData(WOEObjectID.BID_TownCenter, 1, new MapPos(20, 20), WOEStateID.STATE_Idle));
+            PlayerManager.instance.Player.InitGoldMax(1000);
+            typeof(Conf.LangConfManager).GetMethod("LoadBuiltInStringsFromStream", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Conf.BaseConf<Conf.LangConfManager>.Instance, null);
+            VillageTests.ParseText(Conf.BaseConf<Conf.GameSettingsConfManager>.Instance, "[]"); // no socket here to report the gift on
+            VillageTests.sRecordEventsOn = true;
+            ItemDataManager.Instance.SelfData = new BagItemData();
+            new GameObject("WOEDataManager").AddComponent<WOEDataManager>();
+            Mask();
+            GameObject root = new GameObject("UI");
+            DailyGiftsUI.Open(root.transform, null);
+            DailyGiftsUI gifts = root.GetComponentInChildren<DailyGiftsUI>();
+            MethodInfo answer = typeof(DailyGiftsUI).GetMethod("OnSnsDailyDataReceived", BindingFlags.NonPublic | BindingFlags.Instance);
+            answer.Invoke(gifts, new object[] { Answered(new DailyLoginRewardEvent(), new Hashtable { { "code", 0 }, { "day", 0 }, { "time", 0 }, { "interval", 1 }, { "achieve", -1 } }) });
+
+            DailyCardUI[] cards = gifts.dailyGiftsGrid.GetComponentsInChildren<DailyCardUI>();
+            Assert.Equal(3, cards.Length);
+            Assert.True(cards[0].btnAccept.gameObject.activeSelf);
+            cards[0].btnAccept.gameObject.SendMessage("OnClick");
+            answer.Invoke(gifts, new object[] { Answered(new DailyReceiveRewardEvent(), new Hashtable { { "code", 0 }, { "gold", 600 }, { "oil", 0 }, { "gem", 500 }, { "items", new ArrayList() } }) });
+
+            Assert.Equal(600, PlayerManager.instance.Player.GetGold());
+            Assert.False(cards[0].btnAccept.gameObject.activeSelf);
         }
     }
 }
