@@ -94,14 +94,17 @@ namespace Server
                         break;
                     case "battle.searchOpponentV2":
                         ans = SearchOpponent(p, req);
+                        MedalAward(p, ans);
+                        break;
+                    case "battle.cmdCalls":
+                    case "battle.saveBattleResult":
+                        ans = SaveBattle(p, req);
+                        break;
+                    case "battle.endBattle":
+                        ans = EndBattle(p);
                         break;
                     case "api.getBattleRoleVar":
-                        JsonObject op = mPlayers.ByUid(Str(req["uid"]));
-                        ans = op == null ? Ok() : RoleVar(op);
-                        if (op != null)
-                        {
-                            ans["map"] = AllBuildData(op);
-                        }
+                        ans = BattleRoleVar(mPlayers.ByUid(Str(req["uid"])));
                         break;
                     case "api.setRoleVar":
                         StoreRole(p, req);
@@ -142,6 +145,11 @@ namespace Server
                     case "chat.getFreeBugle":
                         ans = Social(p, req, api);
                         break;
+                    // the feedback window's reports
+                    case "report.getReports":
+                    case "report.send":
+                        ans = Reports(p, req, api);
+                        break;
                     case "api.getSinglePlayData":
                     case "api.getSingleWorldData":
                     case "api.setSingleLevelData":
@@ -163,7 +171,7 @@ namespace Server
                     case "vip.getVip":
                         // the hero window reads the player's VIP privileges
                         ans = Ok();
-                        ans["vip"] = p["vip"] is JsonObject vip ? vip.DeepClone() : new JsonObject { ["cost"] = 0, ["privileges"] = new JsonArray(), ["extra"] = new JsonObject { ["level"] = 0, ["expire_time"] = 0 }, ["challenge_times"] = 0 };
+                        ans["vip"] = Vip(p);
                         break;
                     // the shop, the bag, VIP and the forge
                     case "api.exchangeRes":
@@ -278,6 +286,7 @@ namespace Server
             role["nickname"] = (string)p["nickname"];
             role["server_id"] = Int(p["server_id"]).ToString();
             role["server_ts"] = Now;
+            role["vip"] = Vip(p);
             return role;
         }
 
