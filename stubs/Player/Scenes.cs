@@ -33,7 +33,7 @@ namespace Player
         /// <summary>The scenes in build order; index 0 is the boot scene.</summary>
         public static readonly List<KeyValuePair<string, Root[]>> All = new List<KeyValuePair<string, Root[]>>
         {
-            Scene("Gateway", new Root("LuaGateway", "LuaFramework.LuaGateway")),
+            Scene("Gateway", new Root("LuaGateway") { asset = "Gateway/LuaGateway" }),
             Scene("VersionCheck", new Root("VersionCheckEx") { asset = "VersionCheck/VersionCheckEx" }),
             Scene("Start", new Root("GlobalObject", "DalteRen", "SocketMessageCenter", "GuildManager", "SaveDataManager")
                 {
