@@ -173,6 +173,11 @@ namespace Server
                     case "api.exchangeRes":
                         ans = ExchangeRes(p, req);
                         break;
+                    case "newshop.getVipItem":
+                    case "newshop.refreshVipItem":
+                    case "Newshop.buyVipItem":
+                        ans = VipShop(p, req, api);
+                        break;
                     default:
                         ans = Ok();
                         break;

@@ -123,6 +123,67 @@ namespace Server
             return p["vip"] is JsonObject vip ? vip.DeepClone() : new JsonObject { ["cost"] = 0, ["privileges"] = new JsonArray(), ["extra"] = new JsonObject { ["level"] = 0, ["expire_time"] = 0 }, ["challenge_times"] = 0 };
         }
 
+        /// <summary>
+        /// The VIP shop (newshop.getVipItem; newshop.refreshVipItem, paid in gems; Newshop.buyVipItem): the goods are
+        /// cnf_client_shopitems' VipItem rows, one of each for sale until the shop refreshes (a day, or for 10 gems more a
+        /// refresh); a bought one goes into the bag (items) and its gems are taken. Code 1 when the gems are short or it is
+        /// sold out.
+        /// </summary>
+        JsonObject VipShop(JsonObject p, JsonObject req, string api)
+        {
+            JsonObject role = (JsonObject)p["role"];
+            JsonObject shop = p["vip_shop"] as JsonObject;
+            int price = 10 * (1 + Int(shop?["refresh_count"]));
+            bool refresh = api == "newshop.refreshVipItem";
+            if (refresh && Int(role["gem"]) < price)
+            {
+                return new JsonObject { ["code"] = 1 };
+            }
+            if (shop == null || refresh || Int(shop["next_refresh_time"]) <= Now)
+            {
+                JsonArray goods = new JsonArray();
+                foreach (JsonNode r in (JsonArray)JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Config", "cnf_client_shopitems.json"))))
+                {
+                    if (Str(r["category"]) == "VipItem")
+                    {
+                        goods.Add(new JsonObject { ["shop_code"] = Str(r["item_code"]), ["title"] = "IN_" + Str(r["m_Id"]), ["desc"] = "INTRO_" + Str(r["m_Id"]), ["price"] = Int(r["price"]), ["price_type"] = 2, ["category"] = "Consumer", ["available_stack"] = 1, ["icon"] = "" });
+                    }
+                }
+                role["gem"] = Int(role["gem"]) - (refresh ? price : 0);
+                shop = new JsonObject { ["items"] = goods, ["next_refresh_time"] = Now + 86400, ["refresh_count"] = refresh ? Int(shop?["refresh_count"]) + 1 : 0 };
+                p["vip_shop"] = shop;
+            }
+            JsonObject ans = Ok();
+            if (api == "Newshop.buyVipItem")
+            {
+                JsonObject good = null;
+                foreach (JsonNode g in (JsonArray)shop["items"])
+                {
+                    good = Str(g["shop_code"]) == Str(req["shop_code"]) && Int(g["available_stack"]) > 0 ? (JsonObject)g : good;
+                }
+                if (good == null || Int(role["gem"]) < Int(good["price"]))
+                {
+                    return new JsonObject { ["code"] = 1 };
+                }
+                role["gem"] = Int(role["gem"]) - Int(good["price"]);
+                good["available_stack"] = 0;
+                JsonObject item = new JsonObject { ["item_guid"] = Guid.NewGuid().ToString("N"), ["item_code"] = Str(good["shop_code"]), ["stack"] = 1 };
+                JsonArray bag = p["items"] as JsonArray ?? new JsonArray();
+                bag.Add(item);
+                p["items"] = bag;
+                foreach (var kv in Res(role))
+                {
+                    ans[kv.Key] = kv.Value.DeepClone();
+                }
+                ans["items"] = new JsonArray(item.DeepClone());
+                return ans;
+            }
+            ans["items"] = new JsonArray(new JsonObject { ["vip_shop_index"] = 1, ["next_refresh_time"] = Int(shop["next_refresh_time"]), ["item_list"] = shop["items"].DeepClone() });
+            ans["refresh_status"] = new JsonObject { ["refresh_count"] = Int(shop["refresh_count"]), ["refresh_price"] = new JsonObject { ["gem"] = 10 * (1 + Int(shop["refresh_count"])) }, ["nextRefreshTime"] = Int(shop["next_refresh_time"]) };
+            ans["res"] = Res(role);
+            return ans;
+        }
+
         static JsonObject Res(JsonObject role)
         {
             return new JsonObject { ["gem"] = Int(role["gem"]), ["gold"] = Int(role["gold"]), ["oil"] = Int(role["oil"]), ["iron"] = Int(role["iron"]) };
