@@ -46,5 +46,29 @@ namespace Game.Tests
             Assert.Equal(WOEStateID.STATE_Upgrade, lab.State);
             Assert.Equal(550, PlayerManager.instance.Player.GetFood());
         }
+
+        // The remove button on a selected apple tree has the free hut clear it for its 100 gold; done, the tree is gone
+        // and counts for the obstacles' achievement (12).
+        [Fact]
+        public void RemovedAppleTreeIsClearedByTheHut()
+        {
+            BuildSceneManager village = NewVillage(WOEObjectID.BID_Hut, WOEObjectID.NID_AppleTree);
+            VillageTests.Parse(Conf.BaseConf<Conf.DecorationNaturalConfManager>.Instance, "cnf_client_decorations-cnf_client_naturals");
+            PlayerManager.instance.Player.InitGoldMax(village.townCenter.maxStoredGold);
+            PlayerManager.instance.Player.InitGold(750);
+            new GameObject("NaturalManager").AddComponent<NaturalManager>();
+            Hut hut = ArmyTests.Place<Hut>(village, new HutData(), WOEObjectID.BID_Hut, 30, 30);
+            WOENatural tree = ArmyTests.Place<WOENatural>(village, new BuildingData(), WOEObjectID.NID_AppleTree, 10, 10);
+            village.Selected = tree.gameObject;
+
+            new GameObject("BORemove").AddComponent<BORemove>().SendMessage("OnClick");
+            Assert.Equal(650, PlayerManager.instance.Player.GetGold());
+            Assert.Same(tree, hut.upgradeBuilding);
+            tree.SendMessage("CompleteUpgrade");
+            Engine.Tick(0.1f);
+
+            Assert.Equal(0, village.GetBuildingCount(WOEObjectID.NID_AppleTree));
+            Assert.Equal(1, PlayerManager.instance.achievements[12].CurrentValue);
+        }
     }
 }
