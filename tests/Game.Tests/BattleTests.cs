@@ -37,5 +37,26 @@ namespace Game.Tests
             Assert.NotEqual(start, footman.transform.position);
             Assert.Equal(WOEStateID.STATE_Destroy, farm.State);
         }
+
+        // With no soldier in the camp and no hero, the battle button opens nothing: a tip says there is no army.
+        [Fact]
+        public void BattleButtonWithNoArmyTipsThatThereIsNone()
+        {
+            BuildSceneManager village = VillageTests.NewVillage(WOEObjectID.BID_TownCenter);
+            PlayerManager.instance.recAchievements[5] = new WOEAchievementData();
+            village.OnCreate(new BuildingData(WOEObjectID.BID_TownCenter, 1, new MapPos(20, 20), WOEStateID.STATE_Idle));
+            GameObject tips = new GameObject("PopupTips", typeof(UILabel), typeof(TweenColor));
+            DalteRen.instance.popupTips = tips.AddComponent<PopupTips>();
+            DalteRen.instance.popupTips.m_MaxTipCount = 3;
+            typeof(Conf.LangConfManager).GetMethod("LoadBuiltInStringsFromStream", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Conf.BaseConf<Conf.LangConfManager>.Instance, null);
+            BuildUI buildUI = new GameObject("BuildUI").AddComponent<BuildUI>();
+            buildUI.battleChooseUI = UnityEngine.Object.Instantiate(Resources.Load<BattleChooseUI>("2dtest/BattleChooseUI"));
+            buildUI.battleChooseUI.gameObject.SetActive(false);
+
+            typeof(BuildUI).GetMethod("OnClickBattle", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(buildUI, null);
+
+            Assert.Contains("You have no army", tips.GetComponent<UILabel>().text);
+            Assert.False(buildUI.battleChooseUI.gameObject.activeSelf);
+        }
     }
 }
