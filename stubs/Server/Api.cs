@@ -13,6 +13,9 @@ namespace Server
     {
         readonly Players mPlayers;
         readonly string mVersion;
+
+        /// <summary>The least client version the login takes (the --login-version setting); null: the server's version.</summary>
+        public static string LoginVersion;
         readonly int mServerId = 1;
 
         public Api(Players players, string version)
@@ -243,10 +246,13 @@ namespace Server
                 bad["login"] = -3;
                 return bad;
             }
-            if (Older(Str(req["version"]), mVersion))
+            if (Older(Str(req["version"]), LoginVersion ?? mVersion))
             {
                 JsonObject old = Ok();
                 old["login"] = -2;
+                // no session, but the fields the client's login event reads
+                old["u"] = string.Empty;
+                old["t"] = 0;
                 return old;
             }
             JsonObject p = mPlayers.ByDevice(device, req["server_id"] != null ? Int(req["server_id"]) : mServerId);
