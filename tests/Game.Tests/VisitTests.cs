@@ -111,5 +111,23 @@ namespace Game.Tests
             Assert.NotNull(battle.townCenter);
             Assert.Equal("Stage1_S1M1_0", SnsGameManager.instance.challenge.UniqueId);
         }
+
+        // The stars the server keeps for a challenge (level_data, by its unique id) come back to LevelSaveData's challenge at login.
+        [Fact]
+        public void KeptStarsComeBackToTheirChallengeAtLogin()
+        {
+            LevelSaveData.Challenge challenge = LevelSaveData.Instance.mDictChallenges["Stage1_S1M1"][0];
+            ArrayList kept = new ArrayList { new Hashtable { { "id", "Stage1_S1M1_0" }, { "star", 2 } }, new Hashtable { { "id", "Stage1_S1M1_1" }, { "star", 3 } } };
+            SinglePlayEvents.RequestAllData.SetSinglePlayResponsed(new Hashtable { { "code", 0 }, { "energy_num", 9 }, { "max_energy", 10 }, { "level_data", kept } });
+            try
+            {
+                Assert.Equal(2, challenge.mStar);
+                Assert.Equal(9, PlayerManager.instance.singleData.mCurrentEnergy);
+            }
+            finally
+            {
+                challenge.mStar = 0;
+            }
+        }
     }
 }
