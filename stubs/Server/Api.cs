@@ -13,6 +13,9 @@ namespace Server
     {
         readonly Players mPlayers;
         readonly string mVersion;
+
+        /// <summary>The least client version the login takes (the --login-version setting); null: the server's version.</summary>
+        public static string LoginVersion;
         readonly int mServerId = 1;
 
         public Api(Players players, string version)
@@ -83,7 +86,8 @@ namespace Server
                         ans = LoginCmdCalls(p, req);
                         break;
                     case "api.getRoleVar":
-                        ans = RoleVar(p);
+                        // the role of the uid asked for (a visited friend), else the caller's
+                        ans = RoleVar(mPlayers.ByUid(Str(req["uid"])) ?? p);
                         break;
                     case "api.getAllBuildData":
                         ans = AllBuildData(req["uid"] != null ? mPlayers.ByUid(Str(req["uid"])) ?? p : p);
@@ -93,14 +97,17 @@ namespace Server
                         break;
                     case "battle.searchOpponentV2":
                         ans = SearchOpponent(p, req);
+                        MedalAward(p, ans);
+                        break;
+                    case "battle.cmdCalls":
+                    case "battle.saveBattleResult":
+                        ans = SaveBattle(p, req);
+                        break;
+                    case "battle.endBattle":
+                        ans = EndBattle(p);
                         break;
                     case "api.getBattleRoleVar":
-                        JsonObject op = mPlayers.ByUid(Str(req["uid"]));
-                        ans = op == null ? Ok() : RoleVar(op);
-                        if (op != null)
-                        {
-                            ans["map"] = AllBuildData(op);
-                        }
+                        ans = BattleRoleVar(mPlayers.ByUid(Str(req["uid"])));
                         break;
                     case "api.setRoleVar":
                         StoreRole(p, req);
@@ -124,10 +131,59 @@ namespace Server
                     case "build.accTraining":
                         ans = UseItem(p, req);
                         break;
+                    // news, mail, battle logs, horns and the leaderboards
+                    case "message.getSystemNews":
+                    case "message.getUserMessages":
+                    case "message.readMessages":
+                    case "message.sendUnionMessage":
+                    case "battle.getFastBattleLog":
+                    case "battle.getBattleIds":
+                    case "battle.getBattleResult":
+                    case "lb.getTop":
+                    case "lb.getTopWorld":
+                    case "lb.getTopCaesar":
+                    case "union.getTopUnions":
+                    case "union.getTopUnionsAwardsDetail":
+                    case "chat.sendHorn":
+                    case "chat.getFreeBugle":
+                        ans = Social(p, req, api);
+                        break;
+                    // the feedback window's reports
+                    case "report.getReports":
+                    case "report.send":
+                        ans = Reports(p, req, api);
+                        break;
+                    case "api.getSinglePlayData":
+                    case "api.getSingleWorldData":
+                    case "api.setSingleLevelData":
+                    case "vip.raidSingle":
+                        ans = SingleAnswer(p, req, api);
+                        break;
+                    // rewards
+                    case "api.updateMission":
+                        ans = UpdateMission(p, req);
+                        break;
+                    case "invite.getInviteInfo":
+                    case "invite.inputInviteCode":
+                        ans = InvitationCode(p, req, api);
+                        break;
+                    case "event.getLoginReward":
+                    case "event.receiveLoginRewardV2":
+                        ans = LoginReward(p, api);
+                        break;
                     case "vip.getVip":
                         // the hero window reads the player's VIP privileges
                         ans = Ok();
-                        ans["vip"] = p["vip"] is JsonObject vip ? vip.DeepClone() : new JsonObject { ["cost"] = 0, ["privileges"] = new JsonArray(), ["extra"] = new JsonObject { ["level"] = 0, ["expire_time"] = 0 }, ["challenge_times"] = 0 };
+                        ans["vip"] = Vip(p);
+                        break;
+                    // the shop, the bag, VIP and the forge
+                    case "api.exchangeRes":
+                        ans = ExchangeRes(p, req);
+                        break;
+                    case "newshop.getVipItem":
+                    case "newshop.refreshVipItem":
+                    case "Newshop.buyVipItem":
+                        ans = VipShop(p, req, api);
                         break;
                     // the guilds
                     case string union when union.StartsWith("union."):
@@ -194,10 +250,13 @@ namespace Server
                 bad["login"] = -3;
                 return bad;
             }
-            if (Older(Str(req["version"]), mVersion))
+            if (Older(Str(req["version"]), LoginVersion ?? mVersion))
             {
                 JsonObject old = Ok();
                 old["login"] = -2;
+                // no session, but the fields the client's login event reads
+                old["u"] = string.Empty;
+                old["t"] = 0;
                 return old;
             }
             JsonObject p = mPlayers.ByDevice(device, req["server_id"] != null ? Int(req["server_id"]) : mServerId);
@@ -242,6 +301,7 @@ namespace Server
             role["nickname"] = (string)p["nickname"];
             role["server_id"] = Int(p["server_id"]).ToString();
             role["server_ts"] = Now;
+            role["vip"] = Vip(p);
             if (p["union"] != null)
             {
                 role["union"] = UnionOf(p);
@@ -253,11 +313,11 @@ namespace Server
         {
             JsonObject ans = Ok();
             ans["getRoleVar"] = RoleVar(p);
-            ans["getItems"] = new JsonObject { ["code"] = 0, ["items"] = p["items"].DeepClone() };
+            ans["getItems"] = new JsonObject { ["code"] = 0, ["items"] = p["items"].DeepClone(), ["capacity"] = BagCapacity(p) };
             ans["getAchievements"] = Stored(p, "achievements");
             ans["getMissions"] = Stored(p, "missions");
-            ans["getShops"] = Ok();
-            ans["getSinglePlayData"] = Stored(p, "single_play");
+            ans["getShops"] = new JsonObject { ["code"] = 0, ["ret"] = true, ["items"] = p["shops"] is JsonArray shops ? shops.DeepClone() : new JsonArray() };
+            ans["getSinglePlayData"] = SingleAnswer(p, req, "api.getSinglePlayData");
             ans["getAccBuildings"] = new JsonObject { ["code"] = 0, ["items"] = p["acc_buildings"] is JsonArray acc ? acc.DeepClone() : new JsonArray() };
             ans["trainingQueue"] = Stored(p, "trainingQueue");
             ans["getUserChallenge"] = Ok();
@@ -369,6 +429,10 @@ namespace Server
             if (!string.IsNullOrEmpty(nick))
             {
                 p["nickname"] = nick;
+            }
+            if (req["item_list"] is JsonArray bought)
+            {
+                BuyShields(p, bought);
             }
             JsonObject ans = Ok();
             ans["gem"] = Int(role["gem"]);

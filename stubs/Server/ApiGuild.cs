@@ -110,7 +110,8 @@ namespace Server
         void Enter(JsonObject p, string unionId, int grade)
         {
             ((JsonArray)Unions[unionId]["members"]).Insert(0, (string)p["uid"]);
-            p["union"] = new JsonObject { ["union_id"] = unionId, ["role_grade"] = grade };
+            JsonObject u = (JsonObject)Unions[unionId];
+            p["union"] = new JsonObject { ["union_id"] = unionId, ["role_grade"] = grade, ["name"] = Str(u["name"]), ["flag"] = Int(u["flag"]), ["level"] = Int(u["level"]), ["max_num"] = UnionMaxMembers };
             SaveUnions();
         }
 

@@ -88,7 +88,7 @@ namespace UnityEngine
 
         [ThreadStatic] static Transform sWithin;
 
-        /// <summary>Sets the serialized fields of an engine object (of one of the engine's own components, its public fields) that the JSON names; where a prefab is read, a path of its own children (a/b) names that child ("" the prefab), or its component of the field's type.</summary>
+        /// <summary>Sets the serialized fields of an engine object (of one of the engine's own components, its public fields) that the JSON names; where a prefab is read, a path of its own children (a/b) names that child, an empty one the prefab's own object.</summary>
         internal static object ReadInto(JsonElement json, object target, Transform within = null)
         {
             Transform outer = sWithin;
@@ -120,9 +120,8 @@ namespace UnityEngine
             {
                 if (reader.TokenType != JsonTokenType.String) { reader.Skip(); return null; }
                 Transform child = sWithin == null ? null : reader.GetString().Length == 0 ? sWithin : sWithin.Find(reader.GetString());
-                Object found = child == null ? null : typeToConvert == typeof(GameObject) ? child.gameObject : (Object)child.GetComponent(typeToConvert);
-                if (found != null) return found as T;
-                return Resources.Load(reader.GetString(), typeToConvert) as T;
+                T own = child == null ? null : (typeToConvert == typeof(GameObject) ? child.gameObject : (Object)child.GetComponent(typeToConvert)) as T;
+                return own ?? Resources.Load(reader.GetString(), typeToConvert) as T; // an asset (a clip) named as a child is the asset
             }
 
             public override void Write(Utf8JsonWriter writer, T value, JsonSerializerOptions options)

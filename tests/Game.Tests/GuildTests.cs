@@ -26,7 +26,7 @@ namespace Game.Tests
             EmpireAndRankUI ui = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("2dtest/EmpireAndRankUI")).GetComponent<EmpireAndRankUI>();
 
             ui.Init(EmpireAndRankUI.TabGroup.NoEmpire);
-            ui.transform.Find("Tabs/NoEmpire/CreateEmpire3").gameObject.SendMessage("OnClick");
+            ui.transform.Find("NoEmpire/Tabs/CreateEmpire3").gameObject.SendMessage("OnClick");
             Assert.Equal(EmpireAndRankUI.Page.CreateEmpire, ui.CurrentPage);
             ui.SendMessage("OnCreateEmpireClick");
 

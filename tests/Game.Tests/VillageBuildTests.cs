@@ -1,0 +1,74 @@
+using System;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    // The village's build, remove, repair, research and hero jobs, in the army's village (ArmyTests).
+    public class VillageBuildTests : IDisposable
+    {
+        public void Dispose() { new VillageTests().Dispose(); }
+
+        // the army's village with the given prefabs too
+        static BuildSceneManager NewVillage(params WOEObjectID[] ids)
+        {
+            BuildSceneManager village = ArmyTests.NewArmyVillage();
+            var prefabs = (System.Collections.Generic.Dictionary<WOEObjectID, WOEObject>)typeof(SceneManager).GetField("mDictPrefabs", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            foreach (WOEObjectID id in ids) prefabs[id] = Resources.Load<WOEObject>("Buildings/" + id);
+            return village;
+        }
+
+        // The build button opens 2dtest's shop; the Army tab's laboratory card places a laboratory, and its build
+        // confirm has the free hut build it for its 200 food.
+        [Fact]
+        public void ShopsLaboratoryCardBuildsALaboratory()
+        {
+            BuildSceneManager village = NewVillage(WOEObjectID.BID_Hut);
+            ArmyTests.Place<Hut>(village, new HutData(), WOEObjectID.BID_Hut, 30, 30);
+            GameObject ui = new GameObject("BuildUI");
+            ui.SetActive(false);
+            BuildUI buildUI = ui.AddComponent<BuildUI>();
+            buildUI.shopUI = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("2dtest/ShopUI")).GetComponent<ShopUI>();
+            Engine.FillBlankParts(buildUI);
+            CocGameManager.instance.buildUI = buildUI;
+            VillageTests.Parse(Conf.BaseConf<Conf.NewShopConfManager>.Instance, "cnf_item_new_consumables");
+            ShopItemDatabase.InitShopItemDatabase();
+            new GameObject("RecAchArrowRoot").AddComponent<RecAchArrowRoot>();
+
+            typeof(BuildUI).GetMethod("OnClickBuild", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(buildUI, null);
+            buildUI.shopUI.OnArmyClick();
+            buildUI.shopUI.m_2ndMenuItemsGrid.transform.Find("BID_Laboratory").SendMessage("OnClick");
+            Engine.Tick(0.1f);
+            GameObject.Find("Confirm").SendMessage("OnClick");
+
+            Laboratory lab = village.Selected.GetComponent<Laboratory>();
+            Assert.Equal(WOEStateID.STATE_Upgrade, lab.State);
+            Assert.Equal(550, PlayerManager.instance.Player.GetFood());
+        }
+
+        // The remove button on a selected apple tree has the free hut clear it for its 100 gold; done, the tree is gone
+        // and counts for the obstacles' achievement (12).
+        [Fact]
+        public void RemovedAppleTreeIsClearedByTheHut()
+        {
+            BuildSceneManager village = NewVillage(WOEObjectID.BID_Hut, WOEObjectID.NID_AppleTree);
+            VillageTests.Parse(Conf.BaseConf<Conf.DecorationNaturalConfManager>.Instance, "cnf_client_decorations-cnf_client_naturals");
+            PlayerManager.instance.Player.InitGoldMax(village.townCenter.maxStoredGold);
+            PlayerManager.instance.Player.InitGold(750);
+            new GameObject("NaturalManager").AddComponent<NaturalManager>();
+            Hut hut = ArmyTests.Place<Hut>(village, new HutData(), WOEObjectID.BID_Hut, 30, 30);
+            WOENatural tree = ArmyTests.Place<WOENatural>(village, new BuildingData(), WOEObjectID.NID_AppleTree, 10, 10);
+            village.Selected = tree.gameObject;
+
+            new GameObject("BORemove").AddComponent<BORemove>().SendMessage("OnClick");
+            Assert.Equal(650, PlayerManager.instance.Player.GetGold());
+            Assert.Same(tree, hut.upgradeBuilding);
+            tree.SendMessage("CompleteUpgrade");
+            Engine.Tick(0.1f);
+
+            Assert.Equal(0, village.GetBuildingCount(WOEObjectID.NID_AppleTree));
+            Assert.Equal(1, PlayerManager.instance.achievements[12].CurrentValue);
+        }
+    }
+}
