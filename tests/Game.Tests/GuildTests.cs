@@ -23,6 +23,7 @@ namespace Game.Tests
             VillageTests.Parse(Conf.BaseConf<Conf.LangConfManager>.Instance, "cnf_client_localization");
             typeof(Conf.LangConfManager).GetMethod("CachedLocalizations", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Conf.BaseConf<Conf.LangConfManager>.Instance, null);
             new GameObject("GuildManager").AddComponent<GuildManager>();
+            new GameObject("DeferredCardsCreator").AddComponent<DeferredCardsCreator>();
             EmpireAndRankUI ui = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("2dtest/EmpireAndRankUI")).GetComponent<EmpireAndRankUI>();
 
             ui.Init(EmpireAndRankUI.TabGroup.NoEmpire);
