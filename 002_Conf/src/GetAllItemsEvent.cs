@@ -28,6 +28,12 @@ public class GetAllItemsEvent : NSSnsEvent
     //JSONデータ取得
     public void getData()
     {
+        SetShopsData(RecvData);
+    }
+
+    // also the login's getShops: the last buy time of each limited item
+    public static void SetShopsData(Hashtable RecvData)
+    {
         for (int i = 0; i < PlayerManager.instance.items.Count; i++)
         {
             PlayerManager.instance.items[i].lastBuyTime = 0;

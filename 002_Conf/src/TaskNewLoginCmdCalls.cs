@@ -61,6 +61,10 @@ public class TaskNewLoginCmdCalls : LoginTask
                 }
             }
 
+            Hashtable shops = cmdEvt.GetShops;
+            if (shops != null)
+                GetAllItemsEvent.SetShopsData(shops);
+
             Hashtable achievements = cmdEvt.GetAchievements;
             if (achievements != null)
                 GetAllMissionsEvent.SetMissionDatas(achievements);
