@@ -70,5 +70,29 @@ namespace Game.Tests
             Assert.Equal(0, village.GetBuildingCount(WOEObjectID.NID_AppleTree));
             Assert.Equal(1, PlayerManager.instance.achievements[12].CurrentValue);
         }
+
+        // The selected laboratory's research button opens 2dtest's research window on its soldiers' cards; the footman's
+        // card and the window's research button raise the footman's level.
+        [Fact]
+        public void ResearchButtonResearchesTheFootman()
+        {
+            BuildSceneManager village = ArmyTests.NewArmyVillage();
+            Laboratory lab = ArmyTests.Place<Laboratory>(village, new LaboratoryData(), WOEObjectID.BID_Laboratory, 10, 10);
+            ArmyTests.Place<Barracks>(village, new BarracksData(), WOEObjectID.BID_Barracks, 30, 30);
+            village.Selected = lab.gameObject;
+            Transform ui = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("2dtest/CommomUI")).transform;
+
+            BOResearch button = ui.Find("Operates/Grid/BOResearch").GetComponent<BOResearch>();
+            button.Init(lab); // as CommomUI shows the selected laboratory's buttons
+            button.gameObject.SetActive(true);
+            button.SendMessage("OnClick");
+            GameObject research = ui.Find("ResearchUI").gameObject;
+            Assert.True(research.activeSelf);
+            research.GetComponent<ResearchUI>().itemGrid.transform.GetChild(0).SendMessage("OnClick");
+            research.SendMessage("OnClickResearch");
+            Engine.Tick(0.1f);
+
+            Assert.Equal(2, PlayerManager.instance.Player.GetSoldierLevel(WOEObjectID.AID_Footman));
+        }
     }
 }
