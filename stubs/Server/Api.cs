@@ -13,6 +13,9 @@ namespace Server
     {
         readonly Players mPlayers;
         readonly string mVersion;
+
+        /// <summary>The least client version the login takes (the --login-version setting); null: the server's version.</summary>
+        public static string LoginVersion;
         readonly int mServerId = 1;
 
         public Api(Players players, string version)
@@ -177,6 +180,11 @@ namespace Server
                     case "api.exchangeRes":
                         ans = ExchangeRes(p, req);
                         break;
+                    case "newshop.getVipItem":
+                    case "newshop.refreshVipItem":
+                    case "Newshop.buyVipItem":
+                        ans = VipShop(p, req, api);
+                        break;
                     default:
                         ans = Ok();
                         break;
@@ -238,10 +246,13 @@ namespace Server
                 bad["login"] = -3;
                 return bad;
             }
-            if (Older(Str(req["version"]), mVersion))
+            if (Older(Str(req["version"]), LoginVersion ?? mVersion))
             {
                 JsonObject old = Ok();
                 old["login"] = -2;
+                // no session, but the fields the client's login event reads
+                old["u"] = string.Empty;
+                old["t"] = 0;
                 return old;
             }
             JsonObject p = mPlayers.ByDevice(device, req["server_id"] != null ? Int(req["server_id"]) : mServerId);
