@@ -67,6 +67,18 @@ namespace Game.Tests
             Assert.Equal(0, PlayerManager.instance.GetItemData(WOEObjectID.IID_SHIELD_WEEK).lastBuyTime);
         }
 
+        // The login's getShops gives each limited item its last buy time: a shield bought before keeps its cooldown.
+        [Fact]
+        public void LoginShopsKeepTheShieldsBuyTime()
+        {
+            NewShop();
+            var shop = new System.Collections.Hashtable { ["shop_code"] = 2001, ["last_buy_time"] = 123 };
+            GetAllItemsEvent.SetShopsData(new System.Collections.Hashtable { ["ret"] = true, ["items"] = new System.Collections.ArrayList { shop } });
+
+            Assert.Equal(123, PlayerManager.instance.GetItemData(WOEObjectID.IID_SHIELD_DAY).lastBuyTime);
+            Assert.Equal(0, PlayerManager.instance.GetItemData(WOEObjectID.IID_SHIELD_WEEK).lastBuyTime);
+        }
+
         // The VIP button opens the VIP preview: the player's level (0 of a cost of 0, the role's vip) and, a card a level,
         // what each level gives (cnf_client_vips).
         [Fact]
