@@ -344,6 +344,7 @@ public class GuildManager : MonoBehaviour
             }
             else
             {
+                isLocked = false;
                 DalteRen.instance.popupTips.PushTip(Conf.LangMappingKeys.SCM_CreateUnionFailed, Color.red);
             }
         }

@@ -12,7 +12,7 @@ namespace Game.Tests
         public void Dispose() { new VillageTests().Dispose(); }
 
         /// <summary>Puts the server's answer into the event, as the network library does.</summary>
-        static T Answered<T>(T evt, Hashtable recv) where T : NSSnsEvent
+        internal static T Answered<T>(T evt, Hashtable recv) where T : NSSnsEvent
         {
             object data = typeof(NSSnsEvent).GetField("snsData", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(evt);
             data.GetType().GetField(NSSnsDefs.F_recvData).SetValue(data, recv);
