@@ -158,9 +158,9 @@ namespace Server
         readonly int mStart = Now;
 
         /// <summary>The player's guild (union_id, name, flag, level, role_grade), null for none.</summary>
-        static JsonObject GuildOf(JsonObject o)
+        JsonObject GuildOf(JsonObject o)
         {
-            return o["union"] as JsonObject;
+            return UnionOf(o);
         }
 
         /// <summary>Passes a message of the world's (uid, name, guild, type, colour, text) to every player on the socket.</summary>
