@@ -18,15 +18,6 @@ namespace Game.Tests
             new VillageTests().Dispose();
         }
 
-        /// <summary>Puts the server's answer into the event, as the network library does.</summary>
-        static T Answered<T>(T evt, Hashtable recv) where T : NSSnsEvent
-        {
-            object data = typeof(NSSnsEvent).GetField("snsData", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(evt);
-            data.GetType().GetField(NSSnsDefs.F_recvData).SetValue(data, recv);
-            evt.decode();
-            return evt;
-        }
-
         /// <summary>The mask that stands while the game waits on the server.</summary>
         static void Mask()
         {
@@ -69,7 +60,7 @@ namespace Game.Tests
             card.Find("Claim").gameObject.SendMessage("OnClick");
             Assert.Equal(1, PlayerManager.instance.achievements[14].CompletedStep);
             typeof(SnsGameManager).GetMethod("OnMissionDataReceived", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(SnsGameManager.instance,
-                new object[] { Answered(new UpdateMissionEvent(), new Hashtable { { "code", 0 }, { "res", new Hashtable { { "gem", 505 }, { "gold", 0 }, { "oil", 0 }, { "iron", 0 } } } }) });
+                new object[] { SocialTests.Answered(new UpdateMissionEvent(), new Hashtable { { "code", 0 }, { "res", new Hashtable { { "gem", 505 }, { "gold", 0 }, { "oil", 0 }, { "iron", 0 } } } }) });
 
             Assert.Equal(505, PlayerManager.instance.Player.GetGem());
             Assert.Equal("Train 100 footmen.", card.GetComponent<AchievementCardUI>().m_Description.text);
@@ -84,7 +75,7 @@ namespace Game.Tests
             WoePet.PetManager.Instance.LoadPetData("10001", pets => got = pets);
             ArrayList pets = new ArrayList { new Hashtable { { "uid", "10001" }, { "pet_code", "wolf" }, { "place", "hero1" } } };
             typeof(WoePet.PetManager).GetMethod("OnUserPetsReceived", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(WoePet.PetManager.Instance,
-                new object[] { Answered(new WoePet.GetUserPetsEvent(), new Hashtable { { "code", 0 }, { "uid", "10001" }, { "pets", pets } }) });
+                new object[] { SocialTests.Answered(new WoePet.GetUserPetsEvent(), new Hashtable { { "code", 0 }, { "uid", "10001" }, { "pets", pets } }) });
 
             Assert.Equal("wolf", Assert.Single(got.pets).pet_code);
             Assert.Same(got.pets[0], WoePet.PetManager.Instance.GetPetData("10001", "hero1"));
@@ -112,7 +103,7 @@ namespace Game.Tests
             panel.m_InputBox.GetComponent<UIInput>().text = "I12345";
             ui.SendMessage("OnOKClick");
             Assert.Same(panel, InvitationManager.Instance().currentPanel);
-            InvitationManager.Instance().onGetEvent(Answered(new InvitationInputEvent(), new Hashtable { { "code", 1 } }));
+            InvitationManager.Instance().onGetEvent(SocialTests.Answered(new InvitationInputEvent(), new Hashtable { { "code", 1 } }));
 
             Assert.Contains("That invitation code is not valid.", tips.GetComponent<UILabel>().text);
             Assert.True(ui.activeSelf);
@@ -137,13 +128,13 @@ namespace Game.Tests
             DailyGiftsUI.Open(root.transform, null);
             DailyGiftsUI gifts = root.GetComponentInChildren<DailyGiftsUI>();
             MethodInfo answer = typeof(DailyGiftsUI).GetMethod("OnSnsDailyDataReceived", BindingFlags.NonPublic | BindingFlags.Instance);
-            answer.Invoke(gifts, new object[] { Answered(new DailyLoginRewardEvent(), new Hashtable { { "code", 0 }, { "day", 0 }, { "time", 0 }, { "interval", 1 }, { "achieve", -1 } }) });
+            answer.Invoke(gifts, new object[] { SocialTests.Answered(new DailyLoginRewardEvent(), new Hashtable { { "code", 0 }, { "day", 0 }, { "time", 0 }, { "interval", 1 }, { "achieve", -1 } }) });
 
             DailyCardUI[] cards = gifts.dailyGiftsGrid.GetComponentsInChildren<DailyCardUI>();
             Assert.Equal(3, cards.Length);
             Assert.True(cards[0].btnAccept.gameObject.activeSelf);
             cards[0].btnAccept.gameObject.SendMessage("OnClick");
-            answer.Invoke(gifts, new object[] { Answered(new DailyReceiveRewardEvent(), new Hashtable { { "code", 0 }, { "gold", 600 }, { "oil", 0 }, { "gem", 500 }, { "items", new ArrayList() } }) });
+            answer.Invoke(gifts, new object[] { SocialTests.Answered(new DailyReceiveRewardEvent(), new Hashtable { { "code", 0 }, { "gold", 600 }, { "oil", 0 }, { "gem", 500 }, { "items", new ArrayList() } }) });
 
             Assert.Equal(600, PlayerManager.instance.Player.GetGold());
             Assert.False(cards[0].btnAccept.gameObject.activeSelf);

@@ -11,15 +11,6 @@ namespace Game.Tests
     {
         public void Dispose() { new VillageTests().Dispose(); }
 
-        /// <summary>Puts the server's answer into the event, as the network library does.</summary>
-        static T Answered<T>(T evt, Hashtable recv) where T : NSSnsEvent
-        {
-            object data = typeof(NSSnsEvent).GetField("snsData", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(evt);
-            data.GetType().GetField(NSSnsDefs.F_recvData).SetValue(data, recv);
-            evt.decode();
-            return evt;
-        }
-
         /// <summary>The village with 2dtest's game manager: its friend window from the prefab, its other windows blank.</summary>
         static CocGameManager Game()
         {
@@ -58,11 +49,11 @@ namespace Game.Tests
             GetRoleVatEvent role = new GetRoleVatEvent();
             role.setData(false);
             Assert.Equal("10001", role.LuaSendData["uid"]);
-            SnsGameManager.instance.snsReceived(Answered(role, new Hashtable { { "code", 0 }, { "uid", "10001" }, { "nickname", "Ann" }, { "exp", 0 }, { "gold", 100 } }));
+            SnsGameManager.instance.snsReceived(SocialTests.Answered(role, new Hashtable { { "code", 0 }, { "uid", "10001" }, { "nickname", "Ann" }, { "exp", 0 }, { "gold", 100 } }));
             GetAllBuildDataEvent map = new GetAllBuildDataEvent();
             map.setData(false);
             Hashtable town = new Hashtable { { "build_id", 1 }, { "build_type", 0 }, { "position", 20 * 44 + 20 }, { "level", 2 }, { "status", 0 }, { "update_end_time", 0 } };
-            SnsGameManager.instance.snsReceived(Answered(map, new Hashtable { { "code", 0 }, { "1", town } }));
+            SnsGameManager.instance.snsReceived(SocialTests.Answered(map, new Hashtable { { "code", 0 }, { "1", town } }));
             Engine.Tick(0.1f);
 
             FriendSceneManager friend = Assert.IsType<FriendSceneManager>(WOECamera.instance.activeSceneManager);
