@@ -189,6 +189,10 @@ namespace Server
                     case string union when union.StartsWith("union."):
                         ans = Guild(p, req, api) ?? Ok();
                         break;
+                    // the layout editor's map slots, the wonder and the empire war
+                    case string ewar when ewar.StartsWith("map.") || ewar.StartsWith("wonder.") || ewar.StartsWith("unionwar."):
+                        ans = EWar(p, req, api) ?? Ok();
+                        break;
                     default:
                         ans = Ok();
                         break;

@@ -1,0 +1,46 @@
+using System;
+using System.Collections;
+using System.Reflection;
+using CocUI;
+using DalsaVan;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    // The defence-layout editor, the world wonder and the empire war, as the village's entrances open them.
+    public class EWarTests : IDisposable
+    {
+        public void Dispose() { new VillageTests().Dispose(); }
+
+        // A home map slot opened in the editor: the village's buildings become cards, and the slot's layout the server
+        // kept (map.getHomeMapSettingSlot) is built on the editor's map from them.
+        [Fact]
+        public void HomeMapSlotBuildsItsSavedLayoutFromTheVillagesCards()
+        {
+            BuildSceneManager village = VillageTests.NewVillage(WOEObjectID.BID_Farm);
+            WOEObject farm = village.OnCreate(new BuildingData(WOEObjectID.BID_Farm, 1, new MapPos(20, 20), WOEStateID.STATE_Idle));
+            UnityEngine.Object.Instantiate(Resources.Load<GameObject>("2dtest/BuildingAreaManager"));
+            new GameObject("NaturalManager").AddComponent<NaturalManager>();
+            CustomMapSceneManager editor = new GameObject("CustomMap").AddComponent<CustomMapSceneManager>();
+            editor.root = editor.transform;
+            typeof(WOECamera).GetField("mCustomMapSceneMgr", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(WOECamera.instance, editor);
+            WOECamera.instance.SetGameMode(GameMode.Mode_CustomMap);
+            SimulatorManager.Instance.Run();
+            VirtualSceneSimulator.Instance.SetMapMode(VirtualSceneSimulator.MapMode.Home, 0);
+            UIBuildCardManager cards = UnityEngine.Object.Instantiate(Resources.Load<UIBuildCardManager>("EWar/UIBuildCardManager"));
+            cards.SendMessage("Init");
+            Engine.Tick(0.02f);
+
+            int pos = WOEUtility.TwoDimenToOneDimen(new MapPos(10, 30), ObjectType.OT_Building);
+            ArrayList layout = new ArrayList { new Hashtable { ["build_type"] = (int)WOEObjectID.BID_Farm, ["build_id"] = farm.uID, ["position"] = pos, ["hero_id"] = 0 } };
+            VirtualSceneSimulator.Instance.SnsReceived(SocialTests.Answered(new GetHomeMapSettingEvent(), new Hashtable { ["code"] = 0, ["mapSetting"] = layout }));
+            Engine.Tick(0.02f);
+
+            WOEBuilding placed = Assert.Single(editor.GetBuildingList());
+            Assert.Equal(WOEObjectID.BID_Farm, placed.objectID);
+            Assert.Equal(pos, placed.BuildingData.leftTopPos);
+            Assert.False(cards.transform.Find("Cards/Grid/BuildCard(Clone)").gameObject.activeSelf);
+        }
+    }
+}
