@@ -351,4 +351,18 @@ public class TrainingBuilding : WOEBuilding
             StartTrain();
         }
     }
+
+    // 操作按钮：升级
+    public override int OperateCode
+    {
+        get
+        {
+            int code = base.OperateCode;
+            if (null == BuildMgr)
+                return code;
+
+            code |= UpgradeCode;
+            return code;
+        }
+    }
 }
