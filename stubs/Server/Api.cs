@@ -236,6 +236,7 @@ namespace Server
                 ["online"] = 1,
                 ["server_id"] = mServerId,
                 ["wb_town_limit"] = 0,
+                ["has_wonder"] = 1,
             });
             return ans;
         }

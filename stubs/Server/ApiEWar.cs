@@ -21,6 +21,66 @@ namespace Server
                 case "map.saveHomeMapSettingSlot":
                     slots[Int(req["slot"]).ToString()] = req["mapSetting"]?.DeepClone() ?? new JsonArray();
                     return ans;
+                case "wonder.getPlayerStatus":
+                    // a player's wonder (its own, or a guild fellow's it visits): its currency and its buildings, each player
+                    // holding one wonder of cnf_client_wonders' first row until it changes them
+                    JsonObject owner = mPlayers.ByUid(Str(req["uid"])) ?? p;
+                    JsonObject wonder = WonderOf(owner);
+                    mPlayers.Save(owner);
+                    ans["currency"] = wonder["currency"].DeepClone();
+                    ans["map"] = wonder["map"].DeepClone();
+                    return ans;
+                case "wonder.saveWonderBuilding":
+                    // the buildings of the player's own wonder that it moved or placed, by build_id
+                    foreach (JsonNode b in req["map"] as JsonArray ?? new JsonArray())
+                    {
+                        JsonNode kept = WonderBuilding(p, Int(b["build_id"]));
+                        if (kept != null)
+                        {
+                            kept["position"] = Int(b["position"]);
+                        }
+                    }
+                    return ans;
+                case "wonder.enhanceItem":
+                    // a wonder building enhanced: 10 silver for 10 experience; code 1 when the silver is short
+                    JsonObject currency = (JsonObject)WonderOf(p)["currency"];
+                    JsonNode building = WonderBuilding(p, Int(req["build_id"]));
+                    if (building == null || Int(currency["wonder_sliver"]) < 10)
+                    {
+                        ans["code"] = 1;
+                        return ans;
+                    }
+                    currency["wonder_sliver"] = Int(currency["wonder_sliver"]) - 10;
+                    building["exp"] = Int(building["exp"]) + 10;
+                    ans["currency"] = new JsonObject { ["wonder_gold"] = Int(currency["wonder_gold"]), ["wonder_silver"] = Int(currency["wonder_sliver"]) };
+                    ans["build_data"] = building.DeepClone();
+                    return ans;
+            }
+            return null;
+        }
+
+        /// <summary>A player's wonder: its currency and its buildings, one wonder of cnf_client_wonders' first row to begin with.</summary>
+        static JsonObject WonderOf(JsonObject p)
+        {
+            if (!(p["wonder"] is JsonObject wonder))
+            {
+                p["wonder"] = wonder = new JsonObject
+                {
+                    ["currency"] = new JsonObject { ["wonder_gold"] = 0, ["wonder_sliver"] = 100 },
+                    ["map"] = new JsonArray(new JsonObject { ["build_type"] = 5555, ["build_id"] = 5555, ["level"] = 0, ["position"] = 0, ["wonder_id"] = 1, ["exp"] = 0, ["percent"] = 0 }),
+                };
+            }
+            return wonder;
+        }
+
+        static JsonNode WonderBuilding(JsonObject p, int buildId)
+        {
+            foreach (JsonNode b in (JsonArray)WonderOf(p)["map"])
+            {
+                if (Int(b["build_id"]) == buildId)
+                {
+                    return b;
+                }
             }
             return null;
         }

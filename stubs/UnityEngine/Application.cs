@@ -39,7 +39,26 @@ namespace UnityEngine
 
         public static string persistentDataPath { get { return Folder("persistent"); } }
 
-        public static string streamingAssetsPath { get { return Folder("StreamingAssets"); } }
+        public static string streamingAssetsPath { get { return ShipStreamingAssets(Folder("StreamingAssets")); } }
+
+        static bool sShipped;
+
+        /// <summary>The project's StreamingAssets (002_Conf/StreamingAssets, beside its Resources) shipped into the player's folder once, as
+        /// Unity's build ships them: each folder NAME.unity3d packed as the asset bundle it builds (a zip of the folder's files).</summary>
+        static string ShipStreamingAssets(string target)
+        {
+            string source = Resources.Folder == null ? null : Path.Combine(Path.GetDirectoryName(Resources.Folder), "StreamingAssets");
+            if (sShipped || !Directory.Exists(source)) return target;
+            sShipped = true;
+            foreach (string dir in Directory.GetDirectories(source, "*.unity3d", SearchOption.AllDirectories))
+            {
+                string bundle = Path.Combine(target, Path.GetRelativePath(source, dir));
+                Directory.CreateDirectory(Path.GetDirectoryName(bundle));
+                File.Delete(bundle);
+                System.IO.Compression.ZipFile.CreateFromDirectory(dir, bundle);
+            }
+            return target;
+        }
 
         public static string dataPath { get { return Folder("Data"); } }
 

@@ -42,5 +42,38 @@ namespace Game.Tests
             Assert.Equal(pos, placed.BuildingData.leftTopPos);
             Assert.False(cards.transform.Find("Cards/Grid/BuildCard(Clone)").gameObject.activeSelf);
         }
+
+        // The player's own wonder (the avatar panel's wonder button): its building from the wonder bundle, selected, offers
+        // the enhance, whose answer (wonder.enhanceItem) raises the building's experience.
+        [Fact]
+        public void OwnWondersBuildingIsEnhanced()
+        {
+            VillageTests.NewVillage();
+            WonderSceneManager wonder = new GameObject("Wonder").AddComponent<WonderSceneManager>();
+            wonder.root = wonder.transform;
+            typeof(WOECamera).GetField("mWonderSceneMgr", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(WOECamera.instance, wonder);
+            UnityEngine.Object.Instantiate(Resources.Load<GameObject>("2dtest/BuildingAreaManager"));
+            new GameObject("NaturalManager").AddComponent<NaturalManager>();
+            WOECamera.instance.SetGameMode(GameMode.Mode_Wonder);
+            VillageTests.Parse(Conf.BaseConf<Conf.WonderConfManager>.Instance, "cnf_client_wonders");
+            WonderUI.Open(new GameObject("UI").transform);
+            wonder.SetWonderUid(PlayerManager.instance.Player.GUID);
+            Hashtable building = new Hashtable { ["build_type"] = 5555, ["build_id"] = 5555, ["level"] = 0, ["position"] = 900, ["wonder_id"] = 1, ["exp"] = 0 };
+            PlayerManager.instance.WonderData = SocialTests.Answered(new SnsWonder.GetWonderDataEvent(), new Hashtable { ["code"] = 0, ["currency"] = new Hashtable { ["wonder_sliver"] = 100 }, ["map"] = new ArrayList { building } }).Data;
+            ObjectUIPoolManager.instance.prefabs = Resources.Load<ObjectUIPoolManager>("2dtest/ObjectUIPoolManager").prefabs; // the building's experience bar and brief info
+            LuaFramework.LuaForMonoProxy.Init();
+            IxleRia.WonderFactory.Instance.LoadAssetbundle(wonder.SetupWonders);
+            Engine.Tick(0.02f);
+            WonderUI.sInstance.SetShopView();
+
+            IxleRia.WonderBuilding built = wonder.GetComponentInChildren<IxleRia.WonderBuilding>();
+            built.Select();
+            WonderUI.sInstance.OnReloadClick();
+            building["exp"] = 10;
+            typeof(WonderUI).GetMethod("OnReloadDataReceived", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(WonderUI.sInstance, new object[] {
+                SocialTests.Answered(new SnsWonder.EnhanceWonderDataEvent(), new Hashtable { ["code"] = 0, ["build_data"] = building, ["currency"] = new Hashtable { ["wonder_silver"] = 90 } }) });
+
+            Assert.Equal(10, built.Data.exp);
+        }
     }
 }
