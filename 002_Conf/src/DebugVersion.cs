@@ -16,6 +16,7 @@ public class DebugVersion : MonoBehaviour
     void Start()
     {
         mSvCfg = AssetsHelper.Instance.SvConfig;
+        curVersion = mSvCfg.platformCf.bundleVersion;
     }
 
     private void OnGUI()

@@ -19,9 +19,10 @@ namespace Player
         static readonly System.Collections.Generic.Queue<(Vector3 at, bool held)> sMouse = new System.Collections.Generic.Queue<(Vector3, bool)>();
         static Vector3 sMouseAt;
 
-        /// <summary>Usage: Player [--scene NAME] [--frames N] [--seconds S] [--click OBJECT[:HANDLER[:TEXT]]@S]... [--touch OBJECT@S | --touch X,Z@S]... [--drag OBJECT:X,Z@S]...
+        /// <summary>Usage: Player [--scene NAME] [--frames N] [--seconds S] [--click OBJECT[:HANDLER[:TEXT]]@S]... [--touch OBJECT@S | --touch X,Z@S]... [--drag OBJECT:X,Z@S]... [--gui BUTTON[:TEXT]@S]...
         /// Runs until Application.Quit or a limit. S seconds after a scene loads, the person at the screen clicks the active object of that name (its OnClick, or
-        /// the handler a button wires to, with the text typed), or touches or drags, through the mouse, an object or a ground point where the village's camera shows it.</summary>
+        /// the handler a button wires to, with the text typed), or touches or drags, through the mouse, an object or a ground point where the village's camera shows it,
+        /// or presses an immediate-mode GUI button by its text, with the text typed into the GUI's text fields.</summary>
         public static int Main(string[] args)
         {
             string scene = Scenes.All[0].Key;
@@ -36,6 +37,7 @@ namespace Player
                     case "--click":
                     case "--touch":
                     case "--drag":
+                    case "--gui":
                         int at = args[i + 1].LastIndexOf('@');
                         sActions.Add((args[i].Substring(2), args[i + 1].Substring(0, at), double.Parse(args[i + 1].Substring(at + 1), System.Globalization.CultureInfo.InvariantCulture)));
                         break;
@@ -69,10 +71,17 @@ namespace Player
 
         /// <summary>Does what the person does once what it names is there (false till then). A click sends OnClick, or HANDLER as a button wired to it
         /// would, to the object's components; TEXT goes to the handler, or, where the handler takes none, into the object's text field first.
-        /// A touch presses and lets go; a drag presses on the object, moves over a few frames to the ground point, holds there and lets go.</summary>
+        /// A GUI press waits till a button of that text is shown. A touch presses and lets go; a drag presses on the object, moves over a few frames to the ground point, holds there and lets go.</summary>
         static bool Act(string kind, string what)
         {
             string[] parts = what.Split(new[] { ':' }, 3);
+            if (kind == "gui")
+            {
+                parts = what.Split(new[] { ':' }, 2);
+                if (!Engine.PressGuiButton(parts[0], parts.Length > 1 ? parts[1] : null)) return false;
+                Console.WriteLine("GUI " + what);
+                return true;
+            }
             if (kind == "click")
             {
                 GameObject target = FindNth(parts[0]);
@@ -159,9 +168,11 @@ namespace Player
 
         static readonly System.Collections.Generic.Dictionary<string, string> sShown = new System.Collections.Generic.Dictionary<string, string>();
 
-        /// <summary>Prints what the person reads on the tips and the open dialog when it changes.</summary>
+        /// <summary>Prints what the person reads on the tips, the open dialog and the immediate-mode GUI's labels when it changes.</summary>
         static void ReportTexts()
         {
+            string gui = string.Join(" | ", Engine.GuiLabels().Where(t => !string.IsNullOrEmpty(t)));
+            if (!sShown.TryGetValue("GUI", out string drawn) || drawn != gui) { sShown["GUI"] = gui; if (gui.Length > 0) Console.WriteLine("GUI " + gui); }
             foreach (string name in new[] { "PopupTips", "dialogUI", "NewsUI", "EmpireAndRankUI", "ChatManager", "OptionUI", "ShopUI", "gemPrompUI", "FeedBackUI", "VipPreviewUI(Clone)", "VersionCheckEx", "LuaGateway" })
             {
                 GameObject shown = GameObject.Find(name);
@@ -216,7 +227,8 @@ namespace Player
                 {
                     FieldInfo field = type.GetField(held.Key.Substring(name.Length + 1));
                     GameObject target = GameObject.Find(held.Value);
-                    field.SetValue(part, field.FieldType == typeof(GameObject) ? target : (object)target.GetComponent(field.FieldType));
+                    // none where the path meets a kept object of that name, whose part is closed (the Start scene loaded again)
+                    field.SetValue(part, field.FieldType == typeof(GameObject) || target == null ? target : (object)target.GetComponent(field.FieldType));
                 }
                 foreach (var value in root.values.Where(v => v.Key.StartsWith(name + ".")))
                     type.GetField(value.Key.Substring(name.Length + 1)).SetValue(part, value.Value);

@@ -37,10 +37,14 @@ namespace Player
             Scene("VersionCheck", new Root("VersionCheckEx") { asset = "VersionCheck/VersionCheckEx" }),
             Scene("Start", new Root("GlobalObject", "DalteRen", "SocketMessageCenter", "GuildManager", "SaveDataManager")
                 {
-                    objects = { ["DalteRen.dialogUI"] = "GlobalObject/dialogUI", ["DalteRen.popupTips"] = "GlobalObject/PopupTips", ["DalteRen.InvitationCodeUi"] = "GlobalObject/InvitationCodeUI", ["DalteRen.feedBack"] = "GlobalObject/FeedBackUI" }
+                    objects = { ["DalteRen.dialogUI"] = "GlobalObject/dialogUI", ["DalteRen.popupTips"] = "GlobalObject/PopupTips", ["DalteRen.InvitationCodeUi"] = "GlobalObject/InvitationCodeUI", ["DalteRen.feedBack"] = "GlobalObject/FeedBackUI", ["DalteRen.DebugPanel"] = "GlobalObject/DebugPanel" },
+                    values = { ["SocketMessageCenter.ShowSocket"] = true }
                 },
                 new Root("GlobalObject/dialogUI") { asset = "Start/DialogUI", active = false, layer = "Pop" }, new Root("GlobalObject/InvitationCodeUI") { asset = "Start/InvitationCodeUI", active = false },
                 new Root("GlobalObject/FeedBackUI") { asset = "Start/FeedBackUI", active = false },
+                // the developer's tools: the editor's panel (shown in 2dtest in edit mode), the hard id's login, the version's and the user id's GUI
+                new Root("GlobalObject/DebugPanel", "UIPanel", "EditMode") { active = false }, new Root("DebugMode", "DebugMode") { objects = { ["DebugMode.txtHardID"] = "DebugMode/txtHardID" } },
+                new Root("DebugMode/txtHardID", "UIInput"), new Root("DebugVersion", "DebugVersion"), new Root("UserIDEditor", "UserIDEditor"),
                 new Root("GlobalObject/PopupTips", "UILabel", "UIFont", "PopupTips") { objects = { ["UILabel.font"] = "GlobalObject/PopupTips" }, values = { ["UIFont.dynamicFont"] = new Font(), ["PopupTips.m_MaxTipCount"] = 3, ["PopupTips.m_TipShowDuration"] = 3f } }, new Root("Log", "UILabel")),
             Scene("Login", new Root("LoginModeEx", "LoginModeEx")),
             // the camera looks down the map's diagonal, from where WOECamera.Reset puts it, (20, 30, -20), toward the map's centre
@@ -70,10 +74,15 @@ namespace Player
                 new Root("UI/HeroUI") { asset = "2dtest/HeroUI", active = false }, new Root("UI/FriendUI") { asset = "2dtest/FriendUI", active = false }, new Root("UI/BattleChooseUI") { asset = "2dtest/BattleChooseUI", active = false }, new Root("UI/BattleUI") { asset = "2dtest/BattleUI", active = false }, new Root("UI/ResultUI") { asset = "2dtest/ResultUI", active = false }, new Root("UI/LadderUI", "UILadderController"), new Root("UI/OptionUI") { asset = "2dtest/OptionUI", active = false }, new Root("ObjectUIPoolManager") { asset = "2dtest/ObjectUIPoolManager" },
                 new Root("UI/CustomDialogUI") { asset = "2dtest/CustomDialogUI" },
                 new Root("RecAchArrowRoot", "RecAchArrowRoot"), new Root("NewUIManager", "NewUIManager"),
-                new Root("UI/ChatManager") { asset = "2dtest/ChatManager" }, new Root("UI/Tutorial", "TutRoot"), new Root("NewChatManagerV2", "NewChatManagerV2")),
+                new Root("UI/ChatManager") { asset = "2dtest/ChatManager" }, new Root("UI/Tutorial", "TutRoot"), new Root("FixedBuildingHelper", "DalsaVan.FixedBuildingHelper"), new Root("NewChatManagerV2", "NewChatManagerV2")),
             Scene("GfanStart", new Root("GlobalObject", "DalteRen", "GfanProxy", "SocketMessageCenter", "GuildManager", "SaveDataManager"), new Root("Log", "UILabel")),
-            Scene("AnimTest", new Root("AnimationTest", "AnimationTest")),
-            Scene("ItemFactory", new Root("UIItemFactoryTest", "UIItemFactoryTest")),
+            Scene("AnimTest", new Root("AnimationTest", "AnimationTest") { prefabs = { ["AnimationTest.charPrefab"] = new[] { "AnimTest/Character" }, ["AnimationTest.buildPrefab"] = new[] { "AnimTest/Building" } } }),
+            Scene("ItemFactory", new Root("UIItemFactoryTest", "UIItemFactoryTest")
+                {
+                    objects = { ["UIItemFactoryTest.rootConfigGrids"] = "UIItemFactoryTest/rootConfigGrids", ["UIItemFactoryTest.popupList"] = "UIItemFactoryTest/popupList", ["UIItemFactoryTest.btnEnhancement"] = "UIItemFactoryTest/btnEnhancement" }
+                },
+                new Root("UIItemFactoryTest/rootConfigGrids", "UIGrid"), new Root("UIItemFactoryTest/popupList", "UIPopupList") { values = { ["UIPopupList.items"] = new List<string> { "hero_recovery" } } },
+                new Root("UIItemFactoryTest/btnEnhancement", "UIEventListener")),
             Scene("ForgeEditor", new Root("UIStrengthenViewTest", "UIStrengthenViewTest")),
         };
     }

@@ -16,6 +16,9 @@ namespace Server
 
         /// <summary>The least client version the login takes (the --login-version setting); null: the server's version.</summary>
         public static string LoginVersion;
+
+        /// <summary>The platform (site id) of the one server the list offers (the --site-id setting; 0 none).</summary>
+        public static int SiteId;
         readonly int mServerId = 1;
 
         public Api(Players players, string version)
@@ -185,6 +188,10 @@ namespace Server
                     case "Newshop.buyVipItem":
                         ans = VipShop(p, req, api);
                         break;
+                    // the map editor
+                    case "setting.uploadMapData":
+                        ans = UploadMapData(req);
+                        break;
                     // the guilds
                     case string union when union.StartsWith("union."):
                         ans = Guild(p, req, api) ?? Ok();
@@ -232,6 +239,8 @@ namespace Server
                 ["online"] = 1,
                 ["server_id"] = mServerId,
                 ["wb_town_limit"] = 0,
+                // the platform the server serves (--site-id), which its card sets on the client
+                ["site_id"] = SiteId,
             });
             return ans;
         }

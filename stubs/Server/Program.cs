@@ -9,7 +9,7 @@ namespace Server
     public static class Program
     {
         /// <summary>
-        /// Usage: Server [--port N] [--socket-port N] [--data DIR] [--version V] [--login-version V] [--setting KEY=VALUE]...
+        /// Usage: Server [--port N] [--socket-port N] [--data DIR] [--version V] [--login-version V] [--site-id N] [--setting KEY=VALUE]...
         /// A --setting sets a row of the game settings table the server gives (cnf_client_game_settings: a toggle as 1 or 0).
         /// The HTTP port defaults to 8090, the socket port to the HTTP port + 1, the player files
         /// to ServerData under the working folder. Runs until Ctrl+C.
@@ -29,6 +29,7 @@ namespace Server
                     case "--data": data = args[i + 1]; break;
                     case "--version": version = args[i + 1]; break;
                     case "--login-version": Api.LoginVersion = args[i + 1]; break;
+                    case "--site-id": Api.SiteId = int.Parse(args[i + 1], CultureInfo.InvariantCulture); break;
                     case "--setting": GameServer.Settings[args[i + 1].Split('=')[0]] = args[i + 1].Substring(args[i + 1].IndexOf('=') + 1); break;
                     default: Console.Error.WriteLine("unknown option " + args[i]); return 2;
                 }

@@ -207,7 +207,13 @@ namespace UnityEngine
             return sBehaviours.FindAll(mb => mb.mOnEnableCalled && mb.isActiveAndEnabled);
         }
 
-        /// <summary>Runs one frame of deltaTime seconds: Start, FixedUpdate, Update, coroutines, Invoke, LateUpdate, end of frame, destruction, and a requested scene load.</summary>
+        /// <summary>The person presses the immediate-mode GUI's button of that text (having typed that text, or null), taken by the next frame's OnGUI; false while no such button is shown.</summary>
+        public static bool PressGuiButton(string text, string typed) { return GUI.Press(text, typed); }
+
+        /// <summary>The labels the last frame's OnGUI drew, in order.</summary>
+        public static IEnumerable<string> GuiLabels() { return GUI.sLabelsShown; }
+
+        /// <summary>Runs one frame of deltaTime seconds: Start, FixedUpdate, Update, coroutines, Invoke, LateUpdate, OnGUI, end of frame, destruction, and a requested scene load.</summary>
         public static void Tick(float deltaTime)
         {
             Time.Advance(deltaTime);
@@ -223,6 +229,8 @@ namespace UnityEngine
             StepCoroutines(false);
             foreach (MonoBehaviour mb in Running()) RunInvokes(mb);
             foreach (MonoBehaviour mb in Running()) if (mb.mStarted && mb.isActiveAndEnabled) Call(mb, "LateUpdate");
+            foreach (MonoBehaviour mb in Running()) if (mb.mStarted && mb.isActiveAndEnabled) Call(mb, "OnGUI");
+            GUI.EndPass();
             StepCoroutines(true);
             foreach (var pair in sDestroyQueue.ToArray())
                 if (pair.Value <= Time.time) { sDestroyQueue.Remove(pair); pair.Key.DestroyNow(); }
