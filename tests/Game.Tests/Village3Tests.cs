@@ -15,6 +15,8 @@ namespace Game.Tests
         static T Selected<T>(WOEObjectID id, BuildingData data) where T : WOEBuilding
         {
             BuildSceneManager village = ArmyTests.NewArmyVillage();
+            DalteRen.instance.SetServerTime(DateTimeOffset.UtcNow.ToUnixTimeSeconds());
+            VillageTests.Parse(Conf.BaseConf<Conf.FormulaConfManager>.Instance, "cnf_client_formulas-cnf_towncenter_formulas");
             var prefabs = (Dictionary<WOEObjectID, WOEObject>)typeof(SceneManager).GetField("mDictPrefabs", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
             prefabs[WOEObjectID.BID_Hut] = Resources.Load<WOEObject>("Buildings/BID_Hut");
             prefabs[id] = Resources.Load<WOEObject>("Buildings/" + id);
@@ -45,6 +47,22 @@ namespace Game.Tests
 
             Assert.Equal(WOEStateID.STATE_Upgrade, barracks.State);
             Assert.Equal(500, PlayerManager.instance.Player.GetFood());
+        }
+
+        // A bomb from the shop holds for its minute; run out, the selected bomb offers its repair, which arms it again for
+        // half its cost (50 food).
+        [Fact]
+        public void RunOutBombIsRepaired()
+        {
+            TrapTime bomb = Selected<TrapTime>(WOEObjectID.TID_Bomb_Time, new TrapTimeData { effectEndTime = 1 });
+            Assert.False(bomb.effective);
+
+            GameObject repair = Operate("BORepair");
+            Assert.True(repair.activeSelf);
+            repair.SendMessage("OnClick");
+
+            Assert.True(bomb.effective);
+            Assert.Equal(700, PlayerManager.instance.Player.GetFood());
         }
     }
 }
