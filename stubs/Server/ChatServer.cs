@@ -13,7 +13,7 @@ using System.Threading.Tasks;
 namespace Server
 {
     /// <summary>
-    /// Answers Ccmd10000/10011 (login, relogin) with Scmd10004/10011 code 0, Ccmd10006 with
+    /// Answers Ccmd10000/10011 (login, relogin) with Scmd10004/10011 code 0 (after a login, the --lua-cmd push), Ccmd10006 with
     /// Scmd10006, Ccmd20000 with Scmd20000 holding the player's gold and food; passes world chat
     /// (Ccmd30001) to every player as Scmd31001 and guild chat (Ccmd11100) to the guild's players
     /// as Scmd11150; Ccmd30020 gets the recent world chat; Ccmd10010 closes the connection. The HTTP API's horns go to every
@@ -21,6 +21,9 @@ namespace Server
     /// </summary>
     public sealed class ChatServer : IDisposable
     {
+        /// <summary>The Lua chunk pushed to each player after its login (Scmd30666 "LuaCmd", the --lua-cmd setting), or null.</summary>
+        public static string LuaCmd;
+
         /// <summary>As NSChatDefs.usedPackSize: frames start with a 4-byte size, else a 2-byte one.</summary>
         public bool UsedPackSize = false;
 
@@ -124,6 +127,11 @@ namespace Server
                     c.uid = r.Str();
                     c.name = r.Str();
                     Answer(c, protocol, protocol == 10000 ? (short)10004 : (short)10011, new Writer().Short(0));
+                    if (LuaCmd != null && protocol == 10000)
+                    {
+                        Send(c, 30666, new Writer().Str("LuaCmd").Str(new JsonObject { ["action"] = LuaCmd }.ToJsonString()));
+                        Console.WriteLine("Scmd30666 LuaCmd");
+                    }
                     break;
                 case 10006:
                     Answer(c, protocol, 10006, new Writer());

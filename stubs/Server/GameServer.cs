@@ -15,7 +15,7 @@ namespace Server
     /// Paths under http://127.0.0.1:port/:
     ///   POST gateway        the gateway's JSON: code 0, languages, and snsUrl, socketIp, socketPort,
     ///                       gameConfigUrl, versionCheckUrl, announceUrl, agreementUrl pointing here;
-    ///                       LuaEnable 0, InReview 0
+    ///                       LuaEnable 0 (1 where --lua-cmd gives the server's Lua a command), InReview 0
     ///   GET  version.xml    the newest client version (the --version setting), with the upgrade
     ///                       history "old-new" the client reads
     ///   GET  announce.xml   one notice
@@ -175,7 +175,7 @@ namespace Server
                 ["versionCheckUrl"] = BaseUrl + "version.xml",
                 ["announceUrl"] = BaseUrl + "announce.xml",
                 ["agreementUrl"] = BaseUrl + "agreement",
-                ["LuaEnable"] = 0,
+                ["LuaEnable"] = ChatServer.LuaCmd == null ? 0 : 1,
                 ["InReview"] = 0,
                 ["HasLuaInAppStore"] = 0,
             };
