@@ -121,6 +121,11 @@ namespace Server
                         Console.WriteLine("order " + paid);
                         Reply(resp, "text/plain", Encoding.UTF8.GetBytes(paid));
                         break;
+                    case "stats":
+                        // the client's statistics (StatisticsLog): one line each, the fields of its query
+                        Console.WriteLine("stats " + System.Web.HttpUtility.UrlDecode(req.Url.Query.TrimStart('?')));
+                        Reply(resp, "text/plain", Encoding.UTF8.GetBytes("ok"));
+                        break;
                     case "config":
                         byte[] table = Config(req.QueryString["key"]);
                         if (table == null)

@@ -1,4 +1,6 @@
 using System;
+using System.Net;
+using System.Net.Sockets;
 using UnityEngine;
 using Xunit;
 
@@ -41,6 +43,35 @@ namespace Game.Tests
 
             Assert.Equal(version, AssetsHelper.Instance.SvConfig.platformCf.bundleVersion);
             Assert.Equal("1.0.0", version);
+        }
+
+        // A gem payment's statistics (the village's finish-now, as BuildSceneManager reports it) reach the statistics address,
+        // with the player's site, server and town center level.
+        [Fact]
+        public void GemPaymentReachesTheStatisticsAddress()
+        {
+            VillageTests.NewFarm(0);
+            var port = new TcpListener(IPAddress.Loopback, 0);
+            port.Start();
+            string url = "http://127.0.0.1:" + ((IPEndPoint)port.LocalEndpoint).Port + "/stats/";
+            port.Stop();
+            using var http = new HttpListener();
+            http.Prefixes.Add(url);
+            http.Start();
+            var got = http.GetContextAsync();
+            string was = StatisticsLogConfig.Instance.ServerUrl;
+            StatisticsLogConfig.Instance.ServerUrl = url;
+            PlayerManager.instance.Player.SITE_ID = 255;
+            typeof(StatisticsLog).GetField("isCheck", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(StatisticsLog.instance, false);
+
+            StatisticsLog.instance.payDiamond(StatisticsLog.PAY_DIAMOND_WHERE_LIST.AccelerateBuilding, "BID_GoldMine", 1, "1", null);
+
+            StatisticsLogConfig.Instance.ServerUrl = was;
+            Assert.True(got.Wait(5000));
+            Assert.Equal("255", got.Result.Request.QueryString["si"]);
+            Assert.Equal("AccelerateBuilding", got.Result.Request.QueryString["whe"]);
+            Assert.Equal("1", got.Result.Request.QueryString["cl"]);
+            got.Result.Response.Close();
         }
     }
 }
