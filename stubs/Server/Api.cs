@@ -127,6 +127,8 @@ namespace Server
                         ans = Accelerate(p, req, 0);
                         break;
                     case "build.accConstruction":
+                        ans = AccConstruction(p, req);
+                        break;
                     case "build.accSupport":
                     case "build.accTraining":
                         ans = UseItem(p, req);

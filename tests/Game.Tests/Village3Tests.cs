@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
@@ -63,6 +64,34 @@ namespace Game.Tests
 
             Assert.True(bomb.effective);
             Assert.Equal(700, PlayerManager.instance.Player.GetFood());
+        }
+    
+        // With the speed-up item in the bag, the upgrading barracks offers more upgrades; the item's card uses it
+        // (build.accConstruction), and the server's answer (the building's new end time, the item used up) is taken.
+        [Fact]
+        public void SpeedUpItemShortensTheUpgrade()
+        {
+            Barracks barracks = Selected<Barracks>(WOEObjectID.BID_Barracks, new BarracksData());
+            VillageTests.Parse(Conf.BaseConf<Conf.ItemConfManager>.Instance, "cnf_client_items");
+            DalteRen.hasGetCachedConfigs = false; // the item tables just read, not those another test cached
+            ItemDataManager.Instance.SelfData = new BagItemData { capacity = 40 };
+            ItemDataManager.Instance.setRecvItem(new Inv.Item { item_guid = "g1", item_code = "build_acc_1h", stack = 1 });
+            PlayerManager.instance.Player.InitFood(1500);
+            Operate("BOUpgrade").SendMessage("OnUpgrade");
+            for (int frame = 0; frame < 10; frame++) Engine.Tick(0.1f);
+
+            Assert.True(Operate("BOMoreUpgrades").activeSelf);
+            Operate("BOMoreUpgrades").SendMessage("OnClick");
+            BOAccItem card = CocGameManager.instance.commomUI.transform.Find("AccGrid/AccItem(Clone)").GetComponent<BOAccItem>();
+            card.SendMessage("OnClick");
+            int now = (int)DalteRen.instance.GetServerTime();
+            new GameObject("EffectManager").AddComponent<EffectManager>(); // the sped-up building's effect
+            Hashtable used = new Hashtable { { "code", 0 }, { "item", new Hashtable { { "item_guid", "g1" }, { "item_code", "build_acc_1h" }, { "stack", 0 } } },
+                { "build_list", new ArrayList { new Hashtable { { "build_id", barracks.BuildingData.uniqueID }, { "update_end_time", now } } } } };
+            typeof(BOAccItem).GetMethod("OnUseAccItemReceived", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(card, new object[] { SocialTests.Answered(new BOAccItem.UseAccItemEvent(), used) });
+
+            Assert.Equal(now, (int)barracks.BuildingData.updateEndTime);
+            Assert.Equal(0, ItemDataManager.Instance.getLeftNumber("build_acc_1h"));
         }
     }
 }
