@@ -185,6 +185,19 @@ namespace Server
                     case "Newshop.buyVipItem":
                         ans = VipShop(p, req, api);
                         break;
+                    // the avatar, its frame and title, the name
+                    case "api.getProfile":
+                        ans = Profile(p);
+                        break;
+                    case "api.getAvatarList":
+                    case "api.getAvatarFrameList":
+                    case "api.getAvatarTitleList":
+                    case "api.setAvatar":
+                    case "api.setAvatarFrame":
+                    case "api.setAvatarTitle":
+                    case "api.changeName":
+                        ans = Avatar(p, req, api);
+                        break;
                     // the guilds
                     case string union when union.StartsWith("union."):
                         ans = Guild(p, req, api) ?? Ok();
@@ -322,7 +335,7 @@ namespace Server
             ans["trainingQueue"] = Stored(p, "trainingQueue");
             ans["getUserChallenge"] = Ok();
             ans["getEquips"] = Ok();
-            ans["getProfile"] = Ok();
+            ans["getProfile"] = Profile(p);
             if (p["tutorial_data"] != null)
             {
                 ans["tutorial_data"] = new JsonObject { ["missions"] = p["tutorial_data"].DeepClone() };
