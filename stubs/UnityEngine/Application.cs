@@ -39,25 +39,16 @@ namespace UnityEngine
 
         public static string persistentDataPath { get { return Folder("persistent"); } }
 
-        public static string streamingAssetsPath { get { return ShipStreamingAssets(Folder("StreamingAssets")); } }
-
-        static bool sShipped;
-
-        /// <summary>The project's StreamingAssets (002_Conf/StreamingAssets, beside its Resources) shipped into the player's folder once, as
-        /// Unity's build ships them: each folder NAME.unity3d packed as the asset bundle it builds (a zip of the folder's files).</summary>
-        static string ShipStreamingAssets(string target)
+        /// <summary>The player's shipped files: 002_Conf/StreamingAssets, found from the working folder or the engine's folder upwards (the asset bundles the build makes there); else a folder of the player's own.</summary>
+        public static string streamingAssetsPath
         {
-            string source = Resources.Folder == null ? null : Path.Combine(Path.GetDirectoryName(Resources.Folder), "StreamingAssets");
-            if (sShipped || !Directory.Exists(source)) return target;
-            sShipped = true;
-            foreach (string dir in Directory.GetDirectories(source, "*.unity3d", SearchOption.AllDirectories))
+            get
             {
-                string bundle = Path.Combine(target, Path.GetRelativePath(source, dir));
-                Directory.CreateDirectory(Path.GetDirectoryName(bundle));
-                File.Delete(bundle);
-                System.IO.Compression.ZipFile.CreateFromDirectory(dir, bundle);
+                foreach (string start in new[] { Directory.GetCurrentDirectory(), System.AppContext.BaseDirectory })
+                    for (DirectoryInfo d = new DirectoryInfo(start); d != null; d = d.Parent)
+                        if (Directory.Exists(Path.Combine(d.FullName, "002_Conf", "StreamingAssets"))) return Path.Combine(d.FullName, "002_Conf", "StreamingAssets");
+                return Folder("StreamingAssets");
             }
-            return target;
         }
 
         public static string dataPath { get { return Folder("Data"); } }
