@@ -24,6 +24,9 @@ namespace Server
         /// <summary>The Lua chunk pushed to each player after its login (Scmd30666 "LuaCmd", the --lua-cmd setting), or null.</summary>
         public static string LuaCmd;
 
+        /// <summary>Seconds after its login that each player is pushed the system's quit (Scmd30666 "quit", the --push-quit setting); below 0 none.</summary>
+        public static double QuitAfter = -1;
+
         /// <summary>As NSChatDefs.usedPackSize: frames start with a 4-byte size, else a 2-byte one.</summary>
         public bool UsedPackSize = false;
 
@@ -131,6 +134,14 @@ namespace Server
                     {
                         Send(c, 30666, new Writer().Str("LuaCmd").Str(new JsonObject { ["action"] = LuaCmd }.ToJsonString()));
                         Console.WriteLine("Scmd30666 LuaCmd");
+                    }
+                    if (QuitAfter >= 0 && protocol == 10000)
+                    {
+                        System.Threading.Tasks.Task.Delay(TimeSpan.FromSeconds(QuitAfter)).ContinueWith(_ =>
+                        {
+                            Send(c, 30666, new Writer().Str("quit").Str("{}"));
+                            Console.WriteLine("Scmd30666 quit");
+                        });
                     }
                     break;
                 case 10006:

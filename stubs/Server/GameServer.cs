@@ -121,6 +121,18 @@ namespace Server
                         Console.WriteLine("order " + paid);
                         Reply(resp, "text/plain", Encoding.UTF8.GetBytes(paid));
                         break;
+                    case string lua when lua.StartsWith("lua/"):
+                        byte[] script = LuaFile(lua.Substring(4));
+                        if (script == null)
+                        {
+                            resp.StatusCode = 404;
+                            resp.Close();
+                        }
+                        else
+                        {
+                            Reply(resp, "text/plain", script);
+                        }
+                        break;
                     case "stats":
                         // the client's statistics (StatisticsLog): one line each, the fields of its query
                         Console.WriteLine("stats " + System.Web.HttpUtility.UrlDecode(req.Url.Query.TrimStart('?')));
@@ -167,6 +179,21 @@ namespace Server
             resp.Close();
         }
 
+        /// <summary>The Lua scripts (stubs/Server/lua, beside the program): one by name, or files.txt, a line "NAME|MD5" each; null for none.</summary>
+        static byte[] LuaFile(string name)
+        {
+            string dir = Path.Combine(AppContext.BaseDirectory, "lua");
+            if (name != "files.txt")
+            {
+                string file = Path.Combine(dir, Path.GetFileName(name));
+                return File.Exists(file) ? File.ReadAllBytes(file) : null;
+            }
+            StringBuilder list = new StringBuilder();
+            foreach (string file in Directory.GetFiles(dir, "*.lua"))
+                list.Append("lua/" + Path.GetFileName(file) + "|" + Convert.ToHexString(System.Security.Cryptography.MD5.HashData(File.ReadAllBytes(file))).ToLowerInvariant() + "\n");
+            return Encoding.UTF8.GetBytes(list.ToString());
+        }
+
         JsonObject Gateway()
         {
             return new JsonObject
@@ -181,6 +208,9 @@ namespace Server
                 ["announceUrl"] = BaseUrl + "announce.xml",
                 ["agreementUrl"] = BaseUrl + "agreement",
                 ["LuaEnable"] = ChatServer.LuaCmd == null ? 0 : 1,
+                // the client's updater fetches the Lua scripts from here (lua/files.txt lists them)
+                ["LuaUpdateMode"] = 1,
+                ["LuaWebUrl"] = BaseUrl + "lua/",
                 ["InReview"] = 0,
                 ["HasLuaInAppStore"] = 0,
             };

@@ -9,9 +9,10 @@ namespace Server
     public static class Program
     {
         /// <summary>
-        /// Usage: Server [--port N] [--socket-port N] [--data DIR] [--version V] [--login-version V] [--site-id N] [--setting KEY=VALUE]... [--lua-cmd CHUNK]
+        /// Usage: Server [--port N] [--socket-port N] [--data DIR] [--version V] [--login-version V] [--site-id N] [--setting KEY=VALUE]... [--lua-cmd CHUNK] [--push-quit S]
         /// A --setting sets a row of the game settings table the server gives (cnf_client_game_settings: a toggle as 1 or 0).
-        /// A --lua-cmd turns the gateway's Lua on and has the socket push the chunk to each player after its login (Scmd30666 LuaCmd).
+        /// A --lua-cmd turns the gateway's Lua on and has the socket push the chunk to each player after its login (Scmd30666 LuaCmd);
+        /// the client's updater fetches the Lua scripts (stubs/Server/lua) from lua/. A --push-quit pushes the quit S seconds after the login.
         /// The HTTP port defaults to 8090, the socket port to the HTTP port + 1, the player files
         /// to ServerData under the working folder. Runs until Ctrl+C.
         /// </summary>
@@ -32,6 +33,7 @@ namespace Server
                     case "--login-version": Api.LoginVersion = args[i + 1]; break;
                     case "--site-id": Api.SiteId = int.Parse(args[i + 1], CultureInfo.InvariantCulture); break;
                     case "--lua-cmd": ChatServer.LuaCmd = args[i + 1]; break;
+                    case "--push-quit": ChatServer.QuitAfter = double.Parse(args[i + 1], CultureInfo.InvariantCulture); break;
                     case "--setting": GameServer.Settings[args[i + 1].Split('=')[0]] = args[i + 1].Substring(args[i + 1].IndexOf('=') + 1); break;
                     default: Console.Error.WriteLine("unknown option " + args[i]); return 2;
                 }

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using UnityEngine;
@@ -51,10 +52,7 @@ namespace Game.Tests
         public void GemPaymentReachesTheStatisticsAddress()
         {
             VillageTests.NewFarm(0);
-            var port = new TcpListener(IPAddress.Loopback, 0);
-            port.Start();
-            string url = "http://127.0.0.1:" + ((IPEndPoint)port.LocalEndpoint).Port + "/stats/";
-            port.Stop();
+            string url = "http://127.0.0.1:" + FreePort() + "/stats/";
             using var http = new HttpListener();
             http.Prefixes.Add(url);
             http.Start();
@@ -72,6 +70,33 @@ namespace Game.Tests
             Assert.Equal("AccelerateBuilding", got.Result.Request.QueryString["whe"]);
             Assert.Equal("1", got.Result.Request.QueryString["cl"]);
             got.Result.Response.Close();
+        }
+
+        static int FreePort()
+        {
+            var port = new TcpListener(IPAddress.Loopback, 0);
+            port.Start();
+            int n = ((IPEndPoint)port.LocalEndpoint).Port;
+            port.Stop();
+            return n;
+        }
+
+        // The Lua start's update (the gateway's update address, the server stand-in's lua/): the scripts it lists are fetched into the data folder.
+        [Fact]
+        public void UpdaterFetchesTheListedScriptsIntoTheDataFolder()
+        {
+            using var server = new Server.GameServer(FreePort(), FreePort(), Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString()), "1.0.0");
+            server.Start();
+            string local = LuaFramework.Util.DataPath + "lua/Player2PlayerProxy.lua";
+            if (File.Exists(local)) File.Delete(local);
+            LuaFramework.AppConst.UpdateMode = true;
+            LuaFramework.AppConst.WebUrl = server.BaseUrl + "lua/";
+
+            new StartUpCommand().Execute(null);
+            for (int i = 0; i < 200 && !File.Exists(local); i++) { Engine.Tick(0.02f); System.Threading.Thread.Sleep(10); }
+            LuaFramework.AppConst.UpdateMode = false;
+
+            Assert.Equal(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "lua", "Player2PlayerProxy.lua")), File.ReadAllText(local));
         }
     }
 }
