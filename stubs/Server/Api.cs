@@ -130,6 +130,8 @@ namespace Server
                         ans = Accelerate(p, req, 0);
                         break;
                     case "build.accConstruction":
+                        ans = AccConstruction(p, req);
+                        break;
                     case "build.accSupport":
                     case "build.accTraining":
                         ans = UseItem(p, req);
@@ -187,6 +189,19 @@ namespace Server
                     case "newshop.refreshVipItem":
                     case "Newshop.buyVipItem":
                         ans = VipShop(p, req, api);
+                        break;
+                    // the avatar, its frame and title, the name
+                    case "api.getProfile":
+                        ans = Profile(p);
+                        break;
+                    case "api.getAvatarList":
+                    case "api.getAvatarFrameList":
+                    case "api.getAvatarTitleList":
+                    case "api.setAvatar":
+                    case "api.setAvatarFrame":
+                    case "api.setAvatarTitle":
+                    case "api.changeName":
+                        ans = Avatar(p, req, api);
                         break;
                     // the map editor
                     case "setting.uploadMapData":
@@ -335,7 +350,7 @@ namespace Server
             ans["trainingQueue"] = Stored(p, "trainingQueue");
             ans["getUserChallenge"] = Ok();
             ans["getEquips"] = Ok();
-            ans["getProfile"] = Ok();
+            ans["getProfile"] = Profile(p);
             if (p["tutorial_data"] != null)
             {
                 ans["tutorial_data"] = new JsonObject { ["missions"] = p["tutorial_data"].DeepClone() };
