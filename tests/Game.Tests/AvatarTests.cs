@@ -21,6 +21,7 @@ namespace Game.Tests
             DalteRen.instance.popupTips = new GameObject("PopupTips", typeof(UILabel), typeof(TweenColor)).AddComponent<PopupTips>();
             DalteRen.instance.popupTips.m_MaxTipCount = 3;
             LuaFramework.LuaForMonoProxy.Init();
+            typeof(LoadPrefabManager).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null); // not another class's avatar prefab
             LoadPrefabManager.instance.LoadAssetBundle(LoadPrefabManager.PlayerAvatarName, () => { });
             new GameObject("NewUIManager").AddComponent<NewUIManager>().UIRoot = new GameObject("UI").transform;
             Engine.Tick(0.02f);
