@@ -185,6 +185,10 @@ namespace Server
                     case "Newshop.buyVipItem":
                         ans = VipShop(p, req, api);
                         break;
+                    // the blessing
+                    case string blessing when blessing.StartsWith("Blessing."):
+                        ans = Blessing(p, req, api);
+                        break;
                     // the guilds
                     case string union when union.StartsWith("union."):
                         ans = Guild(p, req, api) ?? Ok();
@@ -325,7 +329,7 @@ namespace Server
             ans["getAccBuildings"] = new JsonObject { ["code"] = 0, ["items"] = p["acc_buildings"] is JsonArray acc ? acc.DeepClone() : new JsonArray() };
             ans["trainingQueue"] = Stored(p, "trainingQueue");
             ans["getUserChallenge"] = Ok();
-            ans["getEquips"] = Ok();
+            ans["getEquips"] = new JsonObject { ["code"] = 0, ["equip"] = new JsonArray(), ["army"] = new JsonArray(), ["build"] = new JsonArray() }; // no blessing placed
             ans["getProfile"] = Ok();
             if (p["tutorial_data"] != null)
             {

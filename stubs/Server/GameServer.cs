@@ -262,15 +262,20 @@ namespace Server
         /// <summary>The game settings the --setting options set (key, val), over the table's rows.</summary>
         public static readonly Dictionary<string, string> Settings = new Dictionary<string, string>();
 
+        /// <summary>The gameplay settings the --gameplay options set (key, data), over cnf_gameplay's rows.</summary>
+        public static readonly Dictionary<string, string> Gameplay = new Dictionary<string, string>();
+
         static byte[] Table(string file)
         {
-            if (Settings.Count > 0 && Path.GetFileNameWithoutExtension(file) == "cnf_client_game_settings")
+            string name = Path.GetFileNameWithoutExtension(file);
+            Dictionary<string, string> set = name == "cnf_client_game_settings" ? Settings : name == "cnf_gameplay" ? Gameplay : null;
+            if (set != null && set.Count > 0)
             {
                 JsonArray rows = (JsonArray)JsonNode.Parse(File.ReadAllText(file));
-                foreach (KeyValuePair<string, string> kv in Settings)
+                foreach (KeyValuePair<string, string> kv in set)
                 {
                     rows.Remove(rows.FirstOrDefault(r => (string)r["key"] == kv.Key));
-                    rows.Add(new JsonObject { ["key"] = kv.Key, ["val"] = kv.Value });
+                    rows.Add(new JsonObject { ["key"] = kv.Key, [set == Settings ? "val" : "data"] = kv.Value });
                 }
                 return SnsWire.Zip(Encoding.UTF8.GetBytes(rows.ToJsonString()));
             }

@@ -9,8 +9,9 @@ namespace Server
     public static class Program
     {
         /// <summary>
-        /// Usage: Server [--port N] [--socket-port N] [--data DIR] [--version V] [--login-version V] [--setting KEY=VALUE]... [--lua-cmd CHUNK]
+        /// Usage: Server [--port N] [--socket-port N] [--data DIR] [--version V] [--login-version V] [--setting KEY=VALUE]... [--gameplay KEY=VALUE]... [--lua-cmd CHUNK]
         /// A --setting sets a row of the game settings table the server gives (cnf_client_game_settings: a toggle as 1 or 0).
+        /// A --gameplay sets a row of the gameplay table (cnf_gameplay: a key and its data).
         /// A --lua-cmd turns the gateway's Lua on and has the socket push the chunk to each player after its login (Scmd30666 LuaCmd).
         /// The HTTP port defaults to 8090, the socket port to the HTTP port + 1, the player files
         /// to ServerData under the working folder. Runs until Ctrl+C.
@@ -30,6 +31,7 @@ namespace Server
                     case "--data": data = args[i + 1]; break;
                     case "--version": version = args[i + 1]; break;
                     case "--login-version": Api.LoginVersion = args[i + 1]; break;
+                    case "--gameplay": GameServer.Gameplay[args[i + 1].Split('=')[0]] = args[i + 1].Substring(args[i + 1].IndexOf('=') + 1); break;
                     case "--lua-cmd": ChatServer.LuaCmd = args[i + 1]; break;
                     case "--setting": GameServer.Settings[args[i + 1].Split('=')[0]] = args[i + 1].Substring(args[i + 1].IndexOf('=') + 1); break;
                     default: Console.Error.WriteLine("unknown option " + args[i]); return 2;

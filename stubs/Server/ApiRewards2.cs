@@ -1,0 +1,86 @@
+// Stand-in for the game's servers, part of the HTTP API (Api): the blessing (its altar's bag of blessings kept per player,
+// the gods and prices of cnf_blessing_price, the blessings of cnf_blessing, the day's blessings of cnf_blessing_vip).
+using System;
+using System.IO;
+using System.Linq;
+using System.Text.Json.Nodes;
+
+namespace Server
+{
+    public sealed partial class Api
+    {
+        const int BlessingBagSize = 12;
+
+        static JsonObject BlessingTables()
+        {
+            return (JsonObject)JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Config", "cnf_blessing-cnf_blessing_category-cnf_blessing_price-cnf_blessing_vip-cnf_blessing_exp.json")));
+        }
+
+        /// <summary>
+        /// Blessing.getBlessingData: the gods open (the first; "1" each open one), the blessings on the altar (lottery_bag,
+        /// its size), gold, gems, the bag's free places and the blessings left (a new player has VIP 0's row's). Blessing.bless (no_id, a
+        /// god's rank): pays the god's gold for a blessing of cnf_blessing onto the altar, kept; -30005 where the gold is
+        /// short, -30010 with no blessings left, -30002 with the altar full. Blessing.getBag: the player's blessings
+        /// in its bag and on its heroes, army and buildings (none are moved there here).
+        /// </summary>
+        JsonObject Blessing(JsonObject p, JsonObject req, string api)
+        {
+            JsonObject role = (JsonObject)p["role"];
+            JsonObject tables = BlessingTables();
+            JsonArray gods = (JsonArray)tables["cnf_blessing_price"];
+            JsonObject kept = p["blessing"] as JsonObject ?? new JsonObject
+            {
+                ["lottery_bag"] = new JsonArray(), ["player_bag"] = new JsonArray(),
+                ["vip_times"] = Int(((JsonArray)tables["cnf_blessing_vip"]).FirstOrDefault(v => Int(v["VIP_LV"]) == 0)?["time"]),
+            };
+            p["blessing"] = kept;
+            JsonArray altar = (JsonArray)kept["lottery_bag"];
+            JsonArray open = new JsonArray(gods.Select((g, i) => (JsonNode)(i == 0 ? "1" : "0")).ToArray());
+            JsonObject ans = Ok();
+            if (api == "Blessing.getBag")
+            {
+                ans["player_bag"] = kept["player_bag"].DeepClone();
+                ans["equip"] = new JsonArray();
+                ans["army"] = new JsonArray();
+                ans["build"] = new JsonArray();
+                ans["bag_size"] = BlessingBagSize;
+                return ans;
+            }
+            if (api == "Blessing.bless")
+            {
+                JsonNode god = gods.FirstOrDefault(g => Int(g["rank"]) == Int(req["no_id"]));
+                JsonArray rows = (JsonArray)tables["cnf_blessing"];
+                if (god == null || rows.Count == 0)
+                {
+                    return new JsonObject { ["code"] = -30003 };
+                }
+                int code = Int(role["gold"]) < Int(god["sale"]) ? -30005 : Int(kept["vip_times"]) <= 0 ? -30010 : altar.Count >= BlessingBagSize ? -30002 : 0;
+                if (code != 0)
+                {
+                    return new JsonObject { ["code"] = code };
+                }
+                role["gold"] = Int(role["gold"]) - Int(god["sale"]);
+                kept["vip_times"] = Int(kept["vip_times"]) - 1;
+                JsonNode row = rows[altar.Count % rows.Count];
+                JsonObject item = new JsonObject
+                {
+                    ["item_guid"] = Guid.NewGuid().ToString("N"), ["item_code"] = Str(row["ID"]), ["place"] = 0, ["position"] = altar.Count,
+                    ["level"] = 1, ["quality"] = Int(row["quality"]), ["exp"] = 0, ["target_id"] = string.Empty,
+                };
+                altar.Add(item);
+                ans["gold"] = Int(role["gold"]);
+                ans["open_blessing"] = open;
+                ans["items"] = new JsonArray(item.DeepClone());
+                return ans;
+            }
+            ans["open_blessing"] = open;
+            ans["lottery_bag"] = altar.DeepClone();
+            ans["lottery_bag_size"] = BlessingBagSize;
+            ans["gem"] = Int(role["gem"]);
+            ans["gold"] = Int(role["gold"]);
+            ans["bag_free_place"] = BlessingBagSize - ((JsonArray)kept["player_bag"]).Count;
+            ans["vip_times"] = Int(kept["vip_times"]);
+            return ans;
+        }
+    }
+}
