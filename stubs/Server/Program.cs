@@ -9,7 +9,7 @@ namespace Server
     public static class Program
     {
         /// <summary>
-        /// Usage: Server [--port N] [--socket-port N] [--data DIR] [--version V] [--login-version V] [--setting KEY=VALUE]... [--gameplay KEY=VALUE]... [--lua-cmd CHUNK]
+        /// Usage: Server [--port N] [--socket-port N] [--data DIR] [--version V] [--login-version V] [--site-id N] [--setting KEY=VALUE]... [--gameplay KEY=VALUE]... [--lua-cmd CHUNK]
         /// A --setting sets a row of the game settings table the server gives (cnf_client_game_settings: a toggle as 1 or 0).
         /// A --gameplay sets a row of the gameplay table (cnf_gameplay: a key and its data).
         /// A --lua-cmd turns the gateway's Lua on and has the socket push the chunk to each player after its login (Scmd30666 LuaCmd).
@@ -32,6 +32,7 @@ namespace Server
                     case "--version": version = args[i + 1]; break;
                     case "--login-version": Api.LoginVersion = args[i + 1]; break;
                     case "--gameplay": GameServer.Gameplay[args[i + 1].Split('=')[0]] = args[i + 1].Substring(args[i + 1].IndexOf('=') + 1); break;
+                    case "--site-id": Api.SiteId = int.Parse(args[i + 1], CultureInfo.InvariantCulture); break;
                     case "--lua-cmd": ChatServer.LuaCmd = args[i + 1]; break;
                     case "--setting": GameServer.Settings[args[i + 1].Split('=')[0]] = args[i + 1].Substring(args[i + 1].IndexOf('=') + 1); break;
                     default: Console.Error.WriteLine("unknown option " + args[i]); return 2;
