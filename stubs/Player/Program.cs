@@ -171,13 +171,9 @@ namespace Player
         /// <summary>Prints what the person reads on the tips, the open dialog and the immediate-mode GUI's labels when it changes.</summary>
         static void ReportTexts()
         {
-<<<<<<< HEAD
-            foreach (string name in new[] { "PopupTips", "dialogUI", "NewsUI", "EmpireAndRankUI", "ChatManager", "OptionUI", "ShopUI", "gemPrompUI", "FeedBackUI", "VipPreviewUI(Clone)", "BlessingUIRoot(Clone)", "VersionCheckEx", "LuaGateway" })
-=======
             string gui = string.Join(" | ", Engine.GuiLabels().Where(t => !string.IsNullOrEmpty(t)));
             if (!sShown.TryGetValue("GUI", out string drawn) || drawn != gui) { sShown["GUI"] = gui; if (gui.Length > 0) Console.WriteLine("GUI " + gui); }
-            foreach (string name in new[] { "PopupTips", "dialogUI", "NewsUI", "EmpireAndRankUI", "ChatManager", "OptionUI", "ShopUI", "gemPrompUI", "FeedBackUI", "VipPreviewUI(Clone)", "VersionCheckEx", "LuaGateway" })
->>>>>>> main
+            foreach (string name in new[] { "PopupTips", "dialogUI", "NewsUI", "EmpireAndRankUI", "ChatManager", "OptionUI", "ShopUI", "gemPrompUI", "FeedBackUI", "VipPreviewUI(Clone)", "BlessingUIRoot(Clone)", "VersionCheckEx", "LuaGateway" })
             {
                 GameObject shown = GameObject.Find(name);
                 string text = shown == null ? "" : string.Join(" | ", shown.GetComponentsInChildren<UILabel>().Select(l => l.text).Where(t => !string.IsNullOrEmpty(t)));

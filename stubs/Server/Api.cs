@@ -190,15 +190,13 @@ namespace Server
                     case "Newshop.buyVipItem":
                         ans = VipShop(p, req, api);
                         break;
-<<<<<<< HEAD
                     // the blessing
                     case string blessing when blessing.StartsWith("Blessing."):
                         ans = Blessing(p, req, api);
-=======
+                        break;
                     // the map editor
                     case "setting.uploadMapData":
                         ans = UploadMapData(req);
->>>>>>> main
                         break;
                     // the guilds
                     case string union when union.StartsWith("union."):
