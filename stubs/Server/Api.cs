@@ -194,6 +194,19 @@ namespace Server
                     case string blessing when blessing.StartsWith("Blessing."):
                         ans = Blessing(p, req, api);
                         break;
+                    // the avatar, its frame and title, the name
+                    case "api.getProfile":
+                        ans = Profile(p);
+                        break;
+                    case "api.getAvatarList":
+                    case "api.getAvatarFrameList":
+                    case "api.getAvatarTitleList":
+                    case "api.setAvatar":
+                    case "api.setAvatarFrame":
+                    case "api.setAvatarTitle":
+                    case "api.changeName":
+                        ans = Avatar(p, req, api);
+                        break;
                     // the map editor
                     case "setting.uploadMapData":
                         ans = UploadMapData(req);
@@ -341,7 +354,7 @@ namespace Server
             ans["trainingQueue"] = Stored(p, "trainingQueue");
             ans["getUserChallenge"] = Ok();
             ans["getEquips"] = new JsonObject { ["code"] = 0, ["equip"] = new JsonArray(), ["army"] = new JsonArray(), ["build"] = new JsonArray() }; // no blessing placed
-            ans["getProfile"] = Ok();
+            ans["getProfile"] = Profile(p);
             if (p["tutorial_data"] != null)
             {
                 ans["tutorial_data"] = new JsonObject { ["missions"] = p["tutorial_data"].DeepClone() };
