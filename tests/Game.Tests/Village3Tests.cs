@@ -93,5 +93,32 @@ namespace Game.Tests
             Assert.Equal(now, (int)barracks.BuildingData.updateEndTime);
             Assert.Equal(0, ItemDataManager.Instance.getLeftNumber("build_acc_1h"));
         }
-    }
+    
+        // With a training card in the bag, the training window's card button uses it (build.accTraining); the server's
+        // answer (the card used up) finishes the queued footman at once: it stands in the military camp.
+        [Fact]
+        public void TrainingCardFinishesTheTraining()
+        {
+            Barracks barracks = Selected<Barracks>(WOEObjectID.BID_Barracks, new BarracksData());
+            MilitaryCamp camp = ArmyTests.Place<MilitaryCamp>(WOECamera.instance.buildSceneManager, new MilitaryCampData(), WOEObjectID.BID_MilitaryCamp, 30, 10);
+            VillageTests.Parse(Conf.BaseConf<Conf.ItemConfManager>.Instance, "cnf_client_items");
+            DalteRen.hasGetCachedConfigs = false;
+            ItemDataManager.Instance.SelfData = new BagItemData { capacity = 40 };
+            ItemDataManager.Instance.setRecvItem(new Inv.Item { item_guid = "g2", item_code = "training_card", stack = 1 });
+            typeof(Conf.LangConfManager).GetMethod("LoadBuiltInStringsFromStream", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Conf.BaseConf<Conf.LangConfManager>.Instance, null);
+            TrainingUI ui = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("2dtest/TrainingUI")).GetComponent<TrainingUI>();
+            CocGameManager.instance.realTrainUI = ui;
+            ui.Init(barracks); // as the training button opens it
+            ui.m_SoldierCardsRoot.transform.GetChild(0).SendMessage("OnClick");
+            Engine.Tick(0.1f);
+
+            ui.SendMessage("OnTrainingCardClick");
+            Hashtable used = new Hashtable { { "code", 0 }, { "item", new Hashtable { { "item_guid", "g2" }, { "item_code", "training_card" }, { "stack", 0 } } } };
+            ui.OnTrainingCardReceived(SocialTests.Answered(new TrainingUI.UseAccTrainingEvent(), used));
+            Engine.Tick(0.1f);
+
+            Assert.Equal(1, camp.curHoused);
+            Assert.Equal(0, ItemDataManager.Instance.getLeftNumber("training_card"));
+        }
+}
 }
