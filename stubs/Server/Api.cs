@@ -263,6 +263,7 @@ namespace Server
                 ["server_id"] = mServerId,
                 ["wb_town_limit"] = 0,
                 ["has_wonder"] = 1,
+                ["has_ewar"] = 1,
                 // the platform the server serves (--site-id), which its card sets on the client
                 ["site_id"] = SiteId,
             });

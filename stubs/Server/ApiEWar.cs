@@ -21,6 +21,27 @@ namespace Server
                 case "map.saveHomeMapSettingSlot":
                     slots[Int(req["slot"]).ToString()] = req["mapSetting"]?.DeepClone() ?? new JsonArray();
                     return ans;
+                case "unionwar.getUnionWarData":
+                    // the guild's war calendar, in seconds from now: the sign-up until a minute after the guild signed up, then
+                    // the war's readiness; the guild itself (win and loss counts, kept)
+                    JsonObject union = p["union"] == null ? null : Unions[Str(p["union"]["union_id"])] as JsonObject;
+                    int signed = union == null ? 0 : Int(union["war_signup"]);
+                    int ready = signed > 0 ? signed + 60 : Now + 3600;
+                    ans["calendar"] = new JsonArray(new JsonObject { ["time"] = -60, ["state"] = "signup" }, new JsonObject { ["time"] = ready - Now, ["state"] = "ready" });
+                    ans["is_sign_up"] = signed > 0 ? 1 : 0;
+                    ans["my_union"] = union == null ? null : new JsonObject { ["union_id"] = Str(p["union"]["union_id"]), ["name"] = union["name"]?.DeepClone(), ["flag"] = Int(union["flag"]), ["win"] = 0, ["lost"] = 0 };
+                    return ans;
+                case "unionwar.signUp":
+                    // a patriarch or praetor signs the guild up (code 1 for another member, or a player with no guild)
+                    JsonObject mine = p["union"] == null ? null : Unions[Str(p["union"]["union_id"])] as JsonObject;
+                    if (mine == null || Int(p["union"]["role_grade"]) < 3)
+                    {
+                        ans["code"] = 1;
+                        return ans;
+                    }
+                    mine["war_signup"] = Now;
+                    SaveUnions();
+                    return ans;
                 case "wonder.getPlayerStatus":
                     // a player's wonder (its own, or a guild fellow's it visits): its currency and its buildings, each player
                     // holding one wonder of cnf_client_wonders' first row until it changes them

@@ -75,5 +75,35 @@ namespace Game.Tests
 
             Assert.Equal(10, built.Data.exp);
         }
+
+        // The empire war's entrance in its sign-up days (unionwar.getUnionWarData): the guild's leader signs the guild up
+        // (unionwar.signUp), which the tips say and the war's data keeps.
+        [Fact]
+        public void GuildLeaderSignsTheGuildUpForTheWar()
+        {
+            VillageTests.NewVillage();
+            UILabel tips = new GameObject("PopupTips", typeof(UILabel), typeof(TweenColor)).GetComponent<UILabel>();
+            DalteRen.instance.popupTips = tips.gameObject.AddComponent<PopupTips>();
+            DalteRen.instance.popupTips.m_MaxTipCount = 3;
+            VillageTests.Parse(Conf.BaseConf<Conf.LangConfManager>.Instance, "cnf_client_localization");
+            typeof(Conf.LangConfManager).GetMethod("CachedLocalizations", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Conf.BaseConf<Conf.LangConfManager>.Instance, null);
+            VillageTests.Parse(Conf.BaseConf<Conf.EWarConfManager>.Instance, "cnf_union_permission-cnf_union_war");
+            PlayerManager.instance.Player.GuildInfo.HasGuild = true;
+            PlayerManager.instance.Player.GuildInfo.Job = 4;
+            EWar.EWarDataManager war = Gof.Singleton<EWar.EWarDataManager>.Instance;
+            MethodInfo received = typeof(EWar.EWarDataManager).GetMethod("OnSnsReceived", BindingFlags.NonPublic | BindingFlags.Instance);
+            ArrayList calendar = new ArrayList { new Hashtable { ["time"] = -60, ["state"] = "signup" }, new Hashtable { ["time"] = 60, ["state"] = "ready" } };
+            received.Invoke(war, new object[] { SocialTests.Answered(new GetUnionWarDataEvent(), new Hashtable { ["code"] = 0, ["calendar"] = calendar, ["is_sign_up"] = 0 }) });
+            EWar.EWarSignUp.Open(new GameObject("UI").transform);
+            Engine.Tick(0.02f);
+
+            EWar.EWarSignUp signUp = UnityEngine.Object.FindObjectOfType<EWar.EWarSignUp>();
+            Assert.True(signUp.btnSignUp.gameObject.activeSelf);
+            signUp.btnSignUp.SendMessage("OnClick");
+            typeof(EWar.EWarSignUp).GetMethod("OnSnsReceived", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(signUp, new object[] { SocialTests.Answered(new UnionWarSignupEvent(), new Hashtable { ["code"] = 0 }) });
+
+            Assert.Equal(1, war.Data.is_sign_up);
+            Assert.Contains("Signed up.", tips.text);
+        }
     }
 }
