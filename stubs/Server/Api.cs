@@ -185,6 +185,14 @@ namespace Server
                     case "Newshop.buyVipItem":
                         ans = VipShop(p, req, api);
                         break;
+                    case "item.useItem":
+                    case "item.moveItems":
+                    case "item.moveEquipItem":
+                    case "item.deleteItem":
+                    case "item.dropItems":
+                    case "item.buyBag":
+                        ans = Bag(p, req, api);
+                        break;
                     // the guilds
                     case string union when union.StartsWith("union."):
                         ans = Guild(p, req, api) ?? Ok();

@@ -37,7 +37,7 @@ namespace Server
         {
             if (p["bag_capacity"] == null)
             {
-                p["bag_capacity"] = 40;
+                p["bag_capacity"] = NewBagCapacity;
             }
             return Int(p["bag_capacity"]);
         }

@@ -9,8 +9,9 @@ namespace Server
     public static class Program
     {
         /// <summary>
-        /// Usage: Server [--port N] [--socket-port N] [--data DIR] [--version V] [--login-version V] [--setting KEY=VALUE]...
+        /// Usage: Server [--port N] [--socket-port N] [--data DIR] [--version V] [--login-version V] [--setting KEY=VALUE]... [--bag-capacity N]
         /// A --setting sets a row of the game settings table the server gives (cnf_client_game_settings: a toggle as 1 or 0).
+        /// A --bag-capacity sets the bag room of a new player (40).
         /// The HTTP port defaults to 8090, the socket port to the HTTP port + 1, the player files
         /// to ServerData under the working folder. Runs until Ctrl+C.
         /// </summary>
@@ -30,6 +31,7 @@ namespace Server
                     case "--version": version = args[i + 1]; break;
                     case "--login-version": Api.LoginVersion = args[i + 1]; break;
                     case "--setting": GameServer.Settings[args[i + 1].Split('=')[0]] = args[i + 1].Substring(args[i + 1].IndexOf('=') + 1); break;
+                    case "--bag-capacity": Api.NewBagCapacity = int.Parse(args[i + 1], CultureInfo.InvariantCulture); break;
                     default: Console.Error.WriteLine("unknown option " + args[i]); return 2;
                 }
             }

@@ -66,7 +66,7 @@ namespace Server
                 ["role"] = role,
                 ["buildings"] = buildings,
                 ["next_build_id"] = id,
-                ["items"] = new JsonArray(),
+                ["items"] = Api.StarterItems(),
             };
         }
 

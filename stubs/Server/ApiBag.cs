@@ -1,0 +1,121 @@
+// Stand-in for the game's servers, part of the HTTP API (Api): the bag (items used, moved, equipped, deleted; bag room
+// bought with gems).
+using System.Text.Json.Nodes;
+
+namespace Server
+{
+    public sealed partial class Api
+    {
+        /// <summary>The bag room of a new player (the --bag-capacity setting).</summary>
+        public static int NewBagCapacity = 40;
+
+        /// <summary>A new player's bag: three experience potions and an iron sword (cnf_client_items).</summary>
+        public static JsonArray StarterItems()
+        {
+            return new JsonArray(
+                new JsonObject { ["item_guid"] = "potion-1", ["item_code"] = "exp_potion", ["stack"] = 3, ["place"] = 0, ["position"] = 0, ["level"] = 0 },
+                new JsonObject { ["item_guid"] = "sword-1", ["item_code"] = "iron_sword", ["stack"] = 1, ["place"] = 0, ["position"] = 1, ["level"] = 0 });
+        }
+
+        /// <summary>
+        /// The bag's requests: item.useItem (a hero's potion: its exp to the hero, answers item and effect), item.moveItems
+        /// and item.moveEquipItem (each item's place and position as sent), item.deleteItem (by guid) and item.dropItems
+        /// (num of a code), item.buyBag (5 cells more for gems as the client counts them: 10, or 10 a 5 cells above 40;
+        /// answers gem and capacity). Code 1 for an item not in the bag or gems short.
+        /// </summary>
+        JsonObject Bag(JsonObject p, JsonObject req, string api)
+        {
+            JsonArray items = p["items"] as JsonArray ?? new JsonArray();
+            p["items"] = items;
+            JsonObject role = (JsonObject)p["role"];
+            JsonObject ans = Ok();
+            switch (api)
+            {
+                case "item.useItem":
+                    JsonObject kept = Find(items, req["item_guid"]);
+                    JsonObject hero = null;
+                    foreach (JsonNode h in role["hero_list"] as JsonArray ?? new JsonArray())
+                    {
+                        hero = Int(h["hero_id"]) == Int(req["target_id"]) ? (JsonObject)h : hero;
+                    }
+                    JsonObject row = (JsonObject)Row("cnf_client_items.json", "cnf_item_consumables", "item_code", kept?["item_code"]);
+                    if (row == null || hero == null || Int(req["type"]) != 1)
+                    {
+                        return new JsonObject { ["code"] = 1 };
+                    }
+                    ans = UseItem(p, req);
+                    hero["exp"] = Int(hero["exp"]) + Int(JsonNode.Parse(Str(row["effects"]))[0]["val"]);
+                    ans["effect"] = new JsonObject { ["hero_id"] = Int(hero["hero_id"]), ["level"] = Int(hero["level"]), ["need_exp"] = 0, ["left_exp"] = Int(hero["exp"]) };
+                    return ans;
+                case "item.moveItems":
+                case "item.moveEquipItem":
+                    foreach (JsonNode sent in req["items"] as JsonArray ?? new JsonArray())
+                    {
+                        JsonObject item = Find(items, sent["item_guid"]);
+                        if (item != null)
+                        {
+                            item["place"] = Int(sent["place"]);
+                            item["position"] = Int(sent["position"]);
+                        }
+                    }
+                    return ans;
+                case "item.deleteItem":
+                    items.Remove(Find(items, req["item_guid"]));
+                    return ans;
+                case "item.dropItems":
+                    for (int i = items.Count - 1, n = Int(req["num"]); i >= 0 && n > 0; i--)
+                    {
+                        if (Str(items[i]["item_code"]) == Str(req["item_code"]))
+                        {
+                            int take = System.Math.Min(n, Int(items[i]["stack"]));
+                            n -= take;
+                            items[i]["stack"] = Int(items[i]["stack"]) - take;
+                            if (Int(items[i]["stack"]) <= 0)
+                            {
+                                items.RemoveAt(i);
+                            }
+                        }
+                    }
+                    ans["items"] = items.DeepClone();
+                    return ans;
+                default:
+                    int capacity = BagCapacity(p);
+                    int gem = (capacity - 40) / 5 > 0 ? (capacity - 40) / 5 * 10 : 10;
+                    if (Int(role["gem"]) < gem)
+                    {
+                        return new JsonObject { ["code"] = 1 };
+                    }
+                    role["gem"] = Int(role["gem"]) - gem;
+                    p["bag_capacity"] = capacity + 5;
+                    ans["gem"] = Int(role["gem"]);
+                    ans["capacity"] = capacity + 5;
+                    return ans;
+            }
+        }
+
+        static JsonObject Find(JsonArray items, JsonNode guid)
+        {
+            foreach (JsonNode n in items)
+            {
+                if (Str(n["item_guid"]) == Str(guid))
+                {
+                    return (JsonObject)n;
+                }
+            }
+            return null;
+        }
+
+        /// <summary>The row of a table (list) in a config file of several tables whose key names the id, or null.</summary>
+        static JsonNode Row(string file, string table, string key, JsonNode id)
+        {
+            foreach (JsonNode r in (JsonArray)JsonNode.Parse(System.IO.File.ReadAllText(System.IO.Path.Combine(System.AppContext.BaseDirectory, "Config", file)))[table])
+            {
+                if (Str(r[key]) == Str(id))
+                {
+                    return r;
+                }
+            }
+            return null;
+        }
+    }
+}
