@@ -16,6 +16,9 @@ namespace Server
 
         /// <summary>The least client version the login takes (the --login-version setting); null: the server's version.</summary>
         public static string LoginVersion;
+
+        /// <summary>The platform (site id) of the one server the list offers (the --site-id setting; 0 none).</summary>
+        public static int SiteId;
         readonly int mServerId = 1;
 
         public Api(Players players, string version)
@@ -127,6 +130,8 @@ namespace Server
                         ans = Accelerate(p, req, 0);
                         break;
                     case "build.accConstruction":
+                        ans = AccConstruction(p, req);
+                        break;
                     case "build.accSupport":
                     case "build.accTraining":
                         ans = UseItem(p, req);
@@ -185,6 +190,7 @@ namespace Server
                     case "Newshop.buyVipItem":
                         ans = VipShop(p, req, api);
                         break;
+<<<<<<< HEAD
                     case "item.useItem":
                     case "item.moveItems":
                     case "item.moveEquipItem":
@@ -192,10 +198,19 @@ namespace Server
                     case "item.dropItems":
                     case "item.buyBag":
                         ans = Bag(p, req, api);
+=======
+                    // the map editor
+                    case "setting.uploadMapData":
+                        ans = UploadMapData(req);
+>>>>>>> main
                         break;
                     // the guilds
                     case string union when union.StartsWith("union."):
                         ans = Guild(p, req, api) ?? Ok();
+                        break;
+                    // the layout editor's map slots, the wonder and the empire war
+                    case string ewar when ewar.StartsWith("map.") || ewar.StartsWith("wonder.") || ewar.StartsWith("unionwar."):
+                        ans = EWar(p, req, api) ?? Ok();
                         break;
                     default:
                         ans = Ok();
@@ -240,6 +255,8 @@ namespace Server
                 ["online"] = 1,
                 ["server_id"] = mServerId,
                 ["wb_town_limit"] = 0,
+                // the platform the server serves (--site-id), which its card sets on the client
+                ["site_id"] = SiteId,
             });
             return ans;
         }
