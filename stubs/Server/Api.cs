@@ -190,7 +190,6 @@ namespace Server
                     case "Newshop.buyVipItem":
                         ans = VipShop(p, req, api);
                         break;
-<<<<<<< HEAD
                     case "item.useItem":
                     case "item.moveItems":
                     case "item.moveEquipItem":
@@ -198,11 +197,10 @@ namespace Server
                     case "item.dropItems":
                     case "item.buyBag":
                         ans = Bag(p, req, api);
-=======
+                        break;
                     // the map editor
                     case "setting.uploadMapData":
                         ans = UploadMapData(req);
->>>>>>> main
                         break;
                     // the guilds
                     case string union when union.StartsWith("union."):
