@@ -198,6 +198,19 @@ namespace Server
                     case "item.buyBag":
                         ans = Bag(p, req, api);
                         break;
+                    // the avatar, its frame and title, the name
+                    case "api.getProfile":
+                        ans = Profile(p);
+                        break;
+                    case "api.getAvatarList":
+                    case "api.getAvatarFrameList":
+                    case "api.getAvatarTitleList":
+                    case "api.setAvatar":
+                    case "api.setAvatarFrame":
+                    case "api.setAvatarTitle":
+                    case "api.changeName":
+                        ans = Avatar(p, req, api);
+                        break;
                     // the map editor
                     case "setting.uploadMapData":
                         ans = UploadMapData(req);
@@ -345,7 +358,7 @@ namespace Server
             ans["trainingQueue"] = Stored(p, "trainingQueue");
             ans["getUserChallenge"] = Ok();
             ans["getEquips"] = Ok();
-            ans["getProfile"] = Ok();
+            ans["getProfile"] = Profile(p);
             if (p["tutorial_data"] != null)
             {
                 ans["tutorial_data"] = new JsonObject { ["missions"] = p["tutorial_data"].DeepClone() };
