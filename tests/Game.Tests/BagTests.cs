@@ -16,6 +16,7 @@ namespace Game.Tests
         {
             VillageTests.NewVillage(WOEObjectID.BID_TownCenter);
             VillageTests.Parse(Conf.BaseConf<Conf.ItemConfManager>.Instance, "cnf_client_items");
+            DalteRen.hasGetCachedConfigs = false;
             typeof(Conf.LangConfManager).GetMethod("LoadBuiltInStringsFromStream", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Conf.BaseConf<Conf.LangConfManager>.Instance, null);
             GameObject tips = new GameObject("PopupTips", typeof(UILabel), typeof(TweenColor));
             DalteRen.instance.popupTips = tips.AddComponent<PopupTips>();
