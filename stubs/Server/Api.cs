@@ -198,6 +198,10 @@ namespace Server
                     case "item.buyBag":
                         ans = Bag(p, req, api);
                         break;
+                    // the blessing
+                    case string blessing when blessing.StartsWith("Blessing."):
+                        ans = Blessing(p, req, api);
+                        break;
                     // the avatar, its frame and title, the name
                     case "api.getProfile":
                         ans = Profile(p);
@@ -266,6 +270,7 @@ namespace Server
                 ["online"] = 1,
                 ["server_id"] = mServerId,
                 ["wb_town_limit"] = 0,
+                ["has_wonder"] = 1,
                 // the platform the server serves (--site-id), which its card sets on the client
                 ["site_id"] = SiteId,
             });
@@ -357,7 +362,7 @@ namespace Server
             ans["getAccBuildings"] = new JsonObject { ["code"] = 0, ["items"] = p["acc_buildings"] is JsonArray acc ? acc.DeepClone() : new JsonArray() };
             ans["trainingQueue"] = Stored(p, "trainingQueue");
             ans["getUserChallenge"] = Ok();
-            ans["getEquips"] = Ok();
+            ans["getEquips"] = new JsonObject { ["code"] = 0, ["equip"] = new JsonArray(), ["army"] = new JsonArray(), ["build"] = new JsonArray() }; // no blessing placed
             ans["getProfile"] = Profile(p);
             if (p["tutorial_data"] != null)
             {
