@@ -63,7 +63,7 @@ namespace Player
                 },
                 new Root("AStarPath", "AStarPathMacro", "AStarPath"), new Root("MapManager", "MapManager"), new Root("MessageRouter", "MessageRouter"),
                 new Root("ReplayManager", "ReplayManager"), new Root("BuildingAreaManager") { asset = "2dtest/BuildingAreaManager" }, new Root("RandomManager", "RandomManager"),
-                new Root("EffectManager", "EffectManager"), new Root("WOEFileLog", "WOEFileLog"), new Root("WOEDataManager", "WOEDataManager"), new Root("Terrains", "DynamicTextureHelper"),
+                new Root("EffectManager") { asset = "2dtest/EffectManager" }, new Root("WOEFileLog", "WOEFileLog"), new Root("WOEDataManager", "WOEDataManager"), new Root("Terrains", "DynamicTextureHelper"),
                 new Root("ProcessingMask", "ProcessingMask"), new Root("NaturalManager", "NaturalManager"), new Root("SceneRoot"), new Root("CloudFadeUI", "UIPanel", "UnityEngine.Animation", "CloudFadeUI"),
                 new Root("UI", "UIRoot"), new Root("UI/InGameUI"), new Root("UI/CommomUI") { asset = "2dtest/CommomUI" }, new Root("UI/BuildingInfoUI") { asset = "2dtest/BuildingInfoUI" },
                 new Root("UI/BuildUI", "BuildUI") { objects = { ["BuildUI.shopUI"] = "UI/ShopUI", ["BuildUI.OptionUI"] = "UI/OptionUI", ["BuildUI.battleChooseUI"] = "UI/BattleChooseUI", ["BuildUI.NewsUI"] = "UI/NewsUI", ["BuildUI.PlayerAvatarPanel"] = "UI/PlayerAvatarPanel" } }, new Root("UI/PlayerAvatarPanel"),
@@ -74,7 +74,7 @@ namespace Player
                 new Root("UI/HeroUI") { asset = "2dtest/HeroUI", active = false }, new Root("UI/FriendUI") { asset = "2dtest/FriendUI", active = false }, new Root("UI/BattleChooseUI") { asset = "2dtest/BattleChooseUI", active = false }, new Root("UI/BattleUI") { asset = "2dtest/BattleUI", active = false }, new Root("UI/ResultUI") { asset = "2dtest/ResultUI", active = false }, new Root("UI/LadderUI", "UILadderController"), new Root("UI/OptionUI") { asset = "2dtest/OptionUI", active = false }, new Root("ObjectUIPoolManager") { asset = "2dtest/ObjectUIPoolManager" },
                 new Root("UI/CustomDialogUI") { asset = "2dtest/CustomDialogUI" },
                 new Root("RecAchArrowRoot", "RecAchArrowRoot"), new Root("NewUIManager", "NewUIManager") { objects = { ["NewUIManager.UIRoot"] = "UI" } },
-                new Root("UI/ChatManager") { asset = "2dtest/ChatManager" }, new Root("UI/Tutorial", "TutRoot"), new Root("FixedBuildingHelper", "DalsaVan.FixedBuildingHelper"), new Root("NewChatManagerV2", "NewChatManagerV2")),
+                new Root("UI/ChatManager") { asset = "2dtest/ChatManager" }, new Root("UI/Tutorial") { asset = "2dtest/Tutorial" }, new Root("FixedBuildingHelper", "DalsaVan.FixedBuildingHelper"), new Root("NewChatManagerV2", "NewChatManagerV2")),
             Scene("GfanStart", new Root("GlobalObject", "DalteRen", "GfanProxy", "SocketMessageCenter", "GuildManager", "SaveDataManager"), new Root("Log", "UILabel")),
             Scene("AnimTest", new Root("AnimationTest", "AnimationTest") { prefabs = { ["AnimationTest.charPrefab"] = new[] { "AnimTest/Character" }, ["AnimationTest.buildPrefab"] = new[] { "AnimTest/Building" } } }),
             Scene("ItemFactory", new Root("UIItemFactoryTest", "UIItemFactoryTest")

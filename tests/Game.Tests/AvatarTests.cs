@@ -59,5 +59,22 @@ namespace Game.Tests
             Assert.Equal(name, PlayerManager.instance.Player.GetNickName());
             Assert.Contains("This name cannot be used.", DalteRen.instance.popupTips.GetComponent<UILabel>().text);
         }
+
+        // 2dtest's tutorial: a villager's words, once shown in full, go on at a tap on the screen (its people mask).
+        [Fact]
+        public void TutorialTextGoesOnAtATap()
+        {
+            typeof(Conf.LangConfManager).GetMethod("LoadBuiltInStringsFromStream", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Conf.BaseConf<Conf.LangConfManager>.Instance, null);
+            TutRoot tutorial = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("2dtest/Tutorial")).GetComponent<TutRoot>();
+            tutorial.gameObject.SetActive(true);
+            Engine.Tick(0.02f);
+            bool tapped = false;
+            tutorial.ShowAvatarMsg("TUT_MSG_V2_01", () => tapped = true);
+            for (int frame = 0; frame < 100; frame++) Engine.Tick(0.02f);
+            Assert.Equal("Our village is under attack!", tutorial.m_VillagerDialog.m_DialogLabel.text);
+
+            tutorial.m_PeopleMask.SendMessage("OnClick");
+            Assert.True(tapped);
+        }
     }
 }
