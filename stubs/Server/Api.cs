@@ -190,6 +190,14 @@ namespace Server
                     case "Newshop.buyVipItem":
                         ans = VipShop(p, req, api);
                         break;
+                    case "item.useItem":
+                    case "item.moveItems":
+                    case "item.moveEquipItem":
+                    case "item.deleteItem":
+                    case "item.dropItems":
+                    case "item.buyBag":
+                        ans = Bag(p, req, api);
+                        break;
                     // the blessing
                     case string blessing when blessing.StartsWith("Blessing."):
                         ans = Blessing(p, req, api);
