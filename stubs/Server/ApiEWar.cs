@@ -21,6 +21,14 @@ namespace Server
                 case "map.saveHomeMapSettingSlot":
                     slots[Int(req["slot"]).ToString()] = req["mapSetting"]?.DeepClone() ?? new JsonArray();
                     return ans;
+                case "map.getUnionWarMapSetting":
+                    // the empire war's defence layout, as the home slots
+                    ans["mapSetting"] = slots["ewar"]?.DeepClone() ?? new JsonArray();
+                    return ans;
+                case "map.saveUnionWarMapSetting":
+                case "map.saveAndApplyUnionWarMapSetting":
+                    slots["ewar"] = req["mapSetting"]?.DeepClone() ?? new JsonArray();
+                    return ans;
                 case "unionwar.getUnionWarData":
                     // the guild's war calendar, in seconds from now: the sign-up until a minute after the guild signed up, then
                     // the war's readiness; the guild itself (win and loss counts, kept)
