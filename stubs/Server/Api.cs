@@ -132,6 +132,9 @@ namespace Server
                     case "build.accConstruction":
                         ans = AccConstruction(p, req);
                         break;
+                    case "shop.buyHero":
+                        ans = BuyHero(p, req);
+                        break;
                     case "build.accSupport":
                     case "build.accTraining":
                         ans = UseItem(p, req);

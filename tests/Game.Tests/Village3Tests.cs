@@ -120,5 +120,28 @@ namespace Game.Tests
             Assert.Equal(1, camp.curHoused);
             Assert.Equal(0, ItemDataManager.Instance.getLeftNumber("training_card"));
         }
-}
+
+        // A hero bought in the shop (shop.buyHero): the server's answer makes the centurion the player's (in no shrine slot
+        // yet) and takes its 100 gems.
+        [Fact]
+        public void BoughtCenturionIsThePlayers()
+        {
+            ArmyTests.NewArmyVillage();
+            VillageTests.Parse(Conf.BaseConf<Conf.HeroConfManager>.Instance, "cnf_client_heros-cnf_client_hero_restriction");
+            ItemDataManager.Instance.SelfData = new BagItemData { capacity = 40 };
+            DalteRen.instance.popupTips = new GameObject("PopupTips", typeof(UILabel), typeof(TweenColor)).AddComponent<PopupTips>();
+            GameObject mask = new GameObject("ProcessingMask"); // the mask the purchase shows till the answer
+            mask.SetActive(false);
+            mask.AddComponent<ProcessingMask>().m_Graphics = new GameObject[0];
+            mask.SetActive(true);
+            Hashtable hero = new Hashtable { { "hero_id", 601 }, { "level", 1 }, { "slot_index", 0 }, { "hp", 400 }, { "exp", 0 }, { "position", -1 } };
+            Hashtable bought = new Hashtable { { "code", 0 }, { "res", new Hashtable { { "gem", 400 }, { "gold", 0 }, { "oil", 750 }, { "iron", 0 } } }, { "hero", hero } };
+            ItemDataManager.Instance.snsReceived(SocialTests.Answered(new InvBuyHeroEvent(), bought));
+
+            HeroData centurion = PlayerManager.instance.Player.heroDict[WOEObjectID.HID_Centurion];
+            Assert.Equal(400, (int)centurion.hp);
+            Assert.Equal(0, (int)centurion.slotIndex);
+            Assert.Equal(400, PlayerManager.instance.Player.GetGem());
+        }
+    }
 }
