@@ -42,5 +42,68 @@ namespace Game.Tests
             Assert.Equal(pos, placed.BuildingData.leftTopPos);
             Assert.False(cards.transform.Find("Cards/Grid/BuildCard(Clone)").gameObject.activeSelf);
         }
+
+        // The player's own wonder (the avatar panel's wonder button): its building from the wonder bundle, selected, offers
+        // the enhance, whose answer (wonder.enhanceItem) raises the building's experience.
+        [Fact]
+        public void OwnWondersBuildingIsEnhanced()
+        {
+            VillageTests.NewVillage();
+            WonderSceneManager wonder = new GameObject("Wonder").AddComponent<WonderSceneManager>();
+            wonder.root = wonder.transform;
+            typeof(WOECamera).GetField("mWonderSceneMgr", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(WOECamera.instance, wonder);
+            UnityEngine.Object.Instantiate(Resources.Load<GameObject>("2dtest/BuildingAreaManager"));
+            new GameObject("NaturalManager").AddComponent<NaturalManager>();
+            WOECamera.instance.SetGameMode(GameMode.Mode_Wonder);
+            VillageTests.Parse(Conf.BaseConf<Conf.WonderConfManager>.Instance, "cnf_client_wonders");
+            WonderUI.Open(new GameObject("UI").transform);
+            wonder.SetWonderUid(PlayerManager.instance.Player.GUID);
+            Hashtable building = new Hashtable { ["build_type"] = 5555, ["build_id"] = 5555, ["level"] = 0, ["position"] = 900, ["wonder_id"] = 1, ["exp"] = 0 };
+            PlayerManager.instance.WonderData = SocialTests.Answered(new SnsWonder.GetWonderDataEvent(), new Hashtable { ["code"] = 0, ["currency"] = new Hashtable { ["wonder_sliver"] = 100 }, ["map"] = new ArrayList { building } }).Data;
+            ObjectUIPoolManager.instance.prefabs = Resources.Load<ObjectUIPoolManager>("2dtest/ObjectUIPoolManager").prefabs; // the building's experience bar and brief info
+            LuaFramework.LuaForMonoProxy.Init();
+            IxleRia.WonderFactory.Instance.LoadAssetbundle(wonder.SetupWonders);
+            Engine.Tick(0.02f);
+            WonderUI.sInstance.SetShopView();
+
+            IxleRia.WonderBuilding built = wonder.GetComponentInChildren<IxleRia.WonderBuilding>();
+            built.Select();
+            WonderUI.sInstance.OnReloadClick();
+            building["exp"] = 10;
+            typeof(WonderUI).GetMethod("OnReloadDataReceived", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(WonderUI.sInstance, new object[] {
+                SocialTests.Answered(new SnsWonder.EnhanceWonderDataEvent(), new Hashtable { ["code"] = 0, ["build_data"] = building, ["currency"] = new Hashtable { ["wonder_silver"] = 90 } }) });
+
+            Assert.Equal(10, built.Data.exp);
+        }
+
+        // The empire war's entrance in its sign-up days (unionwar.getUnionWarData): the guild's leader signs the guild up
+        // (unionwar.signUp), which the tips say and the war's data keeps.
+        [Fact]
+        public void GuildLeaderSignsTheGuildUpForTheWar()
+        {
+            VillageTests.NewVillage();
+            UILabel tips = new GameObject("PopupTips", typeof(UILabel), typeof(TweenColor)).GetComponent<UILabel>();
+            DalteRen.instance.popupTips = tips.gameObject.AddComponent<PopupTips>();
+            DalteRen.instance.popupTips.m_MaxTipCount = 3;
+            VillageTests.Parse(Conf.BaseConf<Conf.LangConfManager>.Instance, "cnf_client_localization");
+            typeof(Conf.LangConfManager).GetMethod("CachedLocalizations", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Conf.BaseConf<Conf.LangConfManager>.Instance, null);
+            VillageTests.Parse(Conf.BaseConf<Conf.EWarConfManager>.Instance, "cnf_union_permission-cnf_union_war");
+            PlayerManager.instance.Player.GuildInfo.HasGuild = true;
+            PlayerManager.instance.Player.GuildInfo.Job = 4;
+            EWar.EWarDataManager war = Gof.Singleton<EWar.EWarDataManager>.Instance;
+            MethodInfo received = typeof(EWar.EWarDataManager).GetMethod("OnSnsReceived", BindingFlags.NonPublic | BindingFlags.Instance);
+            ArrayList calendar = new ArrayList { new Hashtable { ["time"] = -60, ["state"] = "signup" }, new Hashtable { ["time"] = 60, ["state"] = "ready" } };
+            received.Invoke(war, new object[] { SocialTests.Answered(new GetUnionWarDataEvent(), new Hashtable { ["code"] = 0, ["calendar"] = calendar, ["is_sign_up"] = 0 }) });
+            EWar.EWarSignUp.Open(new GameObject("UI").transform);
+            Engine.Tick(0.02f);
+
+            EWar.EWarSignUp signUp = UnityEngine.Object.FindObjectOfType<EWar.EWarSignUp>();
+            Assert.True(signUp.btnSignUp.gameObject.activeSelf);
+            signUp.btnSignUp.SendMessage("OnClick");
+            typeof(EWar.EWarSignUp).GetMethod("OnSnsReceived", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(signUp, new object[] { SocialTests.Answered(new UnionWarSignupEvent(), new Hashtable { ["code"] = 0 }) });
+
+            Assert.Equal(1, war.Data.is_sign_up);
+            Assert.Contains("Signed up.", tips.text);
+        }
     }
 }
