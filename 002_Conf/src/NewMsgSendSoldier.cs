@@ -83,5 +83,14 @@ public class NewMsgSendSoldier : NewMsgBase
         Vector3 msgPos = this.gameObject.transform.localPosition;
         float height = (this.gameObject.GetComponent<Collider>() as BoxCollider).size.y;
         float panelPos = this.gameObject.transform.parent.localPosition.y;
+        if (!Conf.BaseConf<Conf.GameSettingsConfManager>.Instance.NewChat)
+        {
+            ChatManager.instance.SetLeftStorage(leftStorage);
+            ChatManager.instance.SelectSendSoldierPanel(MessageID, PlayerID, msgPos, height, panelPos);
+        }
+        else
+        {
+            NewChatManagerV2.instance.SelectSendSoldierPanel(MessageID, PlayerID, msgPos, height, panelPos);
+        }
     }
 }

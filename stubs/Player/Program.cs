@@ -36,6 +36,7 @@ namespace Player
                     case "--click":
                     case "--touch":
                     case "--drag":
+                    case "--press":
                         int at = args[i + 1].LastIndexOf('@');
                         sActions.Add((args[i].Substring(2), args[i + 1].Substring(0, at), double.Parse(args[i + 1].Substring(at + 1), System.Globalization.CultureInfo.InvariantCulture)));
                         break;
@@ -82,6 +83,15 @@ namespace Player
                 UIInput field = parts.Length == 3 && TakesNone(target, parts[1]) ? target.GetComponentInChildren<UIInput>() : null;
                 if (field != null) field.text = parts[2];
                 target.SendMessage(parts[1], parts.Length == 3 ? parts[2] : null);
+                return true;
+            }
+            if (kind == "press" || kind == "release")
+            {
+                // a press held one frame, then let go (OnPress true, then false, as NGUI sends them)
+                GameObject target = FindNth(parts[0]);
+                if (target == null) return false;
+                if (kind == "press") { Console.WriteLine("Press " + what); sActions.Add(("release", what, 0)); }
+                target.SendMessage("OnPress", kind == "press", SendMessageOptions.DontRequireReceiver);
                 return true;
             }
             Vector3? from = PointOf(parts[0]), to = kind == "drag" && parts.Length > 1 ? PointOf(parts[1]) : from;

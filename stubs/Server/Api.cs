@@ -185,6 +185,11 @@ namespace Server
                     case "Newshop.buyVipItem":
                         ans = VipShop(p, req, api);
                         break;
+                    // the guild's soldiers
+                    case "union.requestSoldier":
+                    case "union.sendSoldierV2":
+                        ans = Soldiers(p, req, api);
+                        break;
                     // the guilds
                     case string union when union.StartsWith("union."):
                         ans = Guild(p, req, api) ?? Ok();

@@ -16,7 +16,7 @@ namespace Server
     /// Answers Ccmd10000/10011 (login, relogin) with Scmd10004/10011 code 0, Ccmd10006 with
     /// Scmd10006, Ccmd20000 with Scmd20000 holding the player's gold and food; passes world chat
     /// (Ccmd30001) to every player as Scmd31001 and guild chat (Ccmd11100) to the guild's players
-    /// as Scmd11150; Ccmd30020 gets the recent world chat; Ccmd10010 closes the connection. The HTTP API's horns go to every
+    /// as Scmd11150, a soldier request to them as Scmd11152 and a sent soldier to its player as Scmd11112; Ccmd30020 gets the recent world chat; Ccmd10010 closes the connection. The HTTP API's horns go to every
     /// player (Global), a guild's invitation to the player invited (Invite).
     /// </summary>
     public sealed class ChatServer : IDisposable
@@ -228,6 +228,27 @@ namespace Server
             foreach (Client o in Others(null).FindAll(o => o.uid == uid))
             {
                 Send(o, 11200, new Writer().Str(guildId).Str(guildName).Str(inviterId).Str(inviterName));
+            }
+        }
+
+        /// <summary>A member's soldier request (its room taken of all) to the guild's players as Scmd11152, the same message id for its updates.</summary>
+        public void ArmyRequest(string guild, string uid, string name, string messageId, int cur, int max)
+        {
+            Writer m = new Writer()
+                .Short(2).Int((int)DateTimeOffset.UtcNow.ToUnixTimeSeconds()).Str(uid).Str(name).Short(0).Str(messageId)
+                .Int(cur).Int(max).Short(0).Short(0).Short(0).Int(0);
+            foreach (Client o in Others(guild))
+            {
+                Send(o, 11152, m);
+            }
+        }
+
+        /// <summary>A soldier (avatar id, level) a member (name) sent, to the player uid's castle as Scmd11112.</summary>
+        public void Donated(string uid, string from, string army, int level)
+        {
+            foreach (Client o in Others(null).FindAll(o => o.uid == uid))
+            {
+                Send(o, 11112, new Writer().Str(from).Str(army).Int(level));
             }
         }
 

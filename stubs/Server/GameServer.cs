@@ -52,6 +52,8 @@ namespace Server
             mChat = new ChatServer(socketPort, mPlayers);
             mApi.Global = mChat.Global;
             mApi.Invite = mChat.Invite;
+            mApi.ArmyRequest = mChat.ArmyRequest;
+            mApi.Donated = mChat.Donated;
             mHttp.Prefixes.Add(BaseUrl);
         }
 

@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Diagnostics;
 using System.IO;
 using System.Net;
@@ -19,7 +20,7 @@ namespace Game.Tests
         {
             if (SocketMessageCenter.instance != null) SocketMessageCenter.instance.clearSocket();
             new VillageTests().Dispose();
-            Directory.Delete(mData, true);
+            if (Directory.Exists(mData)) Directory.Delete(mData, true);
         }
 
         static bool Frames(Func<bool> done)
@@ -75,6 +76,45 @@ namespace Game.Tests
             }
             MsgChat shown = Assert.IsType<MsgChat>(Assert.Single(chat.messageList));
             Assert.Equal("hello", shown.lblMessage.text);
+        }
+        // A member's chat (NewChat 0) shows a fellow member's soldier request from the socket (Scmd11152); its donate button opens
+        // the panel of the camp's soldiers, a press on the footman's card sends it (union.sendSoldierV2), and the server's answer
+        // takes it out of the camp and counts it on the panel.
+        [Fact]
+        public void MemberSendsTheCampsFootmanToAFellowMembersRequest()
+        {
+            BuildSceneManager village = ArmyTests.NewArmyVillage();
+            MilitaryCamp camp = ArmyTests.Place<MilitaryCamp>(village, new MilitaryCampData(), WOEObjectID.BID_MilitaryCamp, 30, 30);
+            var prefabs = (System.Collections.Generic.Dictionary<WOEObjectID, WOEObject>)typeof(SceneManager).GetField("mDictPrefabs", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            // the footman's prefab: its model with the animation under Root, and its shadow
+            GameObject footman = new GameObject("AID_Footman", typeof(AttackComponent));
+            new GameObject("Root").AddComponent<AnimControl>().transform.parent = footman.transform;
+            new GameObject("Shadow").transform.parent = footman.transform;
+            (prefabs[WOEObjectID.AID_Footman] = footman.AddComponent<Footman>()).objectID = WOEObjectID.AID_Footman;
+            camp.CreateArmy(WOEObjectID.AID_Footman, new MapPos(30, 30));
+            typeof(Conf.LangConfManager).GetMethod("LoadBuiltInStringsFromStream", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Conf.BaseConf<Conf.LangConfManager>.Instance, null);
+            DalteRen.instance.popupTips = new GameObject("PopupTips", typeof(UILabel), typeof(TweenColor)).AddComponent<PopupTips>();
+            new GameObject("SaveDataManager").AddComponent<SaveDataManager>();
+            new GameObject("UI").AddComponent<UIRoot>();
+            ChatManager chat = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("2dtest/ChatManager")).GetComponent<ChatManager>();
+            chat.transform.parent = GameObject.Find("UI").transform;
+            new GameObject("NewChatManagerV2").AddComponent<NewChatManagerV2>().SoldierSelect = chat.SoldierSelect;
+            PlayerManager.instance.Player.GuildInfo.HasGuild = true;
+            GameObject socket = new GameObject("SocketMessageCenter");
+            socket.SetActive(false);
+            socket.AddComponent<SocketMessageCenter>().Scmd11152Handler(new protocol.s2c.Scmd11152 { c0_player_id = "p-2", c1_player_name = "Bob", d_message_id = "army-1", f_max = 10 });
+
+            Assert.IsType<MsgSendSoldier>(Assert.Single(chat.messageList)).SendMessage("OnClickSendSoldier");
+            SendSelectSoldier card = chat.SoldierSelect.GetComponentInChildren<SendSelectSoldier>();
+            card.SendMessage("OnPress", true);
+            Engine.Tick(0.5f);
+            card.SendMessage("OnPress", false);
+            SendSoldierEvent sent = new SendSoldierEvent();
+            sent.setData("army-1", "p-2", WOEObjectID.AID_Footman);
+            SnsGameManager.instance.snsReceived(SocialTests.Answered(sent, new Hashtable { ["ret"] = true }));
+
+            Assert.Empty(camp.militaryList);
+            Assert.Equal("Sent: 1/5", chat.SoldierSelect.GetComponent<SendSoldierPanel>().lblNum.text);
         }
     }
 }
