@@ -16,6 +16,9 @@ namespace Server
 
         /// <summary>The least client version the login takes (the --login-version setting); null: the server's version.</summary>
         public static string LoginVersion;
+
+        /// <summary>The platform (site id) of the one server the list offers (the --site-id setting; 0 none).</summary>
+        public static int SiteId;
         readonly int mServerId = 1;
 
         public Api(Players players, string version)
@@ -127,6 +130,8 @@ namespace Server
                         ans = Accelerate(p, req, 0);
                         break;
                     case "build.accConstruction":
+                        ans = AccConstruction(p, req);
+                        break;
                     case "build.accSupport":
                     case "build.accTraining":
                         ans = UseItem(p, req);
@@ -190,9 +195,30 @@ namespace Server
                     case "union.sendSoldierV2":
                         ans = Soldiers(p, req, api);
                         break;
+                    // the avatar, its frame and title, the name
+                    case "api.getProfile":
+                        ans = Profile(p);
+                        break;
+                    case "api.getAvatarList":
+                    case "api.getAvatarFrameList":
+                    case "api.getAvatarTitleList":
+                    case "api.setAvatar":
+                    case "api.setAvatarFrame":
+                    case "api.setAvatarTitle":
+                    case "api.changeName":
+                        ans = Avatar(p, req, api);
+                        break;
+                    // the map editor
+                    case "setting.uploadMapData":
+                        ans = UploadMapData(req);
+                        break;
                     // the guilds
                     case string union when union.StartsWith("union."):
                         ans = Guild(p, req, api) ?? Ok();
+                        break;
+                    // the layout editor's map slots, the wonder and the empire war
+                    case string ewar when ewar.StartsWith("map.") || ewar.StartsWith("wonder.") || ewar.StartsWith("unionwar."):
+                        ans = EWar(p, req, api) ?? Ok();
                         break;
                     default:
                         ans = Ok();
@@ -237,6 +263,8 @@ namespace Server
                 ["online"] = 1,
                 ["server_id"] = mServerId,
                 ["wb_town_limit"] = 0,
+                // the platform the server serves (--site-id), which its card sets on the client
+                ["site_id"] = SiteId,
             });
             return ans;
         }
@@ -327,7 +355,7 @@ namespace Server
             ans["trainingQueue"] = Stored(p, "trainingQueue");
             ans["getUserChallenge"] = Ok();
             ans["getEquips"] = Ok();
-            ans["getProfile"] = Ok();
+            ans["getProfile"] = Profile(p);
             if (p["tutorial_data"] != null)
             {
                 ans["tutorial_data"] = new JsonObject { ["missions"] = p["tutorial_data"].DeepClone() };
