@@ -195,6 +195,10 @@ namespace Server
                     case "union.sendSoldierV2":
                         ans = Soldiers(p, req, api);
                         break;
+                    // the blessing
+                    case string blessing when blessing.StartsWith("Blessing."):
+                        ans = Blessing(p, req, api);
+                        break;
                     // the avatar, its frame and title, the name
                     case "api.getProfile":
                         ans = Profile(p);
@@ -354,7 +358,7 @@ namespace Server
             ans["getAccBuildings"] = new JsonObject { ["code"] = 0, ["items"] = p["acc_buildings"] is JsonArray acc ? acc.DeepClone() : new JsonArray() };
             ans["trainingQueue"] = Stored(p, "trainingQueue");
             ans["getUserChallenge"] = Ok();
-            ans["getEquips"] = Ok();
+            ans["getEquips"] = new JsonObject { ["code"] = 0, ["equip"] = new JsonArray(), ["army"] = new JsonArray(), ["build"] = new JsonArray() }; // no blessing placed
             ans["getProfile"] = Profile(p);
             if (p["tutorial_data"] != null)
             {

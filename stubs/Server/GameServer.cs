@@ -123,6 +123,18 @@ namespace Server
                         Console.WriteLine("order " + paid);
                         Reply(resp, "text/plain", Encoding.UTF8.GetBytes(paid));
                         break;
+                    case string lua when lua.StartsWith("lua/"):
+                        byte[] script = LuaFile(lua.Substring(4));
+                        if (script == null)
+                        {
+                            resp.StatusCode = 404;
+                            resp.Close();
+                        }
+                        else
+                        {
+                            Reply(resp, "text/plain", script);
+                        }
+                        break;
                     case "stats":
                         // the client's statistics (StatisticsLog): one line each, the fields of its query
                         Console.WriteLine("stats " + System.Web.HttpUtility.UrlDecode(req.Url.Query.TrimStart('?')));
@@ -169,6 +181,21 @@ namespace Server
             resp.Close();
         }
 
+        /// <summary>The Lua scripts (stubs/Server/lua, beside the program): one by name, or files.txt, a line "NAME|MD5" each; null for none.</summary>
+        static byte[] LuaFile(string name)
+        {
+            string dir = Path.Combine(AppContext.BaseDirectory, "lua");
+            if (name != "files.txt")
+            {
+                string file = Path.Combine(dir, Path.GetFileName(name));
+                return File.Exists(file) ? File.ReadAllBytes(file) : null;
+            }
+            StringBuilder list = new StringBuilder();
+            foreach (string file in Directory.GetFiles(dir, "*.lua"))
+                list.Append("lua/" + Path.GetFileName(file) + "|" + Convert.ToHexString(System.Security.Cryptography.MD5.HashData(File.ReadAllBytes(file))).ToLowerInvariant() + "\n");
+            return Encoding.UTF8.GetBytes(list.ToString());
+        }
+
         JsonObject Gateway()
         {
             return new JsonObject
@@ -183,6 +210,9 @@ namespace Server
                 ["announceUrl"] = BaseUrl + "announce.xml",
                 ["agreementUrl"] = BaseUrl + "agreement",
                 ["LuaEnable"] = ChatServer.LuaCmd == null ? 0 : 1,
+                // the client's updater fetches the Lua scripts from here (lua/files.txt lists them)
+                ["LuaUpdateMode"] = 1,
+                ["LuaWebUrl"] = BaseUrl + "lua/",
                 ["InReview"] = 0,
                 ["HasLuaInAppStore"] = 0,
             };
@@ -269,15 +299,20 @@ namespace Server
         /// <summary>The game settings the --setting options set (key, val), over the table's rows.</summary>
         public static readonly Dictionary<string, string> Settings = new Dictionary<string, string>();
 
+        /// <summary>The gameplay settings the --gameplay options set (key, data), over cnf_gameplay's rows.</summary>
+        public static readonly Dictionary<string, string> Gameplay = new Dictionary<string, string>();
+
         static byte[] Table(string file)
         {
-            if (Settings.Count > 0 && Path.GetFileNameWithoutExtension(file) == "cnf_client_game_settings")
+            string name = Path.GetFileNameWithoutExtension(file);
+            Dictionary<string, string> set = name == "cnf_client_game_settings" ? Settings : name == "cnf_gameplay" ? Gameplay : null;
+            if (set != null && set.Count > 0)
             {
                 JsonArray rows = (JsonArray)JsonNode.Parse(File.ReadAllText(file));
-                foreach (KeyValuePair<string, string> kv in Settings)
+                foreach (KeyValuePair<string, string> kv in set)
                 {
                     rows.Remove(rows.FirstOrDefault(r => (string)r["key"] == kv.Key));
-                    rows.Add(new JsonObject { ["key"] = kv.Key, ["val"] = kv.Value });
+                    rows.Add(new JsonObject { ["key"] = kv.Key, [set == Settings ? "val" : "data"] = kv.Value });
                 }
                 return SnsWire.Zip(Encoding.UTF8.GetBytes(rows.ToJsonString()));
             }
