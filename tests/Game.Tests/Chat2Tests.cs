@@ -100,9 +100,10 @@ namespace Game.Tests
             chat.transform.parent = GameObject.Find("UI").transform;
             new GameObject("NewChatManagerV2").AddComponent<NewChatManagerV2>().SoldierSelect = chat.SoldierSelect;
             PlayerManager.instance.Player.GuildInfo.HasGuild = true;
+            string request = "army-" + Guid.NewGuid().ToString("N"); // the counts sent to a request stay in the player's prefs
             GameObject socket = new GameObject("SocketMessageCenter");
             socket.SetActive(false);
-            socket.AddComponent<SocketMessageCenter>().Scmd11152Handler(new protocol.s2c.Scmd11152 { c0_player_id = "p-2", c1_player_name = "Bob", d_message_id = "army-1", f_max = 10 });
+            socket.AddComponent<SocketMessageCenter>().Scmd11152Handler(new protocol.s2c.Scmd11152 { c0_player_id = "p-2", c1_player_name = "Bob", d_message_id = request, f_max = 10 });
 
             Assert.IsType<MsgSendSoldier>(Assert.Single(chat.messageList)).SendMessage("OnClickSendSoldier");
             SendSelectSoldier card = chat.SoldierSelect.GetComponentInChildren<SendSelectSoldier>();
@@ -110,7 +111,7 @@ namespace Game.Tests
             Engine.Tick(0.5f);
             card.SendMessage("OnPress", false);
             SendSoldierEvent sent = new SendSoldierEvent();
-            sent.setData("army-1", "p-2", WOEObjectID.AID_Footman);
+            sent.setData(request, "p-2", WOEObjectID.AID_Footman);
             SnsGameManager.instance.snsReceived(SocialTests.Answered(sent, new Hashtable { ["ret"] = true }));
 
             Assert.Empty(camp.militaryList);
