@@ -195,6 +195,14 @@ namespace Server
                     case "union.sendSoldierV2":
                         ans = Soldiers(p, req, api);
                         break;
+                    case "item.useItem":
+                    case "item.moveItems":
+                    case "item.moveEquipItem":
+                    case "item.deleteItem":
+                    case "item.dropItems":
+                    case "item.buyBag":
+                        ans = Bag(p, req, api);
+                        break;
                     // the blessing
                     case string blessing when blessing.StartsWith("Blessing."):
                         ans = Blessing(p, req, api);
