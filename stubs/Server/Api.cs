@@ -193,6 +193,11 @@ namespace Server
                     case "Newshop.buyVipItem":
                         ans = VipShop(p, req, api);
                         break;
+                    // the guild's soldiers
+                    case "union.requestSoldier":
+                    case "union.sendSoldierV2":
+                        ans = Soldiers(p, req, api);
+                        break;
                     case "item.useItem":
                     case "item.moveItems":
                     case "item.moveEquipItem":
