@@ -59,7 +59,7 @@ namespace Player
                 new Root("SceneManager", "Prefabs", "BuildSceneManager", "BattleSceneManager", "PVPSceneManager", "ReplaySceneManager", "CustomMapSceneManager", "FriendSceneManager", "WonderSceneManager")
                 {
                     prefabs = { ["Prefabs.prefabs"] = new[] { "Buildings/BID_TownCenter", "Buildings/BID_Hut", "Buildings/BID_GoldMine", "Buildings/BID_Farm", "Buildings/BID_GoldStorage",
-                        "Buildings/BID_Barn", "Buildings/BID_Barracks", "Buildings/BID_MilitaryCamp", "Buildings/BID_Shrine", "Buildings/BID_ArcherTower", "Buildings/BID_EmpireCastle", "Buildings/NID_AppleTree", "Buildings/BID_RallyPoint", "Buildings/BID_Laboratory", "Buildings/TID_Bomb_Time", "Avatar/HID_Mercenary" } }
+                        "Buildings/BID_Barn", "Buildings/BID_Barracks", "Buildings/BID_MilitaryCamp", "Buildings/BID_Shrine", "Buildings/BID_ArcherTower", "Buildings/BID_EmpireCastle", "Buildings/NID_AppleTree", "Buildings/BID_RallyPoint", "Buildings/BID_Laboratory", "Buildings/TID_Bomb_Time", "Avatar/HID_Mercenary", "Avatar/HID_Centurion" } }
                 },
                 new Root("AStarPath", "AStarPathMacro", "AStarPath"), new Root("MapManager", "MapManager"), new Root("MessageRouter", "MessageRouter"),
                 new Root("ReplayManager", "ReplayManager"), new Root("BuildingAreaManager") { asset = "2dtest/BuildingAreaManager" }, new Root("RandomManager", "RandomManager"),
@@ -74,7 +74,7 @@ namespace Player
                 new Root("UI/HeroUI") { asset = "2dtest/HeroUI", active = false }, new Root("UI/UIItemDialogBox") { asset = "2dtest/UIItemDialogBox" }, new Root("UI/UIItemPromptBox") { asset = "2dtest/UIItemPromptBox" }, new Root("UI/FriendUI") { asset = "2dtest/FriendUI", active = false }, new Root("UI/BattleChooseUI") { asset = "2dtest/BattleChooseUI", active = false }, new Root("UI/BattleUI") { asset = "2dtest/BattleUI", active = false }, new Root("UI/ResultUI") { asset = "2dtest/ResultUI", active = false }, new Root("UI/LadderUI", "UILadderController"), new Root("UI/OptionUI") { asset = "2dtest/OptionUI", active = false }, new Root("ObjectUIPoolManager") { asset = "2dtest/ObjectUIPoolManager" },
                 new Root("UI/CustomDialogUI") { asset = "2dtest/CustomDialogUI" },
                 new Root("RecAchArrowRoot", "RecAchArrowRoot"), new Root("NewUIManager", "NewUIManager") { objects = { ["NewUIManager.UIRoot"] = "UI" } },
-                new Root("UI/ChatManager") { asset = "2dtest/ChatManager" }, new Root("UI/Tutorial") { asset = "2dtest/Tutorial" }, new Root("FixedBuildingHelper", "DalsaVan.FixedBuildingHelper"), new Root("NewChatManagerV2", "NewChatManagerV2")),
+                new Root("UI/ChatManager") { asset = "2dtest/ChatManager" }, new Root("UI/Tutorial") { asset = "2dtest/Tutorial" }, new Root("FixedBuildingHelper", "DalsaVan.FixedBuildingHelper"), new Root("NewChatManagerV2", "NewChatManagerV2") { objects = { ["NewChatManagerV2.SoldierSelect"] = "UI/ChatManager/SoldierSelect" } }),
             Scene("GfanStart", new Root("GlobalObject", "DalteRen", "GfanProxy", "SocketMessageCenter", "GuildManager", "SaveDataManager"), new Root("Log", "UILabel")),
             Scene("AnimTest", new Root("AnimationTest", "AnimationTest") { prefabs = { ["AnimationTest.charPrefab"] = new[] { "AnimTest/Character" }, ["AnimationTest.buildPrefab"] = new[] { "AnimTest/Building" } } }),
             Scene("ItemFactory", new Root("UIItemFactoryTest", "UIItemFactoryTest")
