@@ -77,5 +77,23 @@ namespace Game.Tests
             tutorial.m_PeopleMask.SendMessage("OnClick");
             Assert.True(tapped);
         }
+
+        // The village's tutorial button opens the tutorial's missions at the chat's left edge, each with its progress.
+        [Fact]
+        public void TutorialButtonListsTheMissions()
+        {
+            VillageTests.NewVillage();
+            PlayerManager.instance.Player.InitTownCenterLevel(1);
+            VillageTests.Parse(Conf.BaseConf<WoeTut.WoeTutorialConfManager>.Instance, "cnf_client_tutorials-cnf_client_tutorial_intros");
+            typeof(Conf.LangConfManager).GetMethod("LoadBuiltInStringsFromStream", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Conf.BaseConf<Conf.LangConfManager>.Instance, null);
+            UnityEngine.Object.Instantiate(Resources.Load<GameObject>("2dtest/myChat")).transform.parent = new GameObject("UI").transform;
+            GameObject.Find("UI/myChat(Clone)").name = "myChat";
+            Gof.Singleton<WoeTut.WoeTutorialManager>.Instance.LoadTutorialData(new WoeTut.WoeTutorialData(), null);
+
+            new GameObject("BuildUI").AddComponent<BuildUI>().OnTutorialClick();
+
+            WoeTut.WoeSkeletonTutorialCard card = GameObject.Find("UI/myChat/Camera/AnchorLeft").GetComponentInChildren<WoeTut.WoeSkeletonTutorialCard>();
+            Assert.Equal("Main: Build an archer tower (0/1)", card.txtDesc.text);
+        }
     }
 }
