@@ -132,6 +132,9 @@ namespace Server
                     case "build.accConstruction":
                         ans = AccConstruction(p, req);
                         break;
+                    case "shop.buyHero":
+                        ans = BuyHero(p, req);
+                        break;
                     case "build.accSupport":
                     case "build.accTraining":
                         ans = UseItem(p, req);
@@ -189,6 +192,11 @@ namespace Server
                     case "newshop.refreshVipItem":
                     case "Newshop.buyVipItem":
                         ans = VipShop(p, req, api);
+                        break;
+                    // the guild's soldiers
+                    case "union.requestSoldier":
+                    case "union.sendSoldierV2":
+                        ans = Soldiers(p, req, api);
                         break;
                     case "item.useItem":
                     case "item.moveItems":

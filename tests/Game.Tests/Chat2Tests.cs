@@ -1,0 +1,121 @@
+using System;
+using System.Collections;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Threading;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    // Guild chat, horn and soldiers through the socket and the server stand-in.
+    public class Chat2Tests : IDisposable
+    {
+        readonly string mData = Path.Combine(Path.GetTempPath(), "chat2-tests-" + Guid.NewGuid().ToString("N"));
+
+        public void Dispose()
+        {
+            if (SocketMessageCenter.instance != null) SocketMessageCenter.instance.clearSocket();
+            new VillageTests().Dispose();
+            if (Directory.Exists(mData)) Directory.Delete(mData, true);
+        }
+
+        static bool Frames(Func<bool> done)
+        {
+            for (Stopwatch sw = Stopwatch.StartNew(); sw.Elapsed.TotalSeconds < 5; Thread.Sleep(5))
+            {
+                Engine.Tick(0.02f);
+                if (done()) return true;
+            }
+            return false;
+        }
+
+        /// <summary>The server stand-in's socket on a free port, and the game's socket logged in to it as the player p-1.</summary>
+        Server.ChatServer Socket()
+        {
+            TcpListener l = new TcpListener(IPAddress.Loopback, 0);
+            l.Start();
+            int port = ((IPEndPoint)l.LocalEndpoint).Port;
+            l.Stop();
+            Server.ChatServer server = new Server.ChatServer(port, new Server.Players(mData));
+            server.Start();
+            EventsTests.LoadTable(Conf.BaseConf<Conf.GameplayConfManager>.Instance, "cnf_gameplay");
+            SocketMessageCenter center = new GameObject("SocketMessageCenter").AddComponent<SocketMessageCenter>();
+            NSChatProxy.Instance.setChatConfig(RefDefs.F_GAME_SERVER, "127.0.0.1");
+            NSChatProxy.Instance.setChatConfig(RefDefs.F_GAME_PORT, port);
+            center.CreateRequestSocket("p-1", "Alice");
+            FieldInfo loggedIn = typeof(SocketMessageCenter).GetField("isLogin", BindingFlags.Instance | BindingFlags.NonPublic);
+            Assert.True(Frames(() => (bool)loggedIn.GetValue(center)));
+            return server;
+        }
+
+        // A guild member's message typed in the chat the settings choose (NewChat 0: ChatManager) goes through the socket
+        // (Ccmd11100); the server passes it to the guild's players (Scmd11150), the sender among them, whose list shows it.
+        [Fact]
+        public void GuildMessageTypedInTheChatComesBackFromTheGuildToTheList()
+        {
+            new GameObject("DalteRen").AddComponent<DalteRen>();
+            EventsTests.LoadTable(Conf.BaseConf<Conf.GameSettingsConfManager>.Instance, "cnf_client_game_settings");
+            new GameObject("SaveDataManager").AddComponent<SaveDataManager>();
+            new GameObject("UI").AddComponent<UIRoot>();
+            ChatManager chat = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("2dtest/ChatManager")).GetComponent<ChatManager>();
+            GuildInfoData guild = PlayerManager.instance.Player.GuildInfo;
+            guild.HasGuild = true;
+            guild.GuildID = "u-1";
+            chat.SetGuildStatus(true);
+            using (Socket())
+            {
+                chat.ipMsg.text = string.Empty;
+                chat.SendMessage("OnClickSendMessage");
+                chat.ipMsg.text = "hello";
+                chat.SendMessage("OnClickSendMessage");
+                Assert.True(Frames(() => chat.messageList.Count > 0));
+            }
+            MsgChat shown = Assert.IsType<MsgChat>(Assert.Single(chat.messageList));
+            Assert.Equal("hello", shown.lblMessage.text);
+        }
+        // A member's chat (NewChat 0) shows a fellow member's soldier request from the socket (Scmd11152); its donate button opens
+        // the panel of the camp's soldiers, a press on the footman's card sends it (union.sendSoldierV2), and the server's answer
+        // takes it out of the camp and counts it on the panel.
+        [Fact]
+        public void MemberSendsTheCampsFootmanToAFellowMembersRequest()
+        {
+            BuildSceneManager village = ArmyTests.NewArmyVillage();
+            MilitaryCamp camp = ArmyTests.Place<MilitaryCamp>(village, new MilitaryCampData(), WOEObjectID.BID_MilitaryCamp, 30, 30);
+            var prefabs = (System.Collections.Generic.Dictionary<WOEObjectID, WOEObject>)typeof(SceneManager).GetField("mDictPrefabs", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            // the footman's prefab: its model with the animation under Root, and its shadow
+            GameObject footman = new GameObject("AID_Footman", typeof(AttackComponent));
+            new GameObject("Root").AddComponent<AnimControl>().transform.parent = footman.transform;
+            new GameObject("Shadow").transform.parent = footman.transform;
+            (prefabs[WOEObjectID.AID_Footman] = footman.AddComponent<Footman>()).objectID = WOEObjectID.AID_Footman;
+            camp.CreateArmy(WOEObjectID.AID_Footman, new MapPos(30, 30));
+            typeof(Conf.LangConfManager).GetMethod("LoadBuiltInStringsFromStream", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Conf.BaseConf<Conf.LangConfManager>.Instance, null);
+            DalteRen.instance.popupTips = new GameObject("PopupTips", typeof(UILabel), typeof(TweenColor)).AddComponent<PopupTips>();
+            new GameObject("SaveDataManager").AddComponent<SaveDataManager>();
+            new GameObject("UI").AddComponent<UIRoot>();
+            ChatManager chat = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("2dtest/ChatManager")).GetComponent<ChatManager>();
+            chat.transform.parent = GameObject.Find("UI").transform;
+            new GameObject("NewChatManagerV2").AddComponent<NewChatManagerV2>().SoldierSelect = chat.SoldierSelect;
+            PlayerManager.instance.Player.GuildInfo.HasGuild = true;
+            string request = "army-" + Guid.NewGuid().ToString("N"); // the counts sent to a request stay in the player's prefs
+            GameObject socket = new GameObject("SocketMessageCenter");
+            socket.SetActive(false);
+            socket.AddComponent<SocketMessageCenter>().Scmd11152Handler(new protocol.s2c.Scmd11152 { c0_player_id = "p-2", c1_player_name = "Bob", d_message_id = request, f_max = 10 });
+
+            Assert.IsType<MsgSendSoldier>(Assert.Single(chat.messageList)).SendMessage("OnClickSendSoldier");
+            SendSelectSoldier card = chat.SoldierSelect.GetComponentInChildren<SendSelectSoldier>();
+            card.SendMessage("OnPress", true);
+            Engine.Tick(0.5f);
+            card.SendMessage("OnPress", false);
+            SendSoldierEvent sent = new SendSoldierEvent();
+            sent.setData(request, "p-2", WOEObjectID.AID_Footman);
+            SnsGameManager.instance.snsReceived(SocialTests.Answered(sent, new Hashtable { ["ret"] = true }));
+
+            Assert.Empty(camp.militaryList);
+            Assert.Equal("Sent: 1/5", chat.SoldierSelect.GetComponent<SendSoldierPanel>().lblNum.text);
+        }
+    }
+}
