@@ -194,6 +194,15 @@ namespace Server
                     case string blessing when blessing.StartsWith("Blessing."):
                         ans = Blessing(p, req, api);
                         break;
+                    case "redpack.sendPersonalPack":
+                        ans = RedPack(p, req);
+                        break;
+                    case "api.getPackageAndNewShopList":
+                        // the new shop's sales and the in-app packages: none on sale
+                        ans = Ok();
+                        ans["item_list"] = new JsonArray();
+                        ans["package_list"] = new JsonArray();
+                        break;
                     // the avatar, its frame and title, the name
                     case "api.getProfile":
                         ans = Profile(p);

@@ -1,5 +1,6 @@
 // Stand-in for the game's servers, part of the HTTP API (Api): the blessing (its altar's bag of blessings kept per player,
-// the gods and prices of cnf_blessing_price, the blessings of cnf_blessing, the day's blessings of cnf_blessing_vip).
+// the gods and prices of cnf_blessing_price, the blessings of cnf_blessing, the day's blessings of cnf_blessing_vip); a personal
+// red packet (the red packet items of cnf_item_new_consumables, each worth its param_1 in gems).
 using System;
 using System.IO;
 using System.Linq;
@@ -80,6 +81,46 @@ namespace Server
             ans["gold"] = Int(role["gold"]);
             ans["bag_free_place"] = BlessingBagSize - ((JsonArray)kept["player_bag"]).Count;
             ans["vip_times"] = Int(kept["vip_times"]);
+            return ans;
+        }
+
+        /// <summary>
+        /// redpack.sendPersonalPack: the red packets of items (guid, num) go from the player's bag to target_uid, whose gems
+        /// rise by each packet's worth (its row's param_1) and who keeps it (red_packets: from, desc, gems); answers the bag's
+        /// changed items (stack 0: gone). Code 1 for an unknown player or a packet the bag does not hold that many of.
+        /// </summary>
+        JsonObject RedPack(JsonObject p, JsonObject req)
+        {
+            JsonArray bag = p["items"] as JsonArray ?? new JsonArray();
+            JsonObject target = mPlayers.ByUid(Str(req["target_uid"]));
+            JsonArray sent = req["items"] as JsonArray;
+            JsonArray rows = (JsonArray)JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Config", "cnf_item_new_consumables.json")));
+            Func<JsonNode, JsonNode> held = s => bag.FirstOrDefault(i => Str(i["item_guid"]) == Str(s["guid"]));
+            if (target == null || target == p || sent == null || sent.Any(s => held(s) == null || Int(s["num"]) <= 0 || Int(held(s)["stack"]) < Int(s["num"])))
+            {
+                return new JsonObject { ["code"] = 1 };
+            }
+            JsonArray changed = new JsonArray();
+            int gems = 0;
+            foreach (JsonNode s in sent)
+            {
+                JsonNode item = held(s);
+                item["stack"] = Int(item["stack"]) - Int(s["num"]);
+                gems += Int(s["num"]) * Int(rows.FirstOrDefault(r => Str(r["item_code"]) == Str(item["item_code"]))?["param_1"]);
+                changed.Add(item.DeepClone());
+                if (Int(item["stack"]) <= 0)
+                {
+                    bag.Remove(item);
+                }
+            }
+            JsonObject role = (JsonObject)target["role"];
+            role["gem"] = Int(role["gem"]) + gems;
+            JsonArray kept = target["red_packets"] as JsonArray ?? new JsonArray();
+            kept.Add(new JsonObject { ["from"] = Str(p["uid"]), ["desc"] = Str(req["desc"]), ["gems"] = gems });
+            target["red_packets"] = kept;
+            mPlayers.Save(target);
+            JsonObject ans = Ok();
+            ans["items"] = changed;
             return ans;
         }
     }
