@@ -65,5 +65,35 @@ namespace Game.Tests
             Assert.Equal("Wall ward", window.PrefabGird.GetComponentInChildren<HoroscopeItem>().TxtName.text);
             Assert.Equal("1", window.PlayerGold.text);
         }
+
+        // A guild mate's red packet button opens the red packet settings on the bag's red packets; none chosen, the send is
+        // refused with its tip; one chosen and sent, the server's answer takes it from the bag.
+        [Fact]
+        public void RedPacketSentToAGuildMateLeavesTheBag()
+        {
+            VillageTests.NewVillage();
+            VillageTests.Parse(Conf.BaseConf<Conf.NewShopConfManager>.Instance, "cnf_item_new_consumables");
+            typeof(Conf.LangConfManager).GetMethod("LoadBuiltInStringsFromStream", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Conf.BaseConf<Conf.LangConfManager>.Instance, null);
+            DalteRen.instance.popupTips = new GameObject("PopupTips", typeof(UILabel), typeof(TweenColor)).AddComponent<PopupTips>();
+            DalteRen.instance.popupTips.m_MaxTipCount = 3;
+            ItemDataManager.Instance.SelfData = new BagItemData();
+            ItemDataManager.Instance.SelfData.deserializeBagItems(new Hashtable { { "items", new ArrayList { new Hashtable { { "item_guid", "p-1" }, { "item_code", "red_packet" }, { "stack", 1 } } } } });
+            GameObject game = new GameObject("CocGameManager");
+            game.SetActive(false);
+            CocGameManager manager = game.AddComponent<CocGameManager>();
+            typeof(CocGameManager).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, manager);
+            manager.ShopUI = new GameObject("ShopUI");
+            manager.ShopUI.transform.parent = new GameObject("UI").transform;
+
+            IxleRia.Player2PlayerProxy.Instance.SendPersonalRedPacket("10002");
+            UIPopRedPacketSettings settings = manager.ShopUI.transform.parent.GetComponentInChildren<UIPopRedPacketSettings>();
+            settings.OnSendClick();
+            Assert.Contains("Choose a red packet to send.", DalteRen.instance.popupTips.GetComponent<UILabel>().text);
+            settings.uiRedPackets[0].btnRight.SendMessage("OnClick");
+            settings.OnSendClick();
+            ItemDataManager.Instance.snsReceived(SocialTests.Answered(new SendPersonalRedPacketEvent(), new Hashtable { { "code", 0 }, { "items", new ArrayList { new Hashtable { { "item_guid", "p-1" }, { "item_code", "red_packet" }, { "stack", 0 } } } } }));
+
+            Assert.Empty(ItemDataManager.Instance.getCategories<Conf.RedPacket>(0));
+        }
     }
 }
