@@ -37,6 +37,7 @@ namespace Player
                     case "--click":
                     case "--touch":
                     case "--drag":
+                    case "--press":
                     case "--gui":
                         int at = args[i + 1].LastIndexOf('@');
                         sActions.Add((args[i].Substring(2), args[i + 1].Substring(0, at), double.Parse(args[i + 1].Substring(at + 1), System.Globalization.CultureInfo.InvariantCulture)));
@@ -91,6 +92,15 @@ namespace Player
                 UIInput field = parts.Length == 3 && TakesNone(target, parts[1]) ? target.GetComponentInChildren<UIInput>() : null;
                 if (field != null) field.text = parts[2];
                 target.SendMessage(parts[1], parts.Length == 3 ? parts[2] : null);
+                return true;
+            }
+            if (kind == "press" || kind == "release")
+            {
+                // a press held one frame, then let go (OnPress true, then false, as NGUI sends them)
+                GameObject target = FindNth(parts[0]);
+                if (target == null) return false;
+                if (kind == "press") { Console.WriteLine("Press " + what); sActions.Add(("release", what, 0)); }
+                target.SendMessage("OnPress", kind == "press", SendMessageOptions.DontRequireReceiver);
                 return true;
             }
             Vector3? from = PointOf(parts[0]), to = kind == "drag" && parts.Length > 1 ? PointOf(parts[1]) : from;
@@ -173,7 +183,7 @@ namespace Player
         {
             string gui = string.Join(" | ", Engine.GuiLabels().Where(t => !string.IsNullOrEmpty(t)));
             if (!sShown.TryGetValue("GUI", out string drawn) || drawn != gui) { sShown["GUI"] = gui; if (gui.Length > 0) Console.WriteLine("GUI " + gui); }
-            foreach (string name in new[] { "PopupTips", "dialogUI", "NewsUI", "EmpireAndRankUI", "ChatManager", "OptionUI", "ShopUI", "gemPrompUI", "FeedBackUI", "VipPreviewUI(Clone)", "BlessingUIRoot(Clone)", "VersionCheckEx", "LuaGateway", "MenuAvatarPanel(Clone)", "Tutorial" })
+            foreach (string name in new[] { "PopupTips", "dialogUI", "NewsUI", "EmpireAndRankUI", "ChatManager", "OptionUI", "ShopUI", "gemPrompUI", "FeedBackUI", "VipPreviewUI(Clone)", "BlessingUIRoot(Clone)", "VersionCheckEx", "LuaGateway", "MenuAvatarPanel(Clone)", "Tutorial", "EWarSignUp(Clone)" })
             {
                 GameObject shown = GameObject.Find(name);
                 string text = shown == null ? "" : string.Join(" | ", shown.GetComponentsInChildren<UILabel>().Select(l => l.text).Where(t => !string.IsNullOrEmpty(t)));
