@@ -98,6 +98,9 @@ namespace Server
                     case "api.cmdsCall":
                         ans = CmdsCall(p, req);
                         break;
+                    case "shop.getItems":
+                        ans = Shops(p);
+                        break;
                     case "battle.searchOpponentV2":
                         ans = SearchOpponent(p, req);
                         MedalAward(p, ans);
@@ -366,7 +369,7 @@ namespace Server
             ans["getItems"] = new JsonObject { ["code"] = 0, ["items"] = p["items"].DeepClone(), ["capacity"] = BagCapacity(p) };
             ans["getAchievements"] = Stored(p, "achievements");
             ans["getMissions"] = Stored(p, "missions");
-            ans["getShops"] = new JsonObject { ["code"] = 0, ["ret"] = true, ["items"] = p["shops"] is JsonArray shops ? shops.DeepClone() : new JsonArray() };
+            ans["getShops"] = Shops(p);
             ans["getSinglePlayData"] = SingleAnswer(p, req, "api.getSinglePlayData");
             ans["getAccBuildings"] = new JsonObject { ["code"] = 0, ["items"] = p["acc_buildings"] is JsonArray acc ? acc.DeepClone() : new JsonArray() };
             ans["trainingQueue"] = Stored(p, "trainingQueue");
@@ -419,6 +422,12 @@ namespace Server
                 o["star_" + i] = values[i];
             }
             return o;
+        }
+
+        /// <summary>Each limited item's last buy time, as the login's getShops and shop.getItems give it.</summary>
+        static JsonObject Shops(JsonObject p)
+        {
+            return new JsonObject { ["code"] = 0, ["ret"] = true, ["items"] = p["shops"] is JsonArray shops ? shops.DeepClone() : new JsonArray() };
         }
 
         static JsonObject Stored(JsonObject p, string key)
