@@ -31,13 +31,44 @@ namespace Server
                     return ans;
                 case "unionwar.getUnionWarData":
                     // the guild's war calendar, in seconds from now: the sign-up until a minute after the guild signed up, then
-                    // the war's readiness; the guild itself (win and loss counts, kept)
+                    // an hour of the war's readiness before its battle; the guild and its opponent
                     JsonObject union = p["union"] == null ? null : Unions[Str(p["union"]["union_id"])] as JsonObject;
                     int signed = union == null ? 0 : Int(union["war_signup"]);
                     int ready = signed > 0 ? signed + 60 : Now + 3600;
-                    ans["calendar"] = new JsonArray(new JsonObject { ["time"] = -60, ["state"] = "signup" }, new JsonObject { ["time"] = ready - Now, ["state"] = "ready" });
+                    ans["calendar"] = new JsonArray(new JsonObject { ["time"] = -60, ["state"] = "signup" }, new JsonObject { ["time"] = ready - Now, ["state"] = "ready" },
+                        new JsonObject { ["time"] = ready + 3600 - Now, ["state"] = "battle" });
                     ans["is_sign_up"] = signed > 0 ? 1 : 0;
-                    ans["my_union"] = union == null ? null : new JsonObject { ["union_id"] = Str(p["union"]["union_id"]), ["name"] = union["name"]?.DeepClone(), ["flag"] = Int(union["flag"]), ["win"] = 0, ["lost"] = 0 };
+                    ans["my_union"] = union == null ? null : WarUnion(union);
+                    // the opponent: another guild, one signed up first
+                    JsonObject opponent = null;
+                    foreach (var u in Unions)
+                    {
+                        if (union != null && signed > 0 && Str(u.Value["union_id"]) != Str(union["union_id"]) && (opponent == null || Int(u.Value["war_signup"]) > 0 && Int(opponent["war_signup"]) == 0))
+                        {
+                            opponent = (JsonObject)u.Value;
+                        }
+                    }
+                    ans["opp_union"] = opponent == null ? null : WarUnion(opponent);
+                    return ans;
+                case "unionwar.getMembers":
+                    // a guild's members in the war, each a block house on the map: two attacks each, three stars to take
+                    JsonObject warring = Unions[Str(req["union_id"])] as JsonObject;
+                    JsonArray joined = new JsonArray();
+                    foreach (JsonNode uid in warring?["members"] as JsonArray ?? new JsonArray())
+                    {
+                        JsonObject m = mPlayers.ByUid((string)uid);
+                        joined.Add(new JsonObject
+                        {
+                            ["uid"] = (string)uid, ["nickname"] = (string)m["nickname"], ["index"] = joined.Count + 1, ["level"] = 1, ["town"] = 0,
+                            ["left_attacks"] = 2, ["can_attack"] = 1, ["castle_soldiers"] = new JsonArray(), ["win_reward"] = new JsonObject { ["gold"] = 100 },
+                        });
+                    }
+                    ans["join_members"] = joined;
+                    ans["state_data"] = new JsonObject
+                    {
+                        ["all_total_attacks"] = 2 * joined.Count, ["all_total_star"] = 3 * joined.Count, ["opp_total_attacks"] = 2 * joined.Count,
+                        ["opp_total_star"] = 3 * joined.Count, ["my_left_attacks"] = 2, ["my_reward"] = new JsonObject { ["gold"] = 0, ["oil"] = 0, ["iron"] = 0 },
+                    };
                     return ans;
                 case "unionwar.signUp":
                     // a patriarch or praetor signs the guild up (code 1 for another member, or a player with no guild)
@@ -86,6 +117,11 @@ namespace Server
                     return ans;
             }
             return null;
+        }
+
+        static JsonObject WarUnion(JsonObject union)
+        {
+            return new JsonObject { ["union_id"] = Str(union["union_id"]), ["name"] = Str(union["name"]), ["flag"] = Int(union["flag"]), ["win"] = 0, ["lost"] = 0 };
         }
 
         /// <summary>A player's wonder: its currency and its buildings, one wonder of cnf_client_wonders' first row to begin with.</summary>

@@ -105,5 +105,34 @@ namespace Game.Tests
             Assert.Equal(1, war.Data.is_sign_up);
             Assert.Contains("Signed up.", tips.text);
         }
+
+        // The signed-up guild's entrance in the war's preparation: the war map of the two guilds (the calendar's my_union and
+        // opp_union), each of its members a block house (unionwar.getMembers).
+        [Fact]
+        public void WarMapShowsTheGuildsMembersAsBlockHouses()
+        {
+            VillageTests.NewVillage();
+            new GameObject("CloudFadeUI", typeof(UIPanel), typeof(Animation)).AddComponent<CloudFadeUI>();
+            VillageTests.Parse(Conf.BaseConf<Conf.EWarConfManager>.Instance, "cnf_union_permission-cnf_union_war");
+            EWar.EWarDataManager war = Gof.Singleton<EWar.EWarDataManager>.Instance;
+            ArrayList calendar = new ArrayList { new Hashtable { ["time"] = -60, ["state"] = "ready" }, new Hashtable { ["time"] = 600, ["state"] = "battle" } };
+            Hashtable data = new Hashtable { ["code"] = 0, ["calendar"] = calendar, ["is_sign_up"] = 1, ["my_union"] = new Hashtable { ["union_id"] = "1", ["name"] = "Knights" }, ["opp_union"] = new Hashtable { ["union_id"] = "2", ["name"] = "Legion" } };
+            typeof(EWar.EWarDataManager).GetMethod("OnSnsReceived", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(war, new object[] { SocialTests.Answered(new GetUnionWarDataEvent(), data) });
+            EWar.EWarBattleMap.DoOpen(new GameObject("UI").transform);
+            Engine.Tick(0.02f);
+
+            EWar.EWarBattleMap map = UnityEngine.Object.FindObjectOfType<EWar.EWarBattleMap>();
+            UnionGetJoinMembersEvent members = new UnionGetJoinMembersEvent();
+            members.SetTargetUnionId("1", 0);
+            ArrayList joined = new ArrayList { new Hashtable { ["uid"] = "10001", ["nickname"] = "Ann", ["index"] = 1, ["left_attacks"] = 2 } };
+            Hashtable state = new Hashtable { ["all_total_star"] = 3, ["opp_total_star"] = 3, ["my_reward"] = new Hashtable { ["gold"] = 0 } };
+            typeof(EWar.EWarBattleMap).GetMethod("OnSnsGetJoinMembersTrigger", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(map, new object[] {
+                SocialTests.Answered(members, new Hashtable { ["code"] = 0, ["join_members"] = joined, ["state_data"] = state }) });
+            Engine.Tick(0.02f);
+
+            Assert.Equal("Legion", map.title.oppoTeam.txtName.text);
+            EWar.EWarBlockHouse house = Assert.Single(map.GetComponentsInChildren<EWar.EWarBlockHouse>(), h => h != map.pfbHouse);
+            Assert.Equal("1. Ann", house.txtNickname.text);
+        }
     }
 }
