@@ -198,6 +198,10 @@ namespace Server
                     case "item.buyBag":
                         ans = Bag(p, req, api);
                         break;
+                    case "lottery.getLotteryItems":
+                    case "lottery.useLotteryItem":
+                        ans = Lottery(p, req, api);
+                        break;
                     // the blessing
                     case string blessing when blessing.StartsWith("Blessing."):
                         ans = Blessing(p, req, api);

@@ -1,5 +1,7 @@
 // Stand-in for the game's servers, part of the HTTP API (Api): the bag (items used, moved, equipped, deleted; bag room
-// bought with gems).
+// bought with gems) and the lottery machine its bronze coins spin.
+using System;
+using System.Linq;
 using System.Text.Json.Nodes;
 
 namespace Server
@@ -9,12 +11,13 @@ namespace Server
         /// <summary>The bag room of a new player (the --bag-capacity setting).</summary>
         public static int NewBagCapacity = 40;
 
-        /// <summary>A new player's bag: three experience potions and an iron sword (cnf_client_items).</summary>
+        /// <summary>A new player's bag: three experience potions, an iron sword and a bronze coin (cnf_client_items).</summary>
         public static JsonArray StarterItems()
         {
             return new JsonArray(
                 new JsonObject { ["item_guid"] = "potion-1", ["item_code"] = "exp_potion", ["stack"] = 3, ["place"] = 0, ["position"] = 0, ["level"] = 0 },
-                new JsonObject { ["item_guid"] = "sword-1", ["item_code"] = "iron_sword", ["stack"] = 1, ["place"] = 0, ["position"] = 1, ["level"] = 0 });
+                new JsonObject { ["item_guid"] = "sword-1", ["item_code"] = "iron_sword", ["stack"] = 1, ["place"] = 0, ["position"] = 1, ["level"] = 0 },
+                new JsonObject { ["item_guid"] = "coin-1", ["item_code"] = "2040001", ["stack"] = 1, ["place"] = 0, ["position"] = 2, ["level"] = 0 });
         }
 
         /// <summary>
@@ -67,7 +70,7 @@ namespace Server
                     {
                         if (Str(items[i]["item_code"]) == Str(req["item_code"]))
                         {
-                            int take = System.Math.Min(n, Int(items[i]["stack"]));
+                            int take = Math.Min(n, Int(items[i]["stack"]));
                             n -= take;
                             items[i]["stack"] = Int(items[i]["stack"]) - take;
                             if (Int(items[i]["stack"]) <= 0)
@@ -93,6 +96,68 @@ namespace Server
             }
         }
 
+        /// <summary>The bronze coins' gifts (uid, res: 0 an item, 1 gold, 2 food, 4 gems; item_code, level, stack).</summary>
+        static readonly JsonArray sBronzeGifts = new JsonArray(
+            new JsonObject { ["uid"] = 1, ["res"] = 1, ["item_code"] = "", ["level"] = 0, ["stack"] = 500 },
+            new JsonObject { ["uid"] = 2, ["res"] = 0, ["item_code"] = "exp_potion", ["level"] = 0, ["stack"] = 1 },
+            new JsonObject { ["uid"] = 3, ["res"] = 2, ["item_code"] = "", ["level"] = 0, ["stack"] = 500 },
+            new JsonObject { ["uid"] = 4, ["res"] = 4, ["item_code"] = "", ["level"] = 0, ["stack"] = 5 });
+
+        /// <summary>
+        /// The lottery machine: lottery.getLotteryItems answers its gifts (time, the gifts' version, and next_time, an hour on);
+        /// lottery.useLotteryItem takes a coin (item_guid) and gives one of its gifts at random, into the bag or the stores
+        /// (answers drop_item, its uid, use_item, the coin left, and next_time). Code 1 for a coin not in the bag.
+        /// </summary>
+        JsonObject Lottery(JsonObject p, JsonObject req, string api)
+        {
+            JsonObject ans = Ok();
+            ans["next_time"] = Now + 3600;
+            if (api == "lottery.getLotteryItems")
+            {
+                ans["time"] = 1;
+                ans["bronze_gifts"] = sBronzeGifts.DeepClone();
+                ans["sliver_gifts"] = new JsonArray();
+                ans["gold_gifts"] = new JsonArray();
+                return ans;
+            }
+            JsonArray items = p["items"] as JsonArray ?? new JsonArray();
+            JsonObject coin = Find(items, req["item_guid"]);
+            if (coin == null || Str(coin["item_code"]) != "2040001" || Int(coin["stack"]) <= 0)
+            {
+                return new JsonObject { ["code"] = 1 };
+            }
+            coin["stack"] = Int(coin["stack"]) - 1;
+            ans["use_item"] = coin.DeepClone();
+            if (Int(coin["stack"]) <= 0)
+            {
+                items.Remove(coin);
+            }
+            JsonNode gift = sBronzeGifts[Random.Shared.Next(sBronzeGifts.Count)];
+            JsonObject role = (JsonObject)p["role"];
+            string[] res = { null, "gold", "oil", "iron", "gem" };
+            if (Int(gift["res"]) == 0)
+            {
+                items.Add(new JsonObject { ["item_guid"] = Guid.NewGuid().ToString("N"), ["item_code"] = Str(gift["item_code"]), ["stack"] = Int(gift["stack"]), ["place"] = 0, ["position"] = FreeCell(items), ["level"] = 0 });
+            }
+            else
+            {
+                role[res[Int(gift["res"])]] = Int(role[res[Int(gift["res"])]]) + Int(gift["stack"]);
+            }
+            ans["drop_item"] = Int(gift["uid"]);
+            return ans;
+        }
+
+        /// <summary>The first bag cell no stored item takes.</summary>
+        static int FreeCell(JsonArray items)
+        {
+            int pos = 0;
+            while (items.Any(n => Int(n["place"]) == 0 && Int(n["position"]) == pos))
+            {
+                pos++;
+            }
+            return pos;
+        }
+
         static JsonObject Find(JsonArray items, JsonNode guid)
         {
             foreach (JsonNode n in items)
@@ -108,7 +173,7 @@ namespace Server
         /// <summary>The row of a table (list) in a config file of several tables whose key names the id, or null.</summary>
         static JsonNode Row(string file, string table, string key, JsonNode id)
         {
-            foreach (JsonNode r in (JsonArray)JsonNode.Parse(System.IO.File.ReadAllText(System.IO.Path.Combine(System.AppContext.BaseDirectory, "Config", file)))[table])
+            foreach (JsonNode r in (JsonArray)JsonNode.Parse(System.IO.File.ReadAllText(System.IO.Path.Combine(AppContext.BaseDirectory, "Config", file)))[table])
             {
                 if (Str(r[key]) == Str(id))
                 {

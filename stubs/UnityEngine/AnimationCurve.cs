@@ -14,32 +14,33 @@ namespace UnityEngine
     [Serializable]
     public class AnimationCurve
     {
-        Keyframe[] mKeys;
+        // serialized, as Unity keeps a curve's keys (a copy Instantiate makes has them)
+        [SerializeField] Keyframe[] m_Curve;
 
         public AnimationCurve(params Keyframe[] keys) { this.keys = keys; }
 
-        AnimationCurve() : this(new Keyframe[0]) { }
+        public AnimationCurve() : this(new Keyframe[0]) { }
 
         public Keyframe[] keys
         {
-            get { return (Keyframe[])mKeys.Clone(); }
+            get { return (Keyframe[])m_Curve.Clone(); }
             set
             {
-                mKeys = value == null ? new Keyframe[0] : (Keyframe[])value.Clone();
-                Array.Sort(mKeys, (a, b) => a.time.CompareTo(b.time));
+                m_Curve = value == null ? new Keyframe[0] : (Keyframe[])value.Clone();
+                Array.Sort(m_Curve, (a, b) => a.time.CompareTo(b.time));
             }
         }
 
         /// <summary>The curve's value at time, eased between the keys (their tangents are flat); before the first key and after the last one it holds that key's value.</summary>
         public float Evaluate(float time)
         {
-            if (mKeys.Length == 0) return 0f;
-            if (time <= mKeys[0].time) return mKeys[0].value;
-            Keyframe last = mKeys[mKeys.Length - 1];
+            if (m_Curve.Length == 0) return 0f;
+            if (time <= m_Curve[0].time) return m_Curve[0].value;
+            Keyframe last = m_Curve[m_Curve.Length - 1];
             if (time >= last.time) return last.value;
             int i = 1;
-            while (mKeys[i].time < time) i++;
-            Keyframe a = mKeys[i - 1], b = mKeys[i];
+            while (m_Curve[i].time < time) i++;
+            Keyframe a = m_Curve[i - 1], b = m_Curve[i];
             float dt = b.time - a.time;
             if (dt <= 0f) return b.value;
             float t = (time - a.time) / dt, h = t * t * (3f - 2f * t);

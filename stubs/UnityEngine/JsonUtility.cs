@@ -56,7 +56,7 @@ namespace UnityEngine
         internal static IEnumerable<FieldInfo> SerializedFields(Type type)
         {
             var chain = new List<Type>();
-            for (Type t = type; t != null && t != typeof(object) && !(t.IsClass && t.Assembly == typeof(Object).Assembly); t = t.BaseType) chain.Insert(0, t);
+            for (Type t = type; t != null && t != typeof(object) && !(t.IsClass && t.Assembly == typeof(Object).Assembly && !t.IsSerializable); t = t.BaseType) chain.Insert(0, t);
             foreach (Type t in chain)
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {

@@ -28,6 +28,7 @@ namespace Game.Tests
                 {
                     new Hashtable { ["item_guid"] = "potion-1", ["item_code"] = "exp_potion", ["stack"] = 3, ["place"] = 0, ["position"] = 0 },
                     new Hashtable { ["item_guid"] = "sword-1", ["item_code"] = "iron_sword", ["stack"] = 1, ["place"] = 0, ["position"] = 1 },
+                    new Hashtable { ["item_guid"] = "coin-1", ["item_code"] = "2040001", ["stack"] = 1, ["place"] = 0, ["position"] = 2 },
                 },
             });
             ItemDataManager.Instance.AddHero(new HeroData { objectID = (int)WOEObjectID.HID_Mercenary, level = 1 });
@@ -71,6 +72,35 @@ namespace Game.Tests
 
             Assert.Equal(Inv.Item.InTheHero, (int)sword.place);
             Assert.Contains("The bag is full", DalteRen.instance.popupTips.GetComponent<UILabel>().text);
+        }
+    
+
+        // The bronze coin's card, used: the lottery machine opens on the server's gifts; its spin takes the coin
+        // (lottery.useLotteryItem) and stops on the gift the server drew, with the tip; with no coin left it offers the shop.
+        [Fact]
+        public void CoinSpinsTheLotteryToTheDrawnGift()
+        {
+            UIHerosAndBags bag = NewBag(40);
+            GameObject game = new GameObject("CocGameManager");
+            game.SetActive(false);
+            Engine.FillBlankParts(game.AddComponent<CocGameManager>());
+            typeof(CocGameManager).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, game.GetComponent<CocGameManager>());
+            CocGameManager.instance.ShopUI.transform.parent = new GameObject("UI").transform; // the machine opens beside the shop
+            bag.rootBagItems.transform.GetChild(2).gameObject.SendMessage("OnClick");
+            Click("UIItemDialogBox(Clone)/Root/Buttons/Confirm");
+            UILotteryMachine machine = UILotteryMachine.sInstance;
+            Hashtable gold = new Hashtable { ["uid"] = 1, ["res"] = 1, ["item_code"] = "", ["stack"] = 500 }, gem = new Hashtable { ["uid"] = 2, ["res"] = 4, ["item_code"] = "", ["stack"] = 5 };
+            machine.snsReceived(SocialTests.Answered(new RequestLotteryItems(), new Hashtable { ["code"] = 0, ["time"] = 1, ["next_time"] = 0, ["bronze_gifts"] = new ArrayList { gold, gem } }));
+            Engine.Tick(0.1f);
+            machine.SendMessage("OnSlotClick");
+            machine.snsReceived(SocialTests.Answered(new UseLotteryItem(), new Hashtable { ["code"] = 0, ["drop_item"] = 2, ["next_time"] = 0,
+                ["use_item"] = new Hashtable { ["item_guid"] = "coin-1", ["item_code"] = "2040001", ["stack"] = 0 } }));
+            for (int i = 0; i < 40; i++) Engine.Tick(0.1f);
+
+            Assert.Contains("You won!", DalteRen.instance.popupTips.GetComponent<UILabel>().text);
+            Assert.Null(ItemDataManager.Instance.SelfData.getItemByGuid("coin-1"));
+            machine.SendMessage("OnSlotClick");
+            Assert.True(machine.rootPrompt.activeSelf);
         }
     }
 }
