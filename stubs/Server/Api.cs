@@ -98,6 +98,9 @@ namespace Server
                     case "api.cmdsCall":
                         ans = CmdsCall(p, req);
                         break;
+                    case "shop.getItems":
+                        ans = Shops(p);
+                        break;
                     case "battle.searchOpponentV2":
                         ans = SearchOpponent(p, req);
                         MedalAward(p, ans);
@@ -131,6 +134,9 @@ namespace Server
                         break;
                     case "build.accConstruction":
                         ans = AccConstruction(p, req);
+                        break;
+                    case "shop.buyHero":
+                        ans = BuyHero(p, req);
                         break;
                     case "build.accSupport":
                     case "build.accTraining":
@@ -190,6 +196,11 @@ namespace Server
                     case "Newshop.buyVipItem":
                         ans = VipShop(p, req, api);
                         break;
+                    // the guild's soldiers
+                    case "union.requestSoldier":
+                    case "union.sendSoldierV2":
+                        ans = Soldiers(p, req, api);
+                        break;
                     case "item.useItem":
                     case "item.moveItems":
                     case "item.moveEquipItem":
@@ -205,6 +216,15 @@ namespace Server
                     // the blessing
                     case string blessing when blessing.StartsWith("Blessing."):
                         ans = Blessing(p, req, api);
+                        break;
+                    case "redpack.sendPersonalPack":
+                        ans = RedPack(p, req);
+                        break;
+                    case "api.getPackageAndNewShopList":
+                        // the new shop's sales and the in-app packages: none on sale
+                        ans = Ok();
+                        ans["item_list"] = new JsonArray();
+                        ans["package_list"] = new JsonArray();
                         break;
                     // the avatar, its frame and title, the name
                     case "api.getProfile":
@@ -275,6 +295,7 @@ namespace Server
                 ["server_id"] = mServerId,
                 ["wb_town_limit"] = 0,
                 ["has_wonder"] = 1,
+                ["has_ewar"] = 1,
                 // the platform the server serves (--site-id), which its card sets on the client
                 ["site_id"] = SiteId,
             });
@@ -361,7 +382,7 @@ namespace Server
             ans["getItems"] = new JsonObject { ["code"] = 0, ["items"] = p["items"].DeepClone(), ["capacity"] = BagCapacity(p) };
             ans["getAchievements"] = Stored(p, "achievements");
             ans["getMissions"] = Stored(p, "missions");
-            ans["getShops"] = new JsonObject { ["code"] = 0, ["ret"] = true, ["items"] = p["shops"] is JsonArray shops ? shops.DeepClone() : new JsonArray() };
+            ans["getShops"] = Shops(p);
             ans["getSinglePlayData"] = SingleAnswer(p, req, "api.getSinglePlayData");
             ans["getAccBuildings"] = new JsonObject { ["code"] = 0, ["items"] = p["acc_buildings"] is JsonArray acc ? acc.DeepClone() : new JsonArray() };
             ans["trainingQueue"] = Stored(p, "trainingQueue");
@@ -414,6 +435,12 @@ namespace Server
                 o["star_" + i] = values[i];
             }
             return o;
+        }
+
+        /// <summary>Each limited item's last buy time, as the login's getShops and shop.getItems give it.</summary>
+        static JsonObject Shops(JsonObject p)
+        {
+            return new JsonObject { ["code"] = 0, ["ret"] = true, ["items"] = p["shops"] is JsonArray shops ? shops.DeepClone() : new JsonArray() };
         }
 
         static JsonObject Stored(JsonObject p, string key)
