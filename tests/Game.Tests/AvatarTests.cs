@@ -22,9 +22,10 @@ namespace Game.Tests
             DalteRen.instance.popupTips.m_MaxTipCount = 3;
             LuaFramework.LuaForMonoProxy.Init();
             typeof(LoadPrefabManager).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null); // not another class's avatar prefab
-            LoadPrefabManager.instance.LoadAssetBundle(LoadPrefabManager.PlayerAvatarName, () => { });
+            bool loaded = false;
+            LoadPrefabManager.instance.LoadAssetBundle(LoadPrefabManager.PlayerAvatarName, () => loaded = true);
             new GameObject("NewUIManager").AddComponent<NewUIManager>().UIRoot = new GameObject("UI").transform;
-            Engine.Tick(0.02f);
+            Assert.True(NetTests.Wait(() => Engine.Tick(0.02f), () => loaded)); // the bundle is read on another thread
             MenuAvatarPanel window = (MenuAvatarPanel)NewUIManager.Instance.CreateNewUI(NewUIManager.NewUIType.TypePlayerAvatar);
             Engine.Tick(0.02f);
             return window;

@@ -63,7 +63,7 @@ namespace Game.Tests
             ObjectUIPoolManager.instance.prefabs = Resources.Load<ObjectUIPoolManager>("2dtest/ObjectUIPoolManager").prefabs; // the building's experience bar and brief info
             LuaFramework.LuaForMonoProxy.Init();
             IxleRia.WonderFactory.Instance.LoadAssetbundle(wonder.SetupWonders);
-            Engine.Tick(0.02f);
+            Assert.True(NetTests.Wait(() => Engine.Tick(0.02f), () => wonder.GetComponentInChildren<IxleRia.WonderBuilding>() != null)); // the bundle is read on another thread
             WonderUI.sInstance.SetShopView();
 
             IxleRia.WonderBuilding built = wonder.GetComponentInChildren<IxleRia.WonderBuilding>();

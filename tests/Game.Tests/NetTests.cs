@@ -61,7 +61,7 @@ namespace Game.Tests
             return port;
         }
 
-        static bool Wait(Action frame, Func<bool> done)
+        internal static bool Wait(Action frame, Func<bool> done)
         {
             Stopwatch sw = Stopwatch.StartNew();
             while (sw.Elapsed.TotalSeconds < 5)
