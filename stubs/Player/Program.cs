@@ -162,7 +162,7 @@ namespace Player
         /// <summary>Prints what the person reads on the tips and the open dialog when it changes.</summary>
         static void ReportTexts()
         {
-            foreach (string name in new[] { "PopupTips", "dialogUI", "NewsUI", "EmpireAndRankUI", "ChatManager", "OptionUI", "ShopUI", "gemPrompUI", "FeedBackUI", "VipPreviewUI(Clone)", "VersionCheckEx", "LuaGateway" })
+            foreach (string name in new[] { "PopupTips", "dialogUI", "NewsUI", "EmpireAndRankUI", "ChatManager", "OptionUI", "ShopUI", "gemPrompUI", "FeedBackUI", "VipPreviewUI(Clone)", "VersionCheckEx", "LuaGateway", "ReplayUI" })
             {
                 GameObject shown = GameObject.Find(name);
                 string text = shown == null ? "" : string.Join(" | ", shown.GetComponentsInChildren<UILabel>().Select(l => l.text).Where(t => !string.IsNullOrEmpty(t)));

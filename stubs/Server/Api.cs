@@ -106,6 +106,11 @@ namespace Server
                     case "battle.endBattle":
                         ans = EndBattle(p);
                         break;
+                    case "battle.revenge":
+                    case "battle.saveBattleMap":
+                    case "battle.getBattleLog":
+                        ans = Battle2(p, req, api);
+                        break;
                     case "api.getBattleRoleVar":
                         ans = BattleRoleVar(mPlayers.ByUid(Str(req["uid"])));
                         break;
@@ -353,6 +358,7 @@ namespace Server
                 return ans;
             }
             ans["battle_id"] = (string)p["uid"] + "-" + found + "-" + Now;
+            p["battle_opponent"] = found;
             ans["attack"] = Stars(0, 10, 20, 30);
             ans["beattack"] = Stars(-30, -20, -10, 0);
             ans["attack_honor"] = Stars(0, 1, 2, 3);

@@ -84,8 +84,9 @@ namespace Server
                 ["attack_spend"] = battle["attack_spend"]?.DeepClone() ?? new JsonArray(), ["is_world_battle"] = Int(battle["is_world_battle"]),
                 ["own_server_id"] = Int(battle["own_server_id"]), ["opp_server_Id"] = Int(battle["opp_server_Id"]),
                 ["is_replay_available"] = battle["log"] != null ? 1 : 0, ["collect_star"] = Int(battle["star"]),
-                ["log"] = battle["log"]?.DeepClone(),
+                ["log"] = battle["log"]?.DeepClone(), ["replay"] = p["battle_map"]?.DeepClone(),
             });
+            p.Remove("battle_map");
             mPlayers.Save(defender);
             return Ok();
         }

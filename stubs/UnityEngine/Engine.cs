@@ -217,7 +217,9 @@ namespace UnityEngine
             while (sFixedAccumulator >= Time.fixedDeltaTime)
             {
                 sFixedAccumulator -= Time.fixedDeltaTime;
+                Time.InFixedStep = true;
                 foreach (MonoBehaviour mb in Running()) if (mb.mStarted && mb.isActiveAndEnabled) Call(mb, "FixedUpdate");
+                Time.InFixedStep = false;
             }
             foreach (MonoBehaviour mb in Running()) if (mb.mStarted && mb.isActiveAndEnabled) Call(mb, "Update");
             StepCoroutines(false);

@@ -7,7 +7,12 @@ namespace UnityEngine
 
         public static float time { get; private set; }
 
-        public static float deltaTime { get; private set; }
+        static float sDeltaTime;
+
+        /// <summary>The frame's seconds; within FixedUpdate the fixed step's, as Unity gives it there.</summary>
+        public static float deltaTime { get { return InFixedStep ? fixedDeltaTime : sDeltaTime; } private set { sDeltaTime = value; } }
+
+        internal static bool InFixedStep;
 
         public static float unscaledDeltaTime { get; private set; }
 

@@ -12,7 +12,7 @@ namespace Game.Tests
         public void Dispose() { new VillageTests().Dispose(); }
 
         /// <summary>The village with 2dtest's game manager: its friend window from the prefab, its other windows blank.</summary>
-        static CocGameManager Game()
+        internal static CocGameManager Game()
         {
             VillageTests.NewFarm(0);
             GameObject managers = GameObject.Find("SceneManager");
