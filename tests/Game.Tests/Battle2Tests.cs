@@ -59,6 +59,8 @@ namespace Game.Tests
             CocGameManager game = VisitTests.Game();
             game.ReplayUI = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("2dtest/ReplayUI")).GetComponent<ReplayUI>();
             GameObject.Find("SceneManager").GetComponent<ReplaySceneManager>().root = new GameObject("ReplayRoot").transform;
+            var prefabs = (System.Collections.Generic.Dictionary<WOEObjectID, WOEObject>)typeof(SceneManager).GetField("mDictPrefabs", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            prefabs[WOEObjectID.AID_Footman] = Resources.Load<WOEObject>("Avatar/SOLDIER_WORKER");
             LogCard(game).transform.Find("Replay").SendMessage("OnClick");
             CloudFadeUI.instance.animEndDelegate();
             Engine.Tick(0.02f);
