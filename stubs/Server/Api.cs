@@ -195,6 +195,14 @@ namespace Server
                     case "Newshop.buyVipItem":
                         ans = VipShop(p, req, api);
                         break;
+                    case "item.useItem":
+                    case "item.moveItems":
+                    case "item.moveEquipItem":
+                    case "item.deleteItem":
+                    case "item.dropItems":
+                    case "item.buyBag":
+                        ans = Bag(p, req, api);
+                        break;
                     // the blessing
                     case string blessing when blessing.StartsWith("Blessing."):
                         ans = Blessing(p, req, api);
@@ -267,6 +275,7 @@ namespace Server
                 ["online"] = 1,
                 ["server_id"] = mServerId,
                 ["wb_town_limit"] = 0,
+                ["has_wonder"] = 1,
                 // the platform the server serves (--site-id), which its card sets on the client
                 ["site_id"] = SiteId,
             });
