@@ -195,6 +195,11 @@ namespace Server
                     case "Newshop.buyVipItem":
                         ans = VipShop(p, req, api);
                         break;
+                    // the guild's soldiers
+                    case "union.requestSoldier":
+                    case "union.sendSoldierV2":
+                        ans = Soldiers(p, req, api);
+                        break;
                     case "item.useItem":
                     case "item.moveItems":
                     case "item.moveEquipItem":
@@ -276,6 +281,7 @@ namespace Server
                 ["server_id"] = mServerId,
                 ["wb_town_limit"] = 0,
                 ["has_wonder"] = 1,
+                ["has_ewar"] = 1,
                 // the platform the server serves (--site-id), which its card sets on the client
                 ["site_id"] = SiteId,
             });
