@@ -214,6 +214,9 @@ namespace Server
                     case "item.buyBag":
                         ans = Bag(p, req, api);
                         break;
+                    case "item.enhanceItem170901":
+                        ans = Forge(p, req, api);
+                        break;
                     case "lottery.getLotteryItems":
                     case "lottery.useLotteryItem":
                         ans = Lottery(p, req, api);

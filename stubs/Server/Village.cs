@@ -66,7 +66,7 @@ namespace Server
                 ["role"] = role,
                 ["buildings"] = buildings,
                 ["next_build_id"] = id,
-                ["items"] = Api.StarterItems(),
+                ["items"] = Api.NewPlayerItems(),
             };
         }
 

@@ -1,0 +1,55 @@
+using System;
+using System.Collections;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    // The smithy's forge window (2dtest's UIBlacksmithshop); the village as VillageTests sets it up.
+    public class ForgeTests : IDisposable
+    {
+        public void Dispose() { new VillageTests().Dispose(); }
+
+        // Two iron swords in the bag, the forge window open on its enhancement page: the first sword's card, confirmed, is
+        // chosen; the enhance button sends item.enhanceItem170901; the answer (the other sword used up) raises its level.
+        [Fact]
+        public void SwordIsEnhancedWithTheOtherSword()
+        {
+            VillageTests.NewVillage(WOEObjectID.BID_TownCenter);
+            VillageTests.Parse(Conf.BaseConf<Conf.ItemConfManager>.Instance, "cnf_client_items");
+            typeof(Conf.LangConfManager).GetMethod("LoadBuiltInStringsFromStream", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Conf.BaseConf<Conf.LangConfManager>.Instance, null);
+            DalteRen.instance.popupTips = new GameObject("PopupTips", typeof(UILabel), typeof(TweenColor)).AddComponent<PopupTips>();
+            DalteRen.instance.popupTips.m_MaxTipCount = 3;
+            ItemDataManager.Instance.OnLoginItemDataReceived(new Hashtable
+            {
+                ["capacity"] = 40,
+                ["items"] = new ArrayList
+                {
+                    new Hashtable { ["item_guid"] = "sword-1", ["item_code"] = "iron_sword", ["stack"] = 1, ["place"] = 0, ["position"] = 0 },
+                    new Hashtable { ["item_guid"] = "sword-2", ["item_code"] = "iron_sword", ["stack"] = 1, ["place"] = 0, ["position"] = 1 },
+                },
+            });
+            new GameObject("ProcessingMask").AddComponent<ProcessingMask>();
+            UnityEngine.Object.Instantiate(Resources.Load<UIItemDialogBox>("2dtest/UIItemDialogBox"));
+            UIBlacksmithshopCreator shop = UnityEngine.Object.Instantiate(Resources.Load<UIBlacksmithshopCreator>("2dtest/UIBlacksmithshop"));
+            for (int i = 0; i < 5; i++) Engine.Tick(0.1f);
+            Transform cards = shop.transform.Find("Enhancement/BagItems");
+            cards.GetChild(0).gameObject.SendMessage("OnClick");
+            GameObject.Find("UIItemDialogBox(Clone)/Root/Buttons/Confirm").SendMessage("OnClick");
+            int queued = NSSnsProxy.Instance.QueueCount;
+            shop.transform.Find("Enhancement/Root/Enhance").gameObject.SendMessage("OnClick");
+            UIEnhancement.sInstance.snsReceived(SocialTests.Answered(new InvEnhanceItemEvent(), new Hashtable
+            {
+                ["code"] = 0, ["result"] = 1,
+                ["use_items"] = new ArrayList { new Hashtable { ["item_guid"] = "sword-2", ["item_code"] = "iron_sword", ["stack"] = 0 } },
+            }));
+            Engine.Tick(0.1f);
+
+            Assert.Equal(queued + 1, NSSnsProxy.Instance.QueueCount);
+            Assert.Equal(1, (int)ItemDataManager.Instance.SelfData.getItemByGuid("sword-1").level);
+            Assert.Equal(1, cards.childCount);
+            Assert.Contains("Enhance Successful", DalteRen.instance.popupTips.GetComponent<UILabel>().text);
+        }
+    }
+}
