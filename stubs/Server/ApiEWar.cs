@@ -60,7 +60,8 @@ namespace Server
                         joined.Add(new JsonObject
                         {
                             ["uid"] = (string)uid, ["nickname"] = (string)m["nickname"], ["index"] = joined.Count + 1, ["level"] = 1, ["town"] = 0,
-                            ["left_attacks"] = 2, ["can_attack"] = 1, ["castle_soldiers"] = new JsonArray(), ["win_reward"] = new JsonObject { ["gold"] = 100 },
+                            ["left_attacks"] = 2, ["can_attack"] = 1, ["total_vol"] = 20, ["castle_soldiers"] = m["ewar_castle"]?.DeepClone() ?? new JsonArray(),
+                            ["win_reward"] = new JsonObject { ["gold"] = 100 },
                         });
                     }
                     ans["join_members"] = joined;
@@ -80,6 +81,37 @@ namespace Server
                     }
                     mine["war_signup"] = Now;
                     SaveUnions();
+                    return ans;
+                case "unionwar.sendSoldier":
+                    // a soldier sent to a fellow member's castle for the war (its 20 housing places): kept with the receiver
+                    JsonObject receiver = mPlayers.ByUid(Str(req["receive_id"]));
+                    if (receiver == null || p["union"] == null || receiver["union"] == null || Str(receiver["union"]["union_id"]) != Str(p["union"]["union_id"]))
+                    {
+                        ans["code"] = 1;
+                        return ans;
+                    }
+                    JsonArray castle = receiver["ewar_castle"] as JsonArray ?? new JsonArray();
+                    receiver["ewar_castle"] = castle;
+                    JsonNode sent = req["soldier_data"];
+                    JsonNode same = null;
+                    foreach (JsonNode a in castle)
+                    {
+                        if (Int(a["avatar_id"]) == Int(sent["avatar_id"]) && Int(a["level"]) == Int(sent["level"]))
+                        {
+                            same = a;
+                        }
+                    }
+                    if (same == null)
+                    {
+                        castle.Add(new JsonObject { ["avatar_id"] = Int(sent["avatar_id"]), ["level"] = Int(sent["level"]), ["num"] = Int(sent["num"]) });
+                    }
+                    else
+                    {
+                        same["num"] = Int(same["num"]) + Int(sent["num"]);
+                    }
+                    mPlayers.Save(receiver);
+                    ans["uid"] = Str(req["receive_id"]);
+                    ans["castle_soldiers"] = castle.DeepClone();
                     return ans;
                 case "wonder.getPlayerStatus":
                     // a player's wonder (its own, or a guild fellow's it visits): its currency and its buildings, each player
