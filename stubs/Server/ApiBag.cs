@@ -45,6 +45,7 @@ namespace Server
                     }
                     ans = UseItem(p, req);
                     hero["exp"] = Int(hero["exp"]) + Int(JsonNode.Parse(Str(row["effects"]))[0]["val"]);
+                    LevelUp(hero);
                     ans["effect"] = new JsonObject { ["hero_id"] = Int(hero["hero_id"]), ["level"] = Int(hero["level"]), ["need_exp"] = 0, ["left_exp"] = Int(hero["exp"]) };
                     return ans;
                 case "item.moveItems":

@@ -79,5 +79,31 @@ namespace Server
             ans["hero"] = bought.DeepClone();
             return ans;
         }
+
+        /// <summary>
+        /// A hero whose exp reaches its level's upgradeExp (cnf_client_heros) rises a level while there is a row for the next,
+        /// keeping the exp left over, with the next level's hit points.
+        /// </summary>
+        static void LevelUp(JsonObject hero)
+        {
+            JsonArray rows = JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Config", "cnf_client_heros-cnf_client_hero_restriction.json")))["cnf_client_heros"] as JsonArray;
+            string id = Enum.GetName(typeof(HeroID), Int(hero["hero_id"]));
+            for (bool up = true; up; )
+            {
+                JsonNode now = null, next = null;
+                foreach (JsonNode r in rows)
+                {
+                    now = Str(r["id"]) == id && Int(r["level"]) == Int(hero["level"]) ? r : now;
+                    next = Str(r["id"]) == id && Int(r["level"]) == Int(hero["level"]) + 1 ? r : next;
+                }
+                up = now != null && next != null && Int(hero["exp"]) >= Int(now["upgradeExp"]);
+                if (up)
+                {
+                    hero["exp"] = Int(hero["exp"]) - Int(now["upgradeExp"]);
+                    hero["level"] = Int(next["level"]);
+                    hero["hp"] = Int(next["hitPoints"]);
+                }
+            }
+        }
     }
 }

@@ -143,5 +143,33 @@ namespace Game.Tests
             Assert.Equal(0, (int)centurion.slotIndex);
             Assert.Equal(400, PlayerManager.instance.Player.GetGem());
         }
+
+        // An experience potion used on the mercenary from the hero window's page (item.useItem): the server's answer raises
+        // it to level 2, and the page shows its 0 of 200 experience.
+        [Fact]
+        public void PotionRaisesTheMercenarysLevel()
+        {
+            BuildSceneManager village = ArmyTests.NewArmyVillage();
+            VillageTests.Parse(Conf.BaseConf<Conf.HeroConfManager>.Instance, "cnf_client_heros-cnf_client_hero_restriction");
+            VillageTests.Parse(Conf.BaseConf<Conf.ItemConfManager>.Instance, "cnf_client_items");
+            DalteRen.hasGetCachedConfigs = false;
+            PlayerManager.instance.Player.vip = new VipData { privileges = new System.Collections.Generic.List<PrivilegeData>() };
+            ItemDataManager.Instance.OnLoginItemDataReceived(new Hashtable());
+            Shrine shrine = ArmyTests.Place<Shrine>(village, new BuildingData(), WOEObjectID.BID_Shrine, 10, 10); // hires its mercenary
+            typeof(Conf.LangConfManager).GetMethod("LoadBuiltInStringsFromStream", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Conf.BaseConf<Conf.LangConfManager>.Instance, null);
+            HeroUI ui = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("2dtest/HeroUI")).GetComponent<HeroUI>();
+            var prefabs = (Dictionary<WOEObjectID, WOEObject>)typeof(SceneManager).GetField("mDictPrefabs", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            prefabs[WOEObjectID.HID_Mercenary] = Resources.Load<WOEObject>("Avatar/HID_Mercenary"); // the page's 3D hero
+            ui.Init(shrine);
+            ui.GoToSub(WOEObjectID.HID_Mercenary); // its mercenary's page
+
+            InvUseItemEvent used = new InvUseItemEvent();
+            used.setTargetAndGuid(InvUseItemEvent.ToWhat.Hero, (int)WOEObjectID.HID_Mercenary, "potion-1");
+            Hashtable effect = new Hashtable { { "hero_id", 604 }, { "level", 2 }, { "need_exp", 0 }, { "left_exp", 0 } };
+            ItemDataManager.Instance.snsReceived(SocialTests.Answered(used, new Hashtable { { "code", 0 }, { "effect", effect }, { "item", new Hashtable { { "item_guid", "potion-1" }, { "item_code", "exp_potion" }, { "stack", 0 } } } }));
+
+            Assert.Equal(2, (int)PlayerManager.instance.Player.heroDict[WOEObjectID.HID_Mercenary].level);
+            Assert.Equal("200", ui.expNeedLbl.text);
+        }
     }
 }
