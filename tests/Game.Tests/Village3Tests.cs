@@ -159,7 +159,7 @@ namespace Game.Tests
             typeof(Conf.LangConfManager).GetMethod("LoadBuiltInStringsFromStream", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Conf.BaseConf<Conf.LangConfManager>.Instance, null);
             HeroUI ui = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("2dtest/HeroUI")).GetComponent<HeroUI>();
             var prefabs = (Dictionary<WOEObjectID, WOEObject>)typeof(SceneManager).GetField("mDictPrefabs", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
-            prefabs[WOEObjectID.HID_Mercenary] = Resources.Load<WOEObject>("Avatar/HID_Mercenary"); // the page's 3D hero
+            prefabs[WOEObjectID.HID_Mercenary] = WOEUtility.GetArmyPrefab(WOEObjectID.HID_Mercenary, 1).GetComponent<WOEObject>(); // the page's 3D hero
             ui.Init(shrine);
             ui.GoToSub(WOEObjectID.HID_Mercenary); // its mercenary's page
 
