@@ -112,6 +112,11 @@ namespace Server
                     case "battle.endBattle":
                         ans = EndBattle(p);
                         break;
+                    case "battle.revenge":
+                    case "battle.saveBattleMap":
+                    case "battle.getBattleLog":
+                        ans = Battle2(p, req, api);
+                        break;
                     case "api.getBattleRoleVar":
                         ans = BattleRoleVar(mPlayers.ByUid(Str(req["uid"])));
                         break;
@@ -208,6 +213,10 @@ namespace Server
                     case "item.dropItems":
                     case "item.buyBag":
                         ans = Bag(p, req, api);
+                        break;
+                    case "lottery.getLotteryItems":
+                    case "lottery.useLotteryItem":
+                        ans = Lottery(p, req, api);
                         break;
                     // the blessing
                     case string blessing when blessing.StartsWith("Blessing."):
@@ -415,6 +424,7 @@ namespace Server
                 return ans;
             }
             ans["battle_id"] = (string)p["uid"] + "-" + found + "-" + Now;
+            p["battle_opponent"] = found;
             ans["attack"] = Stars(0, 10, 20, 30);
             ans["beattack"] = Stars(-30, -20, -10, 0);
             ans["attack_honor"] = Stars(0, 1, 2, 3);
