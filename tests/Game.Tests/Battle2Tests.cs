@@ -51,6 +51,23 @@ namespace Game.Tests
             Assert.True(PlayerManager.instance.battleLog[0].IsRevenged);
         }
 
+        // The harmless mistake: the attacker is under a shield (battle.revenge's status onshield): a tip says so, no battle.
+        [Fact]
+        public void RevengeOnAShieldedAttackerIsRefusedWithATip()
+        {
+            CocGameManager game = VisitTests.Game();
+            GameObject tips = new GameObject("PopupTips", typeof(UILabel), typeof(TweenColor));
+            DalteRen.instance.popupTips = tips.AddComponent<PopupTips>();
+            DalteRen.instance.popupTips.m_MaxTipCount = 3;
+            typeof(Conf.LangConfManager).GetMethod("LoadBuiltInStringsFromStream", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Conf.BaseConf<Conf.LangConfManager>.Instance, null);
+            AttackAppointPlayerEvent revenge = new AttackAppointPlayerEvent();
+            revenge.setData("10002", "b-1", false);
+            SnsGameManager.instance.snsReceived(SocialTests.Answered(revenge, new Hashtable { { "code", 0 }, { "ret", false }, { "data", new Hashtable { { "status", "onshield" } } } }));
+
+            Assert.Contains("under a shield", tips.GetComponent<UILabel>().text);
+            Assert.Equal(GameMode.MODE_Build, game.currentMode);
+        }
+
         // The log's replay button and the server's battle.getBattleLog: the village as it was, the attacker's footman released
         // at its recorded frame, to the record's end (the replay window's play-again button).
         [Fact]
