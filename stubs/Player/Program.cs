@@ -183,7 +183,7 @@ namespace Player
         {
             string gui = string.Join(" | ", Engine.GuiLabels().Where(t => !string.IsNullOrEmpty(t)));
             if (!sShown.TryGetValue("GUI", out string drawn) || drawn != gui) { sShown["GUI"] = gui; if (gui.Length > 0) Console.WriteLine("GUI " + gui); }
-            foreach (string name in new[] { "PopupTips", "dialogUI", "NewsUI", "EmpireAndRankUI", "ChatManager", "OptionUI", "ShopUI", "gemPrompUI", "FeedBackUI", "VipPreviewUI(Clone)", "BlessingUIRoot(Clone)", "VersionCheckEx", "LuaGateway", "MenuAvatarPanel(Clone)", "Tutorial", "EWarSignUp(Clone)", "HeroUI" })
+            foreach (string name in new[] { "PopupTips", "dialogUI", "NewsUI", "EmpireAndRankUI", "ChatManager", "OptionUI", "ShopUI", "gemPrompUI", "FeedBackUI", "VipPreviewUI(Clone)", "BlessingUIRoot(Clone)", "VersionCheckEx", "LuaGateway", "MenuAvatarPanel(Clone)", "Tutorial", "EWarSignUp(Clone)", "HeroUI", "NewChatManagerV2" })
             {
                 GameObject shown = GameObject.Find(name);
                 string text = shown == null ? "" : string.Join(" | ", shown.GetComponentsInChildren<UILabel>().Select(l => l.text).Where(t => !string.IsNullOrEmpty(t)));
@@ -228,10 +228,10 @@ namespace Player
                 foreach (var held in root.prefabs.Where(h => h.Key.StartsWith(name + ".")))
                 {
                     FieldInfo field = type.GetField(held.Key.Substring(name.Length + 1));
-                    Type element = field.FieldType.GetElementType();
+                    Type element = field.FieldType.IsArray ? field.FieldType.GetElementType() : field.FieldType;
                     Array assets = Array.CreateInstance(element, held.Value.Length);
                     for (int i = 0; i < assets.Length; i++) assets.SetValue(Resources.Load(held.Value[i], element), i);
-                    field.SetValue(part, assets);
+                    field.SetValue(part, field.FieldType.IsArray ? assets : assets.GetValue(0));
                 }
                 foreach (var held in root.objects.Where(h => h.Key.StartsWith(name + ".")))
                 {

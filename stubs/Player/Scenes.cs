@@ -11,7 +11,7 @@ namespace Player
         {
             public string name;
             public string[] classes;
-            /// <summary>The prefabs (Resources paths) that the scene hands to an array field of a class on this root, under "Class.field".</summary>
+            /// <summary>The prefabs (Resources paths) that the scene hands to a field of a class on this root (several to an array field), under "Class.field".</summary>
             public Dictionary<string, string[]> prefabs = new Dictionary<string, string[]>();
             /// <summary>The scene objects (by name or path, as GameObject.Find takes it) that the scene hands to a field of a class on this root, under "Class.field": the object, or its component of the field's type.</summary>
             public Dictionary<string, string> objects = new Dictionary<string, string>();
@@ -74,7 +74,8 @@ namespace Player
                 new Root("UI/HeroUI") { asset = "2dtest/HeroUI", active = false }, new Root("UI/UIItemDialogBox") { asset = "2dtest/UIItemDialogBox" }, new Root("UI/UIItemPromptBox") { asset = "2dtest/UIItemPromptBox" }, new Root("UI/FriendUI") { asset = "2dtest/FriendUI", active = false }, new Root("UI/BattleChooseUI") { asset = "2dtest/BattleChooseUI", active = false }, new Root("UI/BattleUI") { asset = "2dtest/BattleUI", active = false }, new Root("UI/ResultUI") { asset = "2dtest/ResultUI", active = false }, new Root("UI/LadderUI", "UILadderController"), new Root("UI/OptionUI") { asset = "2dtest/OptionUI", active = false }, new Root("ObjectUIPoolManager") { asset = "2dtest/ObjectUIPoolManager" },
                 new Root("UI/CustomDialogUI") { asset = "2dtest/CustomDialogUI" },
                 new Root("RecAchArrowRoot", "RecAchArrowRoot"), new Root("NewUIManager", "NewUIManager") { objects = { ["NewUIManager.UIRoot"] = "UI" } },
-                new Root("UI/ChatManager") { asset = "2dtest/ChatManager" }, new Root("UI/Tutorial") { asset = "2dtest/Tutorial" }, new Root("FixedBuildingHelper", "DalsaVan.FixedBuildingHelper"), new Root("NewChatManagerV2", "NewChatManagerV2") { objects = { ["NewChatManagerV2.SoldierSelect"] = "UI/ChatManager/SoldierSelect" } }),
+                new Root("UI/ChatManager") { asset = "2dtest/ChatManager" }, new Root("UI/Tutorial") { asset = "2dtest/Tutorial" }, new Root("FixedBuildingHelper", "DalsaVan.FixedBuildingHelper"), new Root("NewChatManagerV2", "NewChatManagerV2") { objects = { ["NewChatManagerV2.SoldierSelect"] = "UI/ChatManager/SoldierSelect", ["NewChatManagerV2.globalGrid"] = "NewChatManagerV2/globalGrid" },
+                    prefabs = { ["NewChatManagerV2.pfbWorldChat"] = new[] { "2dtest/NewWorldMsgChat" } } }, new Root("NewChatManagerV2/globalGrid"), new Root("UI/GlobalTimerManager") { asset = "2dtest/GlobalTimerManager" }),
             Scene("GfanStart", new Root("GlobalObject", "DalteRen", "GfanProxy", "SocketMessageCenter", "GuildManager", "SaveDataManager"), new Root("Log", "UILabel")),
             Scene("AnimTest", new Root("AnimationTest", "AnimationTest") { prefabs = { ["AnimationTest.charPrefab"] = new[] { "AnimTest/Character" }, ["AnimationTest.buildPrefab"] = new[] { "AnimTest/Building" } } }),
             Scene("ItemFactory", new Root("UIItemFactoryTest", "UIItemFactoryTest")

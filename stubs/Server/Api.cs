@@ -135,6 +135,10 @@ namespace Server
                     case "shop.buyHero":
                         ans = BuyHero(p, req);
                         break;
+                    // the horn
+                    case "shop.buyItem":
+                        ans = BuyItem(p, req);
+                        break;
                     case "build.accSupport":
                     case "build.accTraining":
                         ans = UseItem(p, req);

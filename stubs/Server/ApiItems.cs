@@ -112,7 +112,7 @@ namespace Server
         }
 
         /// <summary>The item ids the server's tables name (WOEObjectID's shield and shop items).</summary>
-        enum WOEObjectID { IID_SHIELD_4Hours = 2000, IID_SHIELD_DAY = 2001, IID_SHIELD_2DAY = 2002, IID_SHIELD_WEEK = 2003 }
+        enum WOEObjectID { IID_SHIELD_4Hours = 2000, IID_SHIELD_DAY = 2001, IID_SHIELD_2DAY = 2002, IID_SHIELD_WEEK = 2003, ITEM_HORN3 = 1403 }
 
         /// <summary>
         /// The player's VIP data as the client reads it (the role's vip and vip.getVip): cost (what was paid, which no
