@@ -6,6 +6,8 @@ namespace Server
 {
     public sealed partial class Api
     {
+        const int WarPhase = 180;
+
         /// <summary>The answer to a map.*, wonder.* or unionwar.* api, from and into the player's state; null for another api.</summary>
         JsonObject EWar(JsonObject p, JsonObject req, string api)
         {
@@ -30,13 +32,18 @@ namespace Server
                     slots["ewar"] = req["mapSetting"]?.DeepClone() ?? new JsonArray();
                     return ans;
                 case "unionwar.getUnionWarData":
-                    // the guild's war calendar, in seconds from now: the sign-up until a minute after the guild signed up, then
-                    // an hour of the war's readiness before its battle; the guild and its opponent
+                    // the guild's war calendar, in seconds from now: the sign-up until a minute after the guild signed up, then the
+                    // war's preparation, battle and settlement, a few minutes each, and the next war's sign-up; the guild and its opponent
                     JsonObject union = p["union"] == null ? null : Unions[Str(p["union"]["union_id"])] as JsonObject;
                     int signed = union == null ? 0 : Int(union["war_signup"]);
+                    if (signed > 0 && Now >= signed + 60 + 3 * WarPhase)
+                    {
+                        signed = 0; // that war is over: the next one's sign-up
+                    }
                     int ready = signed > 0 ? signed + 60 : Now + 3600;
                     ans["calendar"] = new JsonArray(new JsonObject { ["time"] = -60, ["state"] = "signup" }, new JsonObject { ["time"] = ready - Now, ["state"] = "ready" },
-                        new JsonObject { ["time"] = ready + 3600 - Now, ["state"] = "battle" });
+                        new JsonObject { ["time"] = ready + WarPhase - Now, ["state"] = "battle" }, new JsonObject { ["time"] = ready + 2 * WarPhase - Now, ["state"] = "settlement" },
+                        new JsonObject { ["time"] = ready + 3 * WarPhase - Now, ["state"] = "signup" });
                     ans["is_sign_up"] = signed > 0 ? 1 : 0;
                     ans["my_union"] = union == null ? null : WarUnion(union);
                     // the opponent: another guild, one signed up first
