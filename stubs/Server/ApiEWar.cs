@@ -6,6 +6,8 @@ namespace Server
 {
     public sealed partial class Api
     {
+        const int WarPhase = 180;
+
         /// <summary>The answer to a map.*, wonder.* or unionwar.* api, from and into the player's state; null for another api.</summary>
         JsonObject EWar(JsonObject p, JsonObject req, string api)
         {
@@ -30,13 +32,18 @@ namespace Server
                     slots["ewar"] = req["mapSetting"]?.DeepClone() ?? new JsonArray();
                     return ans;
                 case "unionwar.getUnionWarData":
-                    // the guild's war calendar, in seconds from now: the sign-up until a minute after the guild signed up, then
-                    // an hour of the war's readiness before its battle; the guild and its opponent
+                    // the guild's war calendar, in seconds from now: the sign-up until a minute after the guild signed up, then the
+                    // war's preparation, battle and settlement, a few minutes each, and the next war's sign-up; the guild and its opponent
                     JsonObject union = p["union"] == null ? null : Unions[Str(p["union"]["union_id"])] as JsonObject;
                     int signed = union == null ? 0 : Int(union["war_signup"]);
+                    if (signed > 0 && Now >= signed + 60 + 3 * WarPhase)
+                    {
+                        signed = 0; // that war is over: the next one's sign-up
+                    }
                     int ready = signed > 0 ? signed + 60 : Now + 3600;
                     ans["calendar"] = new JsonArray(new JsonObject { ["time"] = -60, ["state"] = "signup" }, new JsonObject { ["time"] = ready - Now, ["state"] = "ready" },
-                        new JsonObject { ["time"] = ready + 3600 - Now, ["state"] = "battle" });
+                        new JsonObject { ["time"] = ready + WarPhase - Now, ["state"] = "battle" }, new JsonObject { ["time"] = ready + 2 * WarPhase - Now, ["state"] = "settlement" },
+                        new JsonObject { ["time"] = ready + 3 * WarPhase - Now, ["state"] = "signup" });
                     ans["is_sign_up"] = signed > 0 ? 1 : 0;
                     ans["my_union"] = union == null ? null : WarUnion(union);
                     // the opponent: another guild, one signed up first
@@ -60,7 +67,8 @@ namespace Server
                         joined.Add(new JsonObject
                         {
                             ["uid"] = (string)uid, ["nickname"] = (string)m["nickname"], ["index"] = joined.Count + 1, ["level"] = 1, ["town"] = 0,
-                            ["left_attacks"] = 2, ["can_attack"] = 1, ["castle_soldiers"] = new JsonArray(), ["win_reward"] = new JsonObject { ["gold"] = 100 },
+                            ["left_attacks"] = 2, ["can_attack"] = 1, ["total_vol"] = 20, ["castle_soldiers"] = m["ewar_castle"]?.DeepClone() ?? new JsonArray(),
+                            ["win_reward"] = new JsonObject { ["gold"] = 100 },
                         });
                     }
                     ans["join_members"] = joined;
@@ -80,6 +88,37 @@ namespace Server
                     }
                     mine["war_signup"] = Now;
                     SaveUnions();
+                    return ans;
+                case "unionwar.sendSoldier":
+                    // a soldier sent to a fellow member's castle for the war (its 20 housing places): kept with the receiver
+                    JsonObject receiver = mPlayers.ByUid(Str(req["receive_id"]));
+                    if (receiver == null || p["union"] == null || receiver["union"] == null || Str(receiver["union"]["union_id"]) != Str(p["union"]["union_id"]))
+                    {
+                        ans["code"] = 1;
+                        return ans;
+                    }
+                    JsonArray castle = receiver["ewar_castle"] as JsonArray ?? new JsonArray();
+                    receiver["ewar_castle"] = castle;
+                    JsonNode sent = req["soldier_data"];
+                    JsonNode same = null;
+                    foreach (JsonNode a in castle)
+                    {
+                        if (Int(a["avatar_id"]) == Int(sent["avatar_id"]) && Int(a["level"]) == Int(sent["level"]))
+                        {
+                            same = a;
+                        }
+                    }
+                    if (same == null)
+                    {
+                        castle.Add(new JsonObject { ["avatar_id"] = Int(sent["avatar_id"]), ["level"] = Int(sent["level"]), ["num"] = Int(sent["num"]) });
+                    }
+                    else
+                    {
+                        same["num"] = Int(same["num"]) + Int(sent["num"]);
+                    }
+                    mPlayers.Save(receiver);
+                    ans["uid"] = Str(req["receive_id"]);
+                    ans["castle_soldiers"] = castle.DeepClone();
                     return ans;
                 case "wonder.getPlayerStatus":
                     // a player's wonder (its own, or a guild fellow's it visits): its currency and its buildings, each player
