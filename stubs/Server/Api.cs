@@ -147,9 +147,12 @@ namespace Server
                     case "shop.buyItem":
                         ans = BuyItem(p, req);
                         break;
-                    case "build.accSupport":
                     case "build.accTraining":
                         ans = UseItem(p, req);
+                        break;
+                    // the guild castle's speed-up
+                    case "build.accSupport":
+                        ans = AccSupport(p, req);
                         break;
                     // news, mail, battle logs, horns and the leaderboards
                     case "message.getSystemNews":
