@@ -222,6 +222,7 @@ namespace Server
                         ans = Bag(p, req, api);
                         break;
                     case "item.enhanceItem170901":
+                    case "item.decomposeItems140909":
                         ans = Forge(p, req, api);
                         break;
                     case "lottery.getLotteryItems":

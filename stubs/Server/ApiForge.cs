@@ -1,5 +1,5 @@
 // Stand-in for the game's servers, part of the HTTP API (Api): the smithy's forge (an item of the player's kept bag
-// enhanced, paid with a like item and iron).
+// enhanced, paid with a like item and iron; equipment decomposed into the items its row names).
 using System;
 using System.Text.Json.Nodes;
 
@@ -29,6 +29,10 @@ namespace Server
         JsonObject Forge(JsonObject p, JsonObject req, string api)
         {
             JsonArray items = p["items"] as JsonArray ?? new JsonArray();
+            if (api == "item.decomposeItems140909")
+            {
+                return Decompose(p, items, req);
+            }
             JsonObject role = (JsonObject)p["role"];
             JsonObject item = Find(items, req["item_guid"]);
             JsonObject material = null;
@@ -56,6 +60,53 @@ namespace Server
             ans["use_items"] = new JsonArray(material);
             ans["items"] = new JsonArray(item.DeepClone());
             ans["res"] = Res(role);
+            return ans;
+        }
+
+        /// <summary>
+        /// item.decomposeItems140909: each equipment of item_guids out of the bag, its item_decompositions (cnf_client_items,
+        /// times its level + 1) into the bag, stacked on an item of that code; the next decompose a minute ahead per item.
+        /// Answers use_items, items, item_codes, res and next_decompose_ts. Code 1 for a guid that is no equipment of the bag.
+        /// </summary>
+        JsonObject Decompose(JsonObject p, JsonArray items, JsonObject req)
+        {
+            JsonArray used = new JsonArray(), gained = new JsonArray(), codes = new JsonArray();
+            foreach (JsonNode guid in req["item_guids"] as JsonArray ?? new JsonArray())
+            {
+                JsonObject item = Find(items, guid);
+                JsonNode row = Row("cnf_client_items.json", "cnf_item_equipments", "item_code", item?["item_code"]);
+                if (row == null)
+                {
+                    return new JsonObject { ["code"] = 1 };
+                }
+                items.Remove(item);
+                item["stack"] = 0;
+                used.Add(item);
+                foreach (JsonNode part in JsonNode.Parse(Str(row["item_decompositions"]) is string d && d.Length > 0 ? d : "[]").AsArray())
+                {
+                    int num = Int(part["number"]) * (Int(item["level"]) + 1);
+                    JsonObject stack = null;
+                    foreach (JsonNode n in items)
+                    {
+                        stack = Str(n["item_code"]) == Str(part["item_code"]) ? (JsonObject)n : stack;
+                    }
+                    if (stack == null)
+                    {
+                        stack = new JsonObject { ["item_guid"] = Guid.NewGuid().ToString("N"), ["item_code"] = Str(part["item_code"]), ["stack"] = 0, ["place"] = 0, ["position"] = FreeCell(items), ["level"] = 0 };
+                        items.Add(stack);
+                    }
+                    stack["stack"] = Int(stack["stack"]) + num;
+                    gained.Add(stack.DeepClone());
+                    codes.Add(new JsonObject { ["item_code"] = Str(part["item_code"]), ["num"] = num });
+                }
+            }
+            p["next_decompose_ts"] = DateTimeOffset.UtcNow.ToUnixTimeSeconds() + 60 * used.Count;
+            JsonObject ans = Ok();
+            ans["use_items"] = used;
+            ans["items"] = gained;
+            ans["item_codes"] = codes;
+            ans["res"] = Res((JsonObject)p["role"]);
+            ans["next_decompose_ts"] = Int(p["next_decompose_ts"]);
             return ans;
         }
     }

@@ -11,10 +11,8 @@ namespace Game.Tests
     {
         public void Dispose() { new VillageTests().Dispose(); }
 
-        // Two iron swords in the bag, the forge window open on its enhancement page: the first sword's card, confirmed, is
-        // chosen; the enhance button sends item.enhanceItem170901; the answer (the other sword used up) raises its level.
-        [Fact]
-        public void SwordIsEnhancedWithTheOtherSword()
+        // The forge window (its pages ticked in) over a bag of two iron swords.
+        static UIBlacksmithshopCreator NewForge()
         {
             VillageTests.NewVillage(WOEObjectID.BID_TownCenter);
             VillageTests.Parse(Conf.BaseConf<Conf.ItemConfManager>.Instance, "cnf_client_items");
@@ -34,6 +32,15 @@ namespace Game.Tests
             UnityEngine.Object.Instantiate(Resources.Load<UIItemDialogBox>("2dtest/UIItemDialogBox"));
             UIBlacksmithshopCreator shop = UnityEngine.Object.Instantiate(Resources.Load<UIBlacksmithshopCreator>("2dtest/UIBlacksmithshop"));
             for (int i = 0; i < 5; i++) Engine.Tick(0.1f);
+            return shop;
+        }
+
+        // Two iron swords in the bag, the forge window open on its enhancement page: the first sword's card, confirmed, is
+        // chosen; the enhance button sends item.enhanceItem170901; the answer (the other sword used up) raises its level.
+        [Fact]
+        public void SwordIsEnhancedWithTheOtherSword()
+        {
+            UIBlacksmithshopCreator shop = NewForge();
             Transform cards = shop.transform.Find("Enhancement/BagItems");
             cards.GetChild(0).gameObject.SendMessage("OnClick");
             GameObject.Find("UIItemDialogBox(Clone)/Root/Buttons/Confirm").SendMessage("OnClick");
@@ -50,6 +57,30 @@ namespace Game.Tests
             Assert.Equal(1, (int)ItemDataManager.Instance.SelfData.getItemByGuid("sword-1").level);
             Assert.Equal(1, cards.childCount);
             Assert.Contains("Enhance Successful", DalteRen.instance.popupTips.GetComponent<UILabel>().text);
+        }
+
+        // The decompose page: a sword's card goes onto the anvil; the decompose button sends item.decomposeItems140909; the
+        // answer (the sword used up, a potion gained) leaves one sword in the bag and the potion beside it.
+        [Fact]
+        public void SwordIsDecomposedIntoAPotion()
+        {
+            UIBlacksmithshopCreator shop = NewForge();
+            shop.transform.Find("Tabs/Decompose").gameObject.SendMessage("OnClick");
+            Engine.Tick(0.1f);
+            Engine.Tick(0.1f);
+            shop.transform.Find("Decompose/Items").GetChild(0).gameObject.SendMessage("OnClick");
+            int queued = NSSnsProxy.Instance.QueueCount;
+            shop.transform.Find("Decompose/Decompose").gameObject.SendMessage("OnClick");
+            shop.transform.Find("Decompose").GetComponent<UIDecompose>().snsReceived(SocialTests.Answered(new InvDecomposedItemsEvent(), new Hashtable
+            {
+                ["code"] = 0, ["item_codes"] = new ArrayList(),
+                ["use_items"] = new ArrayList { new Hashtable { ["item_guid"] = "sword-1", ["item_code"] = "iron_sword", ["stack"] = 0 } },
+                ["items"] = new ArrayList { new Hashtable { ["item_guid"] = "potion-1", ["item_code"] = "exp_potion", ["stack"] = 1 } },
+            }));
+
+            Assert.Equal(queued + 1, NSSnsProxy.Instance.QueueCount);
+            Assert.Null(ItemDataManager.Instance.SelfData.getItemByGuid("sword-1"));
+            Assert.Equal(1, (int)ItemDataManager.Instance.SelfData.getItemByGuid("potion-1").stack);
         }
     }
 }
