@@ -151,7 +151,7 @@ namespace Server
                     }
                     currency["wonder_sliver"] = Int(currency["wonder_sliver"]) - 10;
                     building["exp"] = Int(building["exp"]) + 10;
-                    ans["currency"] = new JsonObject { ["wonder_gold"] = Int(currency["wonder_gold"]), ["wonder_silver"] = Int(currency["wonder_sliver"]) };
+                    ans["currency"] = new JsonObject { ["wonder_gold"] = Int(currency["wonder_gold"]), ["wonder_sliver"] = Int(currency["wonder_sliver"]) };
                     ans["build_data"] = building.DeepClone();
                     return ans;
             }

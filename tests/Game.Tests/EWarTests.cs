@@ -71,9 +71,10 @@ namespace Game.Tests
             WonderUI.sInstance.OnReloadClick();
             building["exp"] = 10;
             typeof(WonderUI).GetMethod("OnReloadDataReceived", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(WonderUI.sInstance, new object[] {
-                SocialTests.Answered(new SnsWonder.EnhanceWonderDataEvent(), new Hashtable { ["code"] = 0, ["build_data"] = building, ["currency"] = new Hashtable { ["wonder_silver"] = 90 } }) });
+                SocialTests.Answered(new SnsWonder.EnhanceWonderDataEvent(), new Hashtable { ["code"] = 0, ["build_data"] = building, ["currency"] = new Hashtable { ["wonder_sliver"] = 90 } }) });
 
             Assert.Equal(10, built.Data.exp);
+            Assert.Equal("90", WonderUI.sInstance.txtSilver.text); // the enhance's silver left
         }
 
         // The empire war's entrance in its sign-up days (unionwar.getUnionWarData): the guild's leader signs the guild up

@@ -10,7 +10,7 @@ namespace SnsWonder
 		public class WonderCurrency 
 		{
 			public int wonder_gold;
-			public int wonder_silver;
+			public int wonder_sliver;
 		}
 		
 		//服务端返回数据
