@@ -223,6 +223,7 @@ namespace Server
                         break;
                     case "item.enhanceItem170901":
                     case "item.decomposeItems140909":
+                    case "item.compoundItemV2":
                         ans = Forge(p, req, api);
                         break;
                     case "lottery.getLotteryItems":

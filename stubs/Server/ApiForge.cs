@@ -1,5 +1,5 @@
 // Stand-in for the game's servers, part of the HTTP API (Api): the smithy's forge (an item of the player's kept bag
-// enhanced, paid with a like item and iron; equipment decomposed into the items its row names).
+// enhanced, paid with a like item and iron; equipment decomposed into the items its row names; a plan compounded).
 using System;
 using System.Text.Json.Nodes;
 
@@ -7,13 +7,17 @@ namespace Server
 {
     public sealed partial class Api
     {
-        /// <summary>The iron swords a new player has beside the starter items (the --forge-kit setting).</summary>
+        /// <summary>The iron swords a new player has beside the starter items and a sword plan (the --forge-kit setting).</summary>
         public static int ForgeSwords;
 
         /// <summary>A new player's bag: the starter items and the forge kit's swords.</summary>
         public static JsonArray NewPlayerItems()
         {
             JsonArray items = StarterItems();
+            if (ForgeSwords > 0)
+            {
+                items.Add(new JsonObject { ["item_guid"] = "plan-1", ["item_code"] = "sword_plan", ["stack"] = 1, ["place"] = 0, ["position"] = 3 + ForgeSwords, ["level"] = 0 });
+            }
             for (int i = 0; i < ForgeSwords; i++)
             {
                 items.Add(new JsonObject { ["item_guid"] = "sword-" + (i + 2), ["item_code"] = "iron_sword", ["stack"] = 1, ["place"] = 0, ["position"] = 3 + i, ["level"] = 0 });
@@ -32,6 +36,10 @@ namespace Server
             if (api == "item.decomposeItems140909")
             {
                 return Decompose(p, items, req);
+            }
+            if (api == "item.compoundItemV2")
+            {
+                return Compound(p, items, req);
             }
             JsonObject role = (JsonObject)p["role"];
             JsonObject item = Find(items, req["item_guid"]);
@@ -107,6 +115,62 @@ namespace Server
             ans["item_codes"] = codes;
             ans["res"] = Res((JsonObject)p["role"]);
             ans["next_decompose_ts"] = Int(p["next_decompose_ts"]);
+            return ans;
+        }
+
+        /// <summary>
+        /// item.compoundItemV2: the plan item_guid (a cnf_item_compounds row) and the items its require_items name (by code, the
+        /// number asked) used up, its target_item_code into the bag. Answers items, use_items and res. Code 1 for no such plan
+        /// in the bag or an item short.
+        /// </summary>
+        JsonObject Compound(JsonObject p, JsonArray items, JsonObject req)
+        {
+            JsonObject plan = Find(items, req["item_guid"]);
+            JsonNode row = Row("cnf_client_items.json", "cnf_item_compounds", "item_code", plan?["item_code"]);
+            JsonArray needs = row == null ? null : JsonNode.Parse(Str(row["require_items"]) is string r && r.Length > 0 ? r : "[]").AsArray();
+            foreach (JsonNode need in needs ?? new JsonArray())
+            {
+                int have = 0;
+                foreach (JsonNode n in items)
+                {
+                    have += Str(n["item_code"]) == Str(need["item_code"]) ? Int(n["stack"]) : 0;
+                }
+                needs = have < Int(need["number"]) ? null : needs;
+            }
+            if (needs == null)
+            {
+                return new JsonObject { ["code"] = 1 };
+            }
+            JsonArray used = new JsonArray();
+            plan["stack"] = 0;
+            foreach (JsonNode need in needs)
+            {
+                int left = Int(need["number"]);
+                foreach (JsonNode n in items)
+                {
+                    int take = Str(n["item_code"]) == Str(need["item_code"]) ? Math.Min(left, Int(n["stack"])) : 0;
+                    if (take > 0)
+                    {
+                        left -= take;
+                        n["stack"] = Int(n["stack"]) - take;
+                        used.Add(n.DeepClone());
+                    }
+                }
+            }
+            used.Add(plan.DeepClone());
+            for (int i = items.Count - 1; i >= 0; i--)
+            {
+                if (Int(items[i]["stack"]) <= 0)
+                {
+                    items.RemoveAt(i);
+                }
+            }
+            JsonObject made = new JsonObject { ["item_guid"] = Guid.NewGuid().ToString("N"), ["item_code"] = Str(row["target_item_code"]), ["stack"] = 1, ["place"] = 0, ["position"] = FreeCell(items), ["level"] = 0 };
+            items.Add(made);
+            JsonObject ans = Ok();
+            ans["items"] = new JsonArray(made.DeepClone());
+            ans["use_items"] = used;
+            ans["res"] = Res((JsonObject)p["role"]);
             return ans;
         }
     }

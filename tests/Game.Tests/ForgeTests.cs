@@ -11,7 +11,7 @@ namespace Game.Tests
     {
         public void Dispose() { new VillageTests().Dispose(); }
 
-        // The forge window (its pages ticked in) over a bag of two iron swords.
+        // The forge window (its pages ticked in) over a bag of two iron swords, three potions and a sword plan.
         static UIBlacksmithshopCreator NewForge()
         {
             VillageTests.NewVillage(WOEObjectID.BID_TownCenter);
@@ -26,6 +26,8 @@ namespace Game.Tests
                 {
                     new Hashtable { ["item_guid"] = "sword-1", ["item_code"] = "iron_sword", ["stack"] = 1, ["place"] = 0, ["position"] = 0 },
                     new Hashtable { ["item_guid"] = "sword-2", ["item_code"] = "iron_sword", ["stack"] = 1, ["place"] = 0, ["position"] = 1 },
+                    new Hashtable { ["item_guid"] = "potion-1", ["item_code"] = "exp_potion", ["stack"] = 3, ["place"] = 0, ["position"] = 2 },
+                    new Hashtable { ["item_guid"] = "plan-1", ["item_code"] = "sword_plan", ["stack"] = 1, ["place"] = 0, ["position"] = 3 },
                 },
             });
             new GameObject("ProcessingMask").AddComponent<ProcessingMask>();
@@ -81,6 +83,30 @@ namespace Game.Tests
             Assert.Equal(queued + 1, NSSnsProxy.Instance.QueueCount);
             Assert.Null(ItemDataManager.Instance.SelfData.getItemByGuid("sword-1"));
             Assert.Equal(1, (int)ItemDataManager.Instance.SelfData.getItemByGuid("potion-1").stack);
+        }
+
+        // The compound page: the sword plan's card, confirmed, is chosen; the forge button sends item.compoundItemV2; the
+        // answer (the plan and two potions used up, a new sword) puts the sword into the bag and takes the plan out.
+        [Fact]
+        public void PlanIsCompoundedIntoASword()
+        {
+            UIBlacksmithshopCreator shop = NewForge();
+            shop.transform.Find("Tabs/Integrate").gameObject.SendMessage("OnClick");
+            Engine.Tick(0.1f);
+            Engine.Tick(0.1f);
+            shop.transform.Find("Integrate/Plans").GetChild(0).gameObject.SendMessage("OnClick");
+            GameObject.Find("UIItemDialogBox(Clone)/Root/Buttons/Confirm").SendMessage("OnClick");
+            int queued = NSSnsProxy.Instance.QueueCount;
+            shop.transform.Find("Integrate/Forge").gameObject.SendMessage("OnClick");
+            UIIntegrate.sInstance.snsReceived(SocialTests.Answered(new InvCompoundItemEvent(), new Hashtable
+            {
+                ["code"] = 0, ["items"] = new ArrayList { new Hashtable { ["item_guid"] = "sword-3", ["item_code"] = "iron_sword", ["stack"] = 1 } },
+                ["use_items"] = new ArrayList { new Hashtable { ["item_guid"] = "plan-1", ["item_code"] = "sword_plan", ["stack"] = 0 } },
+            }));
+
+            Assert.Equal(queued + 1, NSSnsProxy.Instance.QueueCount);
+            Assert.NotNull(ItemDataManager.Instance.SelfData.getItemByGuid("sword-3"));
+            Assert.Null(ItemDataManager.Instance.SelfData.getItemByGuid("plan-1"));
         }
     }
 }
