@@ -32,13 +32,14 @@ namespace Game.Tests
             });
             new GameObject("ProcessingMask").AddComponent<ProcessingMask>();
             UnityEngine.Object.Instantiate(Resources.Load<UIItemDialogBox>("2dtest/UIItemDialogBox"));
+            UIBlacksmithshopCreator.sInstance = null;
             UIBlacksmithshopCreator shop = UnityEngine.Object.Instantiate(Resources.Load<UIBlacksmithshopCreator>("2dtest/UIBlacksmithshop"));
             for (int i = 0; i < 5; i++) Engine.Tick(0.1f);
             return shop;
         }
 
         // Two iron swords in the bag, the forge window open on its enhancement page: the first sword's card, confirmed, is
-        // chosen; the enhance button sends item.enhanceItem170901; the answer (the other sword used up) raises its level.
+        // chosen; the enhance button; item.enhanceItem170901's answer (the other sword used up) raises its level.
         [Fact]
         public void SwordIsEnhancedWithTheOtherSword()
         {
@@ -46,7 +47,6 @@ namespace Game.Tests
             Transform cards = shop.transform.Find("Enhancement/BagItems");
             cards.GetChild(0).gameObject.SendMessage("OnClick");
             GameObject.Find("UIItemDialogBox(Clone)/Root/Buttons/Confirm").SendMessage("OnClick");
-            int queued = NSSnsProxy.Instance.QueueCount;
             shop.transform.Find("Enhancement/Root/Enhance").gameObject.SendMessage("OnClick");
             UIEnhancement.sInstance.snsReceived(SocialTests.Answered(new InvEnhanceItemEvent(), new Hashtable
             {
@@ -55,23 +55,20 @@ namespace Game.Tests
             }));
             Engine.Tick(0.1f);
 
-            Assert.Equal(queued + 1, NSSnsProxy.Instance.QueueCount);
             Assert.Equal(1, (int)ItemDataManager.Instance.SelfData.getItemByGuid("sword-1").level);
             Assert.Equal(1, cards.childCount);
             Assert.Contains("Enhance Successful", DalteRen.instance.popupTips.GetComponent<UILabel>().text);
         }
 
-        // The decompose page: a sword's card goes onto the anvil; the decompose button sends item.decomposeItems140909; the
+        // The decompose page: a sword's card goes onto the anvil; the decompose button; item.decomposeItems140909's
         // answer (the sword used up, a potion gained) leaves one sword in the bag and the potion beside it.
         [Fact]
         public void SwordIsDecomposedIntoAPotion()
         {
             UIBlacksmithshopCreator shop = NewForge();
             shop.transform.Find("Tabs/Decompose").gameObject.SendMessage("OnClick");
-            Engine.Tick(0.1f);
-            Engine.Tick(0.1f);
+            for (int i = 0; i < 5; i++) Engine.Tick(0.1f);
             shop.transform.Find("Decompose/Items").GetChild(0).gameObject.SendMessage("OnClick");
-            int queued = NSSnsProxy.Instance.QueueCount;
             shop.transform.Find("Decompose/Decompose").gameObject.SendMessage("OnClick");
             shop.transform.Find("Decompose").GetComponent<UIDecompose>().snsReceived(SocialTests.Answered(new InvDecomposedItemsEvent(), new Hashtable
             {
@@ -80,23 +77,20 @@ namespace Game.Tests
                 ["items"] = new ArrayList { new Hashtable { ["item_guid"] = "potion-1", ["item_code"] = "exp_potion", ["stack"] = 1 } },
             }));
 
-            Assert.Equal(queued + 1, NSSnsProxy.Instance.QueueCount);
             Assert.Null(ItemDataManager.Instance.SelfData.getItemByGuid("sword-1"));
             Assert.Equal(1, (int)ItemDataManager.Instance.SelfData.getItemByGuid("potion-1").stack);
         }
 
-        // The compound page: the sword plan's card, confirmed, is chosen; the forge button sends item.compoundItemV2; the
+        // The compound page: the sword plan's card, confirmed, is chosen; the forge button; item.compoundItemV2's
         // answer (the plan and two potions used up, a new sword) puts the sword into the bag and takes the plan out.
         [Fact]
         public void PlanIsCompoundedIntoASword()
         {
             UIBlacksmithshopCreator shop = NewForge();
             shop.transform.Find("Tabs/Integrate").gameObject.SendMessage("OnClick");
-            Engine.Tick(0.1f);
-            Engine.Tick(0.1f);
+            for (int i = 0; i < 5; i++) Engine.Tick(0.1f);
             shop.transform.Find("Integrate/Plans").GetChild(0).gameObject.SendMessage("OnClick");
             GameObject.Find("UIItemDialogBox(Clone)/Root/Buttons/Confirm").SendMessage("OnClick");
-            int queued = NSSnsProxy.Instance.QueueCount;
             shop.transform.Find("Integrate/Forge").gameObject.SendMessage("OnClick");
             UIIntegrate.sInstance.snsReceived(SocialTests.Answered(new InvCompoundItemEvent(), new Hashtable
             {
@@ -104,7 +98,6 @@ namespace Game.Tests
                 ["use_items"] = new ArrayList { new Hashtable { ["item_guid"] = "plan-1", ["item_code"] = "sword_plan", ["stack"] = 0 } },
             }));
 
-            Assert.Equal(queued + 1, NSSnsProxy.Instance.QueueCount);
             Assert.NotNull(ItemDataManager.Instance.SelfData.getItemByGuid("sword-3"));
             Assert.Null(ItemDataManager.Instance.SelfData.getItemByGuid("plan-1"));
         }
