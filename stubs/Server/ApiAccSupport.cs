@@ -1,7 +1,5 @@
 // Stand-in for the game's servers, part of the HTTP API (Api): the guild castle's speed-up item (cnf_gameplay's
 // empire_acc_code) ends the castle's wait before its next request for troops.
-using System;
-using System.IO;
 using System.Text.Json.Nodes;
 
 namespace Server
@@ -16,17 +14,8 @@ namespace Server
         JsonObject AccSupport(JsonObject p, JsonObject req)
         {
             JsonObject castle = (p["buildings"] as JsonObject)?[Str(req["build_id"])] as JsonObject;
-            string code = null;
-            foreach (JsonNode n in p["items"] as JsonArray ?? new JsonArray())
-            {
-                code = Str(n["item_guid"]) == Str(req["item_guid"]) ? Str(n["item_code"]) : code;
-            }
-            string empireAcc = null;
-            foreach (JsonNode r in (JsonArray)JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Config", "cnf_gameplay.json"))))
-            {
-                empireAcc = Str(r["key"]) == "empire_acc_code" ? Str(r["data"]) : empireAcc;
-            }
-            if (castle == null || code == null || code != empireAcc)
+            string code = Str(Find(p["items"] as JsonArray ?? new JsonArray(), req["item_guid"])?["item_code"]);
+            if (castle == null || code == null || code != GameplayData("empire_acc_code"))
             {
                 return new JsonObject { ["code"] = 1 };
             }

@@ -66,14 +66,7 @@ namespace Server
             {
                 taken |= name.IndexOf(Str(r["ban_string"]), StringComparison.OrdinalIgnoreCase) >= 0;
             }
-            int charge = 1;
-            foreach (JsonNode r in (JsonArray)JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Config", "cnf_gameplay.json"))))
-            {
-                if (Str(r["key"]) == "change_name_charge")
-                {
-                    charge = int.Parse(Str(r["data"]));
-                }
-            }
+            int charge = int.Parse(GameplayData("change_name_charge") ?? "1");
             if (taken || Int(role["gem"]) < charge)
             {
                 ans["code"] = taken ? -39004 : -39101;

@@ -171,6 +171,17 @@ namespace Server
             return null;
         }
 
+        /// <summary>The data of cnf_gameplay's row of the key, or null.</summary>
+        static string GameplayData(string key)
+        {
+            string data = null;
+            foreach (JsonNode r in (JsonArray)JsonNode.Parse(System.IO.File.ReadAllText(System.IO.Path.Combine(AppContext.BaseDirectory, "Config", "cnf_gameplay.json"))))
+            {
+                data = Str(r["key"]) == key ? Str(r["data"]) : data;
+            }
+            return data;
+        }
+
         /// <summary>The row of a table (list) in a config file of several tables whose key names the id, or null.</summary>
         static JsonNode Row(string file, string table, string key, JsonNode id)
         {

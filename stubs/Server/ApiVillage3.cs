@@ -16,11 +16,7 @@ namespace Server
         JsonObject AccConstruction(JsonObject p, JsonObject req)
         {
             JsonObject building = (p["buildings"] as JsonObject)?[Str(req["build_id"])] as JsonObject;
-            string code = null;
-            foreach (JsonNode n in p["items"] as JsonArray ?? new JsonArray())
-            {
-                code = Str(n["item_guid"]) == Str(req["item_guid"]) ? Str(n["item_code"]) : code;
-            }
+            string code = Str(Find(p["items"] as JsonArray ?? new JsonArray(), req["item_guid"])?["item_code"]);
             if (building == null || Int(building["update_end_time"]) <= Now || code == null)
             {
                 return new JsonObject { ["code"] = 1 };

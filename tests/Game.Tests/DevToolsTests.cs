@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Net;
-using System.Net.Sockets;
 using UnityEngine;
 using Xunit;
 
@@ -52,7 +51,7 @@ namespace Game.Tests
         public void GemPaymentReachesTheStatisticsAddress()
         {
             VillageTests.NewFarm(0);
-            string url = "http://127.0.0.1:" + FreePort() + "/stats/";
+            string url = "http://127.0.0.1:" + NetTests.FreePort() + "/stats/";
             using var http = new HttpListener();
             http.Prefixes.Add(url);
             http.Start();
@@ -72,20 +71,11 @@ namespace Game.Tests
             got.Result.Response.Close();
         }
 
-        static int FreePort()
-        {
-            var port = new TcpListener(IPAddress.Loopback, 0);
-            port.Start();
-            int n = ((IPEndPoint)port.LocalEndpoint).Port;
-            port.Stop();
-            return n;
-        }
-
         // The Lua start's update (the gateway's update address, the server stand-in's lua/): the scripts it lists are fetched into the data folder.
         [Fact]
         public void UpdaterFetchesTheListedScriptsIntoTheDataFolder()
         {
-            using var server = new Server.GameServer(FreePort(), FreePort(), Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString()), "1.0.0");
+            using var server = new Server.GameServer(NetTests.FreePort(), NetTests.FreePort(), Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString()), "1.0.0");
             server.Start();
             string local = LuaFramework.Util.DataPath + "lua/Player2PlayerProxy.lua";
             if (File.Exists(local)) File.Delete(local);

@@ -52,7 +52,7 @@ namespace Game.Tests
             mData = fixture.Data;
         }
 
-        static int FreePort()
+        internal static int FreePort()
         {
             TcpListener l = new TcpListener(IPAddress.Loopback, 0);
             l.Start();
