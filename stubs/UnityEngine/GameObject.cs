@@ -144,7 +144,7 @@ namespace UnityEngine
             Engine.Unregister(this);
         }
 
-        /// <summary>The active object of that name, or at that path of names (a/b/c) from a top object.</summary>
+        /// <summary>The active object of that name, or at that path of names (a/b/c): from a top object, or, without a leading '/', from any object.</summary>
         public static GameObject Find(string name)
         {
             string path = name.TrimStart('/');
@@ -159,8 +159,16 @@ namespace UnityEngine
                     if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
                 }
             }
-            if (name.Contains("/")) return null;
-            foreach (GameObject go in Engine.Live()) if (go.name == name && go.activeInHierarchy) return go;
+            if (name.StartsWith("/")) return null;
+            string[] parts = path.Split('/');
+            foreach (GameObject go in Engine.Live())
+            {
+                if (!go.activeInHierarchy) continue;
+                Transform t = go.transform;
+                int i = parts.Length - 1;
+                while (i >= 0 && t != null && t.gameObject.name == parts[i]) { t = t.parent; i--; }
+                if (i < 0) return go;
+            }
             return null;
         }
     }

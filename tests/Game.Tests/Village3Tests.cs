@@ -42,7 +42,7 @@ namespace Game.Tests
             Barracks barracks = Selected<Barracks>(WOEObjectID.BID_Barracks, new BarracksData());
             PlayerManager.instance.Player.InitFood(1500);
 
-            GameObject upgrade = Operate("BOUpgrade");
+            GameObject upgrade = Operate("3-Upgrade");
             Assert.True(upgrade.activeSelf);
             upgrade.SendMessage("OnUpgrade");
 
@@ -77,7 +77,7 @@ namespace Game.Tests
             ItemDataManager.Instance.SelfData = new BagItemData { capacity = 40 };
             ItemDataManager.Instance.setRecvItem(new Inv.Item { item_guid = "g1", item_code = "build_acc_1h", stack = 1 });
             PlayerManager.instance.Player.InitFood(1500);
-            Operate("BOUpgrade").SendMessage("OnUpgrade");
+            Operate("3-Upgrade").SendMessage("OnUpgrade");
             for (int frame = 0; frame < 10; frame++) Engine.Tick(0.1f);
 
             Assert.True(Operate("BOMoreUpgrades").activeSelf);

@@ -82,7 +82,7 @@ namespace Game.Tests
             village.Selected = lab.gameObject;
             Transform ui = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("2dtest/CommomUI")).transform;
 
-            BOResearch button = ui.Find("Operates/Grid/BOResearch").GetComponent<BOResearch>();
+            BOResearch button = ui.Find("AnchorButtom/BuildingOperate/BOResearch").GetComponent<BOResearch>();
             button.Init(lab); // as CommomUI shows the selected laboratory's buttons
             button.gameObject.SetActive(true);
             button.SendMessage("OnClick");

@@ -266,7 +266,7 @@ namespace Game.Tests
             Assert.NotEqual(BuildingOperate.Type.OPERATE_Info, BuildingOperate.Type.OPERATE_Upgrade);
             Transform grid = game.commomUI.m_OperateGrid.transform;
             Assert.True(grid.Find("BOInfo").gameObject.activeSelf);
-            Assert.True(grid.Find("BOUpgrade").gameObject.activeSelf);
+            Assert.True(grid.Find("3-Upgrade").gameObject.activeSelf);
             Assert.True(game.commomUI.m_SelectionName.gameObject.activeSelf);
             Assert.True(farm.GetComponent<BriefInfo>().active);
         }

@@ -88,7 +88,7 @@ namespace Game.Tests
             VillageTests.Parse(Conf.BaseConf<Conf.DungeonConfManager>.Instance, "cnf_client_dungeons-cnf_client_dungeons_armies");
             game.battleChooseUI.Init();
             game.battleChooseUI.SendMessage("OnClickSingle");
-            game.battleChooseUI.transform.Find("PanelSingleMap/MapScale/Stage1").SendMessage("OnClick");
+            game.battleChooseUI.transform.Find("PanelSingleMap/Map/StageRoot/Stage1").SendMessage("OnClick");
             SinglePlayChallengeCard card = Assert.Single(game.battleChooseUI.m_GridChallengeCard.GetComponentsInChildren<SinglePlayChallengeCard>());
             card.SendMessage("OnClick");
             DialogButton[] buttons = dialog.rootButtons.GetComponentsInChildren<DialogButton>();
