@@ -362,6 +362,7 @@ public class TrainingBuilding : WOEBuilding
                 return code;
 
             code |= UpgradeCode;
+            code |= BuildingOperate.Type.OPERATE_Train;
             return code;
         }
     }

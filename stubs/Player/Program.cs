@@ -211,6 +211,7 @@ namespace Player
             Engine.BeginLoad();
             var parts = new System.Collections.Generic.List<(Scenes.Root root, string name, Type type, Component part)>();
             var inactive = new System.Collections.Generic.List<GameObject>();
+            var made = new System.Collections.Generic.List<(Scenes.Root root, GameObject go)>();
             foreach (var (root, types) in roots)
             {
                 // a name "Parent/Child" puts the object under the root of that name
@@ -221,6 +222,7 @@ namespace Player
                 if (root.layer != null) go.layer = LayerMask.NameToLayer(root.layer);
                 foreach (var (name, type) in types) parts.Add((root, name, type, go.AddComponent(type)));
                 if (!root.active) inactive.Add(go);
+                made.Add((root, go));
             }
             // the fields take the scene's objects once all are there
             foreach (var (root, name, type, part) in parts)
@@ -244,6 +246,22 @@ namespace Player
                     type.GetField(value.Key.Substring(name.Length + 1)).SetValue(part, value.Value);
                 Engine.FillBlankParts(part);
             }
+            // a field of a part on a child of a root's prefab (a button wired to another window)
+            foreach (var (root, go) in made)
+                foreach (var held in root.objects)
+                {
+                    string name = held.Key.Substring(0, held.Key.LastIndexOf('.'));
+                    if (root.classes.Contains(name)) continue;
+                    Type type = assemblies.Select(a => a.GetType(name)).First(t => t != null);
+                    FieldInfo field = type.GetField(held.Key.Substring(name.Length + 1));
+                    GameObject target = GameObject.Find(held.Value);
+                    foreach (Component part in go.GetComponentsInChildren<Component>(true).Where(type.IsInstanceOfType))
+                    {
+                        // the blank that stood in for it goes
+                        if (field.GetValue(part) is Component blank && blank.transform.parent == part.transform) UnityEngine.Object.DestroyImmediate(blank.gameObject);
+                        field.SetValue(part, field.FieldType == typeof(GameObject) ? target : (object)target.GetComponent(field.FieldType));
+                    }
+                }
             // each root turned with the parts it holds
             foreach (var (root, name, type, part) in parts)
                 if (root.eulerAngles != Vector3.zero) part.transform.eulerAngles = root.eulerAngles;

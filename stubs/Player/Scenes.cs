@@ -13,7 +13,7 @@ namespace Player
             public string[] classes;
             /// <summary>The prefabs (Resources paths) that the scene hands to a field of a class on this root (several to an array field), under "Class.field".</summary>
             public Dictionary<string, string[]> prefabs = new Dictionary<string, string[]>();
-            /// <summary>The scene objects (by name or path, as GameObject.Find takes it) that the scene hands to a field of a class on this root, under "Class.field": the object, or its component of the field's type.</summary>
+            /// <summary>The scene objects (by name or path, as GameObject.Find takes it) that the scene hands to a field of a class on this root (or on a child of its prefab), under "Class.field": the object, or its component of the field's type.</summary>
             public Dictionary<string, string> objects = new Dictionary<string, string>();
             /// <summary>The prefab (a Resources path) whose copy the scene holds as this root, with its classes and children; null for a plain object.</summary>
             public string asset;
@@ -65,8 +65,8 @@ namespace Player
                 new Root("ReplayManager", "ReplayManager"), new Root("BuildingAreaManager") { asset = "2dtest/BuildingAreaManager" }, new Root("RandomManager", "RandomManager"),
                 new Root("EffectManager") { asset = "2dtest/EffectManager" }, new Root("WOEFileLog", "WOEFileLog"), new Root("WOEDataManager", "WOEDataManager"), new Root("Terrains", "DynamicTextureHelper"),
                 new Root("ProcessingMask", "ProcessingMask"), new Root("NaturalManager", "NaturalManager"), new Root("SceneRoot"), new Root("CloudFadeUI", "UIPanel", "UnityEngine.Animation", "CloudFadeUI"),
-                new Root("UI", "UIRoot"), new Root("UI/InGameUI"), new Root("UI/CommonUI") { asset = "2dtest/CommomUI" }, new Root("UI/BuildingInfoUI") { asset = "2dtest/BuildingInfoUI" },
-                new Root("UI/BuildUI", "BuildUI") { objects = { ["BuildUI.shopUI"] = "UI/ShopUIRoot", ["BuildUI.OptionUI"] = "UI/OptionUI", ["BuildUI.battleChooseUI"] = "UI/BattleChooseUI", ["BuildUI.NewsUI"] = "UI/NewsUI", ["BuildUI.PlayerAvatarPanel"] = "UI/PlayerAvatarPanel" } }, new Root("UI/PlayerAvatarPanel"),
+                new Root("UI", "UIRoot"), new Root("UI/InGameUI"), new Root("UI/CommonUI") { asset = "2dtest/CommomUI", objects = { ["BOTrain.trainingUI"] = "UI/TrainingUIRoot" } }, new Root("UI/BuildingInfoUI") { asset = "2dtest/BuildingInfoUI" },
+                new Root("UI/BuildUI", "BuildUI") { asset = "2dtest/BuildUI", objects = { ["BuildUI.shopUI"] = "UI/ShopUIRoot", ["BuildUI.OptionUI"] = "UI/OptionUI", ["BuildUI.battleChooseUI"] = "UI/BattleChooseUI", ["BuildUI.NewsUI"] = "UI/NewsUI", ["BuildUI.PlayerAvatarPanel"] = "UI/PlayerAvatarPanel" } }, new Root("UI/PlayerAvatarPanel"),
                 new Root("UI/DailyGift", "UISprite", "TweenColor", "UnityEngine.BoxCollider", "DailyGiftChooser") { objects = { ["DailyGiftChooser.tweener"] = "UI/DailyGift", ["DailyGiftChooser.dailyGiftRoot"] = "UI" } },
                 new Root("UI/NewsUI") { asset = "2dtest/NewsUI", active = false }, new Root("UI/EmpireAndRankUI") { asset = "2dtest/EmpireAndRankUI", active = false }, new Root("DeferredCardsCreator", "DeferredCardsCreator"),
                 new Root("UI/ShopUIRoot") { asset = "2dtest/ShopUI" }, new Root("UI/AutoUIChooser") { asset = "2dtest/AutoUIChooser" },

@@ -10,9 +10,10 @@ namespace Server
 
         /// <summary>
         /// Resources to begin with, the tutorial not yet done (tutorial 0), and the village the
-        /// tutorial starts from: town center, gold mine, farm, gold storage, barn, barracks and
-        /// camp, level 1, and the empire castle in ruins (level 0). The tutorial itself has the
-        /// player build the archer tower, shrine and builder's hut.
+        /// tutorial starts from: town center, gold mine, farm, gold storage, barn, barracks,
+        /// camp and a builder's hut, level 1,
+        /// and the empire castle in ruins (level 0). The tutorial itself has the player build the
+        /// archer tower, a second builder's hut and the shrine.
         /// Its name is the default one the client asks to change: "g_" and the uid in 8 digits.
         /// </summary>
         public static JsonObject NewPlayer(string uid, string deviceId, int serverId)
@@ -55,6 +56,7 @@ namespace Server
             Add(buildings, ref id, 6, 20, 13, new JsonObject { ["train_list"] = new JsonArray(), ["is_buffered"] = false, ["train_start_time"] = 0 });
             Add(buildings, ref id, 7, 19, 27, new JsonObject { ["military_list"] = new JsonArray() });
             Add(buildings, ref id, 13, 30, 13, new JsonObject { ["level"] = 0, ["solider_list"] = new JsonArray(), ["total_vol"] = 0, ["last_request_time"] = 0, ["is_complete"] = 0 });
+            Add(buildings, ref id, 1, 8, 8, new JsonObject { ["upgrade_building_id"] = 0 });
 
             return new JsonObject
             {

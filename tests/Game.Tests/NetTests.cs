@@ -159,7 +159,7 @@ namespace Game.Tests
             Assert.Equal(0, Convert.ToInt32(login.Recv["login"]));
             Assert.Equal(Convert.ToInt32(login.Recv["t"]), village.Send["t"]);
             Assert.Equal(0, village.CodeErr);
-            Assert.Equal(8, CountBuildings(village.Recv));
+            Assert.Equal(9, CountBuildings(village.Recv));
             Assert.Equal(new[] { "top:api.loginDevice", "all:api.loginDevice", "top:api.getAllBuildData", "all:api.getAllBuildData" }, heard);
 
             // a request without the session: the server's error reaches the event, and a top
@@ -198,7 +198,7 @@ namespace Game.Tests
                 Hashtable roleVar = (Hashtable)role.Recv["getRoleVar"];
                 Assert.Equal(99, Convert.ToInt32(roleVar["gold"]));
                 Assert.Equal(480, Convert.ToInt32(roleVar["gem"]));
-                Assert.Equal(7, CountBuildings(village.Recv));
+                Assert.Equal(8, CountBuildings(village.Recv));
                 Assert.Equal(2, Convert.ToInt32(((Hashtable)village.Recv["1"])["level"]));
             }
         }
@@ -479,7 +479,7 @@ namespace Game.Tests
                 village.setData(true);
                 Send(proxy, village, heard);
                 village.getData();
-                Assert.Equal(8, CountBuildings(village.build_data));
+                Assert.Equal(9, CountBuildings(village.build_data));
             }
             finally
             {
