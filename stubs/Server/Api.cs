@@ -268,6 +268,9 @@ namespace Server
                     case string ewar when ewar.StartsWith("map.") || ewar.StartsWith("wonder.") || ewar.StartsWith("unionwar."):
                         ans = EWar(p, req, api) ?? Ok();
                         break;
+                    case string attack when attack.StartsWith("unionbattle."):
+                        ans = EWarBattle(p, req, api) ?? Ok();
+                        break;
                     default:
                         ans = Ok();
                         break;

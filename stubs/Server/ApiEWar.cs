@@ -27,6 +27,9 @@ namespace Server
                     // the empire war's defence layout, as the home slots
                     ans["mapSetting"] = slots["ewar"]?.DeepClone() ?? new JsonArray();
                     return ans;
+                case "map.getUnionWarMap":
+                    // a player's war layout, as the attack on it is fought (unionbattle.challenge)
+                    return WarMap(mPlayers.ByUid(Str(req["uid"])) ?? p);
                 case "map.saveUnionWarMapSetting":
                 case "map.saveAndApplyUnionWarMapSetting":
                     slots["ewar"] = req["mapSetting"]?.DeepClone() ?? new JsonArray();
@@ -46,36 +49,41 @@ namespace Server
                         new JsonObject { ["time"] = ready + 3 * WarPhase - Now, ["state"] = "signup" });
                     ans["is_sign_up"] = signed > 0 ? 1 : 0;
                     ans["my_union"] = union == null ? null : WarUnion(union);
-                    // the opponent: another guild, one signed up first
-                    JsonObject opponent = null;
-                    foreach (var u in Unions)
-                    {
-                        if (union != null && signed > 0 && Str(u.Value["union_id"]) != Str(union["union_id"]) && (opponent == null || Int(u.Value["war_signup"]) > 0 && Int(opponent["war_signup"]) == 0))
-                        {
-                            opponent = (JsonObject)u.Value;
-                        }
-                    }
+                    JsonObject opponent = signed > 0 ? WarOpponent(union) : null;
                     ans["opp_union"] = opponent == null ? null : WarUnion(opponent);
                     return ans;
                 case "unionwar.getMembers":
-                    // a guild's members in the war, each a block house on the map: two attacks each, three stars to take
+                    // a guild's members in the war, each a block house on the map: two attacks each, three stars to take; the stars
+                    // the other guild's attacks took (unionbattle.*), and whether the player may still attack it
                     JsonObject warring = Unions[Str(req["union_id"])] as JsonObject;
+                    JsonObject my = p["union"] == null ? null : Unions[Str(p["union"]["union_id"])] as JsonObject;
+                    JsonObject against = warring == my ? WarOpponent(my) : my;
                     JsonArray joined = new JsonArray();
                     foreach (JsonNode uid in warring?["members"] as JsonArray ?? new JsonArray())
                     {
                         JsonObject m = mPlayers.ByUid((string)uid);
+                        JsonNode best = null;
+                        foreach (JsonNode a in WarAttacks(against, null, (string)uid))
+                        {
+                            best = best == null || Int(a["star"]) * 1000 + Int(a["rate"]) > Int(best["star"]) * 1000 + Int(best["rate"]) ? a : best;
+                        }
                         joined.Add(new JsonObject
                         {
                             ["uid"] = (string)uid, ["nickname"] = (string)m["nickname"], ["index"] = joined.Count + 1, ["level"] = 1, ["town"] = 0,
-                            ["left_attacks"] = 2, ["can_attack"] = 1, ["total_vol"] = 20, ["castle_soldiers"] = m["ewar_castle"]?.DeepClone() ?? new JsonArray(),
-                            ["win_reward"] = new JsonObject { ["gold"] = 100 },
+                            ["left_attacks"] = 2 - WarAttacks(warring, (string)uid, null).Count, ["total_vol"] = 20, ["castle_soldiers"] = m["ewar_castle"]?.DeepClone() ?? new JsonArray(),
+                            ["can_attack"] = WarAttacks(my, (string)p["uid"], null).Count < 2 && WarAttacks(my, (string)p["uid"], (string)uid).Count == 0 ? 1 : 0,
+                            ["win_reward"] = new JsonObject { ["gold"] = 100 }, ["lost_star"] = Int(best?["star"]), ["attack_rate"] = Int(best?["rate"]),
+                            ["best_be_atk_index"] = Int(best?["index"]), ["best_be_atk_name"] = Str(best?["nickname"]) ?? "", ["best_be_atk_battle_id"] = Str(best?["battle_id"]) ?? "",
                         });
                     }
                     ans["join_members"] = joined;
+                    // the war's score as the player's guild (all) and its opponent (opp) stand
+                    JsonObject opp = WarOpponent(my);
                     ans["state_data"] = new JsonObject
                     {
-                        ["all_total_attacks"] = 2 * joined.Count, ["all_total_star"] = 3 * joined.Count, ["opp_total_attacks"] = 2 * joined.Count,
-                        ["opp_total_star"] = 3 * joined.Count, ["my_left_attacks"] = 2, ["my_reward"] = new JsonObject { ["gold"] = 0, ["oil"] = 0, ["iron"] = 0 },
+                        ["all_total_attacks"] = 2 * WarSize(my), ["all_use_attacks"] = WarAttacks(my, null, null).Count, ["all_win_star"] = WarStars(my), ["all_total_star"] = 3 * WarSize(opp),
+                        ["opp_total_attacks"] = 2 * WarSize(opp), ["opp_use_attacks"] = WarAttacks(opp, null, null).Count, ["opp_win_star"] = WarStars(opp), ["opp_total_star"] = 3 * WarSize(my),
+                        ["my_left_attacks"] = 2 - WarAttacks(my, (string)p["uid"], null).Count, ["my_reward"] = WarReward(my, (string)p["uid"]),
                     };
                     return ans;
                 case "unionwar.signUp":
@@ -87,6 +95,7 @@ namespace Server
                         return ans;
                     }
                     mine["war_signup"] = Now;
+                    mine["war_attacks"] = new JsonArray();
                     SaveUnions();
                     return ans;
                 case "unionwar.sendSoldier":
@@ -156,6 +165,20 @@ namespace Server
                     return ans;
             }
             return null;
+        }
+
+        /// <summary>A signed-up guild's opponent in the war: another guild, one signed up first.</summary>
+        JsonObject WarOpponent(JsonObject union)
+        {
+            JsonObject opponent = null;
+            foreach (var u in Unions)
+            {
+                if (union != null && Str(u.Value["union_id"]) != Str(union["union_id"]) && (opponent == null || Int(u.Value["war_signup"]) > 0 && Int(opponent["war_signup"]) == 0))
+                {
+                    opponent = (JsonObject)u.Value;
+                }
+            }
+            return opponent;
         }
 
         static JsonObject WarUnion(JsonObject union)

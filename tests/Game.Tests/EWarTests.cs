@@ -135,5 +135,53 @@ namespace Game.Tests
             EWar.EWarBlockHouse house = Assert.Single(map.GetComponentsInChildren<EWar.EWarBlockHouse>(), h => h != map.pfbHouse);
             Assert.Equal("1. Ann", house.txtNickname.text);
         }
+    
+
+        // In the war's battle the view of the opponent's map: a block house the player has attacked (can_attack 0) opens the attack
+        // info with its battle button off, which sends nothing; the next house's button asks to attack it (unionbattle.challenge).
+        [Fact]
+        public void OpponentsBlockHouseIsAttackedOnceFromTheAttackInfo()
+        {
+            BuildSceneManager village = ArmyTests.NewArmyVillage();
+            MilitaryCampData camp = new MilitaryCampData();
+            camp.militaryList.Add(new ArmyData { avatar_id = (int)WOEObjectID.AID_Footman, level = 1, num = 1 });
+            ArmyTests.Place<MilitaryCamp>(village, camp, WOEObjectID.BID_MilitaryCamp, 30, 30);
+            new GameObject("CloudFadeUI", typeof(UIPanel), typeof(Animation)).AddComponent<CloudFadeUI>();
+            VillageTests.Parse(Conf.BaseConf<Conf.EWarConfManager>.Instance, "cnf_union_permission-cnf_union_war");
+            EWar.EWarDataManager war = Gof.Singleton<EWar.EWarDataManager>.Instance;
+            ArrayList calendar = new ArrayList { new Hashtable { ["time"] = -60, ["state"] = "battle" }, new Hashtable { ["time"] = 600, ["state"] = "settlement" } };
+            Hashtable data = new Hashtable { ["code"] = 0, ["calendar"] = calendar, ["is_sign_up"] = 1, ["my_union"] = new Hashtable { ["union_id"] = "1", ["name"] = "Knights" }, ["opp_union"] = new Hashtable { ["union_id"] = "2", ["name"] = "Legion" } };
+            typeof(EWar.EWarDataManager).GetMethod("OnSnsReceived", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(war, new object[] { SocialTests.Answered(new GetUnionWarDataEvent(), data) });
+            EWar.EWarBattleMap.DoOpen(new GameObject("UI").transform);
+            Engine.Tick(0.02f);
+            EWar.EWarBattleMap map = UnityEngine.Object.FindObjectOfType<EWar.EWarBattleMap>();
+            MethodInfo members = typeof(EWar.EWarBattleMap).GetMethod("OnSnsGetJoinMembersTrigger", BindingFlags.NonPublic | BindingFlags.Instance);
+            Func<string, ArrayList, UnionGetJoinMembersEvent> answer = (union, joined) =>
+            {
+                UnionGetJoinMembersEvent evt = new UnionGetJoinMembersEvent();
+                evt.SetTargetUnionId(union, 0);
+                Hashtable state = new Hashtable { ["all_total_star"] = 6, ["opp_total_star"] = 3, ["my_left_attacks"] = 1, ["my_reward"] = new Hashtable { ["gold"] = 100 } };
+                return SocialTests.Answered(evt, new Hashtable { ["code"] = 0, ["join_members"] = joined, ["state_data"] = state });
+            };
+            members.Invoke(map, new object[] { answer("1", new ArrayList { new Hashtable { ["uid"] = "10001", ["nickname"] = "Ann", ["index"] = 1, ["left_attacks"] = 1 } }) });
+            map.OnViewOpponetMap();
+            members.Invoke(map, new object[] { answer("2", new ArrayList {
+                new Hashtable { ["uid"] = "10002", ["nickname"] = "Bob", ["index"] = 1, ["can_attack"] = 0, ["lost_star"] = 1, ["win_reward"] = new Hashtable { ["gold"] = 100 } },
+                new Hashtable { ["uid"] = "10003", ["nickname"] = "Cid", ["index"] = 2, ["can_attack"] = 1, ["win_reward"] = new Hashtable { ["gold"] = 300 } } }) });
+            Engine.Tick(0.02f);
+
+            Array.Find(map.GetComponentsInChildren<EWar.EWarBlockHouse>(), h => h != map.pfbHouse).SendMessage("OnClick");
+            EWar.EWarAttackInfo info = UnityEngine.Object.FindObjectOfType<EWar.EWarAttackInfo>();
+            int queued = NSSnsProxy.Instance.QueueCount;
+            info.btnBattle.SendMessage("OnClick");
+            Assert.Equal("1. Bob", info.txtName.text);
+            Assert.False(info.btnBattle.IsEnable);
+            Assert.Equal(queued, NSSnsProxy.Instance.QueueCount);
+
+            info.OnNextBlockHouse();
+            info.btnBattle.SendMessage("OnClick");
+            Assert.Equal(queued + 1, NSSnsProxy.Instance.QueueCount);
+            Assert.Equal(300, war.LastBattleRewards.gold); // the attacked house's win reward, for the battle's result
+        }
     }
 }
