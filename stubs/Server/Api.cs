@@ -396,7 +396,7 @@ namespace Server
         {
             JsonObject ans = Ok();
             ans["getRoleVar"] = RoleVar(p);
-            ans["getItems"] = new JsonObject { ["code"] = 0, ["items"] = p["items"].DeepClone(), ["capacity"] = BagCapacity(p) };
+            ans["getItems"] = new JsonObject { ["code"] = 0, ["items"] = p["items"].DeepClone(), ["capacity"] = BagCapacity(p), ["next_decompose_ts"] = Int(p["next_decompose_ts"]) };
             ans["getAchievements"] = Stored(p, "achievements");
             ans["getMissions"] = Stored(p, "missions");
             ans["getShops"] = Shops(p);

@@ -101,5 +101,30 @@ namespace Game.Tests
             Assert.NotNull(ItemDataManager.Instance.SelfData.getItemByGuid("sword-3"));
             Assert.Null(ItemDataManager.Instance.SelfData.getItemByGuid("plan-1"));
         }
+
+        // The harmless mistake: a sword decomposed (the answer starts the anvil's countdown), the other sword onto the anvil,
+        // the decompose button again: the countdown's tip, and the sword stays on the anvil.
+        [Fact]
+        public void SecondDecomposeWithinTheCountdownShowsItsTip()
+        {
+            UIBlacksmithshopCreator shop = NewForge();
+            shop.transform.Find("Tabs/Decompose").gameObject.SendMessage("OnClick");
+            for (int i = 0; i < 5; i++) Engine.Tick(0.1f);
+            Transform cards = shop.transform.Find("Decompose/Items");
+            cards.GetChild(0).gameObject.SendMessage("OnClick");
+            shop.transform.Find("Decompose/Decompose").gameObject.SendMessage("OnClick");
+            shop.transform.Find("Decompose").GetComponent<UIDecompose>().snsReceived(SocialTests.Answered(new InvDecomposedItemsEvent(), new Hashtable
+            {
+                ["code"] = 0, ["item_codes"] = new ArrayList(), ["items"] = new ArrayList(),
+                ["use_items"] = new ArrayList { new Hashtable { ["item_guid"] = "sword-1", ["item_code"] = "iron_sword", ["stack"] = 0 } },
+            }));
+            for (int i = 0; i < 5; i++) Engine.Tick(0.1f);
+            cards.GetChild(cards.childCount - 1).gameObject.SendMessage("OnClick");
+            shop.transform.Find("Decompose/Decompose").gameObject.SendMessage("OnClick");
+            Engine.Tick(0.1f);
+
+            Assert.Contains("The anvil is still cooling", DalteRen.instance.popupTips.GetComponent<UILabel>().text);
+            Assert.NotNull(ItemDataManager.Instance.SelfData.getItemByGuid("sword-2"));
+        }
     }
 }
