@@ -224,6 +224,7 @@ namespace Server
                     case "item.enhanceItem170901":
                     case "item.decomposeItems140909":
                     case "item.compoundItemV2":
+                    case "item.enhanceArtifact":
                         ans = Forge(p, req, api);
                         break;
                     case "lottery.getLotteryItems":

@@ -1,13 +1,15 @@
 // Stand-in for the game's servers, part of the HTTP API (Api): the smithy's forge (an item of the player's kept bag
-// enhanced, paid with a like item and iron; equipment decomposed into the items its row names; a plan compounded).
+// enhanced, paid with a like item and iron; equipment decomposed into the items its row names; a plan compounded; an artifact
+// fed with the artifacts its row asks for).
 using System;
+using System.Collections.Generic;
 using System.Text.Json.Nodes;
 
 namespace Server
 {
     public sealed partial class Api
     {
-        /// <summary>The iron swords a new player has beside the starter items and a sword plan (the --forge-kit setting).</summary>
+        /// <summary>The iron swords a new player has beside the starter items, a sword plan and two amulets (the --forge-kit setting).</summary>
         public static int ForgeSwords;
 
         /// <summary>A new player's bag: the starter items and the forge kit's swords.</summary>
@@ -17,6 +19,8 @@ namespace Server
             if (ForgeSwords > 0)
             {
                 items.Add(new JsonObject { ["item_guid"] = "plan-1", ["item_code"] = "sword_plan", ["stack"] = 1, ["place"] = 0, ["position"] = 3 + ForgeSwords, ["level"] = 0 });
+                items.Add(new JsonObject { ["item_guid"] = "amulet-1", ["item_code"] = "merc_amulet", ["stack"] = 1, ["place"] = 0, ["position"] = 4 + ForgeSwords, ["level"] = 0, ["exp"] = 0 });
+                items.Add(new JsonObject { ["item_guid"] = "amulet-2", ["item_code"] = "worn_amulet", ["stack"] = 1, ["place"] = 0, ["position"] = 5 + ForgeSwords, ["level"] = 0, ["exp"] = 0 });
             }
             for (int i = 0; i < ForgeSwords; i++)
             {
@@ -40,6 +44,10 @@ namespace Server
             if (api == "item.compoundItemV2")
             {
                 return Compound(p, items, req);
+            }
+            if (api == "item.enhanceArtifact")
+            {
+                return Sacrifice(p, items, req);
             }
             JsonObject role = (JsonObject)p["role"];
             JsonObject item = Find(items, req["item_guid"]);
@@ -170,6 +178,60 @@ namespace Server
             JsonObject ans = Ok();
             ans["items"] = new JsonArray(made.DeepClone());
             ans["use_items"] = used;
+            ans["res"] = Res((JsonObject)p["role"]);
+            return ans;
+        }
+
+        /// <summary>
+        /// item.enhanceArtifact: the artifacts item_guids (each a code the artifact target_guid's upgrade_required_items names, of
+        /// level 0) used up; their add_exp (cnf_item_artifact_levels) to the target, which goes a level up for each upgrade_exp
+        /// of its level it fills, to the top level its rows have. Answers use_items, items and res. Code 1 for an item not in the
+        /// bag or one the target does not take.
+        /// </summary>
+        JsonObject Sacrifice(JsonObject p, JsonArray items, JsonObject req)
+        {
+            JsonObject target = Find(items, req["target_guid"]);
+            JsonNode row = Row("cnf_client_items.json", "cnf_item_equipments", "item_code", target?["item_code"]);
+            JsonArray levels = (JsonArray)JsonNode.Parse(System.IO.File.ReadAllText(System.IO.Path.Combine(AppContext.BaseDirectory, "Config", "cnf_client_items.json")))["cnf_item_artifact_levels"];
+            List<JsonObject> fed = new List<JsonObject>();
+            foreach (JsonNode guid in req["item_guids"] as JsonArray ?? new JsonArray())
+            {
+                JsonObject item = Find(items, guid);
+                if (row == null || item == null || item == target || fed.Contains(item) || Int(item["level"]) != 0 || !Str(row["upgrade_required_items"]).Contains("\"" + Str(item["item_code"]) + "\""))
+                {
+                    return new JsonObject { ["code"] = 1 };
+                }
+                fed.Add(item);
+            }
+            JsonArray used = new JsonArray();
+            foreach (JsonObject item in fed)
+            {
+                foreach (JsonNode l in levels)
+                {
+                    target["exp"] = Int(target["exp"]) + (Str(l["item_code"]) == Str(item["item_code"]) && Int(l["level"]) == 0 ? Int(l["add_exp"]) : 0);
+                }
+                items.Remove(item);
+                item["stack"] = 0;
+                used.Add(item);
+            }
+            for (bool up = true; up;)
+            {
+                JsonNode now = null, next = null;
+                foreach (JsonNode l in levels)
+                {
+                    now = Str(l["item_code"]) == Str(target["item_code"]) && Int(l["level"]) == Int(target["level"]) ? l : now;
+                    next = Str(l["item_code"]) == Str(target["item_code"]) && Int(l["level"]) == Int(target["level"]) + 1 ? l : next;
+                }
+                up = now != null && next != null && Int(target["exp"]) >= Int(now["upgrade_exp"]);
+                if (up)
+                {
+                    target["exp"] = Int(target["exp"]) - Int(now["upgrade_exp"]);
+                    target["level"] = Int(target["level"]) + 1;
+                }
+            }
+            JsonObject ans = Ok();
+            ans["use_items"] = used;
+            ans["items"] = new JsonArray(target.DeepClone());
             ans["res"] = Res((JsonObject)p["role"]);
             return ans;
         }

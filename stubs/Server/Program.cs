@@ -14,7 +14,7 @@ namespace Server
         /// A --gameplay sets a row of the gameplay table (cnf_gameplay: a key and its data).
         /// A --lua-cmd turns the gateway's Lua on and has the socket push the chunk to each player after its login (Scmd30666 LuaCmd);
         /// the client's updater fetches the Lua scripts (stubs/Server/lua) from lua/. A --push-quit pushes the quit S seconds after the login.
-        /// A --bag-capacity sets the bag room of a new player (40); a --forge-kit gives it N more iron swords and a sword plan.
+        /// A --bag-capacity sets the bag room of a new player (40); a --forge-kit gives it N more iron swords, a sword plan and two amulets.
         /// The HTTP port defaults to 8090, the socket port to the HTTP port + 1, the player files
         /// to ServerData under the working folder. Runs until Ctrl+C.
         /// </summary>

@@ -11,7 +11,7 @@ namespace Game.Tests
     {
         public void Dispose() { new VillageTests().Dispose(); }
 
-        // The forge window (its pages ticked in) over a bag of two iron swords, three potions and a sword plan.
+        // The forge window (its pages ticked in) over a bag of two iron swords, three potions, a sword plan and two amulets.
         static UIBlacksmithshopCreator NewForge()
         {
             VillageTests.NewVillage(WOEObjectID.BID_TownCenter);
@@ -28,6 +28,8 @@ namespace Game.Tests
                     new Hashtable { ["item_guid"] = "sword-2", ["item_code"] = "iron_sword", ["stack"] = 1, ["place"] = 0, ["position"] = 1 },
                     new Hashtable { ["item_guid"] = "potion-1", ["item_code"] = "exp_potion", ["stack"] = 3, ["place"] = 0, ["position"] = 2 },
                     new Hashtable { ["item_guid"] = "plan-1", ["item_code"] = "sword_plan", ["stack"] = 1, ["place"] = 0, ["position"] = 3 },
+                    new Hashtable { ["item_guid"] = "amulet-1", ["item_code"] = "merc_amulet", ["stack"] = 1, ["place"] = 0, ["position"] = 4 },
+                    new Hashtable { ["item_guid"] = "amulet-2", ["item_code"] = "worn_amulet", ["stack"] = 1, ["place"] = 0, ["position"] = 5 },
                 },
             });
             new GameObject("ProcessingMask").AddComponent<ProcessingMask>();
@@ -125,6 +127,38 @@ namespace Game.Tests
 
             Assert.Contains("The anvil is still cooling", DalteRen.instance.popupTips.GetComponent<UILabel>().text);
             Assert.NotNull(ItemDataManager.Instance.SelfData.getItemByGuid("sword-2"));
+        }
+
+        // The amulet's item dialog (as the bag opens it), its sacrifice button: the sacrifice window lists the worn amulet
+        // (the one code the amulet takes, not the amulet itself); its card chosen, the sacrifice button; item.enhanceArtifact's
+        // answer (the worn amulet used up, the amulet a level up) is kept in the bag.
+        [Fact]
+        public void AmuletIsFedWithTheWornAmulet()
+        {
+            NewForge();
+            GameObject game = new GameObject("CocGameManager");
+            game.SetActive(false);
+            Engine.FillBlankParts(game.AddComponent<CocGameManager>());
+            typeof(CocGameManager).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, game.GetComponent<CocGameManager>());
+            CocGameManager.instance.heroUI.transform.parent = new GameObject("UI").transform; // the sacrifice window opens beside the hero window
+            Inv.Item amulet = ItemDataManager.Instance.SelfData.getItemByGuid("amulet-1");
+            GameObject bag = new GameObject("Bag");
+            UIItemDialogBox.sInstance.OpenDialogArmed(ItemDataManager.Instance.createUIItemRef(bag, bag, amulet), null, null, null);
+            CocUI.UISacrifice.sInstance = null;
+            GameObject.Find("UIItemDialogBox(Clone)/Root/Buttons/Sacrifice").SendMessage("OnClick");
+            for (int i = 0; i < 5; i++) Engine.Tick(0.1f);
+            Transform cards = CocUI.UISacrifice.sInstance.rootUIBag.transform;
+            Assert.Equal("amulet-2", Assert.Single(cards.GetComponentsInChildren<UIItemRef>()).itRef.item_guid);
+            cards.GetChild(0).gameObject.SendMessage("OnClick");
+            CocUI.UISacrifice.sInstance.btnSacrifice.gameObject.SendMessage("OnClick");
+            ItemDataManager.Instance.snsReceived(SocialTests.Answered(new InvSacrificeItemsEvent(), new Hashtable
+            {
+                ["code"] = 0, ["items"] = new ArrayList { new Hashtable { ["item_guid"] = "amulet-1", ["item_code"] = "merc_amulet", ["stack"] = 1, ["level"] = 1, ["exp"] = 0 } },
+                ["use_items"] = new ArrayList { new Hashtable { ["item_guid"] = "amulet-2", ["item_code"] = "worn_amulet", ["stack"] = 0 } },
+            }));
+
+            Assert.Equal(1, (int)amulet.level);
+            Assert.Null(ItemDataManager.Instance.SelfData.getItemByGuid("amulet-2"));
         }
     }
 }
