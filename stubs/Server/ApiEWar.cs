@@ -57,24 +57,10 @@ namespace Server
                     // the other guild's attacks took (unionbattle.*), and whether the player may still attack it
                     JsonObject warring = Unions[Str(req["union_id"])] as JsonObject;
                     JsonObject my = p["union"] == null ? null : Unions[Str(p["union"]["union_id"])] as JsonObject;
-                    JsonObject against = warring == my ? WarOpponent(my) : my;
                     JsonArray joined = new JsonArray();
                     foreach (JsonNode uid in warring?["members"] as JsonArray ?? new JsonArray())
                     {
-                        JsonObject m = mPlayers.ByUid((string)uid);
-                        JsonNode best = null;
-                        foreach (JsonNode a in WarAttacks(against, null, (string)uid))
-                        {
-                            best = best == null || Int(a["star"]) * 1000 + Int(a["rate"]) > Int(best["star"]) * 1000 + Int(best["rate"]) ? a : best;
-                        }
-                        joined.Add(new JsonObject
-                        {
-                            ["uid"] = (string)uid, ["nickname"] = (string)m["nickname"], ["index"] = joined.Count + 1, ["level"] = 1, ["town"] = 0,
-                            ["left_attacks"] = 2 - WarAttacks(warring, (string)uid, null).Count, ["total_vol"] = 20, ["castle_soldiers"] = m["ewar_castle"]?.DeepClone() ?? new JsonArray(),
-                            ["can_attack"] = WarAttacks(my, (string)p["uid"], null).Count < 2 && WarAttacks(my, (string)p["uid"], (string)uid).Count == 0 ? 1 : 0,
-                            ["win_reward"] = new JsonObject { ["gold"] = 100 }, ["lost_star"] = Int(best?["star"]), ["attack_rate"] = Int(best?["rate"]),
-                            ["best_be_atk_index"] = Int(best?["index"]), ["best_be_atk_name"] = Str(best?["nickname"]) ?? "", ["best_be_atk_battle_id"] = Str(best?["battle_id"]) ?? "",
-                        });
+                        joined.Add(WarMember(p, warring, (string)uid));
                     }
                     ans["join_members"] = joined;
                     // the war's score as the player's guild (all) and its opponent (opp) stand
@@ -85,6 +71,23 @@ namespace Server
                         ["opp_total_attacks"] = 2 * WarSize(opp), ["opp_use_attacks"] = WarAttacks(opp, null, null).Count, ["opp_win_star"] = WarStars(opp), ["opp_total_star"] = 3 * WarSize(my),
                         ["my_left_attacks"] = 2 - WarAttacks(my, (string)p["uid"], null).Count, ["my_reward"] = WarReward(my, (string)p["uid"]),
                     };
+                    return ans;
+                case "unionwar.getMapData":
+                    // a member's war layout to view (as the attack on it is fought), its block house and the player's attacks left
+                    JsonObject viewed = mPlayers.ByUid(Str(req["uid"]));
+                    JsonObject own = p["union"] == null ? null : Unions[Str(p["union"]["union_id"])] as JsonObject;
+                    if (viewed == null || viewed["union"] == null)
+                    {
+                        ans["code"] = 1;
+                        return ans;
+                    }
+                    ans = RoleVar(viewed);
+                    foreach (var kv in WarMap(viewed))
+                    {
+                        ans[kv.Key] = kv.Value?.DeepClone();
+                    }
+                    ans["member_data"] = WarMember(p, Unions[Str(viewed["union"]["union_id"])] as JsonObject, Str(req["uid"]));
+                    ans["my_left_attacks"] = 2 - WarAttacks(own, (string)p["uid"], null).Count;
                     return ans;
                 case "unionwar.signUp":
                     // a patriarch or praetor signs the guild up (code 1 for another member, or a player with no guild)
@@ -179,6 +182,29 @@ namespace Server
                 }
             }
             return opponent;
+        }
+
+        /// <summary>
+        /// A guild's member in the war as its block house shows it: its attacks left, the stars and destruction the best attack
+        /// of the other guild took from it, and whether the player may still attack it.
+        /// </summary>
+        JsonObject WarMember(JsonObject p, JsonObject warring, string uid)
+        {
+            JsonObject my = p["union"] == null ? null : Unions[Str(p["union"]["union_id"])] as JsonObject;
+            JsonObject m = mPlayers.ByUid(uid);
+            JsonNode best = null;
+            foreach (JsonNode a in WarAttacks(warring == my ? WarOpponent(my) : my, null, uid))
+            {
+                best = best == null || Int(a["star"]) * 1000 + Int(a["rate"]) > Int(best["star"]) * 1000 + Int(best["rate"]) ? a : best;
+            }
+            return new JsonObject
+            {
+                ["uid"] = uid, ["nickname"] = (string)m["nickname"], ["index"] = MemberIndex(warring, uid), ["level"] = 1, ["town"] = 0,
+                ["left_attacks"] = 2 - WarAttacks(warring, uid, null).Count, ["total_vol"] = 20, ["castle_soldiers"] = m["ewar_castle"]?.DeepClone() ?? new JsonArray(),
+                ["can_attack"] = WarAttacks(my, (string)p["uid"], null).Count < 2 && WarAttacks(my, (string)p["uid"], uid).Count == 0 ? 1 : 0,
+                ["win_reward"] = new JsonObject { ["gold"] = 100 }, ["lost_star"] = Int(best?["star"]), ["attack_rate"] = Int(best?["rate"]),
+                ["best_be_atk_index"] = Int(best?["index"]), ["best_be_atk_name"] = Str(best?["nickname"]) ?? "", ["best_be_atk_battle_id"] = Str(best?["battle_id"]) ?? "",
+            };
         }
 
         static JsonObject WarUnion(JsonObject union)
