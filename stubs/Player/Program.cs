@@ -11,6 +11,7 @@ namespace Player
     public static class Program
     {
         const float FrameSeconds = 1f / 30f;
+        const double MaximumDeltaTime = 1.0 / 3.0;
 
         /// <summary>What the person at the screen does ("click", "touch" or "drag", and on what), each so many seconds after a scene loads.</summary>
         static readonly System.Collections.Generic.List<(string kind, string what, double at)> sActions = new System.Collections.Generic.List<(string, string, double)>();
@@ -56,7 +57,8 @@ namespace Player
             {
                 double now = clock.Elapsed.TotalSeconds;
                 MoveMouse();
-                Engine.Tick((float)Math.Max(now - last, 0.001));
+                // a stalled frame counts at most Unity's maximum delta time (1/3 s), as the game's clock does in the player
+                Engine.Tick((float)Math.Min(Math.Max(now - last, 0.001), MaximumDeltaTime));
                 last = now;
                 ReportBuildings();
                 ReportTexts();
