@@ -1,0 +1,60 @@
+using System;
+using System.Reflection;
+using CocUI;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class IntegratedTests : IDisposable
+    {
+        public void Dispose()
+        {
+            VillageTests.Parse(Conf.BaseConf<Conf.GameplayConfManager>.Instance, "cnf_gameplay");
+            typeof(IntegratedTrainingManager).GetField("sInstance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            UIIntegratedCreator.sInstance = null;
+            new VillageTests().Dispose();
+        }
+
+        // With the gameplay's IntegratedTraining on, the training button opens the integrated window
+        // (its prefab); the footman's card queues a footman for 25 food, and when its 20 seconds
+        // are up the queue puts it in the military camp; the queue the save sends is empty again.
+        [Fact]
+        public void IntegratedWindowTrainsAFootmanIntoTheCamp()
+        {
+            BuildSceneManager village = ArmyTests.NewArmyVillage();
+            // the gameplay table with the setting on, as the server's --gameplay IntegratedTraining=1 gives it
+            string dir = AppContext.BaseDirectory;
+            while (!System.IO.Directory.Exists(System.IO.Path.Combine(dir, "002_Conf", "Config"))) dir = System.IO.Path.GetDirectoryName(dir);
+            string rows = System.IO.File.ReadAllText(System.IO.Path.Combine(dir, "002_Conf", "Config", "cnf_gameplay.json")).TrimEnd().TrimEnd(']');
+            VillageTests.ParseText(Conf.BaseConf<Conf.GameplayConfManager>.Instance, rows + ",{\"key\":\"IntegratedTraining\",\"data\":\"1\"}]");
+            VillageTests.Parse(Conf.BaseConf<Conf.ItemConfManager>.Instance, "cnf_client_items");
+            ArmyTests.Place<Barracks>(village, new BarracksData(), WOEObjectID.BID_Barracks, 10, 10);
+            MilitaryCamp camp = ArmyTests.Place<MilitaryCamp>(village, new MilitaryCampData(), WOEObjectID.BID_MilitaryCamp, 30, 30);
+            IntegratedTrainingManager.Instance.LoadTrainingData(new CocData.IntegratedTrainingData());
+            CocData.IntegratedTrainingData data = IntegratedTrainingManager.Instance.Data;
+            data.InitRuntimeDatas();
+            ItemDataManager.Instance.OnLoginItemDataReceived(new System.Collections.Hashtable());
+            typeof(Conf.LangConfManager).GetMethod("LoadBuiltInStringsFromStream", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Conf.BaseConf<Conf.LangConfManager>.Instance, null);
+
+            CocGameManager.instance.ShopUI.transform.SetParent(new GameObject("UI").transform); // the windows' root
+            typeof(BuildUI).GetMethod("OnTrainingClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(new GameObject("BuildUI").AddComponent<BuildUI>(), null);
+            Engine.Tick(0.02f);
+            Transform card = UIIntegratedCreator.sInstance.transform.Find("Train/Cards/Grid/BarrackTrainSoldierCard(Clone)");
+            card.GetComponent<BarrackTrainSoldierCard>().OnClick();
+            Engine.Tick(0.02f);
+            Engine.Tick(0.02f);
+
+            Assert.Equal(725, PlayerManager.instance.Player.GetFood());
+            ArmyData queued = Assert.Single(data.trainList);
+            Assert.Equal((int)WOEObjectID.AID_Footman, queued.avatar_id);
+
+            data.trainStartTime -= 20;
+            IntegratedTrainingManager.Instance.UpdateTraining(); // the village's frame does so
+
+            Assert.Empty(data.trainList);
+            Assert.Equal(1, camp.curHoused);
+            Assert.Empty((System.Collections.ICollection)data.UploadServerHastable["train_list"]);
+        }
+    }
+}
