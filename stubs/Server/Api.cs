@@ -260,6 +260,10 @@ namespace Server
                     case "setting.uploadMapData":
                         ans = UploadMapData(req);
                         break;
+                    // the ladder
+                    case string upward when upward.StartsWith("upward."):
+                        ans = Ladder(p, api);
+                        break;
                     // the guilds
                     case string union when union.StartsWith("union."):
                         ans = Guild(p, req, api) ?? Ok();
@@ -404,6 +408,7 @@ namespace Server
             ans["getAccBuildings"] = new JsonObject { ["code"] = 0, ["items"] = p["acc_buildings"] is JsonArray acc ? acc.DeepClone() : new JsonArray() };
             ans["trainingQueue"] = Stored(p, "trainingQueue");
             ans["getUserChallenge"] = Ok();
+            ans["getUpwardConfig"] = UpwardConfig();
             ans["getEquips"] = new JsonObject { ["code"] = 0, ["equip"] = new JsonArray(), ["army"] = new JsonArray(), ["build"] = new JsonArray() }; // no blessing placed
             ans["getProfile"] = Profile(p);
             if (p["tutorial_data"] != null)

@@ -62,7 +62,7 @@ namespace Server
 
         /// <summary>
         /// The end of the player's battle (battle.endBattle): the battle put in the defender's battle_logs as
-        /// battle.getBattleResult gives it.
+        /// battle.getBattleResult gives it, and the trophies that log gives the defender kept (none below 0).
         /// </summary>
         JsonObject EndBattle(JsonObject p)
         {
@@ -87,6 +87,7 @@ namespace Server
                 ["log"] = battle["log"]?.DeepClone(), ["replay"] = p["battle_map"]?.DeepClone(),
             });
             p.Remove("battle_map");
+            defender["role"]["achieve_point"] = System.Math.Max(0, Int(defender["role"]["achieve_point"]) - Int(battle["achieve_point"]));
             mPlayers.Save(defender);
             return Ok();
         }

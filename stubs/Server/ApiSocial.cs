@@ -252,7 +252,7 @@ namespace Server
                     ["uid"] = (string)o["uid"], ["nickname"] = (string)o["nickname"], ["union_id"] = u == null ? string.Empty : Str(u["union_id"]),
                     ["name"] = u == null ? string.Empty : Str(u["name"]), ["flag"] = u == null ? 0 : Int(u["flag"]),
                     ["achieve_point"] = Int(o["role"]["achieve_point"]), ["exp"] = Int(o["role"]["exp"]), ["rank"] = i + 1,
-                    ["avatar"] = Int(o["role"]["avatar"]), ["avatar_frame"] = Int(o["role"]["avatar_frame"]), ["server_id"] = Int(o["server_id"]), ["upward_level"] = 0,
+                    ["avatar"] = Int(o["role"]["avatar"]), ["avatar_frame"] = Int(o["role"]["avatar_frame"]), ["server_id"] = Int(o["server_id"]), ["upward_level"] = Int(o["ladder"]),
                 });
             }
             return ranked;
