@@ -224,6 +224,7 @@ namespace Server
                     case "item.enhanceItem170901":
                     case "item.decomposeItems140909":
                     case "item.compoundItemV2":
+                    case "item.enhanceArtifact":
                         ans = Forge(p, req, api);
                         break;
                     case "lottery.getLotteryItems":
@@ -271,6 +272,9 @@ namespace Server
                     // the layout editor's map slots, the wonder and the empire war
                     case string ewar when ewar.StartsWith("map.") || ewar.StartsWith("wonder.") || ewar.StartsWith("unionwar."):
                         ans = EWar(p, req, api) ?? Ok();
+                        break;
+                    case string attack when attack.StartsWith("unionbattle."):
+                        ans = EWarBattle(p, req, api) ?? Ok();
                         break;
                     default:
                         ans = Ok();
@@ -400,7 +404,7 @@ namespace Server
         {
             JsonObject ans = Ok();
             ans["getRoleVar"] = RoleVar(p);
-            ans["getItems"] = new JsonObject { ["code"] = 0, ["items"] = p["items"].DeepClone(), ["capacity"] = BagCapacity(p) };
+            ans["getItems"] = new JsonObject { ["code"] = 0, ["items"] = p["items"].DeepClone(), ["capacity"] = BagCapacity(p), ["next_decompose_ts"] = Int(p["next_decompose_ts"]) };
             ans["getAchievements"] = Stored(p, "achievements");
             ans["getMissions"] = Stored(p, "missions");
             ans["getShops"] = Shops(p);
