@@ -39,7 +39,7 @@ namespace Game.Tests
         /// <summary>The server's answer to the player's request, as the game's event reads it.</summary>
         T Ask<T>(JsonObject p, T evt, JsonObject req) where T : NSSnsEvent
         {
-            return SocialTests.Answered(evt, (Hashtable)NSSnsProxy.Instance.jsonDecode(Call(p, req).ToJsonString()));
+            return SocialTests.Answered(evt, (Hashtable)SgJson.RuntimeJSON.jsonDecode(Call(p, req).ToJsonString()));
         }
 
         /// <summary>The strings of the config table, as the login loads them.</summary>
@@ -115,6 +115,7 @@ namespace Game.Tests
             DalteRen.instance.popupTips.m_MaxTipCount = 3;
             Strings();
             VillageTests.Parse(Conf.BaseConf<Conf.ChallengeConfManager>.Instance, "cnf_challenge_tax-cnf_challenge_gems");
+            typeof(Conf.ChallengeConfManager).GetField("mMaxRank", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(Conf.BaseConf<Conf.ChallengeConfManager>.Instance, -1); // read from the table, as at the login
             VillageTests.Parse(Conf.BaseConf<Conf.VipConfManager>.Instance, "cnf_client_vips");
             PlayerManager.instance.Player.vip = new VipData { privileges = new System.Collections.Generic.List<PrivilegeData>() };
             PlayerManager.instance.curPlayerRank = 2;
