@@ -40,7 +40,7 @@ namespace Game.Tests
             CocGameManager.instance.ShopUI.transform.SetParent(new GameObject("UI").transform); // the windows' root
             typeof(BuildUI).GetMethod("OnTrainingClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(new GameObject("BuildUI").AddComponent<BuildUI>(), null);
             Engine.Tick(0.02f);
-            Transform card = UIIntegratedCreator.sInstance.transform.Find("Train/Cards/Grid/BarrackTrainSoldierCard(Clone)");
+            Transform card = UIIntegratedCreator.sInstance.transform.Find("TabTrain/PanelDisabled/CardView/12-GO-SoldierCardGrid/SoldierCard(Train)(Clone)");
             card.GetComponent<BarrackTrainSoldierCard>().OnClick();
             Engine.Tick(0.02f);
             Engine.Tick(0.02f);
