@@ -50,6 +50,25 @@ namespace Game.Tests
             Assert.Equal(500, PlayerManager.instance.Player.GetFood());
         }
 
+        // The selected military camp's level 2 needs a level 2 town center: the upgrade panel's confirm is refused with its tip.
+        [Fact]
+        public void CampUpgradeBeyondTheTownCenterIsRefused()
+        {
+            MilitaryCamp camp = Selected<MilitaryCamp>(WOEObjectID.BID_MilitaryCamp, new MilitaryCampData());
+            GameObject tips = new GameObject("PopupTips", typeof(UILabel), typeof(TweenColor));
+            DalteRen.instance.popupTips = tips.AddComponent<PopupTips>();
+            DalteRen.instance.popupTips.m_MaxTipCount = 3;
+            VillageTests.Parse(Conf.BaseConf<Conf.LangConfManager>.Instance, "cnf_client_localization");
+            typeof(Conf.LangConfManager).GetMethod("CachedLocalizations", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Conf.BaseConf<Conf.LangConfManager>.Instance, null);
+            CocGameManager.instance.buildingInfoUI = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("2dtest/BuildingInfoUI")).GetComponent<BuildingInfoUI>();
+
+            Operate("3-Upgrade").SendMessage("OnClick");
+            CocGameManager.instance.buildingInfoUI.SendMessage("OnUpgradeClick");
+
+            Assert.Contains("Upgrade the town center to level 2 first.", tips.GetComponent<UILabel>().text);
+            Assert.NotEqual(WOEStateID.STATE_Upgrade, camp.State);
+        }
+
         // A bomb from the shop holds for its minute; run out, the selected bomb offers its repair, which arms it again for
         // half its cost (50 food).
         [Fact]
