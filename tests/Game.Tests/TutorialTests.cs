@@ -38,5 +38,30 @@ namespace Game.Tests
             trainingUI.m_SoldierCardsRoot.transform.GetChild(0).SendMessage("OnClick");
             Assert.Single(((BarracksData)barracks.BuildingData).trainList);
         }
+
+        // The counterattack's fourth and fifth cards: the Flamen comes in from its Avatar prefab and the Centurion with its
+        // whirlwind skill's row; in the battle the Centurion goes for the enemy's tower and the Flamen, a healer with no one
+        // hurt yet, follows its nearest fellow.
+        [Fact]
+        public void FlamenAndCenturionComeInAndSeekTheirTargets()
+        {
+            SceneManager battle = VillageTests.NewScene(GameMode.MODE_Battle, WOEObjectID.BID_ArcherTower);
+            VillageTests.Parse(Conf.BaseConf<Conf.HeroConfManager>.Instance, "cnf_client_heros-cnf_client_hero_restriction");
+            VillageTests.Parse(Conf.BaseConf<Conf.HeroSkillConfManager>.Instance, "cnf_client_hero_skills-cnf_client_hero_skill_vals");
+            WOEObject tower = battle.OnCreate(new BuildingData(WOEObjectID.BID_ArcherTower, 0, new MapPos(20, 20), WOEStateID.STATE_Seek));
+            Army flamen = (Army)battle.OnCreate(new AvatarData(WOEObjectID.AID_Flamen, 1, new MapPos(3, 3), true));
+            HeroData heroData = new HeroData(); // as TutRoot gives it
+            heroData.hp = 10000;
+            heroData.level = 5;
+            heroData.friend = true;
+            heroData.defencePos = -1;
+            heroData.objectID = 601;
+            heroData.leftTopPos = WOEUtility.TwoDimenToOneDimen(new MapPos(5, 3), ObjectType.OT_Avatar);
+            Centurion centurion = Assert.IsType<Centurion>(battle.OnCreate(heroData));
+
+            for (int frame = 0; frame < 10; frame++) Engine.Tick(0.1f);
+            Assert.Same(centurion, flamen.target);
+            Assert.Same(tower, centurion.target);
+        }
     }
 }

@@ -73,7 +73,7 @@ namespace Game.Tests
                 t.GetField("mInstance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         }
 
-        static SceneManager NewScene(GameMode mode, params WOEObjectID[] prefabIDs)
+        internal static SceneManager NewScene(GameMode mode, params WOEObjectID[] prefabIDs)
         {
             LoadConf();
             ForgetSingletons();
