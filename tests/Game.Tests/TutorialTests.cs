@@ -41,7 +41,7 @@ namespace Game.Tests
 
         // The counterattack's fourth and fifth cards: the Flamen comes in from its Avatar prefab and the Centurion with its
         // whirlwind skill's row; in the battle the Centurion goes for the enemy's tower and the Flamen, a healer with no one
-        // hurt yet, follows its nearest fellow.
+        // hurt yet, follows its nearest fellow, and heals it once hurt.
         [Fact]
         public void FlamenAndCenturionComeInAndSeekTheirTargets()
         {
@@ -62,6 +62,15 @@ namespace Game.Tests
             for (int frame = 0; frame < 10; frame++) Engine.Tick(0.1f);
             Assert.Same(centurion, flamen.target);
             Assert.Same(tower, centurion.target);
+
+            // its strikes on a hurt fellow heal (the Flamen's attack is negative damage); the hurt show their health bars
+            ObjectUIPoolManager pool = ObjectUIPoolManager.instance;
+            pool.prefabs = new[] { pool.prefabs[0], new ObjectUIPrefab { type = ObjectUIType.HealthBar, prefab = Resources.Load<GameObject>("ObjectUI/HealthBar"), num = 1 } };
+            MessageRouter.instance.SendAttackMessage(500, centurion.uID, tower.uID);
+            Engine.Tick(0.1f);
+            int hurt = centurion.curHP;
+            for (int frame = 0; frame < 50 && centurion.curHP <= hurt; frame++) Engine.Tick(0.1f);
+            Assert.True(centurion.curHP > hurt);
         }
     }
 }
