@@ -37,7 +37,7 @@ namespace Server
                 case "unionwar.getUnionWarData":
                     // the guild's war calendar, in seconds from now: the sign-up until a minute after the guild signed up, then the
                     // war's preparation, battle and settlement, a few minutes each, and the next war's sign-up; the guild and its opponent
-                    JsonObject union = p["union"] == null ? null : Unions[Str(p["union"]["union_id"])] as JsonObject;
+                    JsonObject union = KeptUnion(p);
                     int signed = union == null ? 0 : Int(union["war_signup"]);
                     if (signed > 0 && Now >= signed + 60 + 3 * WarPhase)
                     {
@@ -56,7 +56,7 @@ namespace Server
                     // a guild's members in the war, each a block house on the map: two attacks each, three stars to take; the stars
                     // the other guild's attacks took (unionbattle.*), and whether the player may still attack it
                     JsonObject warring = Unions[Str(req["union_id"])] as JsonObject;
-                    JsonObject my = p["union"] == null ? null : Unions[Str(p["union"]["union_id"])] as JsonObject;
+                    JsonObject my = KeptUnion(p);
                     JsonArray joined = new JsonArray();
                     foreach (JsonNode uid in warring?["members"] as JsonArray ?? new JsonArray())
                     {
@@ -75,23 +75,19 @@ namespace Server
                 case "unionwar.getMapData":
                     // a member's war layout to view (as the attack on it is fought), its block house and the player's attacks left
                     JsonObject viewed = mPlayers.ByUid(Str(req["uid"]));
-                    JsonObject own = p["union"] == null ? null : Unions[Str(p["union"]["union_id"])] as JsonObject;
+                    JsonObject own = KeptUnion(p);
                     if (viewed == null || viewed["union"] == null)
                     {
                         ans["code"] = 1;
                         return ans;
                     }
-                    ans = RoleVar(viewed);
-                    foreach (var kv in WarMap(viewed))
-                    {
-                        ans[kv.Key] = kv.Value?.DeepClone();
-                    }
+                    ans = RoleWithWarMap(viewed);
                     ans["member_data"] = WarMember(p, Unions[Str(viewed["union"]["union_id"])] as JsonObject, Str(req["uid"]));
                     ans["my_left_attacks"] = 2 - WarAttacks(own, (string)p["uid"], null).Count;
                     return ans;
                 case "unionwar.signUp":
                     // a patriarch or praetor signs the guild up (code 1 for another member, or a player with no guild)
-                    JsonObject mine = p["union"] == null ? null : Unions[Str(p["union"]["union_id"])] as JsonObject;
+                    JsonObject mine = KeptUnion(p);
                     if (mine == null || Int(p["union"]["role_grade"]) < 3)
                     {
                         ans["code"] = 1;
@@ -190,7 +186,7 @@ namespace Server
         /// </summary>
         JsonObject WarMember(JsonObject p, JsonObject warring, string uid)
         {
-            JsonObject my = p["union"] == null ? null : Unions[Str(p["union"]["union_id"])] as JsonObject;
+            JsonObject my = KeptUnion(p);
             JsonObject m = mPlayers.ByUid(uid);
             JsonNode best = null;
             foreach (JsonNode a in WarAttacks(warring == my ? WarOpponent(my) : my, null, uid))

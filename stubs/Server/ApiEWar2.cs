@@ -11,7 +11,7 @@ namespace Server
         JsonObject EWarBattle(JsonObject p, JsonObject req, string api)
         {
             JsonObject ans = Ok();
-            JsonObject union = p["union"] == null ? null : Unions[Str(p["union"]["union_id"])] as JsonObject;
+            JsonObject union = KeptUnion(p);
             string uid = (string)p["uid"];
             switch (api)
             {
@@ -26,11 +26,7 @@ namespace Server
                         ans["code"] = 1;
                         return ans;
                     }
-                    ans = RoleVar(defender);
-                    foreach (var kv in WarMap(defender))
-                    {
-                        ans[kv.Key] = kv.Value?.DeepClone();
-                    }
+                    ans = RoleWithWarMap(defender);
                     ans["battle_id"] = uid + "-" + target + "-" + Now;
                     ans["my_reward"] = WarReward(union, uid);
                     p["war_battle"] = Str(ans["battle_id"]);
@@ -126,6 +122,17 @@ namespace Server
         {
             int won = WarAttacks(union, uid, null).FindAll(a => Int(a["star"]) > 0).Count;
             return new JsonObject { ["gold"] = 100 * won, ["oil"] = 0, ["iron"] = 0 };
+        }
+
+        /// <summary>A player's role (api.getRoleVar) with its war layout (WarMap) over it, as an attack on it is fought.</summary>
+        JsonObject RoleWithWarMap(JsonObject op)
+        {
+            JsonObject ans = RoleVar(op);
+            foreach (var kv in WarMap(op))
+            {
+                ans[kv.Key] = kv.Value?.DeepClone();
+            }
+            return ans;
         }
 
         /// <summary>

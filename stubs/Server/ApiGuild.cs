@@ -115,10 +115,16 @@ namespace Server
             SaveUnions();
         }
 
+        /// <summary>The guild the player is in, as the server keeps it: null for none.</summary>
+        JsonObject KeptUnion(JsonObject p)
+        {
+            return p["union"] == null ? null : Unions[Str(p["union"]["union_id"])] as JsonObject;
+        }
+
         /// <summary>The player's guild as the client keeps it (api.getRoleVar's union): null for none.</summary>
         JsonObject UnionOf(JsonObject p)
         {
-            JsonObject u = p["union"] == null ? null : Unions[Str(p["union"]["union_id"])] as JsonObject;
+            JsonObject u = KeptUnion(p);
             if (u == null)
             {
                 return null;
@@ -193,7 +199,7 @@ namespace Server
             {
                 return u == null ? Ret(false) : Members(u);
             }
-            JsonObject mine = p["union"] == null ? null : Unions[Str(p["union"]["union_id"])] as JsonObject;
+            JsonObject mine = KeptUnion(p);
             if (mine == null)
             {
                 return Ret(false);
