@@ -75,5 +75,30 @@ namespace Game.Tests
             Assert.Empty(PlayerManager.instance.Player.reinforcements.militaryList);
             Assert.Equal(0, castle.curHoursed);
         }
+
+        // The barracks' upgrade under way, not paid in gems, offers its cancel; the prompt's confirm gives back half of its
+        // 1000 food, and the hut's builder is free again.
+        [Fact]
+        public void CanceledUpgradeGivesHalfBackAndFreesTheBuilder()
+        {
+            Barracks barracks = Selected<Barracks>(WOEObjectID.BID_Barracks, new BarracksData());
+            VillageTests.Parse(Conf.BaseConf<Conf.ItemConfManager>.Instance, "cnf_client_items");
+            DalteRen.hasGetCachedConfigs = false; // the item tables just read, not those another test cached
+            ItemDataManager.Instance.SelfData = new BagItemData { capacity = 40 }; // an empty bag: no speed-up item to offer
+            PlayerManager.instance.Player.InitFood(1500);
+            Operate("3-Upgrade").SendMessage("OnUpgrade");
+            Hut hut = UnityEngine.Object.FindObjectOfType<Hut>();
+            Assert.Equal(barracks.uID, hut.upgradeBuildingID);
+            for (int frame = 0; frame < 10; frame++) Engine.Tick(0.1f);
+
+            Assert.True(Operate("BOCancel").activeSelf);
+            Operate("BOCancel").SendMessage("OnClick");
+            typeof(GemPromptBox).GetMethod("Canceled", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(CocGameManager.instance.gemPrompUI, null);
+            Engine.Tick(0.1f);
+
+            Assert.NotEqual(WOEStateID.STATE_Upgrade, barracks.State);
+            Assert.Equal(1000, PlayerManager.instance.Player.GetFood());
+            Assert.NotEqual(barracks.uID, hut.upgradeBuildingID);
+        }
     }
 }
