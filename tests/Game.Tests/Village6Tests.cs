@@ -100,5 +100,37 @@ namespace Game.Tests
             Assert.Equal(1000, PlayerManager.instance.Player.GetFood());
             Assert.NotEqual(barracks.uID, hut.upgradeBuildingID);
         }
+
+        // Run out, the selected bomb offers to repair all traps for gems: it is armed again and the gems are spent.
+        [Fact]
+        public void RepairAllArmsTheRunOutBombForGems()
+        {
+            TrapTime bomb = Selected<TrapTime>(WOEObjectID.TID_Bomb_Time, new TrapTimeData { effectEndTime = 1 });
+            PlayerManager.instance.Player.InitGem(500);
+            int cost = WOECamera.instance.buildSceneManager.RepairAllCost();
+            Assert.True(cost > 0);
+
+            Assert.True(Operate("BORepairAll").activeSelf);
+            Operate("BORepairAll").SendMessage("OnClick");
+
+            Assert.True(bomb.effective);
+            Assert.Equal(500 - cost, PlayerManager.instance.Player.GetGem());
+        }
+
+        // The selected bomb's sell, confirmed, takes it off the map; the next save asks the server to drop it.
+        [Fact]
+        public void SoldBombLeavesTheVillage()
+        {
+            TrapTime bomb = Selected<TrapTime>(WOEObjectID.TID_Bomb_Time, new TrapTimeData { effectEndTime = int.MaxValue });
+            PlayerManager.instance.Player.deleteBuildingList.Clear();
+
+            BOSell sell = Operate("BOSell").GetComponent<BOSell>();
+            Assert.True(sell.gameObject.activeSelf);
+            typeof(BOSell).GetMethod("SellCallback", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(sell, new object[] { true }); // the prompt's OK
+            Engine.Tick(0.1f);
+
+            Assert.Contains(bomb.uID, PlayerManager.instance.Player.deleteBuildingList);
+            Assert.Null(WOECamera.instance.buildSceneManager.Selected);
+        }
     }
 }
