@@ -194,6 +194,9 @@ namespace Server
                     case "event.receiveLoginRewardV2":
                         ans = LoginReward(p, api);
                         break;
+                    case "vip.getIron":
+                        ans = DailyIron(p);
+                        break;
                     case "vip.getVip":
                         // the hero window reads the player's VIP privileges
                         ans = Ok();

@@ -20,6 +20,7 @@ namespace Game.Tests
         static T Selected<T>(WOEObjectID id, BuildingData data) where T : WOEBuilding
         {
             BuildSceneManager village = ArmyTests.NewArmyVillage();
+            PlayerManager.instance.Player.vip = new VipData { privileges = new List<PrivilegeData>() }; // unpaid, as the login gives it
             DalteRen.instance.SetServerTime(DateTimeOffset.UtcNow.ToUnixTimeSeconds());
             VillageTests.Parse(Conf.BaseConf<Conf.FormulaConfManager>.Instance, "cnf_client_formulas-cnf_towncenter_formulas");
             typeof(Conf.LangConfManager).GetMethod("LoadBuiltInStringsFromStream", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Conf.BaseConf<Conf.LangConfManager>.Instance, null);
@@ -131,6 +132,35 @@ namespace Game.Tests
 
             Assert.Contains(bomb.uID, PlayerManager.instance.Player.deleteBuildingList);
             Assert.Null(WOECamera.instance.buildSceneManager.Selected);
+        }
+
+        // The smithy offers the daily VIP iron only to a paid VIP level: unpaid, no button. With VIP level 1 (paid: set here
+        // by the test alone), its button asks the server (vip.getIron), whose answer puts the day's 100 iron in the stores and
+        // marks the day's iron taken.
+        [Fact]
+        public void DailyIronIsOnlyAPaidVipsAndFillsTheStores()
+        {
+            VillageTests.Parse(Conf.BaseConf<Conf.VipConfManager>.Instance, "cnf_client_vips");
+            Selected<Smithy>(WOEObjectID.BID_Smithy, new BuildingData());
+            WOECamera.instance.buildSceneManager.UpdateBuildingOperate();
+            for (int frame = 0; frame < 10; frame++) Engine.Tick(0.1f);
+            Assert.False(Operate("BOGetDailyIron").activeSelf);
+
+            PlayerManager.instance.Player.vip = new VipData { cost = 100,
+                privileges = new List<PrivilegeData> { new PrivilegeData { type = VipAssets.PrivilegeType.GetIron, number = 1 } } };
+            PlayerManager.instance.Player.InitIronMax(1000);
+            PlayerManager.instance.Player.InitIron(0);
+            WOECamera.instance.buildSceneManager.UpdateBuildingOperate();
+            for (int frame = 0; frame < 10; frame++) Engine.Tick(0.1f); // the buttons fly in
+            BOGetDailyIron daily = Operate("BOGetDailyIron").GetComponent<BOGetDailyIron>();
+            Assert.True(daily.gameObject.activeSelf);
+            Hashtable answer = new Hashtable { { "code", 0 }, { "res", new Hashtable { { "iron", 100 } } },
+                { "privilege", new Hashtable { { "type", 5 }, { "number", 0 } } } };
+            new GameObject("EffectManager").AddComponent<EffectManager>(); // the iron's loot effect
+            SocialTests.Answered(new GetDailyIronEvent(daily.callbackGetIronDelegate), answer).getData();
+
+            Assert.Equal(100, PlayerManager.instance.Player.GetIron());
+            Assert.Equal(0, PlayerManager.instance.Player.vip.GetNumber(VipAssets.PrivilegeType.GetIron));
         }
     }
 }
