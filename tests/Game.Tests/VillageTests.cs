@@ -55,6 +55,7 @@ namespace Game.Tests
                 z.Write(System.Text.Encoding.UTF8.GetBytes(json));
             typeof(Conf.AConf).GetMethod("Init", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(conf, null);
             conf.GetType().GetMethod("ParseServerConf", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(conf, new object[] { zipped.ToArray() });
+            DalteRen.hasGetCachedConfigs = false; // the item tables' cache holds those read before, or none
         }
 
         // The village scene as 2dtest holds it: the scene managers, the camera that picks the
