@@ -154,6 +154,11 @@ public abstract class HighLimitSceneManger : SceneManager
             WOEStateMachine stateMachine = obj.gameObject.AddComponent<RallyPointStateMachine>();
             obj.SetStateMachine(stateMachine);
         }
+        else if (obj.objectID == WOEObjectID.BID_Dungeon_Castle)
+        {
+            WOEStateMachine stateMachine = obj.gameObject.AddComponent<DungeonStateMachine>();
+            obj.SetStateMachine(stateMachine);
+        }
         else if ((int)obj.objectID <= 800 || (int)obj.objectID >= 899)
         {
             WOEStateMachine stateMachine = obj.gameObject.AddComponent<BuildingStateMachine>();

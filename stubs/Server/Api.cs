@@ -182,6 +182,10 @@ namespace Server
                     case "vip.raidSingle":
                         ans = SingleAnswer(p, req, api);
                         break;
+                    case "single.getSingleMapData":
+                    case "single.setChallengeLevelData":
+                        ans = Battle6(p, req, api);
+                        break;
                     // rewards
                     case "api.updateMission":
                         ans = UpdateMission(p, req);
@@ -320,6 +324,7 @@ namespace Server
                 ["server_id"] = mServerId,
                 ["wb_town_limit"] = 0,
                 ["has_wonder"] = 1,
+                ["has_artifact"] = 1,
                 ["has_ewar"] = 1,
                 // the platform the server serves (--site-id), which its card sets on the client
                 ["site_id"] = SiteId,

@@ -85,7 +85,7 @@ namespace Server
             ans["recover_time"] = EnergyRecoverSeconds;
             ans["max_energy"] = MaxEnergy;
             ans["level_data"] = s["level_data"].DeepClone();
-            ans["challenge_data"] = new JsonArray();
+            ans["challenge_data"] = s["challenge_data"]?.DeepClone() ?? new JsonArray();
             return ans;
         }
     }

@@ -97,6 +97,16 @@ namespace DalsaVan
             target = WOECamera.instance.activeSceneManager.GetTarget(this);
         }
 
+        // 战斗中空闲即转入索敌（DungeonStateMachine：Idle 到 Seek）
+        public override void StateIdle()
+        {
+            base.StateIdle();
+            if (WOECamera.instance.activeSceneManager is BattleSceneManager)
+            {
+                MessageRouter.instance.SendMessage(WOEMessageID.MSG_ChangeState, uID, uID, 0f);
+            }
+        }
+
         public override void StateSeek()
         {
             base.StateSeek();

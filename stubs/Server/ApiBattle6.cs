@@ -1,0 +1,67 @@
+// Stand-in for the game's servers, part of the HTTP API (Api): the hero dungeon's challenges (single.getSingleMapData, the
+// challenge's map; single.setChallengeLevelData, its stars kept in the player's challenge_data, its loot, one energy used).
+using System;
+using System.Text.Json.Nodes;
+
+namespace Server
+{
+    public sealed partial class Api
+    {
+        const int MapSide = 44;
+
+        JsonObject Battle6(JsonObject p, JsonObject req, string api)
+        {
+            JsonObject s = SinglePlay(p);
+            JsonObject ans = Ok();
+            switch (api)
+            {
+                case "single.getSingleMapData":
+                    // every hero challenge's map: the hero's rally point and, ten cells east, the castle that sends the waves
+                    ans["challenge_name"] = Str(req["challenge_id"]);
+                    ans["gold"] = 100;
+                    ans["oil"] = 0;
+                    ans["iron"] = 0;
+                    ans["gem"] = 0;
+                    ans["hero_list"] = new JsonArray();
+                    ans["map"] = new JsonObject
+                    {
+                        ["1"] = new JsonObject { ["build_id"] = 1, ["build_type"] = 53, ["position"] = 20 * MapSide + 12, ["level"] = 1, ["status"] = 0, ["update_end_time"] = 0 },
+                        ["2"] = new JsonObject { ["build_id"] = 2, ["build_type"] = 51, ["position"] = 20 * MapSide + 20, ["level"] = 1, ["status"] = 1, ["update_end_time"] = 0, ["order"] = 0 },
+                    };
+                    break;
+                case "single.setChallengeLevelData":
+                    if (Int(s["energy_num"]) <= 0)
+                    {
+                        return new JsonObject { ["code"] = 1 };
+                    }
+                    s["energy_num"] = Int(s["energy_num"]) - 1;
+                    if (s["challenge_data"] == null)
+                    {
+                        s["challenge_data"] = new JsonArray();
+                    }
+                    JsonObject kept = null;
+                    foreach (JsonNode n in (JsonArray)s["challenge_data"])
+                    {
+                        if (Str(n["id"]) == Str(req["challenge_id"]))
+                        {
+                            kept = (JsonObject)n;
+                        }
+                    }
+                    if (kept == null)
+                    {
+                        ((JsonArray)s["challenge_data"]).Add(kept = new JsonObject { ["id"] = Str(req["challenge_id"]), ["star"] = 0 });
+                    }
+                    kept["star"] = Math.Max(Int(kept["star"]), Math.Min(3, Int(req["star"])));
+                    JsonObject role = (JsonObject)p["role"];
+                    role["gold"] = Int(role["gold"]) + Math.Max(0, Int(req["gold"]));
+                    role["oil"] = Int(role["oil"]) + Math.Max(0, Int(req["oil"]));
+                    ans["gold"] = Int(role["gold"]);
+                    ans["oil"] = Int(role["oil"]);
+                    ans["gem"] = Int(role["gem"]);
+                    ans["items"] = new JsonArray();
+                    break;
+            }
+            return ans;
+        }
+    }
+}
