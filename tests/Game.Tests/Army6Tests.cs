@@ -25,6 +25,7 @@ namespace Game.Tests
             Assert.Equal(725, PlayerManager.instance.Player.GetFood());
             typeof(Conf.LangConfManager).GetMethod("LoadBuiltInStringsFromStream", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Conf.BaseConf<Conf.LangConfManager>.Instance, null);
             VillageTests.Parse(Conf.BaseConf<Conf.ItemConfManager>.Instance, "cnf_client_items");
+            DalteRen.hasGetCachedConfigs = false; // the item rows just read, not those of an earlier test
             ItemDataManager.Instance.OnLoginItemDataReceived(new System.Collections.Hashtable());
             TrainingUI window = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("2dtest/TrainingUI")).GetComponent<TrainingUI>();
             window.Init(barracks);
@@ -36,6 +37,38 @@ namespace Game.Tests
             window.GetComponentInChildren<SoldierCard_Train>().OnInfoClick();
             Assert.True(window.m_InfoUI.gameObject.activeSelf);
             Assert.False(window.m_TrainingRoot.activeSelf);
+        }
+
+        // Research takes its level-1 row's hour and 500 food; the research window, opened again on the
+        // busy laboratory, finishes it now for the hour's gems (60) in the gem prompt: the footman's
+        // level is 2.
+        [Fact]
+        public void ResearchFinishNowEndsItForGems()
+        {
+            BuildSceneManager village = ArmyTests.NewArmyVillage();
+            VillageTests.Parse(Conf.BaseConf<Conf.FormulaConfManager>.Instance, "cnf_client_formulas-cnf_towncenter_formulas");
+            Laboratory lab = ArmyTests.Place<Laboratory>(village, new LaboratoryData(), WOEObjectID.BID_Laboratory, 10, 10);
+            ArmyTests.Place<Barracks>(village, new BarracksData(), WOEObjectID.BID_Barracks, 30, 30);
+            village.Selected = lab.gameObject;
+            PlayerManager.instance.Player.InitGem(500);
+            village.Research(WOEObjectID.AID_Footman);
+            Assert.Equal(250, PlayerManager.instance.Player.GetFood());
+            Engine.Tick(0.1f);
+            Assert.True(lab.isResearch);
+            Transform ui = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("2dtest/CommomUI")).transform;
+            BOResearch button = ui.Find("AnchorButtom/BuildingOperate/BOResearch").GetComponent<BOResearch>();
+            button.Init(lab); // as CommomUI shows the selected laboratory's buttons
+            button.gameObject.SetActive(true);
+            button.SendMessage("OnClick");
+            GameObject research = ui.Find("ResearchUI").gameObject;
+
+            research.SendMessage("OnFinishNow");
+            Assert.Equal("60", CocGameManager.instance.gemPrompUI.confirmUseDiamondNum.text);
+            typeof(GemPromptBox).GetMethod("UseDiamond", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(CocGameManager.instance.gemPrompUI, null);
+
+            Assert.False(lab.isResearch);
+            Assert.Equal(2, PlayerManager.instance.Player.GetSoldierLevel(WOEObjectID.AID_Footman));
+            Assert.Equal(440, PlayerManager.instance.Player.GetGem());
         }
     }
 }

@@ -101,7 +101,7 @@ namespace Game.Tests
         }
 
         // Research in the selected laboratory: the footman's level rises once its research time
-        // (its level-1 row's, none) is up.
+        // (its level-1 row's, an hour) is up.
         [Fact]
         public void ResearchRaisesTheSoldiersLevelWhenItsTimeIsUp()
         {
@@ -112,6 +112,8 @@ namespace Game.Tests
 
             village.Research(WOEObjectID.AID_Footman);
             Assert.True(lab.isResearch);
+            // the hour passes
+            lab.GetComponent<ResearchBar>().Init(0f, (int)DalteRen.instance.GetServerTime(), 3600, WOEObjectID.AID_Footman);
             Engine.Tick(0.1f);
 
             Assert.False(lab.isResearch);

@@ -72,7 +72,7 @@ namespace Game.Tests
         }
 
         // The selected laboratory's research button opens 2dtest's research window on its soldiers' cards; the footman's
-        // card and the window's research button raise the footman's level.
+        // card and the window's research button start the footman's research (its hour, 500 food).
         [Fact]
         public void ResearchButtonResearchesTheFootman()
         {
@@ -92,7 +92,8 @@ namespace Game.Tests
             research.SendMessage("OnClickResearch");
             Engine.Tick(0.1f);
 
-            Assert.Equal(2, PlayerManager.instance.Player.GetSoldierLevel(WOEObjectID.AID_Footman));
+            Assert.True(lab.isResearch);
+            Assert.Equal(250, PlayerManager.instance.Player.GetFood());
         }
     }
 }
