@@ -9,6 +9,9 @@ namespace Game.Tests
     {
         public void Dispose()
         {
+            VillageTests.Parse(Conf.BaseConf<Conf.GameplayConfManager>.Instance, "cnf_gameplay");
+            typeof(IntegratedTrainingManager).GetField("sInstance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            CocUI.UIIntegratedCreator.sInstance = null;
             new VillageTests().Dispose();
         }
 
@@ -69,6 +72,35 @@ namespace Game.Tests
             Assert.False(lab.isResearch);
             Assert.Equal(2, PlayerManager.instance.Player.GetSoldierLevel(WOEObjectID.AID_Footman));
             Assert.Equal(440, PlayerManager.instance.Player.GetGem());
+        }
+
+        // The integrated window's Info tab (its prefab's SummaryTrainingUI) lists the camp's footman;
+        // its card's remove, confirmed in the dialog, takes it out of the camp (what the save sends).
+        [Fact]
+        public void IntegratedInfoTabRemovesACampTroop()
+        {
+            BuildSceneManager village = ArmyTests.NewArmyVillage();
+            VillageTests.Parse(Conf.BaseConf<Conf.ItemConfManager>.Instance, "cnf_client_items");
+            DalteRen.hasGetCachedConfigs = false; // the item rows just read, not those of an earlier test
+            ItemDataManager.Instance.OnLoginItemDataReceived(new System.Collections.Hashtable());
+            typeof(Conf.LangConfManager).GetMethod("LoadBuiltInStringsFromStream", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Conf.BaseConf<Conf.LangConfManager>.Instance, null);
+            ArmyTests.Place<Barracks>(village, new BarracksData(), WOEObjectID.BID_Barracks, 10, 10);
+            MilitaryCampData campData = new MilitaryCampData();
+            campData.militaryList = new System.Collections.Generic.List<ArmyData> { new ArmyData { avatar_id = (int)WOEObjectID.AID_Footman, num = 1, level = 1 } };
+            MilitaryCamp camp = ArmyTests.Place<MilitaryCamp>(village, campData, WOEObjectID.BID_MilitaryCamp, 30, 30);
+            IntegratedTrainingManager.Instance.LoadTrainingData(new CocData.IntegratedTrainingData());
+            IntegratedTrainingManager.Instance.Data.InitRuntimeDatas();
+            DalteRen.instance.dialogUI = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Start/DialogUI")).GetComponent<DialogUI>();
+            CocGameManager.instance.ShopUI.transform.SetParent(new GameObject("UI").transform); // the windows' root
+
+            CocUI.UIIntegratedCreator window = CocUI.UIIntegratedCreator.Open(CocUI.UIIntegratedCreator.IntegratedTab.Info);
+            Engine.Tick(0.02f);
+            Transform card = window.transform.Find("TabInfo/Camp/CampCard(Clone)");
+            card.GetComponent<SoldierCard_Camp>().OnRemovedCampArmy();
+            DalteRen.instance.dialogUI.SendMessage("OnOKClick");
+
+            Assert.Empty(camp.militaryList);
+            Assert.False(card.gameObject.activeSelf);
         }
     }
 }
