@@ -102,5 +102,46 @@ namespace Game.Tests
             Assert.Empty(camp.militaryList);
             Assert.False(card.gameObject.activeSelf);
         }
+
+        // With an alchemy factory (its prefab and rows), the integrated window's Magic tab trains the
+        // lightning spell for 100 food; the queue's finish-now, confirmed in the gem prompt, puts it
+        // among the factory's spells (its alchemy list, what the save sends).
+        [Fact]
+        public void MagicTabTrainsASpellAndFinishesItNow()
+        {
+            BuildSceneManager village = ArmyTests.NewArmyVillage();
+            var prefabs = (System.Collections.Generic.Dictionary<WOEObjectID, WOEObject>)typeof(SceneManager).GetField("mDictPrefabs", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            prefabs[WOEObjectID.BID_AlchemyFactory] = Resources.Load<WOEObject>("Buildings/BID_AlchemyFactory");
+            VillageTests.Parse(Conf.BaseConf<Conf.MagicConfManager>.Instance, "cnf_client_magics");
+            VillageTests.Parse(Conf.BaseConf<Conf.FormulaConfManager>.Instance, "cnf_client_formulas-cnf_towncenter_formulas");
+            string dir = AppContext.BaseDirectory;
+            while (!System.IO.Directory.Exists(System.IO.Path.Combine(dir, "002_Conf", "Config"))) dir = System.IO.Path.GetDirectoryName(dir);
+            string rows = System.IO.File.ReadAllText(System.IO.Path.Combine(dir, "002_Conf", "Config", "cnf_gameplay.json")).TrimEnd().TrimEnd(']');
+            VillageTests.ParseText(Conf.BaseConf<Conf.GameplayConfManager>.Instance, rows + ",{\"key\":\"IntegratedTraining\",\"data\":\"1\"}]");
+            VillageTests.Parse(Conf.BaseConf<Conf.ItemConfManager>.Instance, "cnf_client_items");
+            DalteRen.hasGetCachedConfigs = false; // the item rows just read, not those of an earlier test
+            ItemDataManager.Instance.OnLoginItemDataReceived(new System.Collections.Hashtable());
+            typeof(Conf.LangConfManager).GetMethod("LoadBuiltInStringsFromStream", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Conf.BaseConf<Conf.LangConfManager>.Instance, null);
+            AlchemyFactory factory = ArmyTests.Place<AlchemyFactory>(village, new AlchemyData(), WOEObjectID.BID_AlchemyFactory, 10, 10);
+            IntegratedTrainingManager.Instance.LoadTrainingData(new CocData.IntegratedTrainingData());
+            IntegratedTrainingManager.Instance.Data.InitRuntimeDatas();
+            PlayerManager.instance.Player.InitGem(500);
+            CocGameManager.instance.ShopUI.transform.SetParent(new GameObject("UI").transform); // the windows' root
+
+            CocUI.UIIntegratedCreator window = CocUI.UIIntegratedCreator.Open(CocUI.UIIntegratedCreator.IntegratedTab.Magic);
+            Engine.Tick(0.02f);
+            MagicCard_Train card = window.transform.Find("TabMagic/m_MagicCardsRoot/MagicCard(Train)(Clone)").GetComponent<MagicCard_Train>();
+            card.OnPress(true);
+            card.OnPress(false);
+            Assert.Equal(650, PlayerManager.instance.Player.GetFood());
+            Assert.Equal(1, factory.curUnitNum);
+            window.transform.Find("TabMagic").SendMessage("OnFinishNow");
+            typeof(GemPromptBox).GetMethod("UseDiamond", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(CocGameManager.instance.gemPrompUI, null);
+
+            Assert.Equal(0, factory.curUnitNum);
+            ArmyData spell = Assert.Single(factory.AlchemyList);
+            Assert.Equal((int)WOEObjectID.TMID_MagicLighting, spell.avatar_id);
+            Assert.Equal(499, PlayerManager.instance.Player.GetGem());
+        }
     }
 }
