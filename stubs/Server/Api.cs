@@ -194,6 +194,9 @@ namespace Server
                     case "event.receiveLoginRewardV2":
                         ans = LoginReward(p, api);
                         break;
+                    case "vip.raidUnion":
+                        ans = Guild6(p, req, api);
+                        break;
                     case "vip.getVip":
                         // the hero window reads the player's VIP privileges
                         ans = Ok();
@@ -267,7 +270,7 @@ namespace Server
                         break;
                     // the guilds
                     case string union when union.StartsWith("union."):
-                        ans = Guild(p, req, api) ?? Ok();
+                        ans = Guild(p, req, api) ?? Guild6(p, req, api) ?? Ok();
                         break;
                     // the layout editor's map slots, the wonder and the empire war
                     case string ewar when ewar.StartsWith("map.") || ewar.StartsWith("wonder.") || ewar.StartsWith("unionwar."):

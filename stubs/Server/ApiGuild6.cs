@@ -1,0 +1,116 @@
+// Stand-in for the game's servers, part of the HTTP API (Api): the guild's challenges (each member's challenges a day, the
+// guild's gem donations that add one each, the stars won), kept with the player's "union" and the kept guild.
+using System;
+using System.Text.Json.Nodes;
+
+namespace Server
+{
+    public sealed partial class Api
+    {
+        const int ChallengesADay = 0;
+        static readonly int[] ChallengeDonatePrices = { 20, 40, 60 };
+
+        /// <summary>The answer to the guild's challenges (union.getUserChallenge, union.updateEmpireChallenge, union.buyChallenge,
+        /// vip.raidUnion); null for another api.</summary>
+        JsonObject Guild6(JsonObject p, JsonObject req, string api)
+        {
+            if (api != "union.getUserChallenge" && api != "union.updateEmpireChallenge" && api != "union.buyChallenge" && api != "vip.raidUnion")
+            {
+                return null;
+            }
+            JsonObject u = KeptUnion(p);
+            if (u == null)
+            {
+                return new JsonObject { ["code"] = -1, ["usr_cnt"] = 0, ["donate_cnt"] = 0 };
+            }
+            JsonObject mine = (JsonObject)p["union"];
+            int today = Now / 86400;
+            if (Int(mine["challenge_day"]) != today)
+            {
+                mine["challenge_day"] = today;
+                mine["challenge_count"] = 0;
+            }
+            if (Int(u["challenge_day"]) != today)
+            {
+                u["challenge_day"] = today;
+                u["challenge_donations"] = 0;
+            }
+            JsonObject role = (JsonObject)p["role"];
+            int donations = Int(u["challenge_donations"]);
+            bool left = Int(mine["challenge_count"]) < ChallengesADay + donations;
+            int code = 0;
+            switch (api)
+            {
+                case "union.getUserChallenge":
+                    code = left ? 0 : -2;
+                    break;
+                case "union.updateEmpireChallenge":
+                    // a challenge fought: one of the day's used, its stars and loot kept
+                    if (!left)
+                    {
+                        code = -2;
+                        break;
+                    }
+                    mine["challenge_count"] = Int(mine["challenge_count"]) + 1;
+                    mine["challenge_stars"] = Int(mine["challenge_stars"]) + Math.Clamp(Int(req["star"]), 0, 3);
+                    role["gold"] = Int(role["gold"]) + Math.Max(0, Int(req["gold"]));
+                    role["oil"] = Int(role["oil"]) + Math.Max(0, Int(req["oil"]));
+                    role["gem"] = Int(role["gem"]) + Math.Clamp(Int(req["gem"]), 0, 10);
+                    break;
+                case "union.buyChallenge":
+                    // a member's gems buy one more challenge a day for every member, three donations a day
+                    if (donations >= ChallengeDonatePrices.Length)
+                    {
+                        code = -6;
+                    }
+                    else if (Int(role["gem"]) < ChallengeDonatePrices[donations])
+                    {
+                        code = -2;
+                    }
+                    else
+                    {
+                        role["gem"] = Int(role["gem"]) - ChallengeDonatePrices[donations];
+                        u["challenge_donations"] = donations + 1;
+                    }
+                    break;
+                case "vip.raidUnion":
+                    // a sweep wins the challenge's three stars at once, one of the VIP's sweeps used
+                    JsonObject sweeps = null;
+                    foreach (JsonNode n in (p["vip"]?["privileges"] as JsonArray) ?? new JsonArray())
+                    {
+                        sweeps = Int(n["type"]) == 2 && Int(n["number"]) > 0 ? (JsonObject)n : sweeps;
+                    }
+                    if (sweeps == null)
+                    {
+                        return new JsonObject { ["code"] = -7 };
+                    }
+                    if (!left)
+                    {
+                        return new JsonObject { ["code"] = -2 };
+                    }
+                    sweeps["number"] = Int(sweeps["number"]) - 1;
+                    mine["challenge_count"] = Int(mine["challenge_count"]) + 1;
+                    mine["challenge_stars"] = Int(mine["challenge_stars"]) + 3;
+                    JsonObject raid = Ok();
+                    raid["items"] = new JsonArray();
+                    raid["privilege"] = sweeps.DeepClone();
+                    raid["usr_cnt"] = Int(mine["challenge_count"]);
+                    raid["donate_cnt"] = Int(u["challenge_donations"]);
+                    raid["star"] = Int(mine["challenge_stars"]);
+                    raid["raid_star"] = 3;
+                    SaveUnions();
+                    return raid;
+            }
+            SaveUnions();
+            JsonObject ans = new JsonObject { ["code"] = code };
+            ans["usr_cnt"] = Int(mine["challenge_count"]);
+            ans["donate_cnt"] = Int(u["challenge_donations"]);
+            ans["star"] = Int(mine["challenge_stars"]);
+            ans["gold"] = Int(role["gold"]);
+            ans["oil"] = Int(role["oil"]);
+            ans["gem"] = Int(role["gem"]);
+            ans["items"] = new JsonArray();
+            return ans;
+        }
+    }
+}
