@@ -1,5 +1,6 @@
 // Stand-in for the game's servers, part of the HTTP API (Api): the guild's challenges (each member's challenges a day, the
-// guild's gem donations that add one each, the stars won), kept with the player's "union" and the kept guild.
+// guild's gem donations that add one each, the stars won), kept with the player's "union" and the kept guild; the players
+// a guild may invite.
 using System;
 using System.Text.Json.Nodes;
 
@@ -11,9 +12,13 @@ namespace Server
         static readonly int[] ChallengeDonatePrices = { 20, 40, 60 };
 
         /// <summary>The answer to the guild's challenges (union.getUserChallenge, union.updateEmpireChallenge, union.buyChallenge,
-        /// vip.raidUnion); null for another api.</summary>
+        /// vip.raidUnion) and to union.getRandomPlayers; null for another api.</summary>
         JsonObject Guild6(JsonObject p, JsonObject req, string api)
         {
+            if (api == "union.getRandomPlayers")
+            {
+                return Invitable(p, Int(req["number"]));
+            }
             if (api != "union.getUserChallenge" && api != "union.updateEmpireChallenge" && api != "union.buyChallenge" && api != "vip.raidUnion")
             {
                 return null;
@@ -110,6 +115,22 @@ namespace Server
             ans["oil"] = Int(role["oil"]);
             ans["gem"] = Int(role["gem"]);
             ans["items"] = new JsonArray();
+            return ans;
+        }
+
+        /// <summary>Up to number players in no guild but the asking one, whom a guild may invite.</summary>
+        JsonObject Invitable(JsonObject p, int number)
+        {
+            JsonArray players = new JsonArray();
+            foreach (JsonObject o in mPlayers.All)
+            {
+                if (o["union"] == null && (string)o["uid"] != (string)p["uid"] && (number <= 0 || players.Count < number))
+                {
+                    players.Add(new JsonObject { ["uid"] = (string)o["uid"], ["nickname"] = (string)o["nickname"], ["exp"] = Int(o["role"]["exp"]), ["achieve_point"] = Int(o["role"]["achieve_point"]) });
+                }
+            }
+            JsonObject ans = Ret(true);
+            ans["user_infos"] = players;
             return ans;
         }
     }

@@ -92,5 +92,31 @@ namespace Game.Tests
             Assert.True(sweep.rootResultUI.activeSelf);
             Assert.Equal("Sweeping...", sweep.txtTitle.text);
         }
+
+        // The founder's invitations tab lists the server's players in no guild; a card's popup offers the invite, which goes out.
+        [Fact]
+        public void InvitationsTabsPlayerIsInvitedFromItsPopup()
+        {
+            EmpireAndRankUI ui = GuildWindow(out UILabel tips);
+            PlayerManager.instance.Player.GuildInfo.RequirementId = -1;
+            ui.Init(EmpireAndRankUI.TabGroup.Joined);
+            ui.transform.Find("Joined/Tabs/InvitePlayer3").gameObject.SendMessage("OnClick");
+            FieldInfo sent = typeof(GuildManager).GetField("isLocked", BindingFlags.NonPublic | BindingFlags.Instance);
+            Assert.True((bool)sent.GetValue(GuildManager.instance));
+
+            GetRandomPlayers players = new GetRandomPlayers();
+            players.setData(10);
+            GuildManager.instance.snsReceived(SocialTests.Answered(players, new Hashtable { ["ret"] = true, ["user_infos"] = new ArrayList { new Hashtable { ["uid"] = "10002", ["nickname"] = "Bob", ["exp"] = 0, ["achieve_point"] = 120 } } }));
+            InvitePlayerCardUI card = ui.transform.Find("JoinEmpire/Clip/Grid").GetComponentInChildren<InvitePlayerCardUI>();
+            Assert.Equal("Bob", card.m_MainName.text);
+            card.SendMessage("OnClick");
+            GameObject invite = ui.transform.Find("Popup/Root/Grid/Invite").gameObject;
+            Assert.True(invite.activeSelf);
+            Assert.False((bool)sent.GetValue(GuildManager.instance));
+
+            invite.SendMessage("OnClick");
+            Assert.True((bool)sent.GetValue(GuildManager.instance));
+            Assert.False(ui.m_PopupUI.gameObject.activeSelf);
+        }
     }
 }
