@@ -271,7 +271,7 @@ namespace Server
                         break;
                     // the layout editor's map slots, the wonder and the empire war
                     case string ewar when ewar.StartsWith("map.") || ewar.StartsWith("wonder.") || ewar.StartsWith("unionwar."):
-                        ans = EWar(p, req, api) ?? Ok();
+                        ans = EWar(p, req, api) ?? EWar6(p, req, api) ?? Ok();
                         break;
                     case string attack when attack.StartsWith("unionbattle."):
                         ans = EWarBattle(p, req, api) ?? Ok();

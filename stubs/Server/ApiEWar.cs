@@ -93,6 +93,7 @@ namespace Server
                         ans["code"] = 1;
                         return ans;
                     }
+                    KeepPastWar(mine);
                     mine["war_signup"] = Now;
                     mine["war_attacks"] = new JsonArray();
                     SaveUnions();
