@@ -55,5 +55,42 @@ namespace Game.Tests
             Assert.Contains("The flag's reward is taken", tips.text);
             Assert.Equal(queued + 1, NSSnsProxy.Instance.QueueCount);
         }
+
+        // The war map's statistics button: the war's statistics (unionwar.getWarRecord of the war going on, index -1) on the overview,
+        // the two guilds and their score; the war events tab lists each attack.
+        [Fact]
+        public void WarMapsStatisticsShowTheWarsScoreAndItsAttacks()
+        {
+            VillageTests.NewVillage();
+            new GameObject("CloudFadeUI", typeof(UIPanel), typeof(Animation)).AddComponent<CloudFadeUI>();
+            VillageTests.Parse(Conf.BaseConf<Conf.EWarConfManager>.Instance, "cnf_union_permission-cnf_union_war");
+            EWar.EWarDataManager war = Gof.Singleton<EWar.EWarDataManager>.Instance;
+            MethodInfo received = typeof(EWar.EWarDataManager).GetMethod("OnSnsReceived", BindingFlags.NonPublic | BindingFlags.Instance);
+            Hashtable knights = new Hashtable { ["union_id"] = "1", ["name"] = "Knights" }, legion = new Hashtable { ["union_id"] = "2", ["name"] = "Legion" };
+            ArrayList calendar = new ArrayList { new Hashtable { ["time"] = -60, ["state"] = "battle" }, new Hashtable { ["time"] = 600, ["state"] = "settlement" } };
+            received.Invoke(war, new object[] { SocialTests.Answered(new GetUnionWarDataEvent(), new Hashtable { ["code"] = 0, ["calendar"] = calendar, ["is_sign_up"] = 1, ["my_union"] = knights, ["opp_union"] = legion }) });
+            EWar.EWarBattleMap.DoOpen(new GameObject("UI").transform);
+            Engine.Tick(0.02f);
+            UnityEngine.Object.FindObjectOfType<EWar.EWarBattleMap>().OnShowStatistics();
+            Engine.Tick(0.02f); // the statistics ask for the war's record
+
+            Hashtable team = new Hashtable { ["all_use_attacks"] = 1, ["win_attacks"] = 1, ["star1"] = 1, ["avg_rate"] = "40" };
+            Hashtable attack = new Hashtable { ["buddy"] = new Hashtable { ["index"] = 1, ["nickname"] = "Ann" }, ["opp"] = new Hashtable { ["index"] = 1, ["nickname"] = "Bob" },
+                ["battle_id"] = "b1", ["star"] = 1, ["rate"] = "40", ["is_atk"] = 1, ["is_replay_available"] = 1 };
+            Hashtable record = new Hashtable
+            {
+                ["code"] = 0, ["result_summary"] = new Hashtable { ["all_win_star"] = 1, ["opp_win_star"] = 0, ["my_union"] = knights, ["opp_union"] = legion },
+                ["count"] = new Hashtable { ["my_union"] = team, ["opp_union"] = new Hashtable() }, ["war_events"] = new ArrayList { attack },
+            };
+            received.Invoke(war, new object[] { SocialTests.Answered(new EWar.EWarGetWarRecordEvent(), record) });
+            EWar.EWarStatistics statistics = UnityEngine.Object.FindObjectOfType<EWar.EWarStatistics>();
+            Assert.Equal("1-0", statistics.tabOverview.title.txtScores.text);
+            Assert.Equal("40%", statistics.tabOverview.myTeam.txtAvgRate.text);
+            statistics.ckTabs[1].SendMessage("OnClick");
+
+            EWar.EWarBattleLogCard card = statistics.tabBattleEvents.GetComponentInChildren<EWar.EWarBattleLogCard>();
+            Assert.Equal("1. Ann", card.uiPlayer.txtName.text);
+            Assert.Equal("1. Bob", card.uiOppo.txtName.text);
+        }
     }
 }
