@@ -36,17 +36,20 @@ namespace Server
                     return ans;
                 case "unionwar.getUnionWarData":
                     // the guild's war calendar, in seconds from now: the sign-up until a minute after the guild signed up, then the
-                    // war's preparation, battle and settlement, a few minutes each, and the next war's sign-up; the guild and its opponent
+                    // war's preparation, battle, settlement, free days (its result) and statistics, a few minutes each, and the next war's
+                    // sign-up (a guild not signed up sees the calendar of another's war going on); the guild and its opponent
                     JsonObject union = KeptUnion(p);
                     int signed = union == null ? 0 : Int(union["war_signup"]);
-                    if (signed > 0 && Now >= signed + 60 + 3 * WarPhase)
+                    if (signed > 0 && Now >= WarEnd(signed))
                     {
                         signed = 0; // that war is over: the next one's sign-up
                     }
-                    int ready = signed > 0 ? signed + 60 : Now + 3600;
-                    ans["calendar"] = new JsonArray(new JsonObject { ["time"] = -60, ["state"] = "signup" }, new JsonObject { ["time"] = ready - Now, ["state"] = "ready" },
+                    JsonObject going = signed == 0 ? WarGoingOn(union) : null;
+                    int ready = signed > 0 ? signed + 60 : going != null ? Int(going["war_signup"]) + 60 : Now + 3600;
+                    ans["calendar"] = new JsonArray(new JsonObject { ["time"] = System.Math.Min(-60, ready - 60 - Now), ["state"] = "signup" }, new JsonObject { ["time"] = ready - Now, ["state"] = "ready" },
                         new JsonObject { ["time"] = ready + WarPhase - Now, ["state"] = "battle" }, new JsonObject { ["time"] = ready + 2 * WarPhase - Now, ["state"] = "settlement" },
-                        new JsonObject { ["time"] = ready + 3 * WarPhase - Now, ["state"] = "signup" });
+                        new JsonObject { ["time"] = ready + 3 * WarPhase - Now, ["state"] = "free" }, new JsonObject { ["time"] = ready + 4 * WarPhase - Now, ["state"] = "statistics" },
+                        new JsonObject { ["time"] = ready + 5 * WarPhase - Now, ["state"] = "signup" });
                     ans["is_sign_up"] = signed > 0 ? 1 : 0;
                     ans["my_union"] = union == null ? null : WarUnion(union);
                     JsonObject opponent = signed > 0 ? WarOpponent(union) : null;
@@ -86,7 +89,8 @@ namespace Server
                     ans["my_left_attacks"] = 2 - WarAttacks(own, (string)p["uid"], null).Count;
                     return ans;
                 case "unionwar.signUp":
-                    // a patriarch or praetor signs the guild up (code 1 for another member, or a player with no guild)
+                    // a patriarch or praetor signs the guild up (code 1 for another member, or a player with no guild); while another
+                    // guild's war is on, for the next war
                     JsonObject mine = KeptUnion(p);
                     if (mine == null || Int(p["union"]["role_grade"]) < 3)
                     {
@@ -94,7 +98,8 @@ namespace Server
                         return ans;
                     }
                     KeepPastWar(mine);
-                    mine["war_signup"] = Now;
+                    JsonObject on = WarGoingOn(mine);
+                    mine["war_signup"] = on == null ? Now : WarEnd(Int(on["war_signup"]));
                     mine["war_attacks"] = new JsonArray();
                     SaveUnions();
                     return ans;

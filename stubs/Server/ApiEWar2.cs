@@ -64,7 +64,8 @@ namespace Server
         {
             int signed = Int(union?["war_signup"]);
             int since = Now - signed - 60;
-            return signed == 0 || since < 0 || since >= 3 * WarPhase ? "signup" : since < WarPhase ? "ready" : since < 2 * WarPhase ? "battle" : "settlement";
+            return signed == 0 || since < 0 || since >= 5 * WarPhase ? "signup" : since < WarPhase ? "ready" : since < 2 * WarPhase ? "battle"
+                : since < 3 * WarPhase ? "settlement" : since < 4 * WarPhase ? "free" : "statistics";
         }
 
         /// <summary>A guild's attacks in its war, of one attacker and on one defender where they are given.</summary>

@@ -1,6 +1,6 @@
 // Stand-in for the game's servers, part of the HTTP API (Api): the empire war's past wars (unionwar.getHistory), the flags a
-// guild took from the guilds it beat (unionwar.getBadgeList, unionwar.sendBadgeReward) and a war's statistics
-// (unionwar.getWarRecord), from the wars kept with the guilds.
+// guild took from the guilds it beat (unionwar.getBadgeList, unionwar.sendBadgeReward), a war's statistics
+// (unionwar.getWarRecord) and its result in the free days after it (unionwar.getWarSettlement), from the wars kept with the guilds.
 using System.Collections.Generic;
 using System.Text.Json.Nodes;
 
@@ -67,6 +67,18 @@ namespace Server
                     ans["index"] = index;
                     ans["gold"] = Int(p["role"]["gold"]);
                     return ans;
+                case "unionwar.getWarSettlement":
+                    // the free days after the war's settlement: the war's result and the player's rewards from it
+                    JsonObject settled = KeptUnion(p);
+                    JsonObject settledWar = WarNow(settled);
+                    if (settledWar == null)
+                    {
+                        ans["code"] = 1;
+                        return ans;
+                    }
+                    ans["result_summary"] = WarResult(settled, settledWar, PastWars(settled).Count + 1);
+                    ans["all_reward"] = WarReward(settled, Str(p["uid"]));
+                    return ans;
                 case "unionwar.getWarRecord":
                     // a war's statistics: the player's guild's war of that index in its history, or its war going on (-1)
                     JsonObject recorded = KeptUnion(p);
@@ -83,6 +95,25 @@ namespace Server
             return null;
         }
 
+        /// <summary>The end of a war signed up for then: its preparation a minute later, then its five phases (WarState).</summary>
+        static int WarEnd(int signed)
+        {
+            return signed + 60 + 5 * WarPhase;
+        }
+
+        /// <summary>Another guild's war going on (past its sign-up, before its end), as a guild not signed up sees the calendar.</summary>
+        JsonObject WarGoingOn(JsonObject union)
+        {
+            foreach (var u in Unions)
+            {
+                if (u.Value != union && WarState((JsonObject)u.Value) != "signup")
+                {
+                    return (JsonObject)u.Value;
+                }
+            }
+            return null;
+        }
+
         /// <summary>A guild's wars that are over, the oldest first: those kept when it signed up again, and the last one once its settlement ended.</summary>
         List<JsonObject> PastWars(JsonObject union)
         {
@@ -92,7 +123,7 @@ namespace Server
                 wars.Add((JsonObject)w);
             }
             int signed = Int(union?["war_signup"]);
-            if (signed > 0 && Now >= signed + 60 + 3 * WarPhase)
+            if (signed > 0 && Now >= WarEnd(signed))
             {
                 wars.Add(WarNow(union));
             }
@@ -115,7 +146,7 @@ namespace Server
         void KeepPastWar(JsonObject union)
         {
             int signed = Int(union["war_signup"]);
-            if (signed > 0 && Now >= signed + 60 + 3 * WarPhase)
+            if (signed > 0 && Now >= WarEnd(signed))
             {
                 JsonArray kept = union["war_history"] as JsonArray ?? new JsonArray();
                 union["war_history"] = kept;
@@ -123,7 +154,7 @@ namespace Server
             }
         }
 
-        /// <summary>A past war's summary as the history card shows it: the stars of both guilds, their sizes, won (1), drawn (0) or lost (-1) on the stars, then on the destruction.</summary>
+        /// <summary>A past war's summary as the history card shows it: the stars of both guilds, their sizes and destruction (of a house on average), won (1), drawn (0) or lost (-1) on the stars, then on the destruction.</summary>
         JsonObject WarResult(JsonObject union, JsonObject war, int index)
         {
             int my = WarStars(new JsonObject { ["war_attacks"] = war["attacks"].DeepClone() });
@@ -135,7 +166,8 @@ namespace Server
                 ["index"] = index, ["time"] = Int(war["time"]), ["all_win_star"] = my, ["opp_win_star"] = opp,
                 ["join_member_num"] = (war["members"] as JsonArray)?.Count ?? 0, ["opp_member_num"] = (war["opp_members"] as JsonArray)?.Count ?? 0,
                 ["my_union"] = WarUnion(union), ["opp_union"] = oppUnion == null ? null : WarUnion(oppUnion), ["is_win"] = won,
-                ["all_win_rate"] = "", ["opp_win_rate"] = "", ["have_record"] = 1,
+                ["all_win_rate"] = (WarDestruction((JsonArray)war["attacks"]) / System.Math.Max(1, (war["opp_members"] as JsonArray)?.Count ?? 0)).ToString(),
+                ["opp_win_rate"] = (WarDestruction((JsonArray)war["opp_attacks"]) / System.Math.Max(1, (war["members"] as JsonArray)?.Count ?? 0)).ToString(), ["have_record"] = 1,
             };
         }
 

@@ -92,5 +92,35 @@ namespace Game.Tests
             Assert.Equal("1. Ann", card.uiPlayer.txtName.text);
             Assert.Equal("1. Bob", card.uiOppo.txtName.text);
         }
+
+        // The entrance while another guild's war is on and the guild is not signed up (the calendar's battle, is_sign_up 0): the next
+        // sign-up window, whose join signs the guild up for the next war (unionwar.signUp), which the tips say and the war's data keeps.
+        [Fact]
+        public void EntranceInAnotherGuildsWarSignsUpForTheNextOne()
+        {
+            OwnGuildPage(out UILabel tips);
+            GameObject game = new GameObject("CocGameManager");
+            game.SetActive(false);
+            typeof(CocGameManager).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, game.AddComponent<CocGameManager>());
+            CocGameManager.instance.ShopUI = new GameObject("ShopUIRoot");
+            CocGameManager.instance.ShopUI.transform.SetParent(new GameObject("UI").transform);
+            EWar.EWarDataManager war = Gof.Singleton<EWar.EWarDataManager>.Instance;
+            ArrayList calendar = new ArrayList { new Hashtable { ["time"] = -600, ["state"] = "signup" }, new Hashtable { ["time"] = -60, ["state"] = "battle" }, new Hashtable { ["time"] = 600, ["state"] = "signup" } };
+            typeof(EWar.EWarDataManager).GetMethod("OnSnsReceived", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(war, new object[] {
+                SocialTests.Answered(new GetUnionWarDataEvent(), new Hashtable { ["code"] = 0, ["calendar"] = calendar, ["is_sign_up"] = 0 }) });
+            EWar.EWarUIController entrance = new GameObject("EWarUIController").AddComponent<EWar.EWarUIController>();
+            typeof(EWar.EWarUIController).GetMethod("DoEntrance", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(entrance, null);
+            Engine.Tick(0.02f);
+
+            EWar.EWarNextSignUp next = UnityEngine.Object.FindObjectOfType<EWar.EWarNextSignUp>();
+            Assert.Equal("The war is on: sign up for the next one.", next.txtInfo.text);
+            int queued = NSSnsProxy.Instance.QueueCount;
+            next.OnJoinClick();
+            Assert.Equal(queued + 1, NSSnsProxy.Instance.QueueCount);
+            typeof(EWar.EWarNextSignUp).GetMethod("OnSnsReceived", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(next, new object[] { SocialTests.Answered(new UnionWarSignupEvent(), new Hashtable { ["code"] = 0 }) });
+
+            Assert.Equal(1, war.Data.is_sign_up);
+            Assert.Contains("Signed up.", tips.text);
+        }
     }
 }
