@@ -1,6 +1,7 @@
 // Stand-in for the game's servers, part of the HTTP API (Api): the empire war's past wars (unionwar.getHistory), the flags a
 // guild took from the guilds it beat (unionwar.getBadgeList, unionwar.sendBadgeReward), a war's statistics
-// (unionwar.getWarRecord) and its result in the free days after it (unionwar.getWarSettlement), from the wars kept with the guilds.
+// (unionwar.getWarRecord) and its result in the free days after it (unionwar.getWarSettlement), from the wars kept with the guilds;
+// a soldier taken out of the player's castle for the war (unionwar.removeSoldier).
 using System.Collections.Generic;
 using System.Text.Json.Nodes;
 
@@ -78,6 +79,31 @@ namespace Server
                     }
                     ans["result_summary"] = WarResult(settled, settledWar, PastWars(settled).Count + 1);
                     ans["all_reward"] = WarReward(settled, Str(p["uid"]));
+                    return ans;
+                case "unionwar.removeSoldier":
+                    // one soldier a fellow sent taken out of the player's own castle for the war (code 1 for one it does not hold)
+                    JsonArray castle = p["ewar_castle"] as JsonArray ?? new JsonArray();
+                    JsonNode removed = req["soldier_data"];
+                    JsonNode held = null;
+                    foreach (JsonNode a in castle)
+                    {
+                        if (Int(a["avatar_id"]) == Int(removed?["avatar_id"]) && Int(a["level"]) == Int(removed?["level"]))
+                        {
+                            held = a;
+                        }
+                    }
+                    if (held == null)
+                    {
+                        ans["code"] = 1;
+                        return ans;
+                    }
+                    held["num"] = Int(held["num"]) - 1;
+                    if (Int(held["num"]) <= 0)
+                    {
+                        castle.Remove(held);
+                    }
+                    ans["uid"] = Str(p["uid"]);
+                    ans["castle_soldiers"] = castle.DeepClone();
                     return ans;
                 case "unionwar.getWarRecord":
                     // a war's statistics: the player's guild's war of that index in its history, or its war going on (-1)

@@ -122,5 +122,46 @@ namespace Game.Tests
             Assert.Equal(1, war.Data.is_sign_up);
             Assert.Contains("Signed up.", tips.text);
         }
+
+        // In the war's preparation the player's own block house shows the soldiers fellows sent it, each card with its remove: the
+        // remove asks first (cancelled, nothing is sent); confirmed, it takes one back (unionwar.removeSoldier), and the castle's
+        // answer empties the house's soldiers.
+        [Fact]
+        public void SoldierAFellowSentIsTakenBackFromTheOwnHouse()
+        {
+            VillageTests.NewVillage();
+            new GameObject("CloudFadeUI", typeof(UIPanel), typeof(Animation)).AddComponent<CloudFadeUI>();
+            DalteRen.instance.dialogUI = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Start/DialogUI")).GetComponent<DialogUI>();
+            VillageTests.Parse(Conf.BaseConf<Conf.EWarConfManager>.Instance, "cnf_union_permission-cnf_union_war");
+            EWar.EWarDataManager war = Gof.Singleton<EWar.EWarDataManager>.Instance;
+            ArrayList calendar = new ArrayList { new Hashtable { ["time"] = -60, ["state"] = "ready" }, new Hashtable { ["time"] = 600, ["state"] = "battle" } };
+            Hashtable data = new Hashtable { ["code"] = 0, ["calendar"] = calendar, ["is_sign_up"] = 1, ["my_union"] = new Hashtable { ["union_id"] = "1", ["name"] = "Knights" }, ["opp_union"] = new Hashtable { ["union_id"] = "2", ["name"] = "Legion" } };
+            typeof(EWar.EWarDataManager).GetMethod("OnSnsReceived", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(war, new object[] { SocialTests.Answered(new GetUnionWarDataEvent(), data) });
+            EWar.EWarBattleMap.DoOpen(new GameObject("UI").transform);
+            Engine.Tick(0.02f);
+            EWar.EWarBattleMap map = UnityEngine.Object.FindObjectOfType<EWar.EWarBattleMap>();
+            UnionGetJoinMembersEvent members = new UnionGetJoinMembersEvent();
+            members.SetTargetUnionId("1", 0);
+            ArrayList soldiers = new ArrayList { new Hashtable { ["avatar_id"] = (int)WOEObjectID.AID_Footman, ["level"] = 1, ["num"] = 1 } };
+            ArrayList joined = new ArrayList { new Hashtable { ["uid"] = PlayerManager.instance.Player.GUID, ["nickname"] = "Ann", ["index"] = 1, ["total_vol"] = 20, ["castle_soldiers"] = soldiers } };
+            Hashtable state = new Hashtable { ["all_total_star"] = 3, ["opp_total_star"] = 3, ["my_reward"] = new Hashtable { ["gold"] = 0 } };
+            typeof(EWar.EWarBattleMap).GetMethod("OnSnsGetJoinMembersTrigger", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(map, new object[] {
+                SocialTests.Answered(members, new Hashtable { ["code"] = 0, ["join_members"] = joined, ["state_data"] = state }) });
+            Engine.Tick(0.02f);
+            SoldierCard_Camp card = Array.Find(map.GetComponentsInChildren<SoldierCard_Camp>(), c => c != map.pfbSoldierCard);
+            Assert.Equal("1/20", map.txtCapacity.text);
+
+            int queued = NSSnsProxy.Instance.QueueCount;
+            card.transform.Find("btnDel").gameObject.SendMessage("OnClick");
+            card.OnConfirmRemovedArmy(false);
+            Assert.Equal(queued, NSSnsProxy.Instance.QueueCount);
+            card.OnConfirmRemovedArmy(true);
+            Assert.Equal(queued + 1, NSSnsProxy.Instance.QueueCount);
+            soldiers[0] = new Hashtable { ["avatar_id"] = (int)WOEObjectID.AID_Footman, ["level"] = 1, ["num"] = 0 };
+            typeof(EWar.EWarBattleMap).GetMethod("OnRemovedSoldierTrigger", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(map, new object[] {
+                SocialTests.Answered(new EWarRemoveSoldierEvent(), new Hashtable { ["code"] = 0, ["uid"] = PlayerManager.instance.Player.GUID, ["castle_soldiers"] = soldiers }) });
+
+            Assert.Equal("0/20", map.txtCapacity.text);
+        }
     }
 }
