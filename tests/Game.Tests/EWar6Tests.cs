@@ -163,5 +163,35 @@ namespace Game.Tests
 
             Assert.Equal("0/20", map.txtCapacity.text);
         }
+
+        // The layout editor's clone home (its dialog's yes): every card's building placed on the editor's map where it stands in the
+        // village, the cards emptied; the apply then finds every building placed.
+        [Fact]
+        public void CloneHomePlacesEachBuildingWhereTheVillageHasIt()
+        {
+            BuildSceneManager village = VillageTests.NewVillage(WOEObjectID.BID_Farm);
+            WOEObject farm = village.OnCreate(new BuildingData(WOEObjectID.BID_Farm, 1, new MapPos(20, 20), WOEStateID.STATE_Idle));
+            UnityEngine.Object.Instantiate(Resources.Load<GameObject>("2dtest/BuildingAreaManager"));
+            new GameObject("NaturalManager").AddComponent<NaturalManager>();
+            CustomMapSceneManager editor = new GameObject("CustomMap").AddComponent<CustomMapSceneManager>();
+            editor.root = editor.transform;
+            typeof(WOECamera).GetField("mCustomMapSceneMgr", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(WOECamera.instance, editor);
+            WOECamera.instance.SetGameMode(GameMode.Mode_CustomMap);
+            DalsaVan.SimulatorManager.Instance.Run();
+            DalsaVan.VirtualSceneSimulator.Instance.SetMapMode(DalsaVan.VirtualSceneSimulator.MapMode.Home, 1);
+            CocUI.UIBuildCardManager cards = UnityEngine.Object.Instantiate(Resources.Load<CocUI.UIBuildCardManager>("EWar/UIBuildCardManager"));
+            cards.SendMessage("Init");
+            Engine.Tick(0.02f);
+            DalsaVan.VirtualSceneSimulator.Instance.SnsReceived(SocialTests.Answered(new GetHomeMapSettingEvent(), new Hashtable { ["code"] = 0, ["mapSetting"] = new ArrayList() }));
+            Engine.Tick(0.02f);
+            Assert.True(cards.transform.Find("Cards/Grid/BuildCard(Clone)").gameObject.activeSelf);
+
+            typeof(CocUI.UIBuildCardManager).GetMethod("JustCloneHomeMap", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(cards, new object[] { true });
+            Engine.Tick(0.02f);
+
+            WOEBuilding placed = Assert.Single(editor.GetBuildingList());
+            Assert.Equal(((WOEBuilding)farm).BuildingData.leftTopPos, placed.BuildingData.leftTopPos);
+            Assert.False(cards.transform.Find("Cards/Grid/BuildCard(Clone)").gameObject.activeSelf);
+        }
     }
 }
