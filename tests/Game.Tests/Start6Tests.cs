@@ -28,5 +28,39 @@ namespace Game.Tests
             Assert.Equal("gdb off", feedback.inputContext.text);
             Assert.True(feedback.goGdbRoot.activeSelf);
         }
+
+        // The option window's sound switch turned off is kept in the player's prefs, as the music's is.
+        [Fact]
+        public void SoundSwitchedOffIsKept()
+        {
+            VillageTests.NewVillage();
+            typeof(Conf.LangConfManager).GetMethod("LoadBuiltInStringsFromStream", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(Conf.BaseConf<Conf.LangConfManager>.Instance, null);
+            new GameObject("SaveDataManager").AddComponent<SaveDataManager>();
+            OptionUI options = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("2dtest/OptionUI")).GetComponent<OptionUI>();
+            Engine.Tick(0.02f);
+
+            options.chkSE.SendMessage("OnClick");
+
+            Assert.Equal(0f, PlayerPrefs.GetFloat("seVolume"));
+            Assert.Equal("Off", options.lblSoundChecked.text);
+        }
+
+        // A feedback history item selected shows its report in the detail: the second of two.
+        [Fact]
+        public void FeedbackHistoryItemSelectedShowsItsReport()
+        {
+            VillageTests.NewVillage();
+            typeof(Conf.LangConfManager).GetMethod("LoadBuiltInStringsFromStream", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(Conf.BaseConf<Conf.LangConfManager>.Instance, null);
+            FeedBackUI feedback = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Start/FeedBackUI")).GetComponent<FeedBackUI>();
+            Engine.Tick(0.02f);
+            PlayerManager.instance.feedbackDataList.Add(new FeedbackData { id = "1", reason = "10001@The farm is slow", dealResult = string.Empty });
+            PlayerManager.instance.feedbackDataList.Add(new FeedbackData { id = "2", reason = "10001@The mine is slow", dealResult = string.Empty });
+            feedback.SendMessage("OnClickHistory");
+            feedback.snsReceived(new GetReportsEvent());
+
+            feedback.HistoryParent.GetComponentsInChildren<FeedBackInfo>()[1].SendMessage("OnSelectClick");
+
+            Assert.Equal("The mine is slow", feedback.displayContext.text);
+        }
     }
 }
