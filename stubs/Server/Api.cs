@@ -19,6 +19,9 @@ namespace Server
 
         /// <summary>The platform (site id) of the one server the list offers (the --site-id setting; 0 none).</summary>
         public static int SiteId;
+
+        /// <summary>How many servers the gateway lists (the --servers setting): 1 by default.</summary>
+        public static int Servers = 1;
         readonly int mServerId = 1;
 
         public Api(Players players, string version)
@@ -312,18 +315,24 @@ namespace Server
         {
             JsonObject ans = Ok();
             ans["last_play"] = mServerId;
-            ans["servers"] = new JsonArray(new JsonObject
+            JsonArray servers = new JsonArray();
+            // the gateway lists Servers of them (--servers), the first the one last played; a player is kept per device and server
+            for (int id = mServerId; id < mServerId + Math.Max(1, Servers); id++)
             {
-                ["name"] = "Local#1",
-                ["players"] = 1,
-                ["online"] = 1,
-                ["server_id"] = mServerId,
-                ["wb_town_limit"] = 0,
-                ["has_wonder"] = 1,
-                ["has_ewar"] = 1,
-                // the platform the server serves (--site-id), which its card sets on the client
-                ["site_id"] = SiteId,
-            });
+                servers.Add(new JsonObject
+                {
+                    ["name"] = (id == mServerId ? "Local" : "Local " + id) + "#" + id,
+                    ["players"] = 1,
+                    ["online"] = 1,
+                    ["server_id"] = id,
+                    ["wb_town_limit"] = 0,
+                    ["has_wonder"] = 1,
+                    ["has_ewar"] = 1,
+                    // the platform the server serves (--site-id), which its card sets on the client
+                    ["site_id"] = SiteId,
+                });
+            }
+            ans["servers"] = servers;
             return ans;
         }
 

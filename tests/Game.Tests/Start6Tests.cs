@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using UnityEngine;
 using Xunit;
 
@@ -61,6 +62,33 @@ namespace Game.Tests
             feedback.HistoryParent.GetComponentsInChildren<FeedBackInfo>()[1].SendMessage("OnSelectClick");
 
             Assert.Equal("The mine is slow", feedback.displayContext.text);
+        }
+
+        // The server list: the select button lists the gateway's two servers, and the second one's card chosen is the player's server.
+        [Fact]
+        public void OtherServerChosenFromTheListIsThePlayersServer()
+        {
+            VillageTests.NewVillage();
+            SelectServerUI select = new GameObject("SelectServerUI").AddComponent<SelectServerUI>();
+            Engine.FillBlankParts(select);
+            select.cardRoot.gameObject.SetActive(true); // the list's grid is shown in the scene
+            ArrayList servers = new ArrayList();
+            for (int id = 1; id <= 2; id++)
+            {
+                servers.Add(new Hashtable { ["name"] = "Local#" + id, ["players"] = 1, ["online"] = 1, ["server_id"] = id, ["wb_town_limit"] = 0 });
+            }
+            GetVirtualServersEvent evt = SocialTests.Answered(new GetVirtualServersEvent(), new Hashtable { ["code"] = 0, ["last_play"] = 1, ["servers"] = servers });
+            evt.getData();
+            bool chosen = false;
+            select.Init(() => chosen = true, evt);
+
+            select.SendMessage("EnterSelectServer");
+            ServerCard[] cards = select.cardRoot.GetComponentsInChildren<ServerCard>(true);
+            cards[1].SendMessage("OnClick");
+
+            Assert.Equal(2, cards.Length);
+            Assert.True(chosen);
+            Assert.Equal(2, PlayerManager.instance.Player.SERVER_ID);
         }
     }
 }
