@@ -185,7 +185,7 @@ namespace Player
         {
             string gui = string.Join(" | ", Engine.GuiLabels().Where(t => !string.IsNullOrEmpty(t)));
             if (!sShown.TryGetValue("GUI", out string drawn) || drawn != gui) { sShown["GUI"] = gui; if (gui.Length > 0) Console.WriteLine("GUI " + gui); }
-            foreach (string name in new[] { "PopupTips", "dialogUI", "NewsUI", "EmpireAndRankUI", "ChatManager", "OptionUI", "ShopUIRoot", "gemPrompUI", "FeedBackUI", "VipPreviewUI(Clone)", "BlessingUIRoot(Clone)", "VersionCheckEx", "LuaGateway", "MenuAvatarPanel(Clone)", "Tutorial", "EWarSignUp(Clone)", "HeroUI", "WoeTutorialSkeletonUI(Clone)", "ReplayUI", "UILotteryMachine(Clone)", "EWarBattleMap(Clone)", "NewChatManagerV2", "EWarSettlement(Clone)", "SacrificeUIRoot(Clone)", "EWarAttackInfo(Clone)", "EWarResultUI(Clone)", "EWarBattleUI(Clone)", "UIIntegratedCreator", "candidacyServerUIs" })
+            foreach (string name in new[] { "PopupTips", "dialogUI", "NewsUI", "EmpireAndRankUI", "ChatManager", "OptionUI", "ShopUIRoot", "gemPrompUI", "FeedBackUI", "VipPreviewUI(Clone)", "BlessingUIRoot(Clone)", "VersionCheckEx", "LuaGateway", "MenuAvatarPanel(Clone)", "Tutorial", "EWarSignUp(Clone)", "HeroUI", "WoeTutorialSkeletonUI(Clone)", "ReplayUI", "UILotteryMachine(Clone)", "EWarBattleMap(Clone)", "NewChatManagerV2", "EWarSettlement(Clone)", "SacrificeUIRoot(Clone)", "EWarAttackInfo(Clone)", "EWarResultUI(Clone)", "EWarBattleUI(Clone)", "UIIntegratedCreator", "candidacyServerUIs", "AgreementUI(Clone)" })
             {
                 GameObject shown = GameObject.Find(name);
                 string text = shown == null ? "" : string.Join(" | ", shown.GetComponentsInChildren<UILabel>().Select(l => l.text).Where(t => !string.IsNullOrEmpty(t)));

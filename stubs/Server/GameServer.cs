@@ -15,11 +15,13 @@ namespace Server
     /// Paths under http://127.0.0.1:port/:
     ///   POST gateway        the gateway's JSON: code 0, languages, and snsUrl, socketIp, socketPort,
     ///                       gameConfigUrl, versionCheckUrl, announceUrl, agreementUrl pointing here;
-    ///                       LuaEnable 0 (1 where --lua-cmd gives the server's Lua a command), InReview 0
+    ///                       LuaEnable 0 (1 where --lua-cmd gives the server's Lua a command), InReview 0,
+    ///                       HasAgreement 0 (1 with --agreement)
     ///   GET  version.xml    the newest client version (the --version setting), with the upgrade
     ///                       history "old-new" the client reads
-    ///   GET  announce.xml   one notice
-    ///   POST agreement      {"code":0}: no terms to accept
+    ///   GET  announce.xml   one notice (for site 0, or every site with --notice)
+    ///   POST agreement      {"code":0}: no terms to accept; with --agreement, code 1 and the terms' address until the device posts agree=yes
+    ///   GET  agreement.xml  the terms, one notice
     ///   POST sns            the HTTP API, in MemorySns's format (SnsWire, Api)
     ///   POST order          the pay platform's order (a form): kept unpaid, answered by the billing stand-in (Api.Order)
     ///   GET  config?key=K   K = keys: the list of tables {ver, key, url, md5}; else the table K;
@@ -41,8 +43,17 @@ namespace Server
         public string BaseUrl { get { return "http://127.0.0.1:" + Port + "/"; } }
         public string GatewayUrl { get { return BaseUrl + "gateway"; } }
 
+        /// <summary>The --agreement setting: a device is asked to accept the terms (agreement.xml) until it has.</summary>
+        public static bool AskAgreement;
+
+        /// <summary>The --notice setting: the announcement's notice is for every site (site_id_i -1), else for site 0.</summary>
+        public static bool NoticeAllSites;
+
+        readonly string mAgreedFile;
+
         public GameServer(int port, int socketPort, string dataDir, string version)
         {
+            mAgreedFile = Path.Combine(dataDir, "agreed.txt");
             Port = port;
             SocketPort = socketPort;
             mVersion = version;
@@ -55,6 +66,27 @@ namespace Server
             mApi.ArmyRequest = mChat.ArmyRequest;
             mApi.Donated = mChat.Donated;
             mHttp.Prefixes.Add(BaseUrl);
+        }
+
+        /// <summary>
+        /// The agreement address: code 0 where no terms are asked (--agreement off) or the device has accepted them, kept in
+        /// agreed.txt when it posts agree=yes; else code 1 with the terms' address and md5.
+        /// </summary>
+        JsonObject Agreement(System.Collections.Specialized.NameValueCollection form)
+        {
+            string device = form["device_id"] ?? string.Empty;
+            lock (mAgreedFile)
+            {
+                List<string> agreed = File.Exists(mAgreedFile) ? File.ReadAllLines(mAgreedFile).ToList() : new List<string>();
+                if (AskAgreement && form["agree"] == "yes" && !agreed.Contains(device))
+                {
+                    File.AppendAllLines(mAgreedFile, new[] { device });
+                    agreed.Add(device);
+                }
+                bool ask = AskAgreement && !agreed.Contains(device);
+                Console.WriteLine("agreement " + (ask ? 1 : 0));
+                return ask ? new JsonObject { ["code"] = 1, ["url"] = BaseUrl + "agreement.xml", ["md5"] = "1" } : new JsonObject { ["code"] = 0 };
+            }
         }
 
         public void Start()
@@ -109,11 +141,15 @@ namespace Server
                         break;
                     case "announce.xml":
                         Reply(resp, "text/xml", Encoding.UTF8.GetBytes(
-                            "<announce><notices><site_id_i>0</site_id_i><isnew_i>0</isnew_i><id_i>1</id_i>"
+                            "<announce><notices><site_id_i>" + (NoticeAllSites ? -1 : 0) + "</site_id_i><isnew_i>0</isnew_i><id_i>1</id_i>"
                             + "<title_s>" + Api.NoticeTitle + "</title_s><text_s>" + Api.NoticeText + "</text_s><date_s></date_s></notices></announce>"));
                         break;
                     case "agreement":
-                        Reply(resp, "application/json", Encoding.UTF8.GetBytes("{\"code\":0}"));
+                        Reply(resp, "application/json", Encoding.UTF8.GetBytes(Agreement(System.Web.HttpUtility.ParseQueryString(Encoding.UTF8.GetString(body))).ToJsonString()));
+                        break;
+                    case "agreement.xml":
+                        Reply(resp, "text/xml", Encoding.UTF8.GetBytes("<agreement><notices><site_id_i>-1</site_id_i><isnew_i>1</isnew_i><id_i>1</id_i>"
+                            + "<title_s>Terms of use</title_s><text_s>Play fair and keep your account to yourself.</text_s><date_s></date_s></notices></agreement>"));
                         break;
                     case "sns":
                         Sns(req, resp, body);
@@ -215,6 +251,8 @@ namespace Server
                 ["LuaWebUrl"] = BaseUrl + "lua/",
                 ["InReview"] = 0,
                 ["HasLuaInAppStore"] = 0,
+                // the login's agreement window (AgreementManager) opens where this is on (--agreement)
+                ["HasAgreement"] = AskAgreement ? 1 : 0,
             };
         }
 

@@ -90,5 +90,25 @@ namespace Game.Tests
             Assert.True(chosen);
             Assert.Equal(2, PlayerManager.instance.Player.SERVER_ID);
         }
+
+        // The agreement the server asks for (code 1): the login's agreement window shows its terms with the accept and decline
+        // buttons, and the accept hands the manager 1 (accepted), which it then posts.
+        [Fact]
+        public void AgreementAskedShowsItsTermsAndTheAcceptAccepts()
+        {
+            VillageTests.NewVillage();
+            AgreementManager manager = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("AgreementUI")).GetComponent<AgreementManager>();
+            ServerAgreementUI.AgreementData data = new ServerAgreementUI.AgreementData { code = 1, notices = new System.Collections.Generic.List<ServerAnnounceLog.NoticeData>() };
+            data.notices.Add(new ServerAnnounceLog.NoticeData { site_id_i = -1, title_s = "Terms of use", text_s = "Play fair." });
+            int answer = 0;
+            manager.agreementUI.InitWithData(data, a => answer = a);
+
+            manager.agreementUI.SendMessage("OnAcceptClick");
+
+            Assert.Equal("Play fair.", manager.agreementUI.GetComponentInChildren<AnnounceCardUI>().txtMessage.text);
+            Assert.True(manager.agreementUI.uiRef.btnAccept.gameObject.activeSelf);
+            Assert.True(manager.agreementUI.uiRef.btnDecline.gameObject.activeSelf);
+            Assert.Equal(1, answer);
+        }
     }
 }
