@@ -110,5 +110,29 @@ namespace Game.Tests
             Assert.True(manager.agreementUI.uiRef.btnDecline.gameObject.activeSelf);
             Assert.Equal(1, answer);
         }
+
+        // The map editor's panel: the map's name and gold typed and applied are the player's; an empty name is refused with its note.
+        [Fact]
+        public void EditorPanelAppliesTheMapsNameAndGold()
+        {
+            // a map with its town center, as the editor opens one
+            BuildSceneManager map = VillageTests.NewVillage(WOEObjectID.BID_TownCenter);
+            PlayerManager.instance.recAchievements[5] = new WOEAchievementData();
+            map.OnCreate(new BuildingData(WOEObjectID.BID_TownCenter, 1, new MapPos(20, 20), WOEStateID.STATE_Idle));
+            PlayerManager.instance.Player.InitGoldMax(map.townCenter.maxStoredGold);
+            EditMode editor = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Start/DebugPanel")).GetComponent<EditMode>();
+            PanelEdit panel = editor.panelEdit;
+            panel.iptMapName.text = string.Empty;
+
+            panel.OnClickApply();
+            Assert.Equal("Please input map name!", panel.info.text);
+
+            panel.iptMapName.text = "Rome";
+            panel.iptMapGood.text = "5000";
+            panel.OnClickApply();
+
+            Assert.Equal("Rome", PlayerManager.instance.Player.GetNickName());
+            Assert.Equal(5000, PlayerManager.instance.Player.GetGold());
+        }
     }
 }
