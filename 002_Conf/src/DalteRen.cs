@@ -1149,7 +1149,8 @@ public class DalteRen : MonoBehaviour
         {
             ShareSDKDevParams.Close();
             Application.Quit();
-            Pvp.ChallengeManager.Instance.Clear();
+            if (null != Pvp.ChallengeManager.Instance)
+                Pvp.ChallengeManager.Instance.Clear();
             YijieAdapter yijieProxy = IPlatform.Current as YijieAdapter;
             if (null != yijieProxy)
             {

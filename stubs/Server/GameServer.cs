@@ -16,8 +16,8 @@ namespace Server
     ///   POST gateway        the gateway's JSON: code 0, languages, and snsUrl, socketIp, socketPort,
     ///                       gameConfigUrl, versionCheckUrl, announceUrl, agreementUrl pointing here;
     ///                       LuaEnable 0 (1 where --lua-cmd gives the server's Lua a command), InReview 0
-    ///   GET  version.xml    the newest client version (the --version setting), with the upgrade
-    ///                       history "old-new" the client reads
+    ///   GET  version.xml    the newest client version (the --version setting), its download address
+    ///                       (download, here) and the upgrade history "old-new" the client reads
     ///   GET  announce.xml   one notice
     ///   POST agreement      {"code":0}: no terms to accept
     ///   POST sns            the HTTP API, in MemorySns's format (SnsWire, Api)
@@ -105,7 +105,7 @@ namespace Server
                         Reply(resp, "application/json", Encoding.UTF8.GetBytes(Gateway().ToJsonString()));
                         break;
                     case "version.xml":
-                        Reply(resp, "text/xml", Encoding.UTF8.GetBytes("<version_data><version>" + mVersion + "</version><apkurl></apkurl><history>" + mVersion + "-" + mVersion + "</history></version_data>"));
+                        Reply(resp, "text/xml", Encoding.UTF8.GetBytes("<version_data><version>" + mVersion + "</version><apkurl>" + BaseUrl + "download</apkurl><history>" + mVersion + "-" + mVersion + "</history></version_data>"));
                         break;
                     case "announce.xml":
                         Reply(resp, "text/xml", Encoding.UTF8.GetBytes(
