@@ -42,6 +42,8 @@ namespace Player
                 },
                 new Root("GlobalObject/dialogUI") { asset = "Start/DialogUI", active = false, layer = "Pop" }, new Root("GlobalObject/InvitationCodeUI") { asset = "Start/InvitationCodeUI", active = false },
                 new Root("GlobalObject/FeedBackUI") { asset = "Start/FeedBackUI", active = false },
+                // the waiting mask that outlives the scenes (DalteRen hides it outside the game too); 2dtest's own copy gives way to it
+                new Root("GlobalObject/ProcessingMask", "ProcessingMask"),
                 // the developer's tools: the editor's panel (shown in 2dtest in edit mode), the hard id's login, the version's and the user id's GUI
                 new Root("GlobalObject/DebugPanel", "UIPanel", "EditMode") { active = false }, new Root("DebugMode", "DebugMode") { objects = { ["DebugMode.txtHardID"] = "DebugMode/txtHardID" } },
                 new Root("DebugMode/txtHardID", "UIInput"), new Root("DebugVersion", "DebugVersion"), new Root("UserIDEditor", "UserIDEditor"),
