@@ -45,7 +45,6 @@ public class TutRoot : MonoBehaviour, ITutMessageHandler
 
             var _shrine = WOECamera.instance.buildSceneManager.OnCreate(WOEObjectID.BID_Shrine, WOECamera.instance.GetCenter());
             WOECamera.instance.buildSceneManager.Build();
-            _shrine.SendMessage("CompleteUpgrade");
 
             var _hut = WOECamera.instance.buildSceneManager.OnCreate(WOEObjectID.BID_Hut, WOECamera.instance.GetCenter());
             WOECamera.instance.buildSceneManager.Build();

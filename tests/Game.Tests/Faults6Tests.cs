@@ -24,5 +24,29 @@ namespace Game.Tests
 
             Assert.True(Engine.QuitRequested);
         }
+
+        // The tutorial's No hires the shrine's mercenary once: no tip that the hero is already in the shrine.
+        [Fact]
+        public void TutorialsNoHiresTheMercenaryOnce()
+        {
+            VillageTests.TutorialsQuestion();
+            PopupTips tips = Tips();
+
+            TutRoot.sInstance.LearnTutorialResult(false);
+
+            Assert.DoesNotContain("The hero is already in the shrine.", tips.GetComponent<UILabel>().text);
+        }
+
+        // The Start scene's tips, with the built-in strings they show.
+        static PopupTips Tips()
+        {
+            typeof(Conf.LangConfManager).GetMethod("LoadBuiltInStringsFromStream", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Conf.BaseConf<Conf.LangConfManager>.Instance, null);
+            GameObject tips = new GameObject("PopupTips", typeof(UILabel), typeof(TweenColor));
+            tips.GetComponent<UILabel>().font = tips.AddComponent<UIFont>();
+            tips.GetComponent<UIFont>().dynamicFont = new Font();
+            DalteRen.instance.popupTips = tips.AddComponent<PopupTips>();
+            DalteRen.instance.popupTips.m_MaxTipCount = 3;
+            return DalteRen.instance.popupTips;
+        }
     }
 }

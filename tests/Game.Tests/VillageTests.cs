@@ -388,6 +388,19 @@ namespace Game.Tests
         [Fact]
         public void TutorialsNoLeavesTutorialModeWithItsThreeBuildings()
         {
+            BuildSceneManager village = TutorialsQuestion();
+            WOEObjectID[] built = { WOEObjectID.BID_ArcherTower, WOEObjectID.BID_Shrine, WOEObjectID.BID_Hut };
+
+            TutRoot.sInstance.LearnTutorialResult(false);
+
+            Assert.False(TutRoot.sTutorialMode);
+            Assert.Equal(-2, PlayerManager.instance.Player.GetTutorial());
+            Assert.All(built, id => Assert.Equal(1, village.GetBuildingCount(id)));
+        }
+
+        // A new village as the tutorial's question finds it: its town center, the prefabs of the buildings the No builds, tutorial mode on.
+        internal static BuildSceneManager TutorialsQuestion()
+        {
             BuildSceneManager village = NewVillage(WOEObjectID.BID_TownCenter);
             var prefabs = (Dictionary<WOEObjectID, WOEObject>)typeof(SceneManager).GetField("mDictPrefabs", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
             WOEObjectID[] built = { WOEObjectID.BID_ArcherTower, WOEObjectID.BID_Shrine, WOEObjectID.BID_Hut };
@@ -421,12 +434,7 @@ namespace Game.Tests
             // the marks a building shows over it: its name and level, and the build confirmation
             ObjectUIPoolManager.instance.prefabs = new[] { ObjectUi(ObjectUIType.BriefInfo, "Name", "Level"), ObjectUi(ObjectUIType.BuildOrNot, "Confirm", "Cancel") };
             TutRoot.sTutorialMode = true;
-
-            TutRoot.sInstance.LearnTutorialResult(false);
-
-            Assert.False(TutRoot.sTutorialMode);
-            Assert.Equal(-2, PlayerManager.instance.Player.GetTutorial());
-            Assert.All(built, id => Assert.Equal(1, village.GetBuildingCount(id)));
+            return village;
         }
 
         internal static ObjectUIPrefab ObjectUi(ObjectUIType type, params string[] children)
