@@ -83,7 +83,8 @@ public class Hut : WOEBuilding
         int hutNum = WOECamera.instance.activeSceneManager.GetBuildingCount(objectID);
         if(PlayerManager.instance.Player.hut_price < 0)
         {
-            mUpgradeCost = cnf.CnfGemNeed[hutNum - 1];
+            // the huts already built, this one not yet counted: none on an empty map (the editor's), priced as the first
+            mUpgradeCost = cnf.CnfGemNeed[Mathf.Max(hutNum, 1) - 1];
         }
         else
         {

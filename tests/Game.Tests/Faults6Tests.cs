@@ -37,6 +37,30 @@ namespace Game.Tests
             Assert.DoesNotContain("The hero is already in the shrine.", tips.GetComponent<UILabel>().text);
         }
 
+        // The tutorial's No in the map editor, whose map holds no hut yet: the hut it builds is priced as the first, no exception.
+        [Fact]
+        public void TutorialsNoInTheEditorBuildsItsHut()
+        {
+            BuildSceneManager village = VillageTests.TutorialsQuestion();
+            DalteRen.instance.isEditMode = true;
+            ObjectUIPoolManager.instance.prefabs = Resources.Load<ObjectUIPoolManager>("2dtest/ObjectUIPoolManager").prefabs; // the build confirmation
+            PlayerManager.instance.Player.hut_price = -1;
+            string exceptions = string.Empty;
+            Application.LogCallback logged = (text, stack, type) => { if (type == LogType.Exception) exceptions += text; };
+            Application.logMessageReceived += logged;
+            try
+            {
+                TutRoot.sInstance.LearnTutorialResult(false);
+            }
+            finally
+            {
+                Application.logMessageReceived -= logged;
+            }
+
+            Assert.Equal(string.Empty, exceptions);
+            Assert.Equal(1, village.GetBuildingCount(WOEObjectID.BID_Hut));
+        }
+
         // The Start scene's tips, with the built-in strings they show.
         static PopupTips Tips()
         {
