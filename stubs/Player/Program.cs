@@ -89,6 +89,14 @@ namespace Player
             {
                 GameObject target = FindNth(parts[0]);
                 if (target == null) return false;
+                // a greyed button (its collider off, or NGUI's button disabled) takes no press: the person waits till it is on (a button flying in)
+                Collider collider = target.GetComponent<Collider>();
+                UIButton button = target.GetComponent<UIButton>();
+                if ((collider != null && !collider.enabled) || (button != null && !button.isEnabled))
+                {
+                    if (sGreyed.Add(what)) Console.WriteLine("Click " + what + ": disabled");
+                    return false;
+                }
                 Console.WriteLine("Click " + what);
                 if (parts.Length == 1) { target.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver); return true; }
                 UIInput field = parts.Length == 3 && TakesNone(target, parts[1]) ? target.GetComponentInChildren<UIInput>() : null;
@@ -115,11 +123,16 @@ namespace Player
             return true;
         }
 
-        /// <summary>The active object of that name, or, named "PATH/NAME#N", the N-th active child of that name under PATH (cards of one prefab side by side).</summary>
+        static readonly System.Collections.Generic.HashSet<string> sGreyed = new System.Collections.Generic.HashSet<string>();
+
+        /// <summary>The active object of that name, or, named "PATH/NAME#N", the N-th active child of that name under PATH (cards of one prefab side by side);
+        /// named "NAME#N", the N-th active object of that name in the scene.</summary>
         static GameObject FindNth(string what)
         {
             int hash = what.LastIndexOf('#'), slash = what.LastIndexOf('/');
             if (hash < slash || !int.TryParse(what.Substring(hash + 1), out int n)) return GameObject.Find(what);
+            if (slash < 0)
+                return UnityEngine.Object.FindObjectsOfType<GameObject>().Where(g => g.name == what.Substring(0, hash)).Skip(n - 1).FirstOrDefault();
             GameObject parent = GameObject.Find(what.Substring(0, slash));
             if (parent == null) return null;
             foreach (Transform c in parent.transform)
@@ -185,7 +198,7 @@ namespace Player
         {
             string gui = string.Join(" | ", Engine.GuiLabels().Where(t => !string.IsNullOrEmpty(t)));
             if (!sShown.TryGetValue("GUI", out string drawn) || drawn != gui) { sShown["GUI"] = gui; if (gui.Length > 0) Console.WriteLine("GUI " + gui); }
-            foreach (string name in new[] { "PopupTips", "dialogUI", "NewsUI", "EmpireAndRankUI", "ChatManager", "OptionUI", "ShopUIRoot", "gemPrompUI", "FeedBackUI", "VipPreviewUI(Clone)", "BlessingUIRoot(Clone)", "VersionCheckEx", "LuaGateway", "MenuAvatarPanel(Clone)", "Tutorial", "EWarSignUp(Clone)", "HeroUI", "WoeTutorialSkeletonUI(Clone)", "ReplayUI", "UILotteryMachine(Clone)", "EWarBattleMap(Clone)", "NewChatManagerV2", "EWarSettlement(Clone)", "SacrificeUIRoot(Clone)", "EWarAttackInfo(Clone)", "EWarResultUI(Clone)", "EWarBattleUI(Clone)", "UIIntegratedCreator" })
+            foreach (string name in new[] { "PopupTips", "dialogUI", "NewsUI", "EmpireAndRankUI", "ChatManager", "OptionUI", "ShopUIRoot", "gemPrompUI", "FeedBackUI", "VipPreviewUI(Clone)", "BlessingUIRoot(Clone)", "VersionCheckEx", "LuaGateway", "MenuAvatarPanel(Clone)", "Tutorial", "EWarSignUp(Clone)", "HeroUI", "WoeTutorialSkeletonUI(Clone)", "ReplayUI", "UILotteryMachine(Clone)", "EWarBattleMap(Clone)", "NewChatManagerV2", "EWarSettlement(Clone)", "SacrificeUIRoot(Clone)", "EWarAttackInfo(Clone)", "EWarResultUI(Clone)", "EWarBattleUI(Clone)", "UIIntegratedCreator", "DailyGifts(Clone)", "FriendUI" })
             {
                 GameObject shown = GameObject.Find(name);
                 string text = shown == null ? "" : string.Join(" | ", shown.GetComponentsInChildren<UILabel>().Select(l => l.text).Where(t => !string.IsNullOrEmpty(t)));
