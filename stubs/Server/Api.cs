@@ -1,6 +1,7 @@
 // Stand-in for the game's servers: the HTTP API, one answer per api_name, from and into the player's state.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Text.Json.Nodes;
 
 namespace Server
@@ -383,10 +384,14 @@ namespace Server
             return false;
         }
 
-        /// <summary>The player's role: resources, progress, heroes and castle troops.</summary>
+        /// <summary>The player's role: resources, progress, heroes (each with the items it wears) and castle troops.</summary>
         JsonObject RoleVar(JsonObject p)
         {
             JsonObject role = (JsonObject)p["role"].DeepClone();
+            foreach (JsonNode hero in role["hero_list"] as JsonArray ?? new JsonArray())
+            {
+                hero["equipment_list"] = new JsonArray((p["items"] as JsonArray ?? new JsonArray()).Where(i => Int(i["place"]) == 1 && Int(i["target_id"]) == Int(hero["hero_id"])).Select(i => i.DeepClone()).ToArray());
+            }
             role["code"] = 0;
             role["uid"] = (string)p["uid"];
             role["nickname"] = (string)p["nickname"];

@@ -22,7 +22,7 @@ namespace Server
 
         /// <summary>
         /// The bag's requests: item.useItem (a hero's potion: its exp to the hero, answers item and effect), item.moveItems
-        /// and item.moveEquipItem (each item's place and position as sent), item.deleteItem (by guid) and item.dropItems
+        /// and item.moveEquipItem (each item's place and position as sent, and the hero it goes to), item.deleteItem (by guid) and item.dropItems
         /// (num of a code), item.buyBag (5 cells more for gems as the client counts them: 10, or 10 a 5 cells above 40;
         /// answers gem and capacity). Code 1 for an item not in the bag or gems short.
         /// </summary>
@@ -60,6 +60,10 @@ namespace Server
                         {
                             item["place"] = Int(sent["place"]);
                             item["position"] = Int(sent["position"]);
+                            if (req["target_id"] != null)
+                            {
+                                item["target_id"] = Int(req["target_id"]); // the hero that wears it (place 1): its equipment_list in the role
+                            }
                         }
                     }
                     return ans;
