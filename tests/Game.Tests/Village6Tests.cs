@@ -162,5 +162,27 @@ namespace Game.Tests
             Assert.Equal(100, PlayerManager.instance.Player.GetIron());
             Assert.Equal(0, PlayerManager.instance.Player.vip.GetNumber(VipAssets.PrivilegeType.GetIron));
         }
+
+        // The option window's help opens the help on its nine pages; its strategy tab shows the seventeen strategy pages.
+        [Fact]
+        public void HelpShowsItsPagesAndTheStrategyTabItsOwn()
+        {
+            typeof(Conf.LangConfManager).GetMethod("LoadBuiltInStringsFromStream", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Conf.BaseConf<Conf.LangConfManager>.Instance, null);
+            GameObject help = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("2dtest/HelpUI"));
+            help.SetActive(false);
+            OptionUI option = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("2dtest/OptionUI")).GetComponent<OptionUI>();
+            option.helpUI = help;
+
+            typeof(OptionUI).GetMethod("OnClickHelp", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(option, null);
+            Engine.Tick(0.1f);
+            Assert.True(help.activeSelf);
+            HelpCardUI[] pages = help.GetComponentsInChildren<HelpCardUI>();
+            Assert.Equal(9, pages.Length);
+            Assert.Equal("Gold and food", pages[0].txtTitle.text);
+
+            help.GetComponent<HelpLog>().ckStrategy.IsChecked = true;
+            Engine.Tick(0.1f);
+            Assert.Equal(17, help.GetComponentsInChildren<HelpCardUI>().Length);
+        }
     }
 }
