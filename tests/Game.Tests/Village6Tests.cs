@@ -184,5 +184,22 @@ namespace Game.Tests
             Engine.Tick(0.1f);
             Assert.Equal(17, help.GetComponentsInChildren<HelpCardUI>().Length);
         }
+
+        // The share button opens the share panel on a screenshot it writes; a share-text button fills the text to share.
+        [Fact]
+        public void SharePanelTakesTheScreenshotAndItsTextButtonFillsTheText()
+        {
+            typeof(Conf.LangConfManager).GetMethod("LoadBuiltInStringsFromStream", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Conf.BaseConf<Conf.LangConfManager>.Instance, null);
+            ShareSDKUIRoot share = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("2dtest/ShareUI")).GetComponent<ShareSDKUIRoot>();
+            System.IO.File.Delete(ShareSDKUIRoot.kLastScreenshotPath);
+
+            typeof(ShareSDKUIRoot).GetMethod("OnOpenShareClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(share, null);
+            Assert.True(share.m_ShareMainRoot.activeSelf);
+            Assert.False(share.m_OpenShareBtn.activeSelf);
+            Assert.True(System.IO.File.Exists(ShareSDKUIRoot.kLastScreenshotPath));
+
+            share.transform.Find("Main/SHARE_Text01").SendMessage("OnClick");
+            Assert.StartsWith("Come and play", share.m_Input.label.text);
+        }
     }
 }
