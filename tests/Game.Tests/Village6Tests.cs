@@ -134,6 +134,28 @@ namespace Game.Tests
             Assert.Null(WOECamera.instance.buildSceneManager.Selected);
         }
 
+        // The shop's decorations tab lists the statue (cnf_client_decorations, 100 food); placed, its sell, confirmed, gives
+        // back a tenth of its cost and takes it off the map, for the next save to drop.
+        [Fact]
+        public void DecorationsTabListsTheStatueAndItsSellGivesATenthBack()
+        {
+            VillageTests.Parse(Conf.BaseConf<Conf.DecorationNaturalConfManager>.Instance, "cnf_client_decorations-cnf_client_naturals");
+            WOEDecoration statue = Selected<WOEDecoration>(WOEObjectID.DID_DiaoSu, new BuildingData());
+            VillageTests.Parse(Conf.BaseConf<Conf.NewShopConfManager>.Instance, "cnf_item_new_consumables");
+            ShopItemDatabase.InitShopItemDatabase(); // as the login does, from the shop's rows
+            Assert.Contains(ShopItemDatabase.GetItemIdsByCatalog(ShopUI.CategroySk.Decorations.ToString()), item => item is ShopItemDatabase.ItemBuilding b && b.m_IsDecoration);
+            PlayerManager.instance.Player.deleteBuildingList.Clear();
+            int food = PlayerManager.instance.Player.GetFood();
+
+            BOSell sell = Operate("BOSell").GetComponent<BOSell>();
+            Assert.True(sell.gameObject.activeSelf);
+            typeof(BOSell).GetMethod("SellCallback", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(sell, new object[] { true }); // the prompt's OK
+            Engine.Tick(0.1f);
+
+            Assert.Equal(food + 10, PlayerManager.instance.Player.GetFood());
+            Assert.Contains(statue.uID, PlayerManager.instance.Player.deleteBuildingList);
+        }
+
         // The smithy offers the daily VIP iron only to a paid VIP level: unpaid, no button. With VIP level 1 (paid: set here
         // by the test alone), its button asks the server (vip.getIron), whose answer puts the day's 100 iron in the stores and
         // marks the day's iron taken.
