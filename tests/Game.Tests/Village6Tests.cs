@@ -156,6 +156,31 @@ namespace Game.Tests
             Assert.Contains(statue.uID, PlayerManager.instance.Player.deleteBuildingList);
         }
 
+        // Three walls in a row: the selected wall's row selection takes all three; their upgrade, confirmed in the gem prompt,
+        // has the free hut upgrade them together to level 2 for 100 food each.
+        [Fact]
+        public void WallRowIsSelectedAndUpgradedTogether()
+        {
+            Wall wall = Selected<Wall>(WOEObjectID.BID_Wall, new BuildingData());
+            BuildSceneManager village = WOECamera.instance.buildSceneManager;
+            Wall second = ArmyTests.Place<Wall>(village, new BuildingData(), WOEObjectID.BID_Wall, 11, 10);
+            Wall third = ArmyTests.Place<Wall>(village, new BuildingData(), WOEObjectID.BID_Wall, 12, 10);
+            VillageTests.Parse(Conf.BaseConf<Conf.ItemConfManager>.Instance, "cnf_client_items");
+            DalteRen.hasGetCachedConfigs = false;
+            ItemDataManager.Instance.SelfData = new BagItemData { capacity = 40 }; // an empty bag: no speed-up item to offer
+            PlayerManager.instance.Player.InitFood(750);
+
+            Operate("BOSelectVol").SendMessage("OnClick");
+            for (int frame = 0; frame < 10; frame++) Engine.Tick(0.1f);
+            Assert.True(Operate("BOMulUpgrade").activeSelf);
+            Operate("BOMulUpgrade").SendMessage("OnClick");
+            typeof(GemPromptBox).GetMethod("MultiUpgrade", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(CocGameManager.instance.gemPrompUI, null);
+            for (int frame = 0; frame < 10; frame++) Engine.Tick(0.1f);
+
+            Assert.All(new[] { wall, second, third }, w => Assert.Equal(2, w.level));
+            Assert.Equal(450, PlayerManager.instance.Player.GetFood());
+        }
+
         // The smithy offers the daily VIP iron only to a paid VIP level: unpaid, no button. With VIP level 1 (paid: set here
         // by the test alone), its button asks the server (vip.getIron), whose answer puts the day's 100 iron in the stores and
         // marks the day's iron taken.
