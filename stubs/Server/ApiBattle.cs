@@ -69,6 +69,7 @@ namespace Server
             JsonObject battle = p["battle"] as JsonObject;
             JsonObject defender = battle == null ? null : mPlayers.ByUid(Str(battle["defense_uid"]));
             p.Remove("battle");
+            WorldPoints(p, battle);
             if (defender == null)
             {
                 return Ok();

@@ -1,5 +1,6 @@
 // Stand-in for the game's servers, part of the HTTP API (Api): the hero dungeon's challenges (single.getSingleMapData, the
-// challenge's map; single.setChallengeLevelData, its stars kept in the player's challenge_data, its loot, one energy used).
+// challenge's map; single.setChallengeLevelData, its stars kept in the player's challenge_data, its loot, one energy used)
+// and a world battle's world points.
 using System;
 using System.Text.Json.Nodes;
 
@@ -8,6 +9,15 @@ namespace Server
     public sealed partial class Api
     {
         const int MapSide = 44;
+
+        /// <summary>A world battle's end (is_world_battle): the world points its stars win (the search's attack_honor, 0 to 3) kept as the attacker's w_achieve_point.</summary>
+        static void WorldPoints(JsonObject p, JsonObject battle)
+        {
+            if (battle != null && Int(battle["is_world_battle"]) == 1)
+            {
+                p["role"]["w_achieve_point"] = Int(p["role"]["w_achieve_point"]) + Math.Clamp(Int(battle["star"]), 0, 3);
+            }
+        }
 
         JsonObject Battle6(JsonObject p, JsonObject req, string api)
         {

@@ -14,6 +14,7 @@ namespace Game.Tests
         public void Dispose()
         {
             Conf.BaseConf<Conf.GameSettingsConfManager>.Instance.AddRuntimeConfig("hasArtifact", 0);
+            WOEUtility.FreeArmyMat(); // the soldiers' and heroes' prefabs the battle cached, which the engine's clean-up destroys
             new VillageTests().Dispose();
         }
 
@@ -21,10 +22,12 @@ namespace Game.Tests
         static CocGameManager BattleWindow()
         {
             CocGameManager game = VisitTests.Game();
+            WOEUtility.FreeArmyMat(); // no prefab cached by a test before
             var prefabs = (Dictionary<WOEObjectID, WOEObject>)typeof(SceneManager).GetField("mDictPrefabs", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
             foreach (WOEObjectID id in new[] { WOEObjectID.BID_Shrine, WOEObjectID.BID_MilitaryCamp, WOEObjectID.BID_Dungeon_Castle, WOEObjectID.BID_Dungeon_HeroRally })
                 prefabs[id] = Resources.Load<WOEObject>("Buildings/" + id);
-            prefabs[WOEObjectID.HID_Mercenary] = Resources.Load<WOEObject>("Avatar/HID_Mercenary");
+            prefabs[WOEObjectID.HID_Mercenary] = WOEUtility.GetArmyPrefab(WOEObjectID.HID_Mercenary, 1).GetComponent<WOEObject>();
+            prefabs[WOEObjectID.AID_Footman] = Resources.Load<WOEObject>("Avatar/SOLDIER_WORKER"); // the castle's wave
             VillageTests.Parse(Conf.BaseConf<Conf.HeroConfManager>.Instance, "cnf_client_heros-cnf_client_hero_restriction");
             VillageTests.Parse(Conf.BaseConf<Conf.HeroSkillConfManager>.Instance, "cnf_client_hero_skills-cnf_client_hero_skill_vals");
             ItemDataManager.Instance.OnLoginItemDataReceived(new Hashtable());
@@ -85,6 +88,64 @@ namespace Game.Tests
             Army[] armies = UnityEngine.Object.FindObjectsOfType<Army>();
             Assert.Contains(armies, a => a.objectID == WOEObjectID.HID_Mercenary && a.friend);
             Assert.Contains(armies, a => a.objectID == WOEObjectID.AID_Footman && !a.friend);
+        }
+
+        // The world war (shown where the town center's level reaches the unlock level) pays the search's gold and searches a
+        // world battle: the battle's search goes out with is_world_battle.
+        [Fact]
+        public void WorldWarSearchesAWorldBattle()
+        {
+            CocGameManager game = BattleWindow();
+            PlayerManager.instance.Player.UnlockWorldWarLevel = 1;
+            PlayerManager.instance.Player.InitGoldMax(1000);
+            PlayerManager.instance.Player.InitGold(100);
+            SnsGameManager.instance.isWorldBattle = false;
+            var prefabs = (Dictionary<WOEObjectID, WOEObject>)typeof(SceneManager).GetField("mDictPrefabs", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            prefabs[WOEObjectID.BID_EmpireCastle] = Resources.Load<WOEObject>("Buildings/BID_EmpireCastle");
+            ArmyTests.Place<EmpireCastle>(WOECamera.instance.buildSceneManager, new GuildCastleData(), WOEObjectID.BID_EmpireCastle, 30, 10); // its guild soldiers, which a battle may send
+            List<Hashtable> sent = new List<Hashtable>();
+            Action<Hashtable> before = NSSnsEvent.sOnEncodeTrigger;
+            NSSnsEvent.sOnEncodeTrigger = data => sent.Add((Hashtable)data.Clone());
+            try
+            {
+                game.battleChooseUI.Init();
+                Assert.True(game.battleChooseUI.m_WorldWarRoot.activeSelf);
+
+                game.battleChooseUI.SendMessage("OnClickWorldWar");
+                Assert.Equal(90, PlayerManager.instance.Player.GetGold());
+                game.battleChooseUI.CloudFadeInEnd(); // the cloud's fade-in ends (the engine's cloud has no animation)
+                Assert.Equal(GameMode.MODE_Battle, game.currentMode);
+                for (int frame = 0; frame < 600 && !sent.Exists(d => (string)d["api_name"] == "battle.searchOpponentV2"); frame++) Engine.Tick(0.1f);
+            }
+            finally
+            {
+                NSSnsEvent.sOnEncodeTrigger = before;
+            }
+
+            Hashtable search = Assert.Single(sent, d => (string)d["api_name"] == "battle.searchOpponentV2");
+            Assert.Equal(1, search["is_world_battle"]);
+        }
+
+        // Its harmless mistake: under a shield the world war first asks whether to give the shield up; a cancel keeps the
+        // shield and the search's gold, and searches nothing.
+        [Fact]
+        public void WorldWarUnderAShieldAsksFirstAndACancelKeepsIt()
+        {
+            CocGameManager game = BattleWindow();
+            DalteRen.instance.dialogUI = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Start/DialogUI")).GetComponent<DialogUI>();
+            PlayerManager.instance.Player.InitGoldMax(1000);
+            PlayerManager.instance.Player.InitGold(100);
+            int shield = (int)DalteRen.instance.GetServerTime() + 3600;
+            PlayerManager.instance.Player.InitShieldTime(shield);
+            SnsGameManager.instance.isWorldBattle = false;
+
+            game.battleChooseUI.SendMessage("OnClickWorldWar");
+            Assert.Equal(Conf.LangMappingKeys.WM_LOSTSHIELD, DalteRen.instance.dialogUI.m_Message.text);
+            DalteRen.instance.dialogUI.SendMessage("OnCancelClick");
+
+            Assert.False(SnsGameManager.instance.isWorldBattle);
+            Assert.Equal(shield, PlayerManager.instance.Player.GetShieldTime());
+            Assert.Equal(100, PlayerManager.instance.Player.GetGold());
         }
     }
 }
