@@ -147,5 +147,20 @@ namespace Game.Tests
             Assert.Equal(shield, PlayerManager.instance.Player.GetShieldTime());
             Assert.Equal(100, PlayerManager.instance.Player.GetGold());
         }
+
+        // The PvP stage's button fights LevelSaveData's Stage1_PvpBattle challenge as a local battle on its map.
+        [Fact]
+        public void PvpStageFightsItsChallengeAsALocalBattle()
+        {
+            CocGameManager game = BattleWindow();
+            game.battleChooseUI.Init();
+
+            game.battleChooseUI.SendMessage("OnPvpBattleClick");
+
+            BattleSceneManager battle = Assert.IsType<BattleSceneManager>(WOECamera.instance.activeSceneManager);
+            Assert.Equal(SnsGameManager.BattleType.LocalBattle, SnsGameManager.instance.battleType);
+            Assert.Equal("Stage1_PvpBattle", SnsGameManager.instance.challenge.ChallengeId);
+            Assert.NotNull(battle.townCenter);
+        }
     }
 }
