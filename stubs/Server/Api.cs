@@ -188,6 +188,7 @@ namespace Server
                         break;
                     case "single.getSingleMapData":
                     case "single.setChallengeLevelData":
+                    case "api.buyEnergy":
                         ans = Battle6(p, req, api);
                         break;
                     // rewards

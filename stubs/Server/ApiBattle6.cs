@@ -1,6 +1,6 @@
 // Stand-in for the game's servers, part of the HTTP API (Api): the hero dungeon's challenges (single.getSingleMapData, the
 // challenge's map; single.setChallengeLevelData, its stars kept in the player's challenge_data, its loot, one energy used)
-// and a world battle's world points.
+// and a world battle's world points; energy bought for gems (api.buyEnergy).
 using System;
 using System.Text.Json.Nodes;
 
@@ -9,6 +9,10 @@ namespace Server
     public sealed partial class Api
     {
         const int MapSide = 44;
+        const int EnergyPrice = 10;
+
+        /// <summary>A new player's single-player energy (--energy; MaxEnergy by default).</summary>
+        public static int NewEnergy = MaxEnergy;
 
         /// <summary>A world battle's end (is_world_battle): the world points its stars win (the search's attack_honor, 0 to 3) kept as the attacker's w_achieve_point.</summary>
         static void WorldPoints(JsonObject p, JsonObject battle)
@@ -25,6 +29,19 @@ namespace Server
             JsonObject ans = Ok();
             switch (api)
             {
+                case "api.buyEnergy":
+                    // the energy filled up for EnergyPrice gems (-2 and the gems the player has, when they are too few)
+                    JsonObject buyer = (JsonObject)p["role"];
+                    if (Int(buyer["gem"]) < EnergyPrice)
+                    {
+                        return new JsonObject { ["code"] = -2, ["gem"] = Int(buyer["gem"]) };
+                    }
+                    buyer["gem"] = Int(buyer["gem"]) - EnergyPrice;
+                    s["energy_num"] = MaxEnergy;
+                    s["last_recover_time"] = Now;
+                    ans["energy_num"] = MaxEnergy;
+                    ans["gem"] = Int(buyer["gem"]);
+                    break;
                 case "single.getSingleMapData":
                     // every hero challenge's map: the hero's rally point and, ten cells east, the castle that sends the waves
                     ans["challenge_name"] = Str(req["challenge_id"]);

@@ -16,7 +16,7 @@ namespace Server
             JsonObject s = p["single_play"] as JsonObject;
             if (s == null || s["energy_num"] == null)
             {
-                s = new JsonObject { ["energy_num"] = MaxEnergy, ["last_recover_time"] = Now, ["level_data"] = new JsonArray() };
+                s = new JsonObject { ["energy_num"] = NewEnergy, ["last_recover_time"] = Now, ["level_data"] = new JsonArray() };
                 p["single_play"] = s;
             }
             int back = Math.Min(MaxEnergy - Int(s["energy_num"]), (Now - Int(s["last_recover_time"])) / EnergyRecoverSeconds);

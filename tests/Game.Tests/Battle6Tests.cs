@@ -15,6 +15,8 @@ namespace Game.Tests
         {
             Conf.BaseConf<Conf.GameSettingsConfManager>.Instance.AddRuntimeConfig("hasArtifact", 0);
             WOEUtility.FreeArmyMat(); // the soldiers' and heroes' prefabs the battle cached, which the engine's clean-up destroys
+            foreach (string mask in new[] { "sGameObject", "sInstance" })
+                typeof(ProcessingMask).GetField(mask, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             new VillageTests().Dispose();
         }
 
@@ -161,6 +163,42 @@ namespace Game.Tests
             Assert.Equal(SnsGameManager.BattleType.LocalBattle, SnsGameManager.instance.battleType);
             Assert.Equal("Stage1_PvpBattle", SnsGameManager.instance.challenge.ChallengeId);
             Assert.NotNull(battle.townCenter);
+        }
+
+        // With no energy left, a challenge's fight offers to fill the energy for gems (the gem prompt, LevelSaveData's
+        // energy cost); its confirm buys it (api.buyEnergy's energy and gems), and the fight then goes on.
+        [Fact]
+        public void NoEnergyLeftBuysEnergyForGemsAndTheFightGoesOn()
+        {
+            CocGameManager game = BattleWindow();
+            Engine.FillBlankParts(game.gemPrompUI);
+            typeof(ProcessingMask).GetField("sInstance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            ProcessingMask mask = new GameObject("ProcessingMask").AddComponent<ProcessingMask>(); // the purchase's mask
+            mask.m_Graphics = new GameObject[0];
+            mask.gameObject.SetActive(false);
+            VillageTests.Parse(Conf.BaseConf<Conf.FormulaConfManager>.Instance, "cnf_client_formulas-cnf_towncenter_formulas"); // the gems' coefficient
+            PlayerManager.instance.singleData.mCurrentEnergy = 0;
+            PlayerManager.instance.Player.InitGem(500);
+            game.battleChooseUI.Init();
+            game.battleChooseUI.SendMessage("OnClickSingle");
+            game.battleChooseUI.transform.Find("PanelSingleMap/Map/StageRoot/Stage1").SendMessage("OnClick");
+            SinglePlayChallengeCard card = game.battleChooseUI.m_GridChallengeCard.GetComponentInChildren<SinglePlayChallengeCard>();
+            card.SendMessage("OnClick");
+            CustomDialogUI.sInstance.rootButtons.GetComponentsInChildren<DialogButton>()[0].SendMessage("OnClick");
+
+            Assert.Equal(Conf.LangMappingKeys.IBT_PURCHASEENERGYTIP, game.gemPrompUI.confirmUseDiamondMsg.text);
+            Assert.Equal("10", game.gemPrompUI.confirmUseDiamondNum.text);
+            int queued = NSSnsProxy.Instance.QueueCount;
+            game.gemPrompUI.SendMessage("UseDiamond");
+            Assert.Equal(queued + 1, NSSnsProxy.Instance.QueueCount);
+            SocialTests.Answered(new SinglePlayEvents.PurchaseEnergyData(), new Hashtable { { "code", 0 }, { "energy_num", 10 }, { "gem", 490 } });
+            Assert.Equal(10, PlayerManager.instance.singleData.mCurrentEnergy);
+            Assert.Equal(490, PlayerManager.instance.Player.GetGem());
+
+            card.SendMessage("OnClick");
+            CustomDialogUI.sInstance.rootButtons.GetComponentsInChildren<DialogButton>()[0].SendMessage("OnClick");
+            Assert.Equal("Stage1_S1M1_0", SnsGameManager.instance.challenge.UniqueId);
+            Assert.Equal(SnsGameManager.BattleType.LocalBattle, SnsGameManager.instance.battleType);
         }
     }
 }
