@@ -200,5 +200,44 @@ namespace Game.Tests
             Assert.Equal("Stage1_S1M1_0", SnsGameManager.instance.challenge.UniqueId);
             Assert.Equal(SnsGameManager.BattleType.LocalBattle, SnsGameManager.instance.battleType);
         }
+
+        // A search that finds nobody (opponent -1) shows the searching view, which searches again after a while; its
+        // cancel goes home.
+        [Fact]
+        public void SearchThatFindsNobodyWaitsAndSearchesAgainTillItsCancelGoesHome()
+        {
+            CocGameManager game = BattleWindow();
+            DalteRen.instance.popupTips = new GameObject("PopupTips", typeof(UILabel), typeof(TweenColor)).AddComponent<PopupTips>();
+            DalteRen.instance.popupTips.transform.parent = new GameObject("GlobalObject").transform;
+            var prefabs = (Dictionary<WOEObjectID, WOEObject>)typeof(SceneManager).GetField("mDictPrefabs", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            prefabs[WOEObjectID.BID_EmpireCastle] = Resources.Load<WOEObject>("Buildings/BID_EmpireCastle");
+            ArmyTests.Place<EmpireCastle>(WOECamera.instance.buildSceneManager, new GuildCastleData(), WOEObjectID.BID_EmpireCastle, 30, 10);
+            PlayerManager.instance.Player.InitGoldMax(1000);
+            PlayerManager.instance.Player.InitGold(100);
+            game.battleChooseUI.Init();
+            game.battleChooseUI.SendMessage("OnClickNormalFind");
+            game.battleChooseUI.CloudFadeInEnd(); // the cloud's fade-in ends (the engine's cloud has no animation)
+            Assert.Equal(GameMode.MODE_Battle, game.currentMode);
+            List<Hashtable> sent = new List<Hashtable>();
+            Action<Hashtable> before = NSSnsEvent.sOnEncodeTrigger;
+            try
+            {
+                SnsGameManager.instance.snsReceived(SocialTests.Answered(new SearchOpponentEvent(), new Hashtable { { "code", 0 }, { "opponent_id", "-1" } }));
+                GameObject searching = GameObject.Find("ReconnectViewUI(Clone)");
+                Assert.NotNull(searching);
+                NSSnsEvent.sOnEncodeTrigger = data => sent.Add((Hashtable)data.Clone());
+                for (int frame = 0; frame < 600 && !sent.Exists(d => (string)d["api_name"] == "battle.searchOpponentV2"); frame++) Engine.Tick(0.1f);
+                Assert.Contains(sent, d => (string)d["api_name"] == "battle.searchOpponentV2");
+                SnsGameManager.instance.snsReceived(SocialTests.Answered(new SearchOpponentEvent(), new Hashtable { { "code", 0 }, { "opponent_id", "-1" } })); // nobody again
+
+                searching.transform.Find("Cancel").SendMessage("OnClick");
+                Assert.False(searching.activeSelf);
+                Assert.Equal(GameMode.MODE_Build, game.currentMode);
+            }
+            finally
+            {
+                NSSnsEvent.sOnEncodeTrigger = before;
+            }
+        }
     }
 }
