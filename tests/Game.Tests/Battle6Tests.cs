@@ -14,6 +14,9 @@ namespace Game.Tests
         public void Dispose()
         {
             Conf.BaseConf<Conf.GameSettingsConfManager>.Instance.AddRuntimeConfig("hasArtifact", 0);
+            WOEUtility.FreeArmyMat(); // the soldiers' and heroes' prefabs the battle cached, which the engine's clean-up destroys
+            foreach (string mask in new[] { "sGameObject", "sInstance" })
+                typeof(ProcessingMask).GetField(mask, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             new VillageTests().Dispose();
         }
 
@@ -21,10 +24,12 @@ namespace Game.Tests
         static CocGameManager BattleWindow()
         {
             CocGameManager game = VisitTests.Game();
+            WOEUtility.FreeArmyMat(); // no prefab cached by a test before
             var prefabs = (Dictionary<WOEObjectID, WOEObject>)typeof(SceneManager).GetField("mDictPrefabs", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
             foreach (WOEObjectID id in new[] { WOEObjectID.BID_Shrine, WOEObjectID.BID_MilitaryCamp, WOEObjectID.BID_Dungeon_Castle, WOEObjectID.BID_Dungeon_HeroRally })
                 prefabs[id] = Resources.Load<WOEObject>("Buildings/" + id);
-            prefabs[WOEObjectID.HID_Mercenary] = Resources.Load<WOEObject>("Avatar/HID_Mercenary");
+            prefabs[WOEObjectID.HID_Mercenary] = WOEUtility.GetArmyPrefab(WOEObjectID.HID_Mercenary, 1).GetComponent<WOEObject>();
+            prefabs[WOEObjectID.AID_Footman] = Resources.Load<WOEObject>("Avatar/SOLDIER_WORKER"); // the castle's wave
             VillageTests.Parse(Conf.BaseConf<Conf.HeroConfManager>.Instance, "cnf_client_heros-cnf_client_hero_restriction");
             VillageTests.Parse(Conf.BaseConf<Conf.HeroSkillConfManager>.Instance, "cnf_client_hero_skills-cnf_client_hero_skill_vals");
             ItemDataManager.Instance.OnLoginItemDataReceived(new Hashtable());
@@ -85,6 +90,154 @@ namespace Game.Tests
             Army[] armies = UnityEngine.Object.FindObjectsOfType<Army>();
             Assert.Contains(armies, a => a.objectID == WOEObjectID.HID_Mercenary && a.friend);
             Assert.Contains(armies, a => a.objectID == WOEObjectID.AID_Footman && !a.friend);
+        }
+
+        // The world war (shown where the town center's level reaches the unlock level) pays the search's gold and searches a
+        // world battle: the battle's search goes out with is_world_battle.
+        [Fact]
+        public void WorldWarSearchesAWorldBattle()
+        {
+            CocGameManager game = BattleWindow();
+            PlayerManager.instance.Player.UnlockWorldWarLevel = 1;
+            PlayerManager.instance.Player.InitGoldMax(1000);
+            PlayerManager.instance.Player.InitGold(100);
+            SnsGameManager.instance.isWorldBattle = false;
+            var prefabs = (Dictionary<WOEObjectID, WOEObject>)typeof(SceneManager).GetField("mDictPrefabs", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            prefabs[WOEObjectID.BID_EmpireCastle] = Resources.Load<WOEObject>("Buildings/BID_EmpireCastle");
+            ArmyTests.Place<EmpireCastle>(WOECamera.instance.buildSceneManager, new GuildCastleData(), WOEObjectID.BID_EmpireCastle, 30, 10); // its guild soldiers, which a battle may send
+            List<Hashtable> sent = new List<Hashtable>();
+            Action<Hashtable> before = NSSnsEvent.sOnEncodeTrigger;
+            NSSnsEvent.sOnEncodeTrigger = data => sent.Add((Hashtable)data.Clone());
+            try
+            {
+                game.battleChooseUI.Init();
+                Assert.True(game.battleChooseUI.m_WorldWarRoot.activeSelf);
+
+                game.battleChooseUI.SendMessage("OnClickWorldWar");
+                Assert.Equal(90, PlayerManager.instance.Player.GetGold());
+                game.battleChooseUI.CloudFadeInEnd(); // the cloud's fade-in ends (the engine's cloud has no animation)
+                Assert.Equal(GameMode.MODE_Battle, game.currentMode);
+                for (int frame = 0; frame < 600 && !sent.Exists(d => (string)d["api_name"] == "battle.searchOpponentV2"); frame++) Engine.Tick(0.1f);
+            }
+            finally
+            {
+                NSSnsEvent.sOnEncodeTrigger = before;
+            }
+
+            Hashtable search = Assert.Single(sent, d => (string)d["api_name"] == "battle.searchOpponentV2");
+            Assert.Equal(1, search["is_world_battle"]);
+        }
+
+        // Its harmless mistake: under a shield the world war first asks whether to give the shield up; a cancel keeps the
+        // shield and the search's gold, and searches nothing.
+        [Fact]
+        public void WorldWarUnderAShieldAsksFirstAndACancelKeepsIt()
+        {
+            CocGameManager game = BattleWindow();
+            DalteRen.instance.dialogUI = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Start/DialogUI")).GetComponent<DialogUI>();
+            PlayerManager.instance.Player.InitGoldMax(1000);
+            PlayerManager.instance.Player.InitGold(100);
+            int shield = (int)DalteRen.instance.GetServerTime() + 3600;
+            PlayerManager.instance.Player.InitShieldTime(shield);
+            SnsGameManager.instance.isWorldBattle = false;
+
+            game.battleChooseUI.SendMessage("OnClickWorldWar");
+            Assert.Equal(Conf.LangMappingKeys.WM_LOSTSHIELD, DalteRen.instance.dialogUI.m_Message.text);
+            DalteRen.instance.dialogUI.SendMessage("OnCancelClick");
+
+            Assert.False(SnsGameManager.instance.isWorldBattle);
+            Assert.Equal(shield, PlayerManager.instance.Player.GetShieldTime());
+            Assert.Equal(100, PlayerManager.instance.Player.GetGold());
+        }
+
+        // The PvP stage's button fights LevelSaveData's Stage1_PvpBattle challenge as a local battle on its map.
+        [Fact]
+        public void PvpStageFightsItsChallengeAsALocalBattle()
+        {
+            CocGameManager game = BattleWindow();
+            game.battleChooseUI.Init();
+
+            game.battleChooseUI.SendMessage("OnPvpBattleClick");
+
+            BattleSceneManager battle = Assert.IsType<BattleSceneManager>(WOECamera.instance.activeSceneManager);
+            Assert.Equal(SnsGameManager.BattleType.LocalBattle, SnsGameManager.instance.battleType);
+            Assert.Equal("Stage1_PvpBattle", SnsGameManager.instance.challenge.ChallengeId);
+            Assert.NotNull(battle.townCenter);
+        }
+
+        // With no energy left, a challenge's fight offers to fill the energy for gems (the gem prompt, LevelSaveData's
+        // energy cost); its confirm buys it (api.buyEnergy's energy and gems), and the fight then goes on.
+        [Fact]
+        public void NoEnergyLeftBuysEnergyForGemsAndTheFightGoesOn()
+        {
+            CocGameManager game = BattleWindow();
+            Engine.FillBlankParts(game.gemPrompUI);
+            typeof(ProcessingMask).GetField("sInstance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            ProcessingMask mask = new GameObject("ProcessingMask").AddComponent<ProcessingMask>(); // the purchase's mask
+            mask.m_Graphics = new GameObject[0];
+            mask.gameObject.SetActive(false);
+            VillageTests.Parse(Conf.BaseConf<Conf.FormulaConfManager>.Instance, "cnf_client_formulas-cnf_towncenter_formulas"); // the gems' coefficient
+            PlayerManager.instance.singleData.mCurrentEnergy = 0;
+            PlayerManager.instance.Player.InitGem(500);
+            game.battleChooseUI.Init();
+            game.battleChooseUI.SendMessage("OnClickSingle");
+            game.battleChooseUI.transform.Find("PanelSingleMap/Map/StageRoot/Stage1").SendMessage("OnClick");
+            SinglePlayChallengeCard card = game.battleChooseUI.m_GridChallengeCard.GetComponentInChildren<SinglePlayChallengeCard>();
+            card.SendMessage("OnClick");
+            CustomDialogUI.sInstance.rootButtons.GetComponentsInChildren<DialogButton>()[0].SendMessage("OnClick");
+
+            Assert.Equal(Conf.LangMappingKeys.IBT_PURCHASEENERGYTIP, game.gemPrompUI.confirmUseDiamondMsg.text);
+            Assert.Equal("10", game.gemPrompUI.confirmUseDiamondNum.text);
+            int queued = NSSnsProxy.Instance.QueueCount;
+            game.gemPrompUI.SendMessage("UseDiamond");
+            Assert.Equal(queued + 1, NSSnsProxy.Instance.QueueCount);
+            SocialTests.Answered(new SinglePlayEvents.PurchaseEnergyData(), new Hashtable { { "code", 0 }, { "energy_num", 10 }, { "gem", 490 } });
+            Assert.Equal(10, PlayerManager.instance.singleData.mCurrentEnergy);
+            Assert.Equal(490, PlayerManager.instance.Player.GetGem());
+
+            card.SendMessage("OnClick");
+            CustomDialogUI.sInstance.rootButtons.GetComponentsInChildren<DialogButton>()[0].SendMessage("OnClick");
+            Assert.Equal("Stage1_S1M1_0", SnsGameManager.instance.challenge.UniqueId);
+            Assert.Equal(SnsGameManager.BattleType.LocalBattle, SnsGameManager.instance.battleType);
+        }
+
+        // A search that finds nobody (opponent -1) shows the searching view, which searches again after a while; its
+        // cancel goes home.
+        [Fact]
+        public void SearchThatFindsNobodyWaitsAndSearchesAgainTillItsCancelGoesHome()
+        {
+            CocGameManager game = BattleWindow();
+            DalteRen.instance.popupTips = new GameObject("PopupTips", typeof(UILabel), typeof(TweenColor)).AddComponent<PopupTips>();
+            DalteRen.instance.popupTips.transform.parent = new GameObject("GlobalObject").transform;
+            var prefabs = (Dictionary<WOEObjectID, WOEObject>)typeof(SceneManager).GetField("mDictPrefabs", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            prefabs[WOEObjectID.BID_EmpireCastle] = Resources.Load<WOEObject>("Buildings/BID_EmpireCastle");
+            ArmyTests.Place<EmpireCastle>(WOECamera.instance.buildSceneManager, new GuildCastleData(), WOEObjectID.BID_EmpireCastle, 30, 10);
+            PlayerManager.instance.Player.InitGoldMax(1000);
+            PlayerManager.instance.Player.InitGold(100);
+            game.battleChooseUI.Init();
+            game.battleChooseUI.SendMessage("OnClickNormalFind");
+            game.battleChooseUI.CloudFadeInEnd(); // the cloud's fade-in ends (the engine's cloud has no animation)
+            Assert.Equal(GameMode.MODE_Battle, game.currentMode);
+            List<Hashtable> sent = new List<Hashtable>();
+            Action<Hashtable> before = NSSnsEvent.sOnEncodeTrigger;
+            try
+            {
+                SnsGameManager.instance.snsReceived(SocialTests.Answered(new SearchOpponentEvent(), new Hashtable { { "code", 0 }, { "opponent_id", "-1" } }));
+                GameObject searching = GameObject.Find("ReconnectViewUI(Clone)");
+                Assert.NotNull(searching);
+                NSSnsEvent.sOnEncodeTrigger = data => sent.Add((Hashtable)data.Clone());
+                for (int frame = 0; frame < 600 && !sent.Exists(d => (string)d["api_name"] == "battle.searchOpponentV2"); frame++) Engine.Tick(0.1f);
+                Assert.Contains(sent, d => (string)d["api_name"] == "battle.searchOpponentV2");
+                SnsGameManager.instance.snsReceived(SocialTests.Answered(new SearchOpponentEvent(), new Hashtable { { "code", 0 }, { "opponent_id", "-1" } })); // nobody again
+
+                searching.transform.Find("Cancel").SendMessage("OnClick");
+                Assert.False(searching.activeSelf);
+                Assert.Equal(GameMode.MODE_Build, game.currentMode);
+            }
+            finally
+            {
+                NSSnsEvent.sOnEncodeTrigger = before;
+            }
         }
     }
 }
