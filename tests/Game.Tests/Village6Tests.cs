@@ -181,6 +181,24 @@ namespace Game.Tests
             Assert.Equal(450, PlayerManager.instance.Player.GetFood());
         }
 
+        // The selected hell tower, out of charges, reloads them for 20 food; its attack-mode button turns it from one target to
+        // three, which its data (what the save sends) keeps.
+        [Fact]
+        public void HellTowerReloadsAndShiftsItsAttackMode()
+        {
+            HellTower tower = Selected<HellTower>(WOEObjectID.BID_HellTower, new HellTowerData());
+            PlayerManager.instance.Player.InitFood(750);
+            Assert.Equal(0, tower.ActiveTimesLeft());
+
+            Operate("BOReload").SendMessage("OnClick");
+            Assert.Equal(10, tower.ActiveTimesLeft());
+            Assert.Equal(730, PlayerManager.instance.Player.GetFood());
+
+            Operate("BOShifter").SendMessage("OnClick");
+            Assert.Equal(HellTowerMode.MultiAttack, tower.attackMode);
+            Assert.Equal((int)HellTowerMode.MultiAttack, ((HellTowerData)tower.BuildingData).attackMode);
+        }
+
         // The smithy offers the daily VIP iron only to a paid VIP level: unpaid, no button. With VIP level 1 (paid: set here
         // by the test alone), its button asks the server (vip.getIron), whose answer puts the day's 100 iron in the stores and
         // marks the day's iron taken.
