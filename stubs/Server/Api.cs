@@ -203,6 +203,9 @@ namespace Server
                     case "event.receiveLoginRewardV2":
                         ans = LoginReward(p, api);
                         break;
+                    case "vip.getIron":
+                        ans = DailyIron(p);
+                        break;
                     case "vip.raidUnion":
                         ans = Guild6(p, req, api);
                         break;
