@@ -361,11 +361,12 @@ public class Shrine : WOEBuilding
 
             if (rp.heroID == objectID)
             {
-                if (rp.hero != null && rp.hero.gameObject.activeSelf)
+                Hero hero = rp.hero; // the rally point finds its hero by its camp, which this changes
+                if (hero != null && hero.gameObject.activeSelf)
                 {
-                    rp.hero.campID = uID;
-                    MessageRouter.instance.RemoveDelayedMessage(rp.hero.uID);
-                    MessageRouter.instance.SendSetStateMessage(WOEStateID.STATE_Seek, rp.hero.uID, rp.hero.uID, 0.0f);
+                    hero.campID = uID;
+                    MessageRouter.instance.RemoveDelayedMessage(hero.uID);
+                    MessageRouter.instance.SendSetStateMessage(WOEStateID.STATE_Seek, hero.uID, hero.uID, 0.0f);
                 }
 
                 // 如果建筑被选中, 取消选中 rp销毁之前把selected清空

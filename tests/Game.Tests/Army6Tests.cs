@@ -143,5 +143,27 @@ namespace Game.Tests
             Assert.Equal((int)WOEObjectID.TMID_MagicLighting, spell.avatar_id);
             Assert.Equal(499, PlayerManager.instance.Player.GetGem());
         }
+
+        // The shrine's slot: the mercenary set to defend at a confirmed rally point, its defence
+        // cancelled: the hero back with the shrine (the hero data the save sends), the rally point gone.
+        [Fact]
+        public void ShrineSlotHeroCancelsItsDefence()
+        {
+            BuildSceneManager village = ArmyTests.NewArmyVillage();
+            VillageTests.Parse(Conf.BaseConf<Conf.HeroConfManager>.Instance, "cnf_client_heros-cnf_client_hero_restriction");
+            ItemDataManager.Instance.OnLoginItemDataReceived(new System.Collections.Hashtable());
+            Shrine shrine = ArmyTests.Place<Shrine>(village, new BuildingData(), WOEObjectID.BID_Shrine, 10, 10);
+            HeroData hero = PlayerManager.instance.Player.heroDict[WOEObjectID.HID_Mercenary];
+            shrine.Defence(WOEObjectID.HID_Mercenary);
+            village.Build();
+            Engine.Tick(0.1f);
+            Assert.NotEqual(-1, hero.defencePos);
+
+            shrine.CancelDefence(WOEObjectID.HID_Mercenary);
+            Engine.Tick(0.02f);
+            Assert.Equal(-1, hero.defencePos);
+            Assert.Equal(0, village.GetBuildingCount(WOEObjectID.BID_RallyPoint));
+            Assert.True(hero.IsDirty);
+        }
     }
 }
