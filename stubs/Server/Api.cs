@@ -227,6 +227,9 @@ namespace Server
                     case "item.enhanceArtifact":
                         ans = Forge(p, req, api);
                         break;
+                    case "item.clearDecomposeCD":
+                        ans = ClearDecomposeCD(p, req);
+                        break;
                     case "lottery.getLotteryItems":
                     case "lottery.useLotteryItem":
                         ans = Lottery(p, req, api);

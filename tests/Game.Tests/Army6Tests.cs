@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -164,6 +165,47 @@ namespace Game.Tests
             Assert.Equal(-1, hero.defencePos);
             Assert.Equal(0, village.GetBuildingCount(WOEObjectID.BID_RallyPoint));
             Assert.True(hero.IsDirty);
+        }
+
+        // The smithy's decompose page during the anvil's countdown: its clear button asks, the dialog's OK sends
+        // item.clearDecomposeCD, whose answer (the gems left) ends the countdown: the gems are the server's, and the
+        // decompose button takes the sword (no cooling tip).
+        [Fact]
+        public void AnvilsClearButtonEndsItsCountdownForGems()
+        {
+            VillageTests.NewVillage(WOEObjectID.BID_TownCenter);
+            VillageTests.Parse(Conf.BaseConf<Conf.ItemConfManager>.Instance, "cnf_client_items");
+            DalteRen.hasGetCachedConfigs = false; // the item rows just read, not those of an earlier test
+            typeof(Conf.LangConfManager).GetMethod("LoadBuiltInStringsFromStream", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Conf.BaseConf<Conf.LangConfManager>.Instance, null);
+            VillageTests.Parse(Conf.BaseConf<Conf.FormulaConfManager>.Instance, "cnf_client_formulas-cnf_towncenter_formulas");
+            DalteRen.instance.popupTips = new GameObject("PopupTips", typeof(UILabel), typeof(TweenColor)).AddComponent<PopupTips>();
+            DalteRen.instance.popupTips.m_MaxTipCount = 3;
+            DalteRen.instance.dialogUI = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Start/DialogUI")).GetComponent<DialogUI>();
+            ItemDataManager.Instance.OnLoginItemDataReceived(new Hashtable
+            {
+                ["capacity"] = 40,
+                ["items"] = new ArrayList { new Hashtable { ["item_guid"] = "sword-1", ["item_code"] = "iron_sword", ["stack"] = 1, ["place"] = 0, ["position"] = 0 } },
+            });
+            ItemDataManager.Instance.SelfData.next_decompose_ts = ItemDataManager.Instance.UnixStamp(DateTime.Now) + 60;
+            PlayerManager.instance.Player.InitGem(500);
+            new GameObject("ProcessingMask").AddComponent<ProcessingMask>();
+            UnityEngine.Object.Instantiate(Resources.Load<UIItemDialogBox>("2dtest/UIItemDialogBox"));
+            UIBlacksmithshopCreator.sInstance = null;
+            UIBlacksmithshopCreator shop = UnityEngine.Object.Instantiate(Resources.Load<UIBlacksmithshopCreator>("2dtest/UIBlacksmithshop"));
+            for (int i = 0; i < 5; i++) Engine.Tick(0.1f);
+            shop.transform.Find("Tabs/Decompose").gameObject.SendMessage("OnClick");
+            for (int i = 0; i < 5; i++) Engine.Tick(0.1f);
+
+            shop.transform.Find("Decompose/CD/Clear").gameObject.SendMessage("OnClick");
+            Assert.Contains("for 1 gems", string.Join("|", Array.ConvertAll(DalteRen.instance.dialogUI.GetComponentsInChildren<UILabel>(), l => l.text)));
+            DalteRen.instance.dialogUI.SendMessage("OnOKClick");
+            shop.transform.Find("Decompose").GetComponent<UIDecompose>().snsReceived(SocialTests.Answered(new InvClearDecomposedCDEvent(), new Hashtable { ["code"] = 0, ["gem"] = 499 }));
+
+            Assert.Equal(499, PlayerManager.instance.Player.GetGem());
+            Assert.True(ItemDataManager.Instance.CountDown <= 0);
+            shop.transform.Find("Decompose/Items").GetChild(0).gameObject.SendMessage("OnClick");
+            shop.transform.Find("Decompose/Decompose").gameObject.SendMessage("OnClick");
+            Assert.DoesNotContain("The anvil is still cooling", DalteRen.instance.popupTips.GetComponent<UILabel>().text);
         }
     }
 }
