@@ -1,4 +1,5 @@
-// Stand-in for the game's servers, part of the HTTP API (Api): the smithy's anvil cooldown ended for gems.
+// Stand-in for the game's servers, part of the HTTP API (Api): the smithy's anvil cooldown ended for gems; the lottery
+// machine's silver and gold coins and their gifts.
 using System;
 using System.Text.Json.Nodes;
 
@@ -6,6 +7,27 @@ namespace Server
 {
     public sealed partial class Api
     {
+        /// <summary>The silver and the gold coins a new player's bag holds (the --lottery-coins setting).</summary>
+        public static int LotteryCoins;
+
+        /// <summary>The silver coins' gifts and the gold coins' (as the bronze coins': uid, res, item_code, level, stack).</summary>
+        static readonly JsonArray sSilverGifts = new JsonArray(
+            new JsonObject { ["uid"] = 11, ["res"] = 1, ["item_code"] = "", ["level"] = 0, ["stack"] = 2000 },
+            new JsonObject { ["uid"] = 12, ["res"] = 4, ["item_code"] = "", ["level"] = 0, ["stack"] = 20 });
+        static readonly JsonArray sGoldGifts = new JsonArray(
+            new JsonObject { ["uid"] = 21, ["res"] = 0, ["item_code"] = "iron_sword", ["level"] = 0, ["stack"] = 1 },
+            new JsonObject { ["uid"] = 22, ["res"] = 4, ["item_code"] = "", ["level"] = 0, ["stack"] = 100 });
+
+        /// <summary>A new player's silver and gold coins, in the bag's first free cells (after the starter items and the forge kit).</summary>
+        static void AddLotteryCoins(JsonArray items)
+        {
+            if (LotteryCoins > 0)
+            {
+                items.Add(new JsonObject { ["item_guid"] = "coin-2", ["item_code"] = "2040002", ["stack"] = LotteryCoins, ["place"] = 0, ["position"] = FreeCell(items), ["level"] = 0 });
+                items.Add(new JsonObject { ["item_guid"] = "coin-3", ["item_code"] = "2040003", ["stack"] = LotteryCoins, ["place"] = 0, ["position"] = FreeCell(items), ["level"] = 0 });
+            }
+        }
+
         /// <summary>
         /// item.clearDecomposeCD: the anvil's countdown (the kept next_decompose_ts) ends now for the use_gem the client counts
         /// from what is left of it; answers the gems left. Code 1 where the countdown is over or the gems don't reach.

@@ -1,5 +1,5 @@
 // Stand-in for the game's servers, part of the HTTP API (Api): the bag (items used, moved, equipped, deleted; bag room
-// bought with gems) and the lottery machine its bronze coins spin.
+// bought with gems) and the lottery machine its coins spin.
 using System;
 using System.Linq;
 using System.Text.Json.Nodes;
@@ -110,7 +110,7 @@ namespace Server
 
         /// <summary>
         /// The lottery machine: lottery.getLotteryItems answers its gifts (time, the gifts' version, and next_time, an hour on);
-        /// lottery.useLotteryItem takes a coin (item_guid) and gives one of its gifts at random, into the bag or the stores
+        /// lottery.useLotteryItem takes a coin (item_guid: bronze, silver or gold) and gives one of its gifts at random, into the bag or the stores
         /// (answers drop_item, its uid, use_item, the coin left, and next_time). Code 1 for a coin not in the bag.
         /// </summary>
         JsonObject Lottery(JsonObject p, JsonObject req, string api)
@@ -121,13 +121,14 @@ namespace Server
             {
                 ans["time"] = 1;
                 ans["bronze_gifts"] = sBronzeGifts.DeepClone();
-                ans["sliver_gifts"] = new JsonArray();
-                ans["gold_gifts"] = new JsonArray();
+                ans["sliver_gifts"] = sSilverGifts.DeepClone();
+                ans["gold_gifts"] = sGoldGifts.DeepClone();
                 return ans;
             }
             JsonArray items = p["items"] as JsonArray ?? new JsonArray();
             JsonObject coin = Find(items, req["item_guid"]);
-            if (coin == null || Str(coin["item_code"]) != "2040001" || Int(coin["stack"]) <= 0)
+            JsonArray gifts = Str(coin?["item_code"]) == "2040002" ? sSilverGifts : Str(coin?["item_code"]) == "2040003" ? sGoldGifts : sBronzeGifts;
+            if (coin == null || gifts == sBronzeGifts && Str(coin["item_code"]) != "2040001" || Int(coin["stack"]) <= 0)
             {
                 return new JsonObject { ["code"] = 1 };
             }
@@ -137,7 +138,7 @@ namespace Server
             {
                 items.Remove(coin);
             }
-            JsonNode gift = sBronzeGifts[Random.Shared.Next(sBronzeGifts.Count)];
+            JsonNode gift = gifts[Random.Shared.Next(gifts.Count)];
             JsonObject role = (JsonObject)p["role"];
             string[] res = { null, "gold", "oil", "iron", "gem" };
             if (Int(gift["res"]) == 0)

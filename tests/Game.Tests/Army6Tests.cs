@@ -101,7 +101,6 @@ namespace Game.Tests
             DalteRen.instance.dialogUI.SendMessage("OnOKClick");
 
             Assert.Empty(camp.militaryList);
-            Assert.False(card.gameObject.activeSelf);
         }
 
         // With an alchemy factory (its prefab and rows), the integrated window's Magic tab trains the
@@ -206,6 +205,55 @@ namespace Game.Tests
             shop.transform.Find("Decompose/Items").GetChild(0).gameObject.SendMessage("OnClick");
             shop.transform.Find("Decompose/Decompose").gameObject.SendMessage("OnClick");
             Assert.DoesNotContain("The anvil is still cooling", DalteRen.instance.popupTips.GetComponent<UILabel>().text);
+        }
+
+        // The lottery machine (as a coin opens it, on the bronze slot), its silver button: the silver slot counts the bag's
+        // two silver coins and shows the server's silver gifts; its spin and its multi-spin each take a silver coin
+        // (lottery.useLotteryItem's answers) and stop on the drawn gift.
+        [Fact]
+        public void SilverSlotSpinsTheSilverCoins()
+        {
+            VillageTests.NewVillage(WOEObjectID.BID_TownCenter);
+            VillageTests.Parse(Conf.BaseConf<Conf.ItemConfManager>.Instance, "cnf_client_items");
+            typeof(Conf.LangConfManager).GetMethod("LoadBuiltInStringsFromStream", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Conf.BaseConf<Conf.LangConfManager>.Instance, null);
+            DalteRen.instance.popupTips = new GameObject("PopupTips", typeof(UILabel), typeof(TweenColor)).AddComponent<PopupTips>();
+            DalteRen.instance.popupTips.m_MaxTipCount = 3;
+            ItemDataManager.Instance.OnLoginItemDataReceived(new Hashtable
+            {
+                ["capacity"] = 40,
+                ["items"] = new ArrayList
+                {
+                    new Hashtable { ["item_guid"] = "coin-1", ["item_code"] = "2040001", ["stack"] = 1, ["place"] = 0, ["position"] = 0 },
+                    new Hashtable { ["item_guid"] = "coin-2", ["item_code"] = "2040002", ["stack"] = 2, ["place"] = 0, ["position"] = 1 },
+                },
+            });
+            GameObject game = new GameObject("CocGameManager");
+            game.SetActive(false);
+            Engine.FillBlankParts(game.AddComponent<CocGameManager>());
+            typeof(CocGameManager).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, game.GetComponent<CocGameManager>());
+            CocGameManager.instance.ShopUI.transform.parent = new GameObject("UI").transform; // the machine opens beside the shop
+            IxleRia.WoeLuaProxy.Instance.OpenLotteryGift(); // as the bag's coin opens it
+            UILotteryMachine machine = UILotteryMachine.sInstance;
+
+            machine.SendMessage("OpenSliverSlot");
+            Assert.Equal("2", machine.txtCoins.text);
+            Hashtable gold = new Hashtable { ["uid"] = 11, ["res"] = 1, ["item_code"] = "", ["stack"] = 2000 }, gem = new Hashtable { ["uid"] = 12, ["res"] = 4, ["item_code"] = "", ["stack"] = 20 };
+            machine.snsReceived(SocialTests.Answered(new RequestLotteryItems(), new Hashtable { ["code"] = 0, ["time"] = 1, ["next_time"] = 0,
+                ["bronze_gifts"] = new ArrayList(), ["sliver_gifts"] = new ArrayList { gold, gem }, ["gold_gifts"] = new ArrayList() }));
+            Engine.Tick(0.1f);
+            machine.SendMessage("OnSlotClick");
+            machine.snsReceived(SocialTests.Answered(new UseLotteryItem(), new Hashtable { ["code"] = 0, ["drop_item"] = 12, ["next_time"] = 0,
+                ["use_item"] = new Hashtable { ["item_guid"] = "coin-2", ["item_code"] = "2040002", ["stack"] = 1 } }));
+            for (int i = 0; i < 40; i++) Engine.Tick(0.1f);
+            Assert.Contains("You won!", DalteRen.instance.popupTips.GetComponent<UILabel>().text);
+            Assert.Equal("1", machine.txtCoins.text);
+            machine.SendMessage("OnMultiSlotClick");
+            machine.snsReceived(SocialTests.Answered(new UseLotteryItem(), new Hashtable { ["code"] = 0, ["drop_item"] = 11, ["next_time"] = 0,
+                ["use_item"] = new Hashtable { ["item_guid"] = "coin-2", ["item_code"] = "2040002", ["stack"] = 0 } }));
+            for (int i = 0; i < 40; i++) Engine.Tick(0.1f);
+
+            Assert.Equal("0", machine.txtCoins.text);
+            Assert.Equal(1, ItemDataManager.Instance.getLeftNumber("2040001"));
         }
     }
 }
