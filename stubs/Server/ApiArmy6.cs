@@ -1,5 +1,5 @@
 // Stand-in for the game's servers, part of the HTTP API (Api): the smithy's anvil cooldown ended for gems; the lottery
-// machine's silver and gold coins and their gifts.
+// machine's silver and gold coins and their gifts; the bag's energy drink.
 using System;
 using System.Text.Json.Nodes;
 
@@ -7,6 +7,9 @@ namespace Server
 {
     public sealed partial class Api
     {
+        /// <summary>The energy drinks a new player's bag holds (the --energy-drinks setting).</summary>
+        public static int EnergyDrinks;
+
         /// <summary>The silver and the gold coins a new player's bag holds (the --lottery-coins setting).</summary>
         public static int LotteryCoins;
 
@@ -26,6 +29,35 @@ namespace Server
                 items.Add(new JsonObject { ["item_guid"] = "coin-2", ["item_code"] = "2040002", ["stack"] = LotteryCoins, ["place"] = 0, ["position"] = FreeCell(items), ["level"] = 0 });
                 items.Add(new JsonObject { ["item_guid"] = "coin-3", ["item_code"] = "2040003", ["stack"] = LotteryCoins, ["place"] = 0, ["position"] = FreeCell(items), ["level"] = 0 });
             }
+        }
+
+        /// <summary>A new player's energy drinks, in the bag's first free cell.</summary>
+        static void AddEnergyDrinks(JsonArray items)
+        {
+            if (EnergyDrinks > 0)
+            {
+                items.Add(new JsonObject { ["item_guid"] = "drink-1", ["item_code"] = "energy_drink", ["stack"] = EnergyDrinks, ["place"] = 0, ["position"] = FreeCell(items), ["level"] = 0 });
+            }
+        }
+
+        /// <summary>
+        /// item.useItem of type 6 (energy): the energy item (item_guid, a cnf_item_energies row) taken as UseItem does, its
+        /// energy added to the kept single-player energy; answers the item and effect's energy_num (the energy now). Code 1 for
+        /// an item not in the bag or not an energy item.
+        /// </summary>
+        JsonObject UseEnergy(JsonObject p, JsonObject req)
+        {
+            JsonObject kept = Find(p["items"] as JsonArray ?? new JsonArray(), req["item_guid"]);
+            JsonNode row = Row("cnf_client_items.json", "cnf_item_energies", "item_code", kept?["item_code"]);
+            if (row == null)
+            {
+                return new JsonObject { ["code"] = 1 };
+            }
+            JsonObject ans = UseItem(p, req);
+            JsonObject single = SinglePlay(p);
+            single["energy_num"] = Int(single["energy_num"]) + Int(JsonNode.Parse(Str(row["effects"]))[0]["val"]);
+            ans["effect"] = new JsonObject { ["energy_num"] = Int(single["energy_num"]) };
+            return ans;
         }
 
         /// <summary>

@@ -35,6 +35,10 @@ namespace Server
             switch (api)
             {
                 case "item.useItem":
+                    if (Int(req["type"]) == 6)
+                    {
+                        return UseEnergy(p, req);
+                    }
                     JsonObject kept = Find(items, req["item_guid"]);
                     JsonObject hero = null;
                     foreach (JsonNode h in role["hero_list"] as JsonArray ?? new JsonArray())

@@ -27,6 +27,7 @@ namespace Server
                 items.Add(new JsonObject { ["item_guid"] = "sword-" + (i + 2), ["item_code"] = "iron_sword", ["stack"] = 1, ["place"] = 0, ["position"] = 3 + i, ["level"] = 0 });
             }
             AddLotteryCoins(items);
+            AddEnergyDrinks(items);
             return items;
         }
 

@@ -255,5 +255,42 @@ namespace Game.Tests
             Assert.Equal("0", machine.txtCoins.text);
             Assert.Equal(1, ItemDataManager.Instance.getLeftNumber("2040001"));
         }
+
+        // The bag's energy drink (its cnf_item_energies row), used from its card's dialog, sends item.useItem of the
+        // energy type; the answer (the drink used up, the energy now 15) sets the single player's energy and takes the drink.
+        [Fact]
+        public void EnergyDrinkFromTheBagSetsTheEnergy()
+        {
+            VillageTests.NewVillage(WOEObjectID.BID_TownCenter);
+            VillageTests.Parse(Conf.BaseConf<Conf.ItemConfManager>.Instance, "cnf_client_items");
+            typeof(Conf.LangConfManager).GetMethod("LoadBuiltInStringsFromStream", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Conf.BaseConf<Conf.LangConfManager>.Instance, null);
+            ItemDataManager.Instance.OnLoginItemDataReceived(new Hashtable
+            {
+                ["capacity"] = 40,
+                ["items"] = new ArrayList { new Hashtable { ["item_guid"] = "drink-1", ["item_code"] = "energy_drink", ["stack"] = 1, ["place"] = 0, ["position"] = 0 } },
+            });
+            ItemDataManager.Instance.AddHero(new HeroData { objectID = (int)WOEObjectID.HID_Mercenary, level = 1 });
+            GameObject game = new GameObject("CocGameManager");
+            game.SetActive(false);
+            Engine.FillBlankParts(game.AddComponent<CocGameManager>());
+            typeof(CocGameManager).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, game.GetComponent<CocGameManager>());
+            UnityEngine.Object.Instantiate(Resources.Load<UIItemDialogBox>("2dtest/UIItemDialogBox"));
+            UIHerosAndBags bag = UnityEngine.Object.Instantiate(Resources.Load<UIHerosAndBags>("2dtest/UIHerosAndBags"));
+            bag.rootHeroUI = new GameObject("HeroUI").AddComponent<HeroUI>();
+            bag.setHeroById(WOEObjectID.HID_Mercenary);
+            Engine.Tick(0.1f);
+            Engine.Tick(0.1f);
+
+            bag.rootBagItems.transform.GetChild(0).gameObject.SendMessage("OnClick");
+            GameObject.Find("UIItemDialogBox(Clone)/Root/Buttons/Confirm").SendMessage("OnClick");
+            ItemDataManager.Instance.snsReceived(SocialTests.Answered(new InvUseItemEvent(), new Hashtable
+            {
+                ["code"] = 0, ["effect"] = new Hashtable { ["energy_num"] = 15 },
+                ["item"] = new Hashtable { ["item_guid"] = "drink-1", ["item_code"] = "energy_drink", ["stack"] = 0, ["place"] = 0, ["position"] = 0 },
+            }));
+
+            Assert.Equal(15, (int)PlayerManager.instance.singleData.mCurrentEnergy);
+            Assert.Equal(0, ItemDataManager.Instance.getLeftNumber("energy_drink"));
+        }
     }
 }
