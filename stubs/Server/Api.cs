@@ -241,6 +241,9 @@ namespace Server
                     case "item.clearDecomposeCD":
                         ans = ClearDecomposeCD(p, req);
                         break;
+                    case "item.useGift":
+                        ans = UseGift(p, req);
+                        break;
                     case "lottery.getLotteryItems":
                     case "lottery.useLotteryItem":
                         ans = Lottery(p, req, api);

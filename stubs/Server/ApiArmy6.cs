@@ -1,5 +1,5 @@
 // Stand-in for the game's servers, part of the HTTP API (Api): the smithy's anvil cooldown ended for gems; the lottery
-// machine's silver and gold coins and their gifts; the bag's energy drink.
+// machine's silver and gold coins and their gifts; the bag's energy drink and gift box.
 using System;
 using System.Text.Json.Nodes;
 
@@ -7,8 +7,8 @@ namespace Server
 {
     public sealed partial class Api
     {
-        /// <summary>The energy drinks a new player's bag holds (the --energy-drinks setting).</summary>
-        public static int EnergyDrinks;
+        /// <summary>The energy drinks and the gift boxes a new player's bag holds (the --energy-drinks and --gift-boxes settings).</summary>
+        public static int EnergyDrinks, GiftBoxes;
 
         /// <summary>The silver and the gold coins a new player's bag holds (the --lottery-coins setting).</summary>
         public static int LotteryCoins;
@@ -31,13 +31,44 @@ namespace Server
             }
         }
 
-        /// <summary>A new player's energy drinks, in the bag's first free cell.</summary>
+        /// <summary>A new player's energy drinks and gift boxes, in the bag's first free cells.</summary>
         static void AddEnergyDrinks(JsonArray items)
         {
             if (EnergyDrinks > 0)
             {
                 items.Add(new JsonObject { ["item_guid"] = "drink-1", ["item_code"] = "energy_drink", ["stack"] = EnergyDrinks, ["place"] = 0, ["position"] = FreeCell(items), ["level"] = 0 });
             }
+            if (GiftBoxes > 0)
+            {
+                items.Add(new JsonObject { ["item_guid"] = "gift-1", ["item_code"] = "gift_box", ["stack"] = GiftBoxes, ["place"] = 0, ["position"] = FreeCell(items), ["level"] = 0 });
+            }
+        }
+
+        /// <summary>
+        /// item.useGift: one of the gift box item_guid (a cnf_item_gifts row) opened: one of its target_items at random into the
+        /// bag (its first free cell); answers the box as left (item) and the item given (items). Code 1 for a box not in the bag.
+        /// </summary>
+        JsonObject UseGift(JsonObject p, JsonObject req)
+        {
+            JsonArray items = p["items"] as JsonArray ?? new JsonArray();
+            JsonObject box = Find(items, req["item_guid"]);
+            JsonNode row = Row("cnf_client_items.json", "cnf_item_gifts", "item_code", box?["item_code"]);
+            if (row == null || Int(box["stack"]) <= 0)
+            {
+                return new JsonObject { ["code"] = 1 };
+            }
+            box["stack"] = Int(box["stack"]) - 1;
+            JsonObject ans = Ok();
+            ans["item"] = box.DeepClone();
+            if (Int(box["stack"]) <= 0)
+            {
+                items.Remove(box);
+            }
+            JsonArray targets = (JsonArray)JsonNode.Parse(Str(row["target_items"]));
+            JsonObject gift = new JsonObject { ["item_guid"] = Guid.NewGuid().ToString("N"), ["item_code"] = Str(targets[Random.Shared.Next(targets.Count)]["item_code"]), ["stack"] = 1, ["place"] = 0, ["position"] = FreeCell(items), ["level"] = 0 };
+            items.Add(gift);
+            ans["items"] = new JsonArray(gift.DeepClone());
+            return ans;
         }
 
         /// <summary>

@@ -9,7 +9,7 @@ namespace Server
     public static class Program
     {
         /// <summary>
-        /// Usage: Server [--port N] [--socket-port N] [--data DIR] [--version V] [--login-version V] [--site-id N] [--servers N] [--agreement 1] [--notice 1] [--setting KEY=VALUE]... [--gameplay KEY=VALUE]... [--lua-cmd CHUNK] [--push-quit S] [--bag-capacity N] [--forge-kit N] [--lottery-coins N] [--energy-drinks N]
+        /// Usage: Server [--port N] [--socket-port N] [--data DIR] [--version V] [--login-version V] [--site-id N] [--servers N] [--agreement 1] [--notice 1] [--setting KEY=VALUE]... [--gameplay KEY=VALUE]... [--lua-cmd CHUNK] [--push-quit S] [--bag-capacity N] [--forge-kit N] [--lottery-coins N] [--energy-drinks N] [--gift-boxes N]
         /// A --setting sets a row of the game settings table the server gives (cnf_client_game_settings: a toggle as 1 or 0).
         /// A --servers lists N servers in the gateway's server list (Local#1, Local#2...; 1 by default).
         /// An --agreement 1 has the agreement address ask each device to accept the terms until it has; a --notice 1 makes the announcement's notice every site's.
@@ -17,7 +17,7 @@ namespace Server
         /// A --lua-cmd turns the gateway's Lua on and has the socket push the chunk to each player after its login (Scmd30666 LuaCmd);
         /// the client's updater fetches the Lua scripts (stubs/Server/lua) from lua/. A --push-quit pushes the quit S seconds after the login.
         /// A --bag-capacity sets the bag room of a new player (40); a --forge-kit gives it N more iron swords, a sword plan and two amulets;
-        /// a --lottery-coins N silver and N gold coins; an --energy-drinks N energy drinks.
+        /// a --lottery-coins N silver and N gold coins; an --energy-drinks N energy drinks; a --gift-boxes N gift boxes.
         /// The HTTP port defaults to 8090, the socket port to the HTTP port + 1, the player files
         /// to ServerData under the working folder. Runs until Ctrl+C.
         /// </summary>
@@ -47,6 +47,7 @@ namespace Server
                     case "--forge-kit": Api.ForgeSwords = int.Parse(args[i + 1], CultureInfo.InvariantCulture); break;
                     case "--lottery-coins": Api.LotteryCoins = int.Parse(args[i + 1], CultureInfo.InvariantCulture); break;
                     case "--energy-drinks": Api.EnergyDrinks = int.Parse(args[i + 1], CultureInfo.InvariantCulture); break;
+                    case "--gift-boxes": Api.GiftBoxes = int.Parse(args[i + 1], CultureInfo.InvariantCulture); break;
                     case "--bag-capacity": Api.NewBagCapacity = int.Parse(args[i + 1], CultureInfo.InvariantCulture); break;
                     default: Console.Error.WriteLine("unknown option " + args[i]); return 2;
                 }

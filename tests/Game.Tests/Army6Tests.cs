@@ -16,6 +16,33 @@ namespace Game.Tests
             new VillageTests().Dispose();
         }
 
+        // The bag window on the mercenary over a bag of one item (stack 2), the item dialog, the game's managers and tips.
+        static UIHerosAndBags NewBag(string guid, string code)
+        {
+            VillageTests.NewVillage(WOEObjectID.BID_TownCenter);
+            VillageTests.Parse(Conf.BaseConf<Conf.ItemConfManager>.Instance, "cnf_client_items");
+            typeof(Conf.LangConfManager).GetMethod("LoadBuiltInStringsFromStream", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Conf.BaseConf<Conf.LangConfManager>.Instance, null);
+            DalteRen.instance.popupTips = new GameObject("PopupTips", typeof(UILabel), typeof(TweenColor)).AddComponent<PopupTips>();
+            DalteRen.instance.popupTips.m_MaxTipCount = 3;
+            ItemDataManager.Instance.OnLoginItemDataReceived(new Hashtable
+            {
+                ["capacity"] = 40,
+                ["items"] = new ArrayList { new Hashtable { ["item_guid"] = guid, ["item_code"] = code, ["stack"] = 2, ["place"] = 0, ["position"] = 0 } },
+            });
+            ItemDataManager.Instance.AddHero(new HeroData { objectID = (int)WOEObjectID.HID_Mercenary, level = 1 });
+            GameObject game = new GameObject("CocGameManager");
+            game.SetActive(false);
+            Engine.FillBlankParts(game.AddComponent<CocGameManager>());
+            typeof(CocGameManager).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, game.GetComponent<CocGameManager>());
+            UnityEngine.Object.Instantiate(Resources.Load<UIItemDialogBox>("2dtest/UIItemDialogBox"));
+            UIHerosAndBags bag = UnityEngine.Object.Instantiate(Resources.Load<UIHerosAndBags>("2dtest/UIHerosAndBags"));
+            bag.rootHeroUI = new GameObject("HeroUI").AddComponent<HeroUI>();
+            bag.setHeroById(WOEObjectID.HID_Mercenary);
+            Engine.Tick(0.1f);
+            Engine.Tick(0.1f);
+            return bag;
+        }
+
         // The training window (its 2dtest prefab) on a barracks with a footman queued: the queued
         // troop's card cancels it (its 25 food back, the queue empty); the footman's card's info
         // button shows its page in place of the cards.
@@ -257,40 +284,49 @@ namespace Game.Tests
         }
 
         // The bag's energy drink (its cnf_item_energies row), used from its card's dialog, sends item.useItem of the
-        // energy type; the answer (the drink used up, the energy now 15) sets the single player's energy and takes the drink.
+        // energy type; the answer (one drink left, the energy now 15) sets the single player's energy and takes the drink.
         [Fact]
         public void EnergyDrinkFromTheBagSetsTheEnergy()
         {
-            VillageTests.NewVillage(WOEObjectID.BID_TownCenter);
-            VillageTests.Parse(Conf.BaseConf<Conf.ItemConfManager>.Instance, "cnf_client_items");
-            typeof(Conf.LangConfManager).GetMethod("LoadBuiltInStringsFromStream", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Conf.BaseConf<Conf.LangConfManager>.Instance, null);
-            ItemDataManager.Instance.OnLoginItemDataReceived(new Hashtable
-            {
-                ["capacity"] = 40,
-                ["items"] = new ArrayList { new Hashtable { ["item_guid"] = "drink-1", ["item_code"] = "energy_drink", ["stack"] = 1, ["place"] = 0, ["position"] = 0 } },
-            });
-            ItemDataManager.Instance.AddHero(new HeroData { objectID = (int)WOEObjectID.HID_Mercenary, level = 1 });
-            GameObject game = new GameObject("CocGameManager");
-            game.SetActive(false);
-            Engine.FillBlankParts(game.AddComponent<CocGameManager>());
-            typeof(CocGameManager).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, game.GetComponent<CocGameManager>());
-            UnityEngine.Object.Instantiate(Resources.Load<UIItemDialogBox>("2dtest/UIItemDialogBox"));
-            UIHerosAndBags bag = UnityEngine.Object.Instantiate(Resources.Load<UIHerosAndBags>("2dtest/UIHerosAndBags"));
-            bag.rootHeroUI = new GameObject("HeroUI").AddComponent<HeroUI>();
-            bag.setHeroById(WOEObjectID.HID_Mercenary);
-            Engine.Tick(0.1f);
-            Engine.Tick(0.1f);
+            UIHerosAndBags bag = NewBag("drink-1", "energy_drink");
 
             bag.rootBagItems.transform.GetChild(0).gameObject.SendMessage("OnClick");
             GameObject.Find("UIItemDialogBox(Clone)/Root/Buttons/Confirm").SendMessage("OnClick");
             ItemDataManager.Instance.snsReceived(SocialTests.Answered(new InvUseItemEvent(), new Hashtable
             {
                 ["code"] = 0, ["effect"] = new Hashtable { ["energy_num"] = 15 },
-                ["item"] = new Hashtable { ["item_guid"] = "drink-1", ["item_code"] = "energy_drink", ["stack"] = 0, ["place"] = 0, ["position"] = 0 },
+                ["item"] = new Hashtable { ["item_guid"] = "drink-1", ["item_code"] = "energy_drink", ["stack"] = 1, ["place"] = 0, ["position"] = 0 },
             }));
 
             Assert.Equal(15, (int)PlayerManager.instance.singleData.mCurrentEnergy);
-            Assert.Equal(0, ItemDataManager.Instance.getLeftNumber("energy_drink"));
+            Assert.Equal(1, ItemDataManager.Instance.getLeftNumber("energy_drink"));
+        }
+
+        // The bag's gift box (its cnf_item_gifts row), used: the scene's gift slot (2dtest's UIFortune) opens on the box's
+        // gifts and asks item.useGift; the answer (the box as left, the potion it gave) puts the potion in the bag, and the
+        // slot stops on it. With the other box left, its next button opens that one.
+        [Fact]
+        public void GiftBoxOpensTheGiftSlotOnItsGift()
+        {
+            UIHerosAndBags bag = NewBag("gift-1", "gift_box");
+            UIFortune slot = UnityEngine.Object.Instantiate(Resources.Load<UIFortune>("2dtest/UIFortune"));
+            new GameObject("CocMusicManager").AddComponent<CocMusicManager>();
+
+            bag.rootBagItems.transform.GetChild(0).gameObject.SendMessage("OnClick");
+            GameObject.Find("UIItemDialogBox(Clone)/Root/Buttons/Confirm").SendMessage("OnClick");
+            Engine.Tick(0.02f);
+            Engine.Tick(0.02f);
+            Assert.True(slot.uiRoot.activeSelf);
+            slot.snsReceived(SocialTests.Answered(new InvUseGiftEvent(), new Hashtable
+            {
+                ["code"] = 0, ["item"] = new Hashtable { ["item_guid"] = "gift-1", ["item_code"] = "gift_box", ["stack"] = 1, ["place"] = 0, ["position"] = 0 },
+                ["items"] = new ArrayList { new Hashtable { ["item_guid"] = "potion-9", ["item_code"] = "exp_potion", ["stack"] = 1, ["place"] = 0, ["position"] = 1 } },
+            }));
+            for (int i = 0; i < 400 && !slot.btnNext.isEnabled; i++) Engine.Tick(0.05f);
+
+            Assert.Equal(1, ItemDataManager.Instance.getLeftNumber("exp_potion"));
+            Assert.Equal("1", slot.txtLeftNumber.text);
+            Assert.True(slot.btnNext.isEnabled);
         }
     }
 }
