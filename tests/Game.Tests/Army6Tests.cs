@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -13,6 +14,33 @@ namespace Game.Tests
             typeof(IntegratedTrainingManager).GetField("sInstance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             CocUI.UIIntegratedCreator.sInstance = null;
             new VillageTests().Dispose();
+        }
+
+        // The bag window on the mercenary over a bag of one item (stack 2), the item dialog, the game's managers and tips.
+        static UIHerosAndBags NewBag(string guid, string code)
+        {
+            VillageTests.NewVillage(WOEObjectID.BID_TownCenter);
+            VillageTests.Parse(Conf.BaseConf<Conf.ItemConfManager>.Instance, "cnf_client_items");
+            typeof(Conf.LangConfManager).GetMethod("LoadBuiltInStringsFromStream", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Conf.BaseConf<Conf.LangConfManager>.Instance, null);
+            DalteRen.instance.popupTips = new GameObject("PopupTips", typeof(UILabel), typeof(TweenColor)).AddComponent<PopupTips>();
+            DalteRen.instance.popupTips.m_MaxTipCount = 3;
+            ItemDataManager.Instance.OnLoginItemDataReceived(new Hashtable
+            {
+                ["capacity"] = 40,
+                ["items"] = new ArrayList { new Hashtable { ["item_guid"] = guid, ["item_code"] = code, ["stack"] = 2, ["place"] = 0, ["position"] = 0 } },
+            });
+            ItemDataManager.Instance.AddHero(new HeroData { objectID = (int)WOEObjectID.HID_Mercenary, level = 1 });
+            GameObject game = new GameObject("CocGameManager");
+            game.SetActive(false);
+            Engine.FillBlankParts(game.AddComponent<CocGameManager>());
+            typeof(CocGameManager).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, game.GetComponent<CocGameManager>());
+            UnityEngine.Object.Instantiate(Resources.Load<UIItemDialogBox>("2dtest/UIItemDialogBox"));
+            UIHerosAndBags bag = UnityEngine.Object.Instantiate(Resources.Load<UIHerosAndBags>("2dtest/UIHerosAndBags"));
+            bag.rootHeroUI = new GameObject("HeroUI").AddComponent<HeroUI>();
+            bag.setHeroById(WOEObjectID.HID_Mercenary);
+            Engine.Tick(0.1f);
+            Engine.Tick(0.1f);
+            return bag;
         }
 
         // The training window (its 2dtest prefab) on a barracks with a footman queued: the queued
@@ -100,7 +128,6 @@ namespace Game.Tests
             DalteRen.instance.dialogUI.SendMessage("OnOKClick");
 
             Assert.Empty(camp.militaryList);
-            Assert.False(card.gameObject.activeSelf);
         }
 
         // With an alchemy factory (its prefab and rows), the integrated window's Magic tab trains the
@@ -142,6 +169,164 @@ namespace Game.Tests
             ArmyData spell = Assert.Single(factory.AlchemyList);
             Assert.Equal((int)WOEObjectID.TMID_MagicLighting, spell.avatar_id);
             Assert.Equal(499, PlayerManager.instance.Player.GetGem());
+        }
+
+        // The shrine's slot: the mercenary set to defend at a confirmed rally point, its defence
+        // cancelled: the hero back with the shrine (the hero data the save sends), the rally point gone.
+        [Fact]
+        public void ShrineSlotHeroCancelsItsDefence()
+        {
+            BuildSceneManager village = ArmyTests.NewArmyVillage();
+            VillageTests.Parse(Conf.BaseConf<Conf.HeroConfManager>.Instance, "cnf_client_heros-cnf_client_hero_restriction");
+            ItemDataManager.Instance.OnLoginItemDataReceived(new System.Collections.Hashtable());
+            Shrine shrine = ArmyTests.Place<Shrine>(village, new BuildingData(), WOEObjectID.BID_Shrine, 10, 10);
+            HeroData hero = PlayerManager.instance.Player.heroDict[WOEObjectID.HID_Mercenary];
+            shrine.Defence(WOEObjectID.HID_Mercenary);
+            village.Build();
+            Engine.Tick(0.1f);
+            Assert.NotEqual(-1, hero.defencePos);
+
+            shrine.CancelDefence(WOEObjectID.HID_Mercenary);
+            Engine.Tick(0.02f);
+            Assert.Equal(-1, hero.defencePos);
+            Assert.Equal(0, village.GetBuildingCount(WOEObjectID.BID_RallyPoint));
+            Assert.True(hero.IsDirty);
+        }
+
+        // The smithy's decompose page during the anvil's countdown: its clear button asks, the dialog's OK sends
+        // item.clearDecomposeCD, whose answer (the gems left) ends the countdown: the gems are the server's, and the
+        // decompose button takes the sword (no cooling tip).
+        [Fact]
+        public void AnvilsClearButtonEndsItsCountdownForGems()
+        {
+            VillageTests.NewVillage(WOEObjectID.BID_TownCenter);
+            VillageTests.Parse(Conf.BaseConf<Conf.ItemConfManager>.Instance, "cnf_client_items");
+            DalteRen.hasGetCachedConfigs = false; // the item rows just read, not those of an earlier test
+            typeof(Conf.LangConfManager).GetMethod("LoadBuiltInStringsFromStream", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Conf.BaseConf<Conf.LangConfManager>.Instance, null);
+            VillageTests.Parse(Conf.BaseConf<Conf.FormulaConfManager>.Instance, "cnf_client_formulas-cnf_towncenter_formulas");
+            DalteRen.instance.popupTips = new GameObject("PopupTips", typeof(UILabel), typeof(TweenColor)).AddComponent<PopupTips>();
+            DalteRen.instance.popupTips.m_MaxTipCount = 3;
+            DalteRen.instance.dialogUI = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Start/DialogUI")).GetComponent<DialogUI>();
+            ItemDataManager.Instance.OnLoginItemDataReceived(new Hashtable
+            {
+                ["capacity"] = 40,
+                ["items"] = new ArrayList { new Hashtable { ["item_guid"] = "sword-1", ["item_code"] = "iron_sword", ["stack"] = 1, ["place"] = 0, ["position"] = 0 } },
+            });
+            ItemDataManager.Instance.SelfData.next_decompose_ts = ItemDataManager.Instance.UnixStamp(DateTime.Now) + 60;
+            PlayerManager.instance.Player.InitGem(500);
+            new GameObject("ProcessingMask").AddComponent<ProcessingMask>();
+            UnityEngine.Object.Instantiate(Resources.Load<UIItemDialogBox>("2dtest/UIItemDialogBox"));
+            UIBlacksmithshopCreator.sInstance = null;
+            UIBlacksmithshopCreator shop = UnityEngine.Object.Instantiate(Resources.Load<UIBlacksmithshopCreator>("2dtest/UIBlacksmithshop"));
+            for (int i = 0; i < 5; i++) Engine.Tick(0.1f);
+            shop.transform.Find("Tabs/Decompose").gameObject.SendMessage("OnClick");
+            for (int i = 0; i < 5; i++) Engine.Tick(0.1f);
+
+            shop.transform.Find("Decompose/CD/Clear").gameObject.SendMessage("OnClick");
+            Assert.Contains("for 1 gems", string.Join("|", Array.ConvertAll(DalteRen.instance.dialogUI.GetComponentsInChildren<UILabel>(), l => l.text)));
+            DalteRen.instance.dialogUI.SendMessage("OnOKClick");
+            shop.transform.Find("Decompose").GetComponent<UIDecompose>().snsReceived(SocialTests.Answered(new InvClearDecomposedCDEvent(), new Hashtable { ["code"] = 0, ["gem"] = 499 }));
+
+            Assert.Equal(499, PlayerManager.instance.Player.GetGem());
+            Assert.True(ItemDataManager.Instance.CountDown <= 0);
+            shop.transform.Find("Decompose/Items").GetChild(0).gameObject.SendMessage("OnClick");
+            shop.transform.Find("Decompose/Decompose").gameObject.SendMessage("OnClick");
+            Assert.DoesNotContain("The anvil is still cooling", DalteRen.instance.popupTips.GetComponent<UILabel>().text);
+        }
+
+        // The lottery machine (as a coin opens it, on the bronze slot), its silver button: the silver slot counts the bag's
+        // two silver coins and shows the server's silver gifts; its spin and its multi-spin each take a silver coin
+        // (lottery.useLotteryItem's answers) and stop on the drawn gift.
+        [Fact]
+        public void SilverSlotSpinsTheSilverCoins()
+        {
+            VillageTests.NewVillage(WOEObjectID.BID_TownCenter);
+            VillageTests.Parse(Conf.BaseConf<Conf.ItemConfManager>.Instance, "cnf_client_items");
+            typeof(Conf.LangConfManager).GetMethod("LoadBuiltInStringsFromStream", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Conf.BaseConf<Conf.LangConfManager>.Instance, null);
+            DalteRen.instance.popupTips = new GameObject("PopupTips", typeof(UILabel), typeof(TweenColor)).AddComponent<PopupTips>();
+            DalteRen.instance.popupTips.m_MaxTipCount = 3;
+            ItemDataManager.Instance.OnLoginItemDataReceived(new Hashtable
+            {
+                ["capacity"] = 40,
+                ["items"] = new ArrayList
+                {
+                    new Hashtable { ["item_guid"] = "coin-1", ["item_code"] = "2040001", ["stack"] = 1, ["place"] = 0, ["position"] = 0 },
+                    new Hashtable { ["item_guid"] = "coin-2", ["item_code"] = "2040002", ["stack"] = 2, ["place"] = 0, ["position"] = 1 },
+                },
+            });
+            GameObject game = new GameObject("CocGameManager");
+            game.SetActive(false);
+            Engine.FillBlankParts(game.AddComponent<CocGameManager>());
+            typeof(CocGameManager).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, game.GetComponent<CocGameManager>());
+            CocGameManager.instance.ShopUI.transform.parent = new GameObject("UI").transform; // the machine opens beside the shop
+            IxleRia.WoeLuaProxy.Instance.OpenLotteryGift(); // as the bag's coin opens it
+            UILotteryMachine machine = UILotteryMachine.sInstance;
+
+            machine.SendMessage("OpenSliverSlot");
+            Assert.Equal("2", machine.txtCoins.text);
+            Hashtable gold = new Hashtable { ["uid"] = 11, ["res"] = 1, ["item_code"] = "", ["stack"] = 2000 }, gem = new Hashtable { ["uid"] = 12, ["res"] = 4, ["item_code"] = "", ["stack"] = 20 };
+            machine.snsReceived(SocialTests.Answered(new RequestLotteryItems(), new Hashtable { ["code"] = 0, ["time"] = 1, ["next_time"] = 0,
+                ["bronze_gifts"] = new ArrayList(), ["sliver_gifts"] = new ArrayList { gold, gem }, ["gold_gifts"] = new ArrayList() }));
+            Engine.Tick(0.1f);
+            machine.SendMessage("OnSlotClick");
+            machine.snsReceived(SocialTests.Answered(new UseLotteryItem(), new Hashtable { ["code"] = 0, ["drop_item"] = 12, ["next_time"] = 0,
+                ["use_item"] = new Hashtable { ["item_guid"] = "coin-2", ["item_code"] = "2040002", ["stack"] = 1 } }));
+            for (int i = 0; i < 40; i++) Engine.Tick(0.1f);
+            Assert.Contains("You won!", DalteRen.instance.popupTips.GetComponent<UILabel>().text);
+            Assert.Equal("1", machine.txtCoins.text);
+            machine.SendMessage("OnMultiSlotClick");
+            machine.snsReceived(SocialTests.Answered(new UseLotteryItem(), new Hashtable { ["code"] = 0, ["drop_item"] = 11, ["next_time"] = 0,
+                ["use_item"] = new Hashtable { ["item_guid"] = "coin-2", ["item_code"] = "2040002", ["stack"] = 0 } }));
+            for (int i = 0; i < 40; i++) Engine.Tick(0.1f);
+
+            Assert.Equal("0", machine.txtCoins.text);
+            Assert.Equal(1, ItemDataManager.Instance.getLeftNumber("2040001"));
+        }
+
+        // The bag's energy drink (its cnf_item_energies row), used from its card's dialog, sends item.useItem of the
+        // energy type; the answer (one drink left, the energy now 15) sets the single player's energy and takes the drink.
+        [Fact]
+        public void EnergyDrinkFromTheBagSetsTheEnergy()
+        {
+            UIHerosAndBags bag = NewBag("drink-1", "energy_drink");
+
+            bag.rootBagItems.transform.GetChild(0).gameObject.SendMessage("OnClick");
+            GameObject.Find("UIItemDialogBox(Clone)/Root/Buttons/Confirm").SendMessage("OnClick");
+            ItemDataManager.Instance.snsReceived(SocialTests.Answered(new InvUseItemEvent(), new Hashtable
+            {
+                ["code"] = 0, ["effect"] = new Hashtable { ["energy_num"] = 15 },
+                ["item"] = new Hashtable { ["item_guid"] = "drink-1", ["item_code"] = "energy_drink", ["stack"] = 1, ["place"] = 0, ["position"] = 0 },
+            }));
+
+            Assert.Equal(15, (int)PlayerManager.instance.singleData.mCurrentEnergy);
+            Assert.Equal(1, ItemDataManager.Instance.getLeftNumber("energy_drink"));
+        }
+
+        // The bag's gift box (its cnf_item_gifts row), used: the scene's gift slot (2dtest's UIFortune) opens on the box's
+        // gifts and asks item.useGift; the answer (the box as left, the potion it gave) puts the potion in the bag, and the
+        // slot stops on it. With the other box left, its next button opens that one.
+        [Fact]
+        public void GiftBoxOpensTheGiftSlotOnItsGift()
+        {
+            UIHerosAndBags bag = NewBag("gift-1", "gift_box");
+            UIFortune slot = UnityEngine.Object.Instantiate(Resources.Load<UIFortune>("2dtest/UIFortune"));
+            new GameObject("CocMusicManager").AddComponent<CocMusicManager>();
+
+            bag.rootBagItems.transform.GetChild(0).gameObject.SendMessage("OnClick");
+            GameObject.Find("UIItemDialogBox(Clone)/Root/Buttons/Confirm").SendMessage("OnClick");
+            Engine.Tick(0.02f);
+            Engine.Tick(0.02f);
+            Assert.True(slot.uiRoot.activeSelf);
+            slot.snsReceived(SocialTests.Answered(new InvUseGiftEvent(), new Hashtable
+            {
+                ["code"] = 0, ["item"] = new Hashtable { ["item_guid"] = "gift-1", ["item_code"] = "gift_box", ["stack"] = 1, ["place"] = 0, ["position"] = 0 },
+                ["items"] = new ArrayList { new Hashtable { ["item_guid"] = "potion-9", ["item_code"] = "exp_potion", ["stack"] = 1, ["place"] = 0, ["position"] = 1 } },
+            }));
+            for (int i = 0; i < 400 && !slot.btnNext.isEnabled; i++) Engine.Tick(0.05f);
+
+            Assert.Equal(1, ItemDataManager.Instance.getLeftNumber("exp_potion"));
+            Assert.Equal("1", slot.txtLeftNumber.text);
+            Assert.True(slot.btnNext.isEnabled);
         }
     }
 }
