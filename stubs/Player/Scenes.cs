@@ -37,11 +37,12 @@ namespace Player
             Scene("VersionCheck", new Root("VersionCheckEx") { asset = "VersionCheck/VersionCheckEx" }),
             Scene("Start", new Root("GlobalObject", "DalteRen", "SocketMessageCenter", "GuildManager", "SaveDataManager")
                 {
-                    objects = { ["DalteRen.dialogUI"] = "GlobalObject/dialogUI", ["DalteRen.popupTips"] = "GlobalObject/PopupTips", ["DalteRen.InvitationCodeUi"] = "GlobalObject/InvitationCodeUI", ["DalteRen.feedBack"] = "GlobalObject/FeedBackUI", ["DalteRen.DebugPanel"] = "GlobalObject/DebugPanel" },
+                    objects = { ["DalteRen.dialogUI"] = "GlobalObject/dialogUI", ["DalteRen.popupTips"] = "GlobalObject/PopupTips", ["DalteRen.InvitationCodeUi"] = "GlobalObject/InvitationCodeUI", ["DalteRen.feedBack"] = "GlobalObject/FeedBackUI", ["DalteRen.DebugPanel"] = "GlobalObject/DebugPanel", ["DalteRen.buyResUpEmpireUI"] = "GlobalObject/buyResUpEmpireUI" },
                     values = { ["SocketMessageCenter.ShowSocket"] = true }
                 },
                 new Root("GlobalObject/dialogUI") { asset = "Start/DialogUI", active = false, layer = "Pop" }, new Root("GlobalObject/InvitationCodeUI") { asset = "Start/InvitationCodeUI", active = false },
                 new Root("GlobalObject/FeedBackUI") { asset = "Start/FeedBackUI", active = false },
+                new Root("GlobalObject/buyResUpEmpireUI", "BuyResUpgradeEmpireUI") { active = false, layer = "Pop" },
                 // the developer's tools: the editor's panel (shown in 2dtest in edit mode), the hard id's login, the version's and the user id's GUI
                 new Root("GlobalObject/DebugPanel", "UIPanel", "EditMode") { active = false }, new Root("DebugMode", "DebugMode") { objects = { ["DebugMode.txtHardID"] = "DebugMode/txtHardID" } },
                 new Root("DebugMode/txtHardID", "UIInput"), new Root("DebugVersion", "DebugVersion"), new Root("UserIDEditor", "UserIDEditor"),

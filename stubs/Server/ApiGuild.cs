@@ -267,9 +267,9 @@ namespace Server
             ans["restriction"] = Int(u["restriction"]);
             ans["repute"] = Repute(u);
             ans["level"] = Int(u["level"]);
-            ans["levelup"] = 0;
+            ans["levelup"] = LevelUpStars(Int(u["level"]));
             ans["star"] = Int(u["star"]);
-            ans["levelupV2"] = new JsonObject { ["type"] = "star", ["res_type"] = 0, ["number"] = 0 };
+            ans["levelupV2"] = new JsonObject { ["type"] = "star", ["res_type"] = 0, ["number"] = LevelUpStars(Int(u["level"])) };
             return ans;
         }
     }

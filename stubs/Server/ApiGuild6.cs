@@ -1,6 +1,6 @@
 // Stand-in for the game's servers, part of the HTTP API (Api): the guild's challenges (each member's challenges a day, the
 // guild's gem donations that add one each, the stars won), kept with the player's "union" and the kept guild; the players
-// a guild may invite.
+// a guild may invite; the founder's edit; the guild's level, each level up paid in stars that gems buy.
 using System;
 using System.Text.Json.Nodes;
 
@@ -12,12 +12,30 @@ namespace Server
         static readonly int[] ChallengeDonatePrices = { 20, 40, 60 };
 
         /// <summary>The answer to the guild's challenges (union.getUserChallenge, union.updateEmpireChallenge, union.buyChallenge,
-        /// vip.raidUnion) and to union.getRandomPlayers; null for another api.</summary>
+        /// vip.raidUnion), union.getRandomPlayers, union.updateUnionData and the guild's level (its stars bought, its level up); null for another api.</summary>
         JsonObject Guild6(JsonObject p, JsonObject req, string api)
         {
             if (api == "union.getRandomPlayers")
             {
                 return Invitable(p, Int(req["number"]));
+            }
+            if (api == "union.getStarPrice" || api == "union.buyStar" || api == "union.levelupV2")
+            {
+                return GuildLevel(p, req, api);
+            }
+            if (api == "union.updateUnionData")
+            {
+                // a patriarch's or praetor's edit: the guild's slogan, join restriction and flag
+                JsonObject edited = KeptUnion(p);
+                if (edited == null || Int(p["union"]["role_grade"]) < 3)
+                {
+                    return Ret(false);
+                }
+                edited["slogan"] = Str(req["slogan"]) ?? string.Empty;
+                edited["restriction"] = Int(req["restriction"]);
+                edited["flag"] = Int(req["flag"]);
+                SaveUnions();
+                return Ret(true);
             }
             if (api != "union.getUserChallenge" && api != "union.updateEmpireChallenge" && api != "union.buyChallenge" && api != "vip.raidUnion")
             {
@@ -131,6 +149,57 @@ namespace Server
             }
             JsonObject ans = Ret(true);
             ans["user_infos"] = players;
+            return ans;
+        }
+
+        const int GemsAStar = 2;
+
+        /// <summary>The stars the guild's next level up takes: ten a level.</summary>
+        static int LevelUpStars(int level)
+        {
+            return 10 * level;
+        }
+
+        /// <summary>union.getStarPrice (gems for number stars), union.buyStar (number stars into the guild for the player's gems) and
+        /// union.levelupV2 (a patriarch's or praetor's: the guild's stars pay its next level); code 1 when gems or stars are short.</summary>
+        JsonObject GuildLevel(JsonObject p, JsonObject req, string api)
+        {
+            JsonObject u = KeptUnion(p);
+            JsonObject role = (JsonObject)p["role"];
+            if (u == null)
+            {
+                return new JsonObject { ["code"] = -1 };
+            }
+            int number = Math.Max(0, Int(req["number"]));
+            JsonObject ans = Ok();
+            if (api == "union.getStarPrice")
+            {
+                ans["number"] = number * GemsAStar;
+                ans["res_type"] = 2;
+                return ans;
+            }
+            if (api == "union.buyStar")
+            {
+                if (Int(role["gem"]) < number * GemsAStar)
+                {
+                    return new JsonObject { ["code"] = 1 };
+                }
+                role["gem"] = Int(role["gem"]) - number * GemsAStar;
+                u["star"] = Int(u["star"]) + number;
+            }
+            else
+            {
+                int need = LevelUpStars(Int(u["level"]));
+                if (Int(p["union"]["role_grade"]) < 3 || Int(u["star"]) < need)
+                {
+                    return new JsonObject { ["code"] = 1 };
+                }
+                u["star"] = Int(u["star"]) - need;
+                u["level"] = Int(u["level"]) + 1;
+            }
+            SaveUnions();
+            ans["star"] = Int(u["star"]);
+            ans["res"] = Res(role);
             return ans;
         }
     }

@@ -118,5 +118,34 @@ namespace Game.Tests
             Assert.True((bool)sent.GetValue(GuildManager.instance));
             Assert.False(ui.m_PopupUI.gameObject.activeSelf);
         }
+
+        // The founder's edit: the banner chosen, the requirement stepped on and the description typed are saved
+        // (union.updateUnionData), and its answer keeps them in the player's guild.
+        [Fact]
+        public void FoundersEditSavesBannerRequirementAndDescription()
+        {
+            EmpireAndRankUI ui = GuildWindow(out UILabel tips);
+            BuildSceneManager village = WOECamera.instance.buildSceneManager;
+            var prefabs = (System.Collections.Generic.Dictionary<WOEObjectID, WOEObject>)typeof(SceneManager).GetField("mDictPrefabs", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            prefabs[WOEObjectID.BID_EmpireCastle] = Resources.Load<WOEObject>("Buildings/BID_EmpireCastle");
+            ObjectUIPoolManager.instance.prefabs = Resources.Load<ObjectUIPoolManager>("2dtest/ObjectUIPoolManager").prefabs; // the castle's guild badge
+            ArmyTests.Place<EmpireCastle>(village, new GuildCastleData { isComplete = true }, WOEObjectID.BID_EmpireCastle, 30, 30);
+            PlayerManager.instance.guildDetail.upgradeType = "star";
+            PlayerManager.instance.Player.GuildInfo.RequirementId = -1;
+            ui.Init(EmpireAndRankUI.TabGroup.Joined);
+            ui.SendMessage("OnEditClick");
+            ui.SendMessage("OnBannerBrowseClick");
+            ui.transform.Find("BannerSelection/ES2").gameObject.SendMessage("OnClick");
+            ui.SendMessage("OnNextReqClick");
+            Assert.Equal("Invite only", ui.m_EditRequirement.text);
+            ui.m_EditEmpireDescription.text = "Brave knights";
+            ui.SendMessage("OnSaveEmpireClick");
+
+            UpdateUnionDataEvent save = new UpdateUnionDataEvent();
+            save.setData("Brave knights", -2, 2);
+            GuildManager.instance.snsReceived(SocialTests.Answered(save, new Hashtable { ["code"] = 0, ["ret"] = true }));
+            GuildInfoData guild = PlayerManager.instance.Player.GuildInfo;
+            Assert.Equal(new object[] { "Brave knights", -2, 2 }, new object[] { guild.Description, guild.RequirementId, guild.BannerId });
+        }
     }
 }
