@@ -147,5 +147,34 @@ namespace Game.Tests
             GuildInfoData guild = PlayerManager.instance.Player.GuildInfo;
             Assert.Equal(new object[] { "Brave knights", -2, 2 }, new object[] { guild.Description, guild.RequirementId, guild.BannerId });
         }
+
+        // With the new chat (NewChat 1), another guild's page offers the provoke on its join button; it opens the provoke
+        // popup on that guild, whose confirm sends a horn from the bag (chat.sendHorn).
+        [Fact]
+        public void AnotherGuildsPageProvokesItWithAHorn()
+        {
+            EmpireAndRankUI ui = GuildWindow(out UILabel tips);
+            VillageTests.ParseText(Conf.BaseConf<Conf.GameSettingsConfManager>.Instance, "[{\"key\": \"NewChat\", \"val\": \"1\"}]");
+            VillageTests.sRecordEventsOn = true; // the settings come back after the test
+            VillageTests.Parse(Conf.BaseConf<Conf.ItemConfManager>.Instance, "cnf_client_items");
+            DalteRen.hasGetCachedConfigs = false;
+            ItemDataManager.Instance.OnLoginItemDataReceived(new Hashtable { ["capacity"] = 40, ["items"] = new ArrayList { new Hashtable { ["item_guid"] = "horn-1", ["item_code"] = "2030003", ["stack"] = 1, ["place"] = 0, ["position"] = 0 } } });
+            UnityEngine.Object.Instantiate(Resources.Load<GlobalTimerManager>("2dtest/GlobalTimerManager"));
+            NewChatManagerV2 chat = new GameObject("NewChatManagerV2").AddComponent<NewChatManagerV2>();
+            Engine.FillBlankParts(chat);
+            ui.Init(EmpireAndRankUI.TabGroup.Rank);
+            ui.SendMessage("OnViewEmpireDetail", new GuildRankData { GuildID = "2", GuildName = "Legion" });
+            UnionOpEvent members = new UnionOpEvent();
+            members.setDataGetNumbers("2");
+            GuildManager.instance.snsReceived(SocialTests.Answered(members, new Hashtable { ["ret"] = true, ["members"] = new ArrayList(), ["union_id"] = "2", ["slogan"] = "", ["restriction"] = -1,
+                ["repute"] = 0, ["level"] = 1, ["levelup"] = 10, ["star"] = 0, ["max_num"] = 50, ["levelupV2"] = new Hashtable { ["type"] = "star", ["res_type"] = 0, ["number"] = 10 } }));
+
+            Assert.Equal("OnProvokeClick", ui.m_JoinButtonRoot.functionName);
+            ui.m_JoinButtonRoot.SendMessage("OnClick");
+            Assert.Equal("Provoke horns: 1", chat.ProvokePopup.Label_HornNumber.text);
+            int queued = NSSnsProxy.Instance.QueueCount;
+            chat.ProvokePopup.SendMessage("OnConfirmClick");
+            Assert.Equal(queued + 1, NSSnsProxy.Instance.QueueCount);
+        }
     }
 }
