@@ -143,9 +143,9 @@ namespace Server
                     ans["unions"] = TopUnions(Int(req["start"]), Int(req["number"]));
                     break;
                 case "union.getTopUnionsAwardsDetail":
-                    // no guild rank wins gems here: no awards table
-                    ans["awards"] = new JsonArray();
-                    ans["total"] = 0;
+                    // the gems the top three guilds' members win a season, five a rank (caesar, praetor, goddess, elder, knight)
+                    ans["awards"] = new JsonArray(500, 300, 200, 100, 50, 300, 200, 100, 50, 30, 100, 50, 30, 20, 10);
+                    ans["total"] = 3;
                     break;
                 case "lb.getTopCaesar":
                     // the guilds' leaders (role grade 4, Caesar)

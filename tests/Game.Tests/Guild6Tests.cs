@@ -176,5 +176,27 @@ namespace Game.Tests
             chat.ProvokePopup.SendMessage("OnConfirmClick");
             Assert.Equal(queued + 1, NSSnsProxy.Instance.QueueCount);
         }
+
+        // The guild ranking's awards button opens the rows the server gives (five duties' gems a rank); the players' ranking's
+        // rules button shows its rules.
+        [Fact]
+        public void RankingAwardsAndRulesShowTheirPages()
+        {
+            EmpireAndRankUI ui = GuildWindow(out UILabel tips);
+            GetTopUnionsAwardsDetailEvent.OnGameReset();
+            ui.Init(EmpireAndRankUI.TabGroup.Rank);
+            SocialTests.Answered(new GetTopUnionsAwardsDetailEvent(), new Hashtable { ["code"] = 0, ["total"] = 1, ["awards"] = new ArrayList { 500, 300, 200, 100, 50 } });
+            ui.transform.Find("TopList/TopEmpires/Awards").gameObject.SendMessage("OnClick");
+            EmpireAwardDetailCardUI first = ui.m_TopListGrid.transform.Find("C01").GetComponent<EmpireAwardDetailCardUI>();
+            Assert.Equal("500 gems", first.m_CaeserAward.text);
+            Assert.Equal("50 gems", first.m_KnightAward.text);
+            GetTopUnionsAwardsDetailEvent.OnGameReset();
+
+            ui.SendMessage("OnReturnClick");
+            ui.transform.Find("Rank/Tabs/TopPlayer2").gameObject.SendMessage("OnClick");
+            ui.transform.Find("TopList/TopPlayer/Rule").gameObject.SendMessage("OnClick");
+            Assert.Equal(EmpireAndRankUI.Page.PlayerAwardsDetail, ui.CurrentPage);
+            Assert.Contains("Players rank by their trophies", ui.m_PlayerDetailTip.text);
+        }
     }
 }
