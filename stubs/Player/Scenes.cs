@@ -37,14 +37,16 @@ namespace Player
             Scene("VersionCheck", new Root("VersionCheckEx") { asset = "VersionCheck/VersionCheckEx" }),
             Scene("Start", new Root("GlobalObject", "DalteRen", "SocketMessageCenter", "GuildManager", "SaveDataManager")
                 {
-                    objects = { ["DalteRen.dialogUI"] = "GlobalObject/dialogUI", ["DalteRen.popupTips"] = "GlobalObject/PopupTips", ["DalteRen.InvitationCodeUi"] = "GlobalObject/InvitationCodeUI", ["DalteRen.feedBack"] = "GlobalObject/FeedBackUI", ["DalteRen.DebugPanel"] = "GlobalObject/DebugPanel", ["DalteRen.buyResUpEmpireUI"] = "GlobalObject/buyResUpEmpireUI" },
+                    objects = { ["DalteRen.dialogUI"] = "GlobalObject/dialogUI", ["DalteRen.popupTips"] = "GlobalObject/PopupTips", ["DalteRen.InvitationCodeUi"] = "GlobalObject/InvitationCodeUI", ["DalteRen.feedBack"] = "GlobalObject/FeedBackUI", ["DalteRen.DebugPanel"] = "GlobalObject/DebugPanel", ["DalteRen.EditMode"] = "GlobalObject/DebugPanel", ["DalteRen.buyResUpEmpireUI"] = "GlobalObject/buyResUpEmpireUI" },
                     values = { ["SocketMessageCenter.ShowSocket"] = true }
                 },
                 new Root("GlobalObject/dialogUI") { asset = "Start/DialogUI", active = false, layer = "Pop" }, new Root("GlobalObject/InvitationCodeUI") { asset = "Start/InvitationCodeUI", active = false },
                 new Root("GlobalObject/FeedBackUI") { asset = "Start/FeedBackUI", active = false },
+                // the waiting mask that outlives the scenes (DalteRen hides it outside the game too); 2dtest's own copy gives way to it
+                new Root("GlobalObject/ProcessingMask", "ProcessingMask"),
                 new Root("GlobalObject/buyResUpEmpireUI", "BuyResUpgradeEmpireUI") { active = false, layer = "Pop" },
                 // the developer's tools: the editor's panel (shown in 2dtest in edit mode), the hard id's login, the version's and the user id's GUI
-                new Root("GlobalObject/DebugPanel", "UIPanel", "EditMode") { active = false }, new Root("DebugMode", "DebugMode") { objects = { ["DebugMode.txtHardID"] = "DebugMode/txtHardID" } },
+                new Root("GlobalObject/DebugPanel") { asset = "Start/DebugPanel", active = false }, new Root("DebugMode", "DebugMode") { objects = { ["DebugMode.txtHardID"] = "DebugMode/txtHardID" } },
                 new Root("DebugMode/txtHardID", "UIInput"), new Root("DebugVersion", "DebugVersion"), new Root("UserIDEditor", "UserIDEditor"),
                 new Root("GlobalObject/PopupTips", "UILabel", "UIFont", "PopupTips") { objects = { ["UILabel.font"] = "GlobalObject/PopupTips" }, values = { ["UIFont.dynamicFont"] = new Font(), ["PopupTips.m_MaxTipCount"] = 3, ["PopupTips.m_TipShowDuration"] = 3f } }, new Root("Log", "UILabel")),
             Scene("Login", new Root("LoginModeEx", "LoginModeEx")),
@@ -60,7 +62,7 @@ namespace Player
                 new Root("SceneManager", "Prefabs", "BuildSceneManager", "BattleSceneManager", "PVPSceneManager", "ReplaySceneManager", "CustomMapSceneManager", "FriendSceneManager", "WonderSceneManager")
                 {
                     prefabs = { ["Prefabs.prefabs"] = new[] { "Buildings/BID_TownCenter", "Buildings/BID_Hut", "Buildings/BID_GoldMine", "Buildings/BID_Farm", "Buildings/BID_GoldStorage",
-                        "Buildings/BID_Barn", "Buildings/BID_Barracks", "Buildings/BID_MilitaryCamp", "Buildings/BID_Shrine", "Buildings/BID_ArcherTower", "Buildings/BID_EmpireCastle", "Buildings/NID_AppleTree", "Buildings/BID_RallyPoint", "Buildings/BID_Laboratory", "Buildings/BID_Smithy", "Buildings/TID_Bomb_Time", "Avatar/HID_Mercenary", "Avatar/HID_Centurion" } }
+                        "Buildings/BID_Barn", "Buildings/BID_Barracks", "Buildings/BID_MilitaryCamp", "Buildings/BID_Shrine", "Buildings/BID_ArcherTower", "Buildings/BID_EmpireCastle", "Buildings/NID_AppleTree", "Buildings/BID_RallyPoint", "Buildings/BID_Laboratory", "Buildings/BID_Smithy", "Buildings/BID_AlchemyFactory", "Buildings/TID_Bomb_Time", "Buildings/BID_Dungeon_Castle", "Buildings/BID_Dungeon_HeroRally", "Avatar/HID_Mercenary", "Avatar/HID_Centurion" } }
                 },
                 new Root("AStarPath", "AStarPathMacro", "AStarPath"), new Root("MapManager", "MapManager"), new Root("MessageRouter", "MessageRouter"),
                 new Root("ReplayManager", "ReplayManager"), new Root("BuildingAreaManager") { asset = "2dtest/BuildingAreaManager" }, new Root("RandomManager", "RandomManager"),

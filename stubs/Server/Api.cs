@@ -1,6 +1,7 @@
 // Stand-in for the game's servers: the HTTP API, one answer per api_name, from and into the player's state.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Text.Json.Nodes;
 
 namespace Server
@@ -19,6 +20,9 @@ namespace Server
 
         /// <summary>The platform (site id) of the one server the list offers (the --site-id setting; 0 none).</summary>
         public static int SiteId;
+
+        /// <summary>How many servers the gateway lists (the --servers setting): 1 by default.</summary>
+        public static int Servers = 1;
         readonly int mServerId = 1;
 
         public Api(Players players, string version)
@@ -182,6 +186,10 @@ namespace Server
                     case "vip.raidSingle":
                         ans = SingleAnswer(p, req, api);
                         break;
+                    case "single.getSingleMapData":
+                    case "single.setChallengeLevelData":
+                        ans = Battle6(p, req, api);
+                        break;
                     // rewards
                     case "api.updateMission":
                         ans = UpdateMission(p, req);
@@ -274,7 +282,7 @@ namespace Server
                         break;
                     // the layout editor's map slots, the wonder and the empire war
                     case string ewar when ewar.StartsWith("map.") || ewar.StartsWith("wonder.") || ewar.StartsWith("unionwar."):
-                        ans = EWar(p, req, api) ?? Ok();
+                        ans = EWar(p, req, api) ?? EWar6(p, req, api) ?? Ok();
                         break;
                     case string attack when attack.StartsWith("unionbattle."):
                         ans = EWarBattle(p, req, api) ?? Ok();
@@ -315,18 +323,25 @@ namespace Server
         {
             JsonObject ans = Ok();
             ans["last_play"] = mServerId;
-            ans["servers"] = new JsonArray(new JsonObject
+            JsonArray servers = new JsonArray();
+            // the gateway lists Servers of them (--servers), the first the one last played; a player is kept per device and server
+            for (int id = mServerId; id < mServerId + Math.Max(1, Servers); id++)
             {
-                ["name"] = "Local#1",
-                ["players"] = 1,
-                ["online"] = 1,
-                ["server_id"] = mServerId,
-                ["wb_town_limit"] = 0,
-                ["has_wonder"] = 1,
-                ["has_ewar"] = 1,
-                // the platform the server serves (--site-id), which its card sets on the client
-                ["site_id"] = SiteId,
-            });
+                servers.Add(new JsonObject
+                {
+                    ["name"] = (id == mServerId ? "Local" : "Local " + id) + "#" + id,
+                    ["players"] = 1,
+                    ["online"] = 1,
+                    ["server_id"] = id,
+                    ["wb_town_limit"] = 0,
+                    ["has_wonder"] = 1,
+                    ["has_artifact"] = 1,
+                    ["has_ewar"] = 1,
+                    // the platform the server serves (--site-id), which its card sets on the client
+                    ["site_id"] = SiteId,
+                });
+            }
+            ans["servers"] = servers;
             return ans;
         }
 
@@ -386,10 +401,14 @@ namespace Server
             return false;
         }
 
-        /// <summary>The player's role: resources, progress, heroes and castle troops.</summary>
+        /// <summary>The player's role: resources, progress, heroes (each with the items it wears) and castle troops.</summary>
         JsonObject RoleVar(JsonObject p)
         {
             JsonObject role = (JsonObject)p["role"].DeepClone();
+            foreach (JsonNode hero in role["hero_list"] as JsonArray ?? new JsonArray())
+            {
+                hero["equipment_list"] = new JsonArray((p["items"] as JsonArray ?? new JsonArray()).Where(i => Int(i["place"]) == 1 && Int(i["target_id"]) == Int(hero["hero_id"])).Select(i => i.DeepClone()).ToArray());
+            }
             role["code"] = 0;
             role["uid"] = (string)p["uid"];
             role["nickname"] = (string)p["nickname"];
