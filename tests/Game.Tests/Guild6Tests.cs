@@ -198,5 +198,25 @@ namespace Game.Tests
             Assert.Equal(EmpireAndRankUI.Page.PlayerAwardsDetail, ui.CurrentPage);
             Assert.Contains("Players rank by their trophies", ui.m_PlayerDetailTip.text);
         }
+
+        // The achievements page's first card, the recommended achievement (the town center to level 2): its go button closes the
+        // window and the guide selects the building it names (cnf_client_tutorial_templates' SelectBuilding on its factor_1).
+        [Fact]
+        public void RecommendedAchievementsGoSelectsTheBuildingItNames()
+        {
+            EmpireAndRankUI ui = GuildWindow(out UILabel tips);
+            VillageTests.Parse(Conf.BaseConf<Conf.AchievementConfManager>.Instance, "cnf_client_achievements-cnf_client_tutorial_templates");
+            PlayerManager.instance.InitAchievements();
+            PlayerManager.instance.curRecAchieveIndex = 0;
+            new GameObject("RecAchArrowRoot").AddComponent<RecAchArrowRoot>();
+            ui.Init(EmpireAndRankUI.TabGroup.Achievement);
+            GameObject go = ui.transform.Find("BattleLog/Clip/Grid/0_RecAchievementCard/Go").gameObject;
+            Assert.True(go.activeSelf);
+
+            go.SendMessage("OnClick");
+            for (int frame = 0; frame < 3; frame++) Engine.Tick(0.02f);
+            BuildSceneManager village = WOECamera.instance.buildSceneManager;
+            Assert.Same(village.townCenter.gameObject, village.Selected);
+        }
     }
 }
