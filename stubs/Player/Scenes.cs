@@ -37,13 +37,14 @@ namespace Player
             Scene("VersionCheck", new Root("VersionCheckEx") { asset = "VersionCheck/VersionCheckEx" }),
             Scene("Start", new Root("GlobalObject", "DalteRen", "SocketMessageCenter", "GuildManager", "SaveDataManager")
                 {
-                    objects = { ["DalteRen.dialogUI"] = "GlobalObject/dialogUI", ["DalteRen.popupTips"] = "GlobalObject/PopupTips", ["DalteRen.InvitationCodeUi"] = "GlobalObject/InvitationCodeUI", ["DalteRen.feedBack"] = "GlobalObject/FeedBackUI", ["DalteRen.DebugPanel"] = "GlobalObject/DebugPanel", ["DalteRen.EditMode"] = "GlobalObject/DebugPanel" },
+                    objects = { ["DalteRen.dialogUI"] = "GlobalObject/dialogUI", ["DalteRen.popupTips"] = "GlobalObject/PopupTips", ["DalteRen.InvitationCodeUi"] = "GlobalObject/InvitationCodeUI", ["DalteRen.feedBack"] = "GlobalObject/FeedBackUI", ["DalteRen.DebugPanel"] = "GlobalObject/DebugPanel", ["DalteRen.EditMode"] = "GlobalObject/DebugPanel", ["DalteRen.buyResUpEmpireUI"] = "GlobalObject/buyResUpEmpireUI" },
                     values = { ["SocketMessageCenter.ShowSocket"] = true }
                 },
                 new Root("GlobalObject/dialogUI") { asset = "Start/DialogUI", active = false, layer = "Pop" }, new Root("GlobalObject/InvitationCodeUI") { asset = "Start/InvitationCodeUI", active = false },
                 new Root("GlobalObject/FeedBackUI") { asset = "Start/FeedBackUI", active = false },
                 // the waiting mask that outlives the scenes (DalteRen hides it outside the game too); 2dtest's own copy gives way to it
                 new Root("GlobalObject/ProcessingMask", "ProcessingMask"),
+                new Root("GlobalObject/buyResUpEmpireUI", "BuyResUpgradeEmpireUI") { active = false, layer = "Pop" },
                 // the developer's tools: the editor's panel (shown in 2dtest in edit mode), the hard id's login, the version's and the user id's GUI
                 new Root("GlobalObject/DebugPanel") { asset = "Start/DebugPanel", active = false }, new Root("DebugMode", "DebugMode") { objects = { ["DebugMode.txtHardID"] = "DebugMode/txtHardID" } },
                 new Root("DebugMode/txtHardID", "UIInput"), new Root("DebugVersion", "DebugVersion"), new Root("UserIDEditor", "UserIDEditor"),
@@ -68,7 +69,8 @@ namespace Player
                 new Root("EffectManager") { asset = "2dtest/EffectManager" }, new Root("WOEFileLog", "WOEFileLog"), new Root("WOEDataManager", "WOEDataManager"), new Root("Terrains", "DynamicTextureHelper"),
                 new Root("ProcessingMask", "ProcessingMask"), new Root("NaturalManager", "NaturalManager"), new Root("SceneRoot"), new Root("CloudFadeUI", "UIPanel", "UnityEngine.Animation", "CloudFadeUI"),
                 new Root("UI", "UIRoot"), new Root("UI/InGameUI"), new Root("UI/CommonUI") { asset = "2dtest/CommomUI", objects = { ["BOTrain.trainingUI"] = "UI/TrainingUIRoot" } }, new Root("UI/BuildingInfoUI") { asset = "2dtest/BuildingInfoUI" },
-                new Root("UI/BuildUI", "BuildUI") { asset = "2dtest/BuildUI", objects = { ["BuildUI.shopUI"] = "UI/ShopUIRoot", ["BuildUI.OptionUI"] = "UI/OptionUI", ["BuildUI.share"] = "UI/ShareUI", ["BuildUI.battleChooseUI"] = "UI/BattleChooseUI", ["BuildUI.NewsUI"] = "UI/NewsUI", ["BuildUI.PlayerAvatarPanel"] = "UI/PlayerAvatarPanel" } }, new Root("UI/PlayerAvatarPanel"),
+                new Root("UI/BuildUI", "BuildUI") { asset = "2dtest/BuildUI", objects = { ["BuildUI.shopUI"] = "UI/ShopUIRoot", ["BuildUI.OptionUI"] = "UI/OptionUI", ["BuildUI.share"] = "UI/ShareUI", ["BuildUI.battleChooseUI"] = "UI/BattleChooseUI", ["BuildUI.NewsUI"] = "UI/NewsUI", ["BuildUI.PlayerAvatarPanel"] = "UI/PlayerAvatarPanel", ["BuildUI.recAchPopup"] = "UI/RecAchPopup" } }, new Root("UI/PlayerAvatarPanel"),
+                new Root("UI/RecAchPopup", "RecAchPopBubbleUI", "RecAchPopBubbleUIBounce"),
                 new Root("UI/DailyGift", "UISprite", "TweenColor", "UnityEngine.BoxCollider", "DailyGiftChooser") { objects = { ["DailyGiftChooser.tweener"] = "UI/DailyGift", ["DailyGiftChooser.dailyGiftRoot"] = "UI" } },
                 new Root("UI/NewsUI") { asset = "2dtest/NewsUI", active = false }, new Root("UI/EmpireAndRankUI") { asset = "2dtest/EmpireAndRankUI", active = false }, new Root("DeferredCardsCreator", "DeferredCardsCreator"),
                 new Root("UI/ShopUIRoot") { asset = "2dtest/ShopUI" }, new Root("UI/AutoUIChooser") { asset = "2dtest/AutoUIChooser" },
