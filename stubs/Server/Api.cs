@@ -233,7 +233,7 @@ namespace Server
                         break;
                     // the blessing
                     case string blessing when blessing.StartsWith("Blessing."):
-                        ans = Blessing(p, req, api);
+                        ans = Blessing6(p, req, api) ?? Blessing(p, req, api);
                         break;
                     case "redpack.sendPersonalPack":
                         ans = RedPack(p, req);

@@ -18,7 +18,7 @@ namespace Server
         }
 
         /// <summary>
-        /// Blessing.getBlessingData: the gods open (the first; "1" each open one), the blessings on the altar (lottery_bag,
+        /// Blessing.getBlessingData: the gods open (the first, and one summoned for a blessing: Blessing6; "1" each open one), the blessings on the altar (lottery_bag,
         /// its size), gold, gems, the bag's free places and the blessings left (a new player has VIP 0's row's). Blessing.bless (no_id, a
         /// god's rank): pays the god's gold for a blessing of cnf_blessing onto the altar, kept; -30005 where the gold is
         /// short, -30010 with no blessings left, -30002 with the altar full. Blessing.getBag: the player's blessings
@@ -36,7 +36,7 @@ namespace Server
             };
             p["blessing"] = kept;
             JsonArray altar = (JsonArray)kept["lottery_bag"];
-            JsonArray open = new JsonArray(gods.Select((g, i) => (JsonNode)(i == 0 ? "1" : "0")).ToArray());
+            JsonArray open = OpenGods(gods, kept);
             JsonObject ans = Ok();
             if (api == "Blessing.getBag")
             {
@@ -69,8 +69,12 @@ namespace Server
                     ["level"] = 1, ["quality"] = Int(row["quality"]), ["exp"] = 0, ["target_id"] = string.Empty,
                 };
                 altar.Add(item);
+                if (Int(god["rank"]) == Int(kept["summoned"]))
+                {
+                    kept.Remove("summoned"); // a summoned god blesses once
+                }
                 ans["gold"] = Int(role["gold"]);
-                ans["open_blessing"] = open;
+                ans["open_blessing"] = OpenGods(gods, kept);
                 ans["items"] = new JsonArray(item.DeepClone());
                 return ans;
             }

@@ -193,5 +193,88 @@ namespace Game.Tests
             Assert.Equal(((WOEBuilding)farm).BuildingData.leftTopPos, placed.BuildingData.leftTopPos);
             Assert.False(cards.transform.Find("Cards/Grid/BuildCard(Clone)").gameObject.activeSelf);
         }
+
+        /// <summary>The village's blessing window (gameplay's blessing open) on the server's data: 500 gems, the gold given, two gods.</summary>
+        static BlessingUI BlessingWindow(int gold)
+        {
+            VillageTests.Parse(Conf.BaseConf<Conf.BleesingConfigManager>.Instance, "cnf_blessing-cnf_blessing_category-cnf_blessing_price-cnf_blessing_vip-cnf_blessing_exp");
+            typeof(Conf.LangConfManager).GetMethod("LoadBuiltInStringsFromStream", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Conf.BaseConf<Conf.LangConfManager>.Instance, null);
+            GameObject mask = new GameObject("ProcessingMask");
+            mask.SetActive(false);
+            mask.AddComponent<ProcessingMask>().m_Graphics = new GameObject[0];
+            mask.SetActive(true);
+            new GameObject("WOEDataManager").AddComponent<WOEDataManager>();
+            new GameObject("NewUIManager").AddComponent<NewUIManager>().UIRoot = new GameObject("UI").transform;
+            new GameObject("BuildUI").AddComponent<BuildUI>().OnClickLieMing();
+            BlessingUI window = NewUIManager.Instance.UIRoot.GetComponentInChildren<BlessingUI>();
+            window.snsReceived(SocialTests.Answered(new GetBlessingDataEvent(), new Hashtable { { "code", 0 }, { "open_blessing", new ArrayList { "1", "0" } },
+                { "lottery_bag", new ArrayList() }, { "lottery_bag_size", 12 }, { "gem", 500 }, { "gold", gold }, { "bag_free_place", 12 }, { "vip_times", 3 } }));
+            return window;
+        }
+
+        static void DisposeBlessing()
+        {
+            foreach (string mask in new[] { "sGameObject", "sInstance" })
+                typeof(ProcessingMask).GetField(mask, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            typeof(WOEDataManager).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        }
+
+        // The blessing window's second god, closed, offers its summon: its prompt's OK buys it for its 10 gems (Blessing.buyAdvancedBless),
+        // and the server's answer opens it with the gems left.
+        [Fact]
+        public void SecondGodIsSummonedForGems()
+        {
+            VillageTests.NewVillage();
+            VillageTests.Parse(Conf.BaseConf<Conf.VipConfManager>.Instance, "cnf_client_vips");
+            PlayerManager.instance.Player.vip = new VipData();
+            try
+            {
+                BlessingUI window = BlessingWindow(0);
+                GodOfBlessing second = window.GodGird.GetComponentsInChildren<GodOfBlessing>()[1];
+                Assert.False(second.IsOpen);
+                second.BtnSummon.SendMessage("OnClick");
+                PopBlessTip prompt = window.GetComponentInChildren<PopBlessTip>();
+                Assert.Equal("Summon the god for one blessing: 10 gems.", prompt.LabMsg.text);
+                int queued = NSSnsProxy.Instance.QueueCount;
+                prompt.onClickOK();
+                Assert.Equal(queued + 1, NSSnsProxy.Instance.QueueCount);
+                window.snsReceived(SocialTests.Answered(new SendBlessSummonEvent(), new Hashtable { { "code", 0 }, { "gem", 490 }, { "open_blessing", new ArrayList { "1", "1" } } }));
+
+                Assert.True(second.IsOpen);
+                Assert.Equal("490", window.PlayerGem.text);
+            }
+            finally
+            {
+                DisposeBlessing();
+            }
+        }
+
+        // The VIP blessing is behind the player's paid VIP level (its cnf_blessing_vip row's enable_vip_bless): unpaid, its button is
+        // not there; with a paid level that allows it (set here, as no purchase can), the button shows and blesses (Blessing.vipBless).
+        [Fact]
+        public void VipBlessingNeedsAPaidLevelThatAllowsIt()
+        {
+            VillageTests.NewVillage();
+            VillageTests.Parse(Conf.BaseConf<Conf.VipConfManager>.Instance, "cnf_client_vips");
+            PlayerManager.instance.Player.vip = new VipData();
+            try
+            {
+                Assert.False(BlessingWindow(5).Btn_Bless.activeSelf);
+                UnityEngine.Object.Destroy(NewUIManager.Instance.UIRoot.gameObject);
+
+                VillageTests.ParseText(Conf.BaseConf<Conf.VipConfManager>.Instance, "[{\"category\": \"Vip\", \"level\": 13, \"cost\": 100, \"type\": \"ChallengeCount\", \"number\": 2}]");
+                PlayerManager.instance.Player.vip.cost = 100;
+                BlessingUI window = BlessingWindow(5);
+                Assert.True(window.Btn_Bless.activeSelf);
+                int queued = NSSnsProxy.Instance.QueueCount;
+                window.Btn_Bless.SendMessage("OnClick");
+
+                Assert.Equal(queued + 1, NSSnsProxy.Instance.QueueCount);
+            }
+            finally
+            {
+                DisposeBlessing();
+            }
+        }
     }
 }

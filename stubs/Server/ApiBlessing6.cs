@@ -1,0 +1,127 @@
+// Stand-in for the game's servers, part of the HTTP API (Api): the blessing window's other buttons, from and into the player's
+// kept blessing (Blessing): a god summoned for gems, the altar's low blessings sold and its high ones picked up into the bag,
+// and the VIP blessing, which a player's paid VIP level must allow (cnf_blessing_vip's enable_vip_bless).
+using System;
+using System.IO;
+using System.Linq;
+using System.Text.Json.Nodes;
+
+namespace Server
+{
+    public sealed partial class Api
+    {
+        /// <summary>The lowest quality of a blessing: the altar's blessings of it are low (sold by sellLowItems), the others high.</summary>
+        const int LowBlessingQuality = 1;
+
+        /// <summary>The answer to one of these Blessing.* apis; null for another api.</summary>
+        JsonObject Blessing6(JsonObject p, JsonObject req, string api)
+        {
+            if (api != "Blessing.buyAdvancedBless" && api != "Blessing.sellLowItems" && api != "Blessing.saveAllHighToBag" && api != "Blessing.vipBless")
+            {
+                return null;
+            }
+            if (!(p["blessing"] is JsonObject))
+            {
+                Blessing(p, req, "Blessing.getBag"); // the player's blessing kept from now on
+            }
+            JsonObject kept = (JsonObject)p["blessing"];
+            JsonObject role = (JsonObject)p["role"];
+            JsonObject tables = BlessingTables();
+            JsonArray gods = (JsonArray)tables["cnf_blessing_price"];
+            JsonArray altar = (JsonArray)kept["lottery_bag"];
+            JsonObject ans = Ok();
+            switch (api)
+            {
+                case "Blessing.buyAdvancedBless":
+                    // the first god not open summoned for one blessing, for its sale2 gems (code 1 with none to summon or the gems short)
+                    JsonNode summoned = gods.Skip(1).FirstOrDefault(g => Int(g["sale_type2"]) >= 0);
+                    if (summoned == null || kept["summoned"] != null || Int(role["gem"]) < Int(summoned["sale2"]))
+                    {
+                        ans["code"] = 1;
+                        return ans;
+                    }
+                    role["gem"] = Int(role["gem"]) - Int(summoned["sale2"]);
+                    kept["summoned"] = Int(summoned["rank"]);
+                    ans["gem"] = Int(role["gem"]);
+                    ans["open_blessing"] = OpenGods(gods, kept);
+                    return ans;
+                case "Blessing.sellLowItems":
+                    // the altar's low blessings sold, each for its cnf_blessing sale in gold
+                    JsonArray sold = new JsonArray();
+                    foreach (JsonNode item in altar.Where(i => Int(i["quality"]) <= LowBlessingQuality).ToList())
+                    {
+                        role["gold"] = Int(role["gold"]) + Int(BlessingRow(tables, Str(item["item_code"]))?["sale"]);
+                        altar.Remove(item);
+                        sold.Add(item);
+                    }
+                    ans["gold"] = Int(role["gold"]);
+                    ans["items"] = sold;
+                    return ans;
+                case "Blessing.saveAllHighToBag":
+                    // the altar's high blessings picked up into the bag, as many as it has places for
+                    JsonArray bag = (JsonArray)kept["player_bag"];
+                    JsonArray picked = new JsonArray();
+                    foreach (JsonNode item in altar.Where(i => Int(i["quality"]) > LowBlessingQuality).Take(BlessingBagSize - bag.Count).ToList())
+                    {
+                        altar.Remove(item);
+                        item["place"] = 1;
+                        item["position"] = bag.Count;
+                        bag.Add(item);
+                        picked.Add(item.DeepClone());
+                    }
+                    ans["items"] = picked;
+                    return ans;
+                case "Blessing.vipBless":
+                    // the altar's free places blessed at once at the best open god, while the gold and the blessings left last; only
+                    // for a VIP level whose row allows it (code 1 else)
+                    JsonNode vip = ((JsonArray)tables["cnf_blessing_vip"]).FirstOrDefault(v => Int(v["VIP_LV"]) == PaidVipLevel(p));
+                    JsonNode god = gods.Where((g, i) => Str(OpenGods(gods, kept)[i]) == "1").LastOrDefault();
+                    if (vip == null || Int(vip["enable_vip_bless"]) <= 0 || god == null)
+                    {
+                        ans["code"] = 1;
+                        return ans;
+                    }
+                    JsonArray rows = (JsonArray)tables["cnf_blessing"];
+                    JsonArray blessed = new JsonArray();
+                    while (altar.Count < BlessingBagSize && Int(kept["vip_times"]) > 0 && Int(role["gold"]) >= Int(god["sale"]))
+                    {
+                        JsonNode row = rows[altar.Count % rows.Count];
+                        JsonObject item = new JsonObject
+                        {
+                            ["item_guid"] = Guid.NewGuid().ToString("N"), ["item_code"] = Str(row["ID"]), ["place"] = 0, ["position"] = altar.Count,
+                            ["level"] = 1, ["quality"] = Int(row["quality"]), ["exp"] = 0, ["target_id"] = string.Empty,
+                        };
+                        role["gold"] = Int(role["gold"]) - Int(god["sale"]);
+                        kept["vip_times"] = Int(kept["vip_times"]) - 1;
+                        altar.Add(item);
+                        blessed.Add(item.DeepClone());
+                    }
+                    ans["code"] = blessed.Count == 0 ? -30005 : 0;
+                    ans["gold"] = Int(role["gold"]);
+                    ans["open_blessing"] = OpenGods(gods, kept);
+                    ans["items"] = blessed;
+                    return ans;
+            }
+            return null;
+        }
+
+        /// <summary>The gods open, "1" each: the first, and one summoned for a blessing.</summary>
+        static JsonArray OpenGods(JsonArray gods, JsonObject kept)
+        {
+            return new JsonArray(gods.Select((g, i) => (JsonNode)(i == 0 || Int(g["rank"]) == Int(kept["summoned"]) ? "1" : "0")).ToArray());
+        }
+
+        static JsonNode BlessingRow(JsonObject tables, string id)
+        {
+            return ((JsonArray)tables["cnf_blessing"]).FirstOrDefault(r => Str(r["ID"]) == id);
+        }
+
+        /// <summary>The player's VIP level: the highest of cnf_client_vips whose cost what it paid (vip's cost) reaches; 0 unpaid.</summary>
+        static int PaidVipLevel(JsonObject p)
+        {
+            int paid = Int(p["vip"]?["cost"]);
+            JsonArray levels = (JsonArray)JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Config", "cnf_client_vips.json")));
+            return levels.Where(v => paid > 0 && Int(v["cost"]) <= paid).Select(v => Int(v["level"])).DefaultIfEmpty(0).Max();
+        }
+    }
+}
