@@ -261,6 +261,9 @@ namespace Server
                     case "setting.uploadMapData":
                         ans = UploadMapData(req);
                         break;
+                    case "setting.getBattleReplay":
+                        ans = EWar6(p, req, api);
+                        break;
                     // the ladder
                     case string upward when upward.StartsWith("upward."):
                         ans = Ladder(p, api);
@@ -274,7 +277,7 @@ namespace Server
                         ans = EWar(p, req, api) ?? EWar6(p, req, api) ?? Ok();
                         break;
                     case string attack when attack.StartsWith("unionbattle."):
-                        ans = EWarBattle(p, req, api) ?? Ok();
+                        ans = EWarBattle(p, req, api) ?? EWar6(p, req, api) ?? Ok();
                         break;
                     default:
                         ans = Ok();

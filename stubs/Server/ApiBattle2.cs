@@ -66,7 +66,8 @@ namespace Server
                             return ans;
                         }
                     }
-                    ans["code"] = 1;
+                    ans = WarReplay(Str(req["battle_id"])) ?? ans; // else an empire war attack's (ApiEWar6)
+                    ans["code"] = ans["log"] == null ? 1 : 0;
                     break;
             }
             return ans;

@@ -50,6 +50,11 @@ namespace Server
                             a["rate"] = System.Math.Max(Int(a["rate"]), Int(shield["score"]) % 1000);
                             SaveUnions();
                         }
+                        if (Str(a["battle_id"]) == Str(p["war_battle"]) && req["saveBattleLog"] is JsonObject log)
+                        {
+                            a["log"] = log.DeepClone(); // the attack's record, for its replay (ApiEWar6)
+                            SaveUnions();
+                        }
                     }
                     return ans;
                 case "unionbattle.endBattle":

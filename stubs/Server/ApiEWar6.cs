@@ -1,7 +1,8 @@
 // Stand-in for the game's servers, part of the HTTP API (Api): the empire war's past wars (unionwar.getHistory), the flags a
 // guild took from the guilds it beat (unionwar.getBadgeList, unionwar.sendBadgeReward), a war's statistics
 // (unionwar.getWarRecord) and its result in the free days after it (unionwar.getWarSettlement), from the wars kept with the guilds;
-// a soldier taken out of the player's castle for the war (unionwar.removeSoldier).
+// a soldier taken out of the player's castle for the war (unionwar.removeSoldier); a war attack's replay (unionbattle.saveBattleMap,
+// setting.getBattleReplay, and battle.getBattleLog through WarReplay).
 using System.Collections.Generic;
 using System.Text.Json.Nodes;
 
@@ -105,6 +106,34 @@ namespace Server
                     ans["uid"] = Str(p["uid"]);
                     ans["castle_soldiers"] = castle.DeepClone();
                     return ans;
+                case "unionbattle.saveBattleMap":
+                    // the war attack has begun: the defender's war layout, stores and heroes as the attacker found them, for its replay
+                    foreach (JsonNode a in WarAttacks(KeptUnion(p), Str(p["uid"]), null))
+                    {
+                        JsonObject defender = mPlayers.ByUid(Str(a["target"]));
+                        if (Str(a["battle_id"]) == Str(p["war_battle"]) && defender != null)
+                        {
+                            a["replay"] = new JsonObject
+                            {
+                                ["map"] = new JsonObject { ["map"] = WarMap(defender)["map"].DeepClone() }, ["gold"] = Int(req["gold"]), ["food"] = Int(req["food"]),
+                                ["banner_id"] = req["banner_id"] != null ? Int(req["banner_id"]) : -1, ["hero_list"] = defender["role"]["hero_list"]?.DeepClone(),
+                                ["hero_list_attack"] = p["role"]["hero_list"]?.DeepClone(), ["blessing_defence"] = BattleRoleVar(defender)["opponent_bless"].DeepClone(),
+                            };
+                            a["defender_nickname"] = Str(defender["nickname"]);
+                            SaveUnions();
+                        }
+                    }
+                    return ans;
+                case "setting.getBattleReplay":
+                    // a war attack's replay: its battle and the defender's name (battle.getBattleLog then gives the battle itself)
+                    JsonNode replayed = WarAttack(Str(req["battle_id"]));
+                    if (replayed?["log"] == null)
+                    {
+                        ans["code"] = 1;
+                        return ans;
+                    }
+                    ans["battle_result"] = new JsonObject { ["battle_id"] = Str(replayed["battle_id"]), ["nickname"] = Str(replayed["defender_nickname"]) ?? "" };
+                    return ans;
                 case "unionwar.getWarRecord":
                     // a war's statistics: the player's guild's war of that index in its history, or its war going on (-1)
                     JsonObject recorded = KeptUnion(p);
@@ -119,6 +148,45 @@ namespace Server
                     return WarRecord(recorded, war, which);
             }
             return null;
+        }
+
+        /// <summary>A war attack of any guild's wars, going on or past, by its battle id; null for none.</summary>
+        JsonNode WarAttack(string battleId)
+        {
+            foreach (var u in Unions)
+            {
+                foreach (JsonObject war in PastWars((JsonObject)u.Value))
+                {
+                    foreach (JsonNode a in (JsonArray)war["attacks"])
+                    {
+                        if (Str(a["battle_id"]) == battleId)
+                        {
+                            return a;
+                        }
+                    }
+                }
+                foreach (JsonNode a in WarAttacks((JsonObject)u.Value, null, null))
+                {
+                    if (Str(a["battle_id"]) == battleId)
+                    {
+                        return a;
+                    }
+                }
+            }
+            return null;
+        }
+
+        /// <summary>A war attack's replay as battle.getBattleLog gives a battle: the defender's village as the attacker found it, and its record; null for none.</summary>
+        JsonObject WarReplay(string battleId)
+        {
+            JsonNode attack = WarAttack(battleId);
+            if (!(attack?["replay"] is JsonObject replay) || attack["log"] == null)
+            {
+                return null;
+            }
+            JsonObject ans = (JsonObject)replay.DeepClone();
+            ans["log"] = attack["log"].DeepClone();
+            return ans;
         }
 
         /// <summary>The end of a war signed up for then: its preparation a minute later, then its five phases (WarState).</summary>
@@ -313,7 +381,7 @@ namespace Server
             return new JsonObject
             {
                 ["buddy"] = isAttack == 1 ? attacker : defender, ["opp"] = isAttack == 1 ? defender : attacker, ["battle_id"] = Str(a["battle_id"]) ?? "",
-                ["time"] = 0, ["star"] = Int(a["star"]), ["star_mult"] = 0, ["rate"] = Int(a["rate"]).ToString(), ["is_atk"] = isAttack, ["is_replay_available"] = 1,
+                ["time"] = 0, ["star"] = Int(a["star"]), ["star_mult"] = 0, ["rate"] = Int(a["rate"]).ToString(), ["is_atk"] = isAttack, ["is_replay_available"] = a["log"] != null ? 1 : 0,
             };
         }
 

@@ -57,9 +57,9 @@ namespace Game.Tests
         }
 
         // The war map's statistics button: the war's statistics (unionwar.getWarRecord of the war going on, index -1) on the overview,
-        // the two guilds and their score; the war events tab lists each attack.
+        // the two guilds and their score; the war events tab lists each attack, whose replay button asks for its replay.
         [Fact]
-        public void WarMapsStatisticsShowTheWarsScoreAndItsAttacks()
+        public void WarMapsStatisticsShowTheWarsScoreAndReplayItsAttacks()
         {
             VillageTests.NewVillage();
             new GameObject("CloudFadeUI", typeof(UIPanel), typeof(Animation)).AddComponent<CloudFadeUI>();
@@ -91,6 +91,9 @@ namespace Game.Tests
             EWar.EWarBattleLogCard card = statistics.tabBattleEvents.GetComponentInChildren<EWar.EWarBattleLogCard>();
             Assert.Equal("1. Ann", card.uiPlayer.txtName.text);
             Assert.Equal("1. Bob", card.uiOppo.txtName.text);
+            int queued = NSSnsProxy.Instance.QueueCount;
+            card.OnReplayClick(); // the attack's replay asked for (setting.getBattleReplay)
+            Assert.Equal(queued + 1, NSSnsProxy.Instance.QueueCount);
         }
 
         // The entrance while another guild's war is on and the guild is not signed up (the calendar's battle, is_sign_up 0): the next
