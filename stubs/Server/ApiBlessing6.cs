@@ -1,6 +1,7 @@
 // Stand-in for the game's servers, part of the HTTP API (Api): the blessing window's other buttons, from and into the player's
 // kept blessing (Blessing): a god summoned for gems, the altar's low blessings sold and its high ones picked up into the bag,
-// and the VIP blessing, which a player's paid VIP level must allow (cnf_blessing_vip's enable_vip_bless).
+// and the VIP blessing, which a player's paid VIP level must allow (cnf_blessing_vip's enable_vip_bless); the horoscope bag's
+// setting (the best quality its compound makes).
 using System;
 using System.IO;
 using System.Linq;
@@ -16,7 +17,8 @@ namespace Server
         /// <summary>The answer to one of these Blessing.* apis; null for another api.</summary>
         JsonObject Blessing6(JsonObject p, JsonObject req, string api)
         {
-            if (api != "Blessing.buyAdvancedBless" && api != "Blessing.sellLowItems" && api != "Blessing.saveAllHighToBag" && api != "Blessing.vipBless")
+            if (api != "Blessing.buyAdvancedBless" && api != "Blessing.sellLowItems" && api != "Blessing.saveAllHighToBag" && api != "Blessing.vipBless"
+                && api != "Blessing.getMaxQuality" && api != "Blessing.setMaxQuality")
             {
                 return null;
             }
@@ -100,6 +102,13 @@ namespace Server
                     ans["gold"] = Int(role["gold"]);
                     ans["open_blessing"] = OpenGods(gods, kept);
                     ans["items"] = blessed;
+                    return ans;
+                case "Blessing.getMaxQuality":
+                    // the horoscope bag's setting: the best quality its compound makes (white, 1, to begin with)
+                    ans["max_quality"] = kept["max_quality"] == null ? 1 : Int(kept["max_quality"]);
+                    return ans;
+                case "Blessing.setMaxQuality":
+                    kept["max_quality"] = Int(req["max_quality"]);
                     return ans;
             }
             return null;

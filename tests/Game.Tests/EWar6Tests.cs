@@ -279,5 +279,31 @@ namespace Game.Tests
                 DisposeBlessing();
             }
         }
+
+        // The horoscope bag's setting (the best quality its compound makes, Blessing.getMaxQuality's white): closed unchanged it sends
+        // nothing; blue chosen, its close keeps it (Blessing.setMaxQuality), and the answer closes the setting.
+        [Fact]
+        public void HoroscopeBagsSettingKeepsTheQualityChosen()
+        {
+            VillageTests.NewVillage();
+            typeof(Conf.LangConfManager).GetMethod("LoadBuiltInStringsFromStream", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Conf.BaseConf<Conf.LangConfManager>.Instance, null);
+            HoroscopeUIRoot bag = UnityEngine.Object.Instantiate(Resources.Load<HoroscopeUIRoot>("BlessingUI/HoroscopeUIRoot"));
+            bag.snsReceived(SocialTests.Answered(new GetBlessMaxQualityEvent(), new Hashtable { { "code", 0 }, { "max_quality", 1 } }));
+            bag.OnClickSetting();
+            HoroscopeComposeSetting setting = bag.GetComponentInChildren<HoroscopeComposeSetting>();
+            Assert.Equal("Compound blessings up to", setting.Title.text);
+            int queued = NSSnsProxy.Instance.QueueCount;
+            setting.SendMessage("OnCloseClick");
+            Assert.Equal(queued, NSSnsProxy.Instance.QueueCount);
+
+            bag.OnClickSetting();
+            Array.Find(setting.GetComponentsInChildren<HoroscopeComposeSelect>(), c => c.Label.text == "Blue").SendMessage("OnClick");
+            setting.SendMessage("OnCloseClick");
+            Assert.Equal(queued + 1, NSSnsProxy.Instance.QueueCount);
+            bag.snsReceived(SocialTests.Answered(new SendBlessMaxQualityEvent(), new Hashtable { { "code", 0 } }));
+
+            Assert.Equal(3, setting.MaxQuality);
+            Assert.False(setting.gameObject.activeSelf);
+        }
     }
 }
