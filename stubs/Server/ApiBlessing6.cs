@@ -1,5 +1,5 @@
 // Stand-in for the game's servers, part of the HTTP API (Api): the blessing window's other buttons, from and into the player's
-// kept blessing (Blessing): a god summoned for gems, the altar's low blessings sold and its high ones picked up into the bag,
+// kept blessing (Blessing): a god summoned for gems, the altar's low blessings sold (or one chosen) and its high ones picked up into the bag,
 // and the VIP blessing, which a player's paid VIP level must allow (cnf_blessing_vip's enable_vip_bless); the horoscope bag's
 // setting (the best quality its compound makes).
 using System;
@@ -18,7 +18,7 @@ namespace Server
         JsonObject Blessing6(JsonObject p, JsonObject req, string api)
         {
             if (api != "Blessing.buyAdvancedBless" && api != "Blessing.sellLowItems" && api != "Blessing.saveAllHighToBag" && api != "Blessing.vipBless"
-                && api != "Blessing.getMaxQuality" && api != "Blessing.setMaxQuality")
+                && api != "Blessing.getMaxQuality" && api != "Blessing.setMaxQuality" && api != "Blessing.sellItems")
             {
                 return null;
             }
@@ -102,6 +102,24 @@ namespace Server
                     ans["gold"] = Int(role["gold"]);
                     ans["open_blessing"] = OpenGods(gods, kept);
                     ans["items"] = blessed;
+                    return ans;
+                case "Blessing.sellItems":
+                    // the altar's blessings of those guids sold, each for its cnf_blessing sale in gold (-30004 for one not on it)
+                    JsonArray guids = req["items"] as JsonArray ?? new JsonArray();
+                    if (guids.Count == 0 || guids.Any(g => !altar.Any(i => Str(i["item_guid"]) == Str(g))))
+                    {
+                        return new JsonObject { ["code"] = -30004 };
+                    }
+                    JsonArray sales = new JsonArray();
+                    foreach (JsonNode g in guids)
+                    {
+                        JsonNode item = altar.First(i => Str(i["item_guid"]) == Str(g));
+                        role["gold"] = Int(role["gold"]) + Int(BlessingRow(tables, Str(item["item_code"]))?["sale"]);
+                        altar.Remove(item);
+                        sales.Add(item);
+                    }
+                    ans["gold"] = Int(role["gold"]);
+                    ans["items"] = sales;
                     return ans;
                 case "Blessing.getMaxQuality":
                     // the horoscope bag's setting: the best quality its compound makes (white, 1, to begin with)

@@ -305,5 +305,39 @@ namespace Game.Tests
             Assert.Equal(3, setting.MaxQuality);
             Assert.False(setting.gameObject.activeSelf);
         }
+
+        // A blessing on the altar, touched, offers its sale (and, for a quality the bag takes, its pick-up): the sale sells it
+        // (Blessing.sellItems), and the answer's gold shows.
+        [Fact]
+        public void AltarsBlessingIsSoldFromItsPopup()
+        {
+            VillageTests.NewVillage();
+            VillageTests.Parse(Conf.BaseConf<Conf.VipConfManager>.Instance, "cnf_client_vips");
+            VillageTests.Parse(Conf.BaseConf<Conf.GameplayConfManager>.Instance, "cnf_gameplay");
+            typeof(BlessingItemManager).GetField("_Instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null); // the bag's qualities read anew
+            PlayerManager.instance.Player.vip = new VipData();
+            try
+            {
+                BlessingUI window = BlessingWindow(1);
+                Hashtable blessing = new Hashtable { { "item_guid", "g-1" }, { "item_code", "B01" }, { "level", 1 }, { "quality", 1 } };
+                window.snsReceived(SocialTests.Answered(new SendBlessOnceEvent(), new Hashtable { { "code", 0 }, { "gold", 0 }, { "open_blessing", new ArrayList { "1", "0" } }, { "items", new ArrayList { blessing } } }));
+                for (int frame = 0; frame < 5; frame++) Engine.Tick(0.1f);
+                window.PrefabGird.GetComponentInChildren<HoroscopeItem>().SendMessage("onClick");
+                PopClickHoroscope popup = window.GetComponentInChildren<PopClickHoroscope>();
+                Assert.Equal("Walls take 5% less damage.", popup.txtInfo.text);
+                Assert.False(popup.BtnPickUp.activeSelf); // quality 1: not one the bag takes
+                int queued = NSSnsProxy.Instance.QueueCount;
+                popup.SendMessage("onClickSell");
+                Assert.Equal(queued + 1, NSSnsProxy.Instance.QueueCount);
+                window.snsReceived(SocialTests.Answered(new SendSellOnceEvent(), new Hashtable { { "code", 0 }, { "gold", 10 }, { "items", new ArrayList { blessing } } }));
+
+                Assert.Equal("10", window.PlayerGold.text);
+            }
+            finally
+            {
+                DisposeBlessing();
+                typeof(BlessingItemManager).GetField("_Instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            }
+        }
     }
 }
