@@ -18,7 +18,8 @@ namespace Server
         JsonObject Blessing6(JsonObject p, JsonObject req, string api)
         {
             if (api != "Blessing.buyAdvancedBless" && api != "Blessing.sellLowItems" && api != "Blessing.saveAllHighToBag" && api != "Blessing.vipBless"
-                && api != "Blessing.getMaxQuality" && api != "Blessing.setMaxQuality" && api != "Blessing.sellItems")
+                && api != "Blessing.getMaxQuality" && api != "Blessing.setMaxQuality" && api != "Blessing.sellItems"
+                && api != "Blessing.vipComposeItem")
             {
                 return null;
             }
@@ -120,6 +121,29 @@ namespace Server
                     }
                     ans["gold"] = Int(role["gold"]);
                     ans["items"] = sales;
+                    return ans;
+                case "Blessing.vipComposeItem":
+                    // the bag's compound: its blessings up to the quality set, each kind into its first, which takes the others'
+                    // experience (kept); the bag and the last blessing compounded
+                    JsonArray held = (JsonArray)kept["player_bag"];
+                    int best = kept["max_quality"] == null ? 1 : Int(kept["max_quality"]);
+                    JsonNode compounded = null;
+                    foreach (var kind in held.Where(i => Int(i["quality"]) <= best).GroupBy(i => Str(i["item_code"])).ToList())
+                    {
+                        JsonNode first = kind.First();
+                        foreach (JsonNode eaten in kind.Skip(1).ToList())
+                        {
+                            first["exp"] = Int(first["exp"]) + Int(eaten["exp"]);
+                            held.Remove(eaten);
+                            compounded = first;
+                        }
+                    }
+                    for (int i = 0; i < held.Count; i++)
+                    {
+                        held[i]["position"] = i;
+                    }
+                    ans["player_bag"] = held.DeepClone();
+                    ans["item"] = compounded?.DeepClone();
                     return ans;
                 case "Blessing.getMaxQuality":
                     // the horoscope bag's setting: the best quality its compound makes (white, 1, to begin with)

@@ -339,5 +339,23 @@ namespace Game.Tests
                 typeof(BlessingItemManager).GetField("_Instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             }
         }
+
+        // The horoscope bag's compound button asks first; its OK compounds the bag's blessings up to the quality set (Blessing.vipComposeItem).
+        [Fact]
+        public void HoroscopeBagsCompoundAsksThenCompounds()
+        {
+            VillageTests.NewVillage();
+            typeof(Conf.LangConfManager).GetMethod("LoadBuiltInStringsFromStream", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Conf.BaseConf<Conf.LangConfManager>.Instance, null);
+            HoroscopeUIRoot bag = UnityEngine.Object.Instantiate(Resources.Load<HoroscopeUIRoot>("BlessingUI/HoroscopeUIRoot"));
+            bag.OnClickCompound();
+            PopBlessComposeTip prompt = bag.GetComponentInChildren<PopBlessComposeTip>();
+            Assert.Equal("Compound the bag's blessings up to the quality set?", prompt.LabMsg.text);
+            int queued = NSSnsProxy.Instance.QueueCount;
+
+            prompt.onClickOK();
+
+            Assert.Equal(queued + 1, NSSnsProxy.Instance.QueueCount);
+            Assert.False(prompt.gameObject.activeSelf);
+        }
     }
 }
