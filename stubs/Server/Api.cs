@@ -254,7 +254,7 @@ namespace Server
                         break;
                     // the blessing
                     case string blessing when blessing.StartsWith("Blessing."):
-                        ans = Blessing(p, req, api);
+                        ans = Blessing6(p, req, api) ?? Blessing(p, req, api);
                         break;
                     case "redpack.sendPersonalPack":
                         ans = RedPack(p, req);
@@ -282,6 +282,9 @@ namespace Server
                     case "setting.uploadMapData":
                         ans = UploadMapData(req);
                         break;
+                    case "setting.getBattleReplay":
+                        ans = EWar6(p, req, api);
+                        break;
                     // the ladder
                     case string upward when upward.StartsWith("upward."):
                         ans = Ladder(p, api);
@@ -295,7 +298,7 @@ namespace Server
                         ans = EWar(p, req, api) ?? EWar6(p, req, api) ?? Ok();
                         break;
                     case string attack when attack.StartsWith("unionbattle."):
-                        ans = EWarBattle(p, req, api) ?? Ok();
+                        ans = EWarBattle(p, req, api) ?? EWar6(p, req, api) ?? Ok();
                         break;
                     default:
                         ans = Ok();
