@@ -328,6 +328,8 @@ namespace Server
                     ["wb_town_limit"] = 0,
                     ["has_wonder"] = 1,
                     ["has_ewar"] = 1,
+                    // the fight button of a player's popup (the game setting hasFight, --setting hasFight=1), which the card sets
+                    ["has_fight"] = GameServer.Settings.TryGetValue("hasFight", out string fight) ? int.Parse(fight) : 0,
                     // the platform the server serves (--site-id), which its card sets on the client
                     ["site_id"] = SiteId,
                 });

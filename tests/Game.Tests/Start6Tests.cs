@@ -134,5 +134,28 @@ namespace Game.Tests
             Assert.Equal("Rome", PlayerManager.instance.Player.GetNickName());
             Assert.Equal(5000, PlayerManager.instance.Player.GetGold());
         }
+
+        // A player's popup's fight button (where the server has fights) hands the fight's data to the server's Lua
+        // (Player2PlayerProxy.OpenFightPanel), the opponent the popup's player, and closes the guild and rank window.
+        [Fact]
+        public void FightButtonReachesTheLuaFightPanel()
+        {
+            VillageTests.NewVillage();
+            typeof(Conf.LangConfManager).GetMethod("LoadBuiltInStringsFromStream", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(Conf.BaseConf<Conf.LangConfManager>.Instance, null);
+            ItemDataManager.Instance.OnLoginItemDataReceived(new Hashtable());
+            CocGameManager game = new GameObject("CocGameManager").AddComponent<CocGameManager>();
+            game.empireAndRankUI = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("2dtest/EmpireAndRankUI")).GetComponent<EmpireAndRankUI>();
+            AppFacade.Instance.StartUp();
+            LuaFramework.LuaManager lua = AppFacade.Instance.GetManager<LuaFramework.LuaManager>(LuaFramework.ManagerName.Lua);
+            lua.DoString(
+                "Player2PlayerProxy = { opened = 0 } function Player2PlayerProxy.OpenFightPanel(d) Player2PlayerProxy.opened = Player2PlayerProxy.opened + 1 end");
+            EmpirePopupUI popup = game.empireAndRankUI.GetComponentsInChildren<EmpirePopupUI>(true)[0];
+            popup.Init(new PlayerRankData { UID = "10002", NickName = "Bob" });
+
+            popup.OnFightClick();
+
+            Assert.Equal(new object[] { 1.0 }, lua.DoString("return Player2PlayerProxy.opened"));
+            Assert.False(popup.gameObject.activeSelf);
+        }
     }
 }

@@ -3,3 +3,5 @@
 WoeLuaProxy = {}
 function WoeLuaProxy.Init() print("WoeLuaProxy.Init") end
 function WoeLuaProxy.GetLuaConf(name) return 0 end
+function WoeLuaProxy.EnterWonderShop() print("WoeLuaProxy.EnterWonderShop") end
+function WoeLuaProxy.OnSneerClick(data) print("WoeLuaProxy.OnSneerClick") end
