@@ -190,6 +190,8 @@ namespace Server
                     return no;
                 }
                 Enter(p, Str(u["union_id"]), Member);
+                // the guild's chats are told of the new member (op 10, joined)
+                GuildNotify?.Invoke(Str(u["union_id"]), 10, (string)p["uid"], (string)p["nickname"], (string)p["uid"], (string)p["nickname"]);
                 JsonObject ans = UnionOf(p);
                 ans["code"] = 0;
                 ans["ret"] = true;

@@ -16,7 +16,7 @@ namespace Server
     /// Answers Ccmd10000/10011 (login, relogin) with Scmd10004/10011 code 0 (after a login, the --lua-cmd push), Ccmd10006 with
     /// Scmd10006, Ccmd20000 with Scmd20000 holding the player's gold and food; passes world chat
     /// (Ccmd30001) to every player as Scmd31001 and guild chat (Ccmd11100) to the guild's players
-    /// as Scmd11150, a soldier request to them as Scmd11152 and a sent soldier to its player as Scmd11112; Ccmd30020 gets the recent world chat; Ccmd10010 closes the connection. The HTTP API's horns go to every
+    /// as Scmd11150, a guild notice (a member joined) to them as Scmd11151, a soldier request to them as Scmd11152 and a sent soldier to its player as Scmd11112; Ccmd30020 gets the recent world chat; Ccmd10010 closes the connection. The HTTP API's horns go to every
     /// player (Global), a guild's invitation to the player invited (Invite).
     /// </summary>
     public sealed class ChatServer : IDisposable
@@ -260,6 +260,19 @@ namespace Server
             {
                 Send(o, 11152, m);
             }
+        }
+
+        /// <summary>A guild notice (op type, the member it is about, who did it) to the guild's players as Scmd11151, sent by the one who did it.</summary>
+        public void GuildNotify(string guild, int opType, string targetUid, string targetName, string opUid, string opName)
+        {
+            Writer m = new Writer()
+                .Short(3).Int((int)DateTimeOffset.UtcNow.ToUnixTimeSeconds()).Str(opUid).Str(opName).Short(0).Str(Interlocked.Increment(ref mMessageId).ToString())
+                .Int(opType).Str(targetUid).Str(targetName).Str(opUid).Str(opName).Short(0).Short(0).Short(0).Int(0);
+            foreach (Client o in Others(guild))
+            {
+                Send(o, 11151, m);
+            }
+            Console.WriteLine("Scmd11151 " + opType);
         }
 
         /// <summary>A soldier (avatar id, level) a member (name) sent, to the player uid's castle as Scmd11112.</summary>

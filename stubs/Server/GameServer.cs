@@ -65,6 +65,7 @@ namespace Server
             mApi.Invite = mChat.Invite;
             mApi.ArmyRequest = mChat.ArmyRequest;
             mApi.Donated = mChat.Donated;
+            mApi.GuildNotify = mChat.GuildNotify;
             mHttp.Prefixes.Add(BaseUrl);
         }
 

@@ -157,5 +157,40 @@ namespace Game.Tests
             Assert.Equal(new object[] { 1.0 }, lua.DoString("return Player2PlayerProxy.opened"));
             Assert.False(popup.gameObject.activeSelf);
         }
+
+        // The new chat: a fellow's guild notice (he joined: Scmd11151, op 10) shows in the list; the message clicked opens its
+        // popup with the visit and the block, and the block keeps him among the player's blocked players.
+        [Fact]
+        public void GuildNoticeClickedOffersVisitAndBlock()
+        {
+            VillageTests.NewVillage();
+            typeof(Conf.LangConfManager).GetMethod("LoadBuiltInStringsFromStream", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(Conf.BaseConf<Conf.LangConfManager>.Instance, null);
+            PlayerData player = PlayerManager.instance.Player;
+            player.GUID = "me-" + Guid.NewGuid(); // a player of its own, none blocked yet
+            player.GuildInfo.HasGuild = true;
+            player.GuildInfo.GuildID = "g-1";
+            new GameObject("SaveDataManager").AddComponent<SaveDataManager>();
+            GameObject avatarPrefab = new GameObject(LoadPrefabManager.PlayerAvatarName);
+            avatarPrefab.SetActive(false);
+            avatarPrefab.AddComponent<BoxCollider>();
+            Engine.FillBlankParts(avatarPrefab.AddComponent<PlayerAvatar>());
+            avatarPrefab.SetActive(true);
+            typeof(LoadPrefabManager).GetField("dicPrefabs", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(LoadPrefabManager.instance,
+                new System.Collections.Generic.Dictionary<string, GameObject> { { LoadPrefabManager.PlayerAvatarName, avatarPrefab } });
+            NewChatManagerV2 chat = new GameObject("NewChatManagerV2").AddComponent<NewChatManagerV2>();
+            chat.msgGrid = new GameObject("msgGrid");
+            chat.pfbChat = Resources.Load<GameObject>("2dtest/NewChatMessage");
+            chat.VisitSelect = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("2dtest/PopNewChatSelect")).GetComponent<PopNewChatSelect>();
+            Engine.FillBlankParts(chat);
+
+            chat.AddMessage(new protocol.s2c.Scmd11151 { e_op_type = 10, c0_player_id = "p-2", c1_player_name = "Bob", d_message_id = "m-1", f_target_id = "p-2", g_target_name = "Bob", h_op_id = "p-2", i_op_name = "Bob" });
+            chat.messageList[0].OnClick();
+            NewChatSelect[] choices = chat.VisitSelect.PrefabRoot.GetComponentsInChildren<NewChatSelect>();
+            choices[1].OnClick();
+
+            Assert.Equal("joined the guild.", chat.messageList[0].lblMessage.text);
+            Assert.Equal(new[] { PopNewChatSelect.SelectType.VisitPlayer, PopNewChatSelect.SelectType.Shield }, Array.ConvertAll(choices, c => c.CurrType));
+            Assert.Equal(new[] { "p-2+60" }, PlayerPrefsX.GetStringArray("ShieldUID" + player.GUID));
+        }
     }
 }
