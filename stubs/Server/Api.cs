@@ -241,6 +241,10 @@ namespace Server
                     case "redpack.sendPersonalPack":
                         ans = RedPack(p, req);
                         break;
+                    case "redpack.getUnionPackState":
+                    case "redpack.getUnionPack":
+                        ans = UnionRedPack(p, req, api);
+                        break;
                     case "api.getPackageAndNewShopList":
                         // the new shop's sales and the in-app packages: none on sale
                         ans = Ok();

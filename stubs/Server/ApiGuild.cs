@@ -99,6 +99,7 @@ namespace Server
                 ["union_id"] = id.ToString(), ["name"] = name, ["slogan"] = Str(req["slogan"]) ?? string.Empty, ["flag"] = Int(req["flag"]),
                 ["restriction"] = Int(req["restriction"]), ["level"] = 1, ["star"] = 0, ["members"] = new JsonArray(),
             };
+            NewUnionRedPacket((JsonObject)Unions[id.ToString()], p);
             Enter(p, id.ToString(), Patriarch);
             JsonObject ans = UnionOf(p);
             ans["code"] = 0;

@@ -16,7 +16,7 @@ namespace Server
     /// Answers Ccmd10000/10011 (login, relogin) with Scmd10004/10011 code 0 (after a login, the --lua-cmd push), Ccmd10006 with
     /// Scmd10006, Ccmd20000 with Scmd20000 holding the player's gold and food; passes world chat
     /// (Ccmd30001) to every player as Scmd31001 and guild chat (Ccmd11100) to the guild's players
-    /// as Scmd11150, a guild notice (a member joined) to them as Scmd11151, a soldier request to them as Scmd11152 and a sent soldier to its player as Scmd11112; Ccmd30020 gets the recent world chat; Ccmd10010 closes the connection. The HTTP API's horns go to every
+    /// as Scmd11150, a guild notice (a member joined) to them as Scmd11151, the guild's red packet to a player joining its chat as Scmd11154, a soldier request to them as Scmd11152 and a sent soldier to its player as Scmd11112; Ccmd30020 gets the recent world chat; Ccmd10010 closes the connection. The HTTP API's horns go to every
     /// player (Global), a guild's invitation to the player invited (Invite).
     /// </summary>
     public sealed class ChatServer : IDisposable
@@ -26,6 +26,9 @@ namespace Server
 
         /// <summary>Seconds after its login that each player is pushed the system's quit (Scmd30666 "quit", the --push-quit setting); below 0 none.</summary>
         public static double QuitAfter = -1;
+
+        /// <summary>The guild's red packet still to grab (Api.OpenUnionRedPacket), or none.</summary>
+        public Func<string, (string id, string uid, string name, int current, int max, string desc)?> UnionRedPacket;
 
         /// <summary>As NSChatDefs.usedPackSize: frames start with a 4-byte size, else a 2-byte one.</summary>
         public bool UsedPackSize = false;
@@ -152,6 +155,14 @@ namespace Server
                 case 11000:
                 case 11010:
                     c.guild = r.Str();
+                    // the guild's red packet still to grab, to the player joining its chat (Scmd11154)
+                    var pack = UnionRedPacket?.Invoke(c.guild);
+                    if (pack != null)
+                    {
+                        Send(c, 11154, new Writer().Short(5).Int((int)DateTimeOffset.UtcNow.ToUnixTimeSeconds()).Str(pack.Value.uid).Str(pack.Value.name).Short(0).Str(pack.Value.id)
+                            .Int(pack.Value.current).Int(pack.Value.max).Str(pack.Value.desc).Short(0).Short(0).Short(0).Int(0));
+                        Console.WriteLine("Scmd11154 " + pack.Value.id);
+                    }
                     break;
                 case 11100:
                     GuildChat(c, r.Str());

@@ -66,6 +66,7 @@ namespace Server
             mApi.ArmyRequest = mChat.ArmyRequest;
             mApi.Donated = mChat.Donated;
             mApi.GuildNotify = mChat.GuildNotify;
+            mChat.UnionRedPacket = mApi.OpenUnionRedPacket;
             mHttp.Prefixes.Add(BaseUrl);
         }
 

@@ -9,10 +9,11 @@ namespace Server
     public static class Program
     {
         /// <summary>
-        /// Usage: Server [--port N] [--socket-port N] [--data DIR] [--version V] [--login-version V] [--site-id N] [--servers N] [--agreement 1] [--notice 1] [--setting KEY=VALUE]... [--gameplay KEY=VALUE]... [--lua-cmd CHUNK] [--push-quit S] [--bag-capacity N] [--forge-kit N]
+        /// Usage: Server [--port N] [--socket-port N] [--data DIR] [--version V] [--login-version V] [--site-id N] [--servers N] [--agreement 1] [--notice 1] [--union-red-packet GEMS] [--setting KEY=VALUE]... [--gameplay KEY=VALUE]... [--lua-cmd CHUNK] [--push-quit S] [--bag-capacity N] [--forge-kit N]
         /// A --setting sets a row of the game settings table the server gives (cnf_client_game_settings: a toggle as 1 or 0).
         /// A --servers lists N servers in the gateway's server list (Local#1, Local#2...; 1 by default).
         /// An --agreement 1 has the agreement address ask each device to accept the terms until it has; a --notice 1 makes the announcement's notice every site's.
+        /// A --union-red-packet leaves, in each guild founded, its founder's red packet of that many gems for five members to grab.
         /// A --gameplay sets a row of the gameplay table (cnf_gameplay: a key and its data).
         /// A --lua-cmd turns the gateway's Lua on and has the socket push the chunk to each player after its login (Scmd30666 LuaCmd);
         /// the client's updater fetches the Lua scripts (stubs/Server/lua) from lua/. A --push-quit pushes the quit S seconds after the login.
@@ -38,6 +39,7 @@ namespace Server
                     case "--gameplay": GameServer.Gameplay[args[i + 1].Split('=')[0]] = args[i + 1].Substring(args[i + 1].IndexOf('=') + 1); break;
                     case "--agreement": GameServer.AskAgreement = args[i + 1] == "1"; break;
                     case "--notice": GameServer.NoticeAllSites = args[i + 1] == "1"; break;
+                    case "--union-red-packet": Api.UnionRedPacketGems = int.Parse(args[i + 1], CultureInfo.InvariantCulture); break;
                     case "--servers": Api.Servers = int.Parse(args[i + 1], CultureInfo.InvariantCulture); break;
                     case "--site-id": Api.SiteId = int.Parse(args[i + 1], CultureInfo.InvariantCulture); break;
                     case "--lua-cmd": ChatServer.LuaCmd = args[i + 1]; break;

@@ -192,5 +192,32 @@ namespace Game.Tests
             Assert.Equal(new[] { PopNewChatSelect.SelectType.VisitPlayer, PopNewChatSelect.SelectType.Shield }, Array.ConvertAll(choices, c => c.CurrType));
             Assert.Equal(new[] { "p-2+60" }, PlayerPrefsX.GetStringArray("ShieldUID" + player.GUID));
         }
+
+        // A guild red packet: its state (code 0, the player may grab it) opens the packet's window on its owner and text; the grab's
+        // answer (the player's gems with the share) shows the share and gives the player the gems.
+        [Fact]
+        public void GuildRedPacketOpenedGivesItsShare()
+        {
+            VillageTests.NewVillage();
+            typeof(Conf.LangConfManager).GetMethod("LoadBuiltInStringsFromStream", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(Conf.BaseConf<Conf.LangConfManager>.Instance, null);
+            CocGameManager game = new GameObject("CocGameManager").AddComponent<CocGameManager>();
+            game.ShopUI = new GameObject("ShopUIRoot");
+            game.ShopUI.transform.SetParent(new GameObject("UI").transform);
+            PlayerManager.instance.Player.InitGem(500);
+            Hashtable pack = new Hashtable { ["redpack_id"] = "union-1", ["owner_nickname"] = "Alice", ["desc"] = "A gift for the guild", ["max_gem"] = 50, ["max_num"] = 5, ["current_num"] = 0 };
+
+            ItemDataManager.Instance.snsReceived(SocialTests.Answered(new GetUnionRedPacketStateEvent(), new Hashtable { ["code"] = 0, ["gem"] = 500, ["redpack"] = pack, ["history"] = new ArrayList() }));
+            UIPopOpenRedPacket opened = game.ShopUI.transform.parent.GetComponentInChildren<UIPopOpenRedPacket>();
+            Engine.Tick(0.02f);
+            Assert.Equal("Alice", opened.txtNickName.text);
+            Assert.True(opened.btnOpen.gameObject.activeSelf);
+
+            pack["current_num"] = 1;
+            opened.snsReceived(SocialTests.Answered(new GetUnionRedPacketEvent(), new Hashtable { ["code"] = 0, ["gem"] = 510, ["redpack"] = pack,
+                ["history"] = new ArrayList { new Hashtable { ["uid"] = "10002", ["nickname"] = "Bob", ["num"] = 10 } } }));
+
+            Assert.Equal("10", opened.txtDiamond.text);
+            Assert.Equal(510, PlayerManager.instance.Player.GetGem());
+        }
     }
 }
