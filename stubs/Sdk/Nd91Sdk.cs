@@ -1,4 +1,4 @@
-// Stand-in for the 91 (ND) platform SDK: nobody signs in through it, and a payment answers unpaid.
+// Stand-in for the 91 (ND) platform SDK: nobody signs in through it, a payment answers unpaid; a sign-out or exit prints the call.
 using System;
 
 namespace Sdk
@@ -22,8 +22,10 @@ namespace Sdk
                 sOnCancel("no account");
         }
 
+        /// <summary>The account signs out (the call is printed, as the SDK's sign-out would show).</summary>
         public static void Logout()
         {
+            Console.WriteLine("Nd91 logout");
         }
 
         /// <summary>The payment is not made.</summary>
@@ -35,6 +37,7 @@ namespace Sdk
 
         public static void Exit()
         {
+            Console.WriteLine("Nd91 exit");
         }
     }
 }

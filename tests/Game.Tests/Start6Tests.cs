@@ -219,5 +219,29 @@ namespace Game.Tests
             Assert.Equal("10", opened.txtDiamond.text);
             Assert.Equal(510, PlayerManager.instance.Player.GetGem());
         }
+
+        // On the 91 site the option window shows the 91 account bar (its sign-out button), and no Gfan bar.
+        [Fact]
+        public void NinetyOneSiteShowsItsAccountBar()
+        {
+            VillageTests.NewVillage();
+            typeof(Conf.LangConfManager).GetMethod("LoadBuiltInStringsFromStream", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(Conf.BaseConf<Conf.LangConfManager>.Instance, null);
+            new GameObject("SaveDataManager").AddComponent<SaveDataManager>();
+            PlatformConfig platform = AssetsHelper.Instance.SvConfig.platformCf;
+            PlatformConfig.SITE_ID site = platform.site_id;
+            try
+            {
+                platform.site_id = PlatformConfig.SITE_ID.ND91;
+                OptionUI options = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("2dtest/OptionUI")).GetComponent<OptionUI>();
+                Engine.Tick(0.02f);
+
+                Assert.True(options.m_BarNd91.activeSelf);
+                Assert.False(options.m_BarJF.activeSelf);
+            }
+            finally
+            {
+                platform.site_id = site;
+            }
+        }
     }
 }
