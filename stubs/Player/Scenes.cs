@@ -42,6 +42,8 @@ namespace Player
                 },
                 new Root("GlobalObject/dialogUI") { asset = "Start/DialogUI", active = false, layer = "Pop" }, new Root("GlobalObject/InvitationCodeUI") { asset = "Start/InvitationCodeUI", active = false },
                 new Root("GlobalObject/FeedBackUI") { asset = "Start/FeedBackUI", active = false },
+                // the waiting mask that outlives the scenes (DalteRen hides it outside the game too); 2dtest's own copy gives way to it
+                new Root("GlobalObject/ProcessingMask", "ProcessingMask"),
                 // the developer's tools: the editor's panel (shown in 2dtest in edit mode), the hard id's login, the version's and the user id's GUI
                 new Root("GlobalObject/DebugPanel") { asset = "Start/DebugPanel", active = false }, new Root("DebugMode", "DebugMode") { objects = { ["DebugMode.txtHardID"] = "DebugMode/txtHardID" } },
                 new Root("DebugMode/txtHardID", "UIInput"), new Root("DebugVersion", "DebugVersion"), new Root("UserIDEditor", "UserIDEditor"),
@@ -59,7 +61,7 @@ namespace Player
                 new Root("SceneManager", "Prefabs", "BuildSceneManager", "BattleSceneManager", "PVPSceneManager", "ReplaySceneManager", "CustomMapSceneManager", "FriendSceneManager", "WonderSceneManager")
                 {
                     prefabs = { ["Prefabs.prefabs"] = new[] { "Buildings/BID_TownCenter", "Buildings/BID_Hut", "Buildings/BID_GoldMine", "Buildings/BID_Farm", "Buildings/BID_GoldStorage",
-                        "Buildings/BID_Barn", "Buildings/BID_Barracks", "Buildings/BID_MilitaryCamp", "Buildings/BID_Shrine", "Buildings/BID_ArcherTower", "Buildings/BID_EmpireCastle", "Buildings/NID_AppleTree", "Buildings/BID_RallyPoint", "Buildings/BID_Laboratory", "Buildings/BID_Smithy", "Buildings/TID_Bomb_Time", "Avatar/HID_Mercenary", "Avatar/HID_Centurion" } }
+                        "Buildings/BID_Barn", "Buildings/BID_Barracks", "Buildings/BID_MilitaryCamp", "Buildings/BID_Shrine", "Buildings/BID_ArcherTower", "Buildings/BID_EmpireCastle", "Buildings/NID_AppleTree", "Buildings/BID_RallyPoint", "Buildings/BID_Laboratory", "Buildings/BID_Smithy", "Buildings/BID_AlchemyFactory", "Buildings/TID_Bomb_Time", "Buildings/BID_Dungeon_Castle", "Buildings/BID_Dungeon_HeroRally", "Avatar/HID_Mercenary", "Avatar/HID_Centurion" } }
                 },
                 new Root("AStarPath", "AStarPathMacro", "AStarPath"), new Root("MapManager", "MapManager"), new Root("MessageRouter", "MessageRouter"),
                 new Root("ReplayManager", "ReplayManager"), new Root("BuildingAreaManager") { asset = "2dtest/BuildingAreaManager" }, new Root("RandomManager", "RandomManager"),
@@ -73,6 +75,7 @@ namespace Player
                 new Root("UI/TrainingUIRoot") { asset = "2dtest/TrainingUI", active = false },
                 new Root("UI/HeroUI") { asset = "2dtest/HeroUI", active = false }, new Root("UI/UIItemDialogBox") { asset = "2dtest/UIItemDialogBox" }, new Root("UI/UIItemPromptBox") { asset = "2dtest/UIItemPromptBox" }, new Root("UI/FriendUI") { asset = "2dtest/FriendUI", active = false }, new Root("UI/BattleChooseUI") { asset = "2dtest/BattleChooseUI", active = false }, new Root("UI/BattleUIRoot") { asset = "2dtest/BattleUI", active = false }, new Root("UI/ResultUI") { asset = "2dtest/ResultUI", active = false }, new Root("UI/ReplayUI") { asset = "2dtest/ReplayUI", active = false }, new Root("UI/LadderUI", "UILadderController"), new Root("UI/OptionUI") { asset = "2dtest/OptionUI", active = false }, new Root("ObjectUI") { asset = "2dtest/ObjectUIPoolManager" },
                 new Root("UI/CustomDialogUI") { asset = "2dtest/CustomDialogUI" },
+                new Root("UI/SweepUI", "SweepUI"),
                 new Root("RecAchArrowRoot", "RecAchArrowRoot"), new Root("NewUIManager", "NewUIManager") { objects = { ["NewUIManager.UIRoot"] = "UI" } },
                 new Root("UI/ChatManager") { asset = "2dtest/ChatManager" }, new Root("UI/myChat") { asset = "2dtest/myChat" }, new Root("UI/Tutorial") { asset = "2dtest/Tutorial" }, new Root("FixedBuildingHelper", "DalsaVan.FixedBuildingHelper"), new Root("NewChatManagerV2", "NewChatManagerV2") { objects = { ["NewChatManagerV2.SoldierSelect"] = "UI/ChatManager/SoldierSelect", ["NewChatManagerV2.globalGrid"] = "NewChatManagerV2/globalGrid", ["NewChatManagerV2.msgGrid"] = "NewChatManagerV2/msgGrid", ["NewChatManagerV2.VisitSelect"] = "NewChatManagerV2/VisitSelect" },
                     prefabs = { ["NewChatManagerV2.pfbWorldChat"] = new[] { "2dtest/NewWorldMsgChat" }, ["NewChatManagerV2.pfbChat"] = new[] { "2dtest/NewChatMessage" } } }, new Root("NewChatManagerV2/globalGrid"),

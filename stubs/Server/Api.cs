@@ -1,6 +1,7 @@
 // Stand-in for the game's servers: the HTTP API, one answer per api_name, from and into the player's state.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Text.Json.Nodes;
 
 namespace Server
@@ -185,6 +186,10 @@ namespace Server
                     case "vip.raidSingle":
                         ans = SingleAnswer(p, req, api);
                         break;
+                    case "single.getSingleMapData":
+                    case "single.setChallengeLevelData":
+                        ans = Battle6(p, req, api);
+                        break;
                     // rewards
                     case "api.updateMission":
                         ans = UpdateMission(p, req);
@@ -196,6 +201,9 @@ namespace Server
                     case "event.getLoginReward":
                     case "event.receiveLoginRewardV2":
                         ans = LoginReward(p, api);
+                        break;
+                    case "vip.raidUnion":
+                        ans = Guild6(p, req, api);
                         break;
                     case "vip.getVip":
                         // the hero window reads the player's VIP privileges
@@ -274,11 +282,11 @@ namespace Server
                         break;
                     // the guilds
                     case string union when union.StartsWith("union."):
-                        ans = Guild(p, req, api) ?? Ok();
+                        ans = Guild(p, req, api) ?? Guild6(p, req, api) ?? Ok();
                         break;
                     // the layout editor's map slots, the wonder and the empire war
                     case string ewar when ewar.StartsWith("map.") || ewar.StartsWith("wonder.") || ewar.StartsWith("unionwar."):
-                        ans = EWar(p, req, api) ?? Ok();
+                        ans = EWar(p, req, api) ?? EWar6(p, req, api) ?? Ok();
                         break;
                     case string attack when attack.StartsWith("unionbattle."):
                         ans = EWarBattle(p, req, api) ?? Ok();
@@ -331,6 +339,7 @@ namespace Server
                     ["server_id"] = id,
                     ["wb_town_limit"] = 0,
                     ["has_wonder"] = 1,
+                    ["has_artifact"] = 1,
                     ["has_ewar"] = 1,
                     // the fight button of a player's popup (the game setting hasFight, --setting hasFight=1), which the card sets
                     ["has_fight"] = GameServer.Settings.TryGetValue("hasFight", out string fight) ? int.Parse(fight) : 0,
@@ -398,10 +407,14 @@ namespace Server
             return false;
         }
 
-        /// <summary>The player's role: resources, progress, heroes and castle troops.</summary>
+        /// <summary>The player's role: resources, progress, heroes (each with the items it wears) and castle troops.</summary>
         JsonObject RoleVar(JsonObject p)
         {
             JsonObject role = (JsonObject)p["role"].DeepClone();
+            foreach (JsonNode hero in role["hero_list"] as JsonArray ?? new JsonArray())
+            {
+                hero["equipment_list"] = new JsonArray((p["items"] as JsonArray ?? new JsonArray()).Where(i => Int(i["place"]) == 1 && Int(i["target_id"]) == Int(hero["hero_id"])).Select(i => i.DeepClone()).ToArray());
+            }
             role["code"] = 0;
             role["uid"] = (string)p["uid"];
             role["nickname"] = (string)p["nickname"];

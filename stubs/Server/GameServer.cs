@@ -17,8 +17,8 @@ namespace Server
     ///                       gameConfigUrl, versionCheckUrl, announceUrl, agreementUrl pointing here;
     ///                       LuaEnable 0 (1 where --lua-cmd gives the server's Lua a command), InReview 0,
     ///                       HasAgreement 0 (1 with --agreement)
-    ///   GET  version.xml    the newest client version (the --version setting), with the upgrade
-    ///                       history "old-new" the client reads
+    ///   GET  version.xml    the newest client version (the --version setting), its download address
+    ///                       (download, here) and the upgrade history "old-new" the client reads
     ///   GET  announce.xml   one notice (for site 0, or every site with --notice)
     ///   POST agreement      {"code":0}: no terms to accept; with --agreement, code 1 and the terms' address until the device posts agree=yes
     ///   GET  agreement.xml  the terms, one notice
@@ -139,7 +139,7 @@ namespace Server
                         Reply(resp, "application/json", Encoding.UTF8.GetBytes(Gateway().ToJsonString()));
                         break;
                     case "version.xml":
-                        Reply(resp, "text/xml", Encoding.UTF8.GetBytes("<version_data><version>" + mVersion + "</version><apkurl></apkurl><history>" + mVersion + "-" + mVersion + "</history></version_data>"));
+                        Reply(resp, "text/xml", Encoding.UTF8.GetBytes("<version_data><version>" + mVersion + "</version><apkurl>" + BaseUrl + "download</apkurl><history>" + mVersion + "-" + mVersion + "</history></version_data>"));
                         break;
                     case "announce.xml":
                         Reply(resp, "text/xml", Encoding.UTF8.GetBytes(
