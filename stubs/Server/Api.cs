@@ -259,6 +259,10 @@ namespace Server
                     case "redpack.sendPersonalPack":
                         ans = RedPack(p, req);
                         break;
+                    case "redpack.getUnionPackState":
+                    case "redpack.getUnionPack":
+                        ans = UnionRedPack(p, req, api);
+                        break;
                     case "api.getPackageAndNewShopList":
                         // the new shop's sales and the in-app packages: none on sale
                         ans = Ok();
@@ -350,6 +354,8 @@ namespace Server
                     ["has_wonder"] = 1,
                     ["has_artifact"] = 1,
                     ["has_ewar"] = 1,
+                    // the fight button of a player's popup (the game setting hasFight, --setting hasFight=1), which the card sets
+                    ["has_fight"] = GameServer.Settings.TryGetValue("hasFight", out string fight) ? int.Parse(fight) : 0,
                     // the platform the server serves (--site-id), which its card sets on the client
                     ["site_id"] = SiteId,
                 });
