@@ -25,6 +25,14 @@ public class InvBuyBagEvent : NSSnsEvent
     }
 
     /// <summary>
+    /// The bag's room the server counts after the purchase.
+    /// </summary>
+    public int Capacity
+    {
+        get { return jsToInt(RecvData["capacity"]); }
+    }
+
+    /// <summary>
     /// Takes the gems the server counts after the purchase.
     /// </summary>
     public void reinitGem()

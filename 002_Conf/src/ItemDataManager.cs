@@ -663,6 +663,7 @@ public class ItemDataManager : MonoBehaviour
         else if (evt is InvBuyBagEvent)
         {
             (evt as InvBuyBagEvent).reinitGem();
+            UIHerosAndBags.sInstance.refreshBagCapacity((evt as InvBuyBagEvent).Capacity);
         }
         else if (evt is BuyItemEvent)
 		{

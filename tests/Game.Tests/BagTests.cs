@@ -12,7 +12,7 @@ namespace Game.Tests
         public void Dispose() { new VillageTests().Dispose(); }
 
         // The player's bag from a getItems answer (a potion and a sword, room for capacity) shown in the bag window on the mercenary.
-        static UIHerosAndBags NewBag(int capacity)
+        internal static UIHerosAndBags NewBag(int capacity)
         {
             VillageTests.NewVillage(WOEObjectID.BID_TownCenter);
             VillageTests.Parse(Conf.BaseConf<Conf.ItemConfManager>.Instance, "cnf_client_items");
