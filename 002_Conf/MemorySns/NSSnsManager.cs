@@ -2,7 +2,7 @@
  * The game's HTTP API library (MemorySns). NSSnsProxy loads it from the bytes of
  * ServerConfig.snsCf.dynamicAssert and calls it only by name: events are added to a queue, and
  * update, called every frame, sends them, reads the answers into each event's NSSnsData and hands
- * the event to its decode and OnReceived and then to the listeners, all on the caller's thread.
+ * the event to its decode, then to the listeners and then to its OnReceived, all on the caller's thread.
  * The HTTP work itself runs in the background.
  *
  * Wire format (the server stand-in in stubs/Server speaks it too):
@@ -463,7 +463,7 @@ namespace Sns
         }
 
         ///<summary>
-        /// Puts the answer into the event, then calls its decode, its OnReceived and the listeners.
+        /// Puts the answer into the event, then calls its decode, the listeners and its OnReceived.
         ///<summary>
         void deliver(Request r)
         {
@@ -495,7 +495,6 @@ namespace Sns
             }
 
             call(r.evt, "decode");
-            call(r.evt, "OnReceived");
             List<Delegate> listeners = new List<Delegate>(mTopListeners);
             listeners.AddRange(mListeners);
             foreach (Delegate dlg in listeners)
@@ -506,6 +505,8 @@ namespace Sns
                     break;
                 }
             }
+            // the event's own callback last: it reads what the listeners (the managers) made of the answer
+            call(r.evt, "OnReceived");
         }
 
         static NSSnsData dataOf(object evt)

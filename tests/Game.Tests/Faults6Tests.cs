@@ -1,4 +1,6 @@
 using System;
+using System.Collections;
+using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -59,6 +61,61 @@ namespace Game.Tests
 
             Assert.Equal(string.Empty, exceptions);
             Assert.Equal(1, village.GetBuildingCount(WOEObjectID.BID_Hut));
+        }
+
+        // Bag room bought (item.buyBag) with the sword on the hero and a full bag: the open bag takes the room the server counts,
+        // so the sword comes off into it.
+        [Fact]
+        public void BagRoomBoughtReachesTheOpenBag()
+        {
+            UIHerosAndBags bag = BagTests.NewBag(1);
+            Inv.Item sword = ItemDataManager.Instance.SelfData.getItemByGuid("sword-1");
+            bag.rootBagItems.transform.GetChild(1).gameObject.SendMessage("OnClick");
+            GameObject.Find("UIItemDialogBox(Clone)/Root/Buttons/Confirm").SendMessage("OnClick");
+
+            ItemDataManager.Instance.snsReceived(SocialTests.Answered(new InvBuyBagEvent(), new Hashtable { ["code"] = 0, ["gem"] = 490, ["capacity"] = 6 }));
+            bag.rootHeroEquipments.transform.GetChild(0).gameObject.SendMessage("OnClick");
+            GameObject.Find("UIItemDialogBox(Clone)/Root/Buttons/Confirm").SendMessage("OnClick");
+
+            Assert.Equal(6, (int)ItemDataManager.Instance.SelfData.capacity);
+            Assert.Equal(Inv.Item.InTheBag, (int)sword.place);
+        }
+
+        // An answer reaches the listeners (the managers, as the bag's) before the event's own callback (the window that reads them):
+        // a game event through a manager of the runtime-loaded library, answered by the server stand-in.
+        [Fact]
+        public void AnswerReachesTheListenersBeforeTheEventsCallback()
+        {
+            WoePet.GetUserPetsEvent evt = new WoePet.GetUserPetsEvent();
+            evt.SetData("10001");
+            Assembly sns = typeof(NSSnsEvent).GetField("snsData", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(evt).GetType().Assembly;
+            Type cfg = sns.GetType(NSSnsDefs.Cls_NSSnsConfig);
+            string[] settings = { NSSnsDefs.F_serverUrl, NSSnsDefs.F_timeouts, NSSnsDefs.F_retryTimes };
+            object[] kept = Array.ConvertAll(settings, f => cfg.GetField(f).GetValue(null));
+            Engine.Tick(0f);
+            using (Server.GameServer server = new Server.GameServer(NetTests.FreePort(), NetTests.FreePort(), System.IO.Path.Combine(System.IO.Path.GetTempPath(), "faults6-" + Guid.NewGuid().ToString("N")), Server.GameServer.DefaultVersion))
+            {
+                server.Start();
+                try
+                {
+                    cfg.GetField(NSSnsDefs.F_serverUrl).SetValue(null, server.BaseUrl + "sns");
+                    cfg.GetField(NSSnsDefs.F_timeouts).SetValue(null, new List<float> { 5f });
+                    cfg.GetField(NSSnsDefs.F_retryTimes).SetValue(null, 0);
+                    object manager = Activator.CreateInstance(sns.GetType(NSSnsDefs.Cls_NSSnsManager), true);
+                    List<string> heard = new List<string>();
+                    manager.GetType().GetMethod(NSSnsDefs.M_addListener).Invoke(manager, new object[] { new Func<object, bool>(e => { heard.Add("listener"); return true; }), false });
+                    NSSnsEvent.sDlgIsTargetNull = WOEUtility.IsDelegateTargetIsNull;
+                    evt.SetSnsDlg(e => heard.Add("callback"));
+                    manager.GetType().GetMethod(NSSnsDefs.M_addMessage).Invoke(manager, new object[] { evt });
+
+                    Assert.True(NetTests.Wait(() => manager.GetType().GetMethod(NSSnsDefs.M_update).Invoke(manager, new object[] { 0.02f }), () => heard.Contains("callback")));
+                    Assert.Equal("listener callback", string.Join(" ", heard));
+                }
+                finally
+                {
+                    for (int i = 0; i < settings.Length; i++) cfg.GetField(settings[i]).SetValue(null, kept[i]);
+                }
+            }
         }
 
         // The Start scene's tips, with the built-in strings they show.
