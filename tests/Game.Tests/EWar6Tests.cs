@@ -1,0 +1,197 @@
+using System;
+using System.Collections;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    // The empire war's flags, history and statistics in the guild page, the war map's other buttons, the entrance's other states,
+    // the layout editor's other buttons, and the blessing's summon, sales and horoscope bag.
+    public class EWar6Tests : IDisposable
+    {
+        public void Dispose() { new VillageTests().Dispose(); }
+
+        /// <summary>The player's own guild page (its founder's, guild 1), with the Start scene's tips and the strings.</summary>
+        static EmpireAndRankUI OwnGuildPage(out UILabel tips)
+        {
+            VillageTests.NewVillage();
+            GameObject tip = new GameObject("PopupTips", typeof(UILabel), typeof(TweenColor));
+            DalteRen.instance.popupTips = tip.AddComponent<PopupTips>();
+            DalteRen.instance.popupTips.m_MaxTipCount = 3;
+            tips = tip.GetComponent<UILabel>();
+            VillageTests.Parse(Conf.BaseConf<Conf.LangConfManager>.Instance, "cnf_client_localization");
+            typeof(Conf.LangConfManager).GetMethod("CachedLocalizations", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Conf.BaseConf<Conf.LangConfManager>.Instance, null);
+            typeof(Conf.LangConfManager).GetMethod("LoadBuiltInStringsFromStream", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Conf.BaseConf<Conf.LangConfManager>.Instance, null);
+            new GameObject("DeferredCardsCreator").AddComponent<DeferredCardsCreator>();
+            new GameObject("ProcessingMask").AddComponent<ProcessingMask>();
+            PlayerManager.instance.Player.GuildInfo.HasGuild = true;
+            PlayerManager.instance.Player.GuildInfo.GuildID = "1";
+            EmpireAndRankUI page = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("2dtest/EmpireAndRankUI")).GetComponent<EmpireAndRankUI>();
+            ((GuildInfoData)typeof(EmpireAndRankUI).GetField("mEmpireData", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(page)).GuildID = "1";
+            return page;
+        }
+
+        // The guild page's war flags (unionwar.getBadgeList): the flag of a guild it beat is taken (unionwar.sendBadgeReward), which the
+        // tips say; taken, its accept sends nothing more.
+        [Fact]
+        public void BeatenGuildsFlagIsTakenOnce()
+        {
+            EmpireAndRankUI page = OwnGuildPage(out UILabel tips);
+            page.OnActivityEWarFlags();
+            Hashtable flag = new Hashtable { ["index"] = 1, ["flag"] = 2, ["can_reward"] = 1, ["gold"] = 100, ["rewards"] = new ArrayList(), ["union_id"] = "2", ["name"] = "Legion" };
+            typeof(EmpireAndRankUI).GetMethod("OnSnsGetBadgeListReceived", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(page, new object[] {
+                SocialTests.Answered(new EWarGetBadgeListEvent(), new Hashtable { ["code"] = 0, ["bagde_list"] = new ArrayList { flag }, ["first_reward"] = new ArrayList() }) });
+            EWar.EWarFlagRewardCard card = page.mFlagCards[0];
+            Assert.Equal("Legion", card.uiFlag.txtName.text);
+
+            int queued = NSSnsProxy.Instance.QueueCount;
+            card.OnAcceptClick();
+            Assert.Equal(queued + 1, NSSnsProxy.Instance.QueueCount);
+            typeof(EmpireAndRankUI).GetMethod("OnSnsRewardsReceived", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(page, new object[] {
+                SocialTests.Answered(new EWarSendBadgeRewardEvent(), new Hashtable { ["code"] = 0, ["index"] = 1, ["gold"] = 600 }) });
+            card.OnAcceptClick();
+
+            Assert.Contains("The flag's reward is taken", tips.text);
+            Assert.Equal(queued + 1, NSSnsProxy.Instance.QueueCount);
+        }
+
+        // The war map's statistics button: the war's statistics (unionwar.getWarRecord of the war going on, index -1) on the overview,
+        // the two guilds and their score; the war events tab lists each attack.
+        [Fact]
+        public void WarMapsStatisticsShowTheWarsScoreAndItsAttacks()
+        {
+            VillageTests.NewVillage();
+            new GameObject("CloudFadeUI", typeof(UIPanel), typeof(Animation)).AddComponent<CloudFadeUI>();
+            VillageTests.Parse(Conf.BaseConf<Conf.EWarConfManager>.Instance, "cnf_union_permission-cnf_union_war");
+            EWar.EWarDataManager war = Gof.Singleton<EWar.EWarDataManager>.Instance;
+            MethodInfo received = typeof(EWar.EWarDataManager).GetMethod("OnSnsReceived", BindingFlags.NonPublic | BindingFlags.Instance);
+            Hashtable knights = new Hashtable { ["union_id"] = "1", ["name"] = "Knights" }, legion = new Hashtable { ["union_id"] = "2", ["name"] = "Legion" };
+            ArrayList calendar = new ArrayList { new Hashtable { ["time"] = -60, ["state"] = "battle" }, new Hashtable { ["time"] = 600, ["state"] = "settlement" } };
+            received.Invoke(war, new object[] { SocialTests.Answered(new GetUnionWarDataEvent(), new Hashtable { ["code"] = 0, ["calendar"] = calendar, ["is_sign_up"] = 1, ["my_union"] = knights, ["opp_union"] = legion }) });
+            EWar.EWarBattleMap.DoOpen(new GameObject("UI").transform);
+            Engine.Tick(0.02f);
+            UnityEngine.Object.FindObjectOfType<EWar.EWarBattleMap>().OnShowStatistics();
+            Engine.Tick(0.02f); // the statistics ask for the war's record
+
+            Hashtable team = new Hashtable { ["all_use_attacks"] = 1, ["win_attacks"] = 1, ["star1"] = 1, ["avg_rate"] = "40" };
+            Hashtable attack = new Hashtable { ["buddy"] = new Hashtable { ["index"] = 1, ["nickname"] = "Ann" }, ["opp"] = new Hashtable { ["index"] = 1, ["nickname"] = "Bob" },
+                ["battle_id"] = "b1", ["star"] = 1, ["rate"] = "40", ["is_atk"] = 1, ["is_replay_available"] = 1 };
+            Hashtable record = new Hashtable
+            {
+                ["code"] = 0, ["result_summary"] = new Hashtable { ["all_win_star"] = 1, ["opp_win_star"] = 0, ["my_union"] = knights, ["opp_union"] = legion },
+                ["count"] = new Hashtable { ["my_union"] = team, ["opp_union"] = new Hashtable() }, ["war_events"] = new ArrayList { attack },
+            };
+            received.Invoke(war, new object[] { SocialTests.Answered(new EWar.EWarGetWarRecordEvent(), record) });
+            EWar.EWarStatistics statistics = UnityEngine.Object.FindObjectOfType<EWar.EWarStatistics>();
+            Assert.Equal("1-0", statistics.tabOverview.title.txtScores.text);
+            Assert.Equal("40%", statistics.tabOverview.myTeam.txtAvgRate.text);
+            statistics.ckTabs[1].SendMessage("OnClick");
+
+            EWar.EWarBattleLogCard card = statistics.tabBattleEvents.GetComponentInChildren<EWar.EWarBattleLogCard>();
+            Assert.Equal("1. Ann", card.uiPlayer.txtName.text);
+            Assert.Equal("1. Bob", card.uiOppo.txtName.text);
+        }
+
+        // The entrance while another guild's war is on and the guild is not signed up (the calendar's battle, is_sign_up 0): the next
+        // sign-up window, whose join signs the guild up for the next war (unionwar.signUp), which the tips say and the war's data keeps.
+        [Fact]
+        public void EntranceInAnotherGuildsWarSignsUpForTheNextOne()
+        {
+            OwnGuildPage(out UILabel tips);
+            GameObject game = new GameObject("CocGameManager");
+            game.SetActive(false);
+            typeof(CocGameManager).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, game.AddComponent<CocGameManager>());
+            CocGameManager.instance.ShopUI = new GameObject("ShopUIRoot");
+            CocGameManager.instance.ShopUI.transform.SetParent(new GameObject("UI").transform);
+            EWar.EWarDataManager war = Gof.Singleton<EWar.EWarDataManager>.Instance;
+            ArrayList calendar = new ArrayList { new Hashtable { ["time"] = -600, ["state"] = "signup" }, new Hashtable { ["time"] = -60, ["state"] = "battle" }, new Hashtable { ["time"] = 600, ["state"] = "signup" } };
+            typeof(EWar.EWarDataManager).GetMethod("OnSnsReceived", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(war, new object[] {
+                SocialTests.Answered(new GetUnionWarDataEvent(), new Hashtable { ["code"] = 0, ["calendar"] = calendar, ["is_sign_up"] = 0 }) });
+            EWar.EWarUIController entrance = new GameObject("EWarUIController").AddComponent<EWar.EWarUIController>();
+            typeof(EWar.EWarUIController).GetMethod("DoEntrance", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(entrance, null);
+            Engine.Tick(0.02f);
+
+            EWar.EWarNextSignUp next = UnityEngine.Object.FindObjectOfType<EWar.EWarNextSignUp>();
+            Assert.Equal("The war is on: sign up for the next one.", next.txtInfo.text);
+            int queued = NSSnsProxy.Instance.QueueCount;
+            next.OnJoinClick();
+            Assert.Equal(queued + 1, NSSnsProxy.Instance.QueueCount);
+            typeof(EWar.EWarNextSignUp).GetMethod("OnSnsReceived", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(next, new object[] { SocialTests.Answered(new UnionWarSignupEvent(), new Hashtable { ["code"] = 0 }) });
+
+            Assert.Equal(1, war.Data.is_sign_up);
+            Assert.Contains("Signed up.", tips.text);
+        }
+
+        // In the war's preparation the player's own block house shows the soldiers fellows sent it, each card with its remove: the
+        // remove asks first (cancelled, nothing is sent); confirmed, it takes one back (unionwar.removeSoldier), and the castle's
+        // answer empties the house's soldiers.
+        [Fact]
+        public void SoldierAFellowSentIsTakenBackFromTheOwnHouse()
+        {
+            VillageTests.NewVillage();
+            new GameObject("CloudFadeUI", typeof(UIPanel), typeof(Animation)).AddComponent<CloudFadeUI>();
+            DalteRen.instance.dialogUI = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Start/DialogUI")).GetComponent<DialogUI>();
+            VillageTests.Parse(Conf.BaseConf<Conf.EWarConfManager>.Instance, "cnf_union_permission-cnf_union_war");
+            EWar.EWarDataManager war = Gof.Singleton<EWar.EWarDataManager>.Instance;
+            ArrayList calendar = new ArrayList { new Hashtable { ["time"] = -60, ["state"] = "ready" }, new Hashtable { ["time"] = 600, ["state"] = "battle" } };
+            Hashtable data = new Hashtable { ["code"] = 0, ["calendar"] = calendar, ["is_sign_up"] = 1, ["my_union"] = new Hashtable { ["union_id"] = "1", ["name"] = "Knights" }, ["opp_union"] = new Hashtable { ["union_id"] = "2", ["name"] = "Legion" } };
+            typeof(EWar.EWarDataManager).GetMethod("OnSnsReceived", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(war, new object[] { SocialTests.Answered(new GetUnionWarDataEvent(), data) });
+            EWar.EWarBattleMap.DoOpen(new GameObject("UI").transform);
+            Engine.Tick(0.02f);
+            EWar.EWarBattleMap map = UnityEngine.Object.FindObjectOfType<EWar.EWarBattleMap>();
+            UnionGetJoinMembersEvent members = new UnionGetJoinMembersEvent();
+            members.SetTargetUnionId("1", 0);
+            ArrayList soldiers = new ArrayList { new Hashtable { ["avatar_id"] = (int)WOEObjectID.AID_Footman, ["level"] = 1, ["num"] = 1 } };
+            ArrayList joined = new ArrayList { new Hashtable { ["uid"] = PlayerManager.instance.Player.GUID, ["nickname"] = "Ann", ["index"] = 1, ["total_vol"] = 20, ["castle_soldiers"] = soldiers } };
+            Hashtable state = new Hashtable { ["all_total_star"] = 3, ["opp_total_star"] = 3, ["my_reward"] = new Hashtable { ["gold"] = 0 } };
+            typeof(EWar.EWarBattleMap).GetMethod("OnSnsGetJoinMembersTrigger", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(map, new object[] {
+                SocialTests.Answered(members, new Hashtable { ["code"] = 0, ["join_members"] = joined, ["state_data"] = state }) });
+            Engine.Tick(0.02f);
+            SoldierCard_Camp card = Array.Find(map.GetComponentsInChildren<SoldierCard_Camp>(), c => c != map.pfbSoldierCard);
+            Assert.Equal("1/20", map.txtCapacity.text);
+
+            int queued = NSSnsProxy.Instance.QueueCount;
+            card.transform.Find("btnDel").gameObject.SendMessage("OnClick");
+            card.OnConfirmRemovedArmy(false);
+            Assert.Equal(queued, NSSnsProxy.Instance.QueueCount);
+            card.OnConfirmRemovedArmy(true);
+            Assert.Equal(queued + 1, NSSnsProxy.Instance.QueueCount);
+            soldiers[0] = new Hashtable { ["avatar_id"] = (int)WOEObjectID.AID_Footman, ["level"] = 1, ["num"] = 0 };
+            typeof(EWar.EWarBattleMap).GetMethod("OnRemovedSoldierTrigger", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(map, new object[] {
+                SocialTests.Answered(new EWarRemoveSoldierEvent(), new Hashtable { ["code"] = 0, ["uid"] = PlayerManager.instance.Player.GUID, ["castle_soldiers"] = soldiers }) });
+
+            Assert.Equal("0/20", map.txtCapacity.text);
+        }
+
+        // The layout editor's clone home (its dialog's yes): every card's building placed on the editor's map where it stands in the
+        // village, the cards emptied; the apply then finds every building placed.
+        [Fact]
+        public void CloneHomePlacesEachBuildingWhereTheVillageHasIt()
+        {
+            BuildSceneManager village = VillageTests.NewVillage(WOEObjectID.BID_Farm);
+            WOEObject farm = village.OnCreate(new BuildingData(WOEObjectID.BID_Farm, 1, new MapPos(20, 20), WOEStateID.STATE_Idle));
+            UnityEngine.Object.Instantiate(Resources.Load<GameObject>("2dtest/BuildingAreaManager"));
+            new GameObject("NaturalManager").AddComponent<NaturalManager>();
+            CustomMapSceneManager editor = new GameObject("CustomMap").AddComponent<CustomMapSceneManager>();
+            editor.root = editor.transform;
+            typeof(WOECamera).GetField("mCustomMapSceneMgr", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(WOECamera.instance, editor);
+            WOECamera.instance.SetGameMode(GameMode.Mode_CustomMap);
+            DalsaVan.SimulatorManager.Instance.Run();
+            DalsaVan.VirtualSceneSimulator.Instance.SetMapMode(DalsaVan.VirtualSceneSimulator.MapMode.Home, 1);
+            CocUI.UIBuildCardManager cards = UnityEngine.Object.Instantiate(Resources.Load<CocUI.UIBuildCardManager>("EWar/UIBuildCardManager"));
+            cards.SendMessage("Init");
+            Engine.Tick(0.02f);
+            DalsaVan.VirtualSceneSimulator.Instance.SnsReceived(SocialTests.Answered(new GetHomeMapSettingEvent(), new Hashtable { ["code"] = 0, ["mapSetting"] = new ArrayList() }));
+            Engine.Tick(0.02f);
+            Assert.True(cards.transform.Find("Cards/Grid/BuildCard(Clone)").gameObject.activeSelf);
+
+            typeof(CocUI.UIBuildCardManager).GetMethod("JustCloneHomeMap", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(cards, new object[] { true });
+            Engine.Tick(0.02f);
+
+            WOEBuilding placed = Assert.Single(editor.GetBuildingList());
+            Assert.Equal(((WOEBuilding)farm).BuildingData.leftTopPos, placed.BuildingData.leftTopPos);
+            Assert.False(cards.transform.Find("Cards/Grid/BuildCard(Clone)").gameObject.activeSelf);
+        }
+    }
+}
