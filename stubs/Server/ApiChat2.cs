@@ -16,7 +16,7 @@ namespace Server
         /// <summary>
         /// union.requestSoldier: the player's request for its castle (cur_vol of total_vol taken), kept and passed to the guild;
         /// union.sendSoldierV2: a soldier (soldier_data's avatar_id, level, vol) sent to the member receive_id's open request
-        /// message_id, into its castle_soldiers. ret false for a player in no guild, another guild's member or no room left.
+        /// message_id, from the sender's kept camp into its castle_soldiers. ret false for a player in no guild, another guild's member or no room left.
         /// </summary>
         JsonObject Soldiers(JsonObject p, JsonObject req, string api)
         {
@@ -54,6 +54,23 @@ namespace Server
                 troops.Add(same = new JsonObject { ["avatar_id"] = Int(soldier["avatar_id"]), ["level"] = Int(soldier["level"]), ["num"] = 0 });
             }
             same["num"] = Int(same["num"]) + 1;
+            // the soldier leaves the sender's kept camp (a military camp's military_list), as it leaves the client's
+            JsonObject sent = null;
+            foreach (var kv in (JsonObject)p["buildings"])
+            {
+                foreach (JsonNode a in kv.Value?["military_list"] as JsonArray ?? new JsonArray())
+                {
+                    sent = sent == null && Int(a["avatar_id"]) == Int(soldier["avatar_id"]) && Int(a["num"]) > 0 ? (JsonObject)a : sent;
+                }
+            }
+            if (sent != null)
+            {
+                sent["num"] = Int(sent["num"]) - 1;
+                if (Int(sent["num"]) <= 0)
+                {
+                    ((JsonArray)sent.Parent).Remove(sent);
+                }
+            }
             p["union"]["send_solider_num"] = Int(p["union"]["send_solider_num"]) + 1;
             mPlayers.Save(to);
             ArmyRequest?.Invoke(Str(u["union_id"]), (string)to["uid"], (string)to["nickname"], Str(asked["message_id"]), Int(asked["cur"]), Int(asked["max"]));
