@@ -128,8 +128,8 @@ namespace Server
 
         /// <summary>
         /// item.compoundItemV2: the plan item_guid (a cnf_item_compounds row) and the items its require_items name (by code, the
-        /// number asked) used up, its target_item_code into the bag. Answers items, use_items and res. Code 1 for no such plan
-        /// in the bag or an item short.
+        /// number asked) used up, its target_item_code into the bag. Answers items, use_items and res. Code -1001 (the client's
+        /// ServerErrorCode.ITEM_NOT_ENOUGH) for no such plan in the bag or an item short.
         /// </summary>
         JsonObject Compound(JsonObject p, JsonArray items, JsonObject req)
         {
@@ -147,7 +147,7 @@ namespace Server
             }
             if (needs == null)
             {
-                return new JsonObject { ["code"] = 1 };
+                return new JsonObject { ["code"] = -1001 };
             }
             JsonArray used = new JsonArray();
             plan["stack"] = 0;
