@@ -262,6 +262,9 @@ public class OptionUI : CocUIBase
             SaveDataManager.instance.SaveConfigData();
 
 			lblTitle.text = Conf.LangMappingKeys.OM_CHOOSELANGUAGE;
+            // the switches' On and Off in the new language
+            OnClickMusic();
+            OnClickSound();
         }
     }
 

@@ -15,6 +15,12 @@ public class UILabelEx : UILabel
         UpdateLanguage();
     }
 
+    // a label that was hidden while L switched the language (L re-texts the shown ones) takes it when shown again
+    void OnEnable()
+    {
+        UpdateLanguage();
+    }
+
     /// <summary>
     /// Reads the text from L, which calls this after it takes a new language; an id L does not
     /// know keeps the text as it is.

@@ -12,7 +12,8 @@ namespace Game.Tests
     {
         public void Dispose()
         {
-            new VillageTests().Dispose();
+            // the village's scene and singletons, and the settings and language a test chose
+            new SettingsTests().Dispose();
         }
 
         // The update dialog's button quits before any manager of the game exists (the version check's scene): no exception.
@@ -116,6 +117,27 @@ namespace Game.Tests
                     for (int i = 0; i < settings.Length; i++) cfg.GetField(settings[i]).SetValue(null, kept[i]);
                 }
             }
+        }
+
+        // A language chosen and confirmed: back on the switches, their names and On/Off read in it, and so do the buttons of
+        // the next confirm dialog.
+        [Fact]
+        public void ChosenLanguageRetextsTheSwitchesAndTheDialogsButtons()
+        {
+            OptionUI options = SettingsTests.Options();
+            options.chkMusic.SendMessage("OnClick");
+            options.SendMessage("OnClickLanguage");
+            options.SendMessage("OnClickChinaTR");
+            DalteRen.instance.dialogUI.SendMessage("OnOKClick");
+            options.SendMessage("OnClickBack");
+
+            Assert.Equal("關", options.lblMusicChecked.text);
+            Assert.Equal("音樂", options.normalPanel.transform.Find("lblMusic").GetComponent<UILabelEx>().text);
+
+            options.SendMessage("OnClickLanguage");
+            options.SendMessage("OnClickEnglish");
+            Assert.Equal("確定", DalteRen.instance.dialogUI.m_OK.text);
+            Assert.Equal("取消", DalteRen.instance.dialogUI.m_Cancel.text);
         }
 
         // The Start scene's tips, with the built-in strings they show.

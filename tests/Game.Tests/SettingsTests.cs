@@ -60,7 +60,7 @@ namespace Game.Tests
         }
    
         // 2dtest's option window, opened as BuildUI's option button opens it.
-        static OptionUI Options()
+        internal static OptionUI Options()
         {
             VillageTests.NewVillage();
             typeof(Conf.LangConfManager).GetMethod("LoadBuiltInStringsFromStream", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Conf.BaseConf<Conf.LangConfManager>.Instance, null);
