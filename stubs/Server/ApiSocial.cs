@@ -220,7 +220,7 @@ namespace Server
                     unions[Str(u["union_id"])] = g = new JsonObject
                     {
                         ["union_id"] = Str(u["union_id"]), ["name"] = Str(u["name"]), ["flag"] = Int(u["flag"]), ["level"] = Math.Max(1, Int(u["level"])),
-                        ["max_num"] = Int(u["max_num"]), ["repute"] = 0, ["cur_num"] = 0,
+                        ["max_num"] = UnionMaxMembers, ["repute"] = 0, ["cur_num"] = 0,
                     };
                 }
                 g["repute"] = Int(g["repute"]) + Int(o["role"]["achieve_point"]);
