@@ -22,15 +22,16 @@ public class UILabelEx : UILabel
     }
 
     /// <summary>
-    /// Reads the text from L, which calls this after it takes a new language; an id L does not
-    /// know keeps the text as it is.
+    /// Reads the text from L, which calls this after it takes a new language, or from the string tables; an id
+    /// neither knows keeps the text as it is.
     /// </summary>
     public void UpdateLanguage()
     {
         if (!string.IsNullOrEmpty(localizationId))
         {
-            string txt = COCLocalization.L.GetString(localizationId);
-            if (null != txt)
+            // L's texts, else the string tables' (the keys the game reads through LangMappingKeys)
+            string txt = COCLocalization.L.GetString(localizationId) ?? Conf.LangMappingKeys.GetString(localizationId);
+            if (!string.IsNullOrEmpty(txt))
             {
                 text = txt;
             }

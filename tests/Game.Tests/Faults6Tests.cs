@@ -12,8 +12,9 @@ namespace Game.Tests
     {
         public void Dispose()
         {
-            // the village's scene and singletons, and the settings and language a test chose
+            // the village's scene and singletons, and the settings and language a test chose (the switches' both)
             new SettingsTests().Dispose();
+            PlayerPrefs.SetFloat("seVolume", SaveDataManager.SOUND_VALUME_MAX);
         }
 
         // The update dialog's button quits before any manager of the game exists (the version check's scene): no exception.
@@ -138,6 +139,17 @@ namespace Game.Tests
             options.SendMessage("OnClickEnglish");
             Assert.Equal("確定", DalteRen.instance.dialogUI.m_OK.text);
             Assert.Equal("取消", DalteRen.instance.dialogUI.m_Cancel.text);
+        }
+
+        // The feedback window's type list shows its strings (the keys' texts), as the window's other labels do.
+        [Fact]
+        public void FeedbackTypeListShowsItsStrings()
+        {
+            SettingsTests.Options();
+            FeedBackUI feedback = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Start/FeedBackUI")).GetComponent<FeedBackUI>();
+            Engine.Tick(0.02f);
+
+            Assert.Equal("Bug", feedback.popupList.textLabel.text);
         }
 
         // The Start scene's tips, with the built-in strings they show.

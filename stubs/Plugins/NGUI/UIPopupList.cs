@@ -11,6 +11,10 @@ public class UIPopupList : MonoBehaviour
     /// <summary>The label that shows the chosen item.</summary>
     public UILabel textLabel;
 
+    /// <summary>The items are localization keys: the label shows each one's text, through the label's own localization id where it
+    /// has one (the game's UILabelEx), as NGUI's localized list shows Localization's text of the key.</summary>
+    public bool isLocalized;
+
     public GameObject eventReceiver;
     public string functionName = "OnSelectionChange";
 
@@ -26,6 +30,12 @@ public class UIPopupList : MonoBehaviour
             if (mSelectedItem == value) return;
             mSelectedItem = value;
             if (textLabel != null) textLabel.text = value;
+            System.Reflection.FieldInfo key = textLabel == null ? null : textLabel.GetType().GetField("localizationId");
+            if (isLocalized && key != null)
+            {
+                key.SetValue(textLabel, value);
+                textLabel.SendMessage("UpdateLanguage", SendMessageOptions.DontRequireReceiver);
+            }
             if (onSelectionChange != null) onSelectionChange(value);
             if (eventReceiver != null && !string.IsNullOrEmpty(functionName))
                 eventReceiver.SendMessage(functionName, value, SendMessageOptions.DontRequireReceiver);
