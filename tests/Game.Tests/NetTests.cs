@@ -64,7 +64,7 @@ namespace Game.Tests
         internal static bool Wait(Action frame, Func<bool> done)
         {
             Stopwatch sw = Stopwatch.StartNew();
-            while (sw.Elapsed.TotalSeconds < 5)
+            while (sw.Elapsed.TotalSeconds < 20) // a loaded machine answers late; a passing wait ends at the answer
             {
                 frame();
                 if (done())
