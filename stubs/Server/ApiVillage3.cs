@@ -34,7 +34,7 @@ namespace Server
         }
     
         /// <summary>The heroes cnf_client_shopitems' Hero rows name (WOEObjectID's hero ids).</summary>
-        enum HeroID { HID_Centurion = 601, HID_Mercenary = 604 }
+        enum HeroID { HID_Centurion = 601, HID_Athena = 602, HID_Mercenary = 604 }
 
         /// <summary>
         /// shop.buyHero: the Hero row of cnf_client_shopitems whose m_Id is shop_code, paid in gems; its hero (m_HeroID) joins

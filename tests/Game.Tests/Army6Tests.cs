@@ -328,5 +328,33 @@ namespace Game.Tests
             Assert.Equal("1", slot.txtLeftNumber.text);
             Assert.True(slot.btnNext.isEnabled);
         }
+
+        // Athena bought (her hero data, as shop.buyHero's answer gives it): the hero window on the shrine, its second hero
+        // button shows her page (her name, 0 of her level's 150 experience) and her skill button her skill page.
+        [Fact]
+        public void SecondHeroButtonShowsAthenasPage()
+        {
+            BuildSceneManager village = ArmyTests.NewArmyVillage();
+            var prefabs = (System.Collections.Generic.Dictionary<WOEObjectID, WOEObject>)typeof(SceneManager).GetField("mDictPrefabs", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            prefabs[WOEObjectID.HID_Athena] = Resources.Load<WOEObject>("Avatar/HID_Athena");
+            VillageTests.Parse(Conf.BaseConf<Conf.HeroConfManager>.Instance, "cnf_client_heros-cnf_client_hero_restriction");
+            VillageTests.Parse(Conf.BaseConf<Conf.HeroSkillConfManager>.Instance, "cnf_client_hero_skills-cnf_client_hero_skill_vals");
+            VillageTests.Parse(Conf.BaseConf<Conf.ItemConfManager>.Instance, "cnf_client_items");
+            typeof(Conf.LangConfManager).GetMethod("LoadBuiltInStringsFromStream", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Conf.BaseConf<Conf.LangConfManager>.Instance, null);
+            ItemDataManager.Instance.OnLoginItemDataReceived(new Hashtable());
+            Shrine shrine = ArmyTests.Place<Shrine>(village, new BuildingData(), WOEObjectID.BID_Shrine, 10, 10);
+            HeroData athena = new HeroData { objectID = (int)WOEObjectID.HID_Athena, level = 1 };
+            PlayerManager.instance.Player.heroDict[WOEObjectID.HID_Athena] = athena;
+            ItemDataManager.Instance.AddHero(athena);
+            PlayerManager.instance.Player.vip = new VipData { privileges = new System.Collections.Generic.List<PrivilegeData>() };
+            HeroUI window = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("2dtest/HeroUI")).GetComponent<HeroUI>();
+            window.Init(shrine);
+
+            window.SendMessage("OnHero2Click");
+            Assert.Equal("Athena", window.titleLbl.text);
+            Assert.Equal("150", window.expNeedLbl.text);
+            window.SendMessage("OnClickSkill");
+            Assert.True(window.skillUI.gameObject.activeSelf);
+        }
     }
 }
