@@ -11,6 +11,7 @@ namespace Game.Tests
         public void Dispose()
         {
             Gdb.IsDebug = true;
+            PlayerPrefs.SetFloat("seVolume", SaveDataManager.SOUND_VALUME_MAX);
             new SettingsTests().Dispose();
         }
 
@@ -35,6 +36,7 @@ namespace Game.Tests
         public void SoundSwitchedOffIsKept()
         {
             VillageTests.NewVillage();
+            PlayerPrefs.SetFloat("seVolume", SaveDataManager.SOUND_VALUME_MAX); // the sound on, as a new player has it
             typeof(Conf.LangConfManager).GetMethod("LoadBuiltInStringsFromStream", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(Conf.BaseConf<Conf.LangConfManager>.Instance, null);
             new GameObject("SaveDataManager").AddComponent<SaveDataManager>();
             OptionUI options = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("2dtest/OptionUI")).GetComponent<OptionUI>();
