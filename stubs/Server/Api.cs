@@ -188,6 +188,7 @@ namespace Server
                         break;
                     case "single.getSingleMapData":
                     case "single.setChallengeLevelData":
+                    case "api.buyEnergy":
                         ans = Battle6(p, req, api);
                         break;
                     // rewards
@@ -201,6 +202,9 @@ namespace Server
                     case "event.getLoginReward":
                     case "event.receiveLoginRewardV2":
                         ans = LoginReward(p, api);
+                        break;
+                    case "vip.getIron":
+                        ans = DailyIron(p);
                         break;
                     case "vip.raidUnion":
                         ans = Guild6(p, req, api);
@@ -238,13 +242,19 @@ namespace Server
                     case "item.enhanceArtifact":
                         ans = Forge(p, req, api);
                         break;
+                    case "item.clearDecomposeCD":
+                        ans = ClearDecomposeCD(p, req);
+                        break;
+                    case "item.useGift":
+                        ans = UseGift(p, req);
+                        break;
                     case "lottery.getLotteryItems":
                     case "lottery.useLotteryItem":
                         ans = Lottery(p, req, api);
                         break;
                     // the blessing
                     case string blessing when blessing.StartsWith("Blessing."):
-                        ans = Blessing(p, req, api);
+                        ans = Blessing6(p, req, api) ?? Blessing(p, req, api);
                         break;
                     case "redpack.sendPersonalPack":
                         ans = RedPack(p, req);
@@ -276,6 +286,9 @@ namespace Server
                     case "setting.uploadMapData":
                         ans = UploadMapData(req);
                         break;
+                    case "setting.getBattleReplay":
+                        ans = EWar6(p, req, api);
+                        break;
                     // the ladder
                     case string upward when upward.StartsWith("upward."):
                         ans = Ladder(p, api);
@@ -289,7 +302,7 @@ namespace Server
                         ans = EWar(p, req, api) ?? EWar6(p, req, api) ?? Ok();
                         break;
                     case string attack when attack.StartsWith("unionbattle."):
-                        ans = EWarBattle(p, req, api) ?? Ok();
+                        ans = EWarBattle(p, req, api) ?? EWar6(p, req, api) ?? Ok();
                         break;
                     default:
                         ans = Ok();
