@@ -15,16 +15,23 @@ public class UILabelEx : UILabel
         UpdateLanguage();
     }
 
+    // a label that was hidden while L switched the language (L re-texts the shown ones) takes it when shown again
+    void OnEnable()
+    {
+        UpdateLanguage();
+    }
+
     /// <summary>
-    /// Reads the text from L, which calls this after it takes a new language; an id L does not
-    /// know keeps the text as it is.
+    /// Reads the text from L, which calls this after it takes a new language, or from the string tables; an id
+    /// neither knows keeps the text as it is.
     /// </summary>
     public void UpdateLanguage()
     {
         if (!string.IsNullOrEmpty(localizationId))
         {
-            string txt = COCLocalization.L.GetString(localizationId);
-            if (null != txt)
+            // L's texts, else the string tables' (the keys the game reads through LangMappingKeys)
+            string txt = COCLocalization.L.GetString(localizationId) ?? Conf.LangMappingKeys.GetString(localizationId);
+            if (!string.IsNullOrEmpty(txt))
             {
                 text = txt;
             }

@@ -242,16 +242,26 @@ namespace Server
                     case "item.enhanceArtifact":
                         ans = Forge(p, req, api);
                         break;
+                    case "item.clearDecomposeCD":
+                        ans = ClearDecomposeCD(p, req);
+                        break;
+                    case "item.useGift":
+                        ans = UseGift(p, req);
+                        break;
                     case "lottery.getLotteryItems":
                     case "lottery.useLotteryItem":
                         ans = Lottery(p, req, api);
                         break;
                     // the blessing
                     case string blessing when blessing.StartsWith("Blessing."):
-                        ans = Blessing(p, req, api);
+                        ans = Blessing6(p, req, api) ?? Blessing(p, req, api);
                         break;
                     case "redpack.sendPersonalPack":
                         ans = RedPack(p, req);
+                        break;
+                    case "redpack.getUnionPackState":
+                    case "redpack.getUnionPack":
+                        ans = UnionRedPack(p, req, api);
                         break;
                     case "api.getPackageAndNewShopList":
                         // the new shop's sales and the in-app packages: none on sale
@@ -276,6 +286,9 @@ namespace Server
                     case "setting.uploadMapData":
                         ans = UploadMapData(req);
                         break;
+                    case "setting.getBattleReplay":
+                        ans = EWar6(p, req, api);
+                        break;
                     // the ladder
                     case string upward when upward.StartsWith("upward."):
                         ans = Ladder(p, api);
@@ -289,7 +302,7 @@ namespace Server
                         ans = EWar(p, req, api) ?? EWar6(p, req, api) ?? Ok();
                         break;
                     case string attack when attack.StartsWith("unionbattle."):
-                        ans = EWarBattle(p, req, api) ?? Ok();
+                        ans = EWarBattle(p, req, api) ?? EWar6(p, req, api) ?? Ok();
                         break;
                     default:
                         ans = Ok();
@@ -341,6 +354,8 @@ namespace Server
                     ["has_wonder"] = 1,
                     ["has_artifact"] = 1,
                     ["has_ewar"] = 1,
+                    // the fight button of a player's popup (the game setting hasFight, --setting hasFight=1), which the card sets
+                    ["has_fight"] = GameServer.Settings.TryGetValue("hasFight", out string fight) ? int.Parse(fight) : 0,
                     // the platform the server serves (--site-id), which its card sets on the client
                     ["site_id"] = SiteId,
                 });
