@@ -205,6 +205,9 @@ namespace Server
                     case "vip.raidUnion":
                         ans = Guild6(p, req, api);
                         break;
+                    case "mission.pickNewMission":
+                        ans = PickMission(p, req);
+                        break;
                     case "vip.getVip":
                         // the hero window reads the player's VIP privileges
                         ans = Ok();

@@ -218,5 +218,46 @@ namespace Game.Tests
             BuildSceneManager village = WOECamera.instance.buildSceneManager;
             Assert.Same(village.townCenter.gameObject, village.Selected);
         }
+
+        // The missions panel's detail opens the missions window on its tutorial tab, a card a mission; a mission with a guide
+        // offers its intro, a done one its claim, which asks the server for its reward (mission.pickNewMission).
+        [Fact]
+        public void MissionsDetailShowsTheMissionsWithTheirIntroAndClaim()
+        {
+            VillageTests.NewVillage();
+            PlayerManager.instance.Player.InitTownCenterLevel(1);
+            VillageTests.Parse(Conf.BaseConf<WoeTut.WoeTutorialConfManager>.Instance, "cnf_client_tutorials-cnf_client_tutorial_intros");
+            typeof(Conf.LangConfManager).GetMethod("LoadBuiltInStringsFromStream", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Conf.BaseConf<Conf.LangConfManager>.Instance, null);
+            ItemDataManager.Instance.SelfData = new BagItemData { capacity = 40 };
+            typeof(ProcessingMask).GetField("sInstance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            new GameObject("ProcessingMask").AddComponent<ProcessingMask>().gameObject.SetActive(false);
+            GameObject ui = new GameObject("UI");
+            UnityEngine.Object.Instantiate(Resources.Load<GameObject>("2dtest/myChat")).transform.parent = ui.transform;
+            GameObject.Find("UI/myChat(Clone)").name = "myChat";
+            WoeTut.WoeTutorialData missions = new WoeTut.WoeTutorialData();
+            Gof.Singleton<WoeTut.WoeTutorialManager>.Instance.LoadTutorialData(missions, null);
+            GameObject game = new GameObject("CocGameManager");
+            game.SetActive(false);
+            CocGameManager manager = game.AddComponent<CocGameManager>();
+            typeof(CocGameManager).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, manager);
+            manager.ShopUI = new GameObject("ShopUIRoot");
+            manager.ShopUI.transform.parent = ui.transform;
+            new GameObject("BuildUI").AddComponent<BuildUI>().OnTutorialClick();
+            missions.SetMission("T_ArcherTower", 1, 0);
+
+            GameObject.Find("UI/myChat/Camera/AnchorLeft").GetComponentInChildren<WoeTut.WoeTutorialSkeletonUI>().OnShowDetailClick();
+            Engine.Tick(0.02f);
+            WoeTut.WoeTutorialCard[] cards = ui.GetComponentsInChildren<WoeTut.WoeTutorialCard>();
+            WoeTut.WoeTutorialCard archer = Array.Find(cards, c => c.txtName.text == "T_ArcherTower");
+            WoeTut.WoeTutorialCard barracks = Array.Find(cards, c => c.txtName.text == "T_Barracks");
+            Assert.Equal("1/1", archer.txtProgress.text);
+            Assert.True(archer.btnClaim.gameObject.activeSelf);
+            Assert.True(barracks.btnIntro.gameObject.activeSelf);
+            Assert.False(barracks.btnClaim.gameObject.activeSelf);
+
+            int queued = NSSnsProxy.Instance.QueueCount;
+            archer.OnClaimClick();
+            Assert.Equal(queued + 1, NSSnsProxy.Instance.QueueCount);
+        }
     }
 }
