@@ -99,6 +99,7 @@ namespace Server
                 ["union_id"] = id.ToString(), ["name"] = name, ["slogan"] = Str(req["slogan"]) ?? string.Empty, ["flag"] = Int(req["flag"]),
                 ["restriction"] = Int(req["restriction"]), ["level"] = 1, ["star"] = 0, ["members"] = new JsonArray(),
             };
+            NewUnionRedPacket((JsonObject)Unions[id.ToString()], p);
             Enter(p, id.ToString(), Patriarch);
             JsonObject ans = UnionOf(p);
             ans["code"] = 0;
@@ -190,6 +191,8 @@ namespace Server
                     return no;
                 }
                 Enter(p, Str(u["union_id"]), Member);
+                // the guild's chats are told of the new member (op 10, joined)
+                GuildNotify?.Invoke(Str(u["union_id"]), 10, (string)p["uid"], (string)p["nickname"], (string)p["uid"], (string)p["nickname"]);
                 JsonObject ans = UnionOf(p);
                 ans["code"] = 0;
                 ans["ret"] = true;
