@@ -118,5 +118,105 @@ namespace Game.Tests
             Assert.True((bool)sent.GetValue(GuildManager.instance));
             Assert.False(ui.m_PopupUI.gameObject.activeSelf);
         }
+
+        // The founder's edit: the banner chosen, the requirement stepped on and the description typed are saved
+        // (union.updateUnionData), and its answer keeps them in the player's guild.
+        [Fact]
+        public void FoundersEditSavesBannerRequirementAndDescription()
+        {
+            EmpireAndRankUI ui = GuildWindow(out UILabel tips);
+            BuildSceneManager village = WOECamera.instance.buildSceneManager;
+            var prefabs = (System.Collections.Generic.Dictionary<WOEObjectID, WOEObject>)typeof(SceneManager).GetField("mDictPrefabs", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            prefabs[WOEObjectID.BID_EmpireCastle] = Resources.Load<WOEObject>("Buildings/BID_EmpireCastle");
+            ObjectUIPoolManager.instance.prefabs = Resources.Load<ObjectUIPoolManager>("2dtest/ObjectUIPoolManager").prefabs; // the castle's guild badge
+            ArmyTests.Place<EmpireCastle>(village, new GuildCastleData { isComplete = true }, WOEObjectID.BID_EmpireCastle, 30, 30);
+            PlayerManager.instance.guildDetail.upgradeType = "star";
+            PlayerManager.instance.Player.GuildInfo.RequirementId = -1;
+            ui.Init(EmpireAndRankUI.TabGroup.Joined);
+            ui.SendMessage("OnEditClick");
+            ui.SendMessage("OnBannerBrowseClick");
+            ui.transform.Find("BannerSelection/ES2").gameObject.SendMessage("OnClick");
+            ui.SendMessage("OnNextReqClick");
+            Assert.Equal("Invite only", ui.m_EditRequirement.text);
+            ui.m_EditEmpireDescription.text = "Brave knights";
+            ui.SendMessage("OnSaveEmpireClick");
+
+            UpdateUnionDataEvent save = new UpdateUnionDataEvent();
+            save.setData("Brave knights", -2, 2);
+            GuildManager.instance.snsReceived(SocialTests.Answered(save, new Hashtable { ["code"] = 0, ["ret"] = true }));
+            GuildInfoData guild = PlayerManager.instance.Player.GuildInfo;
+            Assert.Equal(new object[] { "Brave knights", -2, 2 }, new object[] { guild.Description, guild.RequirementId, guild.BannerId });
+        }
+
+        // With the new chat (NewChat 1), another guild's page offers the provoke on its join button; it opens the provoke
+        // popup on that guild, whose confirm sends a horn from the bag (chat.sendHorn).
+        [Fact]
+        public void AnotherGuildsPageProvokesItWithAHorn()
+        {
+            EmpireAndRankUI ui = GuildWindow(out UILabel tips);
+            VillageTests.ParseText(Conf.BaseConf<Conf.GameSettingsConfManager>.Instance, "[{\"key\": \"NewChat\", \"val\": \"1\"}]");
+            VillageTests.sRecordEventsOn = true; // the settings come back after the test
+            VillageTests.Parse(Conf.BaseConf<Conf.ItemConfManager>.Instance, "cnf_client_items");
+            DalteRen.hasGetCachedConfigs = false;
+            ItemDataManager.Instance.OnLoginItemDataReceived(new Hashtable { ["capacity"] = 40, ["items"] = new ArrayList { new Hashtable { ["item_guid"] = "horn-1", ["item_code"] = "2030003", ["stack"] = 1, ["place"] = 0, ["position"] = 0 } } });
+            UnityEngine.Object.Instantiate(Resources.Load<GlobalTimerManager>("2dtest/GlobalTimerManager"));
+            NewChatManagerV2 chat = new GameObject("NewChatManagerV2").AddComponent<NewChatManagerV2>();
+            Engine.FillBlankParts(chat);
+            ui.Init(EmpireAndRankUI.TabGroup.Rank);
+            ui.SendMessage("OnViewEmpireDetail", new GuildRankData { GuildID = "2", GuildName = "Legion" });
+            UnionOpEvent members = new UnionOpEvent();
+            members.setDataGetNumbers("2");
+            GuildManager.instance.snsReceived(SocialTests.Answered(members, new Hashtable { ["ret"] = true, ["members"] = new ArrayList(), ["union_id"] = "2", ["slogan"] = "", ["restriction"] = -1,
+                ["repute"] = 0, ["level"] = 1, ["levelup"] = 10, ["star"] = 0, ["max_num"] = 50, ["levelupV2"] = new Hashtable { ["type"] = "star", ["res_type"] = 0, ["number"] = 10 } }));
+
+            Assert.Equal("OnProvokeClick", ui.m_JoinButtonRoot.functionName);
+            ui.m_JoinButtonRoot.SendMessage("OnClick");
+            Assert.Equal("Provoke horns: 1", chat.ProvokePopup.Label_HornNumber.text);
+            int queued = NSSnsProxy.Instance.QueueCount;
+            chat.ProvokePopup.SendMessage("OnConfirmClick");
+            Assert.Equal(queued + 1, NSSnsProxy.Instance.QueueCount);
+        }
+
+        // The guild ranking's awards button opens the rows the server gives (five duties' gems a rank); the players' ranking's
+        // rules button shows its rules.
+        [Fact]
+        public void RankingAwardsAndRulesShowTheirPages()
+        {
+            EmpireAndRankUI ui = GuildWindow(out UILabel tips);
+            GetTopUnionsAwardsDetailEvent.OnGameReset();
+            ui.Init(EmpireAndRankUI.TabGroup.Rank);
+            SocialTests.Answered(new GetTopUnionsAwardsDetailEvent(), new Hashtable { ["code"] = 0, ["total"] = 1, ["awards"] = new ArrayList { 500, 300, 200, 100, 50 } });
+            ui.transform.Find("TopList/TopEmpires/Awards").gameObject.SendMessage("OnClick");
+            EmpireAwardDetailCardUI first = ui.m_TopListGrid.transform.Find("C01").GetComponent<EmpireAwardDetailCardUI>();
+            Assert.Equal("500 gems", first.m_CaeserAward.text);
+            Assert.Equal("50 gems", first.m_KnightAward.text);
+            GetTopUnionsAwardsDetailEvent.OnGameReset();
+
+            ui.SendMessage("OnReturnClick");
+            ui.transform.Find("Rank/Tabs/TopPlayer2").gameObject.SendMessage("OnClick");
+            ui.transform.Find("TopList/TopPlayer/Rule").gameObject.SendMessage("OnClick");
+            Assert.Equal(EmpireAndRankUI.Page.PlayerAwardsDetail, ui.CurrentPage);
+            Assert.Contains("Players rank by their trophies", ui.m_PlayerDetailTip.text);
+        }
+
+        // The achievements page's first card, the recommended achievement (the town center to level 2): its go button closes the
+        // window and the guide selects the building it names (cnf_client_tutorial_templates' SelectBuilding on its factor_1).
+        [Fact]
+        public void RecommendedAchievementsGoSelectsTheBuildingItNames()
+        {
+            EmpireAndRankUI ui = GuildWindow(out UILabel tips);
+            VillageTests.Parse(Conf.BaseConf<Conf.AchievementConfManager>.Instance, "cnf_client_achievements-cnf_client_tutorial_templates");
+            PlayerManager.instance.InitAchievements();
+            PlayerManager.instance.curRecAchieveIndex = 0;
+            new GameObject("RecAchArrowRoot").AddComponent<RecAchArrowRoot>();
+            ui.Init(EmpireAndRankUI.TabGroup.Achievement);
+            GameObject go = ui.transform.Find("BattleLog/Clip/Grid/0_RecAchievementCard/Go").gameObject;
+            Assert.True(go.activeSelf);
+
+            go.SendMessage("OnClick");
+            for (int frame = 0; frame < 3; frame++) Engine.Tick(0.02f);
+            BuildSceneManager village = WOECamera.instance.buildSceneManager;
+            Assert.Same(village.townCenter.gameObject, village.Selected);
+        }
     }
 }

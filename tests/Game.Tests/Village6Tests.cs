@@ -20,6 +20,7 @@ namespace Game.Tests
         static T Selected<T>(WOEObjectID id, BuildingData data) where T : WOEBuilding
         {
             BuildSceneManager village = ArmyTests.NewArmyVillage();
+            PlayerManager.instance.Player.vip = new VipData { privileges = new List<PrivilegeData>() }; // unpaid, as the login gives it
             DalteRen.instance.SetServerTime(DateTimeOffset.UtcNow.ToUnixTimeSeconds());
             VillageTests.Parse(Conf.BaseConf<Conf.FormulaConfManager>.Instance, "cnf_client_formulas-cnf_towncenter_formulas");
             typeof(Conf.LangConfManager).GetMethod("LoadBuiltInStringsFromStream", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Conf.BaseConf<Conf.LangConfManager>.Instance, null);
@@ -99,6 +100,153 @@ namespace Game.Tests
             Assert.NotEqual(WOEStateID.STATE_Upgrade, barracks.State);
             Assert.Equal(1000, PlayerManager.instance.Player.GetFood());
             Assert.NotEqual(barracks.uID, hut.upgradeBuildingID);
+        }
+
+        // Run out, the selected bomb offers to repair all traps for gems: it is armed again and the gems are spent.
+        [Fact]
+        public void RepairAllArmsTheRunOutBombForGems()
+        {
+            TrapTime bomb = Selected<TrapTime>(WOEObjectID.TID_Bomb_Time, new TrapTimeData { effectEndTime = 1 });
+            PlayerManager.instance.Player.InitGem(500);
+            int cost = WOECamera.instance.buildSceneManager.RepairAllCost();
+            Assert.True(cost > 0);
+
+            Assert.True(Operate("BORepairAll").activeSelf);
+            Operate("BORepairAll").SendMessage("OnClick");
+
+            Assert.True(bomb.effective);
+            Assert.Equal(500 - cost, PlayerManager.instance.Player.GetGem());
+        }
+
+        // The selected bomb's sell, confirmed, takes it off the map; the next save asks the server to drop it.
+        [Fact]
+        public void SoldBombLeavesTheVillage()
+        {
+            TrapTime bomb = Selected<TrapTime>(WOEObjectID.TID_Bomb_Time, new TrapTimeData { effectEndTime = int.MaxValue });
+            PlayerManager.instance.Player.deleteBuildingList.Clear();
+
+            BOSell sell = Operate("BOSell").GetComponent<BOSell>();
+            Assert.True(sell.gameObject.activeSelf);
+            typeof(BOSell).GetMethod("SellCallback", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(sell, new object[] { true }); // the prompt's OK
+            Engine.Tick(0.1f);
+
+            Assert.Contains(bomb.uID, PlayerManager.instance.Player.deleteBuildingList);
+            Assert.Null(WOECamera.instance.buildSceneManager.Selected);
+        }
+
+        // The shop's decorations tab lists the statue (cnf_client_decorations, 100 food); placed, its sell, confirmed, gives
+        // back a tenth of its cost and takes it off the map, for the next save to drop.
+        [Fact]
+        public void DecorationsTabListsTheStatueAndItsSellGivesATenthBack()
+        {
+            VillageTests.Parse(Conf.BaseConf<Conf.DecorationNaturalConfManager>.Instance, "cnf_client_decorations-cnf_client_naturals");
+            WOEDecoration statue = Selected<WOEDecoration>(WOEObjectID.DID_DiaoSu, new BuildingData());
+            VillageTests.Parse(Conf.BaseConf<Conf.NewShopConfManager>.Instance, "cnf_item_new_consumables");
+            ShopItemDatabase.InitShopItemDatabase(); // as the login does, from the shop's rows
+            Assert.Contains(ShopItemDatabase.GetItemIdsByCatalog(ShopUI.CategroySk.Decorations.ToString()), item => item is ShopItemDatabase.ItemBuilding b && b.m_IsDecoration);
+            PlayerManager.instance.Player.deleteBuildingList.Clear();
+            int food = PlayerManager.instance.Player.GetFood();
+
+            BOSell sell = Operate("BOSell").GetComponent<BOSell>();
+            Assert.True(sell.gameObject.activeSelf);
+            typeof(BOSell).GetMethod("SellCallback", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(sell, new object[] { true }); // the prompt's OK
+            Engine.Tick(0.1f);
+
+            Assert.Equal(food + 10, PlayerManager.instance.Player.GetFood());
+            Assert.Contains(statue.uID, PlayerManager.instance.Player.deleteBuildingList);
+        }
+
+        // Three walls in a row: the selected wall's row selection takes all three; their upgrade, confirmed in the gem prompt,
+        // has the free hut upgrade them together to level 2 for 100 food each.
+        [Fact]
+        public void WallRowIsSelectedAndUpgradedTogether()
+        {
+            Wall wall = Selected<Wall>(WOEObjectID.BID_Wall, new BuildingData());
+            BuildSceneManager village = WOECamera.instance.buildSceneManager;
+            Wall second = ArmyTests.Place<Wall>(village, new BuildingData(), WOEObjectID.BID_Wall, 11, 10);
+            Wall third = ArmyTests.Place<Wall>(village, new BuildingData(), WOEObjectID.BID_Wall, 12, 10);
+            VillageTests.Parse(Conf.BaseConf<Conf.ItemConfManager>.Instance, "cnf_client_items");
+            DalteRen.hasGetCachedConfigs = false;
+            ItemDataManager.Instance.SelfData = new BagItemData { capacity = 40 }; // an empty bag: no speed-up item to offer
+            PlayerManager.instance.Player.InitFood(750);
+
+            Operate("BOSelectVol").SendMessage("OnClick");
+            for (int frame = 0; frame < 10; frame++) Engine.Tick(0.1f);
+            Assert.True(Operate("BOMulUpgrade").activeSelf);
+            Operate("BOMulUpgrade").SendMessage("OnClick");
+            typeof(GemPromptBox).GetMethod("MultiUpgrade", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(CocGameManager.instance.gemPrompUI, null);
+            for (int frame = 0; frame < 10; frame++) Engine.Tick(0.1f);
+
+            Assert.All(new[] { wall, second, third }, w => Assert.Equal(2, w.level));
+            Assert.Equal(450, PlayerManager.instance.Player.GetFood());
+        }
+
+        // The smithy offers the daily VIP iron only to a paid VIP level: unpaid, no button. With VIP level 1 (paid: set here
+        // by the test alone), its button asks the server (vip.getIron), whose answer puts the day's 100 iron in the stores and
+        // marks the day's iron taken.
+        [Fact]
+        public void DailyIronIsOnlyAPaidVipsAndFillsTheStores()
+        {
+            VillageTests.Parse(Conf.BaseConf<Conf.VipConfManager>.Instance, "cnf_client_vips");
+            Selected<Smithy>(WOEObjectID.BID_Smithy, new BuildingData());
+            WOECamera.instance.buildSceneManager.UpdateBuildingOperate();
+            for (int frame = 0; frame < 10; frame++) Engine.Tick(0.1f);
+            Assert.False(Operate("BOGetDailyIron").activeSelf);
+
+            PlayerManager.instance.Player.vip = new VipData { cost = 100,
+                privileges = new List<PrivilegeData> { new PrivilegeData { type = VipAssets.PrivilegeType.GetIron, number = 1 } } };
+            PlayerManager.instance.Player.InitIronMax(1000);
+            PlayerManager.instance.Player.InitIron(0);
+            WOECamera.instance.buildSceneManager.UpdateBuildingOperate();
+            for (int frame = 0; frame < 10; frame++) Engine.Tick(0.1f); // the buttons fly in
+            BOGetDailyIron daily = Operate("BOGetDailyIron").GetComponent<BOGetDailyIron>();
+            Assert.True(daily.gameObject.activeSelf);
+            Hashtable answer = new Hashtable { { "code", 0 }, { "res", new Hashtable { { "iron", 100 } } },
+                { "privilege", new Hashtable { { "type", 5 }, { "number", 0 } } } };
+            new GameObject("EffectManager").AddComponent<EffectManager>(); // the iron's loot effect
+            SocialTests.Answered(new GetDailyIronEvent(daily.callbackGetIronDelegate), answer).getData();
+
+            Assert.Equal(100, PlayerManager.instance.Player.GetIron());
+            Assert.Equal(0, PlayerManager.instance.Player.vip.GetNumber(VipAssets.PrivilegeType.GetIron));
+        }
+
+        // The option window's help opens the help on its nine pages; its strategy tab shows the seventeen strategy pages.
+        [Fact]
+        public void HelpShowsItsPagesAndTheStrategyTabItsOwn()
+        {
+            typeof(Conf.LangConfManager).GetMethod("LoadBuiltInStringsFromStream", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Conf.BaseConf<Conf.LangConfManager>.Instance, null);
+            GameObject help = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("2dtest/HelpUI"));
+            help.SetActive(false);
+            OptionUI option = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("2dtest/OptionUI")).GetComponent<OptionUI>();
+            option.helpUI = help;
+
+            typeof(OptionUI).GetMethod("OnClickHelp", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(option, null);
+            Engine.Tick(0.1f);
+            Assert.True(help.activeSelf);
+            HelpCardUI[] pages = help.GetComponentsInChildren<HelpCardUI>();
+            Assert.Equal(9, pages.Length);
+            Assert.Equal("Gold and food", pages[0].txtTitle.text);
+
+            help.GetComponent<HelpLog>().ckStrategy.IsChecked = true;
+            Engine.Tick(0.1f);
+            Assert.Equal(17, help.GetComponentsInChildren<HelpCardUI>().Length);
+        }
+
+        // The share button opens the share panel on a screenshot it writes; a share-text button fills the text to share.
+        [Fact]
+        public void SharePanelTakesTheScreenshotAndItsTextButtonFillsTheText()
+        {
+            typeof(Conf.LangConfManager).GetMethod("LoadBuiltInStringsFromStream", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Conf.BaseConf<Conf.LangConfManager>.Instance, null);
+            ShareSDKUIRoot share = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("2dtest/ShareUI")).GetComponent<ShareSDKUIRoot>();
+            System.IO.File.Delete(ShareSDKUIRoot.kLastScreenshotPath);
+
+            typeof(ShareSDKUIRoot).GetMethod("OnOpenShareClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(share, null);
+            Assert.True(share.m_ShareMainRoot.activeSelf);
+            Assert.False(share.m_OpenShareBtn.activeSelf);
+            Assert.True(System.IO.File.Exists(ShareSDKUIRoot.kLastScreenshotPath));
+
+            share.transform.Find("Main/SHARE_Text01").SendMessage("OnClick");
+            Assert.StartsWith("Come and play", share.m_Input.label.text);
         }
     }
 }
