@@ -357,5 +357,40 @@ namespace Game.Tests
             Assert.Equal(queued + 1, NSSnsProxy.Instance.QueueCount);
             Assert.False(prompt.gameObject.activeSelf);
         }
+
+        // The layout editor's walls' buttons: a wall of a row cloned from the village, selected, its row button selects the row,
+        // whose rotate button turns it about the wall.
+        [Fact]
+        public void EditorsWallRowIsSelectedAndRotated()
+        {
+            BuildSceneManager village = VillageTests.NewVillage(WOEObjectID.BID_Wall);
+            for (int x = 20; x < 23; x++)
+            {
+                village.OnCreate(new BuildingData(WOEObjectID.BID_Wall, 1, new MapPos(x, 20), WOEStateID.STATE_Idle));
+            }
+            UnityEngine.Object.Instantiate(Resources.Load<GameObject>("2dtest/BuildingAreaManager"));
+            new GameObject("NaturalManager").AddComponent<NaturalManager>();
+            CustomMapSceneManager editor = new GameObject("CustomMap").AddComponent<CustomMapSceneManager>();
+            editor.root = editor.transform;
+            typeof(WOECamera).GetField("mCustomMapSceneMgr", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(WOECamera.instance, editor);
+            WOECamera.instance.SetGameMode(GameMode.Mode_CustomMap);
+            DalsaVan.SimulatorManager.Instance.Run();
+            DalsaVan.VirtualSceneSimulator.Instance.SetMapMode(DalsaVan.VirtualSceneSimulator.MapMode.Home, 2);
+            CocUI.UIBuildCardManager cards = UnityEngine.Object.Instantiate(Resources.Load<CocUI.UIBuildCardManager>("EWar/UIBuildCardManager"));
+            cards.SendMessage("Init");
+            Engine.Tick(0.02f);
+            DalsaVan.VirtualSceneSimulator.Instance.SnsReceived(SocialTests.Answered(new GetHomeMapSettingEvent(), new Hashtable { ["code"] = 0, ["mapSetting"] = new ArrayList() }));
+            Engine.Tick(0.02f);
+            typeof(CocUI.UIBuildCardManager).GetMethod("JustCloneHomeMap", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(cards, new object[] { true });
+            Engine.Tick(0.02f);
+            WOEBuilding middle = editor.GetBuildingList().Find(w => w.BuildingData.leftTopPos == WOEUtility.TwoDimenToOneDimen(new MapPos(21, 20), ObjectType.OT_Building));
+            editor.Selected = middle.gameObject;
+
+            cards.SendMessage("OnSelectVolClick");
+            Assert.Equal(3, editor.SelectedBuildings.Count);
+            cards.SendMessage("OnRotateWallsClick");
+
+            Assert.All(editor.SelectedBuildings, w => Assert.Equal(21, w.BuildingRect.leftTop.x)); // a column through the selected wall
+        }
     }
 }
