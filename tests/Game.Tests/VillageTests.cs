@@ -403,6 +403,10 @@ namespace Game.Tests
         internal static BuildSceneManager TutorialsQuestion()
         {
             BuildSceneManager village = NewVillage(WOEObjectID.BID_TownCenter);
+            // the shrine's mercenary from its prefab, which WOEUtility loads as a GameObject: not the prefab's component an earlier
+            // test loaded (the engine stand-in's Resources.Load(path) would give that), nor one WOEUtility cached then
+            Resources.UnloadAsset(Resources.Load<WOEObject>("Avatar/HID_Mercenary"));
+            typeof(WOEUtility).GetField("avatarDict", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             var prefabs = (Dictionary<WOEObjectID, WOEObject>)typeof(SceneManager).GetField("mDictPrefabs", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
             WOEObjectID[] built = { WOEObjectID.BID_ArcherTower, WOEObjectID.BID_Shrine, WOEObjectID.BID_Hut };
             foreach (WOEObjectID id in built) prefabs[id] = Resources.Load<WOEObject>("Buildings/" + id);
