@@ -65,6 +65,8 @@ namespace Server
             mApi.Invite = mChat.Invite;
             mApi.ArmyRequest = mChat.ArmyRequest;
             mApi.Donated = mChat.Donated;
+            mApi.GuildNotify = mChat.GuildNotify;
+            mChat.UnionRedPacket = mApi.OpenUnionRedPacket;
             mHttp.Prefixes.Add(BaseUrl);
         }
 
