@@ -12,7 +12,7 @@ namespace Game.Tests
         public void Dispose() { new VillageTests().Dispose(); }
 
         /// <summary>The mail button's battle log with one battle against the village (Bob's, b-1), as the login fetched it.</summary>
-        static BattleLogCardUI LogCard(CocGameManager game)
+        internal static BattleLogCardUI LogCard(CocGameManager game)
         {
             typeof(Conf.LangConfManager).GetMethod("LoadBuiltInStringsFromStream", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Conf.BaseConf<Conf.LangConfManager>.Instance, null);
             typeof(GuildManager).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);

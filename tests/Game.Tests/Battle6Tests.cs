@@ -239,5 +239,54 @@ namespace Game.Tests
                 NSSnsEvent.sOnEncodeTrigger = before;
             }
         }
+
+        // The replay window's speed button quickens the replay (1X, 2X, 4X, the game's time scale); at the record's end the
+        // speed is back to 1X, and the play-again button replays the battle once more to its end.
+        [Fact]
+        public void ReplaySpeedQuickensItAndPlayAgainReplaysItOnceMore()
+        {
+            CocGameManager game = VisitTests.Game();
+            game.ReplayUI = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("2dtest/ReplayUI")).GetComponent<ReplayUI>();
+            GameObject.Find("SceneManager").GetComponent<ReplaySceneManager>().root = new GameObject("ReplayRoot").transform;
+            var prefabs = (Dictionary<WOEObjectID, WOEObject>)typeof(SceneManager).GetField("mDictPrefabs", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            prefabs[WOEObjectID.AID_Footman] = Resources.Load<WOEObject>("Avatar/SOLDIER_WORKER");
+            Battle2Tests.LogCard(game).transform.Find("Replay").SendMessage("OnClick");
+            CloudFadeUI.instance.animEndDelegate();
+            Engine.Tick(0.02f);
+            Hashtable town = new Hashtable { { "build_id", 1 }, { "build_type", 0 }, { "position", 20 * 44 + 20 }, { "level", 1 }, { "status", 0 }, { "update_end_time", 0 } };
+            ArrayList play = new ArrayList { new Hashtable { { "uid", 100001 }, { "oid", 202 }, { "position", 14280 }, { "level", 1 }, { "friend", true }, { "time", 10 } } };
+            Hashtable log = new Hashtable { { "battle_end_time", 50 }, { "battle_rand_seed", 7 }, { "used_search_pos", 0 }, { "playdata", play } };
+            GetBattleLogEvent replay = new GetBattleLogEvent();
+            replay.setData("b-1");
+            try
+            {
+                SnsGameManager.instance.snsReceived(SocialTests.Answered(replay, new Hashtable { { "code", 0 }, { "map", new Hashtable { { "map", new ArrayList { town } } } },
+                    { "gold", 100 }, { "food", 100 }, { "hero_list", new ArrayList() }, { "banner_id", -1 }, { "log", log }, { "hero_list_attack", new ArrayList() } }));
+                ReplaySceneManager scene = Assert.IsType<ReplaySceneManager>(WOECamera.instance.activeSceneManager);
+
+                game.ReplayUI.btnSpeed.SendMessage("OnClick");
+                Assert.Equal("2X", game.ReplayUI.lblSpeed.text);
+                Assert.Equal(2f, Time.timeScale);
+                game.ReplayUI.btnSpeed.SendMessage("OnClick");
+                Assert.Equal("4X", game.ReplayUI.lblSpeed.text);
+                for (int frame = 0; frame < 12 && !game.ReplayUI.btnAgain.activeSelf; frame++) Engine.Tick(0.1f);
+                Assert.True(game.ReplayUI.btnAgain.activeSelf);
+                Assert.Equal("1X", game.ReplayUI.lblSpeed.text);
+                Assert.Equal(1f, Time.timeScale);
+
+                game.ReplayUI.btnAgain.SendMessage("OnClick");
+                CloudFadeUI.instance.animEndDelegate();
+                Assert.False(game.ReplayUI.btnAgain.activeSelf);
+                Assert.True(game.ReplayUI.btnSpeed.activeSelf);
+                for (int frame = 0; frame < 12 && !game.ReplayUI.btnAgain.activeSelf; frame++) Engine.Tick(0.1f);
+                Assert.Equal(GameMode.MODE_Replay, game.currentMode);
+                Assert.Single(scene.root.GetComponentsInChildren<Army>());
+                Assert.True(game.ReplayUI.btnAgain.activeSelf);
+            }
+            finally
+            {
+                Time.timeScale = 1;
+            }
+        }
     }
 }
