@@ -57,9 +57,9 @@ namespace Game.Tests
         }
 
         // The war map's statistics button: the war's statistics (unionwar.getWarRecord of the war going on, index -1) on the overview,
-        // the two guilds and their score; the war events tab lists each attack.
+        // the two guilds and their score; the war events tab lists each attack, whose replay button asks for its replay.
         [Fact]
-        public void WarMapsStatisticsShowTheWarsScoreAndItsAttacks()
+        public void WarMapsStatisticsShowTheWarsScoreAndReplayItsAttacks()
         {
             VillageTests.NewVillage();
             new GameObject("CloudFadeUI", typeof(UIPanel), typeof(Animation)).AddComponent<CloudFadeUI>();
@@ -91,6 +91,9 @@ namespace Game.Tests
             EWar.EWarBattleLogCard card = statistics.tabBattleEvents.GetComponentInChildren<EWar.EWarBattleLogCard>();
             Assert.Equal("1. Ann", card.uiPlayer.txtName.text);
             Assert.Equal("1. Bob", card.uiOppo.txtName.text);
+            int queued = NSSnsProxy.Instance.QueueCount;
+            card.OnReplayClick(); // the attack's replay asked for (setting.getBattleReplay)
+            Assert.Equal(queued + 1, NSSnsProxy.Instance.QueueCount);
         }
 
         // The entrance while another guild's war is on and the guild is not signed up (the calendar's battle, is_sign_up 0): the next
@@ -192,6 +195,167 @@ namespace Game.Tests
             WOEBuilding placed = Assert.Single(editor.GetBuildingList());
             Assert.Equal(((WOEBuilding)farm).BuildingData.leftTopPos, placed.BuildingData.leftTopPos);
             Assert.False(cards.transform.Find("Cards/Grid/BuildCard(Clone)").gameObject.activeSelf);
+        }
+
+        /// <summary>The village's blessing window (gameplay's blessing open) on the server's data: 500 gems, the gold given, two gods.</summary>
+        static BlessingUI BlessingWindow(int gold)
+        {
+            VillageTests.Parse(Conf.BaseConf<Conf.BleesingConfigManager>.Instance, "cnf_blessing-cnf_blessing_category-cnf_blessing_price-cnf_blessing_vip-cnf_blessing_exp");
+            typeof(Conf.LangConfManager).GetMethod("LoadBuiltInStringsFromStream", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Conf.BaseConf<Conf.LangConfManager>.Instance, null);
+            GameObject mask = new GameObject("ProcessingMask");
+            mask.SetActive(false);
+            mask.AddComponent<ProcessingMask>().m_Graphics = new GameObject[0];
+            mask.SetActive(true);
+            new GameObject("WOEDataManager").AddComponent<WOEDataManager>();
+            new GameObject("NewUIManager").AddComponent<NewUIManager>().UIRoot = new GameObject("UI").transform;
+            new GameObject("BuildUI").AddComponent<BuildUI>().OnClickLieMing();
+            BlessingUI window = NewUIManager.Instance.UIRoot.GetComponentInChildren<BlessingUI>();
+            window.snsReceived(SocialTests.Answered(new GetBlessingDataEvent(), new Hashtable { { "code", 0 }, { "open_blessing", new ArrayList { "1", "0" } },
+                { "lottery_bag", new ArrayList() }, { "lottery_bag_size", 12 }, { "gem", 500 }, { "gold", gold }, { "bag_free_place", 12 }, { "vip_times", 3 } }));
+            return window;
+        }
+
+        static void DisposeBlessing()
+        {
+            foreach (string mask in new[] { "sGameObject", "sInstance" })
+                typeof(ProcessingMask).GetField(mask, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            typeof(WOEDataManager).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        }
+
+        // The blessing window's second god, closed, offers its summon: its prompt's OK buys it for its 10 gems (Blessing.buyAdvancedBless),
+        // and the server's answer opens it with the gems left.
+        [Fact]
+        public void SecondGodIsSummonedForGems()
+        {
+            VillageTests.NewVillage();
+            VillageTests.Parse(Conf.BaseConf<Conf.VipConfManager>.Instance, "cnf_client_vips");
+            PlayerManager.instance.Player.vip = new VipData();
+            try
+            {
+                BlessingUI window = BlessingWindow(0);
+                GodOfBlessing second = window.GodGird.GetComponentsInChildren<GodOfBlessing>()[1];
+                Assert.False(second.IsOpen);
+                second.BtnSummon.SendMessage("OnClick");
+                PopBlessTip prompt = window.GetComponentInChildren<PopBlessTip>();
+                Assert.Equal("Summon the god for one blessing: 10 gems.", prompt.LabMsg.text);
+                int queued = NSSnsProxy.Instance.QueueCount;
+                prompt.onClickOK();
+                Assert.Equal(queued + 1, NSSnsProxy.Instance.QueueCount);
+                window.snsReceived(SocialTests.Answered(new SendBlessSummonEvent(), new Hashtable { { "code", 0 }, { "gem", 490 }, { "open_blessing", new ArrayList { "1", "1" } } }));
+
+                Assert.True(second.IsOpen);
+                Assert.Equal("490", window.PlayerGem.text);
+            }
+            finally
+            {
+                DisposeBlessing();
+            }
+        }
+
+        // The VIP blessing is behind the player's paid VIP level (its cnf_blessing_vip row's enable_vip_bless): unpaid, its button is
+        // not there; with a paid level that allows it (set here, as no purchase can), the button shows and blesses (Blessing.vipBless).
+        [Fact]
+        public void VipBlessingNeedsAPaidLevelThatAllowsIt()
+        {
+            VillageTests.NewVillage();
+            VillageTests.Parse(Conf.BaseConf<Conf.VipConfManager>.Instance, "cnf_client_vips");
+            PlayerManager.instance.Player.vip = new VipData();
+            try
+            {
+                Assert.False(BlessingWindow(5).Btn_Bless.activeSelf);
+                UnityEngine.Object.Destroy(NewUIManager.Instance.UIRoot.gameObject);
+
+                VillageTests.ParseText(Conf.BaseConf<Conf.VipConfManager>.Instance, "[{\"category\": \"Vip\", \"level\": 13, \"cost\": 100, \"type\": \"ChallengeCount\", \"number\": 2}]");
+                PlayerManager.instance.Player.vip.cost = 100;
+                BlessingUI window = BlessingWindow(5);
+                Assert.True(window.Btn_Bless.activeSelf);
+                int queued = NSSnsProxy.Instance.QueueCount;
+                window.Btn_Bless.SendMessage("OnClick");
+
+                Assert.Equal(queued + 1, NSSnsProxy.Instance.QueueCount);
+            }
+            finally
+            {
+                DisposeBlessing();
+            }
+        }
+
+        // The horoscope bag's setting (the best quality its compound makes, Blessing.getMaxQuality's white): closed unchanged it sends
+        // nothing; blue chosen, its close keeps it (Blessing.setMaxQuality), and the answer closes the setting.
+        [Fact]
+        public void HoroscopeBagsSettingKeepsTheQualityChosen()
+        {
+            VillageTests.NewVillage();
+            typeof(Conf.LangConfManager).GetMethod("LoadBuiltInStringsFromStream", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Conf.BaseConf<Conf.LangConfManager>.Instance, null);
+            HoroscopeUIRoot bag = UnityEngine.Object.Instantiate(Resources.Load<HoroscopeUIRoot>("BlessingUI/HoroscopeUIRoot"));
+            bag.snsReceived(SocialTests.Answered(new GetBlessMaxQualityEvent(), new Hashtable { { "code", 0 }, { "max_quality", 1 } }));
+            bag.OnClickSetting();
+            HoroscopeComposeSetting setting = bag.GetComponentInChildren<HoroscopeComposeSetting>();
+            Assert.Equal("Compound blessings up to", setting.Title.text);
+            int queued = NSSnsProxy.Instance.QueueCount;
+            setting.SendMessage("OnCloseClick");
+            Assert.Equal(queued, NSSnsProxy.Instance.QueueCount);
+
+            bag.OnClickSetting();
+            Array.Find(setting.GetComponentsInChildren<HoroscopeComposeSelect>(), c => c.Label.text == "Blue").SendMessage("OnClick");
+            setting.SendMessage("OnCloseClick");
+            Assert.Equal(queued + 1, NSSnsProxy.Instance.QueueCount);
+            bag.snsReceived(SocialTests.Answered(new SendBlessMaxQualityEvent(), new Hashtable { { "code", 0 } }));
+
+            Assert.Equal(3, setting.MaxQuality);
+            Assert.False(setting.gameObject.activeSelf);
+        }
+
+        // A blessing on the altar, touched, offers its sale (and, for a quality the bag takes, its pick-up): the sale sells it
+        // (Blessing.sellItems), and the answer's gold shows.
+        [Fact]
+        public void AltarsBlessingIsSoldFromItsPopup()
+        {
+            VillageTests.NewVillage();
+            VillageTests.Parse(Conf.BaseConf<Conf.VipConfManager>.Instance, "cnf_client_vips");
+            VillageTests.Parse(Conf.BaseConf<Conf.GameplayConfManager>.Instance, "cnf_gameplay");
+            typeof(BlessingItemManager).GetField("_Instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null); // the bag's qualities read anew
+            PlayerManager.instance.Player.vip = new VipData();
+            try
+            {
+                BlessingUI window = BlessingWindow(1);
+                Hashtable blessing = new Hashtable { { "item_guid", "g-1" }, { "item_code", "B01" }, { "level", 1 }, { "quality", 1 } };
+                window.snsReceived(SocialTests.Answered(new SendBlessOnceEvent(), new Hashtable { { "code", 0 }, { "gold", 0 }, { "open_blessing", new ArrayList { "1", "0" } }, { "items", new ArrayList { blessing } } }));
+                for (int frame = 0; frame < 5; frame++) Engine.Tick(0.1f);
+                window.PrefabGird.GetComponentInChildren<HoroscopeItem>().SendMessage("onClick");
+                PopClickHoroscope popup = window.GetComponentInChildren<PopClickHoroscope>();
+                Assert.Equal("Walls take 5% less damage.", popup.txtInfo.text);
+                Assert.False(popup.BtnPickUp.activeSelf); // quality 1: not one the bag takes
+                int queued = NSSnsProxy.Instance.QueueCount;
+                popup.SendMessage("onClickSell");
+                Assert.Equal(queued + 1, NSSnsProxy.Instance.QueueCount);
+                window.snsReceived(SocialTests.Answered(new SendSellOnceEvent(), new Hashtable { { "code", 0 }, { "gold", 10 }, { "items", new ArrayList { blessing } } }));
+
+                Assert.Equal("10", window.PlayerGold.text);
+            }
+            finally
+            {
+                DisposeBlessing();
+                typeof(BlessingItemManager).GetField("_Instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            }
+        }
+
+        // The horoscope bag's compound button asks first; its OK compounds the bag's blessings up to the quality set (Blessing.vipComposeItem).
+        [Fact]
+        public void HoroscopeBagsCompoundAsksThenCompounds()
+        {
+            VillageTests.NewVillage();
+            typeof(Conf.LangConfManager).GetMethod("LoadBuiltInStringsFromStream", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Conf.BaseConf<Conf.LangConfManager>.Instance, null);
+            HoroscopeUIRoot bag = UnityEngine.Object.Instantiate(Resources.Load<HoroscopeUIRoot>("BlessingUI/HoroscopeUIRoot"));
+            bag.OnClickCompound();
+            PopBlessComposeTip prompt = bag.GetComponentInChildren<PopBlessComposeTip>();
+            Assert.Equal("Compound the bag's blessings up to the quality set?", prompt.LabMsg.text);
+            int queued = NSSnsProxy.Instance.QueueCount;
+
+            prompt.onClickOK();
+
+            Assert.Equal(queued + 1, NSSnsProxy.Instance.QueueCount);
+            Assert.False(prompt.gameObject.activeSelf);
         }
     }
 }

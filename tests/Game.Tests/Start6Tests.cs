@@ -134,5 +134,114 @@ namespace Game.Tests
             Assert.Equal("Rome", PlayerManager.instance.Player.GetNickName());
             Assert.Equal(5000, PlayerManager.instance.Player.GetGold());
         }
+
+        // A player's popup's fight button (where the server has fights) hands the fight's data to the server's Lua
+        // (Player2PlayerProxy.OpenFightPanel), the opponent the popup's player, and closes the guild and rank window.
+        [Fact]
+        public void FightButtonReachesTheLuaFightPanel()
+        {
+            VillageTests.NewVillage();
+            typeof(Conf.LangConfManager).GetMethod("LoadBuiltInStringsFromStream", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(Conf.BaseConf<Conf.LangConfManager>.Instance, null);
+            ItemDataManager.Instance.OnLoginItemDataReceived(new Hashtable());
+            CocGameManager game = new GameObject("CocGameManager").AddComponent<CocGameManager>();
+            game.empireAndRankUI = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("2dtest/EmpireAndRankUI")).GetComponent<EmpireAndRankUI>();
+            AppFacade.Instance.StartUp();
+            LuaFramework.LuaManager lua = AppFacade.Instance.GetManager<LuaFramework.LuaManager>(LuaFramework.ManagerName.Lua);
+            lua.DoString(
+                "Player2PlayerProxy = { opened = 0 } function Player2PlayerProxy.OpenFightPanel(d) Player2PlayerProxy.opened = Player2PlayerProxy.opened + 1 end");
+            EmpirePopupUI popup = game.empireAndRankUI.GetComponentsInChildren<EmpirePopupUI>(true)[0];
+            popup.Init(new PlayerRankData { UID = "10002", NickName = "Bob" });
+
+            popup.OnFightClick();
+
+            Assert.Equal(new object[] { 1.0 }, lua.DoString("return Player2PlayerProxy.opened"));
+            Assert.False(popup.gameObject.activeSelf);
+        }
+
+        // The new chat: a fellow's guild notice (he joined: Scmd11151, op 10) shows in the list; the message clicked opens its
+        // popup with the visit and the block, and the block keeps him among the player's blocked players.
+        [Fact]
+        public void GuildNoticeClickedOffersVisitAndBlock()
+        {
+            VillageTests.NewVillage();
+            typeof(Conf.LangConfManager).GetMethod("LoadBuiltInStringsFromStream", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(Conf.BaseConf<Conf.LangConfManager>.Instance, null);
+            PlayerData player = PlayerManager.instance.Player;
+            player.GUID = "me-" + Guid.NewGuid(); // a player of its own, none blocked yet
+            player.GuildInfo.HasGuild = true;
+            player.GuildInfo.GuildID = "g-1";
+            new GameObject("SaveDataManager").AddComponent<SaveDataManager>();
+            GameObject avatarPrefab = new GameObject(LoadPrefabManager.PlayerAvatarName);
+            avatarPrefab.SetActive(false);
+            avatarPrefab.AddComponent<BoxCollider>();
+            Engine.FillBlankParts(avatarPrefab.AddComponent<PlayerAvatar>());
+            avatarPrefab.SetActive(true);
+            typeof(LoadPrefabManager).GetField("dicPrefabs", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(LoadPrefabManager.instance,
+                new System.Collections.Generic.Dictionary<string, GameObject> { { LoadPrefabManager.PlayerAvatarName, avatarPrefab } });
+            NewChatManagerV2 chat = new GameObject("NewChatManagerV2").AddComponent<NewChatManagerV2>();
+            chat.msgGrid = new GameObject("msgGrid");
+            chat.pfbChat = Resources.Load<GameObject>("2dtest/NewChatMessage");
+            chat.VisitSelect = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("2dtest/PopNewChatSelect")).GetComponent<PopNewChatSelect>();
+            Engine.FillBlankParts(chat);
+
+            chat.AddMessage(new protocol.s2c.Scmd11151 { e_op_type = 10, c0_player_id = "p-2", c1_player_name = "Bob", d_message_id = "m-1", f_target_id = "p-2", g_target_name = "Bob", h_op_id = "p-2", i_op_name = "Bob" });
+            chat.messageList[0].OnClick();
+            NewChatSelect[] choices = chat.VisitSelect.PrefabRoot.GetComponentsInChildren<NewChatSelect>();
+            choices[1].OnClick();
+
+            Assert.Equal("joined the guild.", chat.messageList[0].lblMessage.text);
+            Assert.Equal(new[] { PopNewChatSelect.SelectType.VisitPlayer, PopNewChatSelect.SelectType.Shield }, Array.ConvertAll(choices, c => c.CurrType));
+            Assert.Equal(new[] { "p-2+60" }, PlayerPrefsX.GetStringArray("ShieldUID" + player.GUID));
+        }
+
+        // A guild red packet: its state (code 0, the player may grab it) opens the packet's window on its owner and text; the grab's
+        // answer (the player's gems with the share) shows the share and gives the player the gems.
+        [Fact]
+        public void GuildRedPacketOpenedGivesItsShare()
+        {
+            VillageTests.NewVillage();
+            typeof(Conf.LangConfManager).GetMethod("LoadBuiltInStringsFromStream", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(Conf.BaseConf<Conf.LangConfManager>.Instance, null);
+            CocGameManager game = new GameObject("CocGameManager").AddComponent<CocGameManager>();
+            game.ShopUI = new GameObject("ShopUIRoot");
+            game.ShopUI.transform.SetParent(new GameObject("UI").transform);
+            PlayerManager.instance.Player.InitGem(500);
+            Hashtable pack = new Hashtable { ["redpack_id"] = "union-1", ["owner_nickname"] = "Alice", ["desc"] = "A gift for the guild", ["max_gem"] = 50, ["max_num"] = 5, ["current_num"] = 0 };
+
+            ItemDataManager.Instance.snsReceived(SocialTests.Answered(new GetUnionRedPacketStateEvent(), new Hashtable { ["code"] = 0, ["gem"] = 500, ["redpack"] = pack, ["history"] = new ArrayList() }));
+            UIPopOpenRedPacket opened = game.ShopUI.transform.parent.GetComponentInChildren<UIPopOpenRedPacket>();
+            Engine.Tick(0.02f);
+            Assert.Equal("Alice", opened.txtNickName.text);
+            Assert.True(opened.btnOpen.gameObject.activeSelf);
+
+            pack["current_num"] = 1;
+            opened.snsReceived(SocialTests.Answered(new GetUnionRedPacketEvent(), new Hashtable { ["code"] = 0, ["gem"] = 510, ["redpack"] = pack,
+                ["history"] = new ArrayList { new Hashtable { ["uid"] = "10002", ["nickname"] = "Bob", ["num"] = 10 } } }));
+
+            Assert.Equal("10", opened.txtDiamond.text);
+            Assert.Equal(510, PlayerManager.instance.Player.GetGem());
+        }
+
+        // On the 91 site the option window shows the 91 account bar (its sign-out button), and no Gfan bar.
+        [Fact]
+        public void NinetyOneSiteShowsItsAccountBar()
+        {
+            VillageTests.NewVillage();
+            typeof(Conf.LangConfManager).GetMethod("LoadBuiltInStringsFromStream", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(Conf.BaseConf<Conf.LangConfManager>.Instance, null);
+            new GameObject("SaveDataManager").AddComponent<SaveDataManager>();
+            PlatformConfig platform = AssetsHelper.Instance.SvConfig.platformCf;
+            PlatformConfig.SITE_ID site = platform.site_id;
+            try
+            {
+                platform.site_id = PlatformConfig.SITE_ID.ND91;
+                OptionUI options = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("2dtest/OptionUI")).GetComponent<OptionUI>();
+                Engine.Tick(0.02f);
+
+                Assert.True(options.m_BarNd91.activeSelf);
+                Assert.False(options.m_BarJF.activeSelf);
+            }
+            finally
+            {
+                platform.site_id = site;
+            }
+        }
     }
 }
