@@ -183,12 +183,13 @@ namespace Server
                     case "api.getSinglePlayData":
                     case "api.getSingleWorldData":
                     case "api.setSingleLevelData":
-                    case "vip.raidSingle":
                         ans = SingleAnswer(p, req, api);
                         break;
                     case "single.getSingleMapData":
                     case "single.setChallengeLevelData":
                     case "api.buyEnergy":
+                    case "vip.raidSingle":
+                    case "vip.raidSingleChallenge":
                         ans = Battle6(p, req, api);
                         break;
                     // rewards

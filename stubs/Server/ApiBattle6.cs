@@ -1,6 +1,7 @@
 // Stand-in for the game's servers, part of the HTTP API (Api): the hero dungeon's challenges (single.getSingleMapData, the
 // challenge's map; single.setChallengeLevelData, its stars kept in the player's challenge_data, its loot, one energy used)
-// and a world battle's world points; energy bought for gems (api.buyEnergy).
+// and a world battle's world points; energy bought for gems (api.buyEnergy); the VIP's sweeps of a won challenge
+// (vip.raidSingle, vip.raidSingleChallenge), from the VIP privileges the player holds (none here unpaid).
 using System;
 using System.Text.Json.Nodes;
 
@@ -10,6 +11,7 @@ namespace Server
     {
         const int MapSide = 44;
         const int EnergyPrice = 10;
+        const int SweepPrivilege = 1; // VipAssets.PrivilegeType.Dungeons
 
         /// <summary>A new player's single-player energy (--energy; MaxEnergy by default).</summary>
         public static int NewEnergy = MaxEnergy;
@@ -29,6 +31,35 @@ namespace Server
             JsonObject ans = Ok();
             switch (api)
             {
+                case "vip.raidSingle":
+                case "vip.raidSingleChallenge":
+                    // a sweep: one of the VIP's dungeon sweeps left (-7 with none: only a paid VIP level has them), one energy
+                    // (-1 with none, or for a challenge not won: no star kept) for the challenge's loot (no items here)
+                    JsonObject dungeons = null;
+                    foreach (JsonNode n in (p["vip"] as JsonObject)?["privileges"] as JsonArray ?? new JsonArray())
+                    {
+                        dungeons = Int(n["type"]) == SweepPrivilege ? (JsonObject)n : dungeons;
+                    }
+                    if (dungeons == null || Int(dungeons["number"]) <= 0)
+                    {
+                        return new JsonObject { ["code"] = -7 };
+                    }
+                    string won = api == "vip.raidSingle" ? Str(req["id"]) : Str(req["challenge_id"]);
+                    int star = 0;
+                    foreach (JsonNode n in (JsonArray)s[api == "vip.raidSingle" ? "level_data" : "challenge_data"] ?? new JsonArray())
+                    {
+                        star = Str(n["id"]) == won ? Int(n["star"]) : star;
+                    }
+                    if (Int(s["energy_num"]) <= 0 || star <= 0)
+                    {
+                        return new JsonObject { ["code"] = -1 };
+                    }
+                    dungeons["number"] = Int(dungeons["number"]) - 1;
+                    s["energy_num"] = Int(s["energy_num"]) - 1;
+                    ans["items"] = new JsonArray();
+                    ans["energy"] = Int(s["energy_num"]);
+                    ans["privilege"] = dungeons.DeepClone();
+                    break;
                 case "api.buyEnergy":
                     // the energy filled up for EnergyPrice gems (-2 and the gems the player has, when they are too few)
                     JsonObject buyer = (JsonObject)p["role"];

@@ -1,5 +1,5 @@
 // Stand-in for the game's servers, part of the HTTP API (Api): single player (its energy, each challenge's best stars and
-// its loot kept) and the VIP's sweep of a won challenge.
+// its loot kept); the VIP's sweep of a won challenge is ApiBattle6's.
 using System;
 using System.Text.Json.Nodes;
 
@@ -76,9 +76,6 @@ namespace Server
                     ans["oil"] = Int(role["oil"]);
                     ans["items"] = new JsonArray();
                     return ans;
-                case "vip.raidSingle":
-                    // a sweep needs the VIP's dungeon privilege, which no player here has bought
-                    return new JsonObject { ["code"] = 1 };
             }
             ans["energy_num"] = Int(s["energy_num"]);
             ans["last_recover_time"] = Int(s["last_recover_time"]);

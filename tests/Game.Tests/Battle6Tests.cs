@@ -288,5 +288,35 @@ namespace Game.Tests
                 Time.timeScale = 1;
             }
         }
+
+        // Behind the VIP check: a sweep needs the VIP's dungeon sweeps, which only a paid VIP level gives (set here, as the
+        // server would send it for a paid level). The won hero challenge's sweep then asks vip.raidSingleChallenge, whose
+        // answer leaves one sweep less and one energy less, and the sweep window tells it done.
+        [Fact]
+        public void PaidVipSweepsAWonHeroChallenge()
+        {
+            CocGameManager game = BattleWindow();
+            SweepUI sweep = new GameObject("SweepUI").AddComponent<SweepUI>();
+            Engine.FillBlankParts(sweep);
+            PlayerManager.instance.Player.vip = new VipData { cost = 100, privileges = new List<PrivilegeData> { new PrivilegeData { type = VipAssets.PrivilegeType.Dungeons, number = 3 } } };
+            PlayerManager.instance.singleData.challenge_data = new List<SingleChallengeData> { new SingleChallengeData { challenge_id = "HD1_1", star = 3 } };
+            PlayerManager.instance.singleData.mServerRecoverInterval = 1800; // the login's recover_time
+            Conf.BaseConf<Conf.GameSettingsConfManager>.Instance.AddRuntimeConfig("hasArtifact", 1);
+            game.battleChooseUI.Init();
+            game.battleChooseUI.btnHeroDungeon.SendMessage("OnClick");
+            game.battleChooseUI.transform.parent.GetComponentsInChildren<CocUI.HeroDungeonCard>()[0].SendMessage("OnClick");
+            game.battleChooseUI.m_GridChallengeCard.GetComponentInChildren<SinglePlayChallengeCard>().SendMessage("OnClick");
+            int queued = NSSnsProxy.Instance.QueueCount;
+            CustomDialogUI.sInstance.rootButtons.GetComponentsInChildren<DialogButton>()[1].SendMessage("OnClick");
+            Assert.Equal(queued + 1, NSSnsProxy.Instance.QueueCount);
+            Assert.Equal(Conf.LangMappingKeys.VIP_Sweeping, sweep.txtTitle.text);
+
+            VipManager.Instance.snsReceived(SocialTests.Answered(new DungeonSweepEventV2("HD1_1"), new Hashtable { { "code", 0 }, { "items", new ArrayList() }, { "energy", 9 },
+                { "privilege", new Hashtable { { "type", 1 }, { "number", 2 } } } }));
+
+            Assert.Equal(2, PlayerManager.instance.Player.vip.GetNumber(VipAssets.PrivilegeType.Dungeons));
+            Assert.Equal(9, PlayerManager.instance.singleData.mCurrentEnergy);
+            Assert.Equal(Conf.LangMappingKeys.VIP_SweepSuccess, sweep.txtTitle.text);
+        }
     }
 }
