@@ -192,6 +192,12 @@ namespace Server
                     case "vip.raidSingleChallenge":
                         ans = Battle6(p, req, api);
                         break;
+                    case "challenge.challenge":
+                    case "challenge.cmdCalls":
+                    case "challenge.saveBattleMap":
+                    case "challenge.endBattle":
+                        ans = Challenge(p, req, api);
+                        break;
                     // rewards
                     case "api.updateMission":
                         ans = UpdateMission(p, req);

@@ -1,8 +1,10 @@
 // Stand-in for the game's servers, part of the HTTP API (Api): the hero dungeon's challenges (single.getSingleMapData, the
 // challenge's map; single.setChallengeLevelData, its stars kept in the player's challenge_data, its loot, one energy used)
 // and a world battle's world points; energy bought for gems (api.buyEnergy); the VIP's sweeps of a won challenge
-// (vip.raidSingle, vip.raidSingleChallenge), from the VIP privileges the player holds (none here unpaid).
+// (vip.raidSingle, vip.raidSingleChallenge) and the PvP challenge (challenge.*), from the VIP privileges and level the player
+// holds (none here unpaid).
 using System;
+using System.IO;
 using System.Text.Json.Nodes;
 
 namespace Server
@@ -12,6 +14,7 @@ namespace Server
         const int MapSide = 44;
         const int EnergyPrice = 10;
         const int SweepPrivilege = 1; // VipAssets.PrivilegeType.Dungeons
+        const int ChallengePrivilege = 4; // VipAssets.PrivilegeType.ChallengeCount
 
         /// <summary>A new player's single-player energy (--energy; MaxEnergy by default).</summary>
         public static int NewEnergy = MaxEnergy;
@@ -23,6 +26,87 @@ namespace Server
             {
                 p["role"]["w_achieve_point"] = Int(p["role"]["w_achieve_point"]) + Math.Clamp(Int(battle["star"]), 0, 3);
             }
+        }
+
+        /// <summary>
+        /// The PvP challenge of a ranked player (challenge.challenge): the challenges the paid VIP level allows a day
+        /// (cnf_client_vips' ChallengeCount by the VIP's cost; -7 when they are used or none: unpaid), each for its gems
+        /// (cnf_challenge_gems by the challenges taken; -4 when too few), against a player found and unshielded (-3 else):
+        /// the battle's points, the gems and the challenges taken kept. Its battle's result (challenge.cmdCalls), village
+        /// (challenge.saveBattleMap) and end (challenge.endBattle) are kept as the player's challenge_logs.
+        /// </summary>
+        JsonObject Challenge(JsonObject p, JsonObject req, string api)
+        {
+            JsonObject vip = Vip(p) as JsonObject;
+            JsonObject ans = Ok();
+            switch (api)
+            {
+                case "challenge.challenge":
+                    int allowed = 0;
+                    foreach (JsonNode r in (JsonArray)JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Config", "cnf_client_vips.json"))))
+                    {
+                        allowed = Str(r["type"]) == "ChallengeCount" && Int(vip["cost"]) > 0 && Int(r["cost"]) <= Int(vip["cost"]) ? Math.Max(allowed, Int(r["number"])) : allowed;
+                    }
+                    int taken = Int(vip["challenge_times"]);
+                    if (taken >= allowed)
+                    {
+                        return new JsonObject { ["code"] = -7 };
+                    }
+                    int gem = 0;
+                    foreach (JsonNode r in (JsonArray)JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Config", "cnf_challenge_tax-cnf_challenge_gems.json")))["cnf_challenge_gems"])
+                    {
+                        gem = Int(r["times"]) == taken + 1 ? Int(r["gem"]) : gem;
+                    }
+                    JsonObject role = (JsonObject)p["role"];
+                    if (Int(role["gem"]) < gem)
+                    {
+                        return new JsonObject { ["code"] = -4 };
+                    }
+                    JsonObject opponent = mPlayers.ByUid(Str(req["challenge_uid"]));
+                    if (opponent == null || opponent == p || Int(opponent["role"]["shield_end_time"]) > Now)
+                    {
+                        return new JsonObject { ["code"] = -3 };
+                    }
+                    role["gem"] = Int(role["gem"]) - gem;
+                    vip["challenge_times"] = taken + 1;
+                    p["vip"] = vip;
+                    p["battle_opponent"] = (string)opponent["uid"];
+                    JsonObject data = new JsonObject
+                    {
+                        ["opponent_id"] = (string)opponent["uid"], ["battle_id"] = (string)p["uid"] + "-" + (string)opponent["uid"] + "-" + Now,
+                        ["attack"] = new JsonArray(0, 10, 20, 30), ["beattack"] = new JsonArray(-30, -20, -10, 0), ["attack_honor"] = new JsonArray(0, 1, 2, 3),
+                        ["extra_awards"] = new JsonObject(),
+                    };
+                    MedalAward(p, (JsonObject)data["extra_awards"]);
+                    ans["data"] = data;
+                    ans["res"] = Res(role);
+                    ans["privilege"] = new JsonObject { ["type"] = ChallengePrivilege, ["number"] = allowed - taken - 1 };
+                    ans["challenge_times"] = taken + 1;
+                    break;
+                case "challenge.cmdCalls":
+                case "challenge.saveBattleMap":
+                    JsonObject battle = p["challenge_battle"] as JsonObject ?? new JsonObject { ["uid"] = Str(p["battle_opponent"]) };
+                    foreach (string key in new[] { "star", "score", "result", "replay", "map" })
+                    {
+                        if (req[key] != null)
+                        {
+                            battle[key] = req[key].DeepClone();
+                        }
+                    }
+                    p["challenge_battle"] = battle;
+                    break;
+                case "challenge.endBattle":
+                    if (p["challenge_battle"] is JsonObject ended)
+                    {
+                        JsonArray logs = p["challenge_logs"] as JsonArray ?? new JsonArray();
+                        p.Remove("challenge_battle");
+                        ended["battle_time"] = Now;
+                        logs.Add(ended);
+                        p["challenge_logs"] = logs;
+                    }
+                    break;
+            }
+            return ans;
         }
 
         JsonObject Battle6(JsonObject p, JsonObject req, string api)

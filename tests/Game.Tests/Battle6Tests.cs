@@ -14,6 +14,8 @@ namespace Game.Tests
         public void Dispose()
         {
             Conf.BaseConf<Conf.GameSettingsConfManager>.Instance.AddRuntimeConfig("hasArtifact", 0);
+            Pvp.UIOperation.HasPvp = false;
+            typeof(AbstractManager).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             WOEUtility.FreeArmyMat(); // the soldiers' and heroes' prefabs the battle cached, which the engine's clean-up destroys
             foreach (string mask in new[] { "sGameObject", "sInstance" })
                 typeof(ProcessingMask).GetField(mask, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
@@ -26,7 +28,7 @@ namespace Game.Tests
             CocGameManager game = VisitTests.Game();
             WOEUtility.FreeArmyMat(); // no prefab cached by a test before
             var prefabs = (Dictionary<WOEObjectID, WOEObject>)typeof(SceneManager).GetField("mDictPrefabs", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
-            foreach (WOEObjectID id in new[] { WOEObjectID.BID_Shrine, WOEObjectID.BID_MilitaryCamp, WOEObjectID.BID_Dungeon_Castle, WOEObjectID.BID_Dungeon_HeroRally })
+            foreach (WOEObjectID id in new[] { WOEObjectID.BID_Shrine, WOEObjectID.BID_MilitaryCamp, WOEObjectID.BID_Dungeon_Castle, WOEObjectID.BID_Dungeon_HeroRally, WOEObjectID.BID_EmpireCastle })
                 prefabs[id] = Resources.Load<WOEObject>("Buildings/" + id);
             prefabs[WOEObjectID.HID_Mercenary] = WOEUtility.GetArmyPrefab(WOEObjectID.HID_Mercenary, 1).GetComponent<WOEObject>();
             prefabs[WOEObjectID.AID_Footman] = Resources.Load<WOEObject>("Avatar/SOLDIER_WORKER"); // the castle's wave
@@ -41,6 +43,7 @@ namespace Game.Tests
             PlayerManager.instance.Player.InitTownCenterLevel(1);
             PlayerManager.instance.Player.heroDict[WOEObjectID.HID_Mercenary] = new HeroData { objectID = (int)WOEObjectID.HID_Mercenary, level = 1, hp = 100, slotIndex = 1, defencePos = -1 };
             ArmyTests.Place<Shrine>(WOECamera.instance.buildSceneManager, new BuildingData(), WOEObjectID.BID_Shrine, 10, 10);
+            ArmyTests.Place<EmpireCastle>(WOECamera.instance.buildSceneManager, new GuildCastleData(), WOEObjectID.BID_EmpireCastle, 30, 10); // its guild soldiers, which a battle may send
             UnityEngine.Object.Instantiate(Resources.Load<GameObject>("2dtest/CustomDialogUI"));
             game.battleChooseUI = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("2dtest/BattleChooseUI")).GetComponent<BattleChooseUI>();
             game.battleChooseUI.transform.parent = new GameObject("UI").AddComponent<UIRoot>().transform;
@@ -102,9 +105,6 @@ namespace Game.Tests
             PlayerManager.instance.Player.InitGoldMax(1000);
             PlayerManager.instance.Player.InitGold(100);
             SnsGameManager.instance.isWorldBattle = false;
-            var prefabs = (Dictionary<WOEObjectID, WOEObject>)typeof(SceneManager).GetField("mDictPrefabs", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
-            prefabs[WOEObjectID.BID_EmpireCastle] = Resources.Load<WOEObject>("Buildings/BID_EmpireCastle");
-            ArmyTests.Place<EmpireCastle>(WOECamera.instance.buildSceneManager, new GuildCastleData(), WOEObjectID.BID_EmpireCastle, 30, 10); // its guild soldiers, which a battle may send
             List<Hashtable> sent = new List<Hashtable>();
             Action<Hashtable> before = NSSnsEvent.sOnEncodeTrigger;
             NSSnsEvent.sOnEncodeTrigger = data => sent.Add((Hashtable)data.Clone());
@@ -209,9 +209,6 @@ namespace Game.Tests
             CocGameManager game = BattleWindow();
             DalteRen.instance.popupTips = new GameObject("PopupTips", typeof(UILabel), typeof(TweenColor)).AddComponent<PopupTips>();
             DalteRen.instance.popupTips.transform.parent = new GameObject("GlobalObject").transform;
-            var prefabs = (Dictionary<WOEObjectID, WOEObject>)typeof(SceneManager).GetField("mDictPrefabs", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
-            prefabs[WOEObjectID.BID_EmpireCastle] = Resources.Load<WOEObject>("Buildings/BID_EmpireCastle");
-            ArmyTests.Place<EmpireCastle>(WOECamera.instance.buildSceneManager, new GuildCastleData(), WOEObjectID.BID_EmpireCastle, 30, 10);
             PlayerManager.instance.Player.InitGoldMax(1000);
             PlayerManager.instance.Player.InitGold(100);
             game.battleChooseUI.Init();
@@ -317,6 +314,49 @@ namespace Game.Tests
             Assert.Equal(2, PlayerManager.instance.Player.vip.GetNumber(VipAssets.PrivilegeType.Dungeons));
             Assert.Equal(9, PlayerManager.instance.singleData.mCurrentEnergy);
             Assert.Equal(Conf.LangMappingKeys.VIP_SweepSuccess, sweep.txtTitle.text);
+        }
+
+        // Behind the VIP check: a ranked player's challenge button needs the challenges a paid VIP level allows (set here, as
+        // the server would send it for a paid level). It offers the challenge for its gems (cnf_challenge_gems: 10); the
+        // confirm sends challenge.challenge, whose answer takes the challenge and the gems and starts the challenge's battle
+        // against that player (its village asked, api.getBattleRoleVar).
+        [Fact]
+        public void PaidVipChallengesARankedPlayer()
+        {
+            CocGameManager game = BattleWindow();
+            VillageTests.Parse(Conf.BaseConf<Conf.VipConfManager>.Instance, "cnf_client_vips");
+            VillageTests.Parse(Conf.BaseConf<Conf.ChallengeConfManager>.Instance, "cnf_challenge_tax-cnf_challenge_gems");
+            VillageTests.Parse(Conf.BaseConf<Conf.LangConfManager>.Instance, "cnf_client_localization");
+            typeof(Conf.LangConfManager).GetMethod("CachedLocalizations", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Conf.BaseConf<Conf.LangConfManager>.Instance, null);
+            typeof(Conf.LangConfManager).GetMethod("LoadBuiltInStringsFromStream", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Conf.BaseConf<Conf.LangConfManager>.Instance, null);
+            typeof(AbstractManager).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            PlayerManager.instance.Player.vip = new VipData { cost = 100, challenge_times = 0, privileges = new List<PrivilegeData> { new PrivilegeData { type = VipAssets.PrivilegeType.ChallengeCount, number = 2 } } };
+            PlayerManager.instance.Player.InitGem(500);
+            PlayerManager.instance.curPlayerRank = 2;
+            Pvp.UIOperation.HasPvp = true;
+            Pvp.UIOperation ranked = new GameObject("pvpUI").AddComponent<Pvp.UIOperation>();
+            Engine.FillBlankParts(ranked);
+            ranked.btnChallenge.transform.parent = new GameObject("btnRoot").transform;
+            ranked.txtLeftTime.transform.parent = new GameObject("txtRoot").transform;
+            ranked.Init(game.empireAndRankUI, new PlayerRankData { Rank = 1, UID = "10000", GuildID = "-1" });
+            Engine.Tick(0.02f);
+
+            ranked.btnChallenge.onClick(ranked.btnChallenge.gameObject); // the button's press, as its listener hands it on
+            Assert.Equal(string.Format(Conf.LangMappingKeys.Pvp_BuyChallenge, 10), CustomDialogUI.sInstance.m_Message.text);
+            CustomDialogUI.sInstance.rootButtons.GetComponentsInChildren<DialogButton>()[0].SendMessage("OnClick");
+            var sentEvents = (List<NSSnsEvent>)typeof(AbstractManager).GetField("mSendEvts", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Pvp.ChallengeManager.Instance);
+            Pvp.ChallengeEvent challenge = Assert.IsType<Pvp.ChallengeEvent>(Assert.Single(sentEvents));
+            Hashtable data = new Hashtable { { "opponent_id", "10000" }, { "battle_id", "10001-10000-1" }, { "attack", new ArrayList { 0, 10, 20, 30 } },
+                { "beattack", new ArrayList { -30, -20, -10, 0 } }, { "attack_honor", new ArrayList { 0, 1, 2, 3 } }, { "extra_awards", new Hashtable() } };
+            Pvp.ChallengeManager.Instance.snsReceived(SocialTests.Answered(challenge, new Hashtable { { "code", 0 }, { "data", data },
+                { "res", new Hashtable { { "gem", 490 }, { "gold", 0 }, { "oil", 750 }, { "iron", 0 } } }, { "privilege", new Hashtable { { "type", 4 }, { "number", 1 } } }, { "challenge_times", 1 } }));
+            Assert.Equal(SnsGameManager.BattleType.Challenge, SnsGameManager.instance.battleType);
+            CloudFadeUI.instance.animEndDelegate();
+
+            Assert.Equal(GameMode.Mode_Challenge, game.currentMode);
+            Assert.Equal("10000", PlayerManager.instance.Opponent.GUID);
+            Assert.Equal(1, PlayerManager.instance.Player.vip.challenge_times);
+            Assert.Equal(490, PlayerManager.instance.Player.GetGem());
         }
     }
 }
