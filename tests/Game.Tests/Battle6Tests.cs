@@ -330,6 +330,7 @@ namespace Game.Tests
             typeof(Conf.LangConfManager).GetMethod("CachedLocalizations", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Conf.BaseConf<Conf.LangConfManager>.Instance, null);
             typeof(Conf.LangConfManager).GetMethod("LoadBuiltInStringsFromStream", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Conf.BaseConf<Conf.LangConfManager>.Instance, null);
             typeof(AbstractManager).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            Assert.NotNull(UISingletonManager.Instance); // the holder of the game's managers, which the game's start makes
             PlayerManager.instance.Player.vip = new VipData { cost = 100, challenge_times = 0, privileges = new List<PrivilegeData> { new PrivilegeData { type = VipAssets.PrivilegeType.ChallengeCount, number = 2 } } };
             PlayerManager.instance.Player.InitGem(500);
             PlayerManager.instance.curPlayerRank = 2;
