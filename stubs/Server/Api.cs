@@ -183,13 +183,20 @@ namespace Server
                     case "api.getSinglePlayData":
                     case "api.getSingleWorldData":
                     case "api.setSingleLevelData":
-                    case "vip.raidSingle":
                         ans = SingleAnswer(p, req, api);
                         break;
                     case "single.getSingleMapData":
                     case "single.setChallengeLevelData":
                     case "api.buyEnergy":
+                    case "vip.raidSingle":
+                    case "vip.raidSingleChallenge":
                         ans = Battle6(p, req, api);
+                        break;
+                    case "challenge.challenge":
+                    case "challenge.cmdCalls":
+                    case "challenge.saveBattleMap":
+                    case "challenge.endBattle":
+                        ans = Challenge(p, req, api);
                         break;
                     // rewards
                     case "api.updateMission":
