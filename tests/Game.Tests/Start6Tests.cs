@@ -38,6 +38,7 @@ namespace Game.Tests
             VillageTests.NewVillage();
             PlayerPrefs.SetFloat("seVolume", SaveDataManager.SOUND_VALUME_MAX); // the sound on, as a new player has it
             typeof(Conf.LangConfManager).GetMethod("LoadBuiltInStringsFromStream", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(Conf.BaseConf<Conf.LangConfManager>.Instance, null);
+            typeof(SaveDataManager).GetField("_instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null); // not another test's, with its own volume
             new GameObject("SaveDataManager").AddComponent<SaveDataManager>();
             OptionUI options = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("2dtest/OptionUI")).GetComponent<OptionUI>();
             Engine.Tick(0.02f);
