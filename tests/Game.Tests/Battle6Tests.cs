@@ -117,7 +117,11 @@ namespace Game.Tests
                 Assert.Equal(90, PlayerManager.instance.Player.GetGold());
                 game.battleChooseUI.CloudFadeInEnd(); // the cloud's fade-in ends (the engine's cloud has no animation)
                 Assert.Equal(GameMode.MODE_Battle, game.currentMode);
-                for (int frame = 0; frame < 600 && !sent.Exists(d => (string)d["api_name"] == "battle.searchOpponentV2"); frame++) Engine.Tick(0.1f);
+                for (int frame = 0; frame < 600 && !sent.Exists(d => (string)d["api_name"] == "battle.searchOpponentV2"); frame++)
+                {
+                    Engine.Tick(0.1f);
+                    NSSnsProxy.Instance.sendAllEventsImmediately(); // not behind another test's request, still waiting for its answer
+                }
             }
             finally
             {
@@ -223,7 +227,11 @@ namespace Game.Tests
                 GameObject searching = GameObject.Find("ReconnectViewUI(Clone)");
                 Assert.NotNull(searching);
                 NSSnsEvent.sOnEncodeTrigger = data => sent.Add((Hashtable)data.Clone());
-                for (int frame = 0; frame < 600 && !sent.Exists(d => (string)d["api_name"] == "battle.searchOpponentV2"); frame++) Engine.Tick(0.1f);
+                for (int frame = 0; frame < 600 && !sent.Exists(d => (string)d["api_name"] == "battle.searchOpponentV2"); frame++)
+                {
+                    Engine.Tick(0.1f);
+                    NSSnsProxy.Instance.sendAllEventsImmediately(); // not behind another test's request, still waiting for its answer
+                }
                 Assert.Contains(sent, d => (string)d["api_name"] == "battle.searchOpponentV2");
                 SnsGameManager.instance.snsReceived(SocialTests.Answered(new SearchOpponentEvent(), new Hashtable { { "code", 0 }, { "opponent_id", "-1" } })); // nobody again
 
@@ -326,6 +334,7 @@ namespace Game.Tests
             CocGameManager game = BattleWindow();
             VillageTests.Parse(Conf.BaseConf<Conf.VipConfManager>.Instance, "cnf_client_vips");
             VillageTests.Parse(Conf.BaseConf<Conf.ChallengeConfManager>.Instance, "cnf_challenge_tax-cnf_challenge_gems");
+            typeof(Conf.ChallengeConfManager).GetField("mMaxRank", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(Conf.BaseConf<Conf.ChallengeConfManager>.Instance, -1); // read from the table, as at the login
             VillageTests.Parse(Conf.BaseConf<Conf.LangConfManager>.Instance, "cnf_client_localization");
             typeof(Conf.LangConfManager).GetMethod("CachedLocalizations", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Conf.BaseConf<Conf.LangConfManager>.Instance, null);
             typeof(Conf.LangConfManager).GetMethod("LoadBuiltInStringsFromStream", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Conf.BaseConf<Conf.LangConfManager>.Instance, null);

@@ -20,7 +20,7 @@ namespace Game.Tests
     /// TextAssets) and the server stand-in (stubs/Server) on free ports of 127.0.0.1; the
     /// library's queue rules and the server's state and checks through the names in NSSnsDefs.
     /// </summary>
-    public class NetTests : IClassFixture<NetTests.ServerFixture>
+    public class NetTests : IClassFixture<NetTests.ServerFixture>, IDisposable
     {
         /// <summary>One server for the class, as the game has one: a login's session holds for the calls after it.</summary>
         public sealed class ServerFixture : IDisposable
@@ -46,10 +46,31 @@ namespace Game.Tests
         readonly Server.GameServer mServer;
         readonly string mData;
 
+        /// <summary>The listeners other tests' managers left in the game's one library (one may throw at an answer it
+        /// doesn't expect, and the listeners after it hear nothing): out while a test here runs, then handed back.</summary>
+        readonly List<List<Delegate>> mLeftListeners = new List<List<Delegate>>();
+
         public NetTests(ServerFixture fixture)
         {
             mServer = fixture.Server;
             mData = fixture.Data;
+            foreach (List<Delegate> listeners in Listeners())
+            {
+                mLeftListeners.Add(new List<Delegate>(listeners));
+                listeners.Clear();
+            }
+        }
+
+        public void Dispose()
+        {
+            List<Delegate>[] listeners = Listeners();
+            for (int i = 0; i < listeners.Length; i++) listeners[i].InsertRange(0, mLeftListeners[i]);
+        }
+
+        static List<Delegate>[] Listeners()
+        {
+            object sns = SnsType("Sns.NSSnsManager").GetProperty("Instance").GetValue(null);
+            return Array.ConvertAll(new[] { "mTopListeners", "mListeners" }, f => (List<Delegate>)sns.GetType().GetField(f, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(sns));
         }
 
         internal static int FreePort()
