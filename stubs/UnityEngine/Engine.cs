@@ -219,7 +219,7 @@ namespace UnityEngine
             Time.Advance(deltaTime);
             foreach (MonoBehaviour mb in Running())
                 if (!mb.mStarted && !mb.mDestroyed) { mb.mStarted = true; Call(mb, "Start"); }
-            sFixedAccumulator += deltaTime;
+            sFixedAccumulator += deltaTime * Time.timeScale; // fixed steps in scaled time, as Unity takes them
             while (sFixedAccumulator >= Time.fixedDeltaTime)
             {
                 sFixedAccumulator -= Time.fixedDeltaTime;
