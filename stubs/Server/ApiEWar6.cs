@@ -99,12 +99,12 @@ namespace Server
                         return ans;
                     }
                     held["num"] = Int(held["num"]) - 1;
+                    ans["uid"] = Str(p["uid"]);
+                    ans["castle_soldiers"] = castle.DeepClone(); // the one taken out with its count left (0: the client drops it)
                     if (Int(held["num"]) <= 0)
                     {
                         castle.Remove(held);
                     }
-                    ans["uid"] = Str(p["uid"]);
-                    ans["castle_soldiers"] = castle.DeepClone();
                     return ans;
                 case "unionbattle.saveBattleMap":
                     // the war attack has begun: the defender's war layout, stores and heroes as the attacker found them, for its replay
