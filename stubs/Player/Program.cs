@@ -20,7 +20,10 @@ namespace Player
         static readonly System.Collections.Generic.Queue<(Vector3 at, bool held)> sMouse = new System.Collections.Generic.Queue<(Vector3, bool)>();
         static Vector3 sMouseAt;
 
-        /// <summary>Usage: Player [--scene NAME] [--frames N] [--seconds S] [--click OBJECT[:HANDLER[:TEXT]]@S]... [--touch OBJECT@S | --touch X,Z@S]... [--drag OBJECT:X,Z@S]... [--gui BUTTON[:TEXT]@S]...
+        /// <summary>The finger's steps on the interface in the drop under way, one a frame.</summary>
+        static readonly System.Collections.Generic.Queue<Action> sFinger = new System.Collections.Generic.Queue<Action>();
+
+        /// <summary>Usage: Player [--scene NAME] [--frames N] [--seconds S] [--click OBJECT[:HANDLER[:TEXT]]@S]... [--touch OBJECT@S | --touch X,Z@S]... [--drag OBJECT:X,Z@S]... [--drop OBJECT:TARGET@S]... [--gui BUTTON[:TEXT]@S]...
         /// Runs until Application.Quit or a limit. S seconds after a scene loads, the person at the screen clicks the active object of that name (its OnClick, or
         /// the handler a button wires to, with the text typed), or touches or drags, through the mouse, an object or a ground point where the village's camera shows it,
         /// or presses an immediate-mode GUI button by its text, with the text typed into the GUI's text fields.</summary>
@@ -39,6 +42,7 @@ namespace Player
                     case "--touch":
                     case "--drag":
                     case "--press":
+                    case "--drop":
                     case "--gui":
                         int at = args[i + 1].LastIndexOf('@');
                         sActions.Add((args[i].Substring(2), args[i + 1].Substring(0, at), double.Parse(args[i + 1].Substring(at + 1), System.Globalization.CultureInfo.InvariantCulture)));
@@ -57,6 +61,7 @@ namespace Player
             {
                 double now = clock.Elapsed.TotalSeconds;
                 MoveMouse();
+                if (sFinger.Count > 0) sFinger.Dequeue()();
                 // a stalled frame counts at most Unity's maximum delta time (1/3 s), as the game's clock does in the player
                 Engine.Tick((float)Math.Min(Math.Max(now - last, 0.001), MaximumDeltaTime));
                 last = now;
@@ -111,6 +116,20 @@ namespace Player
                 if (target == null) return false;
                 if (kind == "press") { Console.WriteLine("Press " + what); sActions.Add(("release", what, 0)); }
                 target.SendMessage("OnPress", kind == "press", SendMessageOptions.DontRequireReceiver);
+                return true;
+            }
+            if (kind == "drop")
+            {
+                // a finger pressed on an interface object, moved onto another and let go there, as NGUI's UICamera sends it: OnPress, OnDrag
+                // a frame (the screen pixels moved), OnPress false, then OnDrop (the object dragged) to the object under the finger
+                GameObject dragged = FindNth(parts[0]), under = parts.Length > 1 ? FindNth(parts[1]) : null;
+                if (sFinger.Count > 0 || dragged == null || under == null) return false;
+                Console.WriteLine("Drop " + what);
+                UIRoot root = NGUITools.FindInParents<UIRoot>(dragged);
+                Vector3 moved = (under.transform.position - dragged.transform.position) / (root == null ? 1f : root.transform.localScale.y * root.pixelSizeAdjustment);
+                UICamera.Notify(dragged, "OnPress", true);
+                for (int i = 0; i < 5; i++) sFinger.Enqueue(() => UICamera.Notify(dragged, "OnDrag", new Vector2(moved.x / 5f, moved.y / 5f)));
+                sFinger.Enqueue(() => { UICamera.Notify(dragged, "OnPress", false); UICamera.Notify(under, "OnDrop", dragged); });
                 return true;
             }
             Vector3? from = PointOf(parts[0]), to = kind == "drag" && parts.Length > 1 ? PointOf(parts[1]) : from;
