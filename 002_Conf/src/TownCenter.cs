@@ -154,7 +154,7 @@ public class TownCenter : WOEBuilding
             if (null == BuildMgr) { return ops; }
 
             ops |= UpgradeCode;
-            var blessingMgr = Gof.Singleton<BlessingItemManager>.Instance;
+            var blessingMgr = BlessingItemManager.Instance;
             if (blessingMgr.IsOpen)
             {
                 if (blessingMgr.HasBlessing(objectID)) ops |= BuildingOperate.Type.OPERATE_BLESSING;
