@@ -1,7 +1,7 @@
 // Stand-in for the game's servers, part of the HTTP API (Api): the blessing window's other buttons, from and into the player's
 // kept blessing (Blessing): a god summoned for gems, the altar's low blessings sold (or one chosen) and its high ones picked up into the bag,
 // and the VIP blessing, which a player's paid VIP level must allow (cnf_blessing_vip's enable_vip_bless); the horoscope bag's
-// setting (the best quality its compound makes).
+// setting (the best quality its compound makes), its blessings equipped, taken off, moved and compounded one onto another.
 using System;
 using System.IO;
 using System.Linq;
@@ -19,7 +19,8 @@ namespace Server
         {
             if (api != "Blessing.buyAdvancedBless" && api != "Blessing.sellLowItems" && api != "Blessing.saveAllHighToBag" && api != "Blessing.vipBless"
                 && api != "Blessing.getMaxQuality" && api != "Blessing.setMaxQuality" && api != "Blessing.sellItems"
-                && api != "Blessing.vipComposeItem")
+                && api != "Blessing.vipComposeItem" && api != "Blessing.equipItem" && api != "Blessing.unequipItem" && api != "Blessing.moveBagItems"
+                && api != "Blessing.composeItem")
             {
                 return null;
             }
@@ -144,6 +145,83 @@ namespace Server
                     }
                     ans["player_bag"] = held.DeepClone();
                     ans["item"] = compounded?.DeepClone();
+                    return ans;
+                case "Blessing.equipItem":
+                    // a bag's blessing onto a place (position) of a hero's, troop's or building's (place 2, 3, 4; target_id), kept; the one
+                    // there before back into the bag where the equipped one was (-30004 for a blessing not in the bag)
+                    JsonArray bagged = (JsonArray)kept["player_bag"];
+                    JsonArray worn = kept["equipped"] as JsonArray ?? new JsonArray();
+                    kept["equipped"] = worn;
+                    JsonNode put = bagged.FirstOrDefault(i => Str(i["item_guid"]) == Str(req["target_item_guid"]));
+                    if (put == null)
+                    {
+                        return new JsonObject { ["code"] = -30004 };
+                    }
+                    bagged.Remove(put);
+                    JsonArray off = new JsonArray();
+                    foreach (JsonNode was in worn.Where(i => Int(i["place"]) == Int(req["place"]) && Str(i["target_id"]) == Str(req["target_id"]) && Int(i["position"]) == Int(req["position"])).ToList())
+                    {
+                        worn.Remove(was);
+                        was["place"] = 1;
+                        was["position"] = Int(put["position"]);
+                        was["target_id"] = string.Empty;
+                        bagged.Add(was);
+                        off.Add(was.DeepClone());
+                    }
+                    put["place"] = Int(req["place"]);
+                    put["position"] = Int(req["position"]);
+                    put["target_id"] = Str(req["target_id"]);
+                    worn.Add(put);
+                    ans["equip_item"] = put.DeepClone();
+                    ans["be_unequip_item"] = off;
+                    return ans;
+                case "Blessing.unequipItem":
+                    // an equipped blessing back into the bag's free place bag_position, kept (-30004 for one not equipped or the place taken)
+                    JsonArray bagTo = (JsonArray)kept["player_bag"];
+                    JsonArray wornFrom = kept["equipped"] as JsonArray ?? new JsonArray();
+                    JsonNode taken = wornFrom.FirstOrDefault(i => Str(i["item_guid"]) == Str(req["target_item_guid"]));
+                    if (taken == null || bagTo.Any(i => Int(i["position"]) == Int(req["bag_position"])))
+                    {
+                        return new JsonObject { ["code"] = -30004 };
+                    }
+                    wornFrom.Remove(taken);
+                    taken["place"] = 1;
+                    taken["position"] = Int(req["bag_position"]);
+                    taken["target_id"] = string.Empty;
+                    bagTo.Add(taken);
+                    ans["be_unequip_item"] = new JsonArray(taken.DeepClone());
+                    return ans;
+                case "Blessing.moveBagItems":
+                    // the bag's blessings (items: item_guid, position) each to its new free place, kept (-30004 for one not in the bag or a place taken)
+                    JsonArray inBag = (JsonArray)kept["player_bag"];
+                    JsonArray moves = req["items"] as JsonArray ?? new JsonArray();
+                    if (moves.Any(m => !inBag.Any(i => Str(i["item_guid"]) == Str(m["item_guid"]))
+                        || inBag.Any(i => Int(i["position"]) == Int(m["position"]) && Str(i["item_guid"]) != Str(m["item_guid"]))))
+                    {
+                        return new JsonObject { ["code"] = -30004 };
+                    }
+                    foreach (JsonNode m in moves)
+                    {
+                        inBag.First(i => Str(i["item_guid"]) == Str(m["item_guid"]))["position"] = Int(m["position"]);
+                    }
+                    return ans;
+                case "Blessing.composeItem":
+                    // one bag's blessing onto another (item_guid, the one dropped on; target_item_guid): the one of the better quality (the
+                    // target at the same) takes the other's experience (its cnf_blessing_exp LV_EAT of its level, and its own) and its place, kept
+                    JsonArray pool = (JsonArray)kept["player_bag"];
+                    JsonNode used = pool.FirstOrDefault(i => Str(i["item_guid"]) == Str(req["item_guid"]));
+                    JsonNode target = pool.FirstOrDefault(i => Str(i["item_guid"]) == Str(req["target_item_guid"]));
+                    if (used == null || target == null || used == target)
+                    {
+                        return new JsonObject { ["code"] = -30004 };
+                    }
+                    JsonNode eater = Int(target["quality"]) >= Int(used["quality"]) ? target : used;
+                    JsonNode eatenOne = eater == target ? used : target;
+                    JsonNode expRow = ((JsonArray)tables["cnf_blessing_exp"]).FirstOrDefault(r => Int(r["quality"]) == Int(eatenOne["quality"]));
+                    eater["exp"] = Int(eater["exp"]) + Int(expRow?["LV_EAT_" + Int(eatenOne["level"])]) + Int(eatenOne["exp"]);
+                    eater["position"] = Int(used["position"]);
+                    pool.Remove(eatenOne);
+                    ans["item"] = eater.DeepClone();
                     return ans;
                 case "Blessing.getMaxQuality":
                     // the horoscope bag's setting: the best quality its compound makes (white, 1, to begin with)

@@ -22,7 +22,7 @@ namespace Server
         /// its size), gold, gems, the bag's free places and the blessings left (a new player has VIP 0's row's). Blessing.bless (no_id, a
         /// god's rank): pays the god's gold for a blessing of cnf_blessing onto the altar, kept; -30005 where the gold is
         /// short, -30010 with no blessings left, -30002 with the altar full. Blessing.getBag: the player's blessings
-        /// in its bag and on its heroes, army and buildings (none are moved there here).
+        /// in its bag and on its heroes, army and buildings (those equipped: Blessing6).
         /// </summary>
         JsonObject Blessing(JsonObject p, JsonObject req, string api)
         {
@@ -41,9 +41,10 @@ namespace Server
             if (api == "Blessing.getBag")
             {
                 ans["player_bag"] = kept["player_bag"].DeepClone();
-                ans["equip"] = new JsonArray();
-                ans["army"] = new JsonArray();
-                ans["build"] = new JsonArray();
+                JsonArray worn = kept["equipped"] as JsonArray ?? new JsonArray();
+                ans["equip"] = new JsonArray(worn.Where(i => Int(i["place"]) == 2).Select(i => i.DeepClone()).ToArray());
+                ans["army"] = new JsonArray(worn.Where(i => Int(i["place"]) == 3).Select(i => i.DeepClone()).ToArray());
+                ans["build"] = new JsonArray(worn.Where(i => Int(i["place"]) == 4).Select(i => i.DeepClone()).ToArray());
                 ans["bag_size"] = BlessingBagSize;
                 return ans;
             }

@@ -13,7 +13,7 @@ namespace Game.Tests
         public void Dispose() { new VillageTests().Dispose(); }
 
         /// <summary>The player's own guild page (its founder's, guild 1), with the Start scene's tips and the strings.</summary>
-        static EmpireAndRankUI OwnGuildPage(out UILabel tips)
+        internal static EmpireAndRankUI OwnGuildPage(out UILabel tips)
         {
             VillageTests.NewVillage();
             GameObject tip = new GameObject("PopupTips", typeof(UILabel), typeof(TweenColor));
