@@ -418,7 +418,7 @@ public class SlimeTower : Defence, IConsumer
 
             if (level >= 1)
             {
-                var bsi = Gof.Singleton<BlessingItemManager>.Instance;
+                var bsi = BlessingItemManager.Instance;
                 if (bsi.IsOpen && bsi.HasBlessing(objectID))
                 {
                     ops |= BuildingOperate.Type.OPERATE_BLESSING;
