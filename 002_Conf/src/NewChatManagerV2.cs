@@ -242,6 +242,19 @@ public class NewChatManagerV2 : MonoBehaviour
         HandleSingleMessage(msg);
     }
 
+    /// <summary>
+    /// A message of the new chat's own (Scmd30010): a guild's invitation, a player's application or a world message.
+    /// </summary>
+    public void AddMessage(Scmd30010.NewGeneralMessage msg)
+    {
+        if (null == msg)
+        {
+            return;
+        }
+        ShowMessage(msg);
+        UpdateMessageTips();
+    }
+
     public void AddMessage(GeneralMessage[] chatMsg, GeneralMessage[] notifyMsg, GeneralMessage[] armyMsg, GeneralMessage[] moneyMsg, GeneralMessage[] redpackMsg)
     {
         List<GeneralMessage> allMsgs = new List<GeneralMessage>();

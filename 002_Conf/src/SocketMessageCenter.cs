@@ -1340,8 +1340,12 @@ public class SocketMessageCenter : MonoBehaviour
         }
     }
 
-    public void Smcd30010Handler(Scmd11154 args)
+    public void Scmd30010Handler(protocol.s2c.Scmd30010 args)
     {
+        if (Conf.BaseConf<GameSettingsConfManager>.Instance.NewChat && NewChatManagerV2.instance != null)
+        {
+            NewChatManagerV2.instance.AddMessage(args.GetMessageData());
+        }
     }
 
     #region public function

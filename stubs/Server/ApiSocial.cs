@@ -86,7 +86,7 @@ namespace Server
                     mPlayers.Save(to);
                     if (Invite != null)
                     {
-                        Invite((string)to["uid"], Str(union["union_id"]), Str(union["name"]), (string)p["uid"], (string)p["nickname"]);
+                        Invite((string)to["uid"], Str(union["union_id"]), Str(union["name"]), Int(union["flag"]), (string)p["uid"], (string)p["nickname"]);
                     }
                     ans["return"] = 1;
                     break;
@@ -166,8 +166,8 @@ namespace Server
         /// <summary>Passes a message of the world's (uid, name, guild, type, colour, text) to every player on the socket.</summary>
         public Action<string, string, string, short, short, string> Global;
 
-        /// <summary>Tells the player invited (uid) of a guild's invitation (guild id and name, inviter's uid and name) on the socket.</summary>
-        public Action<string, string, string, string, string> Invite;
+        /// <summary>Tells the player invited (uid) of a guild's invitation (guild id, name and flag, inviter's uid and name) on the socket.</summary>
+        public Action<string, string, string, int, string, string> Invite;
 
         /// <summary>
         /// A horn (chat.sendHorn of a type: a horn item of the player's, item_guid, or else the day's free horn) goes to every

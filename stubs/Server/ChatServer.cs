@@ -252,12 +252,22 @@ namespace Server
             }
         }
 
-        /// <summary>A guild's invitation to the player uid, wherever it is connected, as Scmd11200 (the client then fetches its mail).</summary>
-        public void Invite(string uid, string guildId, string guildName, string inviterId, string inviterName)
+        /// <summary>A guild's invitation to the player uid, wherever it is connected, as Scmd11200 (the client then fetches its mail), and to
+        /// the new chat's list as Scmd30010 of type 101 (a guild's invitation: the inviter, the guild and the text).</summary>
+        public void Invite(string uid, string guildId, string guildName, int guildFlag, string inviterId, string inviterName)
         {
+            JsonObject invitation = new JsonObject
+            {
+                ["id"] = Interlocked.Increment(ref mMessageId).ToString(), ["type"] = 101, ["send_ts"] = (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds(),
+                ["player_info"] = new JsonObject { ["uid"] = inviterId, ["nickname"] = inviterName },
+                ["union_info"] = new JsonObject { ["union_id"] = guildId, ["union_flag"] = guildFlag, ["union_name"] = guildName },
+                ["message_body"] = new JsonObject { ["bugle_remain"] = 0, ["message"] = inviterName + " invites you to " + guildName + "." },
+            };
             foreach (Client o in Others(null).FindAll(o => o.uid == uid))
             {
                 Send(o, 11200, new Writer().Str(guildId).Str(guildName).Str(inviterId).Str(inviterName));
+                Send(o, 30010, new Writer().Short(101).Str(invitation.ToJsonString()));
+                Console.WriteLine("Scmd30010 101");
             }
         }
 

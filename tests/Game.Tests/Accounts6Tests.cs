@@ -1,0 +1,57 @@
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    // The new chat's messages of its own and the e-mail login (step 6): the village scene as VillageTests sets it up.
+    public class Accounts6Tests : IDisposable
+    {
+        public void Dispose()
+        {
+            if (SocketMessageCenter.instance != null) SocketMessageCenter.instance.clearSocket();
+            new VillageTests().Dispose();
+        }
+
+        // The new chat (NewChat 1): a guild's invitation on the socket (Scmd30010, type 101) goes by its handler's name to the list;
+        // the message clicked offers, to a player in no guild whose castle stands, the guild's page and the join.
+        [Fact]
+        public void GuildInvitationInTheNewChatOffersTheGuildAndTheJoin()
+        {
+            BuildSceneManager village = VillageTests.NewVillage(WOEObjectID.BID_TownCenter);
+            typeof(Conf.LangConfManager).GetMethod("LoadBuiltInStringsFromStream", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Conf.BaseConf<Conf.LangConfManager>.Instance, null);
+            VillageTests.ParseText(Conf.BaseConf<Conf.GameSettingsConfManager>.Instance, "[{\"key\": \"NewChat\", \"val\": \"1\"}]");
+            VillageTests.sRecordEventsOn = true; // the settings come back after the test
+            var prefabs = (Dictionary<WOEObjectID, WOEObject>)typeof(SceneManager).GetField("mDictPrefabs", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            prefabs[WOEObjectID.BID_EmpireCastle] = Resources.Load<WOEObject>("Buildings/BID_EmpireCastle");
+            ArmyTests.Place<EmpireCastle>(village, new GuildCastleData { isComplete = true }, WOEObjectID.BID_EmpireCastle, 10, 10);
+            PlayerManager.instance.Player.GUID = "me";
+            PlayerManager.instance.Player.GuildInfo.HasGuild = false;
+            new GameObject("SaveDataManager").AddComponent<SaveDataManager>();
+            GameObject avatarPrefab = new GameObject(LoadPrefabManager.PlayerAvatarName);
+            avatarPrefab.SetActive(false);
+            avatarPrefab.AddComponent<BoxCollider>();
+            Engine.FillBlankParts(avatarPrefab.AddComponent<PlayerAvatar>());
+            avatarPrefab.SetActive(true);
+            typeof(LoadPrefabManager).GetField("dicPrefabs", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(LoadPrefabManager.instance,
+                new Dictionary<string, GameObject> { { LoadPrefabManager.PlayerAvatarName, avatarPrefab } });
+            NewChatManagerV2 chat = new GameObject("NewChatManagerV2").AddComponent<NewChatManagerV2>();
+            chat.msgGrid = new GameObject("msgGrid");
+            chat.pfbChat = Resources.Load<GameObject>("2dtest/NewChatMessage");
+            chat.VisitSelect = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("2dtest/PopNewChatSelect")).GetComponent<PopNewChatSelect>();
+            Engine.FillBlankParts(chat);
+            SocketMessageCenter center = new GameObject("SocketMessageCenter").AddComponent<SocketMessageCenter>();
+
+            center.chatReceivedArguments(new protocol.s2c.Scmd30010 { protocol = 30010, a_type = 101, b_message = "{\"id\": \"m-1\", \"type\": 101, \"send_ts\": 1, "
+                + "\"player_info\": {\"uid\": \"p-2\", \"nickname\": \"Alice\"}, \"union_info\": {\"union_id\": \"U1\", \"union_flag\": 2, \"union_name\": \"Knights\"}, "
+                + "\"message_body\": {\"bugle_remain\": 0, \"message\": \"Alice invites you to Knights.\"}}" }, null);
+            chat.messageList[0].OnClick();
+            NewChatSelect[] choices = chat.VisitSelect.PrefabRoot.GetComponentsInChildren<NewChatSelect>();
+
+            Assert.Equal("Alice invites you to Knights.", chat.messageList[0].lblMessage.text);
+            Assert.Equal(new[] { PopNewChatSelect.SelectType.VisitGuild, PopNewChatSelect.SelectType.Join }, Array.ConvertAll(choices, c => c.CurrType));
+        }
+    }
+}
