@@ -49,7 +49,10 @@ namespace Player
                 new Root("GlobalObject/DebugPanel") { asset = "Start/DebugPanel", active = false }, new Root("DebugMode", "DebugMode") { objects = { ["DebugMode.txtHardID"] = "DebugMode/txtHardID" } },
                 new Root("DebugMode/txtHardID", "UIInput"), new Root("DebugVersion", "DebugVersion"), new Root("UserIDEditor", "UserIDEditor"),
                 new Root("GlobalObject/PopupTips", "UILabel", "UIFont", "PopupTips") { objects = { ["UILabel.font"] = "GlobalObject/PopupTips" }, values = { ["UIFont.dynamicFont"] = new Font(), ["PopupTips.m_MaxTipCount"] = 3, ["PopupTips.m_TipShowDuration"] = 3f } }, new Root("Log", "UILabel")),
-            Scene("Login", new Root("LoginModeEx", "LoginModeEx")),
+            Scene("Login", new Root("LoginModeEx", "LoginModeEx") { objects = { ["LoginModeEx.btnEmail"] = "LoginModeEx/btnEmail", ["LoginModeEx.uiPopEmail"] = "LoginModeEx/uiPopEmail" } },
+                // the e-mail button (shown on the E_333 site) and the e-mail login's window it opens
+                new Root("LoginModeEx/btnEmail", "UnityEngine.BoxCollider", "UIButton", "UIButtonMessage") { active = false, objects = { ["UIButtonMessage.target"] = "LoginModeEx" }, values = { ["UIButtonMessage.functionName"] = "OpenPopEmail" } },
+                new Root("LoginModeEx/uiPopEmail") { asset = "Login/PopEmail", active = false }),
             // the camera looks down the map's diagonal, from where WOECamera.Reset puts it, (20, 30, -20), toward the map's centre
             Scene("2dtest", new Root("WOECamera", "WOECamera") { eulerAngles = new Vector3(45f, -45f, 0f) },
                 // the ground, the map's 44 x 44 cells at height 0: its collider on a child, as a touch takes the parent of the collider hit
