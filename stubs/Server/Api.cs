@@ -124,6 +124,11 @@ namespace Server
                     case "api.getBattleRoleVar":
                         ans = BattleRoleVar(mPlayers.ByUid(Str(req["uid"])));
                         break;
+                    // the e-mail login: the device goes to the e-mail's player, whose village its next login opens
+                    case "api.emailLogin":
+                        mPlayers.MoveDevice(Str(req["device_id"]), Str(req["sns_uid"]));
+                        ans = Ok();
+                        break;
                     case "api.setRoleVar":
                         StoreRole(p, req);
                         ans = Ok();

@@ -23,6 +23,7 @@ namespace Server
     ///   POST agreement      {"code":0}: no terms to accept; with --agreement, code 1 and the terms' address until the device posts agree=yes
     ///   GET  agreement.xml  the terms, one notice
     ///   POST sns            the HTTP API, in MemorySns's format (SnsWire, Api)
+    ///   POST email          the e-mail account (a form): code and the e-mail's player's uid (Api.Email)
     ///   POST order          the pay platform's order (a form): kept unpaid, answered by the billing stand-in (Api.Order)
     ///   GET  config?key=K   K = keys: the list of tables {ver, key, url, md5}; else the table K;
     ///                       both zlib-compressed JSON, the tables from the Config folder
@@ -155,6 +156,9 @@ namespace Server
                         break;
                     case "sns":
                         Sns(req, resp, body);
+                        break;
+                    case "email":
+                        Reply(resp, "application/json", Encoding.UTF8.GetBytes(mApi.Email(System.Web.HttpUtility.ParseQueryString(Encoding.UTF8.GetString(body))).ToJsonString()));
                         break;
                     case "order":
                         string paid = mApi.Order(System.Web.HttpUtility.ParseQueryString(Encoding.UTF8.GetString(body)));

@@ -72,6 +72,26 @@ namespace Server
             return p;
         }
 
+        /// <summary>The device goes to the player uid (the account moved to it); the player the device had keeps none.</summary>
+        public void MoveDevice(string deviceId, string uid)
+        {
+            JsonObject p = ByUid(uid);
+            if (p == null || string.IsNullOrEmpty(deviceId))
+            {
+                return;
+            }
+            string had;
+            if (mUidByDevice.TryGetValue(deviceId, out had) && had != uid)
+            {
+                mByUid[had]["device_id"] = string.Empty;
+                Save(mByUid[had]);
+            }
+            mUidByDevice.Remove((string)p["device_id"]);
+            p["device_id"] = deviceId;
+            mUidByDevice[deviceId] = uid;
+            Save(p);
+        }
+
         public JsonObject ByUid(string uid)
         {
             JsonObject p;

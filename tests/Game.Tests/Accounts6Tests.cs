@@ -53,5 +53,28 @@ namespace Game.Tests
             Assert.Equal("Alice invites you to Knights.", chat.messageList[0].lblMessage.text);
             Assert.Equal(new[] { PopNewChatSelect.SelectType.VisitGuild, PopNewChatSelect.SelectType.Join }, Array.ConvertAll(choices, c => c.CurrType));
         }
+
+        // The login screen's e-mail window (EmailDebugLogin), the settings loaded with the e-mail binding on: its OK with the password
+        // left empty is refused with its tip, posts nothing, and the OK takes a press again.
+        [Fact]
+        public void EmailLoginWithAnEmptyPasswordIsRefusedWithItsTip()
+        {
+            VillageTests.NewVillage();
+            VillageTests.ParseText(Conf.BaseConf<Conf.GameSettingsConfManager>.Instance, "[{\"key\": \"bindingEMail\", \"val\": \"1\"}]");
+            VillageTests.sRecordEventsOn = true; // the settings come back after the test
+            GameObject tip = new GameObject("PopupTips", typeof(UILabel), typeof(TweenColor));
+            DalteRen.instance.popupTips = tip.AddComponent<PopupTips>();
+            DalteRen.instance.popupTips.m_MaxTipCount = 3;
+            EmailDebugLogin window = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Login/PopEmail")).GetComponent<EmailDebugLogin>();
+            Engine.Tick(0.02f);
+            window.txtEmail.text = "bob@example.com";
+            window.txtPassword.text = string.Empty;
+
+            window.btnEmail.SendMessage("OnClick");
+
+            Assert.Contains(COCLocalization.L.ITEM_EmailOrPasswordIsEmpty, tip.GetComponent<UILabel>().text);
+            Assert.True(window.btnEmail.enabled);
+            Assert.True(window.gameObject.activeSelf);
+        }
     }
 }
