@@ -29,14 +29,7 @@ namespace Game.Tests
             ArmyTests.Place<EmpireCastle>(village, new GuildCastleData { isComplete = true }, WOEObjectID.BID_EmpireCastle, 10, 10);
             PlayerManager.instance.Player.GUID = "me";
             PlayerManager.instance.Player.GuildInfo.HasGuild = false;
-            new GameObject("SaveDataManager").AddComponent<SaveDataManager>();
-            GameObject avatarPrefab = new GameObject(LoadPrefabManager.PlayerAvatarName);
-            avatarPrefab.SetActive(false);
-            avatarPrefab.AddComponent<BoxCollider>();
-            Engine.FillBlankParts(avatarPrefab.AddComponent<PlayerAvatar>());
-            avatarPrefab.SetActive(true);
-            typeof(LoadPrefabManager).GetField("dicPrefabs", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(LoadPrefabManager.instance,
-                new Dictionary<string, GameObject> { { LoadPrefabManager.PlayerAvatarName, avatarPrefab } });
+            Start6Tests.PopupAvatars();
             NewChatManagerV2 chat = new GameObject("NewChatManagerV2").AddComponent<NewChatManagerV2>();
             chat.msgGrid = new GameObject("msgGrid");
             chat.pfbChat = Resources.Load<GameObject>("2dtest/NewChatMessage");

@@ -161,6 +161,19 @@ namespace Game.Tests
             Assert.False(popup.gameObject.activeSelf);
         }
 
+        /// <summary>The save manager and the player avatar's prefab that the new chat's popup shows.</summary>
+        internal static void PopupAvatars()
+        {
+            new GameObject("SaveDataManager").AddComponent<SaveDataManager>();
+            GameObject avatarPrefab = new GameObject(LoadPrefabManager.PlayerAvatarName);
+            avatarPrefab.SetActive(false);
+            avatarPrefab.AddComponent<BoxCollider>();
+            Engine.FillBlankParts(avatarPrefab.AddComponent<PlayerAvatar>());
+            avatarPrefab.SetActive(true);
+            typeof(LoadPrefabManager).GetField("dicPrefabs", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(LoadPrefabManager.instance,
+                new System.Collections.Generic.Dictionary<string, GameObject> { { LoadPrefabManager.PlayerAvatarName, avatarPrefab } });
+        }
+
         // The new chat: a fellow's guild notice (he joined: Scmd11151, op 10) shows in the list; the message clicked opens its
         // popup with the visit and the block, and the block keeps him among the player's blocked players.
         [Fact]
@@ -172,14 +185,7 @@ namespace Game.Tests
             player.GUID = "me-" + Guid.NewGuid(); // a player of its own, none blocked yet
             player.GuildInfo.HasGuild = true;
             player.GuildInfo.GuildID = "g-1";
-            new GameObject("SaveDataManager").AddComponent<SaveDataManager>();
-            GameObject avatarPrefab = new GameObject(LoadPrefabManager.PlayerAvatarName);
-            avatarPrefab.SetActive(false);
-            avatarPrefab.AddComponent<BoxCollider>();
-            Engine.FillBlankParts(avatarPrefab.AddComponent<PlayerAvatar>());
-            avatarPrefab.SetActive(true);
-            typeof(LoadPrefabManager).GetField("dicPrefabs", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(LoadPrefabManager.instance,
-                new System.Collections.Generic.Dictionary<string, GameObject> { { LoadPrefabManager.PlayerAvatarName, avatarPrefab } });
+            PopupAvatars();
             NewChatManagerV2 chat = new GameObject("NewChatManagerV2").AddComponent<NewChatManagerV2>();
             chat.msgGrid = new GameObject("msgGrid");
             chat.pfbChat = Resources.Load<GameObject>("2dtest/NewChatMessage");
