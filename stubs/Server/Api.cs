@@ -219,6 +219,9 @@ namespace Server
                     case "mission.pickNewMission":
                         ans = PickMission(p, req);
                         break;
+                    case "vip.heroRecovery":
+                        ans = HeroRecovery(p, req);
+                        break;
                     case "vip.getVip":
                         // the hero window reads the player's VIP privileges
                         ans = Ok();
@@ -606,7 +609,24 @@ namespace Server
             JsonObject role = (JsonObject)p["role"];
             foreach (string key in sRoleKeys)
             {
-                if (req[key] != null)
+                if (key == "hero_list" && req[key] is JsonArray sent && role[key] is JsonArray heroes)
+                {
+                    // only the heroes that changed come (a wounded one's hp and recovery): kept by hero_id
+                    foreach (JsonNode h in sent)
+                    {
+                        JsonObject kept = heroes.FirstOrDefault(k => Int(k["hero_id"]) == Int(h["hero_id"])) as JsonObject;
+                        if (kept == null)
+                        {
+                            heroes.Add(h.DeepClone());
+                            continue;
+                        }
+                        foreach (var kv in (JsonObject)h)
+                        {
+                            kept[kv.Key] = kv.Value?.DeepClone();
+                        }
+                    }
+                }
+                else if (req[key] != null)
                 {
                     role[key] = req[key].DeepClone();
                 }

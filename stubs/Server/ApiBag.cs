@@ -46,13 +46,22 @@ namespace Server
                         hero = Int(h["hero_id"]) == Int(req["target_id"]) ? (JsonObject)h : hero;
                     }
                     JsonObject row = (JsonObject)Row("cnf_client_items.json", "cnf_item_consumables", "item_code", kept?["item_code"]);
-                    if (row == null || hero == null || Int(req["type"]) != 1)
+                    JsonNode cure = Row("cnf_client_items.json", "cnf_item_alchemies", "item_code", kept?["item_code"]);
+                    if (row == null && cure == null || hero == null || Int(req["type"]) != 1)
                     {
                         return new JsonObject { ["code"] = 1 };
                     }
                     ans = UseItem(p, req);
-                    hero["exp"] = Int(hero["exp"]) + Int(JsonNode.Parse(Str(row["effects"]))[0]["val"]);
-                    LevelUp(hero);
+                    if (cure != null)
+                    {
+                        // the hero recovery item: the wounded hero's recovery ends its recoverTime sooner
+                        hero["recover_start_time"] = Int(hero["recover_start_time"]) - Int(cure["recoverTime"]);
+                    }
+                    else
+                    {
+                        hero["exp"] = Int(hero["exp"]) + Int(JsonNode.Parse(Str(row["effects"]))[0]["val"]);
+                        LevelUp(hero);
+                    }
                     ans["effect"] = new JsonObject { ["hero_id"] = Int(hero["hero_id"]), ["level"] = Int(hero["level"]), ["need_exp"] = 0, ["left_exp"] = Int(hero["exp"]) };
                     return ans;
                 case "item.moveItems":
@@ -103,6 +112,40 @@ namespace Server
                     ans["capacity"] = capacity + 5;
                     return ans;
             }
+        }
+
+        /// <summary>
+        /// vip.heroRecovery: the wounded hero (hero_id) recovered now (its recover_start_time), for one of the VIP's Alchemy
+        /// privilege (3) left, which only a paid VIP level has, or else the hero recovery item (item_guid, the VIP shop's:
+        /// taken as UseItem does, answered as item); answers hero_id and the privilege left. Code -7 with neither, or for a
+        /// hero the player lacks.
+        /// </summary>
+        JsonObject HeroRecovery(JsonObject p, JsonObject req)
+        {
+            JsonObject hero = null, alchemy = null;
+            foreach (JsonNode h in p["role"]["hero_list"] as JsonArray ?? new JsonArray())
+            {
+                hero = Int(h["hero_id"]) == Int(req["hero_id"]) ? (JsonObject)h : hero;
+            }
+            foreach (JsonNode n in (p["vip"] as JsonObject)?["privileges"] as JsonArray ?? new JsonArray())
+            {
+                alchemy = Int(n["type"]) == 3 ? (JsonObject)n : alchemy;
+            }
+            JsonObject item = Find(p["items"] as JsonArray ?? new JsonArray(), req["item_guid"]);
+            bool free = alchemy != null && Int(alchemy["number"]) > 0;
+            if (hero == null || !free && Str(item?["item_code"]) != GameplayData("hero_recovery_code"))
+            {
+                return new JsonObject { ["code"] = -7 };
+            }
+            JsonObject ans = free ? Ok() : UseItem(p, req);
+            if (free)
+            {
+                alchemy["number"] = Int(alchemy["number"]) - 1;
+            }
+            hero["recover_start_time"] = Now;
+            ans["hero_id"] = Int(hero["hero_id"]);
+            ans["privilege"] = new JsonObject { ["type"] = 3, ["number"] = free ? Int(alchemy["number"]) : 0 };
+            return ans;
         }
 
         /// <summary>The bronze coins' gifts (uid, res: 0 an item, 1 gold, 2 food, 4 gems; item_code, level, stack).</summary>
