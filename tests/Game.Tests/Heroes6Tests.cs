@@ -1,0 +1,55 @@
+using System;
+using System.Collections;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class Heroes6Tests : IDisposable
+    {
+        public void Dispose()
+        {
+            new VillageTests().Dispose();
+        }
+
+        // The mercenary wounded in a battle (216 of its 300 hit points, its recovery's end as the battle's save keeps it in
+        // the role's hero_list): the shrine counts its recovery at its row's rate; the hero window's icon opens the gem
+        // prompt's recovery, whose gem button pays for it and heals the hero at once (the hero data the save sends).
+        [Fact]
+        public void WoundedHerosIconRecoversItForGems()
+        {
+            BuildSceneManager village = ArmyTests.NewArmyVillage();
+            VillageTests.Parse(Conf.BaseConf<Conf.HeroConfManager>.Instance, "cnf_client_heros-cnf_client_hero_restriction");
+            VillageTests.Parse(Conf.BaseConf<Conf.HeroSkillConfManager>.Instance, "cnf_client_hero_skills-cnf_client_hero_skill_vals");
+            VillageTests.Parse(Conf.BaseConf<Conf.ItemConfManager>.Instance, "cnf_client_items");
+            VillageTests.Parse(Conf.BaseConf<Conf.FormulaConfManager>.Instance, "cnf_client_formulas-cnf_towncenter_formulas");
+            typeof(Conf.LangConfManager).GetMethod("LoadBuiltInStringsFromStream", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Conf.BaseConf<Conf.LangConfManager>.Instance, null);
+            ItemDataManager.Instance.OnLoginItemDataReceived(new Hashtable());
+            PlayerManager.instance.Player.vip = new VipData { privileges = new System.Collections.Generic.List<PrivilegeData>() };
+            PlayerManager.instance.Player.InitGem(500);
+            PlayerManager.instance.Player.InitTownCenterLevel(1); // the shrine's first slot open, the mercenary in it
+            HeroData hero = new HeroData { objectID = (int)WOEObjectID.HID_Mercenary, level = 1, hp = 216, slotIndex = 1, defencePos = -1 };
+            hero.recoverEndTime = (int)DalteRen.instance.GetServerTime() + 1400;
+            PlayerManager.instance.Player.heroDict[WOEObjectID.HID_Mercenary] = hero;
+            ItemDataManager.Instance.AddHero(hero);
+            Shrine shrine = ArmyTests.Place<Shrine>(village, new BuildingData(), WOEObjectID.BID_Shrine, 10, 10);
+            HeroState state = shrine.heroStateDict[WOEObjectID.HID_Mercenary];
+            Assert.False(state.isHealth);
+            Assert.InRange(state.ratio, 0.70f, 0.73f);
+            HeroUI window = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("2dtest/HeroUI")).GetComponent<HeroUI>();
+            window.Init(shrine);
+
+            window.GetComponentInChildren<HeroIcon>().SendMessage("Press");
+            GemPromptBox prompt = CocGameManager.instance.gemPrompUI;
+            Assert.True(prompt.recoverHeroHPRoot.activeSelf);
+            Assert.Equal("8", prompt.recoverGemNum.text);
+            typeof(GemPromptBox).GetMethod("RecoverHP", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(prompt, null);
+
+            Assert.Equal(492, PlayerManager.instance.Player.GetGem());
+            Assert.True(shrine.heroStateDict[WOEObjectID.HID_Mercenary].isHealth);
+            Assert.Equal(300, (int)hero.hp);
+            Assert.True(hero.IsDirty);
+        }
+    }
+}
