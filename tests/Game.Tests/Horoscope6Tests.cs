@@ -14,7 +14,6 @@ namespace Game.Tests
         {
             typeof(BlessingItemManager).GetField("_Instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             BlessingUI.sSceneCameras = null;
-            if (NSSnsProxy.IsCreated) NSSnsProxy.Instance.clearQueue(); // the bag's requests, which no server here answers
             new VillageTests().Dispose();
         }
 

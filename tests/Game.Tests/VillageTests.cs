@@ -23,6 +23,8 @@ namespace Game.Tests
                 sRecordEventsOn = false;
             }
             if (DalteRen.instance != null) UnityEngine.Object.DestroyImmediate(DalteRen.instance.gameObject);
+            // the requests the test queued, which no server here answers: not sent in a later test, whose state their answers would change
+            if (NSSnsProxy.IsCreated) NSSnsProxy.Instance.clearQueue();
             Input.SetMouse(Vector3.zero, false);
             Engine.UnloadScene();
             ForgetSingletons();
