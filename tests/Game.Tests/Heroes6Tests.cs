@@ -13,19 +13,26 @@ namespace Game.Tests
             new VillageTests().Dispose();
         }
 
+        /// <summary>ArmyTests' village with the heroes', their skills' and the items' rows, the strings and an empty bag.</summary>
+        static BuildSceneManager HeroVillage()
+        {
+            BuildSceneManager village = ArmyTests.NewArmyVillage();
+            VillageTests.Parse(Conf.BaseConf<Conf.HeroConfManager>.Instance, "cnf_client_heros-cnf_client_hero_restriction");
+            VillageTests.Parse(Conf.BaseConf<Conf.HeroSkillConfManager>.Instance, "cnf_client_hero_skills-cnf_client_hero_skill_vals");
+            VillageTests.Parse(Conf.BaseConf<Conf.ItemConfManager>.Instance, "cnf_client_items");
+            typeof(Conf.LangConfManager).GetMethod("LoadBuiltInStringsFromStream", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Conf.BaseConf<Conf.LangConfManager>.Instance, null);
+            ItemDataManager.Instance.OnLoginItemDataReceived(new Hashtable());
+            return village;
+        }
+
         // The mercenary wounded in a battle (216 of its 300 hit points, its recovery's end as the battle's save keeps it in
         // the role's hero_list): the shrine counts its recovery at its row's rate; the hero window's icon opens the gem
         // prompt's recovery, whose gem button pays for it and heals the hero at once (the hero data the save sends).
         [Fact]
         public void WoundedHerosIconRecoversItForGems()
         {
-            BuildSceneManager village = ArmyTests.NewArmyVillage();
-            VillageTests.Parse(Conf.BaseConf<Conf.HeroConfManager>.Instance, "cnf_client_heros-cnf_client_hero_restriction");
-            VillageTests.Parse(Conf.BaseConf<Conf.HeroSkillConfManager>.Instance, "cnf_client_hero_skills-cnf_client_hero_skill_vals");
-            VillageTests.Parse(Conf.BaseConf<Conf.ItemConfManager>.Instance, "cnf_client_items");
+            BuildSceneManager village = HeroVillage();
             VillageTests.Parse(Conf.BaseConf<Conf.FormulaConfManager>.Instance, "cnf_client_formulas-cnf_towncenter_formulas");
-            typeof(Conf.LangConfManager).GetMethod("LoadBuiltInStringsFromStream", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Conf.BaseConf<Conf.LangConfManager>.Instance, null);
-            ItemDataManager.Instance.OnLoginItemDataReceived(new Hashtable());
             PlayerManager.instance.Player.vip = new VipData { privileges = new System.Collections.Generic.List<PrivilegeData>() };
             PlayerManager.instance.Player.InitGem(500);
             PlayerManager.instance.Player.InitTownCenterLevel(1); // the shrine's first slot open, the mercenary in it
@@ -50,6 +57,32 @@ namespace Game.Tests
             Assert.True(shrine.heroStateDict[WOEObjectID.HID_Mercenary].isHealth);
             Assert.Equal(300, (int)hero.hp);
             Assert.True(hero.IsDirty);
+        }
+
+        // A player of the paid VIP level 13 (set here, as the billing would; its privilege HeroAnthony), whose role the
+        // server sends with Anthony in its hero_list: the hero window's third hero button shows his page (his name, level 1,
+        // 0 of 150 experience) and his skill button his skill page.
+        [Fact]
+        public void ThirdHeroButtonShowsAnthonysPageForThePaidLevel()
+        {
+            BuildSceneManager village = HeroVillage();
+            var prefabs = (System.Collections.Generic.Dictionary<WOEObjectID, WOEObject>)typeof(SceneManager).GetField("mDictPrefabs", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            prefabs[WOEObjectID.HID_Anthony] = Resources.Load<WOEObject>("Avatar/HID_Anthony");
+            Shrine shrine = ArmyTests.Place<Shrine>(village, new BuildingData(), WOEObjectID.BID_Shrine, 10, 10);
+            Assert.False(PlayerManager.instance.Player.heroDict.ContainsKey(WOEObjectID.HID_Anthony));
+            PlayerManager.instance.Player.vip = new VipData { extra = new VipExtra { level = 13 },
+                privileges = new System.Collections.Generic.List<PrivilegeData> { new PrivilegeData { type = VipAssets.PrivilegeType.HeroAnthony, number = 1 } } };
+            GetOpponentOrNpcRoleVarEvent.SetHeroData(PlayerManager.instance.Player, new ArrayList { new Hashtable { ["hero_id"] = 603, ["level"] = 1, ["exp"] = 0 } }, true);
+            HeroUI window = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("2dtest/HeroUI")).GetComponent<HeroUI>();
+            window.Init(shrine);
+
+            window.SendMessage("OnHero3Click");
+            Assert.Equal("Anthony", window.titleLbl.text);
+            Assert.Equal("1", window.levelLbl.text);
+            Assert.Equal("0", window.expCurLbl.text);
+            Assert.Equal("150", window.expNeedLbl.text);
+            window.SendMessage("OnClickSkill");
+            Assert.True(window.skillUI.gameObject.activeSelf);
         }
     }
 }
