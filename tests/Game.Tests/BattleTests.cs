@@ -38,6 +38,27 @@ namespace Game.Tests
             Assert.Equal(WOEStateID.STATE_Destroy, farm.State);
         }
 
+        // The town center's fall in a battle against a found player (not a local one) counts the attack achievement (its row
+        // 20), before the battle's star.
+        [Fact]
+        public void TownCentersFallCountsTheAttackAchievement()
+        {
+            HighLimitSceneManger battle = (HighLimitSceneManger)NewBattle(WOEObjectID.BID_TownCenter);
+            VillageTests.Parse(Conf.BaseConf<Conf.AchievementConfManager>.Instance, "cnf_client_achievements-cnf_client_tutorial_templates");
+            PlayerManager.instance.InitAchievements();
+            GameObject game = new GameObject("CocGameManager");
+            game.SetActive(false);
+            Engine.FillBlankParts(game.AddComponent<CocGameManager>());
+            typeof(CocGameManager).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, game.GetComponent<CocGameManager>());
+            SnsGameManager.instance.battleType = SnsGameManager.BattleType.NormalBattle;
+            WOEObject townCenter = battle.OnCreate(new BuildingData(WOEObjectID.BID_TownCenter, 1, new MapPos(20, 20), WOEStateID.STATE_Idle));
+
+            battle.ObjectDestroyed(townCenter);
+
+            Assert.Equal(1, PlayerManager.instance.achievements[20].CurrentValue);
+            Assert.True(PlayerManager.instance.achievements[20].isDirty);
+        }
+
         // With no soldier in the camp and no hero, the battle button opens nothing: a tip says there is no army.
         [Fact]
         public void BattleButtonWithNoArmyTipsThatThereIsNone()
