@@ -619,7 +619,7 @@ namespace Server
                     // only the heroes that changed come (a wounded one's hp and recovery): kept by hero_id
                     foreach (JsonNode h in sent)
                     {
-                        JsonObject kept = heroes.FirstOrDefault(k => Int(k["hero_id"]) == Int(h["hero_id"])) as JsonObject;
+                        JsonObject kept = FindHero(heroes, h["hero_id"]);
                         if (kept == null)
                         {
                             heroes.Add(h.DeepClone());

@@ -40,11 +40,7 @@ namespace Server
                         return UseEnergy(p, req);
                     }
                     JsonObject kept = Find(items, req["item_guid"]);
-                    JsonObject hero = null;
-                    foreach (JsonNode h in role["hero_list"] as JsonArray ?? new JsonArray())
-                    {
-                        hero = Int(h["hero_id"]) == Int(req["target_id"]) ? (JsonObject)h : hero;
-                    }
+                    JsonObject hero = FindHero(role["hero_list"] as JsonArray ?? new JsonArray(), req["target_id"]);
                     JsonObject row = (JsonObject)Row("cnf_client_items.json", "cnf_item_consumables", "item_code", kept?["item_code"]);
                     JsonNode cure = Row("cnf_client_items.json", "cnf_item_alchemies", "item_code", kept?["item_code"]);
                     if (row == null && cure == null || hero == null || Int(req["type"]) != 1)
@@ -122,11 +118,7 @@ namespace Server
         /// </summary>
         JsonObject HeroRecovery(JsonObject p, JsonObject req)
         {
-            JsonObject hero = null, alchemy = null;
-            foreach (JsonNode h in p["role"]["hero_list"] as JsonArray ?? new JsonArray())
-            {
-                hero = Int(h["hero_id"]) == Int(req["hero_id"]) ? (JsonObject)h : hero;
-            }
+            JsonObject hero = FindHero(p["role"]["hero_list"] as JsonArray ?? new JsonArray(), req["hero_id"]), alchemy = null;
             foreach (JsonNode n in (p["vip"] as JsonObject)?["privileges"] as JsonArray ?? new JsonArray())
             {
                 alchemy = Int(n["type"]) == 3 ? (JsonObject)n : alchemy;
@@ -209,6 +201,12 @@ namespace Server
                 pos++;
             }
             return pos;
+        }
+
+        /// <summary>The hero of that hero_id in a role's hero_list; null for none.</summary>
+        static JsonObject FindHero(JsonArray heroes, JsonNode id)
+        {
+            return heroes.FirstOrDefault(h => Int(h["hero_id"]) == Int(id)) as JsonObject;
         }
 
         static JsonObject Find(JsonArray items, JsonNode guid)
