@@ -167,6 +167,25 @@ namespace Game.Tests
             Assert.Equal("0/20", map.txtCapacity.text);
         }
 
+        /// <summary>The layout editor (its map, cards and simulator; its scene manager out) on the home slot given, the server's answer of an empty layout read.</summary>
+        static CocUI.UIBuildCardManager HomeSlotEditor(int slot, out CustomMapSceneManager editor)
+        {
+            UnityEngine.Object.Instantiate(Resources.Load<GameObject>("2dtest/BuildingAreaManager"));
+            new GameObject("NaturalManager").AddComponent<NaturalManager>();
+            editor = new GameObject("CustomMap").AddComponent<CustomMapSceneManager>();
+            editor.root = editor.transform;
+            typeof(WOECamera).GetField("mCustomMapSceneMgr", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(WOECamera.instance, editor);
+            WOECamera.instance.SetGameMode(GameMode.Mode_CustomMap);
+            DalsaVan.SimulatorManager.Instance.Run();
+            DalsaVan.VirtualSceneSimulator.Instance.SetMapMode(DalsaVan.VirtualSceneSimulator.MapMode.Home, slot);
+            CocUI.UIBuildCardManager cards = UnityEngine.Object.Instantiate(Resources.Load<CocUI.UIBuildCardManager>("EWar/UIBuildCardManager"));
+            cards.SendMessage("Init");
+            Engine.Tick(0.02f);
+            DalsaVan.VirtualSceneSimulator.Instance.SnsReceived(SocialTests.Answered(new GetHomeMapSettingEvent(), new Hashtable { ["code"] = 0, ["mapSetting"] = new ArrayList() }));
+            Engine.Tick(0.02f);
+            return cards;
+        }
+
         // The layout editor's clone home (its dialog's yes): every card's building placed on the editor's map where it stands in the
         // village, the cards emptied; the apply then finds every building placed.
         [Fact]
@@ -174,19 +193,7 @@ namespace Game.Tests
         {
             BuildSceneManager village = VillageTests.NewVillage(WOEObjectID.BID_Farm);
             WOEObject farm = village.OnCreate(new BuildingData(WOEObjectID.BID_Farm, 1, new MapPos(20, 20), WOEStateID.STATE_Idle));
-            UnityEngine.Object.Instantiate(Resources.Load<GameObject>("2dtest/BuildingAreaManager"));
-            new GameObject("NaturalManager").AddComponent<NaturalManager>();
-            CustomMapSceneManager editor = new GameObject("CustomMap").AddComponent<CustomMapSceneManager>();
-            editor.root = editor.transform;
-            typeof(WOECamera).GetField("mCustomMapSceneMgr", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(WOECamera.instance, editor);
-            WOECamera.instance.SetGameMode(GameMode.Mode_CustomMap);
-            DalsaVan.SimulatorManager.Instance.Run();
-            DalsaVan.VirtualSceneSimulator.Instance.SetMapMode(DalsaVan.VirtualSceneSimulator.MapMode.Home, 1);
-            CocUI.UIBuildCardManager cards = UnityEngine.Object.Instantiate(Resources.Load<CocUI.UIBuildCardManager>("EWar/UIBuildCardManager"));
-            cards.SendMessage("Init");
-            Engine.Tick(0.02f);
-            DalsaVan.VirtualSceneSimulator.Instance.SnsReceived(SocialTests.Answered(new GetHomeMapSettingEvent(), new Hashtable { ["code"] = 0, ["mapSetting"] = new ArrayList() }));
-            Engine.Tick(0.02f);
+            CocUI.UIBuildCardManager cards = HomeSlotEditor(1, out CustomMapSceneManager editor);
             Assert.True(cards.transform.Find("Cards/Grid/BuildCard(Clone)").gameObject.activeSelf);
 
             typeof(CocUI.UIBuildCardManager).GetMethod("JustCloneHomeMap", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(cards, new object[] { true });
@@ -368,19 +375,7 @@ namespace Game.Tests
             {
                 village.OnCreate(new BuildingData(WOEObjectID.BID_Wall, 1, new MapPos(x, 20), WOEStateID.STATE_Idle));
             }
-            UnityEngine.Object.Instantiate(Resources.Load<GameObject>("2dtest/BuildingAreaManager"));
-            new GameObject("NaturalManager").AddComponent<NaturalManager>();
-            CustomMapSceneManager editor = new GameObject("CustomMap").AddComponent<CustomMapSceneManager>();
-            editor.root = editor.transform;
-            typeof(WOECamera).GetField("mCustomMapSceneMgr", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(WOECamera.instance, editor);
-            WOECamera.instance.SetGameMode(GameMode.Mode_CustomMap);
-            DalsaVan.SimulatorManager.Instance.Run();
-            DalsaVan.VirtualSceneSimulator.Instance.SetMapMode(DalsaVan.VirtualSceneSimulator.MapMode.Home, 2);
-            CocUI.UIBuildCardManager cards = UnityEngine.Object.Instantiate(Resources.Load<CocUI.UIBuildCardManager>("EWar/UIBuildCardManager"));
-            cards.SendMessage("Init");
-            Engine.Tick(0.02f);
-            DalsaVan.VirtualSceneSimulator.Instance.SnsReceived(SocialTests.Answered(new GetHomeMapSettingEvent(), new Hashtable { ["code"] = 0, ["mapSetting"] = new ArrayList() }));
-            Engine.Tick(0.02f);
+            CocUI.UIBuildCardManager cards = HomeSlotEditor(2, out CustomMapSceneManager editor);
             typeof(CocUI.UIBuildCardManager).GetMethod("JustCloneHomeMap", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(cards, new object[] { true });
             Engine.Tick(0.02f);
             WOEBuilding middle = editor.GetBuildingList().Find(w => w.BuildingData.leftTopPos == WOEUtility.TwoDimenToOneDimen(new MapPos(21, 20), ObjectType.OT_Building));
