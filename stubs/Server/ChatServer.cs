@@ -16,7 +16,7 @@ namespace Server
     /// Answers Ccmd10000/10011 (login, relogin) with Scmd10004/10011 code 0 (after a login, the --lua-cmd push), Ccmd10006 with
     /// Scmd10006, Ccmd20000 with Scmd20000 holding the player's gold and food; passes world chat
     /// (Ccmd30001) to every player as Scmd31001 and guild chat (Ccmd11100) to the guild's players
-    /// as Scmd11150, a guild notice (a member joined) to them as Scmd11151, the guild's red packet to a player joining its chat as Scmd11154, a soldier request to them as Scmd11152 and a sent soldier to its player as Scmd11112; Ccmd30020 gets the recent world chat; Ccmd10010 closes the connection. The HTTP API's horns go to every
+    /// as Scmd11150 (its last 50 kept, to a player joining the guild's chat, Ccmd11000/11010, as Scmd11000), a guild notice (a member joined) to them as Scmd11151, the guild's red packet to a player joining its chat as Scmd11154, a soldier request to them as Scmd11152 and a sent soldier to its player as Scmd11112; Ccmd30020 gets the recent world chat; Ccmd10010 closes the connection. The HTTP API's horns go to every
     /// player (Global), a guild's invitation to the player invited (Invite).
     /// </summary>
     public sealed class ChatServer : IDisposable
@@ -46,6 +46,7 @@ namespace Server
         readonly Players mPlayers;
         readonly List<Client> mClients = new List<Client>();
         readonly List<byte[]> mWorldChat = new List<byte[]>();
+        readonly Dictionary<string, List<byte[]>> mGuildChat = new Dictionary<string, List<byte[]>>();
         int mMessageId;
 
         public ChatServer(int port, Players players)
@@ -155,6 +156,15 @@ namespace Server
                 case 11000:
                 case 11010:
                     c.guild = r.Str();
+                    // the guild's recent messages, to the player joining its chat (Scmd11000: chat, then no notices, soldiers, gold or red packets)
+                    Writer recent = new Writer().Short(0);
+                    lock (mGuildChat)
+                    {
+                        List<byte[]> kept = mGuildChat.GetValueOrDefault(c.guild) ?? new List<byte[]>();
+                        recent.Int(kept.Count);
+                        kept.ForEach(m => recent.Bytes(m));
+                    }
+                    Answer(c, protocol, 11000, recent.Int(0).Int(0).Int(0).Int(0));
                     // the guild's red packet still to grab, to the player joining its chat (Scmd11154)
                     var pack = UnionRedPacket?.Invoke(c.guild);
                     if (pack != null)
@@ -246,6 +256,15 @@ namespace Server
                 .Short(4).Int(now).Str(c.uid).Str(c.name).Short(0)
                 .Str(Interlocked.Increment(ref mMessageId).ToString()).Str(text)
                 .Short(0).Short(0).Short(0).Int(0);
+            lock (mGuildChat)
+            {
+                List<byte[]> kept = mGuildChat[c.guild] = mGuildChat.GetValueOrDefault(c.guild) ?? new List<byte[]>();
+                kept.Add(m.ToArray());
+                if (kept.Count > 50)
+                {
+                    kept.RemoveAt(0);
+                }
+            }
             foreach (Client o in Others(c.guild))
             {
                 Send(o, 11150, m);

@@ -52,10 +52,8 @@ namespace Game.Tests
             return server;
         }
 
-        // A guild member's message typed in the chat the settings choose (NewChat 0: ChatManager) goes through the socket
-        // (Ccmd11100); the server passes it to the guild's players (Scmd11150), the sender among them, whose list shows it.
-        [Fact]
-        public void GuildMessageTypedInTheChatComesBackFromTheGuildToTheList()
+        /// <summary>The chat the settings choose (NewChat 0: 2dtest's ChatManager) of a member of the guild u-1.</summary>
+        static ChatManager GuildChat()
         {
             new GameObject("DalteRen").AddComponent<DalteRen>();
             EventsTests.LoadTable(Conf.BaseConf<Conf.GameSettingsConfManager>.Instance, "cnf_client_game_settings");
@@ -66,6 +64,15 @@ namespace Game.Tests
             guild.HasGuild = true;
             guild.GuildID = "u-1";
             chat.SetGuildStatus(true);
+            return chat;
+        }
+
+        // A guild member's message typed in the chat the settings choose (NewChat 0: ChatManager) goes through the socket
+        // (Ccmd11100); the server passes it to the guild's players (Scmd11150), the sender among them, whose list shows it.
+        [Fact]
+        public void GuildMessageTypedInTheChatComesBackFromTheGuildToTheList()
+        {
+            ChatManager chat = GuildChat();
             using (Socket())
             {
                 chat.ipMsg.text = string.Empty;
@@ -76,6 +83,24 @@ namespace Game.Tests
             }
             MsgChat shown = Assert.IsType<MsgChat>(Assert.Single(chat.messageList));
             Assert.Equal("hello", shown.lblMessage.text);
+        }
+
+        // The guild's messages are kept with it: a member joining the guild's chat later (Ccmd11010, as its login sends it) gets
+        // them with the join (Scmd11000), and its chat lists them.
+        [Fact]
+        public void GuildsEarlierMessageIsListedForAMemberJoiningItsChat()
+        {
+            ChatManager chat = GuildChat();
+            using (Socket())
+            {
+                chat.ipMsg.text = "hello";
+                chat.SendMessage("OnClickSendMessage");
+                Assert.True(Frames(() => chat.messageList.Count > 0));
+                chat.ClearMessage();
+                SocketMessageCenter.instance.SendJoinGuild();
+                Assert.True(Frames(() => chat.messageList.Count > 0));
+            }
+            Assert.Equal("hello", Assert.IsType<MsgChat>(Assert.Single(chat.messageList)).lblMessage.text);
         }
         // A member's chat (NewChat 0) shows a fellow member's soldier request from the socket (Scmd11152); its donate button opens
         // the panel of the camp's soldiers, a press on the footman's card sends it (union.sendSoldierV2), and the server's answer
