@@ -158,6 +158,10 @@ namespace Server
                         break;
                     case "build.accTraining":
                         ans = UseItem(p, req);
+                        if (Int(ans["code"]) == 0)
+                        {
+                            FinishTraining(p, Str(req["build_id"]));
+                        }
                         break;
                     // the guild castle's speed-up
                     case "build.accSupport":

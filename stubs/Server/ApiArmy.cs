@@ -68,6 +68,37 @@ namespace Server
             return ans;
         }
 
+        /// <summary>
+        /// The training card used on the barracks build_id (build.accTraining): its queue goes into the military camp at once (kept),
+        /// each kind added to the camp's count of it, as the client's finish-now puts it there (BuildSceneManager.DoFinishNow_Train).
+        /// </summary>
+        static void FinishTraining(JsonObject p, string buildId)
+        {
+            JsonArray camp = null;
+            foreach (var b in (JsonObject)p["buildings"])
+            {
+                camp ??= b.Value?["military_list"] as JsonArray;
+            }
+            if (camp == null || !(p["buildings"][buildId] is JsonObject barracks))
+            {
+                return;
+            }
+            foreach (JsonNode t in barracks["train_list"] as JsonArray ?? new JsonArray())
+            {
+                JsonNode same = null;
+                foreach (JsonNode a in camp)
+                {
+                    same = Int(a["avatar_id"]) == Int(t["avatar_id"]) ? a : same;
+                }
+                if (same == null)
+                {
+                    camp.Add(same = new JsonObject { ["avatar_id"] = Int(t["avatar_id"]), ["level"] = 0, ["num"] = 0 });
+                }
+                same["num"] = Int(same["num"]) + Int(t["num"]);
+            }
+            barracks["train_list"] = new JsonArray();
+        }
+
         /// <summary>The production speed-up types as cnf_client_productive names them (ProType).</summary>
         enum ProType { None, Normal, Duplation, Quatary, Octuple }
 

@@ -31,15 +31,25 @@ namespace Game.Tests
         /// <summary>The server's answer to the player's request.</summary>
         JsonObject Call(JsonObject p, JsonObject req)
         {
+            return Call(mApi, mPlayers, p, req);
+        }
+
+        internal static JsonObject Call(Server.Api api, Server.Players players, JsonObject p, JsonObject req)
+        {
             req["u"] = (string)p["uid"];
-            req["t"] = mPlayers.NewToken(p);
-            return mApi.Handle(req, out int err);
+            req["t"] = players.NewToken(p);
+            return api.Handle(req, out int err);
         }
 
         /// <summary>The server's answer to the player's request, as the game's event reads it.</summary>
         T Ask<T>(JsonObject p, T evt, JsonObject req) where T : NSSnsEvent
         {
-            return SocialTests.Answered(evt, (Hashtable)SgJson.RuntimeJSON.jsonDecode(Call(p, req).ToJsonString()));
+            return Ask(mApi, mPlayers, p, evt, req);
+        }
+
+        internal static T Ask<T>(Server.Api api, Server.Players players, JsonObject p, T evt, JsonObject req) where T : NSSnsEvent
+        {
+            return SocialTests.Answered(evt, (Hashtable)SgJson.RuntimeJSON.jsonDecode(Call(api, players, p, req).ToJsonString()));
         }
 
         /// <summary>The strings of the config table, as the login loads them.</summary>

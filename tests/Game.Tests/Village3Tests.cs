@@ -1,7 +1,9 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.IO;
 using System.Reflection;
+using System.Text.Json.Nodes;
 using UnityEngine;
 using Xunit;
 
@@ -138,6 +140,33 @@ namespace Game.Tests
 
             Assert.Equal(1, camp.curHoused);
             Assert.Equal(0, ItemDataManager.Instance.getLeftNumber("training_card"));
+        }
+
+        // The training card (build.accTraining) puts the barracks' queue, as the save before it kept it, into the kept military camp:
+        // the next login's village (api.getAllBuildData, as WOEDataManager reads it) has the three footmen in its camp, none queued.
+        [Fact]
+        public void TrainingCardPutsTheKeptQueueInTheKeptCamp()
+        {
+            string data = Path.Combine(Path.GetTempPath(), "village3-tests-" + Guid.NewGuid().ToString("N"));
+            Server.Players players = new Server.Players(data);
+            Server.Api api = new Server.Api(players, Server.GameServer.DefaultVersion);
+            JsonObject p = players.ByDevice("alice", 1);
+            ((JsonArray)p["items"]).Add(new JsonObject { ["item_guid"] = "card-1", ["item_code"] = "training_card", ["stack"] = 1 });
+            JsonObject barracks = (JsonObject)p["buildings"]["6"].DeepClone();
+            barracks["train_list"] = new JsonArray(new JsonObject { ["avatar_id"] = (int)WOEObjectID.AID_Footman, ["level"] = 1, ["num"] = 3 });
+            LadderTests.Call(api, players, p, new JsonObject { ["api_name"] = "api.cmdsCall", ["build_list"] = new JsonArray(barracks) });
+            LadderTests.Call(api, players, p, new JsonObject { ["api_name"] = "build.accTraining", ["item_guid"] = "card-1", ["build_id"] = 6 });
+
+            GetAllBuildDataEvent village = LadderTests.Ask(api, players, p, new GetAllBuildDataEvent(), new JsonObject { ["api_name"] = "api.getAllBuildData" });
+            village.getData();
+            MethodInfo read = typeof(WOEDataManager).GetMethod("JsonToData", BindingFlags.NonPublic | BindingFlags.Instance);
+            WOEDataManager reader = new GameObject("WOEDataManager").AddComponent<WOEDataManager>();
+            MilitaryCampData camp = (MilitaryCampData)read.Invoke(reader, new object[] { village.build_data["7"] });
+            BarracksData queued = (BarracksData)read.Invoke(reader, new object[] { village.build_data["6"] });
+            Directory.Delete(data, true);
+
+            Assert.Equal(3, Assert.Single(camp.militaryList).num);
+            Assert.Empty(queued.trainList);
         }
 
         // A hero bought in the shop (shop.buyHero): the server's answer makes the centurion the player's (in no shrine slot
