@@ -101,6 +101,7 @@ namespace Server
                     JsonObject on = WarGoingOn(mine);
                     mine["war_signup"] = on == null ? Now : WarEnd(Int(on["war_signup"]));
                     mine["war_attacks"] = new JsonArray();
+                    mine.Remove("war_opponent");
                     SaveUnions();
                     return ans;
                 case "unionwar.sendSoldier":
@@ -172,9 +173,13 @@ namespace Server
             return null;
         }
 
-        /// <summary>A signed-up guild's opponent in the war: another guild, one signed up first.</summary>
+        /// <summary>A signed-up guild's opponent in the war: another guild, one signed up first; kept with the war once it began (till the next sign-up).</summary>
         JsonObject WarOpponent(JsonObject union)
         {
+            if (Unions[Str(union?["war_opponent"]) ?? ""] is JsonObject kept)
+            {
+                return kept;
+            }
             JsonObject opponent = null;
             foreach (var u in Unions)
             {
@@ -182,6 +187,11 @@ namespace Server
                 {
                     opponent = (JsonObject)u.Value;
                 }
+            }
+            if (opponent != null && WarState(union) != "signup")
+            {
+                union["war_opponent"] = Str(opponent["union_id"]);
+                SaveUnions();
             }
             return opponent;
         }

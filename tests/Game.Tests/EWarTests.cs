@@ -1,6 +1,8 @@
 using System;
 using System.Collections;
+using System.IO;
 using System.Reflection;
+using System.Text.Json.Nodes;
 using CocUI;
 using DalsaVan;
 using UnityEngine;
@@ -136,6 +138,32 @@ namespace Game.Tests
             Assert.Equal("1. Ann", house.txtNickname.text);
         }
     
+
+        // A war's opponent is kept with the war once it began: a third guild signed up late (for the next war, while this one is on)
+        // leaves the war's calendar (unionwar.getUnionWarData) naming the guild it was fought against.
+        [Fact]
+        public void GuildSignedUpLateLeavesTheWarsOpponent()
+        {
+            VillageTests.NewVillage();
+            string data = Path.Combine(Path.GetTempPath(), "ewar-tests-" + Guid.NewGuid().ToString("N"));
+            Server.Players players = new Server.Players(data);
+            Server.Api api = new Server.Api(players, Server.GameServer.DefaultVersion);
+            JsonObject knights = players.ByDevice("alice", 1), legion = players.ByDevice("bob", 1), dragons = players.ByDevice("carl", 1);
+            foreach ((JsonObject founder, string name) in new[] { (knights, "Knights"), (legion, "Legion"), (dragons, "Dragons") })
+                LadderTests.Call(api, players, founder, new JsonObject { ["api_name"] = "union.createUnion", ["name"] = name });
+            LadderTests.Call(api, players, knights, new JsonObject { ["api_name"] = "unionwar.signUp" });
+            JsonObject unions = (JsonObject)typeof(Server.Api).GetField("mUnions", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(api);
+            unions["1"]["war_signup"] = (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds() - 70; // its preparation began ten seconds ago
+            LadderTests.Call(api, players, knights, new JsonObject { ["api_name"] = "unionwar.getUnionWarData" });
+            LadderTests.Call(api, players, dragons, new JsonObject { ["api_name"] = "unionwar.signUp" });
+
+            EWar.EWarDataManager war = Gof.Singleton<EWar.EWarDataManager>.Instance;
+            typeof(EWar.EWarDataManager).GetMethod("OnSnsReceived", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(war, new object[] {
+                LadderTests.Ask(api, players, knights, new GetUnionWarDataEvent(), new JsonObject { ["api_name"] = "unionwar.getUnionWarData" }) });
+            Directory.Delete(data, true);
+
+            Assert.Equal("Legion", war.Data.opp_union.name);
+        }
 
         // In the war's battle the view of the opponent's map: a block house the player has attacked (can_attack 0) opens the attack
         // info with its battle button off, which sends nothing; the next house's button asks to attack it (unionbattle.challenge).
