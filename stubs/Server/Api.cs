@@ -470,7 +470,7 @@ namespace Server
             ans["getSinglePlayData"] = SingleAnswer(p, req, "api.getSinglePlayData");
             ans["getAccBuildings"] = new JsonObject { ["code"] = 0, ["items"] = p["acc_buildings"] is JsonArray acc ? acc.DeepClone() : new JsonArray() };
             ans["trainingQueue"] = Stored(p, "trainingQueue");
-            ans["getUserChallenge"] = Ok();
+            ans["getUserChallenge"] = Guild6(p, req, "union.getUserChallenge");
             ans["getUpwardConfig"] = UpwardConfig();
             ans["getEquips"] = new JsonObject { ["code"] = 0, ["equip"] = new JsonArray(), ["army"] = new JsonArray(), ["build"] = new JsonArray() }; // no blessing placed
             ans["getProfile"] = Profile(p);

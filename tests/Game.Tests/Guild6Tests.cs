@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Reflection;
+using System.Text.Json.Nodes;
 using UnityEngine;
 using Xunit;
 
@@ -67,6 +68,34 @@ namespace Game.Tests
             Assert.Equal("Challenges today: 0/1", ui.m_EmpireChallengeCount.text);
             Assert.Equal("The robbers' camp", card.m_Title.text);
             Assert.Equal(480, PlayerManager.instance.Player.GetGem());
+        }
+
+        // A challenge bought is the guild's for the day: the next login's answer (api.loginCmdCalls) counts it, and the tab opens on 0/1.
+        [Fact]
+        public void ChallengeBoughtCountsAtTheNextLogin()
+        {
+            string data = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "guild6-tests-" + Guid.NewGuid().ToString("N"));
+            Server.Players players = new Server.Players(data);
+            Server.Api api = new Server.Api(players, Server.GameServer.DefaultVersion);
+            JsonObject founder = players.ByDevice("founder", 1);
+            LadderTests.Call(players, api, founder, new JsonObject { ["api_name"] = "union.createUnion", ["name"] = "Knights" });
+            LadderTests.Call(players, api, founder, new JsonObject { ["api_name"] = "union.buyChallenge" });
+            EmpireAndRankUI ui = GuildWindow(out UILabel tips);
+            TaskNewLoginCmdCalls task = new TaskNewLoginCmdCalls();
+            task.StartTask(t => { });
+            NSSnsProxy.Instance.clearQueue();
+            try
+            {
+                task.snsReceived(LadderTests.Ask(players, api, founder, new NewLoginCmdCallsEvent(), new JsonObject { ["api_name"] = "api.loginCmdCalls" }));
+            }
+            finally
+            {
+                task.Destroy();
+                System.IO.Directory.Delete(data, true);
+            }
+
+            ChallengeTab(ui);
+            Assert.Equal("Challenges today: 0/1", ui.m_EmpireChallengeCount.text);
         }
 
         // The sweep stays behind the VIP check: refused with its tip for a player without the privilege; with a paid level's

@@ -29,17 +29,17 @@ namespace Game.Tests
         }
 
         /// <summary>The server's answer to the player's request.</summary>
-        JsonObject Call(JsonObject p, JsonObject req)
+        internal static JsonObject Call(Server.Players players, Server.Api api, JsonObject p, JsonObject req)
         {
             req["u"] = (string)p["uid"];
-            req["t"] = mPlayers.NewToken(p);
-            return mApi.Handle(req, out int err);
+            req["t"] = players.NewToken(p);
+            return api.Handle(req, out int err);
         }
 
         /// <summary>The server's answer to the player's request, as the game's event reads it.</summary>
-        T Ask<T>(JsonObject p, T evt, JsonObject req) where T : NSSnsEvent
+        internal static T Ask<T>(Server.Players players, Server.Api api, JsonObject p, T evt, JsonObject req) where T : NSSnsEvent
         {
-            return SocialTests.Answered(evt, (Hashtable)SgJson.RuntimeJSON.jsonDecode(Call(p, req).ToJsonString()));
+            return SocialTests.Answered(evt, (Hashtable)SgJson.RuntimeJSON.jsonDecode(Call(players, api, p, req).ToJsonString()));
         }
 
         /// <summary>The strings of the config table, as the login loads them.</summary>
@@ -55,7 +55,7 @@ namespace Game.Tests
             EventsTests.LoadTable(Conf.BaseConf<Conf.GameSettingsConfManager>.Instance, "cnf_client_game_settings");
             ((System.Collections.Generic.Dictionary<string, bool>)typeof(Conf.GameSettingsConfManager).GetField("mCachedToggles", BindingFlags.NonPublic | BindingFlags.Instance)
                 .GetValue(Conf.BaseConf<Conf.GameSettingsConfManager>.Instance))["Ladder"] = true;
-            PlayerManager.instance.mLadderCfg = Ask(p, new NewLoginCmdCallsEvent(), new JsonObject { ["api_name"] = "api.loginCmdCalls" }).GetUpwardConfig;
+            PlayerManager.instance.mLadderCfg = Ask(mPlayers, mApi, p, new NewLoginCmdCallsEvent(), new JsonObject { ["api_name"] = "api.loginCmdCalls" }).GetUpwardConfig;
             PlayerManager.instance.mLadderCfg.Sort();
             return UnityEngine.Object.Instantiate(Resources.Load<GameObject>("2dtest/EmpireAndRankUI")).GetComponent<EmpireAndRankUI>();
         }
@@ -69,21 +69,21 @@ namespace Game.Tests
             JsonObject alice = mPlayers.ByDevice("alice", 1), bob = mPlayers.ByDevice("bob", 1);
             EmpireAndRankUI rank = RankWindow(alice);
             UILadderController ladder = new GameObject("LadderUI").AddComponent<UILadderController>();
-            ladder.SnsReceived(Ask(alice, new GetUpwardStateEvent(), new JsonObject { ["api_name"] = "upward.getUpwardState" }));
+            ladder.SnsReceived(Ask(mPlayers, mApi, alice, new GetUpwardStateEvent(), new JsonObject { ["api_name"] = "upward.getUpwardState" }));
             Assert.Equal(0, PlayerManager.instance.mLadderUpdate.upward_level);
 
-            Call(bob, new JsonObject { ["api_name"] = "battle.saveBattleResult", ["defense_uid"] = (string)alice["uid"], ["achieve_point"] = -30 });
-            Call(bob, new JsonObject { ["api_name"] = "battle.endBattle" });
+            Call(mPlayers, mApi, bob, new JsonObject { ["api_name"] = "battle.saveBattleResult", ["defense_uid"] = (string)alice["uid"], ["achieve_point"] = -30 });
+            Call(mPlayers, mApi, bob, new JsonObject { ["api_name"] = "battle.endBattle" });
             Assert.Equal(30, (int)mPlayers.ByUid((string)alice["uid"])["role"]["achieve_point"]);
 
-            ladder.SnsReceived(Ask(alice, new GetUpwardStateEvent(), new JsonObject { ["api_name"] = "upward.getUpwardState" }));
+            ladder.SnsReceived(Ask(mPlayers, mApi, alice, new GetUpwardStateEvent(), new JsonObject { ["api_name"] = "upward.getUpwardState" }));
             Assert.Equal(1, PlayerManager.instance.mLadderUpdate.upward_level);
             Assert.Equal(0, PlayerManager.instance.mLadderUpdate.last_upward_level);
             rank.m_SubUpwardsUI.Open();
             Assert.Equal("100", rank.m_SubUpwardsUI.topRefs.rootCongratulation.txtBonusFood.text);
             Assert.Equal(1, PlayerManager.instance.mLadderUpdate.last_upward_level);
 
-            GetUpwardStateEvent again = Ask(alice, new GetUpwardStateEvent(), new JsonObject { ["api_name"] = "upward.getUpwardState" });
+            GetUpwardStateEvent again = Ask(mPlayers, mApi, alice, new GetUpwardStateEvent(), new JsonObject { ["api_name"] = "upward.getUpwardState" });
             Assert.Equal(again.Data.upward_level, again.Data.last_upward_level);
         }
 
@@ -95,7 +95,7 @@ namespace Game.Tests
             EmpireAndRankUI rank = RankWindow(alice);
             Strings();
             rank.m_SubUpwardsUI.Open();
-            rank.m_SubUpwardsUI.SnsReceived(Ask(alice, new GetUpwardDataEvent(), new JsonObject { ["api_name"] = "upward.getUpwardData" }));
+            rank.m_SubUpwardsUI.SnsReceived(Ask(mPlayers, mApi, alice, new GetUpwardDataEvent(), new JsonObject { ["api_name"] = "upward.getUpwardData" }));
             rank.m_SubUpwardsUI.SendMessage("Update");
             Assert.Equal("Accumulate 10 honor points to join league.", rank.m_SubUpwardsUI.topRefs.rootNoUpwards.txtPropmption.text);
         }
