@@ -357,9 +357,11 @@ namespace Server
         JsonObject GetVirtualServers(JsonObject req)
         {
             JsonObject ans = Ok();
-            ans["last_play"] = mServerId;
+            // the server of the device's player that logged in last (the first for a new device)
+            JsonObject last = mPlayers.All.Where(o => Str(o["device_id"]) == Str(req["device_id"])).OrderBy(o => Int(o["login_ts"])).LastOrDefault();
+            ans["last_play"] = last == null ? mServerId : Int(last["server_id"]);
             JsonArray servers = new JsonArray();
-            // the gateway lists Servers of them (--servers), the first the one last played; a player is kept per device and server
+            // the gateway lists Servers of them (--servers); a player is kept per device and server
             for (int id = mServerId; id < mServerId + Math.Max(1, Servers); id++)
             {
                 servers.Add(new JsonObject
@@ -406,6 +408,7 @@ namespace Server
                 return old;
             }
             JsonObject p = mPlayers.ByDevice(device, req["server_id"] != null ? Int(req["server_id"]) : mServerId);
+            p["login_ts"] = Now;
             int t = mPlayers.NewToken(p);
             JsonObject ans = Ok();
             ans["login"] = 0;

@@ -11,13 +11,13 @@ namespace Server
     /// <summary>
     /// A player is a JsonObject: uid, device_id, server_id, nickname, the session token, role
     /// (resources and progress), buildings (by build_id), next_build_id, items, and whatever else
-    /// the client stored (trainingQueue, tutorial_data...). A device gets one player.
+    /// the client stored (trainingQueue, tutorial_data...). A device gets one player a server.
     /// </summary>
     public sealed class Players
     {
         readonly string mDir;
         readonly Dictionary<string, JsonObject> mByUid = new Dictionary<string, JsonObject>();
-        readonly Dictionary<string, string> mUidByDevice = new Dictionary<string, string>();
+        readonly Dictionary<(string, int), string> mUidByDevice = new Dictionary<(string, int), string>();
         int mNextUid = 10001;
 
         public Players(string dir)
@@ -33,7 +33,7 @@ namespace Server
                 }
                 string uid = (string)p["uid"];
                 mByUid[uid] = p;
-                mUidByDevice[(string)p["device_id"]] = uid;
+                mUidByDevice[((string)p["device_id"], Api.Int(p["server_id"]))] = uid;
                 mNextUid = Math.Max(mNextUid, int.Parse(uid) + 1);
             }
             if (!mByUid.ContainsKey(NeighbourUid))
@@ -43,7 +43,7 @@ namespace Server
                 n["role"]["tutorial"] = -2;
                 n["role"]["achieve_point"] = 120;
                 mByUid[NeighbourUid] = n;
-                mUidByDevice["neighbour"] = NeighbourUid;
+                mUidByDevice[("neighbour", 1)] = NeighbourUid;
                 Save(n);
             }
         }
@@ -56,23 +56,23 @@ namespace Server
         /// <summary>The data folder.</summary>
         public string Dir { get { return mDir; } }
 
-        /// <summary>The device's player, made with the starting village when the device is new.</summary>
+        /// <summary>The device's player on the server, made with the starting village when the device is new there.</summary>
         public JsonObject ByDevice(string deviceId, int serverId)
         {
             string uid;
-            if (mUidByDevice.TryGetValue(deviceId, out uid))
+            if (mUidByDevice.TryGetValue((deviceId, serverId), out uid))
             {
                 return mByUid[uid];
             }
             uid = (mNextUid++).ToString();
             JsonObject p = Village.NewPlayer(uid, deviceId, serverId);
             mByUid[uid] = p;
-            mUidByDevice[deviceId] = uid;
+            mUidByDevice[(deviceId, serverId)] = uid;
             Save(p);
             return p;
         }
 
-        /// <summary>The device goes to the player uid (the account moved to it); the player the device had keeps none.</summary>
+        /// <summary>The device goes to the player uid (the account moved to it); the player the device had on its server keeps none.</summary>
         public void MoveDevice(string deviceId, string uid)
         {
             JsonObject p = ByUid(uid);
@@ -81,14 +81,15 @@ namespace Server
                 return;
             }
             string had;
-            if (mUidByDevice.TryGetValue(deviceId, out had) && had != uid)
+            int server = Api.Int(p["server_id"]);
+            if (mUidByDevice.TryGetValue((deviceId, server), out had) && had != uid)
             {
                 mByUid[had]["device_id"] = string.Empty;
                 Save(mByUid[had]);
             }
-            mUidByDevice.Remove((string)p["device_id"]);
+            mUidByDevice.Remove(((string)p["device_id"], server));
             p["device_id"] = deviceId;
-            mUidByDevice[deviceId] = uid;
+            mUidByDevice[(deviceId, server)] = uid;
             Save(p);
         }
 

@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Text.Json.Nodes;
 using UnityEngine;
 using Xunit;
 
@@ -92,6 +93,37 @@ namespace Game.Tests
             Assert.Equal(2, cards.Length);
             Assert.True(chosen);
             Assert.Equal(2, PlayerManager.instance.Player.SERVER_ID);
+        }
+
+        // A device that played the second server: the list's current server is the second (the gateway's last_play), and the first
+        // server gives the device a player of its own there.
+        [Fact]
+        public void ListsCurrentServerIsTheOneTheDeviceLastPlayed()
+        {
+            VillageTests.NewVillage();
+            string data = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "start6-tests-" + Guid.NewGuid().ToString("N"));
+            Server.Api api = new Server.Api(new Server.Players(data), Server.GameServer.DefaultVersion);
+            Func<int, JsonObject> login = server => api.Handle(new JsonObject { ["api_name"] = "api.loginDevice", ["device_id"] = "d", ["server_id"] = server, ["version"] = Server.GameServer.DefaultVersion }, out int err);
+            string second = (string)login(2)["uid"];
+            Server.Api.Servers = 2;
+            GetVirtualServersEvent evt;
+            try
+            {
+                evt = SocialTests.Answered(new GetVirtualServersEvent(), (Hashtable)SgJson.RuntimeJSON.jsonDecode(api.Handle(new JsonObject { ["api_name"] = "api.getVirtualServers", ["device_id"] = "d" }, out int err).ToJsonString()));
+            }
+            finally
+            {
+                Server.Api.Servers = 1;
+            }
+            evt.getData();
+            SelectServerUI select = new GameObject("SelectServerUI").AddComponent<SelectServerUI>();
+            Engine.FillBlankParts(select);
+            select.Init(() => { }, evt);
+            select.curServerCard.SendMessage("OnClick");
+
+            Assert.Equal(2, PlayerManager.instance.Player.SERVER_ID);
+            Assert.NotEqual(second, (string)login(1)["uid"]);
+            System.IO.Directory.Delete(data, true);
         }
 
         // The agreement the server asks for (code 1): the login's agreement window shows its terms with the accept and decline
