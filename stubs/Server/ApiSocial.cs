@@ -237,11 +237,11 @@ namespace Server
             return ranked;
         }
 
-        /// <summary>The players (as many as asked, all for 0) by achievement points, highest first, with their guild.</summary>
+        /// <summary>The players (as many as asked, all for 0) by achievement points, highest first (ties by uid), with their guild.</summary>
         JsonArray Ranked(int number, System.Func<JsonObject, bool> which)
         {
             List<JsonObject> all = mPlayers.All.FindAll(o => which(o));
-            all.Sort((a, b) => Int(b["role"]["achieve_point"]).CompareTo(Int(a["role"]["achieve_point"])));
+            all.Sort((a, b) => (Int(b["role"]["achieve_point"]), Int(a["uid"])).CompareTo((Int(a["role"]["achieve_point"]), Int(b["uid"]))));
             JsonArray ranked = new JsonArray();
             for (int i = 0; i < all.Count && (number <= 0 || i < number); i++)
             {

@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Security.Cryptography;
 using System.Text.Json;
 using System.Text.Json.Nodes;
@@ -24,7 +25,8 @@ namespace Server
         {
             mDir = dir;
             Directory.CreateDirectory(dir);
-            foreach (string file in Directory.GetFiles(dir, "*.json"))
+            // in the uid's order (a file a uid), which the lists of players keep
+            foreach (string file in Directory.GetFiles(dir, "*.json").OrderBy(f => f.Length).ThenBy(f => f, StringComparer.Ordinal))
             {
                 JsonObject p = JsonNode.Parse(File.ReadAllText(file)) as JsonObject;
                 if (p == null)

@@ -148,6 +148,28 @@ namespace Game.Tests
             Assert.False(ui.m_PopupUI.gameObject.activeSelf);
         }
 
+        // After a restart of the server (its players read from the data folder), the invitations tab lists the players in no guild in
+        // the uid's order, as on a fresh server.
+        [Fact]
+        public void InvitationsTabListsThePlayersInTheUidsOrderAfterARestart()
+        {
+            string data = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "guild6-tests-" + Guid.NewGuid().ToString("N"));
+            for (int i = 0; i < 6; i++) new Server.Players(data).ByDevice("device-" + i, 1);
+            Server.Players players = new Server.Players(data);
+            Server.Api api = new Server.Api(players, Server.GameServer.DefaultVersion);
+            EmpireAndRankUI ui = GuildWindow(out UILabel tips);
+            PlayerManager.instance.Player.GuildInfo.RequirementId = -1;
+            ui.Init(EmpireAndRankUI.TabGroup.Joined);
+            ui.transform.Find("Joined/Tabs/InvitePlayer3").gameObject.SendMessage("OnClick");
+            GetRandomPlayers invitable = new GetRandomPlayers();
+            invitable.setData(10);
+            GuildManager.instance.snsReceived(LadderTests.Ask(players, api, players.ByUid("10006"), invitable, new JsonObject { ["api_name"] = "union.getRandomPlayers", ["number"] = 10 }));
+            System.IO.Directory.Delete(data, true);
+
+            string[] names = Array.ConvertAll(ui.transform.Find("JoinEmpire/Clip/Grid").GetComponentsInChildren<InvitePlayerCardUI>(), c => c.m_MainName.text);
+            Assert.Equal(new[] { "g_00010000", "g_00010001", "g_00010002", "g_00010003", "g_00010004", "g_00010005" }, names);
+        }
+
         // The founder's edit: the banner chosen, the requirement stepped on and the description typed are saved
         // (union.updateUnionData), and its answer keeps them in the player's guild.
         [Fact]
