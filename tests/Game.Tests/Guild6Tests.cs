@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Reflection;
+using System.Text.Json.Nodes;
 using UnityEngine;
 using Xunit;
 
@@ -69,6 +70,34 @@ namespace Game.Tests
             Assert.Equal(480, PlayerManager.instance.Player.GetGem());
         }
 
+        // A challenge bought is the guild's for the day: the next login's answer (api.loginCmdCalls) counts it, and the tab opens on 0/1.
+        [Fact]
+        public void ChallengeBoughtCountsAtTheNextLogin()
+        {
+            string data = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "guild6-tests-" + Guid.NewGuid().ToString("N"));
+            Server.Players players = new Server.Players(data);
+            Server.Api api = new Server.Api(players, Server.GameServer.DefaultVersion);
+            JsonObject founder = players.ByDevice("founder", 1);
+            LadderTests.Call(api, players, founder, new JsonObject { ["api_name"] = "union.createUnion", ["name"] = "Knights" });
+            LadderTests.Call(api, players, founder, new JsonObject { ["api_name"] = "union.buyChallenge" });
+            EmpireAndRankUI ui = GuildWindow(out UILabel tips);
+            TaskNewLoginCmdCalls task = new TaskNewLoginCmdCalls();
+            task.StartTask(t => { });
+            NSSnsProxy.Instance.clearQueue();
+            try
+            {
+                task.snsReceived(LadderTests.Ask(api, players, founder, new NewLoginCmdCallsEvent(), new JsonObject { ["api_name"] = "api.loginCmdCalls" }));
+            }
+            finally
+            {
+                task.Destroy();
+                System.IO.Directory.Delete(data, true);
+            }
+
+            ChallengeTab(ui);
+            Assert.Equal("Challenges today: 0/1", ui.m_EmpireChallengeCount.text);
+        }
+
         // The sweep stays behind the VIP check: refused with its tip for a player without the privilege; with a paid level's
         // sweeps (set here, as no start or setting can), it opens the sweep window.
         [Fact]
@@ -117,6 +146,28 @@ namespace Game.Tests
             invite.SendMessage("OnClick");
             Assert.True((bool)sent.GetValue(GuildManager.instance));
             Assert.False(ui.m_PopupUI.gameObject.activeSelf);
+        }
+
+        // After a restart of the server (its players read from the data folder), the invitations tab lists the players in no guild in
+        // the uid's order, as on a fresh server.
+        [Fact]
+        public void InvitationsTabListsThePlayersInTheUidsOrderAfterARestart()
+        {
+            string data = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "guild6-tests-" + Guid.NewGuid().ToString("N"));
+            for (int i = 0; i < 6; i++) new Server.Players(data).ByDevice("device-" + i, 1);
+            Server.Players players = new Server.Players(data);
+            Server.Api api = new Server.Api(players, Server.GameServer.DefaultVersion);
+            EmpireAndRankUI ui = GuildWindow(out UILabel tips);
+            PlayerManager.instance.Player.GuildInfo.RequirementId = -1;
+            ui.Init(EmpireAndRankUI.TabGroup.Joined);
+            ui.transform.Find("Joined/Tabs/InvitePlayer3").gameObject.SendMessage("OnClick");
+            GetRandomPlayers invitable = new GetRandomPlayers();
+            invitable.setData(10);
+            GuildManager.instance.snsReceived(LadderTests.Ask(api, players, players.ByUid("10006"), invitable, new JsonObject { ["api_name"] = "union.getRandomPlayers", ["number"] = 10 }));
+            System.IO.Directory.Delete(data, true);
+
+            string[] names = Array.ConvertAll(ui.transform.Find("JoinEmpire/Clip/Grid").GetComponentsInChildren<InvitePlayerCardUI>(), c => c.m_MainName.text);
+            Assert.Equal(new[] { "g_00010000", "g_00010001", "g_00010002", "g_00010003", "g_00010004", "g_00010005" }, names);
         }
 
         // The founder's edit: the banner chosen, the requirement stepped on and the description typed are saved
