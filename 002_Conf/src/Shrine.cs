@@ -376,6 +376,8 @@ public class Shrine : WOEBuilding
                     WOECamera.instance.buildSceneManager.UpdateBuildingOperate();
                 }
 
+                if (!PlayerManager.instance.Player.deleteBuildingList.Contains(rp.uID))
+                    PlayerManager.instance.Player.deleteBuildingList.Add(rp.uID);
                 WOECamera.instance.activeSceneManager.DestroyObject(rp);
             }
         }

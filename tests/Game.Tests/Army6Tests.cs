@@ -172,7 +172,7 @@ namespace Game.Tests
         }
 
         // The shrine's slot: the mercenary set to defend at a confirmed rally point, its defence
-        // cancelled: the hero back with the shrine (the hero data the save sends), the rally point gone.
+        // cancelled: the hero back with the shrine (the hero data the save sends), the rally point gone, from the kept village too.
         [Fact]
         public void ShrineSlotHeroCancelsItsDefence()
         {
@@ -185,11 +185,13 @@ namespace Game.Tests
             village.Build();
             Engine.Tick(0.1f);
             Assert.NotEqual(-1, hero.defencePos);
+            WOEObject rp = Assert.Single(village.GetObjectsFromType(WOEObjectID.BID_RallyPoint, true));
 
             shrine.CancelDefence(WOEObjectID.HID_Mercenary);
             Engine.Tick(0.02f);
             Assert.Equal(-1, hero.defencePos);
             Assert.Equal(0, village.GetBuildingCount(WOEObjectID.BID_RallyPoint));
+            Assert.Contains(rp.uID, PlayerManager.instance.Player.deleteBuildingList); // the save deletes the kept one
             Assert.True(hero.IsDirty);
         }
 
