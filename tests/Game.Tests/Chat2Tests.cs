@@ -77,6 +77,27 @@ namespace Game.Tests
             MsgChat shown = Assert.IsType<MsgChat>(Assert.Single(chat.messageList));
             Assert.Equal("hello", shown.lblMessage.text);
         }
+        // A player joining the guild: the members' chats (NewChat 0) list the socket's notice (Scmd11151, op 10) from its prefab,
+        // and the chat's later messages are listed after it.
+        [Fact]
+        public void GuildJoinNoticeIsListedInTheOldChat()
+        {
+            new GameObject("DalteRen").AddComponent<DalteRen>();
+            typeof(Conf.LangConfManager).GetMethod("LoadBuiltInStringsFromStream", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Conf.BaseConf<Conf.LangConfManager>.Instance, null);
+            new GameObject("SaveDataManager").AddComponent<SaveDataManager>();
+            new GameObject("UI").AddComponent<UIRoot>();
+            ChatManager chat = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("2dtest/ChatManager")).GetComponent<ChatManager>();
+            PlayerManager.instance.Player.GuildInfo.HasGuild = true;
+            GameObject center = new GameObject("SocketMessageCenter");
+            center.SetActive(false);
+            SocketMessageCenter socket = center.AddComponent<SocketMessageCenter>();
+            socket.Scmd11151Handler(new protocol.s2c.Scmd11151 { e_op_type = 10, f_target_id = "p-2", g_target_name = "Bob", d_message_id = "m-1" });
+            socket.Scmd11150Handler(new protocol.s2c.Scmd11150 { c0_player_id = "p-2", c1_player_name = "Bob", e_message = "hello", d_message_id = "m-2" });
+
+            Assert.Equal(Conf.LangMappingKeys.GetString("NT_JOIN"), Assert.IsType<MsgNotify>(chat.messageList[0]).lblMessage.text);
+            Assert.IsType<MsgChat>(chat.messageList[1]);
+        }
+
         // A member's chat (NewChat 0) shows a fellow member's soldier request from the socket (Scmd11152); its donate button opens
         // the panel of the camp's soldiers, a press on the footman's card sends it (union.sendSoldierV2), and the server's answer
         // takes it out of the camp and counts it on the panel.
