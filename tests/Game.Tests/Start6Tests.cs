@@ -175,31 +175,43 @@ namespace Game.Tests
         }
 
         // The new chat: a fellow's guild notice (he joined: Scmd11151, op 10) shows in the list; the message clicked opens its
-        // popup with the visit and the block, and the block keeps him among the player's blocked players.
+        // popup with the visit and the block, and the block keeps him among the player's blocked players. The chat opened (its
+        // scroll view on its object, as in the scene), the message's visit closes it and keeps the chat's read time.
         [Fact]
         public void GuildNoticeClickedOffersVisitAndBlock()
         {
             VillageTests.NewVillage();
             typeof(Conf.LangConfManager).GetMethod("LoadBuiltInStringsFromStream", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(Conf.BaseConf<Conf.LangConfManager>.Instance, null);
             PlayerData player = PlayerManager.instance.Player;
-            player.GUID = "me-" + Guid.NewGuid(); // a player of its own, none blocked yet
+            player.GUID = player.DT_ID = "me-" + Guid.NewGuid(); // a player of its own, none blocked yet, no read time kept
             player.GuildInfo.HasGuild = true;
             player.GuildInfo.GuildID = "g-1";
+            VillageTests.ParseText(Conf.BaseConf<Conf.GameSettingsConfManager>.Instance, "[{\"key\": \"NewChat\", \"val\": \"1\"}]");
             PopupAvatars();
+            new GameObject("CloudFadeUI", typeof(UIPanel), typeof(Animation)).AddComponent<CloudFadeUI>();
             NewChatManagerV2 chat = new GameObject("NewChatManagerV2").AddComponent<NewChatManagerV2>();
             chat.msgGrid = new GameObject("msgGrid");
             chat.pfbChat = Resources.Load<GameObject>("2dtest/NewChatMessage");
             chat.VisitSelect = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("2dtest/PopNewChatSelect")).GetComponent<PopNewChatSelect>();
+            ScrollView scroll = chat.scrollControl = chat.gameObject.AddComponent<ScrollView>();
+            scroll.clipMoveShow = new AnimationClip { name = "MoveShow" };
+            scroll.clipMoveHide = new AnimationClip { name = "MoveHide" };
+            Engine.FillBlankParts(scroll);
             Engine.FillBlankParts(chat);
 
             chat.AddMessage(new protocol.s2c.Scmd11151 { e_op_type = 10, c0_player_id = "p-2", c1_player_name = "Bob", d_message_id = "m-1", f_target_id = "p-2", g_target_name = "Bob", h_op_id = "p-2", i_op_name = "Bob" });
+            chat.SendMessage("OnClickMove");
             chat.messageList[0].OnClick();
             NewChatSelect[] choices = chat.VisitSelect.PrefabRoot.GetComponentsInChildren<NewChatSelect>();
             choices[1].OnClick();
+            chat.messageList[0].OnClick();
+            chat.VisitSelect.PrefabRoot.GetComponentsInChildren<NewChatSelect>()[0].OnClick();
 
             Assert.Equal("joined the guild.", chat.messageList[0].lblMessage.text);
             Assert.Equal(new[] { PopNewChatSelect.SelectType.VisitPlayer, PopNewChatSelect.SelectType.Shield }, Array.ConvertAll(choices, c => c.CurrType));
             Assert.Equal(new[] { "p-2+60" }, PlayerPrefsX.GetStringArray("ShieldUID" + player.GUID));
+            Assert.False(scroll.isDisplay);
+            Assert.True(PlayerPrefs.HasKey("TotalChatTimeStamp" + player.DT_ID));
         }
 
         // A guild red packet: its state (code 0, the player may grab it) opens the packet's window on its owner and text; the grab's
