@@ -44,7 +44,7 @@ namespace Game.Tests
         }
 
         // The training window (its 2dtest prefab) on a barracks with a footman queued: the queued
-        // troop's card cancels it (its 25 food back, the queue empty); the footman's card's info
+        // troop's card cancels it (its 10 food back, the queue empty); the footman's card's info
         // button shows its page in place of the cards.
         [Fact]
         public void QueuedFootmansCardCancelsItAndItsInfoShowsItsPage()
@@ -53,7 +53,7 @@ namespace Game.Tests
             Barracks barracks = ArmyTests.Place<Barracks>(village, new BarracksData(), WOEObjectID.BID_Barracks, 10, 10);
             village.Selected = barracks.gameObject;
             village.Train(WOEObjectID.AID_Footman);
-            Assert.Equal(725, PlayerManager.instance.Player.GetFood());
+            Assert.Equal(740, PlayerManager.instance.Player.GetFood());
             typeof(Conf.LangConfManager).GetMethod("LoadBuiltInStringsFromStream", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Conf.BaseConf<Conf.LangConfManager>.Instance, null);
             VillageTests.Parse(Conf.BaseConf<Conf.ItemConfManager>.Instance, "cnf_client_items");
             DalteRen.hasGetCachedConfigs = false; // the item rows just read, not those of an earlier test

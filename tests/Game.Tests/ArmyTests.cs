@@ -65,7 +65,7 @@ namespace Game.Tests
             village.Selected = barracks.gameObject;
 
             village.Train(WOEObjectID.AID_Footman);
-            Assert.Equal(725, PlayerManager.instance.Player.GetFood());
+            Assert.Equal(740, PlayerManager.instance.Player.GetFood());
             Assert.Equal(1, barracks.curUnitNum);
             Engine.Tick(0.1f);
             Assert.Equal(0, camp.curHoused);

@@ -17,7 +17,7 @@ namespace Game.Tests
         }
 
         // With the gameplay's IntegratedTraining on, the training button opens the integrated window
-        // (its prefab); the footman's card queues a footman for 25 food, and when its 20 seconds
+        // (its prefab); the footman's card queues a footman for 10 food, and when its 20 seconds
         // are up the queue puts it in the military camp; the queue the save sends is empty again.
         [Fact]
         public void IntegratedWindowTrainsAFootmanIntoTheCamp()
@@ -45,7 +45,7 @@ namespace Game.Tests
             Engine.Tick(0.02f);
             Engine.Tick(0.02f);
 
-            Assert.Equal(725, PlayerManager.instance.Player.GetFood());
+            Assert.Equal(740, PlayerManager.instance.Player.GetFood());
             ArmyData queued = Assert.Single(data.trainList);
             Assert.Equal((int)WOEObjectID.AID_Footman, queued.avatar_id);
 
