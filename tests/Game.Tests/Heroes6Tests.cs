@@ -61,7 +61,7 @@ namespace Game.Tests
 
         // A player of the paid VIP level 13 (set here, as the billing would; its privilege HeroAnthony), whose role the
         // server sends with Anthony in its hero_list: the hero window's third hero button shows his page (his name, level 1,
-        // 0 of 150 experience) and his skill button his skill page.
+        // 0 of 150 experience) and his skill button his skill page (his row's skill, the summons).
         [Fact]
         public void ThirdHeroButtonShowsAnthonysPageForThePaidLevel()
         {
@@ -83,6 +83,7 @@ namespace Game.Tests
             Assert.Equal("150", window.expNeedLbl.text);
             window.SendMessage("OnClickSkill");
             Assert.True(window.skillUI.gameObject.activeSelf);
+            Assert.Equal("Skill-SupportCall", window.skillUI.skillIcon.spriteName);
         }
     }
 }
