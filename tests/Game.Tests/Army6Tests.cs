@@ -44,7 +44,7 @@ namespace Game.Tests
         }
 
         // The training window (its 2dtest prefab) on a barracks with a footman queued: the queued
-        // troop's card cancels it (its 25 food back, the queue empty); the footman's card's info
+        // troop's card cancels it (its 10 food back, the queue empty); the footman's card's info
         // button shows its page in place of the cards.
         [Fact]
         public void QueuedFootmansCardCancelsItAndItsInfoShowsItsPage()
@@ -53,7 +53,7 @@ namespace Game.Tests
             Barracks barracks = ArmyTests.Place<Barracks>(village, new BarracksData(), WOEObjectID.BID_Barracks, 10, 10);
             village.Selected = barracks.gameObject;
             village.Train(WOEObjectID.AID_Footman);
-            Assert.Equal(725, PlayerManager.instance.Player.GetFood());
+            Assert.Equal(740, PlayerManager.instance.Player.GetFood());
             typeof(Conf.LangConfManager).GetMethod("LoadBuiltInStringsFromStream", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Conf.BaseConf<Conf.LangConfManager>.Instance, null);
             VillageTests.Parse(Conf.BaseConf<Conf.ItemConfManager>.Instance, "cnf_client_items");
             DalteRen.hasGetCachedConfigs = false; // the item rows just read, not those of an earlier test
@@ -172,7 +172,7 @@ namespace Game.Tests
         }
 
         // The shrine's slot: the mercenary set to defend at a confirmed rally point, its defence
-        // cancelled: the hero back with the shrine (the hero data the save sends), the rally point gone.
+        // cancelled: the hero back with the shrine (the hero data the save sends), the rally point gone, from the kept village too.
         [Fact]
         public void ShrineSlotHeroCancelsItsDefence()
         {
@@ -185,11 +185,13 @@ namespace Game.Tests
             village.Build();
             Engine.Tick(0.1f);
             Assert.NotEqual(-1, hero.defencePos);
+            WOEObject rp = Assert.Single(village.GetObjectsFromType(WOEObjectID.BID_RallyPoint, true));
 
             shrine.CancelDefence(WOEObjectID.HID_Mercenary);
             Engine.Tick(0.02f);
             Assert.Equal(-1, hero.defencePos);
             Assert.Equal(0, village.GetBuildingCount(WOEObjectID.BID_RallyPoint));
+            Assert.Contains(rp.uID, PlayerManager.instance.Player.deleteBuildingList); // the save deletes the kept one
             Assert.True(hero.IsDirty);
         }
 
