@@ -223,7 +223,7 @@ namespace Game.Tests
             for (int i = 0; i < 5; i++) Engine.Tick(0.1f);
 
             shop.transform.Find("Decompose/CD/Clear").gameObject.SendMessage("OnClick");
-            Assert.Contains("for 1 gems", string.Join("|", Array.ConvertAll(DalteRen.instance.dialogUI.GetComponentsInChildren<UILabel>(), l => l.text)));
+            Assert.Contains("Cost 1 Gems to clear CD?", string.Join("|", Array.ConvertAll(DalteRen.instance.dialogUI.GetComponentsInChildren<UILabel>(), l => l.text)));
             DalteRen.instance.dialogUI.SendMessage("OnOKClick");
             shop.transform.Find("Decompose").GetComponent<UIDecompose>().snsReceived(SocialTests.Answered(new InvClearDecomposedCDEvent(), new Hashtable { ["code"] = 0, ["gem"] = 499 }));
 
@@ -272,7 +272,7 @@ namespace Game.Tests
             machine.snsReceived(SocialTests.Answered(new UseLotteryItem(), new Hashtable { ["code"] = 0, ["drop_item"] = 12, ["next_time"] = 0,
                 ["use_item"] = new Hashtable { ["item_guid"] = "coin-2", ["item_code"] = "2040002", ["stack"] = 1 } }));
             for (int i = 0; i < 40; i++) Engine.Tick(0.1f);
-            Assert.Contains("You won!", DalteRen.instance.popupTips.GetComponent<UILabel>().text);
+            Assert.Contains("Congratulation", DalteRen.instance.popupTips.GetComponent<UILabel>().text);
             Assert.Equal("1", machine.txtCoins.text);
             machine.SendMessage("OnMultiSlotClick");
             machine.snsReceived(SocialTests.Answered(new UseLotteryItem(), new Hashtable { ["code"] = 0, ["drop_item"] = 11, ["next_time"] = 0,

@@ -73,7 +73,7 @@ namespace Game.Tests
             bool tapped = false;
             tutorial.ShowAvatarMsg("TUT_MSG_V2_01", () => tapped = true);
             for (int frame = 0; frame < 100; frame++) Engine.Tick(0.02f);
-            Assert.Equal("Our village is under attack!", tutorial.m_VillagerDialog.m_DialogLabel.text);
+            Assert.Equal("Sir, our village has been attacked!", tutorial.m_VillagerDialog.m_DialogLabel.text);
 
             tutorial.m_PeopleMask.SendMessage("OnClick");
             Assert.True(tapped);

@@ -71,7 +71,7 @@ namespace Game.Tests
             Engine.Tick(0.1f);
 
             Assert.Equal(Inv.Item.InTheHero, (int)sword.place);
-            Assert.Contains("The bag is full", DalteRen.instance.popupTips.GetComponent<UILabel>().text);
+            Assert.Contains("Bag is full!", DalteRen.instance.popupTips.GetComponent<UILabel>().text);
         }
     
 
@@ -97,7 +97,7 @@ namespace Game.Tests
                 ["use_item"] = new Hashtable { ["item_guid"] = "coin-1", ["item_code"] = "2040001", ["stack"] = 0 } }));
             for (int i = 0; i < 40; i++) Engine.Tick(0.1f);
 
-            Assert.Contains("You won!", DalteRen.instance.popupTips.GetComponent<UILabel>().text);
+            Assert.Contains("Congratulation", DalteRen.instance.popupTips.GetComponent<UILabel>().text);
             Assert.Null(ItemDataManager.Instance.SelfData.getItemByGuid("coin-1"));
             machine.SendMessage("OnSlotClick");
             Assert.True(machine.rootPrompt.activeSelf);

@@ -64,7 +64,7 @@ namespace Game.Tests
             revenge.setData("10002", "b-1", false);
             SnsGameManager.instance.snsReceived(SocialTests.Answered(revenge, new Hashtable { { "code", 0 }, { "ret", false }, { "data", new Hashtable { { "status", "onshield" } } } }));
 
-            Assert.Contains("under a shield", tips.GetComponent<UILabel>().text);
+            Assert.Contains("City has active shield", tips.GetComponent<UILabel>().text);
             Assert.Equal(GameMode.MODE_Build, game.currentMode);
         }
 

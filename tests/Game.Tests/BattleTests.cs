@@ -76,7 +76,7 @@ namespace Game.Tests
 
             typeof(BuildUI).GetMethod("OnClickBattle", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(buildUI, null);
 
-            Assert.Contains("You have no army", tips.GetComponent<UILabel>().text);
+            Assert.Contains("You should train some soldiers first.", tips.GetComponent<UILabel>().text);
             Assert.False(buildUI.battleChooseUI.gameObject.activeSelf);
         }
     }

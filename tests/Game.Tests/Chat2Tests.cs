@@ -115,7 +115,7 @@ namespace Game.Tests
             SnsGameManager.instance.snsReceived(SocialTests.Answered(sent, new Hashtable { ["ret"] = true }));
 
             Assert.Empty(camp.militaryList);
-            Assert.Equal("Sent: 1/5", chat.SoldierSelect.GetComponent<SendSoldierPanel>().lblNum.text);
+            Assert.Equal("Donated Troops:1/5", chat.SoldierSelect.GetComponent<SendSoldierPanel>().lblNum.text);
         }
     }
 }

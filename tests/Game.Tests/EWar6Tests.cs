@@ -244,7 +244,7 @@ namespace Game.Tests
                 Assert.False(second.IsOpen);
                 second.BtnSummon.SendMessage("OnClick");
                 PopBlessTip prompt = window.GetComponentInChildren<PopBlessTip>();
-                Assert.Equal("Summon the god for one blessing: 10 gems.", prompt.LabMsg.text);
+                Assert.Equal("Use 10 to summon hero?", prompt.LabMsg.text);
                 int queued = NSSnsProxy.Instance.QueueCount;
                 prompt.onClickOK();
                 Assert.Equal(queued + 1, NSSnsProxy.Instance.QueueCount);
@@ -298,13 +298,13 @@ namespace Game.Tests
             bag.snsReceived(SocialTests.Answered(new GetBlessMaxQualityEvent(), new Hashtable { { "code", 0 }, { "max_quality", 1 } }));
             bag.OnClickSetting();
             HoroscopeComposeSetting setting = bag.GetComponentInChildren<HoroscopeComposeSetting>();
-            Assert.Equal("Compound blessings up to", setting.Title.text);
+            Assert.Equal("Quick combine will consume all extra Blessing you don't need. \\n Choose\\nthe Blessing you want enhanceed.", setting.Title.text);
             int queued = NSSnsProxy.Instance.QueueCount;
             setting.SendMessage("OnCloseClick");
             Assert.Equal(queued, NSSnsProxy.Instance.QueueCount);
 
             bag.OnClickSetting();
-            Array.Find(setting.GetComponentsInChildren<HoroscopeComposeSelect>(), c => c.Label.text == "Blue").SendMessage("OnClick");
+            Array.Find(setting.GetComponentsInChildren<HoroscopeComposeSelect>(), c => c.Label.text == "BLESS_COMPOSE_SETTING_BLUE").SendMessage("OnClick");
             setting.SendMessage("OnCloseClick");
             Assert.Equal(queued + 1, NSSnsProxy.Instance.QueueCount);
             bag.snsReceived(SocialTests.Answered(new SendBlessMaxQualityEvent(), new Hashtable { { "code", 0 } }));
@@ -356,7 +356,7 @@ namespace Game.Tests
             HoroscopeUIRoot bag = UnityEngine.Object.Instantiate(Resources.Load<HoroscopeUIRoot>("BlessingUI/HoroscopeUIRoot"));
             bag.OnClickCompound();
             PopBlessComposeTip prompt = bag.GetComponentInChildren<PopBlessComposeTip>();
-            Assert.Equal("Compound the bag's blessings up to the quality set?", prompt.LabMsg.text);
+            Assert.Equal("Auto consume all blessing in stock.\\n (will enchance one highest level blessing)", prompt.LabMsg.text);
             int queued = NSSnsProxy.Instance.QueueCount;
 
             prompt.onClickOK();

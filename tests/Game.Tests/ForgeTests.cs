@@ -125,7 +125,7 @@ namespace Game.Tests
             shop.transform.Find("Decompose/Decompose").gameObject.SendMessage("OnClick");
             Engine.Tick(0.1f);
 
-            Assert.Contains("The anvil is still cooling", DalteRen.instance.popupTips.GetComponent<UILabel>().text);
+            Assert.Contains("Cooldown...", DalteRen.instance.popupTips.GetComponent<UILabel>().text);
             Assert.NotNull(ItemDataManager.Instance.SelfData.getItemByGuid("sword-2"));
         }
 

@@ -59,12 +59,12 @@ namespace Game.Tests
             PlayerManager.instance.Player.GuildInfo.EmpireChallengeDonateCount = 0;
 
             ChallengeTab(ui).transform.Find("Challenge").gameObject.SendMessage("OnClick");
-            Assert.Contains("No challenges left today.", tips.text);
-            Assert.Equal("Challenges today: 0/0", ui.m_EmpireChallengeCount.text);
+            Assert.Contains("Can't challenge today.", tips.text);
+            Assert.Equal("Empire Campaign: 0/0", ui.m_EmpireChallengeCount.text);
 
             SocialTests.Answered(new EmpireChallengeEvents.PurchaseChallenge(20), new Hashtable { ["code"] = 0, ["gem"] = 480 });
             EmpireChallengeCard card = ChallengeTab(ui);
-            Assert.Equal("Challenges today: 0/1", ui.m_EmpireChallengeCount.text);
+            Assert.Equal("Empire Campaign: 0/1", ui.m_EmpireChallengeCount.text);
             Assert.Equal("The robbers' camp", card.m_Title.text);
             Assert.Equal(480, PlayerManager.instance.Player.GetGem());
         }
@@ -84,13 +84,13 @@ namespace Game.Tests
             EmpireChallengeCard card = ChallengeTab(ui);
 
             card.transform.Find("Sweep").gameObject.SendMessage("OnClick");
-            Assert.Contains("No sweeps left today.", tips.text);
+            Assert.Contains("No sweep left", tips.text);
             Assert.False(sweep.rootResultUI.activeSelf);
 
             PlayerManager.instance.Player.vip.privileges.Add(new PrivilegeData { type = VipAssets.PrivilegeType.EmpireOfRaids, number = 1 });
             card.transform.Find("Sweep").gameObject.SendMessage("OnClick");
             Assert.True(sweep.rootResultUI.activeSelf);
-            Assert.Equal("Sweeping...", sweep.txtTitle.text);
+            Assert.Equal("Sweeping", sweep.txtTitle.text);
         }
 
         // The founder's invitations tab lists the server's players in no guild; a card's popup offers the invite, which goes out.
@@ -137,7 +137,7 @@ namespace Game.Tests
             ui.SendMessage("OnBannerBrowseClick");
             ui.transform.Find("BannerSelection/ES2").gameObject.SendMessage("OnClick");
             ui.SendMessage("OnNextReqClick");
-            Assert.Equal("Invite only", ui.m_EditRequirement.text);
+            Assert.Equal("Invite", ui.m_EditRequirement.text);
             ui.m_EditEmpireDescription.text = "Brave knights";
             ui.SendMessage("OnSaveEmpireClick");
 
@@ -171,7 +171,7 @@ namespace Game.Tests
 
             Assert.Equal("OnProvokeClick", ui.m_JoinButtonRoot.functionName);
             ui.m_JoinButtonRoot.SendMessage("OnClick");
-            Assert.Equal("Provoke horns: 1", chat.ProvokePopup.Label_HornNumber.text);
+            Assert.Equal("Horn left: 1", chat.ProvokePopup.Label_HornNumber.text);
             int queued = NSSnsProxy.Instance.QueueCount;
             chat.ProvokePopup.SendMessage("OnConfirmClick");
             Assert.Equal(queued + 1, NSSnsProxy.Instance.QueueCount);
@@ -188,15 +188,15 @@ namespace Game.Tests
             SocialTests.Answered(new GetTopUnionsAwardsDetailEvent(), new Hashtable { ["code"] = 0, ["total"] = 1, ["awards"] = new ArrayList { 500, 300, 200, 100, 50 } });
             ui.transform.Find("TopList/TopEmpires/Awards").gameObject.SendMessage("OnClick");
             EmpireAwardDetailCardUI first = ui.m_TopListGrid.transform.Find("C01").GetComponent<EmpireAwardDetailCardUI>();
-            Assert.Equal("500 gems", first.m_CaeserAward.text);
-            Assert.Equal("50 gems", first.m_KnightAward.text);
+            Assert.Equal("500 Days", first.m_CaeserAward.text);
+            Assert.Equal("50 Days", first.m_KnightAward.text);
             GetTopUnionsAwardsDetailEvent.OnGameReset();
 
             ui.SendMessage("OnReturnClick");
             ui.transform.Find("Rank/Tabs/TopPlayer2").gameObject.SendMessage("OnClick");
             ui.transform.Find("TopList/TopPlayer/Rule").gameObject.SendMessage("OnClick");
             Assert.Equal(EmpireAndRankUI.Page.PlayerAwardsDetail, ui.CurrentPage);
-            Assert.Contains("Players rank by their trophies", ui.m_PlayerDetailTip.text);
+            Assert.Contains("1. Top 20 players can challenge each other", ui.m_PlayerDetailTip.text);
         }
 
         // The achievements page's first card, the recommended achievement (the town center to level 2): its go button closes the

@@ -37,7 +37,7 @@ namespace Game.Tests
             Assert.Equal(EmpireAndRankUI.Page.CreateEmpire, ui.CurrentPage);
             ui.SendMessage("OnCreateEmpireClick");
 
-            Assert.Contains("Enter a name.", tips.text);
+            Assert.Contains("Please input the name.", tips.text);
             Assert.False(PlayerManager.instance.Player.GuildInfo.HasGuild);
         }
 
@@ -51,7 +51,7 @@ namespace Game.Tests
 
             GuildManager.instance.snsReceived(SocialTests.Answered(new CreateUnionEvent(), new Hashtable { ["ret"] = false }));
 
-            Assert.Contains("the name is taken", tips.text);
+            Assert.Contains("Create Empire failed", tips.text);
             Assert.False((bool)sent.GetValue(GuildManager.instance));
             Assert.False(PlayerManager.instance.Player.GuildInfo.HasGuild);
         }

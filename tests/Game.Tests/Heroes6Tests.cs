@@ -77,7 +77,7 @@ namespace Game.Tests
             window.Init(shrine);
 
             window.SendMessage("OnHero3Click");
-            Assert.Equal("Anthony", window.titleLbl.text);
+            Assert.Equal("Mark Antony", window.titleLbl.text);
             Assert.Equal("1", window.levelLbl.text);
             Assert.Equal("0", window.expCurLbl.text);
             Assert.Equal("150", window.expNeedLbl.text);

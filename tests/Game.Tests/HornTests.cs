@@ -29,7 +29,7 @@ namespace Game.Tests
             Engine.FillBlankParts(chat);
 
             chat.ProvokePerson("Bob");
-            Assert.Equal("Provoke horns: 1", chat.ProvokePopup.Label_HornNumber.text);
+            Assert.Equal("Horn left: 1", chat.ProvokePopup.Label_HornNumber.text);
             int queued = NSSnsProxy.Instance.QueueCount;
             chat.ProvokePopup.SendMessage("OnConfirmClick");
             Assert.Equal(queued + 1, NSSnsProxy.Instance.QueueCount);

@@ -76,7 +76,7 @@ namespace Game.Tests
             Assert.Same(first, bag.Space_1.GetEquipmentItem);
 
             Drop(bag, second, bag.Space_2);
-            Assert.Contains("A blessing of that kind is in its other place.", tips.text);
+            Assert.Contains("Same type blessing can't be equiped together.", tips.text);
             Assert.Equal(queued + 1, NSSnsProxy.Instance.QueueCount);
 
             HoroscopeSpace free = bag.SpaceGird.GetComponentsInChildren<HoroscopeSpace>()[4];
@@ -94,8 +94,8 @@ namespace Game.Tests
             HoroscopeItem second = Item(bag, "g-2");
             Drop(bag, second, bag.SpaceGird.GetComponentsInChildren<HoroscopeSpace>()[0]);
             PopBlessComposeTip prompt = bag.GetComponentInChildren<PopBlessComposeTip>();
-            Assert.Contains("takes in", prompt.LabMsg.text);
-            Assert.Contains(": 20 experience.", prompt.LabMsg.text);
+            Assert.Contains("will consume", prompt.LabMsg.text);
+            Assert.Contains("for20experience", prompt.LabMsg.text);
             int queued = NSSnsProxy.Instance.QueueCount;
             prompt.onClickOK();
             Assert.Equal(queued + 1, NSSnsProxy.Instance.QueueCount);

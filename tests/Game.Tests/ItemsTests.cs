@@ -97,7 +97,7 @@ namespace Game.Tests
             Assert.Equal("VIP 0", VipPreviewUI.sInstance.vipBar.txtVipVal.text);
             PrivilegeCard[] cards = VipPreviewUI.sInstance.RootPrevileges.GetComponentsInChildren<PrivilegeCard>();
             Assert.Equal(2, cards.Length);
-            Assert.Equal("2 more challenges a day\n1 free hero recoveries a day\n", cards[0].txtPrevilege.text);
+            Assert.Equal("Challenge chance 2 (daily)\nHealth potion X1\n", cards[0].txtPrevilege.text);
         }
     }
 }

@@ -97,7 +97,7 @@ namespace Game.Tests
             rank.m_SubUpwardsUI.Open();
             rank.m_SubUpwardsUI.SnsReceived(Ask(alice, new GetUpwardDataEvent(), new JsonObject { ["api_name"] = "upward.getUpwardData" }));
             rank.m_SubUpwardsUI.SendMessage("Update");
-            Assert.Equal("Accumulate 10 honor points to join league.", rank.m_SubUpwardsUI.topRefs.rootNoUpwards.txtPropmption.text);
+            Assert.Equal("Accumulate10honor points to join league.", rank.m_SubUpwardsUI.topRefs.rootNoUpwards.txtPropmption.text);
         }
 
         // The players' ranking offers the challenge to a player within the challenge table's ranks; with an army but no paid

@@ -105,7 +105,7 @@ namespace Game.Tests
             Assert.Same(panel, InvitationManager.Instance().currentPanel);
             InvitationManager.Instance().onGetEvent(SocialTests.Answered(new InvitationInputEvent(), new Hashtable { { "code", 1 } }));
 
-            Assert.Contains("That invitation code is not valid.", tips.GetComponent<UILabel>().text);
+            Assert.Contains("Invalid invitation code, please retype.", tips.GetComponent<UILabel>().text);
             Assert.True(ui.activeSelf);
         }
         // The daily gift button's window shows the gift table's days; today's card (the server's answer: no day taken yet)

@@ -55,7 +55,7 @@ namespace Game.Tests
             NameDialog("fuckface").SendMessage("OnOKClick");
 
             Assert.Equal("g_00010001", PlayerManager.instance.Player.roleName);
-            Assert.Contains("This name is not allowed.", DalteRen.instance.popupTips.GetComponent<UILabel>().text);
+            Assert.Contains("Invalid name!", DalteRen.instance.popupTips.GetComponent<UILabel>().text);
             Assert.True(DalteRen.instance.dialogUI.gameObject.activeSelf);
         }
    
@@ -131,7 +131,7 @@ namespace Game.Tests
             File.WriteAllText(xml, "<version_data><version>99.0.0</version><apkurl></apkurl><history></history></version_data>");
             Assert.Equal("NewVersion", answer().ToString());
             Assert.True(check.m_DialogRoot.activeSelf);
-            Assert.Equal("A new version is available.", check.m_DialogLblMessage.text);
+            Assert.Equal("New version is available, please update.", check.m_DialogLblMessage.text);
         }
     }
 }

@@ -98,7 +98,7 @@ namespace Game.Tests
 
             Click("OnClickGuildOpen");
             Assert.Equal(EmpireAndRankUI.Page.BattleLog, mail.CurrentPage);
-            Assert.Equal("No battles yet.", mail.m_BattleLogTip.text);
+            Assert.Equal("No battle log", mail.m_BattleLogTip.text);
             mail.transform.Find("Mail/Tabs/Inbox2").gameObject.SendMessage("OnClick");
 
             InboxSysGiftCardUI card = mail.m_BattleLogGrid.GetComponentInChildren<InboxSysGiftCardUI>();
@@ -167,7 +167,7 @@ namespace Game.Tests
             GuildManager.instance.snsReceived(Answered(new SendUnionMailEvent(), new Hashtable { { "code", 0 }, { "return", 1 } }));
 
             Assert.False(ranks.m_PopupUI.gameObject.activeSelf);
-            Assert.Contains("The invitation is sent.", tips.GetComponent<UILabel>().text);
+            Assert.Contains("Empire invition had been sent.", tips.GetComponent<UILabel>().text);
         }
     
         // Without a guild the old chat's send takes the typed text and sends nothing (there is no socket here to send to).

@@ -197,7 +197,7 @@ namespace Game.Tests
             NewChatSelect[] choices = chat.VisitSelect.PrefabRoot.GetComponentsInChildren<NewChatSelect>();
             choices[1].OnClick();
 
-            Assert.Equal("joined the guild.", chat.messageList[0].lblMessage.text);
+            Assert.Equal("[00FF00]joined the empire", chat.messageList[0].lblMessage.text);
             Assert.Equal(new[] { PopNewChatSelect.SelectType.VisitPlayer, PopNewChatSelect.SelectType.Shield }, Array.ConvertAll(choices, c => c.CurrType));
             Assert.Equal(new[] { "p-2+60" }, PlayerPrefsX.GetStringArray("ShieldUID" + player.GUID));
         }

@@ -65,7 +65,7 @@ namespace Game.Tests
             Operate("3-Upgrade").SendMessage("OnClick");
             CocGameManager.instance.buildingInfoUI.SendMessage("OnUpgradeClick");
 
-            Assert.Contains("Upgrade the town center to level 2 first.", tips.GetComponent<UILabel>().text);
+            Assert.Contains("Upgrade your city center to level 2", tips.GetComponent<UILabel>().text);
             Assert.NotEqual(WOEStateID.STATE_Upgrade, camp.State);
         }
 

@@ -53,7 +53,7 @@ namespace Game.Tests
 
             BuildingInfoUI ui = CocGameManager.instance.buildingInfoUI;
             Assert.Equal("Gold Mine (Level 1)", ui.m_Title.text);
-            Assert.Contains(ui.m_AttrDataParent.GetComponentsInChildren<UILabel>(), l => l.text.StartsWith("Production rate:"));
+            Assert.Contains(ui.m_AttrDataParent.GetComponentsInChildren<UILabel>(), l => l.text.StartsWith("Producation Rate:"));
         }
 
         // The castle's info lists the footman a guild fellow sent; its remove, confirmed, sends it away: the castle and the
@@ -243,7 +243,7 @@ namespace Game.Tests
             Assert.True(help.activeSelf);
             HelpCardUI[] pages = help.GetComponentsInChildren<HelpCardUI>();
             Assert.Equal(9, pages.Length);
-            Assert.Equal("Gold and food", pages[0].txtTitle.text);
+            Assert.Equal("How to ge resources quickly?", pages[0].txtTitle.text);
 
             help.GetComponent<HelpLog>().ckStrategy.IsChecked = true;
             Engine.Tick(0.1f);
