@@ -302,6 +302,24 @@ namespace Game.Tests
             Assert.Equal(1, ItemDataManager.Instance.getLeftNumber("energy_drink"));
         }
 
+        // The bag's hero recovery (its cnf_item_alchemies row): its card's dialog gives the minutes it takes off a recovery; its
+        // destroy button and the prompt's OK throw it away (item.deleteItem).
+        [Fact]
+        public void HeroRecoverysCardGivesItsMinutesAndIsThrownAway()
+        {
+            UIHerosAndBags bag = NewBag("recovery-1", "hero_recovery");
+            DalteRen.instance.dialogUI = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Start/DialogUI")).GetComponent<DialogUI>();
+
+            bag.rootBagItems.transform.GetChild(0).gameObject.SendMessage("OnClick");
+            Assert.Contains("Takes 60 minutes off a wounded hero's recovery.", UIItemDialogBox.sInstance.willItRef.txtProperty.text);
+            int queued = NSSnsProxy.Instance.QueueCount;
+            GameObject.Find("UIItemDialogBox(Clone)/Root/Buttons/Destroy").SendMessage("OnClick");
+            DalteRen.instance.dialogUI.SendMessage("OnOKClick");
+
+            Assert.Equal(queued + 1, NSSnsProxy.Instance.QueueCount);
+            Assert.Equal(0, ItemDataManager.Instance.getLeftNumber("hero_recovery"));
+        }
+
         // The bag's gift box (its cnf_item_gifts row), used: the scene's gift slot (2dtest's UIFortune) opens on the box's
         // gifts and asks item.useGift; the answer (the box as left, the potion it gave) puts the potion in the bag, and the
         // slot stops on it. With the other box left, its next button opens that one.

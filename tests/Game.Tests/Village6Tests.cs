@@ -199,6 +199,30 @@ namespace Game.Tests
             Assert.Equal((int)HellTowerMode.MultiAttack, ((HellTowerData)tower.BuildingData).attackMode);
         }
 
+        // The hell tower's info ends its intro with its attack mode's text, one target's and (shifted) three's.
+        [Fact]
+        public void HellTowersInfoNamesItsAttackMode()
+        {
+            Selected<HellTower>(WOEObjectID.BID_HellTower, new HellTowerData());
+            BuildingInfoUI ui = CocGameManager.instance.buildingInfoUI;
+
+            Operate("BOInfo").SendMessage("OnClick");
+            Assert.EndsWith("Greatly improve damage but attack slower.", ui.m_Intro.text);
+            Operate("BOShifter").SendMessage("OnClick");
+            Operate("BOInfo").SendMessage("OnClick");
+            Assert.EndsWith("Attack 3 units the same time", ui.m_Intro.text);
+        }
+
+        // The guardian eagle's info: its intro with the rounds between its reloads.
+        [Fact]
+        public void GuardianEaglesInfoGivesItsRounds()
+        {
+            Selected<GuardianEagle>(WOEObjectID.BID_GuardianEagle, new GuardianEagleData());
+
+            Operate("BOInfo").SendMessage("OnClick");
+            Assert.EndsWith("Need recharge every 10 rounds shooted.", CocGameManager.instance.buildingInfoUI.m_Intro.text);
+        }
+
         // The smithy offers the daily VIP iron only to a paid VIP level: unpaid, no button. With VIP level 1 (paid: set here
         // by the test alone), its button asks the server (vip.getIron), whose answer puts the day's 100 iron in the stores and
         // marks the day's iron taken.

@@ -79,14 +79,7 @@ namespace Game.Tests
             BuildSceneManager village = ArmyTests.NewArmyVillage();
             Laboratory lab = ArmyTests.Place<Laboratory>(village, new LaboratoryData(), WOEObjectID.BID_Laboratory, 10, 10);
             ArmyTests.Place<Barracks>(village, new BarracksData(), WOEObjectID.BID_Barracks, 30, 30);
-            village.Selected = lab.gameObject;
-            Transform ui = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("2dtest/CommomUI")).transform;
-
-            BOResearch button = ui.Find("AnchorButtom/BuildingOperate/BOResearch").GetComponent<BOResearch>();
-            button.Init(lab); // as CommomUI shows the selected laboratory's buttons
-            button.gameObject.SetActive(true);
-            button.SendMessage("OnClick");
-            GameObject research = ui.Find("ResearchUI").gameObject;
+            GameObject research = ResearchWindow(village, lab);
             Assert.True(research.activeSelf);
             research.GetComponent<ResearchUI>().itemGrid.transform.GetChild(0).SendMessage("OnClick");
             research.SendMessage("OnClickResearch");
@@ -94,6 +87,32 @@ namespace Game.Tests
 
             Assert.True(lab.isResearch);
             Assert.Equal(250, PlayerManager.instance.Player.GetFood());
+        }
+
+        // The research window makes the spells' cards too: with no alchemy factory the lightning spell's is locked, its tip the
+        // factory's level it needs.
+        [Fact]
+        public void ResearchWindowLocksTheLightningSpellWithoutAnAlchemyFactory()
+        {
+            BuildSceneManager village = ArmyTests.NewArmyVillage();
+            VillageTests.Parse(Conf.BaseConf<Conf.MagicConfManager>.Instance, "cnf_client_magics");
+            typeof(Conf.LangConfManager).GetMethod("LoadBuiltInStringsFromStream", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Conf.BaseConf<Conf.LangConfManager>.Instance, null);
+            Laboratory lab = ArmyTests.Place<Laboratory>(village, new LaboratoryData(), WOEObjectID.BID_Laboratory, 10, 10);
+
+            ResearchItemCard[] cards = ResearchWindow(village, lab).GetComponent<ResearchUI>().itemGrid.GetComponentsInChildren<ResearchItemCard>(true);
+            Assert.Single(cards, c => c.disableTip.text == "Need Lv.1\\n Spell Altar to train"); // the lightning spell, the one enabled
+        }
+
+        // the selected laboratory's research button, as CommomUI shows it, pressed: 2dtest's research window
+        static GameObject ResearchWindow(BuildSceneManager village, Laboratory lab)
+        {
+            village.Selected = lab.gameObject;
+            Transform ui = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("2dtest/CommomUI")).transform;
+            BOResearch button = ui.Find("AnchorButtom/BuildingOperate/BOResearch").GetComponent<BOResearch>();
+            button.Init(lab);
+            button.gameObject.SetActive(true);
+            button.SendMessage("OnClick");
+            return ui.Find("ResearchUI").gameObject;
         }
     }
 }
