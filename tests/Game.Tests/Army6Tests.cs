@@ -225,7 +225,7 @@ namespace Game.Tests
             for (int i = 0; i < 5; i++) Engine.Tick(0.1f);
 
             shop.transform.Find("Decompose/CD/Clear").gameObject.SendMessage("OnClick");
-            Assert.Contains("for 1 gems", string.Join("|", Array.ConvertAll(DalteRen.instance.dialogUI.GetComponentsInChildren<UILabel>(), l => l.text)));
+            Assert.Contains("Cost 1 Gems to clear CD?", string.Join("|", Array.ConvertAll(DalteRen.instance.dialogUI.GetComponentsInChildren<UILabel>(), l => l.text)));
             DalteRen.instance.dialogUI.SendMessage("OnOKClick");
             shop.transform.Find("Decompose").GetComponent<UIDecompose>().snsReceived(SocialTests.Answered(new InvClearDecomposedCDEvent(), new Hashtable { ["code"] = 0, ["gem"] = 499 }));
 
@@ -274,7 +274,7 @@ namespace Game.Tests
             machine.snsReceived(SocialTests.Answered(new UseLotteryItem(), new Hashtable { ["code"] = 0, ["drop_item"] = 12, ["next_time"] = 0,
                 ["use_item"] = new Hashtable { ["item_guid"] = "coin-2", ["item_code"] = "2040002", ["stack"] = 1 } }));
             for (int i = 0; i < 40; i++) Engine.Tick(0.1f);
-            Assert.Contains("You won!", DalteRen.instance.popupTips.GetComponent<UILabel>().text);
+            Assert.Contains("Congratulation", DalteRen.instance.popupTips.GetComponent<UILabel>().text);
             Assert.Equal("1", machine.txtCoins.text);
             machine.SendMessage("OnMultiSlotClick");
             machine.snsReceived(SocialTests.Answered(new UseLotteryItem(), new Hashtable { ["code"] = 0, ["drop_item"] = 11, ["next_time"] = 0,
@@ -302,6 +302,24 @@ namespace Game.Tests
 
             Assert.Equal(15, (int)PlayerManager.instance.singleData.mCurrentEnergy);
             Assert.Equal(1, ItemDataManager.Instance.getLeftNumber("energy_drink"));
+        }
+
+        // The bag's hero recovery (its cnf_item_alchemies row): its card's dialog gives the minutes it takes off a recovery; its
+        // destroy button and the prompt's OK throw it away (item.deleteItem).
+        [Fact]
+        public void HeroRecoverysCardGivesItsMinutesAndIsThrownAway()
+        {
+            UIHerosAndBags bag = NewBag("recovery-1", "hero_recovery");
+            DalteRen.instance.dialogUI = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Start/DialogUI")).GetComponent<DialogUI>();
+
+            bag.rootBagItems.transform.GetChild(0).gameObject.SendMessage("OnClick");
+            Assert.Contains("Takes 60 minutes off a wounded hero's recovery.", UIItemDialogBox.sInstance.willItRef.txtProperty.text);
+            int queued = NSSnsProxy.Instance.QueueCount;
+            GameObject.Find("UIItemDialogBox(Clone)/Root/Buttons/Destroy").SendMessage("OnClick");
+            DalteRen.instance.dialogUI.SendMessage("OnOKClick");
+
+            Assert.Equal(queued + 1, NSSnsProxy.Instance.QueueCount);
+            Assert.Equal(0, ItemDataManager.Instance.getLeftNumber("hero_recovery"));
         }
 
         // The bag's gift box (its cnf_item_gifts row), used: the scene's gift slot (2dtest's UIFortune) opens on the box's

@@ -38,7 +38,7 @@ namespace Game.Tests
 
             TutRoot.sInstance.LearnTutorialResult(false);
 
-            Assert.DoesNotContain("The hero is already in the shrine.", tips.GetComponent<UILabel>().text);
+            Assert.DoesNotContain("On duty", tips.GetComponent<UILabel>().text);
         }
 
         // The tutorial's No in the map editor, whose map holds no hut yet: the hut it builds is priced as the first, no exception.
