@@ -155,12 +155,15 @@ namespace Server
                     return false;
                 case 11000:
                 case 11010:
-                    c.guild = r.Str();
-                    // the guild's recent messages, to the player joining its chat (Scmd11000: chat, then no notices, soldiers, gold or red packets)
+                    string guild = r.Str();
+                    bool entering = c.guild != guild;
+                    c.guild = guild;
+                    // the guild's recent messages, to the player entering its chat (Scmd11000: chat, then no notices, soldiers, gold or red
+                    // packets); a join again on the same connection (the client sends a second at a guild's join) brings none twice
                     Writer recent = new Writer().Short(0);
                     lock (mGuildChat)
                     {
-                        List<byte[]> kept = mGuildChat.GetValueOrDefault(c.guild) ?? new List<byte[]>();
+                        List<byte[]> kept = entering ? mGuildChat.GetValueOrDefault(c.guild) ?? new List<byte[]>() : new List<byte[]>();
                         recent.Int(kept.Count);
                         kept.ForEach(m => recent.Bytes(m));
                     }

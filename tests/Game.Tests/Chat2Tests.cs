@@ -85,10 +85,11 @@ namespace Game.Tests
             Assert.Equal("hello", shown.lblMessage.text);
         }
 
-        // The guild's messages are kept with it: a member joining the guild's chat later (Ccmd11010, as its login sends it) gets
-        // them with the join (Scmd11000), and its chat lists them.
+        // The guild's messages are kept with it: a member's next login joins the guild's chat (Ccmd11010) and gets them with the
+        // join (Scmd11000), and its chat lists them; a join again on that connection (as a guild's join sends a second) brings
+        // none twice.
         [Fact]
-        public void GuildsEarlierMessageIsListedForAMemberJoiningItsChat()
+        public void GuildsEarlierMessageIsListedOnceForAMemberJoiningItsChat()
         {
             ChatManager chat = GuildChat();
             using (Socket())
@@ -97,10 +98,15 @@ namespace Game.Tests
                 chat.SendMessage("OnClickSendMessage");
                 Assert.True(Frames(() => chat.messageList.Count > 0));
                 chat.ClearMessage();
-                SocketMessageCenter.instance.SendJoinGuild();
+                SocketMessageCenter.instance.clearSocket();
+                SocketMessageCenter.instance.CreateRequestSocket("p-1", "Alice");
                 Assert.True(Frames(() => chat.messageList.Count > 0));
+                SocketMessageCenter.instance.SendJoinGuild();
+                chat.ipMsg.text = "bye";
+                chat.SendMessage("OnClickSendMessage");
+                Assert.True(Frames(() => chat.messageList.Count > 1));
             }
-            Assert.Equal("hello", Assert.IsType<MsgChat>(Assert.Single(chat.messageList)).lblMessage.text);
+            Assert.Equal(new[] { "hello", "bye" }, chat.messageList.ConvertAll(m => Assert.IsType<MsgChat>(m).lblMessage.text));
         }
 
         // A player joining the guild: the members' chats (NewChat 0) list the socket's notice (Scmd11151, op 10) from its prefab,
