@@ -81,6 +81,7 @@ namespace Game.Tests
             LadderTests.Call(api, players, founder, new JsonObject { ["api_name"] = "union.createUnion", ["name"] = "Knights" });
             LadderTests.Call(api, players, founder, new JsonObject { ["api_name"] = "union.buyChallenge" });
             EmpireAndRankUI ui = GuildWindow(out UILabel tips);
+            Assert.NotNull(UISingletonManager.Instance); // the holder of the game's managers (the login hands ProductiveManager its part), which the game's start makes
             TaskNewLoginCmdCalls task = new TaskNewLoginCmdCalls();
             task.StartTask(t => { });
             NSSnsProxy.Instance.clearQueue();
