@@ -33,8 +33,8 @@ namespace Server
             return ans;
         }
     
-        /// <summary>The heroes cnf_client_shopitems' Hero rows name (WOEObjectID's hero ids).</summary>
-        enum HeroID { HID_Centurion = 601, HID_Athena = 602, HID_Mercenary = 604 }
+        /// <summary>The ids cnf_client_shopitems' Hero rows name (WOEObjectID's: the rows' HERO_ ids, their heroes' HID_ ids).</summary>
+        enum HeroID { HID_Centurion = 601, HID_Athena = 602, HID_Mercenary = 604, HERO_Athena = 1600, HERO_Centurion = 1601 }
 
         /// <summary>
         /// shop.buyHero: the Hero row of cnf_client_shopitems whose m_Id is shop_code, paid in gems; its hero (m_HeroID) joins
