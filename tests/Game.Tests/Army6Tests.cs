@@ -322,9 +322,10 @@ namespace Game.Tests
             Assert.Equal(0, ItemDataManager.Instance.getLeftNumber("hero_recovery"));
         }
 
-        // The bag's gift box (its cnf_item_gifts row), used: the scene's gift slot (2dtest's UIFortune) opens on the box's
-        // gifts and asks item.useGift; the answer (the box as left, the potion it gave) puts the potion in the bag, and the
-        // slot stops on it. With the other box left, its next button opens that one.
+        // The bag's gift box (its cnf_item_gifts row), its card's dialog named and described (as its throw-away prompt names
+        // it), used: the scene's gift slot (2dtest's UIFortune) opens on the box's gifts and asks item.useGift; the answer
+        // (the box as left, the potion it gave) puts the potion in the bag, and the slot stops on it. With the other box
+        // left, its next button opens that one.
         [Fact]
         public void GiftBoxOpensTheGiftSlotOnItsGift()
         {
@@ -333,6 +334,8 @@ namespace Game.Tests
             new GameObject("CocMusicManager").AddComponent<CocMusicManager>();
 
             bag.rootBagItems.transform.GetChild(0).gameObject.SendMessage("OnClick");
+            Assert.Equal("Gift box", UIItemDialogBox.sInstance.willItRef.itName.text);
+            Assert.StartsWith("Opens on one of its gifts.", UIItemDialogBox.sInstance.willItRef.txtProperty.text);
             GameObject.Find("UIItemDialogBox(Clone)/Root/Buttons/Confirm").SendMessage("OnClick");
             Engine.Tick(0.02f);
             Engine.Tick(0.02f);

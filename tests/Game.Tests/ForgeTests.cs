@@ -144,6 +144,7 @@ namespace Game.Tests
             Inv.Item amulet = ItemDataManager.Instance.SelfData.getItemByGuid("amulet-1");
             GameObject bag = new GameObject("Bag");
             UIItemDialogBox.sInstance.OpenDialogArmed(ItemDataManager.Instance.createUIItemRef(bag, bag, amulet), null, null, null);
+            Assert.Equal("Artifact I", UIItemDialogBox.sInstance.willItRef.txtCategory.text);
             CocUI.UISacrifice.sInstance = null;
             GameObject.Find("UIItemDialogBox(Clone)/Root/Buttons/Sacrifice").SendMessage("OnClick");
             for (int i = 0; i < 5; i++) Engine.Tick(0.1f);

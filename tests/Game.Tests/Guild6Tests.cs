@@ -300,8 +300,8 @@ namespace Game.Tests
             GameObject.Find("UI/myChat/Camera/AnchorLeft").GetComponentInChildren<WoeTut.WoeTutorialSkeletonUI>().OnShowDetailClick();
             Engine.Tick(0.02f);
             WoeTut.WoeTutorialCard[] cards = ui.GetComponentsInChildren<WoeTut.WoeTutorialCard>();
-            WoeTut.WoeTutorialCard archer = Array.Find(cards, c => c.txtName.text == "T_ArcherTower");
-            WoeTut.WoeTutorialCard barracks = Array.Find(cards, c => c.txtName.text == "T_Barracks");
+            WoeTut.WoeTutorialCard archer = Array.Find(cards, c => c.txtName.text == "Archer Tower");
+            WoeTut.WoeTutorialCard barracks = Array.Find(cards, c => c.txtName.text == "Barracks");
             Assert.Equal("1/1", archer.txtProgress.text);
             Assert.True(archer.btnClaim.gameObject.activeSelf);
             Assert.True(barracks.btnIntro.gameObject.activeSelf);

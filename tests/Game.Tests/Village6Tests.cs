@@ -17,7 +17,7 @@ namespace Game.Tests
         }
 
         // the army's village with a hut, 2dtest's CommomUI and BuildingInfoUI, the built-in strings; the given building selected by a touch
-        static T Selected<T>(WOEObjectID id, BuildingData data) where T : WOEBuilding
+        internal static T Selected<T>(WOEObjectID id, BuildingData data) where T : WOEBuilding
         {
             BuildSceneManager village = ArmyTests.NewArmyVillage();
             PlayerManager.instance.Player.vip = new VipData { privileges = new List<PrivilegeData>() }; // unpaid, as the login gives it
@@ -37,7 +37,7 @@ namespace Game.Tests
             return b;
         }
 
-        static GameObject Operate(string name)
+        internal static GameObject Operate(string name)
         {
             return CocGameManager.instance.commomUI.m_OperateGrid.transform.Find(name).gameObject;
         }
