@@ -54,13 +54,25 @@ namespace Server
                 troops.Add(same = new JsonObject { ["avatar_id"] = Int(soldier["avatar_id"]), ["level"] = Int(soldier["level"]), ["num"] = 0 });
             }
             same["num"] = Int(same["num"]) + 1;
-            // the soldier leaves the sender's kept camp (a military camp's military_list), as it leaves the client's
+            LeaveCamp(p, Int(soldier["avatar_id"]));
+            p["union"]["send_solider_num"] = Int(p["union"]["send_solider_num"]) + 1;
+            mPlayers.Save(to);
+            ArmyRequest?.Invoke(Str(u["union_id"]), (string)to["uid"], (string)to["nickname"], Str(asked["message_id"]), Int(asked["cur"]), Int(asked["max"]));
+            Donated?.Invoke((string)to["uid"], (string)p["nickname"], Str(soldier["avatar_id"]), Int(soldier["level"]));
+            JsonObject ans = Ret(true);
+            ans["message_id"] = Str(asked["message_id"]);
+            return ans;
+        }
+
+        /// <summary>A soldier sent (avatar id) leaves the sender's kept camp (a military camp's military_list), as it leaves the client's.</summary>
+        static void LeaveCamp(JsonObject p, int avatarId)
+        {
             JsonObject sent = null;
             foreach (var kv in (JsonObject)p["buildings"])
             {
                 foreach (JsonNode a in kv.Value?["military_list"] as JsonArray ?? new JsonArray())
                 {
-                    sent = sent == null && Int(a["avatar_id"]) == Int(soldier["avatar_id"]) && Int(a["num"]) > 0 ? (JsonObject)a : sent;
+                    sent = sent == null && Int(a["avatar_id"]) == avatarId && Int(a["num"]) > 0 ? (JsonObject)a : sent;
                 }
             }
             if (sent != null)
@@ -71,13 +83,6 @@ namespace Server
                     ((JsonArray)sent.Parent).Remove(sent);
                 }
             }
-            p["union"]["send_solider_num"] = Int(p["union"]["send_solider_num"]) + 1;
-            mPlayers.Save(to);
-            ArmyRequest?.Invoke(Str(u["union_id"]), (string)to["uid"], (string)to["nickname"], Str(asked["message_id"]), Int(asked["cur"]), Int(asked["max"]));
-            Donated?.Invoke((string)to["uid"], (string)p["nickname"], Str(soldier["avatar_id"]), Int(soldier["level"]));
-            JsonObject ans = Ret(true);
-            ans["message_id"] = Str(asked["message_id"]);
-            return ans;
         }
     }
 }

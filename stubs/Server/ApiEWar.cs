@@ -105,7 +105,7 @@ namespace Server
                     SaveUnions();
                     return ans;
                 case "unionwar.sendSoldier":
-                    // a soldier sent to a fellow member's castle for the war (its 20 housing places): kept with the receiver
+                    // a soldier sent to a fellow member's castle for the war (its 20 housing places): kept with the receiver, out of the sender's camp
                     JsonObject receiver = mPlayers.ByUid(Str(req["receive_id"]));
                     if (receiver == null || p["union"] == null || receiver["union"] == null || Str(receiver["union"]["union_id"]) != Str(p["union"]["union_id"]))
                     {
@@ -131,6 +131,7 @@ namespace Server
                     {
                         same["num"] = Int(same["num"]) + Int(sent["num"]);
                     }
+                    LeaveCamp(p, Int(sent["avatar_id"]));
                     mPlayers.Save(receiver);
                     ans["uid"] = Str(req["receive_id"]);
                     ans["castle_soldiers"] = castle.DeepClone();

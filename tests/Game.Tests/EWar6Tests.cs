@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Reflection;
+using System.Text.Json.Nodes;
 using UnityEngine;
 using Xunit;
 
@@ -165,6 +166,33 @@ namespace Game.Tests
                 SocialTests.Answered(new EWarRemoveSoldierEvent(), new Hashtable { ["code"] = 0, ["uid"] = PlayerManager.instance.Player.GUID, ["castle_soldiers"] = soldiers }) });
 
             Assert.Equal("0/20", map.txtCapacity.text);
+        }
+
+        // A soldier sent to a fellow member's castle for the war (unionwar.sendSoldier) leaves the sender's kept camp at once: the
+        // castle's answer holds it, and the sender's next login (api.getAllBuildData, as WOEDataManager reads it) has none in its camp.
+        [Fact]
+        public void SoldierSentForTheWarLeavesTheKeptCamp()
+        {
+            string data = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "ewar6-tests-" + Guid.NewGuid().ToString("N"));
+            Server.Players players = new Server.Players(data);
+            Server.Api api = new Server.Api(players, Server.GameServer.DefaultVersion);
+            JsonObject alice = players.ByDevice("alice", 1), bob = players.ByDevice("bob", 1);
+            LadderTests.Call(api, players, alice, new JsonObject { ["api_name"] = "union.createUnion", ["name"] = "Knights" });
+            LadderTests.Call(api, players, bob, new JsonObject { ["api_name"] = "union.unionOp", ["cmd"] = "add", ["union_id"] = "1" });
+            JsonObject camp = (JsonObject)alice["buildings"]["7"].DeepClone();
+            camp["military_list"] = new JsonArray(new JsonObject { ["avatar_id"] = (int)WOEObjectID.AID_Footman, ["level"] = 1, ["num"] = 1 });
+            LadderTests.Call(api, players, alice, new JsonObject { ["api_name"] = "api.cmdsCall", ["build_list"] = new JsonArray(camp) });
+            JsonObject footman = new JsonObject { ["avatar_id"] = (int)WOEObjectID.AID_Footman, ["level"] = 1, ["num"] = 1 };
+            EWarSendSoldierEvent sent = LadderTests.Ask(api, players, alice, new EWarSendSoldierEvent(), new JsonObject { ["api_name"] = "unionwar.sendSoldier", ["receive_id"] = (string)bob["uid"], ["soldier_data"] = footman });
+
+            GetAllBuildDataEvent village = LadderTests.Ask(api, players, alice, new GetAllBuildDataEvent(), new JsonObject { ["api_name"] = "api.getAllBuildData" });
+            village.getData();
+            WOEDataManager reader = new GameObject("WOEDataManager").AddComponent<WOEDataManager>();
+            MilitaryCampData kept = (MilitaryCampData)typeof(WOEDataManager).GetMethod("JsonToData", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(reader, new object[] { village.build_data["7"] });
+            System.IO.Directory.Delete(data, true);
+
+            Assert.Equal(1, Assert.Single(sent.Data.castle_soldiers).num);
+            Assert.Empty(kept.militaryList);
         }
 
         /// <summary>The layout editor (its map, cards and simulator; its scene manager out) on the home slot given, the server's answer of an empty layout read.</summary>
