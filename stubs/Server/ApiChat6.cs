@@ -5,7 +5,7 @@ namespace Server
 {
     public sealed partial class Api
     {
-        /// <summary>Passes a guild notice (guild, op type: 10 joined, the member it is about, uid and name, and who did it) to the guild's players on the socket.</summary>
+        /// <summary>Passes a guild notice (guild, op type: 10 joined, 20 a challenge donated, the member it is about, uid and name, and who did it) to the guild's players on the socket.</summary>
         public Action<string, int, string, string, string, string> GuildNotify;
     }
 }

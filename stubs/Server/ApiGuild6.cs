@@ -94,6 +94,8 @@ namespace Server
                     {
                         role["gem"] = Int(role["gem"]) - ChallengeDonatePrices[donations];
                         u["challenge_donations"] = donations + 1;
+                        // the guild's chats are told of the donation (op 20), which the members online count
+                        GuildNotify?.Invoke(Str(u["union_id"]), 20, (string)p["uid"], (string)p["nickname"], (string)p["uid"], (string)p["nickname"]);
                     }
                     break;
                 case "vip.raidUnion":

@@ -16,7 +16,7 @@ namespace Server
     /// Answers Ccmd10000/10011 (login, relogin) with Scmd10004/10011 code 0 (after a login, the --lua-cmd push), Ccmd10006 with
     /// Scmd10006, Ccmd20000 with Scmd20000 holding the player's gold and food; passes world chat
     /// (Ccmd30001) to every player as Scmd31001 and guild chat (Ccmd11100) to the guild's players
-    /// as Scmd11150 (its last 50 kept, to a player joining the guild's chat, Ccmd11000/11010, as Scmd11000), a guild notice (a member joined) to them as Scmd11151, the guild's red packet to a player joining its chat as Scmd11154, a soldier request to them as Scmd11152 and a sent soldier to its player as Scmd11112; Ccmd30020 gets the recent world chat; Ccmd10010 closes the connection. The HTTP API's horns go to every
+    /// as Scmd11150 (its last 50 kept, to a player joining the guild's chat, Ccmd11000/11010, as Scmd11000), a guild notice (a member joined, a challenge donated) to them as Scmd11151, the guild's red packet to a player joining its chat as Scmd11154, a soldier request to them as Scmd11152 and a sent soldier to its player as Scmd11112; Ccmd30020 gets the recent world chat; Ccmd10010 closes the connection. The HTTP API's horns go to every
     /// player (Global), a guild's invitation to the player invited (Invite).
     /// </summary>
     public sealed class ChatServer : IDisposable

@@ -23,7 +23,7 @@ namespace Game.Tests
             if (Directory.Exists(mData)) Directory.Delete(mData, true);
         }
 
-        static bool Frames(Func<bool> done)
+        internal static bool Frames(Func<bool> done)
         {
             for (Stopwatch sw = Stopwatch.StartNew(); sw.Elapsed.TotalSeconds < 5; Thread.Sleep(5))
             {
@@ -33,20 +33,25 @@ namespace Game.Tests
             return false;
         }
 
-        /// <summary>The server stand-in's socket on a free port, and the game's socket logged in to it as the player p-1.</summary>
         Server.ChatServer Socket()
+        {
+            return Socket(new Server.Players(mData), "p-1", "Alice");
+        }
+
+        /// <summary>The server stand-in's socket (its players') on a free port, and the game's socket logged in to it as the player uid.</summary>
+        internal static Server.ChatServer Socket(Server.Players players, string uid, string name)
         {
             TcpListener l = new TcpListener(IPAddress.Loopback, 0);
             l.Start();
             int port = ((IPEndPoint)l.LocalEndpoint).Port;
             l.Stop();
-            Server.ChatServer server = new Server.ChatServer(port, new Server.Players(mData));
+            Server.ChatServer server = new Server.ChatServer(port, players);
             server.Start();
             EventsTests.LoadTable(Conf.BaseConf<Conf.GameplayConfManager>.Instance, "cnf_gameplay");
             SocketMessageCenter center = new GameObject("SocketMessageCenter").AddComponent<SocketMessageCenter>();
             NSChatProxy.Instance.setChatConfig(RefDefs.F_GAME_SERVER, "127.0.0.1");
             NSChatProxy.Instance.setChatConfig(RefDefs.F_GAME_PORT, port);
-            center.CreateRequestSocket("p-1", "Alice");
+            center.CreateRequestSocket(uid, name);
             FieldInfo loggedIn = typeof(SocketMessageCenter).GetField("isLogin", BindingFlags.Instance | BindingFlags.NonPublic);
             Assert.True(Frames(() => (bool)loggedIn.GetValue(center)));
             return server;

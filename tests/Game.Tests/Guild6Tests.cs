@@ -99,6 +99,47 @@ namespace Game.Tests
             Assert.Equal("Empire Campaign: 0/1", ui.m_EmpireChallengeCount.text);
         }
 
+        // A fellow's donation (union.buyChallenge) is told to the members online (Scmd11151, op 20): the member's socket, in the
+        // guild's chat, counts it, tips who donated, and the tab opens on 0/1.
+        [Fact]
+        public void FellowsDonationCountsForAMemberOnline()
+        {
+            string data = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "guild6-tests-" + Guid.NewGuid().ToString("N"));
+            Server.Players players = new Server.Players(data);
+            Server.Api api = new Server.Api(players, Server.GameServer.DefaultVersion);
+            JsonObject founder = players.ByDevice("founder", 1), member = players.ByDevice("member", 1);
+            LadderTests.Call(api, players, founder, new JsonObject { ["api_name"] = "union.createUnion", ["name"] = "Knights" });
+            LadderTests.Call(api, players, member, new JsonObject { ["api_name"] = "union.unionOp", ["cmd"] = "add", ["union_id"] = "1" });
+            EmpireAndRankUI ui = GuildWindow(out UILabel tips);
+            GameObject game = new GameObject("CocGameManager"); // the game's screens, the guild window among them
+            game.SetActive(false);
+            game.AddComponent<CocGameManager>().empireAndRankUI = ui;
+            typeof(CocGameManager).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, game.GetComponent<CocGameManager>());
+            PlayerManager.instance.Player.GuildInfo.EmpireChallengeDonateCount = 0;
+            try
+            {
+                using (Server.ChatServer socket = Chat2Tests.Socket(players, (string)member["uid"], (string)member["nickname"]))
+                {
+                    api.GuildNotify = socket.GuildNotify; // as the server's start joins them
+                    bool joined = false;
+                    SocketMessageCenter.instance.RegisterScmd(11000, m => joined = true);
+                    SocketMessageCenter.instance.SendJoinGuild();
+                    Assert.True(Chat2Tests.Frames(() => joined));
+                    LadderTests.Call(api, players, founder, new JsonObject { ["api_name"] = "union.buyChallenge" });
+                    Assert.True(Chat2Tests.Frames(() => PlayerManager.instance.Player.GuildInfo.EmpireChallengeDonateCount == 1));
+                }
+            }
+            finally
+            {
+                SocketMessageCenter.instance.clearSocket();
+                System.IO.Directory.Delete(data, true);
+            }
+
+            Assert.Contains((string)founder["nickname"], tips.text);
+            ChallengeTab(ui);
+            Assert.Equal("Empire Campaign: 0/1", ui.m_EmpireChallengeCount.text);
+        }
+
         // The sweep stays behind the VIP check: refused with its tip for a player without the privilege; with a paid level's
         // sweeps (set here, as no start or setting can), it opens the sweep window.
         [Fact]
