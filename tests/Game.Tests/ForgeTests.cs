@@ -40,14 +40,15 @@ namespace Game.Tests
             return shop;
         }
 
-        // Two iron swords in the bag, the forge window open on its enhancement page: the first sword's card, confirmed, is
-        // chosen; the enhance button; item.enhanceItem170901's answer (the other sword used up) raises its level.
+        // Two iron swords in the bag, the forge window open on its enhancement page: the first sword's card (its dialog's
+        // category Weapon), confirmed, is chosen; the enhance button; item.enhanceItem170901's answer (the other sword used up) raises its level.
         [Fact]
         public void SwordIsEnhancedWithTheOtherSword()
         {
             UIBlacksmithshopCreator shop = NewForge();
             Transform cards = shop.transform.Find("Enhancement/BagItems");
             cards.GetChild(0).gameObject.SendMessage("OnClick");
+            Assert.Equal("Weapon", UIItemDialogBox.sInstance.willItRef.txtCategory.text);
             GameObject.Find("UIItemDialogBox(Clone)/Root/Buttons/Confirm").SendMessage("OnClick");
             shop.transform.Find("Enhancement/Root/Enhance").gameObject.SendMessage("OnClick");
             UIEnhancement.sInstance.snsReceived(SocialTests.Answered(new InvEnhanceItemEvent(), new Hashtable

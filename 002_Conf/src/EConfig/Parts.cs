@@ -6,12 +6,12 @@ namespace EConfig
 {
     public enum Parts
     {
-        head,
-        neck,
-        weapon,
-        shield,
-        chest,
         feet,
+        chest,
+        shield,
+        weapon,
+        neck,
+        head,
         artifact01,
         artifact02,
         all
