@@ -77,6 +77,19 @@ namespace Game.Tests
             Assert.Equal(0, castle.curHoursed);
         }
 
+        // The military camp's info with a footman in the camp: its card, with the footman's rank star.
+        [Fact]
+        public void CampInfoShowsItsTroopsCard()
+        {
+            MilitaryCampData data = new MilitaryCampData();
+            data.militaryList = new List<ArmyData> { new ArmyData { avatar_id = (int)WOEObjectID.AID_Footman, num = 1, level = 1 } };
+            Selected<MilitaryCamp>(WOEObjectID.BID_MilitaryCamp, data);
+
+            Operate("BOInfo").SendMessage("OnClick");
+            SoldierCard_Camp card = CocGameManager.instance.buildingInfoUI.m_TroopCardsGrid.GetComponentInChildren<SoldierCard_Camp>();
+            Assert.Equal(2, card.transform.Find("Stars").childCount); // the star prefab and the footman's one rank star
+        }
+
         // The barracks' upgrade under way, not paid in gems, offers its cancel; the prompt's confirm gives back half of its
         // 1000 food, and the hut's builder is free again.
         [Fact]
