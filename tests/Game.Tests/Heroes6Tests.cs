@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -60,14 +61,16 @@ namespace Game.Tests
         }
 
         // A player of the paid VIP level 13 (set here, as the billing would; its privilege HeroAnthony), whose role the
-        // server sends with Anthony in its hero_list: the hero window's third hero button shows his page (his name, level 1,
-        // 0 of 150 experience) and his skill button his skill page (his row's skill, the summons).
+        // server sends with Anthony in its hero_list: the hero window's third hero button shows his page (his 3D hero from the
+        // player's village scene's prefabs, his name, level 1, 0 of 150 experience) and his skill button his skill page (his
+        // row's skill, the summons).
         [Fact]
         public void ThirdHeroButtonShowsAnthonysPageForThePaidLevel()
         {
             BuildSceneManager village = HeroVillage();
             var prefabs = (System.Collections.Generic.Dictionary<WOEObjectID, WOEObject>)typeof(SceneManager).GetField("mDictPrefabs", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
-            prefabs[WOEObjectID.HID_Anthony] = Resources.Load<WOEObject>("Avatar/HID_Anthony");
+            string[] held = Player.Scenes.All.Find(s => s.Key == "2dtest").Value.First(r => r.name == "SceneManager").prefabs["Prefabs.prefabs"];
+            prefabs[WOEObjectID.HID_Anthony] = Resources.Load<WOEObject>(Array.Find(held, p => p == "Avatar/HID_Anthony"));
             Shrine shrine = ArmyTests.Place<Shrine>(village, new BuildingData(), WOEObjectID.BID_Shrine, 10, 10);
             Assert.False(PlayerManager.instance.Player.heroDict.ContainsKey(WOEObjectID.HID_Anthony));
             PlayerManager.instance.Player.vip = new VipData { extra = new VipExtra { level = 13 },
