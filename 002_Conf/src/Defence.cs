@@ -120,6 +120,19 @@ public class Defence : WOEBuilding
         }
     }
 
+    public override int OperateCode
+    {
+        get
+        {
+            int code = base.OperateCode;
+            if (null == BuildMgr)
+                return code;
+
+            code |= UpgradeCode;
+            return code;
+        }
+    }
+
     // 战斗中，寻敌状态每帧重新寻找目标
     protected virtual void FixedUpdate()
     {

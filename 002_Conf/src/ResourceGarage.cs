@@ -64,6 +64,19 @@ public class ResourceGarage : WOEBuilding
         }
     }
 
+    public override int OperateCode
+    {
+        get
+        {
+            int code = base.OperateCode;
+            if (null == BuildMgr)
+                return code;
+
+            code |= UpgradeCode;
+            return code;
+        }
+    }
+
     // 升级后仓库容量变大，更新玩家的资源上限并重新分配资源
     protected override void CompleteUpgrade()
     {

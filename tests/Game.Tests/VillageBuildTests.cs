@@ -47,6 +47,32 @@ namespace Game.Tests
             Assert.Equal(550, PlayerManager.instance.Player.GetFood());
         }
 
+        // A touched archer tower and gold storage (a Defence, a ResourceGarage) show their upgrade button, as the camp does; with the
+        // town center at level 2 its upgrade has the free hut take each to level 2.
+        [Fact]
+        public void ArcherTowerAndGoldStorageUpgradeToLevel2()
+        {
+            BuildSceneManager village = NewVillage(WOEObjectID.BID_Hut, WOEObjectID.BID_ArcherTower, WOEObjectID.BID_GoldStorage);
+            ArmyTests.Place<Hut>(village, new HutData(), WOEObjectID.BID_Hut, 30, 30);
+            CocGameManager.instance.commomUI = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("2dtest/CommomUI")).GetComponent<CommomUI>();
+            village.townCenter.level = 2;
+            PlayerManager.instance.Player.InitGoldMax(5000);
+            PlayerManager.instance.Player.InitGold(5000);
+
+            foreach (WOEObjectID id in new[] { WOEObjectID.BID_ArcherTower, WOEObjectID.BID_GoldStorage })
+            {
+                WOEBuilding b = ArmyTests.Place<WOEBuilding>(village, new BuildingData(), id, 10, id == WOEObjectID.BID_ArcherTower ? 10 : 20);
+                village.OnPress(b.gameObject, Vector3.zero);
+                for (int frame = 0; frame < 10; frame++) Engine.Tick(0.1f);
+                GameObject upgrade = CocGameManager.instance.commomUI.m_OperateGrid.transform.Find("3-Upgrade").gameObject;
+                Assert.True(upgrade.activeSelf);
+                upgrade.SendMessage("OnUpgrade");
+                Assert.Equal(WOEStateID.STATE_Upgrade, b.State);
+                b.SendMessage("CompleteUpgrade");
+                Assert.Equal(2, b.level);
+            }
+        }
+
         // The remove button on a selected apple tree has the free hut clear it for its 100 gold; done, the tree is gone
         // and counts for the obstacles' achievement (12).
         [Fact]
