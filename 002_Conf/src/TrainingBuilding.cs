@@ -253,6 +253,7 @@ public class TrainingBuilding : WOEBuilding
         if (CompleteOne(TrainState.Online, (int)DalteRen.instance.GetServerTime()))
         {
             StartTrain();
+            CocGameManager.instance.realTrainUI.OnCompleteTrain(this);
         }
         else if (mTrainingBar != null)
         {

@@ -70,6 +70,37 @@ namespace Game.Tests
             Assert.False(window.m_TrainingRoot.activeSelf);
         }
 
+        // The training window open on a barracks whose footman finishes on its own (its 20 seconds): the camp takes it and
+        // the window drops its card (no "Stopped" card whose click gives the footman's food back).
+        [Fact]
+        public void FootmanFinishedOnItsOwnLeavesNoCardInTheWindow()
+        {
+            BuildSceneManager village = ArmyTests.NewArmyVillage();
+            Barracks barracks = ArmyTests.Place<Barracks>(village, new BarracksData(), WOEObjectID.BID_Barracks, 10, 10);
+            MilitaryCamp camp = ArmyTests.Place<MilitaryCamp>(village, new MilitaryCampData(), WOEObjectID.BID_MilitaryCamp, 30, 30);
+            village.Selected = barracks.gameObject;
+            village.Train(WOEObjectID.AID_Footman);
+            typeof(Conf.LangConfManager).GetMethod("LoadBuiltInStringsFromStream", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Conf.BaseConf<Conf.LangConfManager>.Instance, null);
+            VillageTests.Parse(Conf.BaseConf<Conf.ItemConfManager>.Instance, "cnf_client_items");
+            DalteRen.hasGetCachedConfigs = false;
+            ItemDataManager.Instance.OnLoginItemDataReceived(new System.Collections.Hashtable());
+            TrainingUI window = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("2dtest/TrainingUI")).GetComponent<TrainingUI>();
+            CocGameManager.instance.realTrainUI = window; // as 2dtest wires it
+            window.Init(barracks);
+            Engine.Tick(0.1f);
+
+            barracks.trainingBuildingData.trainStartTime -= 20;
+            barracks.trainingBar.ReinitEndTime(0);
+            Engine.Tick(1f);
+            Engine.Tick(1f);
+            foreach (TrainingSoldierCard card in window.GetComponentsInChildren<TrainingSoldierCard>()) card.OnClick();
+
+            Assert.Equal(1, camp.curHoused);
+            Assert.Empty(window.GetComponentsInChildren<TrainingSoldierCard>());
+            Assert.NotEqual(Conf.LangMappingKeys.ITT_TIP_STOPPED, window.m_Tip.text);
+            Assert.Equal(740, PlayerManager.instance.Player.GetFood());
+        }
+
         // Research takes its level-1 row's hour and 500 food; the research window, opened again on the
         // busy laboratory, finishes it now for the hour's gems (60) in the gem prompt: the footman's
         // level is 2.
