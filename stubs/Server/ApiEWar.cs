@@ -71,7 +71,7 @@ namespace Server
                     ans["state_data"] = new JsonObject
                     {
                         ["all_total_attacks"] = 2 * WarSize(my), ["all_use_attacks"] = WarAttacks(my, null, null).Count, ["all_win_star"] = WarStars(my), ["all_total_star"] = 3 * WarSize(opp),
-                        ["opp_total_attacks"] = 2 * WarSize(opp), ["opp_use_attacks"] = WarAttacks(opp, null, null).Count, ["opp_win_star"] = WarStars(opp), ["opp_total_star"] = 3 * WarSize(my),
+                        ["opp_total_attacks"] = 2 * WarSize(opp), ["opp_use_attacks"] = WarAttacks(opp, null, null, my).Count, ["opp_win_star"] = WarStars(opp, my), ["opp_total_star"] = 3 * WarSize(my),
                         ["my_left_attacks"] = 2 - WarAttacks(my, (string)p["uid"], null).Count, ["my_reward"] = WarReward(my, (string)p["uid"]),
                     };
                     return ans;
@@ -100,7 +100,6 @@ namespace Server
                     KeepPastWar(mine);
                     JsonObject on = WarGoingOn(mine);
                     mine["war_signup"] = on == null ? Now : WarEnd(Int(on["war_signup"]));
-                    mine["war_attacks"] = new JsonArray();
                     mine.Remove("war_opponent");
                     SaveUnions();
                     return ans;
@@ -173,7 +172,7 @@ namespace Server
             return null;
         }
 
-        /// <summary>A signed-up guild's opponent in the war: another guild, one signed up first; kept with the war once it began (till the next sign-up).</summary>
+        /// <summary>A signed-up guild's opponent in the war: another guild, one signed up for the same war (their wars overlap) first; kept with the war once it began (till the next sign-up).</summary>
         JsonObject WarOpponent(JsonObject union)
         {
             if (Unions[Str(union?["war_opponent"]) ?? ""] is JsonObject kept)
@@ -181,9 +180,10 @@ namespace Server
                 return kept;
             }
             JsonObject opponent = null;
+            System.Func<JsonNode, bool> sameWar = u => System.Math.Abs(Int(u["war_signup"]) - Int(union["war_signup"])) < WarEnd(0);
             foreach (var u in Unions)
             {
-                if (union != null && Str(u.Value["union_id"]) != Str(union["union_id"]) && (opponent == null || Int(u.Value["war_signup"]) > 0 && Int(opponent["war_signup"]) == 0))
+                if (union != null && Str(u.Value["union_id"]) != Str(union["union_id"]) && (opponent == null || sameWar(u.Value) && !sameWar(opponent)))
                 {
                     opponent = (JsonObject)u.Value;
                 }
@@ -205,14 +205,14 @@ namespace Server
             JsonObject my = KeptUnion(p);
             JsonObject m = mPlayers.ByUid(uid);
             JsonNode best = null;
-            foreach (JsonNode a in WarAttacks(warring == my ? WarOpponent(my) : my, null, uid))
+            foreach (JsonNode a in WarAttacks(warring == my ? WarOpponent(my) : my, null, uid, my))
             {
                 best = best == null || Int(a["star"]) * 1000 + Int(a["rate"]) > Int(best["star"]) * 1000 + Int(best["rate"]) ? a : best;
             }
             return new JsonObject
             {
                 ["uid"] = uid, ["nickname"] = (string)m["nickname"], ["index"] = MemberIndex(warring, uid), ["level"] = 1, ["town"] = 0,
-                ["left_attacks"] = 2 - WarAttacks(warring, uid, null).Count, ["total_vol"] = 20, ["castle_soldiers"] = m["ewar_castle"]?.DeepClone() ?? new JsonArray(),
+                ["left_attacks"] = 2 - WarAttacks(warring, uid, null, my).Count, ["total_vol"] = 20, ["castle_soldiers"] = m["ewar_castle"]?.DeepClone() ?? new JsonArray(),
                 ["can_attack"] = WarAttacks(my, (string)p["uid"], null).Count < 2 && WarAttacks(my, (string)p["uid"], uid).Count == 0 ? 1 : 0,
                 ["win_reward"] = new JsonObject { ["gold"] = 100 }, ["lost_star"] = Int(best?["star"]), ["attack_rate"] = Int(best?["rate"]),
                 ["best_be_atk_index"] = Int(best?["index"]), ["best_be_atk_name"] = Str(best?["nickname"]) ?? "", ["best_be_atk_battle_id"] = Str(best?["battle_id"]) ?? "",

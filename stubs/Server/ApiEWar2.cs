@@ -1,5 +1,5 @@
 // Stand-in for the game's servers, part of the HTTP API (Api): the empire war's attacks (unionbattle.*) on the opponent guild's
-// block houses, each fought on the defender's war layout (map.getUnionWarMap) and kept with the attacker's guild (its stars).
+// block houses, each fought on the defender's war layout (map.getUnionWarMap) and kept with the attacker's guild (its stars, and its time: the war it counts in).
 using System.Collections.Generic;
 using System.Text.Json.Nodes;
 
@@ -34,7 +34,7 @@ namespace Server
                     union["war_attacks"] = attacks;
                     attacks.Add(new JsonObject
                     {
-                        ["uid"] = uid, ["nickname"] = (string)p["nickname"], ["index"] = MemberIndex(union, uid), ["target"] = target, ["star"] = 0, ["rate"] = 0, ["battle_id"] = Str(ans["battle_id"]),
+                        ["uid"] = uid, ["nickname"] = (string)p["nickname"], ["index"] = MemberIndex(union, uid), ["target"] = target, ["star"] = 0, ["rate"] = 0, ["battle_id"] = Str(ans["battle_id"]), ["time"] = Now,
                     });
                     SaveUnions();
                     return ans;
@@ -73,13 +73,14 @@ namespace Server
                 : since < 3 * WarPhase ? "settlement" : since < 4 * WarPhase ? "free" : "statistics";
         }
 
-        /// <summary>A guild's attacks in its war, of one attacker and on one defender where they are given.</summary>
-        static List<JsonNode> WarAttacks(JsonObject union, string uid, string target)
+        /// <summary>A guild's attacks in its war (or in the war of the guild given, its opponent), of one attacker and on one defender where they are given.</summary>
+        static List<JsonNode> WarAttacks(JsonObject union, string uid, string target, JsonObject war = null)
         {
             List<JsonNode> found = new List<JsonNode>();
+            int signed = Int((war ?? union)?["war_signup"]);
             foreach (JsonNode a in union?["war_attacks"] as JsonArray ?? new JsonArray())
             {
-                if ((uid == null || Str(a["uid"]) == uid) && (target == null || Str(a["target"]) == target))
+                if ((uid == null || Str(a["uid"]) == uid) && (target == null || Str(a["target"]) == target) && (signed == 0 || Int(a["time"]) >= signed && Int(a["time"]) < WarEnd(signed)))
                 {
                     found.Add(a);
                 }
@@ -87,11 +88,11 @@ namespace Server
             return found;
         }
 
-        /// <summary>A guild's stars in its war: the most each defender lost to it.</summary>
-        static int WarStars(JsonObject union)
+        /// <summary>A guild's stars in its war (or in the war of the guild given): the most each defender lost to it.</summary>
+        static int WarStars(JsonObject union, JsonObject war = null)
         {
             Dictionary<string, int> best = new Dictionary<string, int>();
-            foreach (JsonNode a in WarAttacks(union, null, null))
+            foreach (JsonNode a in WarAttacks(union, null, null, war))
             {
                 best[Str(a["target"])] = System.Math.Max(best.GetValueOrDefault(Str(a["target"])), Int(a["star"]));
             }

@@ -231,8 +231,8 @@ namespace Server
             JsonObject opp = WarOpponent(union);
             return signed == 0 ? null : new JsonObject
             {
-                ["time"] = signed + 60 + 2 * WarPhase, ["members"] = union["members"]?.DeepClone(), ["attacks"] = union["war_attacks"]?.DeepClone() ?? new JsonArray(),
-                ["opp_union_id"] = Str(opp?["union_id"]), ["opp_members"] = opp?["members"]?.DeepClone() ?? new JsonArray(), ["opp_attacks"] = opp?["war_attacks"]?.DeepClone() ?? new JsonArray(),
+                ["time"] = signed + 60 + 2 * WarPhase, ["members"] = union["members"]?.DeepClone(), ["attacks"] = new JsonArray(WarAttacks(union, null, null).ConvertAll(a => a.DeepClone()).ToArray()),
+                ["opp_union_id"] = Str(opp?["union_id"]), ["opp_members"] = opp?["members"]?.DeepClone() ?? new JsonArray(), ["opp_attacks"] = new JsonArray(WarAttacks(opp, null, null, union).ConvertAll(a => a.DeepClone()).ToArray()),
             };
         }
 

@@ -139,8 +139,8 @@ namespace Game.Tests
         }
     
 
-        // A war's opponent is kept with the war once it began: a third guild signed up late (for the next war, while this one is on)
-        // leaves the war's calendar (unionwar.getUnionWarData) naming the guild it was fought against.
+        // A war's opponent is one of the guilds signed up for it: a third guild signed up late (for the next war, while this one is on),
+        // before the guild's first request of the war, leaves the war's calendar (unionwar.getUnionWarData) naming the other one.
         [Fact]
         public void GuildSignedUpLateLeavesTheWarsOpponent()
         {
@@ -148,14 +148,15 @@ namespace Game.Tests
             string data = Path.Combine(Path.GetTempPath(), "ewar-tests-" + Guid.NewGuid().ToString("N"));
             Server.Players players = new Server.Players(data);
             Server.Api api = new Server.Api(players, Server.GameServer.DefaultVersion);
-            JsonObject knights = players.ByDevice("alice", 1), legion = players.ByDevice("bob", 1), dragons = players.ByDevice("carl", 1);
-            foreach ((JsonObject founder, string name) in new[] { (knights, "Knights"), (legion, "Legion"), (dragons, "Dragons") })
+            JsonObject knights = players.ByDevice("alice", 1), crows = players.ByDevice("carl", 1), legion = players.ByDevice("bob", 1);
+            foreach ((JsonObject founder, string name) in new[] { (knights, "Knights"), (crows, "Crows"), (legion, "Legion") })
                 LadderTests.Call(api, players, founder, new JsonObject { ["api_name"] = "union.createUnion", ["name"] = name });
             LadderTests.Call(api, players, knights, new JsonObject { ["api_name"] = "unionwar.signUp" });
+            LadderTests.Call(api, players, legion, new JsonObject { ["api_name"] = "unionwar.signUp" });
             JsonObject unions = (JsonObject)typeof(Server.Api).GetField("mUnions", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(api);
-            unions["1"]["war_signup"] = (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds() - 70; // its preparation began ten seconds ago
-            LadderTests.Call(api, players, knights, new JsonObject { ["api_name"] = "unionwar.getUnionWarData" });
-            LadderTests.Call(api, players, dragons, new JsonObject { ["api_name"] = "unionwar.signUp" });
+            foreach (string id in new[] { "1", "3" })
+                unions[id]["war_signup"] = (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds() - 70; // the war's preparation began ten seconds ago
+            LadderTests.Call(api, players, crows, new JsonObject { ["api_name"] = "unionwar.signUp" });
 
             EWar.EWarDataManager war = Gof.Singleton<EWar.EWarDataManager>.Instance;
             typeof(EWar.EWarDataManager).GetMethod("OnSnsReceived", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(war, new object[] {
@@ -163,6 +164,41 @@ namespace Game.Tests
             Directory.Delete(data, true);
 
             Assert.Equal("Legion", war.Data.opp_union.name);
+        }
+
+        // A war's attacks stay with it: Knights' attack on Legion counts in no later war (Crows', signed up after it, whose members,
+        // unionwar.getMembers, give its opponent Knights no attack used), and Legion's settlement (unionwar.getWarSettlement) keeps
+        // it once Knights signed up again.
+        [Fact]
+        public void WarsAttacksStayWithTheWar()
+        {
+            VillageTests.NewVillage();
+            string data = Path.Combine(Path.GetTempPath(), "ewar-tests-" + Guid.NewGuid().ToString("N"));
+            Server.Players players = new Server.Players(data);
+            Server.Api api = new Server.Api(players, Server.GameServer.DefaultVersion);
+            JsonObject knights = players.ByDevice("alice", 1), legion = players.ByDevice("bob", 1), crows = players.ByDevice("carl", 1);
+            foreach ((JsonObject founder, string name) in new[] { (knights, "Knights"), (legion, "Legion"), (crows, "Crows") })
+                LadderTests.Call(api, players, founder, new JsonObject { ["api_name"] = "union.createUnion", ["name"] = name });
+            LadderTests.Call(api, players, knights, new JsonObject { ["api_name"] = "unionwar.signUp" });
+            LadderTests.Call(api, players, legion, new JsonObject { ["api_name"] = "unionwar.signUp" });
+            JsonObject unions = (JsonObject)typeof(Server.Api).GetField("mUnions", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(api);
+            int now = (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+            foreach (string id in new[] { "1", "2" })
+                unions[id]["war_signup"] = now - 300; // the war's battle began a minute ago
+            LadderTests.Call(api, players, knights, new JsonObject { ["api_name"] = "unionbattle.challenge", ["challenge_uid"] = (string)legion["uid"] });
+            LadderTests.Call(api, players, knights, new JsonObject { ["api_name"] = "unionbattle.cmdCalls", ["beAttackedShield"] = new JsonObject { ["star"] = 2, ["score"] = 1075 } });
+            foreach (string id in new[] { "1", "2" })
+                unions[id]["war_signup"] = now - 1000; // the war is over, the attack made in its battle
+            unions["1"]["war_attacks"][0]["time"] = now - 700;
+            LadderTests.Call(api, players, crows, new JsonObject { ["api_name"] = "unionwar.signUp" });
+
+            UnionGetJoinMembersEvent members = LadderTests.Ask(api, players, crows, new UnionGetJoinMembersEvent(), new JsonObject { ["api_name"] = "unionwar.getMembers", ["union_id"] = "3" });
+            LadderTests.Call(api, players, knights, new JsonObject { ["api_name"] = "unionwar.signUp" });
+            EWar.EWarGetFreeDataEvent settlement = LadderTests.Ask(api, players, legion, new EWar.EWarGetFreeDataEvent(), new JsonObject { ["api_name"] = "unionwar.getWarSettlement" });
+            Directory.Delete(data, true);
+
+            Assert.Equal(0, members.Data.state_data.opp_use_attacks);
+            Assert.Equal(2, settlement.Data.result_summary.opp_win_star);
         }
 
         // In the war's battle the view of the opponent's map: a block house the player has attacked (can_attack 0) opens the attack
