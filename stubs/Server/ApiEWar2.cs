@@ -1,5 +1,6 @@
 // Stand-in for the game's servers, part of the HTTP API (Api): the empire war's attacks (unionbattle.*) on the opponent guild's
-// block houses, each fought on the defender's war layout (map.getUnionWarMap) and kept with the attacker's guild (its stars, and its time: the war it counts in).
+// block houses, each fought on the defender's war layout (map.getUnionWarMap) and kept with the attacker's guild (its stars, and
+// its time: the war it counts in).
 using System.Collections.Generic;
 using System.Text.Json.Nodes;
 
