@@ -70,7 +70,8 @@ namespace Game.Tests
             BuildSceneManager village = HeroVillage();
             var prefabs = (System.Collections.Generic.Dictionary<WOEObjectID, WOEObject>)typeof(SceneManager).GetField("mDictPrefabs", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
             string[] held = Player.Scenes.All.Find(s => s.Key == "2dtest").Value.First(r => r.name == "SceneManager").prefabs["Prefabs.prefabs"];
-            prefabs[WOEObjectID.HID_Anthony] = Resources.Load<WOEObject>(Array.Find(held, p => p == "Avatar/HID_Anthony"));
+            Assert.Contains("Avatar/HID_Anthony", held);
+            prefabs[WOEObjectID.HID_Anthony] = Resources.Load<WOEObject>("Avatar/HID_Anthony");
             Shrine shrine = ArmyTests.Place<Shrine>(village, new BuildingData(), WOEObjectID.BID_Shrine, 10, 10);
             Assert.False(PlayerManager.instance.Player.heroDict.ContainsKey(WOEObjectID.HID_Anthony));
             PlayerManager.instance.Player.vip = new VipData { extra = new VipExtra { level = 13 },
