@@ -74,14 +74,14 @@ namespace Server
                 : since < 3 * WarPhase ? "settlement" : since < 4 * WarPhase ? "free" : "statistics";
         }
 
-        /// <summary>A guild's attacks in its war (or in the war of the guild given, its opponent), of one attacker and on one defender where they are given.</summary>
+        /// <summary>A guild's attacks in its war (or in the war of the guild given, its opponent: those on that guild's members), of one attacker and on one defender where they are given.</summary>
         static List<JsonNode> WarAttacks(JsonObject union, string uid, string target, JsonObject war = null)
         {
             List<JsonNode> found = new List<JsonNode>();
             int signed = Int((war ?? union)?["war_signup"]);
             foreach (JsonNode a in union?["war_attacks"] as JsonArray ?? new JsonArray())
             {
-                if ((uid == null || Str(a["uid"]) == uid) && (target == null || Str(a["target"]) == target) && (signed == 0 || Int(a["time"]) >= signed && Int(a["time"]) < WarEnd(signed)))
+                if ((uid == null || Str(a["uid"]) == uid) && (target == null || Str(a["target"]) == target) && (war == null || war == union || MemberIndex(war, Str(a["target"])) > 0) && (signed == 0 || Int(a["time"]) >= signed && Int(a["time"]) < WarEnd(signed)))
                 {
                     found.Add(a);
                 }

@@ -201,6 +201,34 @@ namespace Game.Tests
             Assert.Equal(2, settlement.Data.result_summary.opp_win_star);
         }
 
+        // The odd guild of three signed up in one minute (Crows, its opponent Knights, who fight Legion) counts only the attacks on
+        // its own members: Knights' attack on Legion uses none of Knights' attacks in Crows' war, and one in Legion's (unionwar.getMembers).
+        [Fact]
+        public void OddGuildsWarCountsOnlyTheAttacksOnItsMembers()
+        {
+            VillageTests.NewVillage();
+            string data = Path.Combine(Path.GetTempPath(), "ewar-tests-" + Guid.NewGuid().ToString("N"));
+            Server.Players players = new Server.Players(data);
+            Server.Api api = new Server.Api(players, Server.GameServer.DefaultVersion);
+            JsonObject knights = players.ByDevice("alice", 1), legion = players.ByDevice("bob", 1), crows = players.ByDevice("carl", 1);
+            foreach ((JsonObject founder, string name) in new[] { (knights, "Knights"), (legion, "Legion"), (crows, "Crows") })
+            {
+                LadderTests.Call(api, players, founder, new JsonObject { ["api_name"] = "union.createUnion", ["name"] = name });
+                LadderTests.Call(api, players, founder, new JsonObject { ["api_name"] = "unionwar.signUp" });
+            }
+            JsonObject unions = (JsonObject)typeof(Server.Api).GetField("mUnions", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(api);
+            foreach (string id in new[] { "1", "2", "3" })
+                unions[id]["war_signup"] = (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds() - 300; // the war's battle began a minute ago
+            LadderTests.Call(api, players, knights, new JsonObject { ["api_name"] = "unionbattle.challenge", ["challenge_uid"] = (string)legion["uid"] });
+
+            UnionGetJoinMembersEvent odd = LadderTests.Ask(api, players, crows, new UnionGetJoinMembersEvent(), new JsonObject { ["api_name"] = "unionwar.getMembers", ["union_id"] = "3" });
+            UnionGetJoinMembersEvent attacked = LadderTests.Ask(api, players, legion, new UnionGetJoinMembersEvent(), new JsonObject { ["api_name"] = "unionwar.getMembers", ["union_id"] = "2" });
+            Directory.Delete(data, true);
+
+            Assert.Equal(0, odd.Data.state_data.opp_use_attacks);
+            Assert.Equal(1, attacked.Data.state_data.opp_use_attacks);
+        }
+
         // In the war's battle the view of the opponent's map: a block house the player has attacked (can_attack 0) opens the attack
         // info with its battle button off, which sends nothing; the next house's button asks to attack it (unionbattle.challenge).
         [Fact]
