@@ -314,6 +314,7 @@ public class TrainingBuilding : WOEBuilding
         if (CompleteOne(TrainState.Online, (int)DalteRen.instance.GetServerTime()))
         {
             StartTrain();
+            CocGameManager.instance.realTrainUI.OnCompleteTrain(this);
         }
     }
 

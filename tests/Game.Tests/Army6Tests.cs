@@ -93,11 +93,53 @@ namespace Game.Tests
             barracks.trainingBar.ReinitEndTime(0);
             Engine.Tick(1f);
             Engine.Tick(1f);
+            Engine.Tick(1f); // the tip, read once a second, may still show the finishing frame's cards
             foreach (TrainingSoldierCard card in window.GetComponentsInChildren<TrainingSoldierCard>()) card.OnClick();
 
             Assert.Equal(1, camp.curHoused);
             Assert.Empty(window.GetComponentsInChildren<TrainingSoldierCard>());
             Assert.NotEqual(Conf.LangMappingKeys.ITT_TIP_STOPPED, window.m_Tip.text);
+            Assert.Equal(740, PlayerManager.instance.Player.GetFood());
+        }
+
+        // The same window on a footman that waits for room (the camp full, 30 of 30, and upgrading: "Stopped"): the camp's
+        // upgrade done, the footman goes into it and the window drops its card (no click giving its food back).
+        [Fact]
+        public void FootmanWaitingForRoomLeavesNoCardInTheWindowWhenTheCampsUpgradeEnds()
+        {
+            BuildSceneManager village = ArmyTests.NewArmyVillage();
+            Barracks barracks = ArmyTests.Place<Barracks>(village, new BarracksData(), WOEObjectID.BID_Barracks, 10, 10);
+            MilitaryCampData campData = new MilitaryCampData { objectID = (int)WOEObjectID.BID_MilitaryCamp, level = 1, leftTopPos = WOEUtility.TwoDimenToOneDimen(new MapPos(30, 30), ObjectType.OT_Building) };
+            campData.buildingState = (int)WOEStateID.STATE_Upgrade;
+            campData.updateEndTime = (int)DalteRen.instance.GetServerTime() + 3600;
+            campData.militaryList = new System.Collections.Generic.List<ArmyData> { new ArmyData { avatar_id = (int)WOEObjectID.AID_Footman, num = 30, level = 1 } };
+            MilitaryCamp camp = (MilitaryCamp)village.OnCreate(campData);
+            MessageRouter.instance.SendMessage(WOEMessageID.MSG_RESERVED_Enter, camp.uID, camp.uID); // as the login's LateOnCreate
+            village.Selected = barracks.gameObject;
+            village.Train(WOEObjectID.AID_Footman);
+            typeof(Conf.LangConfManager).GetMethod("LoadBuiltInStringsFromStream", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Conf.BaseConf<Conf.LangConfManager>.Instance, null);
+            VillageTests.Parse(Conf.BaseConf<Conf.ItemConfManager>.Instance, "cnf_client_items");
+            VillageTests.Parse(Conf.BaseConf<Conf.FormulaConfManager>.Instance, "cnf_client_formulas-cnf_towncenter_formulas"); // the finish-now's gems
+            DalteRen.hasGetCachedConfigs = false;
+            ItemDataManager.Instance.OnLoginItemDataReceived(new System.Collections.Hashtable());
+            TrainingUI window = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("2dtest/TrainingUI")).GetComponent<TrainingUI>();
+            CocGameManager.instance.realTrainUI = window;
+            window.Init(barracks);
+            Engine.Tick(0.1f);
+            barracks.trainingBuildingData.trainStartTime -= 20;
+            barracks.trainingBar.ReinitEndTime(0);
+            Engine.Tick(1f);
+            Engine.Tick(1f);
+            Assert.Equal(Conf.LangMappingKeys.ITT_TIP_STOPPED, window.m_Tip.text);
+
+            // the camp's hour passes
+            camp.GetComponent<UpgradeBar>().Init(0f, (int)DalteRen.instance.GetServerTime(), 3600);
+            Engine.Tick(1f);
+            Engine.Tick(1f);
+            foreach (TrainingSoldierCard card in window.GetComponentsInChildren<TrainingSoldierCard>()) card.OnClick();
+
+            Assert.Equal(31, camp.curHoused);
+            Assert.Empty(window.GetComponentsInChildren<TrainingSoldierCard>());
             Assert.Equal(740, PlayerManager.instance.Player.GetFood());
         }
 
