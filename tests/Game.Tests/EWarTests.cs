@@ -245,6 +245,7 @@ namespace Game.Tests
             Hashtable data = new Hashtable { ["code"] = 0, ["calendar"] = calendar, ["is_sign_up"] = 1, ["my_union"] = new Hashtable { ["union_id"] = "1", ["name"] = "Knights" }, ["opp_union"] = new Hashtable { ["union_id"] = "2", ["name"] = "Legion" } };
             typeof(EWar.EWarDataManager).GetMethod("OnSnsReceived", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(war, new object[] { SocialTests.Answered(new GetUnionWarDataEvent(), data) });
             EWar.EWarBattleMap.DoOpen(new GameObject("UI").transform);
+            NSSnsProxy.Instance.clearQueue(); // the map's ask for the members, which the test answers: not sent, where a server on ServerConfig's port would answer it too
             Engine.Tick(0.02f);
             EWar.EWarBattleMap map = UnityEngine.Object.FindObjectOfType<EWar.EWarBattleMap>();
             MethodInfo members = typeof(EWar.EWarBattleMap).GetMethod("OnSnsGetJoinMembersTrigger", BindingFlags.NonPublic | BindingFlags.Instance);

@@ -336,6 +336,7 @@ namespace Game.Tests
             manager.ShopUI = new GameObject("ShopUIRoot");
             manager.ShopUI.transform.parent = ui.transform;
             new GameObject("BuildUI").AddComponent<BuildUI>().OnTutorialClick();
+            new GameObject("WOEDataManager").AddComponent<WOEDataManager>(); // the save the claim sends
             missions.SetMission("T_ArcherTower", 1, 0);
 
             GameObject.Find("UI/myChat/Camera/AnchorLeft").GetComponentInChildren<WoeTut.WoeTutorialSkeletonUI>().OnShowDetailClick();

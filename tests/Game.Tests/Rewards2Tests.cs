@@ -60,6 +60,7 @@ namespace Game.Tests
             window.GodGird.GetComponentInChildren<GodOfBlessing>().Button.SendMessage("OnClick");
             Hashtable blessing = new Hashtable { { "item_guid", "g-1" }, { "item_code", "B01" }, { "level", 1 }, { "quality", 1 } };
             window.snsReceived(SocialTests.Answered(new SendBlessOnceEvent(), new Hashtable { { "code", 0 }, { "gold", 1 }, { "open_blessing", new ArrayList { "1" } }, { "items", new ArrayList { blessing } } }));
+            NSSnsProxy.Instance.clearQueue(); // the window's asks, which the test answered: not sent, where a server on ServerConfig's port would answer them too
             for (int frame = 0; frame < 5; frame++) Engine.Tick(0.1f);
 
             Assert.Equal("Wall ward", window.PrefabGird.GetComponentInChildren<HoroscopeItem>().TxtName.text);
