@@ -80,14 +80,7 @@ namespace Game.Tests
             MilitaryCamp camp = ArmyTests.Place<MilitaryCamp>(village, new MilitaryCampData(), WOEObjectID.BID_MilitaryCamp, 30, 30);
             village.Selected = barracks.gameObject;
             village.Train(WOEObjectID.AID_Footman);
-            typeof(Conf.LangConfManager).GetMethod("LoadBuiltInStringsFromStream", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Conf.BaseConf<Conf.LangConfManager>.Instance, null);
-            VillageTests.Parse(Conf.BaseConf<Conf.ItemConfManager>.Instance, "cnf_client_items");
-            DalteRen.hasGetCachedConfigs = false;
-            ItemDataManager.Instance.OnLoginItemDataReceived(new System.Collections.Hashtable());
-            TrainingUI window = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("2dtest/TrainingUI")).GetComponent<TrainingUI>();
-            CocGameManager.instance.realTrainUI = window; // as 2dtest wires it
-            window.Init(barracks);
-            Engine.Tick(0.1f);
+            TrainingUI window = OpenTrainingWindow(barracks);
 
             barracks.trainingBuildingData.trainStartTime -= 20;
             barracks.trainingBar.ReinitEndTime(0);
@@ -117,15 +110,8 @@ namespace Game.Tests
             MessageRouter.instance.SendMessage(WOEMessageID.MSG_RESERVED_Enter, camp.uID, camp.uID); // as the login's LateOnCreate
             village.Selected = barracks.gameObject;
             village.Train(WOEObjectID.AID_Footman);
-            typeof(Conf.LangConfManager).GetMethod("LoadBuiltInStringsFromStream", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Conf.BaseConf<Conf.LangConfManager>.Instance, null);
-            VillageTests.Parse(Conf.BaseConf<Conf.ItemConfManager>.Instance, "cnf_client_items");
             VillageTests.Parse(Conf.BaseConf<Conf.FormulaConfManager>.Instance, "cnf_client_formulas-cnf_towncenter_formulas"); // the finish-now's gems
-            DalteRen.hasGetCachedConfigs = false;
-            ItemDataManager.Instance.OnLoginItemDataReceived(new System.Collections.Hashtable());
-            TrainingUI window = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("2dtest/TrainingUI")).GetComponent<TrainingUI>();
-            CocGameManager.instance.realTrainUI = window;
-            window.Init(barracks);
-            Engine.Tick(0.1f);
+            TrainingUI window = OpenTrainingWindow(barracks);
             barracks.trainingBuildingData.trainStartTime -= 20;
             barracks.trainingBar.ReinitEndTime(0);
             Engine.Tick(1f);
@@ -141,6 +127,20 @@ namespace Game.Tests
             Assert.Equal(31, camp.curHoused);
             Assert.Empty(window.GetComponentsInChildren<TrainingSoldierCard>());
             Assert.Equal(740, PlayerManager.instance.Player.GetFood());
+        }
+
+        // The training window of 2dtest opened on the barracks, with its texts and the bag's items.
+        static TrainingUI OpenTrainingWindow(Barracks barracks)
+        {
+            typeof(Conf.LangConfManager).GetMethod("LoadBuiltInStringsFromStream", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Conf.BaseConf<Conf.LangConfManager>.Instance, null);
+            VillageTests.Parse(Conf.BaseConf<Conf.ItemConfManager>.Instance, "cnf_client_items");
+            DalteRen.hasGetCachedConfigs = false;
+            ItemDataManager.Instance.OnLoginItemDataReceived(new System.Collections.Hashtable());
+            TrainingUI window = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("2dtest/TrainingUI")).GetComponent<TrainingUI>();
+            CocGameManager.instance.realTrainUI = window; // as 2dtest wires it
+            window.Init(barracks);
+            Engine.Tick(0.1f);
+            return window;
         }
 
         // Research takes its level-1 row's hour and 500 food; the research window, opened again on the
