@@ -139,18 +139,26 @@ namespace Game.Tests
         }
     
 
+        // A new village and a server stand-in of the tests' own (its folder data) where three players found the guilds named, in order.
+        static Server.Api Guilds(out Server.Players players, out string data, out JsonObject[] founders, params string[] names)
+        {
+            VillageTests.NewVillage();
+            data = Path.Combine(Path.GetTempPath(), "ewar-tests-" + Guid.NewGuid().ToString("N"));
+            players = new Server.Players(data);
+            Server.Api api = new Server.Api(players, Server.GameServer.DefaultVersion);
+            founders = new[] { players.ByDevice("alice", 1), players.ByDevice("bob", 1), players.ByDevice("carl", 1) };
+            for (int i = 0; i < names.Length; i++)
+                LadderTests.Call(api, players, founders[i], new JsonObject { ["api_name"] = "union.createUnion", ["name"] = names[i] });
+            return api;
+        }
+
         // A war's opponent is one of the guilds signed up for it: a third guild signed up late (for the next war, while this one is on),
         // before the guild's first request of the war, leaves the war's calendar (unionwar.getUnionWarData) naming the other one.
         [Fact]
         public void GuildSignedUpLateLeavesTheWarsOpponent()
         {
-            VillageTests.NewVillage();
-            string data = Path.Combine(Path.GetTempPath(), "ewar-tests-" + Guid.NewGuid().ToString("N"));
-            Server.Players players = new Server.Players(data);
-            Server.Api api = new Server.Api(players, Server.GameServer.DefaultVersion);
-            JsonObject knights = players.ByDevice("alice", 1), crows = players.ByDevice("carl", 1), legion = players.ByDevice("bob", 1);
-            foreach ((JsonObject founder, string name) in new[] { (knights, "Knights"), (crows, "Crows"), (legion, "Legion") })
-                LadderTests.Call(api, players, founder, new JsonObject { ["api_name"] = "union.createUnion", ["name"] = name });
+            Server.Api api = Guilds(out Server.Players players, out string data, out JsonObject[] founders, "Knights", "Crows", "Legion");
+            JsonObject knights = founders[0], crows = founders[1], legion = founders[2];
             LadderTests.Call(api, players, knights, new JsonObject { ["api_name"] = "unionwar.signUp" });
             LadderTests.Call(api, players, legion, new JsonObject { ["api_name"] = "unionwar.signUp" });
             JsonObject unions = (JsonObject)typeof(Server.Api).GetField("mUnions", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(api);
@@ -172,13 +180,8 @@ namespace Game.Tests
         [Fact]
         public void WarsAttacksStayWithTheWar()
         {
-            VillageTests.NewVillage();
-            string data = Path.Combine(Path.GetTempPath(), "ewar-tests-" + Guid.NewGuid().ToString("N"));
-            Server.Players players = new Server.Players(data);
-            Server.Api api = new Server.Api(players, Server.GameServer.DefaultVersion);
-            JsonObject knights = players.ByDevice("alice", 1), legion = players.ByDevice("bob", 1), crows = players.ByDevice("carl", 1);
-            foreach ((JsonObject founder, string name) in new[] { (knights, "Knights"), (legion, "Legion"), (crows, "Crows") })
-                LadderTests.Call(api, players, founder, new JsonObject { ["api_name"] = "union.createUnion", ["name"] = name });
+            Server.Api api = Guilds(out Server.Players players, out string data, out JsonObject[] founders, "Knights", "Legion", "Crows");
+            JsonObject knights = founders[0], legion = founders[1], crows = founders[2];
             LadderTests.Call(api, players, knights, new JsonObject { ["api_name"] = "unionwar.signUp" });
             LadderTests.Call(api, players, legion, new JsonObject { ["api_name"] = "unionwar.signUp" });
             JsonObject unions = (JsonObject)typeof(Server.Api).GetField("mUnions", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(api);
@@ -206,16 +209,10 @@ namespace Game.Tests
         [Fact]
         public void OddGuildsWarCountsOnlyTheAttacksOnItsMembers()
         {
-            VillageTests.NewVillage();
-            string data = Path.Combine(Path.GetTempPath(), "ewar-tests-" + Guid.NewGuid().ToString("N"));
-            Server.Players players = new Server.Players(data);
-            Server.Api api = new Server.Api(players, Server.GameServer.DefaultVersion);
-            JsonObject knights = players.ByDevice("alice", 1), legion = players.ByDevice("bob", 1), crows = players.ByDevice("carl", 1);
-            foreach ((JsonObject founder, string name) in new[] { (knights, "Knights"), (legion, "Legion"), (crows, "Crows") })
-            {
-                LadderTests.Call(api, players, founder, new JsonObject { ["api_name"] = "union.createUnion", ["name"] = name });
+            Server.Api api = Guilds(out Server.Players players, out string data, out JsonObject[] founders, "Knights", "Legion", "Crows");
+            JsonObject knights = founders[0], legion = founders[1], crows = founders[2];
+            foreach (JsonObject founder in founders)
                 LadderTests.Call(api, players, founder, new JsonObject { ["api_name"] = "unionwar.signUp" });
-            }
             JsonObject unions = (JsonObject)typeof(Server.Api).GetField("mUnions", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(api);
             foreach (string id in new[] { "1", "2", "3" })
                 unions[id]["war_signup"] = (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds() - 300; // the war's battle began a minute ago
