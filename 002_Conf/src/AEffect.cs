@@ -14,6 +14,7 @@ public abstract class AEffect : MonoBehaviour
     }
     private Animator mAnim;
     private Action mDlg;
+    private Coroutine mStopRoutine;
 
     public abstract void Play();
     public int cachedNumber = 2;
@@ -31,7 +32,11 @@ public abstract class AEffect : MonoBehaviour
         mDlg = dlg;
         if (!isLoop && null != mDlg)
         {
-            StartCoroutine(StopEffectAnimation(delay));
+            if (null != mStopRoutine)
+            {
+                StopCoroutine(mStopRoutine);
+            }
+            mStopRoutine = StartCoroutine(StopEffectAnimation(delay));
         }
     }
 

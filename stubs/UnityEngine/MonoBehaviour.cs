@@ -37,6 +37,11 @@ namespace UnityEngine
             foreach (Coroutine co in mCoroutines.ToArray()) if (co.mRoutine == routine) co.Stop();
         }
 
+        public void StopCoroutine(Coroutine routine)
+        {
+            if (routine != null && routine.mOwner == this) routine.Stop();
+        }
+
         public void StopAllCoroutines()
         {
             foreach (Coroutine co in mCoroutines.ToArray()) co.Stop();
