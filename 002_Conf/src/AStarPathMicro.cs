@@ -116,7 +116,7 @@ public class AStarPathMicro : AStarPathBase
                     {
                         break;
                     }
-                } while(!Input.GetKeyUp(KeyCode.B));
+                } while(true);
 
                 for (int newX = currentX - 1; newX <= currentX + 1; newX++)
                 {
