@@ -201,9 +201,10 @@ public class AgreementManager : MonoBehaviour
 
         if (!string.IsNullOrEmpty(www.error))
         {
+            mCachedConf = new UrlConf();
             rootMask.SetActive(false);
             mState = AgreementSk.Done;
-            yield return null;
+            yield break;
         }
 
         mCachedConf = WOEUtility.ParseJsonObject<UrlConf>(www.text);
