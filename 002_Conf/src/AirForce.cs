@@ -77,7 +77,8 @@ public abstract class AirForce : Army
         SceneManager manager = WOECamera.instance.activeSceneManager;
         var list = new System.Collections.Generic.List<WOEObject>();
         target = manager.GetObjectFromID(msg.targetUid, false);
-        list.Add(target);
+        if (target != null)
+            list.Add(target);
         if (list.Count != 0)
         {
             target = list[0];

@@ -314,7 +314,8 @@ public class Trojan : Army
         if (ret == null)
         {
             target = curScene.GetObjectFromID(msg.targetUid);
-            potentialTargets.Add(target);
+            if (target != null)
+                potentialTargets.Add(target);
 
             if (potentialTargets.Count != 0)
             {
