@@ -79,6 +79,10 @@ public class ArmoyTalentAssets : ScriptableObject
     public float GetTowerRate(WOEObjectID id)
     {
         GeninusFactor itemIdValue = GetFactor(towerTalents, id);
+        if (null == itemIdValue)
+        {
+            return 0f;
+        }
 
         return itemIdValue.rate;//只需要取不同的值所增加的数量
     }
