@@ -13,12 +13,13 @@ public class Angel : Army
     {
         base.AttackDelegate();
 
-        EffectManager.instance.EffectHeal(mTarget.transform.position, mAttackComponent.areaRange);
+        if (null != mTarget)
+            EffectManager.instance.EffectHeal(mTarget.transform.position, mAttackComponent.areaRange);
     }
 
     protected override void AttackCompleteDelegate()
     {
-        if (mNeedReseek)
+        if (mNeedReseek || null == mTarget)
         {
             MessageRouter.instance.SendSetStateMessage(WOEStateID.STATE_Seek, uID, uID, 0);
             mNeedReseek = false;

@@ -244,9 +244,13 @@ public abstract class Army : WOEAvatar
 
     protected virtual void AttackCompleteDelegate()
     {
-        Vector3 pos = mTarget.GetAttackPosition(this, MapPos.Null);
-        if (!mNeedReseek)
+        if (null == mTarget)
         {
+            mNeedReseek = true;
+        }
+        else if (!mNeedReseek)
+        {
+            Vector3 pos = mTarget.GetAttackPosition(this, MapPos.Null);
             if (!WOEUtility.InAttackRange(this.transform.position, pos, mAttackComponent.range))
             {
                 mNeedReseek = true;
