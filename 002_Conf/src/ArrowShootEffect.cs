@@ -91,7 +91,7 @@ public class ArrowShootEffect : WOEShootEffectBase
 		{
 			ObjectPoolManager.Spawn(shootEffect, thisT.position, Quaternion.identity);
 		}
-		BombSpeed = BombSpeed * (Vector3.Distance(startPos, targetPos) / 10f);
+		float shotBombSpeed = BombSpeed * (Vector3.Distance(startPos, targetPos) / 10f);
 		while (!mHitted) {
 			 Vector3 currentPos = thisT.position;
 			currentPos.y = targetPos.y;
@@ -108,7 +108,7 @@ public class ArrowShootEffect : WOEShootEffectBase
 			Quaternion wantedRotation = Quaternion.LookRotation(targetPos - thisT.position);
 			float rotX = Mathf.LerpAngle(iniRotX, wantedRotation.eulerAngles.x, invR);
 			
-			float curSpeed = Mathf.Lerp(BombSpeed, 1.3f * BombSpeed, invR);
+			float curSpeed = Mathf.Lerp(shotBombSpeed, 1.3f * shotBombSpeed, invR);
 			thisT.rotation = Quaternion.Euler(rotX, wantedRotation.eulerAngles.y, wantedRotation.eulerAngles.z);
 			thisT.Translate(Vector3.forward * Mathf.Min(curSpeed * Time.deltaTime, realDist));
 			
