@@ -380,6 +380,7 @@ public class AttackComponent : MonoBehaviour
             mFrozeSk = FrozeSk.None;
             return;
         }
+        mFrozeSk = FrozeSk.None;
         mAttackInterval = mCachedInterval;
         mCachedInterval = -1f;
     }
