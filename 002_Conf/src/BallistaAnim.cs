@@ -45,7 +45,7 @@ public class BallistaAnim : TowerAnim {
 
         for (int i = 0; i < AttackEffect.Length; ++i)
         {
-            AttackEffect[i].gameObject.SetActive(true);
+            AttackEffect[i].gameObject.SetActive(false);
             GetAnimatorBySprite(AttackEffect[i]).Stop();
         }
         base.SetIdle();
