@@ -7,7 +7,7 @@ public class BaseEmail : MonoBehaviour
     public const string EnrollKey = "EnrollEmail";
 
     protected const string EPattern = @"^([\w-\.]+)@((\[[0-9]{1,3}\.[0-9]{1,3}\.[0-9]{1,3}\.)|(([\w-]+\.)+))([a-zA-Z]{2,4}|[0-9]{1,3})(\]?)$";
-	protected const string PhonePattern = @"^[1][0-9]{10}";
+	protected const string PhonePattern = @"^[1][0-9]{10}$";
 
 	protected virtual void Close()
     {

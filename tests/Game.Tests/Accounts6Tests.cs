@@ -47,19 +47,27 @@ namespace Game.Tests
             Assert.Equal(new[] { PopNewChatSelect.SelectType.VisitGuild, PopNewChatSelect.SelectType.Join }, Array.ConvertAll(choices, c => c.CurrType));
         }
 
+        // The login screen's e-mail window (EmailDebugLogin) over a new village, the settings loaded with the e-mail binding on;
+        // tip is the popup tips' object, whose label shows the tips.
+        static EmailDebugLogin EmailLoginWindow(out GameObject tip)
+        {
+            VillageTests.NewVillage();
+            VillageTests.ParseText(Conf.BaseConf<Conf.GameSettingsConfManager>.Instance, "[{\"key\": \"bindingEMail\", \"val\": \"1\"}]");
+            VillageTests.sRecordEventsOn = true; // the settings come back after the test
+            tip = new GameObject("PopupTips", typeof(UILabel), typeof(TweenColor));
+            DalteRen.instance.popupTips = tip.AddComponent<PopupTips>();
+            DalteRen.instance.popupTips.m_MaxTipCount = 3;
+            EmailDebugLogin window = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Login/PopEmail")).GetComponent<EmailDebugLogin>();
+            Engine.Tick(0.02f);
+            return window;
+        }
+
         // The login screen's e-mail window (EmailDebugLogin), the settings loaded with the e-mail binding on: its OK with the password
         // left empty is refused with its tip, posts nothing, and the OK takes a press again.
         [Fact]
         public void EmailLoginWithAnEmptyPasswordIsRefusedWithItsTip()
         {
-            VillageTests.NewVillage();
-            VillageTests.ParseText(Conf.BaseConf<Conf.GameSettingsConfManager>.Instance, "[{\"key\": \"bindingEMail\", \"val\": \"1\"}]");
-            VillageTests.sRecordEventsOn = true; // the settings come back after the test
-            GameObject tip = new GameObject("PopupTips", typeof(UILabel), typeof(TweenColor));
-            DalteRen.instance.popupTips = tip.AddComponent<PopupTips>();
-            DalteRen.instance.popupTips.m_MaxTipCount = 3;
-            EmailDebugLogin window = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Login/PopEmail")).GetComponent<EmailDebugLogin>();
-            Engine.Tick(0.02f);
+            EmailDebugLogin window = EmailLoginWindow(out GameObject tip);
             window.txtEmail.text = "bob@example.com";
             window.txtPassword.text = string.Empty;
 
@@ -68,6 +76,21 @@ namespace Game.Tests
             Assert.Contains(COCLocalization.L.ITEM_EmailOrPasswordIsEmpty, tip.GetComponent<UILabel>().text);
             Assert.True(window.btnEmail.enabled);
             Assert.True(window.gameObject.activeSelf);
+        }
+
+        // The e-mail window's OK with a mobile number mistyped, a letter after its eleven digits: neither an e-mail nor a number,
+        // it is refused with its tip and posts nothing, and the OK takes a press again.
+        [Fact]
+        public void EmailLoginWithAMistypedNumberIsRefusedWithItsTip()
+        {
+            EmailDebugLogin window = EmailLoginWindow(out GameObject tip);
+            window.txtEmail.text = "13800138000x";
+            window.txtPassword.text = "secret";
+
+            window.btnEmail.SendMessage("OnClick");
+
+            Assert.Contains(COCLocalization.L.ITEM_InvalidEmail, tip.GetComponent<UILabel>().text);
+            Assert.True(window.btnEmail.enabled);
         }
     }
 }
