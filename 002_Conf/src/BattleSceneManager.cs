@@ -197,6 +197,7 @@ public class BattleSceneManager : HighLimitSceneManger
         mFoodCollectors = new List<ResourceCollector>();
         mCanRobGoldCount = 0;
         mCanRobFoodCount = 0;
+        mCanRobGemCount = 0;
         mGoldPlundered = (CryptoIntVar)0;
         mFoodPlundered = (CryptoIntVar)0;
         mGemPlundered = (CryptoIntVar)0;
@@ -583,7 +584,7 @@ public class BattleSceneManager : HighLimitSceneManger
             if (allowPosList.Count == 0)
                 continue;
 
-            int num = UnityEngine.Random.Range(0, allowPosList.Count - 1);
+            int num = UnityEngine.Random.Range(0, allowPosList.Count);
             tworPos = allowPosList[num];
             AvatarData avatarData = null;
 
