@@ -58,6 +58,7 @@ public class BattleStarAnimation : MonoBehaviour
             mTsfStar = m_Star.transform;
             mTsfStar.localScale = new Vector3(0.01f, 0.01f, 1);
             m_Shine.alpha = 0;
+            m_Star.alpha = 1;
             mTargetStarScale = tsfParent.localScale;
             transform.localPosition = tsfParent.localPosition;
             mTime = 0.001f;
