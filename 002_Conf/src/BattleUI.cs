@@ -380,7 +380,6 @@ public class BattleUI : MonoBehaviour {
             {
                 SnsGameManager.instance.realBattleStart = OnBattleStart;
             }
-            SnsGameManager.instance.realBattleStart = OnBattleStart;
 
             if (null != SnsGameManager.instance.realBattleTimeEnd)
             {
@@ -390,7 +389,6 @@ public class BattleUI : MonoBehaviour {
             {
                 SnsGameManager.instance.realBattleTimeEnd = OnBattleTimeout;
             }
-            SnsGameManager.instance.realBattleTimeEnd = OnBattleTimeout;
 
             if (null != SnsGameManager.instance.searchOpponentComplete)
             {
@@ -460,6 +458,11 @@ public class BattleUI : MonoBehaviour {
         if (null != SnsGameManager.instance.realBattleTimeEnd)
         {
             SnsGameManager.instance.realBattleTimeEnd -= OnBattleTimeout;
+        }
+
+        if (null != SnsGameManager.instance.searchOpponentComplete)
+        {
+            SnsGameManager.instance.searchOpponentComplete -= OnSearchOpponentComplete;
         }
 
         CocGameManager.instance.commomUI.gameObject.SetActive(true);
