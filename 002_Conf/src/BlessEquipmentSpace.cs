@@ -15,6 +15,7 @@ public class BlessEquipmentSpace : MonoBehaviour {
 	// Use this for initialization
     public void init(int i)
     {
+        index = i;
         isEquipment = false;
         hasItem = false;
     }
