@@ -132,7 +132,7 @@ public class BlessingItemManager
     }
     public void RemoveItem(BlessingItemData data, ItemPlace type, bool isPlayer = true)
     {
-        List<BlessingItemData> list = GetAppointItems(type);
+        List<BlessingItemData> list = GetAppointItems(type, isPlayer);
         if (list != null)
         {
             foreach (BlessingItemData item in list)
