@@ -287,6 +287,10 @@ public class BlessingUI : NewBaseUI
 				{
 					sdata = isEvent.Data;
 				}
+				else
+				{
+					sendGetBlessingData();
+				}
 				
 			}
 
@@ -299,7 +303,7 @@ public class BlessingUI : NewBaseUI
 				else
 				{
 					BlessingItemManager.Instance.RemoveItem(sdata.items, BlessingItemManager.ItemPlace.OnUI);
-					this.freeBagSize -= sdata.items.Count;
+					this.freeBagSize = Mathf.Max(0, this.freeBagSize - sdata.items.Count);
 					
 					if(freeBagSize >= 0)
 					{
