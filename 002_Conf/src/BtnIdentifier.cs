@@ -41,7 +41,7 @@ public class BtnIdentifier : MonoBehaviour
             Transform actorTrans = roots[i].Find("Actor");
             if (actorTrans != null)
             {
-                CommonUtility.ForeachAllNodes(actorTrans, delegate (Transform tr)
+                Transform found = CommonUtility.ForeachAllNodes(actorTrans, delegate (Transform tr)
                 {
                     if (tr.GetComponent<BtnIdentifier>() != null && tr.GetComponent<BtnIdentifier>().scriptString == targetScript)
                     {
@@ -49,6 +49,10 @@ public class BtnIdentifier : MonoBehaviour
                     }
                     return null;
                 });
+                if (found != null)
+                {
+                    return found.GetComponent<BtnIdentifier>();
+                }
             }
             else
             {
