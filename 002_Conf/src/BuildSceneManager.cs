@@ -381,6 +381,8 @@ public class BuildSceneManager : LowLimitSceneManager
 
     protected void OnPress_Vol(GameObject obj)
     {
+        if (obj == null)
+            return;
 
         if (obj.layer == LayerMask.NameToLayer("Ground"))
         {
