@@ -267,6 +267,11 @@ public class BuildingPredefinedData : ScriptableObject
 			return null;
 		}
 
+		if(mDictUpgrade[objectID] == null || mDictUpgrade[objectID].Length == 0)
+		{
+			return null;
+		}
+
 		if(level > mDictUpgrade[objectID].Length-1)
 		{
 			level = mDictUpgrade[objectID].Length-1;
@@ -280,7 +285,7 @@ public class BuildingPredefinedData : ScriptableObject
 	{
 		if(mDictUpgrade==null)
 		{
-			return 0;
+			InitDictionary();
 		}
 
 		if(mDictUpgrade.ContainsKey(objectID) == false)
