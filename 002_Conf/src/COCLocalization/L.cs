@@ -1297,11 +1297,11 @@ namespace COCLocalization
 		/// </summary>
 		public static string IET_RECRUIT_INVITE = "{0}empire，we fight for honor，\\n invite{1}{2}heros to join us!{3}";
 
-		public static string IET_RECRUIT_INVITE_PART1 = "0}honor above，";
+		public static string IET_RECRUIT_INVITE_PART1 = "{0}honor above，";
 
-		public static string IET_RECRUIT_INVITE_PART2 = "0}level above，";
+		public static string IET_RECRUIT_INVITE_PART2 = "{0}level above，";
 
-		public static string IET_RECRUIT_INVITE_PART3 = "0}postion will be yours!";
+		public static string IET_RECRUIT_INVITE_PART3 = "{0}postion will be yours!";
 
 		public static string IET_Leave_Prompt = "Can't join previous empire in {0} hours, and can not join other empire in {1} hours, player can only join empire 3 times a week.";
 
@@ -3378,7 +3378,7 @@ namespace COCLocalization
 
 		public static string WM_SPEEDUPBUILDING = "Complete the previous building and free up a builder?";
 
-		public static string WM_LOGINWAIT = "You are under attack, please wait for｛0｝seconds.";
+		public static string WM_LOGINWAIT = "You are under attack, please wait for {0} seconds.";
 
 		public static string WM_SELECTLANGUAE = "Are you sure?";
 
