@@ -86,6 +86,7 @@ namespace CSV
                 Hashtable ht = new Hashtable();
                 for (int j = 0; j < grid.GetUpperBound(0); ++j)
                 {
+                    if (grid[j, 0] == null) continue;
                     ht.Add(grid[j, 0], grid[j, i]);
                 }
                 ret.Add(ht);
