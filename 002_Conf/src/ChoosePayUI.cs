@@ -13,6 +13,7 @@ public class ChoosePayUI : MonoBehaviour
 
     private deResult mResultHandler = null;
     private List<PaySelect> btnLists;
+    private Vector3 mBgBaseScale;
 
     public delegate void deResult( NordaNor.PayData result );
 
@@ -33,6 +34,7 @@ public class ChoosePayUI : MonoBehaviour
     private void Awake()
     {
         sInstance = this;
+        mBgBaseScale = BG.localScale;
         setVisible( false );
     }
 
@@ -122,7 +124,7 @@ public class ChoosePayUI : MonoBehaviour
                 lines = (int)Math.Ceiling( (float)( btnLists.Count - 1 ) / maxPerLine );
             }
 
-            var _bgScale = BG.localScale;
+            var _bgScale = mBgBaseScale;
             var h = PrefabRoot.cellHeight;
             _bgScale.y = _bgScale.y + h * lines;
             BG.localScale = _bgScale;
