@@ -712,6 +712,7 @@ public class CocGameManager : MonoBehaviour {
 
         if (sw.code != 0)
         {
+            CloudFadeUI.instance.FadeOut();
             WonderToBuild();
             return;
         }
