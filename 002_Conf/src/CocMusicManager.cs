@@ -27,6 +27,7 @@ public class SEData
 /// Inspector entry that gives a clip its throttle interval; SEName must equal the AudioClip's name
 /// exactly for Awake to match it.
 /// </summary>
+[System.Serializable]
 public struct SELimit
 {
     public string SEName;
