@@ -18,6 +18,8 @@ namespace CocUI
 
 		private float mElapseTime = 0.0f;
 
+		private bool mLongPressed = false;
+
 		protected TouchSK mState = TouchSK.None;
 		
 		protected virtual void OnDestroy()
@@ -49,6 +51,7 @@ namespace CocUI
 	        if (isPress == true)
 	        {
 	            mElapseTime = 0;
+	            mLongPressed = false;
 	            mState = TouchSK.Pressed; 
 	        }
 			else
@@ -64,6 +67,10 @@ namespace CocUI
 
 		public void OnClick()
 		{
+			if (mLongPressed)
+			{
+				return;
+			}
 			mState = TouchSK.Click;
 		}
 
@@ -77,6 +84,7 @@ namespace CocUI
 	            {
 	                mElapseTime = 0;
 	                OnCardClick();
+	                mLongPressed = true;
 	                mState = TouchSK.Continues;
 	            }
 	            break;
