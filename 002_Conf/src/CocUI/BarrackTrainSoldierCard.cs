@@ -100,7 +100,7 @@ namespace CocUI
 			sprIcon.MakePixelPerfect();
 
 			int level = PlayerManager.instance.Player.GetSoldierLevel(mArmyId);
-			level = (level < armyRef.armyCfg.upgradeData.Count) ? level : armyRef.armyCfg.upgradeData.Count - 1;
+			level = (level <= armyRef.armyCfg.upgradeData.Count) ? level : armyRef.armyCfg.upgradeData.Count;
 			// 从0开始计数
 			--level;
 			if (level < 0)
