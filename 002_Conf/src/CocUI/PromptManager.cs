@@ -44,8 +44,8 @@ namespace CocUI
                     {
                         GameObject obj = new GameObject("_PromptManager");
                         sInstance = obj.AddComponent<PromptManager>();
-                        sInstance.InitDict();
                     }
+                    sInstance.InitDict();
                 }
                 return sInstance;
             }
@@ -149,7 +149,7 @@ namespace CocUI
             int tempCurDepth = tg.depth;
             List<PromptData> re = new List<PromptData>();
 
-            for (int i = 0; i < tgList.Count; i++)
+            for (int i = tgList.Count - 1; i >= 0; i--)
             {
                 if (tgList[i].depth <= tempCurDepth) continue;
 
