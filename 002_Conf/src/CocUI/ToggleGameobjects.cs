@@ -1,6 +1,6 @@
 /*
  * Keeps a list of display objects and shows one at a time. The last instance to wake is kept in a
- * static slot, which is cleared on destroy.
+ * static slot, which is cleared when that instance is destroyed.
  */
 using System.Collections.Generic;
 
@@ -19,7 +19,10 @@ namespace CocUI
 
 		void OnDestroy ()
 		{
-			sInstance = null;
+			if ( sInstance == this )
+			{
+				sInstance = null;
+			}
 		}
 	
 		public void AddDisplay( GameObject go )
