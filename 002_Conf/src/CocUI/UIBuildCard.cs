@@ -151,6 +151,7 @@ namespace CocUI
             }
             else if (!gameObject.activeSelf)
             {
+                mIsSelected = false;
                 OnUnselected();
                 gameObject.SetActive(true);
             }
