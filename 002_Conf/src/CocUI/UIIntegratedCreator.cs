@@ -215,7 +215,7 @@ namespace CocUI
 
 			if (list.Count <= 0)
 			{
-				mMagicUI.gameObject.SetActive(false);
+				go.SetActive(false);
 				return;		// 检测是否已经建立魔法施法
 			}
 
