@@ -168,7 +168,7 @@ public class UIIntegrate : MonoBehaviour
             mPlans.Insert(0, itInteg);
         }
 
-        num = mPlans.Count / mNumInPage + 1;
+        num = (mPlans.Count - 1) / mNumInPage + 1;
         pageNavigator.initPage(mCurPage, num);
     }
 

@@ -275,7 +275,7 @@ public class UISacrifice : MonoBehaviour
 		mLoadCount = 0;
 		clearUIs(mUIEquipments);
 		
-		totalPage = mLoadedBagRefs.Count / mNumOfPage + 1;
+		totalPage = (mLoadedBagRefs.Count - 1) / mNumOfPage + 1;
 		pageNavigator.initPage(mCurPage, totalPage);
 	}
 
