@@ -45,11 +45,19 @@ namespace CocUI
 
         void OnDestroy()
         {
+            if (null != mData)
+            {
+                mData.Observer.RemoveObserver(this);
+            }
             sInstance = null;
         }
 
         public void SetShopView()
         {
+            if (null != mData)
+            {
+                mData.Observer.RemoveObserver(this);
+            }
             mData = PlayerManager.instance.WonderData;
             if (null != mData)
             {
