@@ -983,6 +983,7 @@ public static class CocUIUtility
             }
             else
             {
+                sprLv.gameObject.SetActive(true);
                 sprLv.spriteName = lc.icon_lv;
                 sprLv.MakePixelPerfect();
             }

@@ -148,6 +148,7 @@ public class NewMsgBase : MonoBehaviour {
 			if (string.IsNullOrEmpty(cfg.icon_lv)) {
 				sprLv.gameObject.SetActive (false);
 			}else {
+				sprLv.gameObject.SetActive (true);
 				sprLv.spriteName = cfg.icon_lv;
 				sprLv.MakePixelPerfect ();
 			}
