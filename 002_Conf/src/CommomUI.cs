@@ -141,7 +141,7 @@ public class CommomUI : MonoBehaviour
 
             if (!GoldAnim.isPlaying)
             {
-                GoldAnim.clip.wrapMode = WrapMode.ClampForever;
+                GoldAnim.clip.wrapMode = WrapMode.Once;
                 GoldAnim.Play();
             }
         }
@@ -159,7 +159,7 @@ public class CommomUI : MonoBehaviour
 
             if (!FoodAnim.isPlaying)
             {
-                FoodAnim.clip.wrapMode = WrapMode.ClampForever;
+                FoodAnim.clip.wrapMode = WrapMode.Once;
                 FoodAnim.Play();
             }
         }
@@ -176,7 +176,7 @@ public class CommomUI : MonoBehaviour
 
             if (!IronAnim.isPlaying)
             {
-                IronAnim.clip.wrapMode = WrapMode.ClampForever;
+                IronAnim.clip.wrapMode = WrapMode.Once;
                 IronAnim.Play();
             }
         }

@@ -113,6 +113,7 @@ namespace UnityEngine
     public enum WrapMode
     {
         Default = 0,
+        Once = 1,
         ClampForever = 8
     }
 }
