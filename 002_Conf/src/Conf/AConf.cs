@@ -317,8 +317,9 @@ namespace Conf
                             fieldInfo.SetValue(target, srcObj);
                         }
                     }
-                    catch (System.Exception)
+                    catch (System.Exception e)
                     {
+                        UnityEngine.Debug.LogWarning("Config field '" + sName + "' could not take value '" + value + "': " + e.Message);
                     }
                 }
             }
