@@ -98,7 +98,7 @@ namespace Conf
                         banLst.Add("fuck");
                         banLst.Add("fun");
                     }
-                    mCachedBanString = string.Join("|", banLst.ToArray());
+                    mCachedBanString = string.Join("|", banLst.ConvertAll<string>(Regex.Escape).ToArray());
                 }
                 return mCachedBanString;
             }
@@ -143,7 +143,7 @@ namespace Conf
                 for (i = 0; i < mBanCfgs.Count; i++)
                 {
                     findStr = mBanCfgs[i].ban_string;
-                    replacement = replacement.Replace(findStr, new string('*', findStr.Length));
+                    replacement = Regex.Replace(replacement, Regex.Escape(findStr), new string('*', findStr.Length), RegexOptions.IgnoreCase);
                 }
             }
             catch (Exception)
