@@ -19,17 +19,17 @@ namespace Conf
 
         public List<PlayerAvatarData> GetCnfAvatars()
         {
-            return cnf.cnf_avatar;
+            return cnf == null ? null : cnf.cnf_avatar;
         }
 
         public List<PlayerAvatarFrameData> GetCnfAvatarFrames()
         {
-            return cnf.cnf_avatar_frame;
+            return cnf == null ? null : cnf.cnf_avatar_frame;
         }
 
         public List<PlayerAvatarTitleData> GetCnfAvatarTitles()
         {
-            return cnf.cnf_avatar_title;
+            return cnf == null ? null : cnf.cnf_avatar_title;
         }
 
 		public PlayerAvatarData GetAvatarData(int id)
