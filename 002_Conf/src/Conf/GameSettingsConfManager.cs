@@ -377,6 +377,7 @@ namespace Conf
             ArrayList arr = NSSnsProxy.Instance.jsonDecode(str) as ArrayList;
 
             mCfgs = JsonDataReflector.Instance.getCustomGenericObjectFromArray<List<DataCfg>>(arr);
+            mCachedCfgs = null;
             CachedToggles();
         }
 
