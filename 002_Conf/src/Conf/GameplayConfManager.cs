@@ -351,7 +351,7 @@ namespace Conf
 				}
 				else if(info.FieldType == typeof(float))
 				{
-					info.SetValue(ret,float.Parse(data2Set));
+					info.SetValue(ret,float.Parse(data2Set, System.Globalization.CultureInfo.InvariantCulture));
 				}
 				else if(info.FieldType == typeof(string))
 				{

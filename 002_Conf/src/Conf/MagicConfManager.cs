@@ -152,7 +152,7 @@ namespace Conf
                 foreach (string str in damages)
                 {
                     float temp = 1.0f;
-                    float.TryParse(str, out temp);
+                    float.TryParse(str, System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands, System.Globalization.CultureInfo.InvariantCulture, out temp);
                     mDamageReduces.Add(temp);
                 }
             }

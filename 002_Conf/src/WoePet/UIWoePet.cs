@@ -26,9 +26,9 @@ namespace WoePet {
             }
             else {
                 float result = 1;
-                float.TryParse(mData.Cnf.keep_distance, out result);
+                float.TryParse(mData.Cnf.keep_distance, System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands, System.Globalization.CultureInfo.InvariantCulture, out result);
                 mKeepDistance = result * result;
-                float.TryParse(mData.Cnf.move_speed, out result);
+                float.TryParse(mData.Cnf.move_speed, System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands, System.Globalization.CultureInfo.InvariantCulture, out result);
                 moveSpeed = result / 100;
             }
         }
