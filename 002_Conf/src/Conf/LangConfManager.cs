@@ -24,6 +24,9 @@ namespace Conf {
             mRunner = mono;
             mDlg = dlg;
             LoadBuiltInStringsFromStream();
+            if (dlg != null) {
+                dlg();
+            }
         }
 
         public override void LoadAssets(MonoBehaviour mono, Action dlg) {
@@ -153,7 +156,7 @@ namespace Conf {
                         defaultLanguage = ConfigData.Language.LANGUAGE_CHINA;
                     }
 
-                    if (lang.ToLower().Equals("zh-hant")) {
+                    if (lang.ToLower().Equals("zh-hant") || systemLanguage == SystemLanguage.ChineseTraditional) {
                         defaultLanguage = ConfigData.Language.LANGUAGE_TR;
                     }
                 } else if (channel == PlatformConfig.SITE_ID.YI_JIE
