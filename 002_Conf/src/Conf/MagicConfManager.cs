@@ -293,6 +293,8 @@ namespace Conf
 
         public int GetMaxLevel(WOEObjectID objectID)
         {
+            if (mDictUpgrade == null)
+                GetUpgradeData(objectID, 1);
             if (mDictUpgrade == null || !mDictUpgrade.ContainsKey(objectID))
             {
                 return 0;
