@@ -24,6 +24,7 @@ namespace Conf
             cpDir = cpDir.Replace("\\", "/");
             string tgtDir = System.IO.Path.Combine(Application.persistentDataPath, DEF_DIR);
             tgtDir = tgtDir.Replace("\\", "/");
+            System.IO.Directory.CreateDirectory(tgtDir);
             string tgtFile = System.IO.Path.Combine(tgtDir, CFG_KEY + ".coc");
             if (System.IO.File.Exists(tgtFile))
             {
@@ -43,7 +44,7 @@ namespace Conf
             {
                 fileBts = System.IO.File.ReadAllBytes(inPath);
             }
-            string jsStr = System.IO.File.ReadAllText(inPath);
+            string jsStr = NSSnsProxy.Instance.DecompressBytes(fileBts);
             ArrayList srcArr = SgJson.RuntimeJSON.jsonDecode(jsStr) as ArrayList;
             List<FileAssets> files = JsonDataReflector.Instance.getCustomGenericObjectFromArray<List<FileAssets>>(srcArr);
             foreach (FileAssets file in files)
@@ -60,6 +61,7 @@ namespace Conf
                     WWW www = new WWW(inPath);
                     yield return www;
                     fileBts = www.bytes;
+                    www.Dispose();
                 }
                 else
                 {
@@ -133,6 +135,7 @@ namespace Conf
                 {
                     System.IO.File.WriteAllBytes(outfile, www.bytes);
                 }
+                www.Dispose();
             }
             LoadLocalFileAssetsFromFile();
             if (mDlg != null)
