@@ -106,7 +106,7 @@ namespace Conf
             get
             {
                 List<AppStoreConfig> stores = new List<AppStoreConfig>();
-                if (!IsReleased)
+                if (!IsReleased || mData.cnf_inapp_store == null)
                     return stores;
                 foreach (var store in mData.cnf_inapp_store)
                 {
@@ -197,7 +197,7 @@ namespace Conf
             get
             {
                 List<string> ids = new List<string>();
-                if (mData != null)
+                if (mData != null && mData.cnf_inapp_store != null)
                 {
                     foreach (var produce in mData.cnf_inapp_store)
                     {
