@@ -204,9 +204,12 @@ public class CustomMapSceneManager : LowLimitSceneManager
             return;
         }
 
-        mContinueWall = true;
+        if (null == mSelected && IsSelectedWallCard())
+        {
+            mContinueWall = true;
+        }
         bool flag = false;
-        if (null == mSelected && obj.layer == LayerMask.NameToLayer("Ground"))//在空地上
+        if (null == mSelected && null != obj && obj.layer == LayerMask.NameToLayer("Ground"))//在空地上
         {
             flag = true;
         }
@@ -328,6 +331,10 @@ public class CustomMapSceneManager : LowLimitSceneManager
 
     protected void OnPress_Vol(GameObject obj)
     {
+        if (null == obj)
+        {
+            return;
+        }
         if (obj.layer == LayerMask.NameToLayer("Ground"))
         {
             foreach (WOEBuilding bld in mSelectVolList)
@@ -747,7 +754,7 @@ public class CustomMapSceneManager : LowLimitSceneManager
 
     public void RemovedBuilding(WOEBuilding bld)
     {
-        if (WOECamera.instance.activeSceneManager.Selected == gameObject)
+        if (WOECamera.instance.activeSceneManager.Selected == bld.gameObject)
         {
             WOECamera.instance.buildSceneManager.Selected = null;
             WOECamera.instance.buildSceneManager.UpdateBuildingOperate();

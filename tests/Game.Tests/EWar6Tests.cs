@@ -416,5 +416,29 @@ namespace Game.Tests
 
             Assert.All(editor.SelectedBuildings, w => Assert.Equal(21, w.BuildingRect.leftTop.x)); // a column through the selected wall
         }
+
+        // The layout editor's touched building (the farm cloned from the village), held a moment before the finger moves
+        // (no wall card chosen): the drag moves it, and the release puts it down there.
+        [Fact]
+        public void EditorsSelectedBuildingHeldThenDraggedMoves()
+        {
+            BuildSceneManager village = VillageTests.NewVillage(WOEObjectID.BID_Farm);
+            village.OnCreate(new BuildingData(WOEObjectID.BID_Farm, 1, new MapPos(20, 20), WOEStateID.STATE_Idle));
+            CocUI.UIBuildCardManager cards = HomeSlotEditor(3, out CustomMapSceneManager editor);
+            CocUI.UIBuildCardManager.sInstance = cards; // as its Open sets it
+            typeof(CocUI.UIBuildCardManager).GetMethod("JustCloneHomeMap", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(cards, new object[] { true });
+            Engine.Tick(0.02f);
+            WOEBuilding farm = Assert.Single(editor.GetBuildingList());
+            Vector3 at = WOEUtility.MapPosToWorldPos(new MapPos(20, 20), ObjectType.OT_Building);
+            editor.Selected = farm.gameObject;
+            editor.UpdateButtonDownPos(at); // the finger down on it
+            Engine.Tick(0.7f);
+
+            editor.OnContinuePress(farm.gameObject, at); // the hold, as the camera sends it
+            editor.OnDrag(farm.gameObject, WOEUtility.MapPosToWorldPos(new MapPos(26, 20), ObjectType.OT_Building));
+            editor.OnRelease();
+
+            Assert.Equal(26, farm.BuildingRect.leftTop.x);
+        }
     }
 }
