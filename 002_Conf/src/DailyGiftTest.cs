@@ -21,6 +21,12 @@ public class DailyGiftTest : MonoBehaviour {
 
     }
 
+    void OnDestroy() {
+        if (NSSnsProxy.IsCreated) {
+            NSSnsProxy.Instance.removeListener(this);
+        }
+    }
+
     void OnDailyGift() {
         DailyLoginRewardEvent req = null;
 
