@@ -423,9 +423,12 @@ namespace DalsaVan
                 if (-1 != ii)
                 {
                     object val      = finfo.GetValue(srcObj);
-                    string sVal     = val.ToString();
-                    sVal            = sVal.Replace("\"", "\"\"");
-                    if (sVal.Contains(","))
+                    string sVal     = (null == val) ? string.Empty : val.ToString();
+                    if (sVal.Contains(",") || sVal.Contains("\"") || sVal.Contains("\n") || sVal.Contains("\r"))
+                    {
+                        sVal        = sVal.Replace("\"", "\"\"");
+                    }
+                    if (sVal.Contains(",") || sVal.Contains("\"") || sVal.Contains("\n") || sVal.Contains("\r"))
                     {
                         sVal        = "\"" + sVal + "\"";
                     }
