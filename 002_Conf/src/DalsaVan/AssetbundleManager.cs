@@ -61,7 +61,11 @@ namespace DalsaVan
                 AssetBundleRef abRef = mAssetDict[assetName];
                 if (null == abRef)
                 {
-                    mAssetDict.Remove(assetName);
+                    int waitIdx = mAbWaits.FindLastIndex(w => w.assetName == assetName);
+                    if (waitIdx >= 0)
+                    {
+                        mAbWaits.RemoveAt(waitIdx);
+                    }
                 }
                 else
                 {
