@@ -132,6 +132,8 @@ namespace Game.Tests
             Assert.Equal("NewVersion", answer().ToString());
             Assert.True(check.m_DialogRoot.activeSelf);
             Assert.Equal("New version is available, please update.", check.m_DialogLblMessage.text);
+            if (typeof(VersionCheckEx).GetField("mStatus", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(check).ToString() == "WaitGateway")
+                DalsaVan.FileDownloadManager.Instance.DeleteFile(AssetsHelper.Instance.SvConfig.gateway); // the check's own gateway request, which no server answers here: the downloads after it would wait behind it
         }
     }
 }

@@ -69,7 +69,10 @@ namespace DalsaVan
             InitRunner();
             mDownloadFiles.Add(fName);
 
-            mState = DLSk.Load;
+            if (mState == DLSk.None || mState == DLSk.Done)
+            {
+                mState = DLSk.Load;
+            }
         }
 
         public void DeleteFile(string fName)
@@ -82,7 +85,10 @@ namespace DalsaVan
             {
                 mDictDlgs.Remove(fName);
             }
-            mState = DLSk.Finished;
+            if (fName == mLastFileName)
+            {
+                mState = DLSk.Finished;
+            }
         }
 
         private void InitDlgDict()
@@ -159,6 +165,7 @@ namespace DalsaVan
 
                 case DLSk.Failed:
                     SendToDlg(mLastFileName, null, null, false);
+                    mWww.Dispose();
                     mWww = null;
                     mState = DLSk.Retry;
                     break;
@@ -171,6 +178,7 @@ namespace DalsaVan
                     if (null != mWww)
                     {
                         SendToDlg(mLastFileName, mWww.text, mWww.bytes, true);
+                        mWww.Dispose();
                         mWww = null;
                     }
 
