@@ -42,8 +42,9 @@ namespace  DalsaVan
 					var one = s.Split(seps, StringSplitOptions.RemoveEmptyEntries);
 					if(one.Length > 1)
 					{
-						int nLevel = int.Parse(one[0]);
-						int uid = int.Parse(one[1]);
+						int nLevel, uid;
+						if(!int.TryParse(one[0], out nLevel) || !int.TryParse(one[1], out uid))
+							continue;
 						var building = GetBuildingById(lstBuildings, uid);
 						if(null != building)
 						{
