@@ -194,6 +194,10 @@ namespace DalsaVan {
         public string DocDir
         {
             get {
+                if (string.IsNullOrEmpty(mDocDir))
+                {
+                    mDocDir = Application.persistentDataPath;
+                }
                 if (!string.IsNullOrEmpty(mDocDir) && !mDocDir.EndsWith("/"))
                 {
                     mDocDir += "/";
