@@ -81,9 +81,15 @@ namespace DalsaVan
         public T AddSimulator<T>() where T : ASimulator
         {
             string sName = typeof(T).FullName;
-            // Passes the full type name to the string overload, which resolves the type again with
-            // Type.GetType.
-            return AddSimulator(sName) as T;
+            // Creates the instance from typeof(T) directly, so types from any assembly are found.
+            ASimulator tmpSlt = GetSimulator(sName);
+            if (tmpSlt == null)
+            {
+                tmpSlt = Activator.CreateInstance(typeof(T)) as ASimulator;
+                tmpSlt.Active = true;
+                SetSimulator(tmpSlt);
+            }
+            return tmpSlt as T;
         }
 
         /// <summary>
