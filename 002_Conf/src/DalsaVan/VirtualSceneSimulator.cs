@@ -149,6 +149,8 @@ namespace DalsaVan
             mDlgCards = dlg;
             Active = true;
             mState = VSSk.Enter;
+            if (null != mSnsDlg)
+                NSSnsProxy.Instance.removeListener(mSnsDlg);
             mSnsDlg = new NSSnsProxy.SnsReceived(SnsReceived);
             NSSnsProxy.Instance.addListener(mSnsDlg, false);
         }
@@ -407,7 +409,7 @@ namespace DalsaVan
                 return false;
             }
 
-            SetToExit();
+            mState = VSSk.Exit;
 
             if (MapMode.EWar == mMode)
             {
