@@ -487,8 +487,11 @@ public class DalteRen : MonoBehaviour
         {
             NSSnsProxy.Instance.removeListener(this); 
         }
-        NSSnsEvent.sOnEncodeTrigger -= OnSetSnsSendTime;
-        _instance = null;
+        if (_instance == this)
+        {
+            NSSnsEvent.sOnEncodeTrigger -= OnSetSnsSendTime;
+            _instance = null;
+        }
     }
 
     // Update is called once per frame

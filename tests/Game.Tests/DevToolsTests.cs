@@ -45,6 +45,21 @@ namespace Game.Tests
             Assert.Equal("1.0.0", version);
         }
 
+        // Go (or UserIDEditor's EnterGame) starts at the version check again, whose Start scene brings a second hub: it gives way, and the
+        // first stays the game's hub.
+        [Fact]
+        public void StartSceneAgainKeepsTheFirstHub()
+        {
+            VillageTests.NewVillage();
+            DalteRen hub = DalteRen.instance;
+            Engine.Tick(0.02f);
+
+            new GameObject("GlobalObject").AddComponent<DalteRen>();
+            Engine.Tick(0.02f);
+
+            Assert.Same(hub, DalteRen.instance);
+        }
+
         // A gem payment's statistics (the village's finish-now, as BuildSceneManager reports it) reach the statistics address,
         // with the player's site, server and town center level.
         [Fact]
