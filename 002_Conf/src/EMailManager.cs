@@ -182,6 +182,10 @@ public class EMailManager : BaseEmail
             Hashtable tmp = NSSnsProxy.Instance.jsonDecode(www.text) as Hashtable;
             recvData = JsonDataReflector.Instance.getCustomObjectFromJsonData<EmailData>(tmp);
         }
+        else
+        {
+            DalteRen.instance.popupTips.PushTip(Conf.LangMappingKeys.ITEM_BindingFailed + "->" + www.error);
+        }
     }
 
     IEnumerator AsyncEnrollEmail(string email, string password)
@@ -197,6 +201,10 @@ public class EMailManager : BaseEmail
         {
             Hashtable tmp = NSSnsProxy.Instance.jsonDecode(www.text) as Hashtable;
             recvData = JsonDataReflector.Instance.getCustomObjectFromJsonData<EmailData>(tmp);
+        }
+        else
+        {
+            DalteRen.instance.popupTips.PushTip(Conf.LangMappingKeys.ITEM_BindingFailed + "->" + www.error);
         }
     }
 
