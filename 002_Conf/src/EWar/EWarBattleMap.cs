@@ -150,6 +150,7 @@ namespace EWar
                 sInstance.gameObject.SetActive(true);
                 sInstance.btnReturn.SetActive(false);
                 sInstance.btnViewOppo.SetActive(true);
+                CloudFadeUI.instance.FadeOut();
                 return;
             }
 
