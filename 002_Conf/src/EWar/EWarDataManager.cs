@@ -171,6 +171,11 @@ namespace EWar
 			var mEvt = evt as EWarGetMapDataEvent;
 			if ( mEvt == null )
 				return;
+			if ( mEvt.code != 0 )
+			{
+				DalteRen.instance.PopupUnkowError((int)mEvt.code);
+				return;
+			}
 			//! 请求玩家数据
 			GetOpponentOrNpcRoleVarEvent.SetBattleData(mEvt.LuaRecvData);
 			var oppon = PlayerManager.instance.Opponent;
