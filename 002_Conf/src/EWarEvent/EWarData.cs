@@ -108,8 +108,10 @@ namespace EWarEvent
 
         public int CompareTo(MemberInfo mi)
         {
-            if (PlayerManager.instance.Player.GUID == mUid) {
-                return -1;
+            bool thisIsMe = PlayerManager.instance.Player.GUID == mUid;
+            bool otherIsMe = PlayerManager.instance.Player.GUID == mi.mUid;
+            if (thisIsMe != otherIsMe) {
+                return thisIsMe ? -1 : 1;
             }
             return this.mRank.CompareTo(mi.mRank);
         }
