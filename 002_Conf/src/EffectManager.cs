@@ -284,7 +284,7 @@ public class EffectManager : MonoBehaviour
 		if(Dead != null)
 		{
 			Vector3 footPosition = position;
-			GameObject go = ObjectPoolManager.Spawn(Dead ,footPosition,HitBuilding.transform.rotation);
+			GameObject go = ObjectPoolManager.Spawn(Dead ,footPosition,Dead.transform.rotation);
 			go.transform.localScale = new Vector3(1,1,1);
 		}
 	}
