@@ -98,11 +98,13 @@ public class EmailDebugLogin : BaseEmail
         {
             btnEmail.enabled = true;
         }
+        www.Dispose();
     }
 
     private void UpdateDeviceToken(string tgtUid)
     {
         NSSnsProxy.SnsReceived handler = new NSSnsProxy.SnsReceived(this.snsReceived);
+        NSSnsProxy.Instance.removeListener(this);
         NSSnsProxy.Instance.addListener(handler, false);
 
         UpdateEmailEvent evt = new UpdateEmailEvent();
@@ -125,11 +127,11 @@ public class EmailDebugLogin : BaseEmail
         if (evt is UpdateEmailEvent)
         {
             updateEvent = evt as UpdateEmailEvent;
+            NSSnsProxy.Instance.removeListener(this);
 
             if (0 == updateEvent.CodeErr)
             {
                 DalteRen.instance.popupTips.PushTip("恭喜您，绑定邮箱成功！");
-                NSSnsProxy.Instance.removeListener(this);
             }
         }
         return true;
