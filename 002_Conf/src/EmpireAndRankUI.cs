@@ -578,6 +578,8 @@ public class EmpireAndRankUI : CocUIBase
 
 	private GetUnionStatusEvent.UnionStatus mUnionData;
 
+	private IEnumerator mRefreshCreateUIRoutine;
+
 	public EmpireAndRankUI.Page CurrentPage
 	{
 		get
@@ -666,6 +668,10 @@ public class EmpireAndRankUI : CocUIBase
 			if (i < this.mFlagCards.Count)
 			{
 				eWarFlagRewardCard = this.mFlagCards[i];
+			}
+			if (eWarFlagRewardCard == null)
+			{
+				break;
 			}
 			eWarFlagRewardCard.Init(flagRewards, new System.Action<EWarData.FlagRewards>(this.LoadEWarRewards), lastOne, this.mIsMyUnion);
 		}
@@ -2780,8 +2786,15 @@ public class EmpireAndRankUI : CocUIBase
 			{
 				pd.EmpireChallengeCooldown = 0;
 				this.mCoroutineUpdateEmpireChallengeCooldown = false;
-				this.InitPageEmpireChallenge();
+				if (this.mCurrPage == EmpireAndRankUI.Page.EmpireChallenge)
+				{
+					this.InitPageEmpireChallenge();
+				}
 			}
+		}
+		else
+		{
+			this.mCoroutineUpdateEmpireChallengeCooldown = false;
 		}
 		yield break;
 	}
@@ -2931,7 +2944,11 @@ public class EmpireAndRankUI : CocUIBase
 
 	public void GetCurrentUnionStatus()
 	{
-		base.StopCoroutine(this.RefreshCreateUI());
+		if (this.mRefreshCreateUIRoutine != null)
+		{
+			base.StopCoroutine(this.mRefreshCreateUIRoutine);
+			this.mRefreshCreateUIRoutine = null;
+		}
 		this.m_TxtCreatedCd.gameObject.SetActive(false);
 		this.m_BtnCreateEmpire.SetActive(false);
 		SnsGameManager.instance.GetCurrentUnionStatus();
@@ -2948,7 +2965,8 @@ public class EmpireAndRankUI : CocUIBase
 		{
 			this.mUnionData = evt.Data;
 			base.StopAllCoroutines();
-			base.StartCoroutine(this.RefreshCreateUI());
+			this.mRefreshCreateUIRoutine = this.RefreshCreateUI();
+			base.StartCoroutine(this.mRefreshCreateUIRoutine);
 		}
 	}
 
@@ -2974,7 +2992,8 @@ public class EmpireAndRankUI : CocUIBase
 		else
 		{
 			this.mUnionData.next_time--;
-			base.StartCoroutine(this.RefreshCreateUI());
+			this.mRefreshCreateUIRoutine = this.RefreshCreateUI();
+			base.StartCoroutine(this.mRefreshCreateUIRoutine);
 		}
 	}
 }
