@@ -258,7 +258,7 @@ public class EmpireCastle : WOEBuilding {
             mSendArmyTimer += Time.deltaTime;
             if (mSendArmyTimer > SEND_ARMY_INTERVAL) {
                 ArmyData data = mMilitaryList[mSendArmyIndex];
-                if (data.num <= 0) {
+                while (data.num <= 0) {
                     mSendArmyIndex++;
                     if (mSendArmyIndex == mMilitaryList.Count) {
                         mSendArmy = false;

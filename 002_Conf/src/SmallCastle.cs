@@ -65,7 +65,7 @@ public class SmallCastle : WOEObject
         if (mSendArmyTimer > SEND_ARMY_INTERVAL)  
         {
             ArmyData armyData = mMilitaryList[mSendArmyIndex];
-            if (armyData.num <= 0)
+            while (armyData.num <= 0)
             {
                 mSendArmyIndex++;
                 if (mSendArmyIndex == mMilitaryList.Count)
