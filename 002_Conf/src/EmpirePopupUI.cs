@@ -39,6 +39,8 @@ public class EmpirePopupUI : MonoBehaviour {
 
     void Init(string name, string promoteOffice, EmpireAndRankUI.PopupButton btns) {
         if(btns == EmpireAndRankUI.PopupButton.None) {
+            mPlayerUID = null;
+            gameObject.SetActive(false);
             return;
         }
 
@@ -108,14 +110,14 @@ public class EmpirePopupUI : MonoBehaviour {
             ++btnCount;
 
         visible = false;
-        if (BaseConf<GameSettingsConfManager>.Instance.HasFight)
+        if (BaseConf<GameSettingsConfManager>.Instance.HasFight && mPlayerUID != PlayerManager.instance.Player.GUID)
             visible = true;
         m_BtnFight.SetActive(visible);
         if (visible)
             ++btnCount;
 
         visible = false;
-        if (BaseConf<GameSettingsConfManager>.Instance.HasWonder)
+        if (BaseConf<GameSettingsConfManager>.Instance.HasWonder && mPlayerUID != PlayerManager.instance.Player.GUID)
             visible = true;
         m_BtnWonder.SetActive(visible);
         if (visible)
@@ -267,6 +269,9 @@ public class EmpirePopupUI : MonoBehaviour {
     }
 
     public void Init(BattleLogData data) {
+        mSelData = new IxleRia.AvatarData();
+        mSelData.uid = data.EnemyId;
+        mSelData.nickName = data.EnemyName;
         if (mPlayerUID == data.EnemyId && gameObject.activeSelf) {
             mPlayerUID = null;
             gameObject.SetActive(false);
@@ -310,6 +315,9 @@ public class EmpirePopupUI : MonoBehaviour {
     }
 
     public void Init(WOEMailData.Invite data) {
+        mSelData = new IxleRia.AvatarData();
+        mSelData.uid = data.InviterId;
+        mSelData.nickName = data.InviterName;
         if (mPlayerUID == data.InviterId && gameObject.activeSelf) {
             mPlayerUID = null;
             gameObject.SetActive(false);
@@ -331,6 +339,9 @@ public class EmpirePopupUI : MonoBehaviour {
     }
 
     public void Init(InvitePlayerData data) {
+        mSelData = new IxleRia.AvatarData();
+        mSelData.uid = data.UID;
+        mSelData.nickName = data.NickName;
         if (mPlayerUID == data.UID && gameObject.activeSelf) {
             mPlayerUID = null;
             gameObject.SetActive(false);
@@ -551,7 +562,7 @@ public class EmpirePopupUI : MonoBehaviour {
             btns |= EmpireAndRankUI.PopupButton.Invite;
         }
 
-        Init(data.name, null, btns);
+        Init(data.nickname, null, btns);
     }
 
     private void OnDialogRedPacketClick(SendUnionRedPacketEvent.RedPacketSendData data)

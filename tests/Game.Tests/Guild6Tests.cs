@@ -353,5 +353,24 @@ namespace Game.Tests
             archer.OnClaimClick();
             Assert.Equal(queued + 1, NSSnsProxy.Instance.QueueCount);
         }
+
+        // An ordinary member's popup on a fellow's row (its visit), then his own row clicked: no button for himself, so the popup
+        // closes rather than stay on the fellow's name while it stands for himself.
+        [Fact]
+        public void MembersOwnRowClosesTheFellowsPopup()
+        {
+            EmpireAndRankUI ui = GuildWindow(out UILabel tips);
+            PlayerData player = PlayerManager.instance.Player;
+            player.GUID = "10001";
+            player.GuildInfo.Job = 1;
+            GuildInfoData guild = new GuildInfoData { GuildID = "1" };
+
+            ui.m_PopupUI.Init(new GuildMemberDetailData { UID = "10002", NickName = "Bob", Job = 1 }, guild);
+            Assert.True(ui.m_PopupUI.gameObject.activeSelf);
+            Assert.Equal("Bob", ui.m_PopupUI.m_MainName.text);
+
+            ui.m_PopupUI.Init(new GuildMemberDetailData { UID = "10001", NickName = "Ann", Job = 1 }, guild);
+            Assert.False(ui.m_PopupUI.gameObject.activeSelf);
+        }
     }
 }
