@@ -80,6 +80,7 @@ public class EmpireWarUI : CocUIBase
     Page m_CurrentPage;
     Page m_TargetPage;
     float mLastRequestTime = -kRequestInterval;
+    float mLastDetailRequestTime = -kRequestInterval;
     float mLastUpdateTime;
     float mStarBarAvgWidth;
     float mVSBlockWidth;
@@ -173,9 +174,9 @@ public class EmpireWarUI : CocUIBase
                 break;
 
             case Page.Statistics:
-                if (curTime - mLastRequestTime >= kRequestInterval)
+                if (curTime - mLastDetailRequestTime >= kRequestInterval)
                 {
-                    mLastRequestTime = curTime;
+                    mLastDetailRequestTime = curTime;
 
                     m_CurrentPage = Page.Loading;
                     m_TargetPage = Page.Statistics;
@@ -244,6 +245,7 @@ public class EmpireWarUI : CocUIBase
         m_RootLoading.SetActive(false);
         m_RootStartWar.SetActive(false);
         m_RootStatistics.SetActive(true);
+        m_StatisticsParams.m_RootMemberList.transform.parent.gameObject.SetActive(true);
         m_StatisticsParams.m_RootMemberList.SetActive(true);
         m_StatisticsParams.m_RootInfo.SetActive(false);
 
