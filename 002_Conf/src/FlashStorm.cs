@@ -99,6 +99,7 @@ public class FlashStorm : WOESkill {
 			rndVal -= rndBase/2;
 			tempOffset.x = mCnf.attackRange + (mSkillVals.rndRadius - mCnf.attackRange) * rndVal/rndBase;
 			rndVal = RandomManager.instance.Get(mHero.uID).Rand(rndBase);
+			rndVal -= rndBase/2;
 			tempOffset.z = mCnf.attackRange + (mSkillVals.rndRadius - mCnf.attackRange) * rndVal/rndBase;
 			tempPos += tempOffset;
 			mHitPoses.Add(tempPos);
