@@ -44,6 +44,7 @@ public class GameAuthentication
             t,
             "YOUR_VALIDATION_KEY",
             -5);
+        sGAObject.Dispose();
         sGAObject = null;
         if (ret == string.Empty)
         {
