@@ -79,7 +79,7 @@ public class GetAllMailEvent : NSSnsEvent
                     }
 
                     //content
-                    if (item.ContainsKey("content"))
+                    if (item.ContainsKey("content") && !(mailType == (int)WOEMailType.SystemNews && (rewardReason == "player_top100" || rewardReason == "union_top3")))
                     {
                     sysMail.Message = item["content"] as string;
                     }
