@@ -96,7 +96,7 @@ public class GetBattleLogEvent : NSSnsEvent
             if ((int)objectId > 600 && (int)objectId < 635)
             {
                 data = SgJson.JsonDataReflector.Instance.getCustomObjectFromJsonData<HeroData>(input);
-                heroData = GetHeroDataByObjectID(attackHeroDatas, (int)objectId);
+                heroData = attackHeroDatas != null ? GetHeroDataByObjectID(attackHeroDatas, (int)objectId) : null;
                 if (heroData != null)
                 {
                     data.equipment_list = heroData.equipment_list;
