@@ -37,12 +37,15 @@ public class GetDailyIronEvent : NSSnsEvent
 		int code = Convert.ToInt32(RecvData["code"]);
 		
 		Hashtable res = (Hashtable)RecvData["res"];
-		int iron = Convert.ToInt32(res["iron"]);
+		int iron = res != null ? Convert.ToInt32(res["iron"]) : 0;
         
         Hashtable privilege = (Hashtable)RecvData["privilege"];
-        VipAssets.PrivilegeType type = (VipAssets.PrivilegeType)Convert.ToInt32(privilege["type"]);
-        int number = Convert.ToInt32(privilege["number"]);
-        PlayerManager.instance.Player.vip.SetNumber(type, number);
+        if (privilege != null)
+        {
+            VipAssets.PrivilegeType type = (VipAssets.PrivilegeType)Convert.ToInt32(privilege["type"]);
+            int number = Convert.ToInt32(privilege["number"]);
+            PlayerManager.instance.Player.vip.SetNumber(type, number);
+        }
 		
 		if (code == 0) { 
 			if (callbackFuc != null)
