@@ -24,15 +24,15 @@ public class GfanProxy:MonoBehaviour
 	}
 	public  void initGfanSDK()
 	{
-		AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer"); 
-		AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
+		using (AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+		using (AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity"))
 		jo.Call ("initGfanSDK");
 	}
 
 	public void startGfanLogin()
 	{
-		AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer"); 
-		AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
+		using (AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+		using (AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity"))
 		jo.Call ("startGfanLogin","GlobalObject","Get91PassPort","CancelLogin");
 	}
 
