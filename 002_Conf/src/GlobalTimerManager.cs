@@ -45,7 +45,7 @@ public class GlobalTimerManager : MonoBehaviour
     void Start()
     { 
         this.enabled = Conf.BaseConf<Conf.GameSettingsConfManager>.Instance.NewChat;        
-		this.enabled = !Conf.BaseConf<Conf.GameSettingsConfManager>.Instance.HideHorn;
+		this.enabled = this.enabled && !Conf.BaseConf<Conf.GameSettingsConfManager>.Instance.HideHorn;
     }
 
     void Update()
