@@ -214,7 +214,7 @@ public class GuildManager : MonoBehaviour
         if (!isLocked)
         {
             GetRandomPlayers evtHandler = new GetRandomPlayers();
-            evtHandler.setData(MAX_NUM);
+            evtHandler.setData(limit);
             NSSnsProxy.Instance.addToSendQueue(evtHandler);
             isLocked = true;
         }
