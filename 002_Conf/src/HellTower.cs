@@ -342,6 +342,7 @@ public class HellTower : Defence, IConsumer
 
         if (attackMode == HellTowerMode.SingleAttack)
         {
+            multiTargets.Clear();
             target = WOECamera.instance.activeSceneManager.GetTarget(this);
             if (target != null)
             {
@@ -415,7 +416,7 @@ public class HellTower : Defence, IConsumer
         }
         else
         {
-            if (multiTargets != null)
+            if (multiTargets != null && multiTargets.Count > 0)
             {
                 for (int i = 0; i < multiTargets.Count; i++)
                 {

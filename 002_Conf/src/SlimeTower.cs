@@ -361,7 +361,7 @@ public class SlimeTower : Defence, IConsumer
         if (mAttackComponent.IsPerfectFroze)
             return;
 
-        if (multiTargets != null)
+        if (multiTargets != null && multiTargets.Count > 0)
         {
             for (int i = 0; i < multiTargets.Count; ++i)
             {
