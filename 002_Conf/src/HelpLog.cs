@@ -101,6 +101,7 @@ public class HelpLog : CocUIBase
 
         if (type == HelpEnum.Desc)
         {
+            ckHelp.IsChecked = true;
             DisplayHelp();
         }
         else
