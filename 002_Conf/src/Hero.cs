@@ -695,7 +695,10 @@ public class Hero : Army
 
         GameObject goss = ab.LoadAsset(effectName) as GameObject;
         if (null == goss)
+        {
+            AssetbundleManager.Instance.FreeAssetBundle(cCfxAbName);
             return;
+        }
 
         //实例
         mGoSwordCfx = GameObject.Instantiate(goss) as GameObject;
