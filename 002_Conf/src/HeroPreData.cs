@@ -89,6 +89,7 @@ public class HeroPredefinedData : ScriptableObject
 
 	public int GetMaxLevel (WOEObjectID objectID)
 	{
+		CachedHeroDict ();
 		if ((mDict == null) || (mDict.ContainsKey (objectID) == false)) {
 			return 0;
 		} else {
