@@ -361,6 +361,8 @@ public class HeroUI : CocUIBase
         ClearHeroTrans();
 		ClearHeroIcon();
 
+		ItemDataManager.Instance.onItemUsed = null;
+
 		Close();
 
 		StopAllCoroutines();
@@ -671,7 +673,7 @@ public class HeroUI : CocUIBase
         }
 
         HeroState state = null;
-        if (mShrine == null || !mShrine.heroStateDict.TryGetValue(mCurObjectID, out state))
+        if (mShrine == null || !mShrine.heroStateDict.TryGetValue(objectID, out state))
         {
             return;
         }
@@ -695,8 +697,8 @@ public class HeroUI : CocUIBase
             cfxHeroUpgrade.gameObject.SetActive(true);
             cfxHeroUpgrade.Play();
             
-            StopAllCoroutines();
-            StartCoroutine(OnCfxHeroUpgradeEnd(2f));
+            StopCoroutine("OnCfxHeroUpgradeEnd");
+            StartCoroutine("OnCfxHeroUpgradeEnd", 2f);
         }
 
         if (null == mTwClr)
@@ -707,8 +709,8 @@ public class HeroUI : CocUIBase
         if (!bLevelUp && null != mTwClr)
         {
             mTwClr.Play(true);
-            StopAllCoroutines();
-            StartCoroutine(OnAddHeroExpEnd(2f));
+            StopCoroutine("OnAddHeroExpEnd");
+            StartCoroutine("OnAddHeroExpEnd", 2f);
         }
     }
 

@@ -26,15 +26,23 @@ namespace UnityEngine
             return co;
         }
 
-        public Coroutine StartCoroutine(string methodName)
+        public Coroutine StartCoroutine(string methodName, object value = null)
         {
             MethodInfo m = Engine.FindMethod(GetType(), methodName);
-            return StartCoroutine((IEnumerator)m.Invoke(this, m.GetParameters().Length == 0 ? null : new object[] { null }));
+            Coroutine co = StartCoroutine((IEnumerator)m.Invoke(this, m.GetParameters().Length == 0 ? null : new object[] { value }));
+            if (co != null) co.mMethod = methodName;
+            return co;
         }
 
         public void StopCoroutine(IEnumerator routine)
         {
             foreach (Coroutine co in mCoroutines.ToArray()) if (co.mRoutine == routine) co.Stop();
+        }
+
+        /// <summary>Stops the coroutines that StartCoroutine started by this method's name.</summary>
+        public void StopCoroutine(string methodName)
+        {
+            foreach (Coroutine co in mCoroutines.ToArray()) if (co.mMethod == methodName) co.Stop();
         }
 
         public void StopCoroutine(Coroutine routine)
@@ -74,6 +82,7 @@ namespace UnityEngine
         internal readonly MonoBehaviour mOwner;
         internal readonly IEnumerator mRoutine;
         internal bool mDone;
+        internal string mMethod;
         object mWaitingOn;
 
         internal Coroutine(MonoBehaviour owner, IEnumerator routine) { mOwner = owner; mRoutine = routine; }
