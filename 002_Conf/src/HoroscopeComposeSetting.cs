@@ -15,6 +15,7 @@ public class HoroscopeComposeSetting : NewEventDispatcher {
 	private int maxQuality;
 
 	public void init(int maxQuality) {
+		this.maxQuality = maxQuality;
 		listSelects = new List<HoroscopeComposeSelect>();
 
 		Array values = Enum.GetValues(typeof(SettingType));
