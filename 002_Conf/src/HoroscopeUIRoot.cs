@@ -159,13 +159,13 @@ public class HoroscopeUIRoot : NewBaseUI
 				foreach (BlessingItemData b in tmpEvent.Data.be_unequip_item)
 				{
 					mData = null;
-					if (Space_1.HasItem)
+					if (Space_1.HasItem && string.Equals(Space_1.GetEquipmentItem.Data.item_guid, b.item_guid))
 					{
 						tmpItem = Space_1.GetEquipmentItem;
 						mData = tmpItem.Data;
 						tmpSpace = Space_1;
 					}
-					else if (Space_2.HasItem)
+					else if (Space_2.HasItem && string.Equals(Space_2.GetEquipmentItem.Data.item_guid, b.item_guid))
 					{
 						tmpItem = Space_2.GetEquipmentItem;
 						mData = tmpItem.Data;
@@ -225,6 +225,7 @@ public class HoroscopeUIRoot : NewBaseUI
 				{
 					foreach (BlessingItemData item in tmpEvent.Data.be_unequip_item)
 					{
+						tmpItem = null;
 						if (Space_1.HasItem && Space_1.GetEquipmentItem.Data.item_guid == item.item_guid)
 						{
 							tmpItem = Space_1.GetEquipmentItem;
@@ -350,6 +351,7 @@ public class HoroscopeUIRoot : NewBaseUI
 			}
 			else
 			{
+				needMoveItem.Data.position = needMoveItem.OriginalParent.GetComponent<HoroscopeSpace>().Index;
 				equipmentFaild();
 			}
 		}
