@@ -86,6 +86,10 @@ public class IntegratedTrainingManager {
 		Sns.UploadTrainingQueueEvent snsEvent = evt as Sns.UploadTrainingQueueEvent;
 		if(ServerCode.Success != snsEvent.code)
 		{
+			if(null != mData)
+			{
+				mData.IsDirty = true;
+			}
 		}
 	}
 
@@ -528,7 +532,7 @@ public class IntegratedTrainingManager {
 			birthPoint = played.darkBirthPoint;
 		}
 
-		bool bToCamp = bmr.CompleteTrain(aid, birthPoint, TrainingBuilding.TrainState.Online);
+		bool bToCamp = null != bmr && bmr.CompleteTrain(aid, birthPoint, TrainingBuilding.TrainState.Online);
 		if (bToCamp)
 		{
 		}
@@ -794,10 +798,14 @@ public class IntegratedTrainingManager {
 		if(dt.num <= 0)
 		{
 			//save space
+			bool bHead = played.trainList.Count > 0 && played.trainList[0] == dt;
 			RemoveZeroTrainData(played.trainList);
 			RemoveZeroTrainData(played.completeTrainList);
 
-			played.trainStartTime = DalteRen.instance.GetIntServerTime();
+			if (bHead)
+			{
+				played.trainStartTime = DalteRen.instance.GetIntServerTime();
+			}
 			this.mUiAlias = played;
 		}
 		played.IsDirty = true;

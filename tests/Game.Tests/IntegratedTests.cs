@@ -89,5 +89,27 @@ namespace Game.Tests
             Engine.Tick(0.02f);
             Assert.Equal(690, PlayerManager.instance.Player.GetFood());
         }
+
+        // Two entries queued, a footman (the head, in training) and an archer behind it: the archer's cancel, 15 of the
+        // footman's 20 seconds on, keeps the footman's start, so 5 seconds later it stands in the military camp.
+        [Fact]
+        public void CancelOfTheEntryBehindKeepsTheHeadsTraining()
+        {
+            MilitaryCamp camp = IntegratedTrainingVillage();
+            IntegratedTrainingManager.Instance.LoadTrainingData(new CocData.IntegratedTrainingData());
+            CocData.IntegratedTrainingData data = IntegratedTrainingManager.Instance.Data;
+            data.InitRuntimeDatas();
+
+            IntegratedTrainingManager.Instance.AddArmyToTrainList(WOEObjectID.AID_Footman);
+            IntegratedTrainingManager.Instance.AddArmyToTrainList(WOEObjectID.AID_Archer);
+            Assert.Equal(2, data.trainList.Count);
+            data.trainStartTime -= 15;
+            IntegratedTrainingManager.Instance.RemoveTrainArmy(data.trainList[1]);
+            data.trainStartTime -= 5;
+            IntegratedTrainingManager.Instance.UpdateTraining();
+
+            Assert.Empty(data.trainList);
+            Assert.Equal(1, camp.curHoused);
+        }
     }
 }
