@@ -387,7 +387,12 @@ public class ItemDataManager : MonoBehaviour
 
     public int getLeftNumber(string itemCode)
     {
-        List<Item> itLst = getSameItemsByCode(null, itemCode, 0, 0);
+        List<Item> itLst = new List<Item>();
+        foreach (Item it in mSelfData.items)
+        {
+            if (0 == (int)it.place && itemCode == it.item_code)
+                itLst.Add(it);
+        }
         return getLeftNumber(itLst);
     }
 
