@@ -251,14 +251,15 @@ namespace IxleRia
                 {
                     continue;
                 }
+                object[] converted = new object[args.Length];
                 for (int j = 0; args != null && j < args.Length; j++)
                 {
-                    // Converted values overwrite the entries in args, and those are the values
-                    // Invoke receives.
+                    // Converted values overwrite the entries in args only once every argument
+                    // converts, and those are the values Invoke receives.
                     object val = ConvertToType(args[j], tParams[j].ParameterType);
                     if (val != null)
                     {
-                        args[j] = val;
+                        converted[j] = val;
                         continue;
                     }
                     bMethodEquel = false;
@@ -266,6 +267,7 @@ namespace IxleRia
                 }
                 if (bMethodEquel)
                 {
+                    Array.Copy(converted, args, args.Length);
                     return infos[i];
                 }
             }
@@ -280,6 +282,8 @@ namespace IxleRia
         /// </summary>
         private object ConvertToType(object obj, Type tp)
         {
+            if (obj == null)
+                return null;
             if (obj.GetType() == tp)
             {
                 return obj;

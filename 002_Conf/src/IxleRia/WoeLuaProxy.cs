@@ -606,16 +606,18 @@ namespace IxleRia
                 var pLst = md.GetParameters();
                 if (args.Length != pLst.Length) { continue; }
                 bool isMatch = true;
+                var converted = new object[args.Length];
                 for (int j = 0; j < args.Length; ++j) {
                     var aObj = ConvertToType(args[j], pLst[j].ParameterType);
                     if (null != aObj) {
-                        args[j] = aObj;
+                        converted[j] = aObj;
                         continue;
                     }
                     isMatch = false;
                     break;
                 }
                 if (isMatch) {
+                    Array.Copy(converted, args, args.Length);
                     return mds[i];
                 }
             }
@@ -624,6 +626,9 @@ namespace IxleRia
 
 
         private object ConvertToType(object obj, Type tp) {
+            if (null == obj) {
+                return null;
+            }
             if (obj.GetType() == tp) {
                 return obj;
             }
