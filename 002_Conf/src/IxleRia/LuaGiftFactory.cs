@@ -48,6 +48,8 @@ namespace IxleRia
         #region Private members
         private AssetBundle   mAtlasGift;
         private AssetBundle   mPfbGift;
+        private string        mAtlasGiftName;
+        private string        mPfbGiftName;
 
         private static int    sGiftUid   = 0;
         #endregion
@@ -144,14 +146,24 @@ namespace IxleRia
         #region Private methods
         private void LoadGiftAssetbudles(string atlasName, string pfbName)
         {
-            if (null != mAtlasGift)
+            if (null != mAtlasGift && null != mPfbGift && atlasName == mAtlasGiftName && pfbName == mPfbGiftName)
             {
                 return;
             }
 
             ResourceManager resMgr = LuaHelper.GetResManager();
+            if (null != mAtlasGift)
+            {
+                mAtlasGift.Unload(false);
+            }
+            if (null != mPfbGift)
+            {
+                mPfbGift.Unload(false);
+            }
             mAtlasGift = resMgr.LoadBundle(atlasName);
             mPfbGift     = resMgr.LoadBundle(pfbName);
+            mAtlasGiftName = atlasName;
+            mPfbGiftName   = pfbName;
         }
         #endregion
     }
