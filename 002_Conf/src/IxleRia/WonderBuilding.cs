@@ -165,7 +165,10 @@ namespace IxleRia
             {
                 return;
             }
-            if (mData.NeedRepair)
+            Conf.WonderConf conf = Conf.BaseConf<Conf.WonderConfManager>.Instance.GetConf(this.mData.wonder_id);
+            bool hasNextLevel = conf.upgrade_cfgs != null && mData.level < conf.upgrade_cfgs.Count;
+            WonderSceneManager sm = WOECamera.instance.activeSceneManager as WonderSceneManager;
+            if (mData.NeedRepair && (hasNextLevel || sm == null || !sm.InHomeWonder))
             {
                 ShowWonderExp();
             }
