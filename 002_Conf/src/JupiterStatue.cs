@@ -22,6 +22,7 @@ public class JupiterStatue : Defence {
     public AnimationCurve clrCurVe;
 
     private float clrTime = 0;
+    private Material smokeMatInstance;
     
     Transform buildingDestroy,cfxm;
     tk2dSprite smoke;
@@ -77,7 +78,10 @@ public class JupiterStatue : Defence {
             clrTime += Time.deltaTime;
             color.a = clrCurVe.Evaluate(clrTime);
             SmokeMaterial.color = color;
-            smoke.GetComponent<Renderer>().material = new Material(SmokeMaterial);
+            if (smokeMatInstance == null)
+                smokeMatInstance = new Material(SmokeMaterial);
+            smokeMatInstance.CopyPropertiesFromMaterial(SmokeMaterial);
+            smoke.GetComponent<Renderer>().material = smokeMatInstance;
 
             if (clrTime >= clrCurVe.keys[clrCurVe.keys.Length - 1].time)
             {

@@ -73,10 +73,15 @@ namespace UnityEngine
 
         public Material(Material source)
         {
+            name = source.name;
+            CopyPropertiesFromMaterial(source);
+        }
+
+        public void CopyPropertiesFromMaterial(Material source)
+        {
             shader = source.shader;
             mainTexture = source.mainTexture;
             color = source.color;
-            name = source.name;
             foreach (var pair in source.mFloats) mFloats[pair.Key] = pair.Value;
         }
 
