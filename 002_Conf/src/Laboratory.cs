@@ -213,8 +213,8 @@ public class Laboratory : WOEBuilding
 
 		//更新界面上的兵种属性和读取的材料
 
-		if ((int)objectID > 800 &&
-		   (int)objectID < 899)
+		if ((int)aid > 800 &&
+		   (int)aid < 899)
 			return;
 
 		preLv = PlayerManager.instance.Player.GetSoldierLevel(aid);
