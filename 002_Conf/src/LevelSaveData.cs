@@ -266,17 +266,19 @@ public class LevelSaveData : ScriptableObject
     {
         foreach (var jsonRes in data.maps)
         {
-            Challenge challenge = FindChallenge(jsonRes.m_MapId);
-            if (challenge == null)
-                continue;
-
-            foreach (var r in challenge.m_Rewards)
+            foreach (var challenge in m_Challenges)
             {
-                if (r.m_Res == Resource.RESOURCE_Gold)
-                    r.m_Value = jsonRes.gold;
-                else if (r.m_Res == Resource.RESOURCE_Food)
-                    r.m_Value = jsonRes.oil;
-                //因为只要求修改UI上显示有这两个货币，所以可以忽略钻石
+                if (challenge.m_MapId != jsonRes.m_MapId)
+                    continue;
+
+                foreach (var r in challenge.m_Rewards)
+                {
+                    if (r.m_Res == Resource.RESOURCE_Gold)
+                        r.m_Value = jsonRes.gold;
+                    else if (r.m_Res == Resource.RESOURCE_Food)
+                        r.m_Value = jsonRes.oil;
+                    //因为只要求修改UI上显示有这两个货币，所以可以忽略钻石
+                }
             }
         }
     }
