@@ -13,6 +13,8 @@ public class LoadPrefabManager
 
     private System.Action loadOverCallBack;
 
+    private bool mLoading;
+
     public static LoadPrefabManager instance
     {
         get
@@ -29,8 +31,12 @@ public class LoadPrefabManager
     {
         if (null == mAsset)
         {
-            loadOverCallBack = callBack;
-            IxleRia.WoeLuaProxy.Instance.LoadAssetBundleAsync(name, LoadOver);
+            loadOverCallBack += callBack;
+            if (!mLoading)
+            {
+                mLoading = true;
+                IxleRia.WoeLuaProxy.Instance.LoadAssetBundleAsync(name, LoadOver);
+            }
         }
         else
         {
@@ -42,6 +48,7 @@ public class LoadPrefabManager
     private void LoadOver(string name, AssetBundle assetBundle)
     {
         mAsset = assetBundle;
+        mLoading = false;
 
         if (null != loadOverCallBack)
         {
