@@ -101,6 +101,8 @@ public class LoadResourceUI : MonoBehaviour
 			}
 		}
 
+		www.Dispose();
+
 		if (tRef != null && !mTexDict.ContainsKey(name))
 		{
 			mTexDict.Add(name, tRef);
