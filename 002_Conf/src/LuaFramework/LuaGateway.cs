@@ -189,6 +189,8 @@ namespace LuaFramework {
                         font.replacement = replacement;
                         ab.Unload(false);
                     }
+                } else {
+                    ab.Unload(false);
                 }
             }
             
@@ -349,6 +351,10 @@ namespace LuaFramework {
 
         public void OnFileDownloadFinished(string fName, string text, byte[] bts, System.Object args) {
 	        if (string.IsNullOrEmpty(text)) {
+		        // null: the request failed and FileDownloadManager sends it again itself
+		        if (null != text) {
+			        mState = LuaSk.LoadGateway;
+		        }
 		        return;
 	        }
 	        sGatewayText = text;
