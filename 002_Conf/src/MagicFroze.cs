@@ -94,6 +94,7 @@ public class MagicFroze : WOEMagic
 		mLastSeconds = mFrozeUpCnf.lastSeconds;
 		int maxLevel = Conf.BaseConf<Conf.MagicConfManager>.Instance.GetMaxLevel (objectID);
 		mAttackComponent.damageMax = 0;
+		mOuterRange = mEffectRange;
 		if (attackRanageBG != null) {
 			float scale = mOuterRange * 2;
 			attackRanageBG.localScale = new Vector3 (scale, 1, scale);
