@@ -89,9 +89,9 @@ public class MakeNpcPics : MonoBehaviour
         {
             SaveScreenshot();
         }
-        catch (Exception)
+        catch (Exception e)
         {
-            
+            Debug.LogError("SaveScreenshot failed for uid " + curUid + ": " + e);
         }
         GetNextUid();
     }
@@ -127,6 +127,9 @@ public class MakeNpcPics : MonoBehaviour
         var screenShotCamera = cameraContainer.GetComponent<Camera>();
         //创建ScreenShot
         var temporary = RenderTexture.GetTemporary(ImageWidth, ImageHeight, 16, RenderTextureFormat.ARGB32, RenderTextureReadWrite.Default, 4);
+        Texture2D texture = null;
+        try
+        {
 		float SCREEN_SHOT_ORTHO = 16;
         float lastOrthoSize = 1;
         foreach (var item in cameraList)
@@ -141,7 +144,7 @@ public class MakeNpcPics : MonoBehaviour
 
         RenderTexture.active = temporary;
 
-		var texture =
+		texture =
 			new Texture2D(ImageWidth, ImageHeight, TextureFormat.RGB24, false);
 
 
@@ -158,12 +161,20 @@ public class MakeNpcPics : MonoBehaviour
 		var curPath = "G:/百度云同步盘/Public/NPC筛选_20140626/Town" + town_level.ToString() + "/Npc_Tlv" + town_level.ToString() + "_Plv" + playerLevel + "_" + curUid + ".png";
         var bts = texture.EncodeToPNG();
         File.WriteAllBytes(curPath, bts);
-
+        }
+        finally
+        {
 		RenderTexture.active = null;
 
 		RenderTexture.ReleaseTemporary(temporary);
 
+		if (texture != null)
+		{
+			Destroy(texture);
+		}
+
 		Destroy(cameraContainer);
+        }
     }
 
     public void SetWallGap(int gap)
