@@ -346,15 +346,16 @@ public class HeroData : AvatarData
         }
     }
     /// <summary>
-    /// Reads the upgrade entry for the current level (level 1 is entry 0), rescales hp through that
-    /// entry's hit points with rounding, and sets BasicHp to that entry's hit points.
+    /// Reads the upgrade entry for the current level (level 1 is entry 0), rescales hp from BasicHp
+    /// (the previous maximum; that entry's hit points while it is unset) to that entry's hit points
+    /// with rounding, and sets BasicHp to that entry's hit points.
     /// </summary>
     public void ReInitProperties()
     {
         var heroId = (WOEObjectID)objectID;
         var heroConfig = Conf.BaseConf<Conf.HeroConfManager>.Instance.GetData(heroId);
         var upgradeConf = heroConfig.upgradeData[(int)level - 1];
-        var p = (float)hp / upgradeConf.hitPoints;
+        var p = (float)hp / (BasicHp > 0 ? BasicHp : upgradeConf.hitPoints);
         hp = Mathf.RoundToInt(upgradeConf.hitPoints * p);
         BasicHp = Mathf.RoundToInt(upgradeConf.hitPoints);
     }

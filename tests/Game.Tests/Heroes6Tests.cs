@@ -89,5 +89,34 @@ namespace Game.Tests
             Assert.True(window.skillUI.gameObject.activeSelf);
             Assert.Equal("Skill-SupportCall", window.skillUI.skillIcon.spriteName);
         }
+
+        // Level a hero: the mercenary in the shrine's slot at its whole 300 hit points, an experience potion used on it from
+        // the hero window's page (item.useItem), whose answer raises it to level 2: it stands at its level-2 row's whole 360,
+        // not wounded at 300.
+        [Fact]
+        public void PotionLevelledHeroKeepsItsWholeHitPoints()
+        {
+            BuildSceneManager village = HeroVillage();
+            DalsaVan.VirtualSceneSimulator.Instance.SetToExit(); // not in the home map's editor, where an EWar test may have left it
+            PlayerManager.instance.Player.vip = new VipData { privileges = new System.Collections.Generic.List<PrivilegeData>() };
+            PlayerManager.instance.Player.InitTownCenterLevel(1); // the shrine's first slot open, the mercenary in it
+            HeroData hero = new HeroData { objectID = (int)WOEObjectID.HID_Mercenary, level = 1, hp = 300, slotIndex = 1, defencePos = -1 };
+            PlayerManager.instance.Player.heroDict[WOEObjectID.HID_Mercenary] = hero;
+            ItemDataManager.Instance.AddHero(hero);
+            Shrine shrine = ArmyTests.Place<Shrine>(village, new BuildingData(), WOEObjectID.BID_Shrine, 10, 10);
+            HeroUI window = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("2dtest/HeroUI")).GetComponent<HeroUI>();
+            var prefabs = (System.Collections.Generic.Dictionary<WOEObjectID, WOEObject>)typeof(SceneManager).GetField("mDictPrefabs", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            prefabs[WOEObjectID.HID_Mercenary] = WOEUtility.GetArmyPrefab(WOEObjectID.HID_Mercenary, 1).GetComponent<WOEObject>(); // the page's 3D hero
+            window.Init(shrine);
+            window.GoToSub(WOEObjectID.HID_Mercenary);
+
+            InvUseItemEvent used = new InvUseItemEvent();
+            used.setTargetAndGuid(InvUseItemEvent.ToWhat.Hero, (int)WOEObjectID.HID_Mercenary, "potion-1");
+            Hashtable effect = new Hashtable { { "hero_id", 604 }, { "level", 2 }, { "need_exp", 0 }, { "left_exp", 0 } };
+            ItemDataManager.Instance.snsReceived(SocialTests.Answered(used, new Hashtable { { "code", 0 }, { "effect", effect }, { "item", new Hashtable { { "item_guid", "potion-1" }, { "item_code", "exp_potion" }, { "stack", 0 } } } }));
+
+            Assert.Equal(2, (int)hero.level);
+            Assert.Equal(360, (int)hero.hp);
+        }
     }
 }
