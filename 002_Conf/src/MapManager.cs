@@ -67,8 +67,7 @@ public class MapManager : MonoBehaviour
             ++offset;
             if (offset > SEARCH_RANGE_MAX)
             {
-                emptyPos.x = -100;
-                emptyPos.y = -100;
+                emptyPos = new MapPos(-100, -100);
                 return emptyPos;
             }
         }
