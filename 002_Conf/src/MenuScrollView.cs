@@ -94,7 +94,7 @@ public class MenuScrollView : MonoBehaviour {
         GameObject part = MenuList[index];
         part.SetActive(false);
         part.transform.localPosition = Vector3.zero;
-        if (index == MenuList.Count - 1)
+        if (index == 0)
         {
             isMoveOver = true;
             OverTurnBtn();
