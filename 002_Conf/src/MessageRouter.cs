@@ -196,12 +196,13 @@ public class MessageRouter : MonoBehaviour
 
     void ProcessDelayedMessage()
     {
-        for (int i = 0; i < mDelayedMsgList.Count; ++i)
+        float now = Time.realtimeSinceStartup;
+        List<WOEMessage> dueList = mDelayedMsgList.FindAll(m => m.deliveryTime <= now);
+        foreach (WOEMessage msg in dueList)
         {
-            if (mDelayedMsgList[i].deliveryTime <= Time.realtimeSinceStartup)
+            if (mDelayedMsgList.Remove(msg))
             {
-                RouteMessage(mDelayedMsgList[i]);
-                mDelayedMsgList.RemoveAt(i);
+                RouteMessage(msg);
             }
         }        
     }
