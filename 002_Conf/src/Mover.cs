@@ -51,6 +51,11 @@ public class Mover : MonoBehaviour {
         startPos = pathList[count];
         transform.position = startPos;
         count--;
+        if (count < 0)
+        {
+            finished = true;
+            return;
+        }
         endPos = pathList[count];
 
 
