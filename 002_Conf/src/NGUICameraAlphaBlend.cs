@@ -36,7 +36,8 @@ public class NGUICameraAlphaBlend : MonoBehaviour
 		if(m_GUITexture!=null)
 			m_GUITexture.texture = null;
 		
-		mRenderTexture.Release();
+		if(mRenderTexture!=null)
+			mRenderTexture.Release();
 		mRenderTexture = null;
 	}
 
