@@ -94,7 +94,15 @@ public sealed class NSChatProxy
         // reads NSChatProxy.Instance.AsmFullName; at that point Instance returns this object
         // instead of constructing another.
         _instance = new NSChatProxy();
-        _instance.init();
+        try
+        {
+          _instance.init();
+        }
+        catch
+        {
+          _instance = null;
+          throw;
+        }
       }
       return _instance;
     }
@@ -103,7 +111,8 @@ public sealed class NSChatProxy
   private NSChatProxy()
   {
     // The library bytes come from the server config. When they are missing, no assembly is loaded
-    // and mAsmFullName stays null, yet init still runs from Instance.
+    // and mAsmFullName stays null, yet init still runs from Instance; it throws there, and Instance
+    // keeps no half-built proxy.
     chatLibrary = AssetsHelper.Instance.SvConfig.socketCf.dynamicAssert;
     if (null != chatLibrary)
     {
