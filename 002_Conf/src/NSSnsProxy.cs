@@ -67,6 +67,7 @@ public class NSSnsProxy : MonoBehaviour
     {
         // Both caches must exist before any reflective call, and the assembly must be loaded
         // before setSnsConfig, because ConfigType resolves against mSnsAsm.
+        if (!Application.isPlaying) return;
         DontDestroyOnLoad(gameObject);
         mHsFields = new Hashtable();
         mHsMethods = new Hashtable();
@@ -74,12 +75,13 @@ public class NSSnsProxy : MonoBehaviour
         if (null != snsLibrary)
         {
             loadLibrary();
+            setSnsConfig("serverUrl", AssetsHelper.Instance.SvConfig.snsCf.snsUrl);
         }
-        setSnsConfig("serverUrl", AssetsHelper.Instance.SvConfig.snsCf.snsUrl);
     }
 
     void Start()
     {
+        if (!Application.isPlaying || null == mSnsAsm) return;
         SnsHeartbeatEvent heartEvent = new SnsHeartbeatEvent();
         // One heartbeat object is created here and handed to the library.
         callSnsMethod("setHeartEvent", heartEvent);
@@ -97,8 +99,9 @@ public class NSSnsProxy : MonoBehaviour
 
     void Update()
     {
-        // With ExecuteInEditMode, Unity also calls this in the editor when the scene changes, so
-        // the library is pumped there too.
+        // With ExecuteInEditMode, Unity also calls this in the editor when the scene changes; the
+        // library is pumped only in play mode.
+        if (!Application.isPlaying || null == mSnsAsm) return;
         callSnsMethod("update", Time.deltaTime);
     }
 
@@ -342,6 +345,7 @@ public class NSSnsProxy : MonoBehaviour
     void OnDestroy()
     {
         Debug.LogError("NSSnsProxy.OnDestroy!");
+        if (!Application.isPlaying || null == mSnsAsm) return;
         // Queues an offline event, then sends everything pending at once.
         GameOfflineEvent offlineEvent = new GameOfflineEvent();
         addToSendQueue(offlineEvent);
