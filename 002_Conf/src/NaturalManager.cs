@@ -51,6 +51,7 @@ public class NaturalManager : MonoBehaviour {
             return;
         }
         List<WOEBuilding> BuildingList = WOECamera.instance.activeSceneManager.GetBuildingList();
+        System.Array.Clear(mNotRespawnArea, 0, mNotRespawnArea.Length);
 
         foreach (WOEBuilding child in BuildingList)
         {
