@@ -139,8 +139,8 @@ namespace NordaNor
 
         /// <summary>
         /// An empty reply from the SDK leaves mUserRecord as it was, so an earlier record still
-        /// counts. The method returns true only when a record has an openid, and it then also
-        /// schedules the passport request.
+        /// counts until LoginOut clears it. The method returns true only when a record has an
+        /// openid, and it then also schedules the passport request.
         /// </summary>
         public bool CheckHasLogined()
         {
@@ -310,6 +310,7 @@ namespace NordaNor
         public void LoginOut()
         {
             SdkProxy.Call("loginOut");
+            mUserRecord = null;
         }
 
         /// <summary>
