@@ -55,13 +55,14 @@ namespace NordaNor
         // invoked by sdk.
         public void OnRuyouReceived(string msg)
         {
-            if (null != mInputDlg)
-            {
-                mInputDlg(msg);
-            }
+            Action<string> dlg = mInputDlg;
             // Cleared even when nothing was stored, so the next RuyouInput call is always
             // accepted.
             mInputDlg = null;
+            if (null != dlg)
+            {
+                dlg(msg);
+            }
         }
     }
 }
