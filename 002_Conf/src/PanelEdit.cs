@@ -91,6 +91,8 @@ public class PanelEdit : MonoBehaviour
         goldStorage.text = "Null";
         foodMax.text = "Null";
         foodStorage.text = "Null";
+        ironMax.text = "Null";
+        ironStorage.text = "Null";
 
         attack.text = "Null";
         range.text = "Null";
@@ -122,7 +124,7 @@ public class PanelEdit : MonoBehaviour
             {
                 ironMax.text = ((data as ResourceGarage)).totalStorageCapacity.ToString();
                 ironStorage.text = ((data as ResourceGarage)).curStorageCapacity.ToString();
-                ironStorage.text = "Null";
+                goldStorage.text = "Null";
             }
         }
         else if (data is Defence)
