@@ -17,7 +17,7 @@ public class PopClickHoroscope : NewEventDispatcher {
 		if(BtnPickUp.activeSelf){
 			BtnSellPos = BtnSell.transform.localPosition;
 		}
-		if(!BlessingItemManager.Instance.CanToBag((int)item.Data.quality) ) {
+		if(item.Data == null || !BlessingItemManager.Instance.CanToBag((int)item.Data.quality) ) {
 			BtnPickUp.SetActive(false);
 			Vector3 pos = BtnSellPos;
 			pos.x = 0;
