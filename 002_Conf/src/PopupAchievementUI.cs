@@ -29,7 +29,7 @@ public class PopupAchievementUI : MonoBehaviour
     Vector3 mStarEndSize;
     int mCompleteAchievementStep;
 
-    List<WOEAchievementData> mStack;
+    List<WOEAchievementData> mStack = new List<WOEAchievementData>();
 
     enum Step
     {
@@ -45,7 +45,6 @@ public class PopupAchievementUI : MonoBehaviour
 
     void Start()
     {
-        mStep = Step.Sleep;
         mTransform = transform;
         mStarTransforms = new Transform[m_Stars.Length];
         for (int i = 0; i != m_Stars.Length; ++i)
@@ -55,8 +54,6 @@ public class PopupAchievementUI : MonoBehaviour
         mShineTransform = m_Shine.transform;
         mShine2Transform = m_Shine2.transform;
         mPSTransform = m_PS.transform;
-
-        mStack = new List<WOEAchievementData>();
 
         Init();
     }
