@@ -102,7 +102,8 @@ public class ProjectileShootEffectV2 : WOEShootEffectBase
 
         // 计算抛物线上指定点的位置
         Vector3 vCurPos = Vector3.Lerp(Vector3.zero, mEndPositionLRel, t);
-        vCurPos.y = mCurveParamA * Mathf.Pow( vCurPos.x + mCurveParamB , 2f ) + mCurveParamC;
+        if( mCurveParamB != 0f )
+            vCurPos.y = mCurveParamA * Mathf.Pow( vCurPos.x + mCurveParamB , 2f ) + mCurveParamC;
         
         
         Vector3 temv = mCameraTransform.InverseTransformPoint( mStartPositionW );
