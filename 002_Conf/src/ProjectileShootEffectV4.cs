@@ -103,7 +103,8 @@ public class ProjectileShootEffectV4 : WOEShootEffectBase
 
         // 计算抛物线上指定点的位置
         Vector3 vCurPos = Vector3.Lerp( Vector3.zero , mEndPositionLRel , t );
-        vCurPos.y = mCurveParamA * Mathf.Pow( vCurPos.x + mCurveParamB , 2 ) + mCurveParamC;
+        if( mCurveParamB != 0f )
+            vCurPos.y = mCurveParamA * Mathf.Pow( vCurPos.x + mCurveParamB , 2 ) + mCurveParamC;
         Vector3 temv = mCameraTransform.InverseTransformPoint( mStartPositionW );
         Vector3 vCurPosFix = temv + vCurPos;
         this.transform.position = mCameraTransform.TransformPoint( vCurPosFix );
