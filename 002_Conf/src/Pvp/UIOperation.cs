@@ -25,6 +25,7 @@ namespace Pvp
         void OnDestroy()
         {
             DetachEvents();
+            ChallengeManager.Instance.Detach(OnChallengeConfirm);
         }
 
         public void Init(EmpireAndRankUI receiver, PlayerRankData data)
