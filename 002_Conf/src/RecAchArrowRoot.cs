@@ -112,7 +112,7 @@ public class RecAchArrowRoot : MonoBehaviour, IRecAchMessageHandler
 		
 		if (null != col)
 		{
-			sInstance.mCurTutorial = BaseConf<AchievementConfManager>.Instance.GetTutorial(id);
+			sInstance.mCurTutorial = BaseConf<AchievementConfManager>.Instance.GetGuideConf(id);
 			sInstance.mGuilding = true;
 			sCurrentGuildCollection = col;
 			sCurrentGuildCollection.Reset();
@@ -179,12 +179,16 @@ public class RecAchArrowRoot : MonoBehaviour, IRecAchMessageHandler
 	static GuildCollection GenerateGuides(string id)
 	{
 		AcvBaseConf cfg = BaseConf<AchievementConfManager>.Instance.GetGuideConf(id);
+		if (null == cfg)
+			return null;
 		return GenerateTutorials(cfg.category, cfg);
 	}
 
 	static GuildCollection GenerateTutorials(string tut_id)
 	{
 		AcvBaseConf cfg = BaseConf<AchievementConfManager>.Instance.GetTutorial(tut_id);
+		if (null == cfg)
+			return null;
 		return GenerateTutorials(cfg.category, cfg);
 	}
 
@@ -192,6 +196,8 @@ public class RecAchArrowRoot : MonoBehaviour, IRecAchMessageHandler
 	{
 		WoeTut.WoeTutorialConf tutcfg = BaseConf<WoeTut.WoeTutorialConfManager>.Instance.GetConf(tut_id);
 		WoeTut.WoeTutIntroConf cfg = BaseConf<WoeTut.WoeTutorialConfManager>.Instance.GetIntroConf(intro_id);
+		if (null == cfg)
+			return null;
 		string[] cats = tutcfg.Categorys;
 		
 		if(cats.Length < 2)
@@ -615,7 +621,8 @@ public class RecAchArrowRoot : MonoBehaviour, IRecAchMessageHandler
 			mCurrentStepPointer--;
 			yield return null;
 			yield return new WaitForEndOfFrame();
-			DoExecute();
+			if (sInstance.mGuilding)
+				DoExecute();
 		}
 
 		public IEnumerator RestartGuildOnNextFrame()
@@ -917,7 +924,16 @@ public class RecAchArrowRoot : MonoBehaviour, IRecAchMessageHandler
 						}
 					}
 						
-					mRetry = 0;
+					if (null != mCollider)
+						mRetry = 0;
+					else
+					{
+						mRetry++;
+						if (sInstance.mGuilding)
+						{
+							DalteRen.instance.StartCoroutine(sCurrentGuildCollection.ExecuteGuildOnNextFrame());
+						}
+					}
 				}
 				else
 				{
