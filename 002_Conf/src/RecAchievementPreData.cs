@@ -79,13 +79,13 @@ public class RobResourceLimitPreData : ScriptableObject
 	
 	public int getCollectorMaxCount(int townLevel)
 	{
-		int level = townLevel > garageRobMaxCount.Length ? garageRobMaxCount.Length : townLevel;
+		int level = townLevel > collectorRobMaxCount.Length ? collectorRobMaxCount.Length : townLevel;
 		return collectorRobMaxCount[level-1];
 	}
 	
 	public int getLimitPercentsTownMap(int townLevel)
 	{
-		int level = townLevel > garageRobMaxCount.Length ? garageRobMaxCount.Length : townLevel;
+		int level = townLevel > limitPercentsTownMap.Length ? limitPercentsTownMap.Length : townLevel;
 		return limitPercentsTownMap[level - 1];	
 	}
 }
