@@ -92,7 +92,7 @@ public class ReplaceShopBackground : MonoBehaviour
                 m_Seperator.localScale = new Vector3(width - 20, tmp_scale.y, 1);
             }
 
-            if (m_BottomBG != null)
+            if (m_BottomBG != null && m_Seperator != null)
             {
                 float bottom_height = Mathf.Abs(m_BorderBottom.localPosition.y - m_Seperator.localPosition.y);
                 m_BottomBG.localScale = new Vector3((width - 20f) / 964f, (bottom_height - 10f) / 118.75f, 1);
