@@ -10,6 +10,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using SgJson;
 using UnityEngine;
 
@@ -202,12 +203,12 @@ public class ReplayManager : MonoBehaviour
                         // float.Parse throw.
                         if (!string.IsNullOrEmpty(entity.x))
                         {
-                            x = float.Parse(entity.x);
+                            x = float.Parse(entity.x, CultureInfo.InvariantCulture);
                         }
                         float z = 0.0f;
                         if (!string.IsNullOrEmpty(entity.z))
                         {
-                            z = float.Parse(entity.z);
+                            z = float.Parse(entity.z, CultureInfo.InvariantCulture);
                         }
                         MessageRouter.instance.SendReplayChangedTargetMessage(entity.rover, entity.recvier, entity.recvier, x, z, 0f);
                     }

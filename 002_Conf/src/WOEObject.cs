@@ -375,8 +375,8 @@ public abstract class WOEObject : MonoBehaviour
         {
             Army army = this as Army;
 
-            evtData.x = army.SearchPos.x.ToString("f3");
-            evtData.z = army.SearchPos.z.ToString("f3");
+            evtData.x = army.SearchPos.x.ToString("f3", System.Globalization.CultureInfo.InvariantCulture);
+            evtData.z = army.SearchPos.z.ToString("f3", System.Globalization.CultureInfo.InvariantCulture);
         }
         ReplayManager.instance.SetRecordEvent(evtData);
     }

@@ -321,31 +321,39 @@ namespace Game.Tests
             Assert.Same(tower, soldier.target);
         }
 
+        // A replay scene with an archer tower at (20, 20) and the recorded events on; the battle's recording holds a footman
+        // (100001) that comes in at frame 2 and the tower's change of target to it at frame 5, whose event it gives back.
+        static SceneManager ReplayOfATargetChange(out Defence tower, out AvatarData soldier, out ChangeTargetEvent evt)
+        {
+            SceneManager replay = NewScene(GameMode.MODE_Replay, WOEObjectID.BID_ArcherTower, WOEObjectID.AID_Footman);
+            // the server's settings turn recorded events on
+            ParseText(Conf.BaseConf<Conf.GameSettingsConfManager>.Instance, "[{\"key\":\"HasRecordEvent\",\"val\":\"1\"}]");
+            sRecordEventsOn = true;
+            tower = replay.OnCreate(new BuildingData(WOEObjectID.BID_ArcherTower, 0, new MapPos(20, 20), WOEStateID.STATE_Seek)) as Defence;
+
+            BattleData battle = PlayerManager.instance.battleData;
+            battle.BattleTime = 50;
+            soldier = new AvatarData(WOEObjectID.AID_Footman, 1, new MapPos(70, 70), true);
+            soldier.uniqueID = 100001;
+            RecordData record = new RecordData();
+            record.data = soldier;
+            record.ReleaseTime = 2;
+            battle.BattleReplayData.Add(record);
+            evt = new ChangeTargetEvent();
+            evt.releaseTime = 5;
+            evt.recvier = tower.uID;
+            evt.rover = soldier.uniqueID;
+            battle.battleReplayEvents.Add(evt);
+            return replay;
+        }
+
         // A recorded battle replays each thing at its frame: the soldier recorded at frame 2 comes
         // in at frame 2, and the tower's change of target recorded at frame 5 takes effect a frame
         // later, as the recording's target events do.
         [Fact]
         public void RecordedTargetChangeIsReplayedAtItsFrame()
         {
-            SceneManager replay = NewScene(GameMode.MODE_Replay, WOEObjectID.BID_ArcherTower, WOEObjectID.AID_Footman);
-            // the server's settings turn recorded events on
-            ParseText(Conf.BaseConf<Conf.GameSettingsConfManager>.Instance, "[{\"key\":\"HasRecordEvent\",\"val\":\"1\"}]");
-            sRecordEventsOn = true;
-            Defence tower = replay.OnCreate(new BuildingData(WOEObjectID.BID_ArcherTower, 0, new MapPos(20, 20), WOEStateID.STATE_Seek)) as Defence;
-
-            BattleData battle = PlayerManager.instance.battleData;
-            battle.BattleTime = 50;
-            AvatarData soldier = new AvatarData(WOEObjectID.AID_Footman, 1, new MapPos(70, 70), true);
-            soldier.uniqueID = 100001;
-            RecordData record = new RecordData();
-            record.data = soldier;
-            record.ReleaseTime = 2;
-            battle.BattleReplayData.Add(record);
-            ChangeTargetEvent evt = new ChangeTargetEvent();
-            evt.releaseTime = 5;
-            evt.recvier = tower.uID;
-            evt.rover = soldier.uniqueID;
-            battle.battleReplayEvents.Add(evt);
+            SceneManager replay = ReplayOfATargetChange(out Defence tower, out AvatarData soldier, out _);
 
             ReplayManager.instance.StartReplay();
             for (int frame = 0; frame < 3; frame++) Engine.Tick(Time.fixedDeltaTime);
@@ -356,6 +364,32 @@ namespace Game.Tests
 
             Engine.Tick(Time.fixedDeltaTime);
             Assert.Same(army, tower.target);
+        }
+
+        // A recorded change of target keeps its point as the recording writes it ("12.500"), and it replays on a device
+        // whose culture writes decimals with a comma (as French does) as it does on any other.
+        [Fact]
+        public void RecordedTargetPointReplaysUnderACommaCulture()
+        {
+            SceneManager replay = ReplayOfATargetChange(out Defence tower, out AvatarData soldier, out ChangeTargetEvent evt);
+            evt.x = "12.500";
+            evt.z = "7.250";
+            System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
+            System.Globalization.CultureInfo comma = (System.Globalization.CultureInfo)System.Globalization.CultureInfo.InvariantCulture.Clone();
+            comma.NumberFormat.NumberDecimalSeparator = ","; // as French writes decimals; built from the invariant culture, which every host has
+            comma.NumberFormat.NumberGroupSeparator = " ";
+            System.Globalization.CultureInfo.CurrentCulture = comma;
+            try
+            {
+                ReplayManager.instance.StartReplay();
+                for (int frame = 0; frame < 7; frame++) Engine.Tick(Time.fixedDeltaTime);
+            }
+            finally
+            {
+                System.Globalization.CultureInfo.CurrentCulture = culture;
+            }
+
+            Assert.Same(replay.GetObjectFromID(soldier.uniqueID), tower.target);
         }
 
         public class CsvRow
