@@ -225,7 +225,7 @@ public class ResourceRobComponent : MonoBehaviour
                 }
             }
         }
-        int returnResource = (int)Conf.BaseConf<Conf.RobResourceLimitConfManager>.Instance.GetReturnPercentByTLevel(townCenter.level);
+        int returnResource = (int)(plunderedNum * Conf.BaseConf<Conf.RobResourceLimitConfManager>.Instance.GetReturnPercentByTLevel(townCenter.level));
         if (returnResource > 0)
         {
             if (resource == Resource.RESOURCE_Gold)

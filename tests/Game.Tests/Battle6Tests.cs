@@ -132,6 +132,33 @@ namespace Game.Tests
             Assert.Equal(1, search["is_world_battle"]);
         }
 
+        // A world battle gives the defender back a share of the food plundered from it, the robbing table's returnPercent for
+        // its town center's level (0.1 at level 1): the town center's fall leaves the defender a tenth of what it lost.
+        [Fact]
+        public void WorldBattleGivesTheDefenderATenthOfThePlunderedFood()
+        {
+            BattleSceneManager battle = (BattleSceneManager)VillageTests.NewScene(GameMode.MODE_Battle, WOEObjectID.BID_TownCenter);
+            UnityEngine.Object.Instantiate(Resources.Load<GameObject>("2dtest/BuildingAreaManager"));
+            ObjectUIPoolManager.instance.prefabs = Resources.Load<ObjectUIPoolManager>("2dtest/ObjectUIPoolManager").prefabs; // the town center's health bar
+            new GameObject("EffectManager").AddComponent<EffectManager>(); // its hit and loot effects
+            typeof(SceneManager).GetField("mPlayerData", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(WOECamera.instance.buildSceneManager, PlayerManager.instance.Player); // the attacker's village, which takes the loot
+            VillageTests.Parse(Conf.BaseConf<Conf.RobResourceLimitConfManager>.Instance, "cnf_client_robresourcelimit");
+            BattleTests.AchievementsAndGameManagerOfANormalBattle();
+            SnsGameManager.instance.isWorldBattle = true;
+            PlayerManager.instance.Player.InitTownCenterLevel(1);
+            PlayerManager.instance.Opponent.InitTownCenterLevel(1);
+            PlayerManager.instance.Opponent.InitFoodMax(5000);
+            PlayerManager.instance.Opponent.InitFood(3000);
+            battle.OnCreate(new List<ObjectData> { new BuildingData(WOEObjectID.BID_TownCenter, 1, new MapPos(20, 20), WOEStateID.STATE_Idle) });
+            TownCenter town = battle.townCenter;
+
+            town.StateAttacked(new AttackMsg { damage = town.totalHP });
+
+            Assert.True(battle.foodPlundered >= 10);
+            Assert.Equal(battle.foodPlundered / 10, battle.returnFood);
+            Assert.Equal(3000 - battle.foodPlundered + battle.returnFood, PlayerManager.instance.Opponent.GetFood());
+        }
+
         // Its harmless mistake: under a shield the world war first asks whether to give the shield up; a cancel keeps the
         // shield and the search's gold, and searches nothing.
         [Fact]

@@ -17,6 +17,19 @@ namespace Game.Tests
             return (SceneManager)typeof(VillageTests).GetMethod("NewScene", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { GameMode.MODE_Battle, prefabIDs });
         }
 
+        // The achievements' table and the player's achievements, a game manager (its parts filled in blank), and the battle
+        // taken for one against a found player (not a local one).
+        internal static void AchievementsAndGameManagerOfANormalBattle()
+        {
+            VillageTests.Parse(Conf.BaseConf<Conf.AchievementConfManager>.Instance, "cnf_client_achievements-cnf_client_tutorial_templates");
+            PlayerManager.instance.InitAchievements();
+            GameObject game = new GameObject("CocGameManager");
+            game.SetActive(false);
+            Engine.FillBlankParts(game.AddComponent<CocGameManager>());
+            typeof(CocGameManager).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, game.GetComponent<CocGameManager>());
+            SnsGameManager.instance.battleType = SnsGameManager.BattleType.NormalBattle;
+        }
+
         // A footman deployed in battle takes the battle's army state machine (the soldiers' range starts at the footman,
         // not the archer after it): it walks to the farm and fights it down.
         [Fact]
@@ -44,13 +57,7 @@ namespace Game.Tests
         public void TownCentersFallCountsTheAttackAchievement()
         {
             HighLimitSceneManger battle = (HighLimitSceneManger)NewBattle(WOEObjectID.BID_TownCenter);
-            VillageTests.Parse(Conf.BaseConf<Conf.AchievementConfManager>.Instance, "cnf_client_achievements-cnf_client_tutorial_templates");
-            PlayerManager.instance.InitAchievements();
-            GameObject game = new GameObject("CocGameManager");
-            game.SetActive(false);
-            Engine.FillBlankParts(game.AddComponent<CocGameManager>());
-            typeof(CocGameManager).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, game.GetComponent<CocGameManager>());
-            SnsGameManager.instance.battleType = SnsGameManager.BattleType.NormalBattle;
+            AchievementsAndGameManagerOfANormalBattle();
             WOEObject townCenter = battle.OnCreate(new BuildingData(WOEObjectID.BID_TownCenter, 1, new MapPos(20, 20), WOEStateID.STATE_Idle));
 
             battle.ObjectDestroyed(townCenter);
