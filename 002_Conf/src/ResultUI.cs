@@ -622,12 +622,18 @@ public class ResultUI : CocUIBase
                     {
                         UIItemRef new_loot_ref = ItemDataManager.Instance.createTemporaryUIItemRef(loot.item_code, loot_root, null);
                         if (new_loot_ref != null)
+                        {
                             new_loot_ref.refresh();
-                        mEmpireWarLootRefList.Add(new_loot_ref);
+                            mEmpireWarLootRefList.Add(new_loot_ref);
+                        }
                     }
                     m_GridEWLoot.Reposition();
                 }
             }
+        }
+        else
+        {
+            OnReturnHomeClick();
         }
     }
 
@@ -685,6 +691,22 @@ public class ResultUI : CocUIBase
         else if (!mAnimationFinished)
         {
             mAnimationFinished = true;
+
+            while (mTsfPlayStar != null)
+            {
+                mTsfPlayStar.localScale = mPlayStarFinalScale[mPlayStarIndex];
+                m_ArrSprStar[mPlayStarIndex].alpha = 1;
+                mPlayStarIndex++;
+                if (mPlayStarIndex < m_ArrSprStar.Length && mPlayStarIndex < mStarCount)
+                {
+                    mTsfPlayStar = mTsfPlayStars[mPlayStarIndex];
+                    mTsfPlayStar.gameObject.SetActive(true);
+                }
+                else
+                {
+                    mTsfPlayStar = null;
+                }
+            }
             
             m_LblOverallDamageText.text = Conf.LangMappingKeys.IRT_OVERALLDAMAGE
                 + ":" + mTotalDamage.ToString() + "%";
