@@ -292,7 +292,10 @@ public class SaveDataManager : MonoBehaviour
 
     void OnDestroy()
     {
-        // Clears the singleton so instance returns null after the component is destroyed.
-        _instance = null;
+        // Clears the singleton so instance returns null after the singleton component is destroyed.
+        if ( _instance == this )
+        {
+            _instance = null;
+        }
     }
 }
