@@ -1360,7 +1360,7 @@ public abstract class SceneManager : MonoBehaviour
                             }
                             else
                             {
-                                if (targetArmy.uID != obj.uID && targetArmy.armyType != ArmyType.AT_Air)
+                                if (targetArmy.uID != owner.uID && targetArmy.armyType != ArmyType.AT_Air)
                                 {
                                     waitForBurstList.Add(obj);
                                 }
@@ -1400,7 +1400,7 @@ public abstract class SceneManager : MonoBehaviour
                             }
                             else
                             {
-                                if (targetArmy.uID != obj.uID && targetArmy.armyType != ArmyType.AT_Air)
+                                if (targetArmy.uID != owner.uID && targetArmy.armyType != ArmyType.AT_Air)
                                 {
                                     waitForBurstList.Add(obj);
                                 }
@@ -1582,7 +1582,7 @@ public abstract class SceneManager : MonoBehaviour
             int averageResourceCount = resourceCount / sortByCapacityMaxPackerList.Count;
             int leftOverCount = resourceCount % sortByCapacityMaxPackerList.Count;
             ResourceGaragePacker rGP = sortByCapacityMaxPackerList[0];
-            if(averageResourceCount <= rGP.capacityMax)
+            if(averageResourceCount + (leftOverCount > 0 ? 1 : 0) <= rGP.capacityMax)
             {
                 foreach (ResourceGaragePacker rgp in sortByCapacityMaxPackerList)
                 {
@@ -1812,7 +1812,8 @@ public abstract class SceneManager : MonoBehaviour
             }
             else
             {
-                refUID_Building = refUID_Building < data.uniqueID ? data.uniqueID : refUID_Building;
+                int loadedUid = (objectID == WOEObjectID.BID_RallyPoint && data.uniqueID > RALLY_POINT_UID_MIN) ? data.uniqueID - RALLY_POINT_UID_MIN : data.uniqueID;
+                refUID_Building = refUID_Building < loadedUid ? loadedUid : refUID_Building;
             }
             dict = GetDictFromType(objectID, true);
         }

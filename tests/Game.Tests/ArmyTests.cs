@@ -139,5 +139,19 @@ namespace Game.Tests
             Assert.Equal(rp.BuildingData.leftTopPos, hero.defencePos);
             Assert.True(hero.IsDirty);
         }
+
+        // A rally point loaded under the uid its save kept (the rally points' base, 50000, and its number) keeps the buildings'
+        // count below that base: the rally point a shrine adds next, on the same base, is found by its uid.
+        [Fact]
+        public void RallyPointAfterAKeptOneIsFoundByItsUid()
+        {
+            BuildSceneManager village = NewArmyVillage();
+            Place<RallyPoint>(village, new RallyPointData { uniqueID = 50002 }, WOEObjectID.BID_RallyPoint, 30, 30);
+
+            RallyPoint rp = village.OnCreate(new BuildingData((ushort)WOEObjectID.BID_RallyPoint, 1,
+                WOEUtility.TwoDimenToOneDimen(new MapPos(34, 30), ObjectType.OT_Building), WOEStateID.STATE_Idle)) as RallyPoint;
+
+            Assert.Same(rp, village.GetObjectFromID(rp.uID));
+        }
     }
 }
