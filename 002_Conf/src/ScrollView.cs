@@ -22,7 +22,7 @@ public class ScrollView : MonoBehaviour
 
     void OnClickMove()
     {
-        if (null != evtScrollChanged)
+        if (null != evtScrollChanged && isMoving == false)
         {
             evtScrollChanged(isDisplay);
         }
