@@ -239,6 +239,7 @@ public class AgreementManager : MonoBehaviour
 
             SaveXmlToDocuments(strXml);
         }
+        www.Dispose();
 
         if (null == mData)
         {

@@ -160,6 +160,7 @@ public class ServerAnnounceLog : MonoBehaviour
         {
             mData = CocUIUtility.MonoXmlToObject<AnnounceData>(www.text);
         }
+        www.Dispose();
 
         if (null == mData)
         {
