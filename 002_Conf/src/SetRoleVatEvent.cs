@@ -58,7 +58,7 @@ public class SetRoleVatEvent : NSSnsEvent
         if (tmpPlayer.GUID == "-1")
             return false;
 
-        rcHs.Add("uid", PlayerManager.instance.Opponent.GUID);
+        rcHs.Add("uid", tmpPlayer.GUID);
 
         if (tmpPlayer.NeedUpdateNickName)
         {
