@@ -151,6 +151,8 @@ public class ShareSDKDevParams : ScriptableObject
                 object propObj = subFields[i].GetValue(fieldObj);
                 dev.Add(subFields[i].Name, propObj.ToString());
             }
+
+            ShareSDK.setPlatformConfig(platType, dev);
         }
 
         sInit = true;
