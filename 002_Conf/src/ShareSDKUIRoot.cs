@@ -33,6 +33,7 @@ public class ShareSDKUIRoot : MonoBehaviour
     private Transform mTsfScreenshotRoot;
     private Vector3 mVecScreenshotFinalScale;
     int mScreenshotMaxWidth;
+    private Texture2D mScreenshotTex2D;
 
     void Awake()
     {
@@ -75,6 +76,8 @@ public class ShareSDKUIRoot : MonoBehaviour
                                 | (1 << LayerMask.NameToLayer("Obstacles"))
                                 | (1 << LayerMask.NameToLayer("Pop"));
         Texture2D tex2D = TakeScreenshot(visibleLayers, mScreenshotMaxWidth, kScreenshotMaxHeight);
+        if(mScreenshotTex2D != null) Destroy(mScreenshotTex2D);
+        mScreenshotTex2D = tex2D;
         m_ScreenshotTexture.mainTexture = tex2D;
         mGoScreenshotTexture.SetActive(true);
 
@@ -97,6 +100,8 @@ public class ShareSDKUIRoot : MonoBehaviour
                                 | (1 << LayerMask.NameToLayer("Obstacles"))
                                 | (1 << LayerMask.NameToLayer("Pop"));
         Texture2D tex2D = TakeScreenshot(visibleLayers, mScreenshotMaxWidth, kScreenshotMaxHeight);
+        if(mScreenshotTex2D != null) Destroy(mScreenshotTex2D);
+        mScreenshotTex2D = tex2D;
         m_ScreenshotTexture.mainTexture = tex2D;
         mGoScreenshotTexture.SetActive(true);
 
