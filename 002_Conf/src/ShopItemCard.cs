@@ -109,7 +109,9 @@ public abstract class ShopItemCard : MonoBehaviour
                 var itemBldData = mData as ShopItemDatabase.ItemBuilding;
                 Conf.BuildingCountConf bcc = Conf.BaseConf<Conf.TownLimitedConfManager>.Instance.GetData(itemBldData.Id);
 
-                if (bcc.IsMax)
+                if (bcc == null)
+                    DalteRen.instance.popupTips.PushTipDefault(Conf.LangMappingKeys.IRT_DATA_STATUS_ERROR);
+                else if (bcc.IsMax)
                     DalteRen.instance.popupTips.PushTipDefault(Conf.LangMappingKeys.IST_MAXCOUNT);
                 else
                     DalteRen.instance.popupTips.PushTipDefault(string.Format(Conf.LangMappingKeys.IST_LEVELLIMIT, bcc.Requirement));
