@@ -108,7 +108,7 @@ public class ShopItemCard_Building : ShopItemCard
             m_ItemName.text = LangMappingKeys.GetString(bc.name);
 
             string time = WOEUtility.ConvertToString((int)buc.buildTimeDay, (int)buc.buildTimeHour, (int)buc.buildTimeMinute, (int)buc.buildTimeSecond);
-            if (time != null && bcc.Count != 0)
+            if (time != null && (bcc == null || bcc.Count != 0))
             {
                 m_TimeIcon.SetActive(true);
                 m_TimeLabel.gameObject.SetActive(true);
@@ -219,7 +219,7 @@ public class ShopItemCard_Building : ShopItemCard
         m_ItemName.text = LangMappingKeys.GetString(bc.name);
 
         string time = WOEUtility.ConvertToString((int)buc.buildTimeDay, (int)buc.buildTimeHour, (int)buc.buildTimeMinute, (int)buc.buildTimeSecond);
-        if (time != null && bcc.Count != 0)
+        if (time != null && (bcc == null || bcc.Count != 0))
         {
             m_TimeIcon.SetActive(true);
             m_TimeLabel.gameObject.SetActive(true);
