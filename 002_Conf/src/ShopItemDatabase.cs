@@ -313,7 +313,7 @@ public class ShopItemDatabase
     foreach (var i in items)
     {
       var len = srcLst.Count;
-      if (i.display_order > 0 && i.display_order < len)
+      if (i.display_order > 0 && i.display_order <= len)
         srcLst.Insert(i.display_order-1, i);
       else
         srcLst.Add(i);
