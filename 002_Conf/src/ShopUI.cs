@@ -606,6 +606,11 @@ public class ShopUI : CocUIBase
 			mReqRes = Resource.RESOURCE_Food;
 			mReqNum = dt.refresh_status.refresh_price.oil;
 		}
+		else
+		{
+			mReqRes = Resource.RESOURCE_Diamond;
+			mReqNum = 0;
+		}
 		sprIcon.spriteName = CocUIUtility.ConvertResourceType2Constant(mReqRes);
 		txtPrice.text = mReqNum.ToString();
 	}
