@@ -648,9 +648,10 @@ public class Shrine : WOEBuilding
                 List<WOEObject> rps = WOECamera.instance.activeSceneManager.GetObjectsFromType(WOEObjectID.BID_RallyPoint, true);
                 foreach (WOEObject obj in rps)
                 {
-                    rp = obj as RallyPoint;
-                    if (rp.heroID == objectID)
+                    RallyPoint cand = obj as RallyPoint;
+                    if (cand.heroID == objectID)
                     {
+                        rp = cand;
                         break;
                     }
                 }
@@ -722,9 +723,10 @@ public class Shrine : WOEBuilding
                 List<WOEObject> rps = WOECamera.instance.activeSceneManager.GetObjectsFromType(WOEObjectID.BID_RallyPoint, true);
                 foreach (WOEObject obj in rps)
                 {
-                    rp = obj as RallyPoint;
-                    if (rp.heroID == objectID)
+                    RallyPoint cand = obj as RallyPoint;
+                    if (cand.heroID == objectID)
                     {
+                        rp = cand;
                         break;
                     }
                 }
