@@ -47,7 +47,7 @@ public class SinglePlayEnergyUI : MonoBehaviour
         {
             nHours = (nLeft / mSpd.mServerRecoverInterval);
             mSpd.mCurrentEnergy = Mathf.Clamp(mSpd.mCurrentEnergy + nHours, 0, mSpd.mMaxEnergy);
-            mSpd.mLastRecoverTime = sec;
+            mSpd.mLastRecoverTime += nHours * mSpd.mServerRecoverInterval;
 
             // 满了，不用再计算
             if (mSpd.mCurrentEnergy >= mSpd.mMaxEnergy)
