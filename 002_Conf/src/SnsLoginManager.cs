@@ -47,6 +47,8 @@ public class SnsLoginManager : MonoBehaviour {
 	// Use this for initialization
 	void Start () 
 	{
+		if (SnsLoginManager._instance != this)
+			return;
 		NSSnsProxy.SnsReceived delHandle = snsReceived;
 		NSSnsProxy.Instance.addListener(delHandle, false);
 	}
@@ -106,9 +108,7 @@ public class SnsLoginManager : MonoBehaviour {
                 DalteRen.instance.dialogUI.InitComplex(OnClickUseNewSnsIDGame, LangMappingKeys.SBM_LOADBINDGAME, LangMappingKeys.SBM_WARNING);	// SBM_WARNING:"Warning" SBM_LOADBINDGAME: "Current game's save data will be lost if you login with this account and load it's binded data. Ok to procedd?"
 
                 Debug.Log("id bind_device_id=" + data.bind_device_id);
-                //找回记录        
-                PlayerManager.instance.Player.DT_ID = data.bind_device_id;
-                LocalStorageUtility.Instance.SaveDeviceToLocals(data.bind_device_id);
+                m_server_device_id = data.bind_device_id;
 
 				break;
 			case 5:
@@ -202,6 +202,9 @@ public class SnsLoginManager : MonoBehaviour {
 	public void OnClickUseNewSnsIDGame(bool ret)
 	{
 		if(ret) { // if user confirms that it's ok to lost data 
+			//找回记录
+			PlayerManager.instance.Player.DT_ID = m_server_device_id;
+			LocalStorageUtility.Instance.SaveDeviceToLocals(m_server_device_id);
 			OnClickLostData(true);
 			
 		} else {
