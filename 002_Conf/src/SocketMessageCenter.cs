@@ -381,6 +381,7 @@ public class SocketMessageCenter : MonoBehaviour
     {
         mLastRecvSocketTime = MAX_PRE_TIME;
         mRetryTimes = 0;
+        canSendCheckCmdList = true;
         if (mGameSocket != null)
         {
             try
@@ -536,7 +537,7 @@ public class SocketMessageCenter : MonoBehaviour
     public void sendLevelUp()
     {
         protocol.c2s.Ccmd10050 cmd = null;
-        if (mGameSocket == null || mStatus == SK_STATUS.normal)
+        if (mGameSocket == null || mStatus != SK_STATUS.normal)
         {
             return;
         }
@@ -603,6 +604,10 @@ public class SocketMessageCenter : MonoBehaviour
 
     private void SendCheckCmdList()
     {
+        if (mGameSocket == null)
+        {
+            return;
+        }
         canSendCheckCmdList = false;
         PlayerData pd = PlayerManager.instance.Player;
         lastCheckGold = pd.GetGold();
@@ -1130,11 +1135,17 @@ public class SocketMessageCenter : MonoBehaviour
     {
         if (!Conf.BaseConf<GameSettingsConfManager>.Instance.NewChat)
         {
-            ChatManager.instance.updateActivePlayers(args);
+            if (ChatManager.instance != null)
+            {
+                ChatManager.instance.updateActivePlayers(args);
+            }
         }
         else
         {
-            NewChatManagerV2.instance.updateActivePlayers(args);
+            if (NewChatManagerV2.instance != null)
+            {
+                NewChatManagerV2.instance.updateActivePlayers(args);
+            }
         }
     }
 
