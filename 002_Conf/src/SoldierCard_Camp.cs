@@ -96,6 +96,7 @@ public class SoldierCard_Camp : MonoBehaviour
             mLvStars = new List<GameObject>();
         }
         SoldierCard_Train.SetSoldierStars(pfbStar, mLvStars, level);
+        SoldierCard_Train.SetStarsGrayScale(mLvStars, m_Icon.grayScale);
 	}
     
     public void SetLayer(string layerName)
@@ -212,7 +213,7 @@ public class SoldierCard_Camp : MonoBehaviour
             castle.RefillCastleArmy();
         }
 
-        if (null != mSpaceBar)
+        if (null != mSpaceBar && null != castle)
         {
             string header = Conf.LangMappingKeys.IBI_TOTALTROOPSPACE + ":";
             string space = castle.curHoursed + "/" + castle.housingSpace;
