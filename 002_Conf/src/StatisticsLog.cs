@@ -186,6 +186,7 @@ public class StatisticsLog
 
         if (null == PlayerManager.instance || null == StatisticsLogConfig.Instance)
         {
+            isCheck = false;
             return;
         }
 
@@ -396,7 +397,7 @@ public class StatisticsLog
 
     public string getV(string key,string value)
     {
-        return key + "=" + value;
+        return key + "=" + Uri.EscapeDataString(value ?? string.Empty);
     }
 
     public string addS(string v1,string v2)
