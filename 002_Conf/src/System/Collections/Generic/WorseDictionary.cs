@@ -38,6 +38,9 @@ namespace System.Collections.Generic
 							  IEqualityComparer<TKey> comparer)
 			: this(dictionary != null ? dictionary.Count : 0, comparer)
 		{
+			if (dictionary != null)
+				foreach (KeyValuePair<TKey, TValue> pair in dictionary)
+					Add(pair.Key, pair.Value);
 
 		}
 
