@@ -719,6 +719,7 @@ public class TrainingUI : CocUIBase
   }
 
   public UIDisabled2 btnTrainingCard;
+  private TrainingBuilding mTrainingCardBuilding;
   public void OnTrainingCardClick()
   {
     if (mCanFinishNow == false)
@@ -734,6 +735,7 @@ public class TrainingUI : CocUIBase
     }
     SnsGameManager.instance.BindAllSendData();
     UseAccTrainingEvent ev = new UseAccTrainingEvent();
+    mTrainingCardBuilding = currBuilding;
     ev.SetData(cardItem.item_guid, currBuilding.BuildingData.uniqueID);
     ev.SetSnsDlg(OnTrainingCardReceived);
     NSSnsProxy.Instance.addToSendQueue(ev);
@@ -752,9 +754,9 @@ public class TrainingUI : CocUIBase
       ItemDataManager.Instance.setRecvItem(serverData.item);
 
     BuildSceneManager bsm = WOECamera.instance.activeSceneManager as BuildSceneManager;
-    if (bsm != null && mCanFinishNow)
+    if (bsm != null && mTrainingCardBuilding != null)
     {
-      bsm.DoFinishNow_Train(currBuilding);
+      bsm.DoFinishNow_Train(mTrainingCardBuilding);
     }
   }
 

@@ -115,13 +115,10 @@ namespace Game.Tests
             Assert.Equal(0, ItemDataManager.Instance.getLeftNumber("build_acc_1h"));
         }
     
-        // With a training card in the bag, the training window's card button uses it (build.accTraining); the server's
-        // answer (the card used up) finishes the queued footman at once: it stands in the military camp.
-        [Fact]
-        public void TrainingCardFinishesTheTraining()
+        // 2dtest's training window as the game manager's, not yet opened on a barracks, with its texts, the items' table and a
+        // training card ("g2") in the bag.
+        static TrainingUI TrainingWindowWithATrainingCardInTheBag()
         {
-            Barracks barracks = Selected<Barracks>(WOEObjectID.BID_Barracks, new BarracksData());
-            MilitaryCamp camp = ArmyTests.Place<MilitaryCamp>(WOECamera.instance.buildSceneManager, new MilitaryCampData(), WOEObjectID.BID_MilitaryCamp, 30, 10);
             VillageTests.Parse(Conf.BaseConf<Conf.ItemConfManager>.Instance, "cnf_client_items");
             DalteRen.hasGetCachedConfigs = false;
             ItemDataManager.Instance.SelfData = new BagItemData { capacity = 40 };
@@ -129,6 +126,17 @@ namespace Game.Tests
             typeof(Conf.LangConfManager).GetMethod("LoadBuiltInStringsFromStream", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Conf.BaseConf<Conf.LangConfManager>.Instance, null);
             TrainingUI ui = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("2dtest/TrainingUI")).GetComponent<TrainingUI>();
             CocGameManager.instance.realTrainUI = ui;
+            return ui;
+        }
+
+        // With a training card in the bag, the training window's card button uses it (build.accTraining); the server's
+        // answer (the card used up) finishes the queued footman at once: it stands in the military camp.
+        [Fact]
+        public void TrainingCardFinishesTheTraining()
+        {
+            Barracks barracks = Selected<Barracks>(WOEObjectID.BID_Barracks, new BarracksData());
+            MilitaryCamp camp = ArmyTests.Place<MilitaryCamp>(WOECamera.instance.buildSceneManager, new MilitaryCampData(), WOEObjectID.BID_MilitaryCamp, 30, 10);
+            TrainingUI ui = TrainingWindowWithATrainingCardInTheBag();
             ui.Init(barracks); // as the training button opens it
             ui.m_SoldierCardsRoot.transform.GetChild(0).SendMessage("OnClick");
             Engine.Tick(0.1f);
@@ -140,6 +148,31 @@ namespace Game.Tests
 
             Assert.Equal(1, camp.curHoused);
             Assert.Equal(0, ItemDataManager.Instance.getLeftNumber("training_card"));
+        }
+
+        // The training card used on the first barracks, then the window opened on a second barracks before the answer: the
+        // answer finishes the first barracks' footman, the one the server used the card on (it stands in the military camp).
+        [Fact]
+        public void TrainingCardAnsweredAfterAnotherBarracksOpensFinishesTheFirst()
+        {
+            Barracks barracks = Selected<Barracks>(WOEObjectID.BID_Barracks, new BarracksData());
+            Barracks other = ArmyTests.Place<Barracks>(WOECamera.instance.buildSceneManager, new BarracksData(), WOEObjectID.BID_Barracks, 20, 20);
+            MilitaryCamp camp = ArmyTests.Place<MilitaryCamp>(WOECamera.instance.buildSceneManager, new MilitaryCampData(), WOEObjectID.BID_MilitaryCamp, 30, 10);
+            TrainingUI ui = TrainingWindowWithATrainingCardInTheBag();
+            WOECamera.instance.buildSceneManager.Selected = barracks.gameObject;
+            ui.Init(barracks);
+            ui.m_SoldierCardsRoot.transform.GetChild(0).SendMessage("OnClick");
+            Engine.Tick(0.1f);
+
+            ui.SendMessage("OnTrainingCardClick");
+            ui.Init(other);
+            Engine.Tick(0.1f);
+            Hashtable used = new Hashtable { { "code", 0 }, { "item", new Hashtable { { "item_guid", "g2" }, { "item_code", "training_card" }, { "stack", 0 } } } };
+            ui.OnTrainingCardReceived(SocialTests.Answered(new TrainingUI.UseAccTrainingEvent(), used));
+            Engine.Tick(0.1f);
+
+            Assert.Equal(1, camp.curHoused);
+            Assert.Equal(0, barracks.curUnitNum);
         }
 
         // The training card (build.accTraining) puts the barracks' queue, as the save before it kept it, into the kept military camp:
