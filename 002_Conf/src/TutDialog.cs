@@ -302,6 +302,8 @@ public class TutDialog : MonoBehaviour
 
 	public void HideAll()
 	{
+		mReadyString = null;
+
 		switch (mPeopleStatus)
 		{
 		case Status.Begin:break;
