@@ -781,6 +781,7 @@ public class TutRoot : MonoBehaviour, ITutMessageHandler
         mStepFuncs = new System.Func<IEnumerator>[]
         {
             StepNormal_UnlockWorldBattle,
+            StepNormal_ClickWorldBattle,
         };
         GoNextNormal();
     }
