@@ -293,12 +293,12 @@ public class UCProxy : MonoBehaviour
 
         if (mychannelID == "164B940D82A0EC42")
         {
-            payExtend(curAct.GetRawObject(), mInstance.gameObject.name, ((int)paid_amount) * 100, goodsId, string.Empty, chargeRate.ToString(),
+            payExtend(curAct.GetRawObject(), mInstance.gameObject.name, (int)Math.Round(paid_amount * 100), goodsId, string.Empty, chargeRate.ToString(),
                 1, orderId, CP_PAY_SYNC_URL, "PayResult");
         }
         else
         {
-            pay(curAct.GetRawObject(), mInstance.gameObject.name, ((int)paid_amount) * 100, goodsId, 1,
+            pay(curAct.GetRawObject(), mInstance.gameObject.name, (int)Math.Round(paid_amount * 100), goodsId, 1,
                 orderId, CP_PAY_SYNC_URL, "PayResult");
         }
         Debug.Log("-------------------");

@@ -296,11 +296,11 @@ public class YijieSdkBase : MonoBehaviour
         //  荣耀4S : 这里需要使用扩展支付接口，要进行分成配置。不然会崩溃
         if (mychannelId == "164B940D82A0EC42")
         {
-            payExtend(curAct.GetRawObject(), this.name, ((int)paid_amount) * 100, goodsId, string.Empty, chargeRate.ToString(), 1, orderId, payUrl, cPayResultFuncName);
+            payExtend(curAct.GetRawObject(), this.name, (int)Math.Round(paid_amount * 100), goodsId, string.Empty, chargeRate.ToString(), 1, orderId, payUrl, cPayResultFuncName);
         }
         else
         {
-            pay(curAct.GetRawObject(), this.name, ((int)paid_amount) * 100, goodsId, 1, orderId, payUrl, cPayResultFuncName);
+            pay(curAct.GetRawObject(), this.name, (int)Math.Round(paid_amount * 100), goodsId, 1, orderId, payUrl, cPayResultFuncName);
         }
         
         Debug.Log("-------------------");
