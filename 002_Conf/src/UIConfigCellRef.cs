@@ -43,5 +43,7 @@ public class UIConfigCellRef : MonoBehaviour
         spriteIcon.spriteName = itemCf.sprite;
         if (itemCf is Conf.CompoundsConf)
             spriteIcon.grayScale = 1.0f;
+        else
+            spriteIcon.grayScale = 0.0f;
     }
 }
