@@ -183,7 +183,8 @@ public class UIDecompose : MonoBehaviour
         mLoadCount = 0;
         clearUIs(mUIEquipmentsAndDecompositions);
 
-        numOfPage = (mLoadedBagRefs.Count / mNumOfPage) + 1;
+        numOfPage = Mathf.Max(1, (mLoadedBagRefs.Count + mNumOfPage - 1) / mNumOfPage);
+        mCurPage = Mathf.Min(mCurPage, numOfPage - 1);
         pageNavigator.initPage(mCurPage, numOfPage);
     }
 
