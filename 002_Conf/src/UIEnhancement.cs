@@ -74,6 +74,7 @@ public class UIEnhancement : MonoBehaviour {
 	private EnhanceStatus mEnStatus = EnhanceStatus.None;
 	private ItemDataManager mDataMgr = null;
 	private UIPageNavigator pageNavigator;
+	private Inv.Item mEnhancingItem = null;
 
 	Transform m3dHero;
 	private List<UILabel> mTxtProperties;
@@ -182,7 +183,8 @@ public class UIEnhancement : MonoBehaviour {
 				mEquipments.Add(allRefs[i]);
 			}
 		}
-		tmpPageCount = (mEquipments.Count / mCells.Count) + 1;
+		tmpPageCount = Mathf.Max(1, (mEquipments.Count + mCells.Count - 1) / mCells.Count);
+		mCurPage = Mathf.Min(mCurPage, tmpPageCount - 1);
 		pageNavigator.initPage(mCurPage, tmpPageCount);
 	}
 
@@ -557,6 +559,13 @@ public class UIEnhancement : MonoBehaviour {
 		bool hasRequirements = false;
 
 		removeItemsAndUis(usedItems);
+		if (null == mSelectedRef) {
+			if (result > 0 && null != mEnhancingItem) {
+				mEnhancingItem.level++;
+			}
+			refreshEnhanceUI();
+			return;
+		}
 		if (result > 0) {
 			mSelectedRef.itRef.level++;
 		}
@@ -723,6 +732,7 @@ public class UIEnhancement : MonoBehaviour {
 	private void sendEnhanceEvent(Inv.Item bEnhanceItem) {
 		InvEnhanceItemEvent invEvent = null;
 
+		mEnhancingItem = bEnhanceItem;
 		invEvent = new InvEnhanceItemEvent();
 		invEvent.setEnhanceGuid(bEnhanceItem.item_guid);
 		NSSnsProxy.Instance.addToSendQueue(invEvent);

@@ -63,6 +63,27 @@ namespace Game.Tests
             Assert.Contains("Enhance Successful", DalteRen.instance.popupTips.GetComponent<UILabel>().text);
         }
 
+        // The enhance button, then the decompose tab and back to the enhancement page before the answer comes (the page
+        // reloads, its choice cleared): item.enhanceItem170901's answer still raises the sent sword's level.
+        [Fact]
+        public void EnhanceAnsweredAfterThePageReloadsRaisesTheSentSword()
+        {
+            UIBlacksmithshopCreator shop = NewForge();
+            shop.transform.Find("Enhancement/BagItems").GetChild(0).gameObject.SendMessage("OnClick");
+            GameObject.Find("UIItemDialogBox(Clone)/Root/Buttons/Confirm").SendMessage("OnClick");
+            shop.transform.Find("Enhancement/Root/Enhance").gameObject.SendMessage("OnClick");
+            shop.transform.Find("Tabs/Decompose").gameObject.SendMessage("OnClick");
+            shop.transform.Find("Tabs/Enhance").gameObject.SendMessage("OnClick");
+            for (int i = 0; i < 5; i++) Engine.Tick(0.1f);
+            UIEnhancement.sInstance.snsReceived(SocialTests.Answered(new InvEnhanceItemEvent(), new Hashtable
+            {
+                ["code"] = 0, ["result"] = 1,
+                ["use_items"] = new ArrayList { new Hashtable { ["item_guid"] = "sword-2", ["item_code"] = "iron_sword", ["stack"] = 0 } },
+            }));
+
+            Assert.Equal(1, (int)ItemDataManager.Instance.SelfData.getItemByGuid("sword-1").level);
+            Assert.Null(ItemDataManager.Instance.SelfData.getItemByGuid("sword-2"));
+        }
         // The decompose page: a sword's card goes onto the anvil; the decompose button; item.decomposeItems140909's
         // answer (the sword used up, a potion gained) leaves one sword in the bag and the potion beside it.
         [Fact]
