@@ -34,19 +34,19 @@ public class UIExpBar : WOEObjectUI
         {
             Transform t = mObjectUI.ui.transform.FindChild("Progress Bar");
             mSlider = t.GetComponent<UISlider>();
-
-            float percent = curExp;
-            if (totalExp <= 0)
-            {
-                percent = 0.01f;
-            }
-            else
-            {
-                percent = percent/totalExp;
-            }
-
-            mSlider.sliderValue = percent;
         }
+
+        float percent = curExp;
+        if (totalExp <= 0)
+        {
+            percent = 0.01f;
+        }
+        else
+        {
+            percent = percent/totalExp;
+        }
+
+        mSlider.sliderValue = percent;
 
         if (null == mTxtDesc)
         {
@@ -69,5 +69,6 @@ public class UIExpBar : WOEObjectUI
 
         mIcon = null;
         mSlider = null;
+        mTxtDesc = null;
     }
 }
