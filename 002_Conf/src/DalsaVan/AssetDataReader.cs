@@ -426,11 +426,7 @@ namespace DalsaVan
                     string sVal     = (null == val) ? string.Empty : val.ToString();
                     if (sVal.Contains(",") || sVal.Contains("\"") || sVal.Contains("\n") || sVal.Contains("\r"))
                     {
-                        sVal        = sVal.Replace("\"", "\"\"");
-                    }
-                    if (sVal.Contains(",") || sVal.Contains("\"") || sVal.Contains("\n") || sVal.Contains("\r"))
-                    {
-                        sVal        = "\"" + sVal + "\"";
+                        sVal        = "\"" + sVal.Replace("\"", "\"\"") + "\"";
                     }
 
                     rowCtx[ii]  = sVal;
