@@ -51,6 +51,7 @@ public class UIFortune : MonoBehaviour
     void OnDestroy()
     {
         sInstance = null;
+        NSSnsProxy.Instance.removeListener(this);
     }
 
     List<Inv.Item> mLeftGifts;

@@ -66,6 +66,11 @@ public class UILotteryMachine : MonoBehaviour
         mStatus = LottterySk.None;
     }
 
+    void OnDestroy()
+    {
+        NSSnsProxy.Instance.removeListener(this);
+    }
+
     // Use this for initialization
     void Start ()
     {
