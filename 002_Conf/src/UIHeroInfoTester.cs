@@ -21,7 +21,7 @@ public class UIHeroInfoTester : MonoBehaviour {
 	#region debug helper
 	public void addDebugLog(string txt)
 	{
-        if (WOECamera.instance.activeSceneManager is BattleSceneManager)
+        if (null != WOECamera.instance && WOECamera.instance.activeSceneManager is BattleSceneManager)
         {
         }
 		txtDebug.text += txt + "\n";
