@@ -598,7 +598,7 @@ public class UIHerosAndBags : MonoBehaviour
                 return;
             }
             EquipmentConf itCf = dropRef.itRef.ItCf as EquipmentConf;
-            if (mCurHeroData.level < itCf.level_requirement)
+            if (null != itCf && mCurHeroData.level < itCf.level_requirement)
             {
                 DalteRen.instance.popupTips.PushTip(LangMappingKeys.ITEM_WarningRequiredLv);
                 return;

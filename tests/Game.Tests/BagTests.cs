@@ -73,6 +73,20 @@ namespace Game.Tests
             Assert.Equal(Inv.Item.InTheHero, (int)sword.place);
             Assert.Contains("Bag is full!", DalteRen.instance.popupTips.GetComponent<UILabel>().text);
         }
+
+        // The harmless mistake: the equipped sword dropped onto the potion's card stays on, with the tip.
+        [Fact]
+        public void EquippedSwordDroppedOnThePotionStaysOn()
+        {
+            UIHerosAndBags bag = NewBag(40);
+            Inv.Item sword = ItemDataManager.Instance.SelfData.getItemByGuid("sword-1");
+            bag.rootBagItems.transform.GetChild(1).gameObject.SendMessage("OnClick");
+            Click("UIItemDialogBox(Clone)/Root/Buttons/Confirm");
+            bag.rootBagItems.transform.GetChild(0).gameObject.SendMessage("OnDrop", bag.rootHeroEquipments.transform.GetChild(0).gameObject);
+
+            Assert.Equal(Inv.Item.InTheHero, (int)sword.place);
+            Assert.Contains("Equipment position not fit.", DalteRen.instance.popupTips.GetComponent<UILabel>().text);
+        }
     
 
         // The bronze coin's card, used: the lottery machine opens on the server's gifts; its spin takes the coin
