@@ -386,9 +386,6 @@ public class UIItemDialogBox : MonoBehaviour
                 //properties
                 string properties = CocUIUtility.GetEquipmentsDesc(itRef, comRef, txtProperty.color);
                 txtProperty.text = properties;
-
-                //description
-                txtProperty.text += Conf.LangMappingKeys.GetString(eCf.desc);
             }
             else
             {
