@@ -75,6 +75,7 @@ public class UIItemUsedTester : MonoBehaviour
         }
 
         this.goPopsRoot.SetActive(true);
+        this.hideButtons();
         this.mSelBagRef = uiRef;
         return true;
     }
