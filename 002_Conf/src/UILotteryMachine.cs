@@ -453,6 +453,10 @@ public class UILotteryMachine : MonoBehaviour
                 {
                     mGainItems.Add(giftRef);
                 }
+                else
+                {
+                    mStatus = LottterySk.Ready;
+                }
 
                 ItemDataManager.Instance.removeItemWithCheck(useDataRef.use_item);
                 CheckNextCoin();
@@ -460,6 +464,7 @@ public class UILotteryMachine : MonoBehaviour
             else
             {
                 DalteRen.instance.popupTips.PushTip(Conf.LangMappingKeys.Lottery_Error);
+                mStatus = LottterySk.Ready;
             }
         }
 
@@ -539,6 +544,12 @@ public class UILotteryMachine : MonoBehaviour
 
     private void OnMultiSlotClick()
     {
+      if (mLeftCoins <= 0)
+      {
+          rootPrompt.SetActive(true);
+          return;
+      }
+
       StartSlot();
     }
   #endregion

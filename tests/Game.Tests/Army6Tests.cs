@@ -344,12 +344,14 @@ namespace Game.Tests
                 ["bronze_gifts"] = new ArrayList(), ["sliver_gifts"] = new ArrayList { gold, gem }, ["gold_gifts"] = new ArrayList() }));
             Engine.Tick(0.1f);
             machine.SendMessage("OnSlotClick");
+            NSSnsProxy.Instance.clearQueue(); // the spin's lottery.useLotteryItem, which the test answers: not sent, where a server on ServerConfig's port would answer it too
             machine.snsReceived(SocialTests.Answered(new UseLotteryItem(), new Hashtable { ["code"] = 0, ["drop_item"] = 12, ["next_time"] = 0,
                 ["use_item"] = new Hashtable { ["item_guid"] = "coin-2", ["item_code"] = "2040002", ["stack"] = 1 } }));
             for (int i = 0; i < 40; i++) Engine.Tick(0.1f);
             Assert.Contains("Congratulation", DalteRen.instance.popupTips.GetComponent<UILabel>().text);
             Assert.Equal("1", machine.txtCoins.text);
             machine.SendMessage("OnMultiSlotClick");
+            NSSnsProxy.Instance.clearQueue();
             machine.snsReceived(SocialTests.Answered(new UseLotteryItem(), new Hashtable { ["code"] = 0, ["drop_item"] = 11, ["next_time"] = 0,
                 ["use_item"] = new Hashtable { ["item_guid"] = "coin-2", ["item_code"] = "2040002", ["stack"] = 0 } }));
             for (int i = 0; i < 40; i++) Engine.Tick(0.1f);

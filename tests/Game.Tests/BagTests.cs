@@ -107,6 +107,11 @@ namespace Game.Tests
             machine.snsReceived(SocialTests.Answered(new RequestLotteryItems(), new Hashtable { ["code"] = 0, ["time"] = 1, ["next_time"] = 0, ["bronze_gifts"] = new ArrayList { gold, gem } }));
             Engine.Tick(0.1f);
             machine.SendMessage("OnSlotClick");
+            NSSnsProxy.Instance.clearQueue(); // the spin's lottery.useLotteryItem, which the test answers: not sent, where a server on ServerConfig's port would answer it too
+            machine.snsReceived(SocialTests.Answered(new UseLotteryItem(), new Hashtable { ["code"] = 1 })); // a refused spin stops the wheel
+            Assert.Equal("Ready", typeof(UILotteryMachine).GetField("mStatus", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(machine).ToString());
+            machine.SendMessage("OnSlotClick");
+            NSSnsProxy.Instance.clearQueue();
             machine.snsReceived(SocialTests.Answered(new UseLotteryItem(), new Hashtable { ["code"] = 0, ["drop_item"] = 2, ["next_time"] = 0,
                 ["use_item"] = new Hashtable { ["item_guid"] = "coin-1", ["item_code"] = "2040001", ["stack"] = 0 } }));
             for (int i = 0; i < 40; i++) Engine.Tick(0.1f);
