@@ -147,7 +147,7 @@ public class UIResouceRef : MonoBehaviour {
 	}
 	
 	public void refresh(Resource resourceType) {
-		spriteIcon.name = CocUIUtility.ConvertResourceType2Constant( resourceType );
+		spriteIcon.spriteName = CocUIUtility.ConvertResourceType2Constant( resourceType );
 		mResouceType = resourceType;
 	}
 	public Resource type {
