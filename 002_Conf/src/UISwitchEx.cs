@@ -96,7 +96,7 @@ public class UISwitchEx : MonoBehaviour
             }
         }
 
-        if (null == selectedSprites)
+        if (null == selectedSprites || selectedSprites.Length == 0)
         {
             selectedSprites = GetComponentsInChildren<UISprite>(true);
         }
