@@ -395,7 +395,7 @@ public class VersionCheckEx : UnityEngine.MonoBehaviour, DalsaVan.IFileDownload
         string ver = string.Empty;
         foreach (var item in data.history)
         {
-            if (item.StartsWith(preStr))
+            if (item.StartsWith(preStr + VSplit))
             {
                 ver = item.Substring(item.IndexOf(VSplit) + 1);
                 break;

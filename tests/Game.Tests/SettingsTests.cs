@@ -127,6 +127,9 @@ namespace Game.Tests
             Func<object> answer = () => { WWW www = new WWW("file://" + xml); while (!www.isDone) Engine.Tick(0.01f); return decode.Invoke(check, new object[] { www }); };
             Assert.Equal("LatestVersion", answer().ToString());
             Assert.False(check.m_DialogRoot.activeSelf);
+            // the history's line for the client's version, not one for a longer version that begins with it
+            File.WriteAllText(xml, "<version_data><version>99.0.0</version><apkurl></apkurl><history>" + client + ".1-99.0.0</history><history>" + client + "-" + client + "</history></version_data>");
+            Assert.Equal("LatestVersion", answer().ToString());
 
             File.WriteAllText(xml, "<version_data><version>99.0.0</version><apkurl></apkurl><history></history></version_data>");
             Assert.Equal("NewVersion", answer().ToString());
