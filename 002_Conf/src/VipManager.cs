@@ -172,7 +172,7 @@ public class VipManager : MonoBehaviour {
                 }
             }
 
-            this.DispatchEvent(rse);
+            this.DispatchEvent(gdevt);
         }
         
         return true;
