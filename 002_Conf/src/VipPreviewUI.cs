@@ -136,7 +136,7 @@ public class VipPreviewUI : MonoBehaviour
         mCurPos = mCachedPanel.CurrentOff;
         indx = (int)(mCurPos * mVipCards.Count);
         indx++;
-        indx = Mathf.Clamp(indx, 0, mVipCards.Count);
+        indx = Mathf.Clamp(indx, 0, mVipCards.Count-1);
         mToPos = (float)indx / (float)(mVipCards.Count - 1);
         mElapse = 0;
         mStatus = PreviewSk.Moving;
