@@ -538,7 +538,10 @@ public abstract class WOEAvatar : WOEObject
 
     public void StateFroze()
     {
-        mAnim.ActionChange(AnimationType.Idle, false);
+        if (mAnim != null)
+        {
+            mAnim.ActionChange(AnimationType.Idle, false);
+        }
         mTarget = null;
         State = WOEStateID.STATE_FROZE;
     }
