@@ -1096,6 +1096,8 @@ public class WOEBuilding : WOEObject
         }
         else
         {
+            if (mCachedBuildRenderers.Count > 0 && mCachedBuildRenderers[0].sharedMaterial != mOrginalMat)
+                Destroy(mCachedBuildRenderers[0].sharedMaterial);
             mSelectMat = new Material(mOrginalMat);
         }
 
@@ -1260,6 +1262,8 @@ public class WOEBuilding : WOEObject
         
         transform.position = pos;
 
+        if (mSelectMat != mOrginalMat && (mCachedBuildRenderers.Count == 0 || mCachedBuildRenderers[0].sharedMaterial != mSelectMat))
+            Destroy(mSelectMat);
         mSelectMat = null;
     }
 
