@@ -149,6 +149,7 @@ public class WOEDataManager : MonoBehaviour
         OpData.InitGem(0);
         OpData.InitFood(0);
         OpData.InitGold(0);
+        OpData.InitIron(0);
         if (rewards != null)
         {
             foreach (LevelSaveData.Reward reward in rewards)
@@ -671,17 +672,9 @@ public class WOEDataManager : MonoBehaviour
 
     private int ComparerBuildData(ObjectData one, ObjectData two)
     {
-        if (one.objectID == 11)
-        {
-            return 1;
-        }
-
-        if (one.objectID == 1)
-        {
-            return 1;
-        }
-
-        return 0;
+        int rankOne = one.objectID == 11 ? 2 : (one.objectID == 1 ? 1 : 0);
+        int rankTwo = two.objectID == 11 ? 2 : (two.objectID == 1 ? 1 : 0);
+        return rankOne.CompareTo(rankTwo);
     }
 
     private void SetupServerSingleMap()

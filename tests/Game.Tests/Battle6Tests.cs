@@ -187,6 +187,7 @@ namespace Game.Tests
         {
             CocGameManager game = BattleWindow();
             game.battleChooseUI.Init();
+            PlayerManager.instance.Opponent.InitIron(700); // a previous battle's opponent
 
             game.battleChooseUI.SendMessage("OnPvpBattleClick");
 
@@ -194,6 +195,7 @@ namespace Game.Tests
             Assert.Equal(SnsGameManager.BattleType.LocalBattle, SnsGameManager.instance.battleType);
             Assert.Equal("Stage1_PvpBattle", SnsGameManager.instance.challenge.ChallengeId);
             Assert.NotNull(battle.townCenter);
+            Assert.Equal(0, PlayerManager.instance.Opponent.GetIron()); // the challenge's rewards hold no iron
         }
 
         // With no energy left, a challenge's fight offers to fill the energy for gems (the gem prompt, LevelSaveData's
