@@ -102,7 +102,7 @@ public class WOEFileLog : MonoBehaviour
 
     void Update()
     {
-        if (Input.GetKeyUp(KeyCode.E))
+        if (debug && Input.GetKeyUp(KeyCode.E))
         {
             throw new Exception("exception !!!! " + UnityEngine.Random.Range(0f, 99999f));
         }
