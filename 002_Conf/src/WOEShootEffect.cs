@@ -51,6 +51,8 @@ public class WOEShootEffect : WOEShootEffectBase
 
         // 获取px/pz
         mCurrHPos = new Vector2( vBegin.x , vBegin.z );
+        mCurrVPos = vBegin.y;
+        mTargVPos = vEnd.y;
         // 获取tx/tz
         mTargHPos = new Vector2( vEnd.x , vEnd.z );
         // 获取弹射时间
@@ -75,7 +77,7 @@ public class WOEShootEffect : WOEShootEffectBase
         else
         {
             float deltaTime = Time.deltaTime;
-            mCurrHPos += mSpeedH * deltaTime * dir.normalized;
+            mCurrHPos += Vector2.ClampMagnitude( dir , mSpeedH * deltaTime );
             mCurrVPos += ( mSpeedV - m_Gravity * ( Time.time - mTime ) ) * deltaTime;
 
             mTransform.position = new Vector3( mCurrHPos.x , mCurrVPos , mCurrHPos.y );

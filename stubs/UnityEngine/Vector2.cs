@@ -25,6 +25,12 @@ namespace UnityEngine
             }
         }
 
+        public static Vector2 ClampMagnitude(Vector2 vector, float maxLength)
+        {
+            float m = vector.magnitude;
+            return m > maxLength ? vector * (maxLength / m) : vector;
+        }
+
         public static Vector2 operator +(Vector2 a, Vector2 b) { return new Vector2(a.x + b.x, a.y + b.y); }
 
         public static Vector2 operator -(Vector2 a, Vector2 b) { return new Vector2(a.x - b.x, a.y - b.y); }
