@@ -79,7 +79,7 @@ public class WOEShootEffect2D : WOEShootEffectBase
 
         if( deltaTime == 0 )
         {
-            deltaTime = mTotalTime;
+            deltaTime = Time.fixedDeltaTime;
         }
 
         float t = Mathf.Clamp01( deltaTime / mTotalTime );
