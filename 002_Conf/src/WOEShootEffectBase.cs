@@ -58,7 +58,8 @@ public abstract class WOEShootEffectBase : MonoBehaviour
             }
         }
 
-        mOwner.attackComponent.Hit();
+        if( mOwner.attackComponent != null )
+            mOwner.attackComponent.Hit();
         mHitted = true;
 
         if( isArtifactCfx )
