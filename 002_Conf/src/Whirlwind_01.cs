@@ -35,7 +35,7 @@ public class Whirlwind_01 : WOESkill
 	public override void Trigger()
 	{
 		mInSkilling = true;
-		mStartSkillTime = Time.realtimeSinceStartup;
+		mStartSkillTime = Time.time;
         SkillStart();
 	}
 
@@ -47,7 +47,7 @@ public class Whirlwind_01 : WOESkill
 		mElapseTime += Time.fixedDeltaTime;
 		if (mElapseTime < mSkillVals.interval)
 			return ;
-		float temp = Time.realtimeSinceStartup - mStartSkillTime;
+		float temp = Time.time - mStartSkillTime;
 		if (temp >= mSkillVals.duration)
 		{
             mInSkilling = false;
