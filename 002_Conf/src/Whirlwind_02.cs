@@ -36,7 +36,7 @@ public class Whirlwind_02 : WOESkill
 	public override void Trigger()
 	{
         mInSkilling = true;
-        mStartSkillTime = Time.realtimeSinceStartup;
+        mStartSkillTime = Time.time;
         SkillStart();
 	}
 
@@ -48,7 +48,7 @@ public class Whirlwind_02 : WOESkill
         mElapseTime += Time.fixedDeltaTime;
         if (mElapseTime < mSkillVals.interval)
             return;
-        float temp = Time.realtimeSinceStartup - mStartSkillTime;
+        float temp = Time.time - mStartSkillTime;
         if (temp >= mSkillVals.duration)
         {
             mInSkilling = false;
