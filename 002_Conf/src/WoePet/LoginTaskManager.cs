@@ -139,7 +139,8 @@ public class LoginTaskManager : MonoBehaviour
 
         if (curIndex >= listTask.Count)
         {
-            onAllTasksFinish();
+            if (null != onAllTasksFinish)
+                onAllTasksFinish();
             return;
         }
 		
@@ -151,7 +152,8 @@ public class LoginTaskManager : MonoBehaviour
     {
 		StopAllCoroutines();
 		
-        onTaskFinish(loginTask);
+        if (null != onTaskFinish)
+            onTaskFinish(loginTask);
 		
         curTask = null;
 		StartCoroutine(DelayRunNext());
