@@ -127,6 +127,7 @@ namespace WoeTut
                     goReward.SetActive(true);
                     mRewardGos.Add(goReward);
                 }
+                goReward.SetActive(true);
                 CocUIUtility.AutoSetSprite(goReward, "IconDiamond", rwds[i]);
                 CocUIUtility.AutoSetLabel(goReward, "DiamondNum", rwds[i + 1]);
             }
