@@ -159,9 +159,10 @@ namespace WoeTut
             string updCat = TutCategory.Upgrade.ToString();
             string trainCat = TutCategory.Train.ToString();
 
-            for (int i = 0; i < srcLst.Count; i++)
+            List<WoeMissionData> snapshot = new List<WoeMissionData>(srcLst);
+            for (int i = 0; i < snapshot.Count; i++)
             {
-                WoeMissionData m = srcLst[i];
+                WoeMissionData m = snapshot[i];
                 if (bldCat == m.Conf.category)
                 {
                     CheckBuildOrUpgradeMisssion(m);
@@ -183,7 +184,7 @@ namespace WoeTut
 
         public void SetTrainMission(int space)
         {
-            List<WoeMissionData> srcLst = ActiveMissions;
+            List<WoeMissionData> srcLst = new List<WoeMissionData>(ActiveMissions);
             for (int i = 0; i < srcLst.Count; i++)
             {
                 WoeMissionData m = srcLst[i];
@@ -197,7 +198,7 @@ namespace WoeTut
 
         public void SetTutBattleMission(string btl)
         {
-            List<WoeMissionData> srcLst = ActiveMissions;
+            List<WoeMissionData> srcLst = new List<WoeMissionData>(ActiveMissions);
             for (int i = 0; i < srcLst.Count; i++)
             {
                 WoeMissionData m = srcLst[i];
