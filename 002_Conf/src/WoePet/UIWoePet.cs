@@ -26,9 +26,9 @@ namespace WoePet {
             }
             else {
                 float result = 1;
-                float.TryParse(mData.Cnf.keep_distance, System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands, System.Globalization.CultureInfo.InvariantCulture, out result);
+                if(!float.TryParse(mData.Cnf.keep_distance, System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands, System.Globalization.CultureInfo.InvariantCulture, out result)) result = 1;
                 mKeepDistance = result * result;
-                float.TryParse(mData.Cnf.move_speed, System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands, System.Globalization.CultureInfo.InvariantCulture, out result);
+                if(!float.TryParse(mData.Cnf.move_speed, System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands, System.Globalization.CultureInfo.InvariantCulture, out result)) result = 1;
                 moveSpeed = result / 100;
             }
         }
