@@ -481,9 +481,11 @@ public class UCProxy : MonoBehaviour
 
     public static String executeHttpGet(String str)
     {
-        System.Net.WebClient clint = new System.Net.WebClient();
-        byte[] temp = clint.DownloadData(str);
-        return System.Text.Encoding.UTF8.GetString(temp);
+        using (System.Net.WebClient clint = new System.Net.WebClient())
+        {
+            byte[] temp = clint.DownloadData(str);
+            return System.Text.Encoding.UTF8.GetString(temp);
+        }
     }
 
     public string HexToStr(string mHex)

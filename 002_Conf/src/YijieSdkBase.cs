@@ -508,9 +508,11 @@ public class YijieSdkBase : MonoBehaviour
 
     public static string executeHttpGet(String str)
     {
-        System.Net.WebClient client = new System.Net.WebClient();
-        byte[] pageData = client.DownloadData(str);
-        return Encoding.UTF8.GetString(pageData);
+        using (System.Net.WebClient client = new System.Net.WebClient())
+        {
+            byte[] pageData = client.DownloadData(str);
+            return Encoding.UTF8.GetString(pageData);
+        }
     }
 
     public static void toAndroidLog(string tag, string s)
