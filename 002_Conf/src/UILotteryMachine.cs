@@ -544,13 +544,7 @@ public class UILotteryMachine : MonoBehaviour
 
     private void OnMultiSlotClick()
     {
-      if (mLeftCoins <= 0)
-      {
-          rootPrompt.SetActive(true);
-          return;
-      }
-
-      StartSlot();
+      OnSlotClick();
     }
   #endregion
 }
