@@ -1,4 +1,4 @@
-// Stand-in for the game's servers: the socket server (login, heartbeat, resource audit, chat), framed as MemoryChat (002_Conf/MemoryChat/NSReflector.cs) writes it down.
+// Stand-in for the game's servers: the socket server (login, heartbeat, resource audit, chat), framed as MemoryChat (MemoryChat/NSReflector.cs) writes it down.
 using System;
 using System.Buffers.Binary;
 using System.Collections.Generic;

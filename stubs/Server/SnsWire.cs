@@ -1,4 +1,4 @@
-// Stand-in for the game's servers: the HTTP API's body format, as MemorySns (002_Conf/MemorySns/NSSnsManager.cs) writes it down.
+// Stand-in for the game's servers: the HTTP API's body format, as MemorySns (MemorySns/NSSnsManager.cs) writes it down.
 using System;
 using System.IO;
 using System.IO.Compression;

@@ -39,14 +39,14 @@ namespace UnityEngine
 
         public static string persistentDataPath { get { return Folder("persistent"); } }
 
-        /// <summary>The player's shipped files: 002_Conf/StreamingAssets, found from the working folder or the engine's folder upwards (the asset bundles the build makes there); else a folder of the player's own.</summary>
+        /// <summary>The player's shipped files: Assets/StreamingAssets, found from the working folder or the engine's folder upwards (the asset bundles the build makes there); else a folder of the player's own.</summary>
         public static string streamingAssetsPath
         {
             get
             {
                 foreach (string start in new[] { Directory.GetCurrentDirectory(), System.AppContext.BaseDirectory })
                     for (DirectoryInfo d = new DirectoryInfo(start); d != null; d = d.Parent)
-                        if (Directory.Exists(Path.Combine(d.FullName, "002_Conf", "StreamingAssets"))) return Path.Combine(d.FullName, "002_Conf", "StreamingAssets");
+                        if (Directory.Exists(Path.Combine(d.FullName, "Assets", "StreamingAssets"))) return Path.Combine(d.FullName, "Assets", "StreamingAssets");
                 return Folder("StreamingAssets");
             }
         }

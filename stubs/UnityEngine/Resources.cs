@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: Resources, loading the main code's Resources folder (002_Conf/Resources).
+// Stand-in for the Unity engine: Resources, loading the main code's Resources folder (Assets/Resources).
 // A file NAME.asset holds a ScriptableObject as JSON of its fields (its class is the one asked for, else the
 // one its "m_Script" key names, else the one named like the file), or a prefab of one component (the class
 // asked for, or the one "m_Script" names under it, with the components "m_Components" and the children
@@ -17,7 +17,7 @@ namespace UnityEngine
         static readonly Dictionary<string, List<Object>> sLoaded = new Dictionary<string, List<Object>>(StringComparer.OrdinalIgnoreCase);
         static string sFolder;
 
-        /// <summary>002_Conf/Resources, found from the working folder or the engine's folder upwards; null when there is none.</summary>
+        /// <summary>Assets/Resources, found from the working folder or the engine's folder upwards; null when there is none.</summary>
         internal static string Folder
         {
             get
@@ -26,7 +26,7 @@ namespace UnityEngine
                 foreach (string start in new[] { Directory.GetCurrentDirectory(), AppContext.BaseDirectory })
                     for (DirectoryInfo d = new DirectoryInfo(start); d != null; d = d.Parent)
                     {
-                        string candidate = Path.Combine(d.FullName, "002_Conf", "Resources");
+                        string candidate = Path.Combine(d.FullName, "Assets", "Resources");
                         if (Directory.Exists(candidate)) return sFolder = candidate;
                     }
                 return null;

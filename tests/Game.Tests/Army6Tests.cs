@@ -215,8 +215,8 @@ namespace Game.Tests
             VillageTests.Parse(Conf.BaseConf<Conf.MagicConfManager>.Instance, "cnf_client_magics");
             VillageTests.Parse(Conf.BaseConf<Conf.FormulaConfManager>.Instance, "cnf_client_formulas-cnf_towncenter_formulas");
             string dir = AppContext.BaseDirectory;
-            while (!System.IO.Directory.Exists(System.IO.Path.Combine(dir, "002_Conf", "Config"))) dir = System.IO.Path.GetDirectoryName(dir);
-            string rows = System.IO.File.ReadAllText(System.IO.Path.Combine(dir, "002_Conf", "Config", "cnf_gameplay.json")).TrimEnd().TrimEnd(']');
+            while (!System.IO.Directory.Exists(System.IO.Path.Combine(dir, "Assets", "Config"))) dir = System.IO.Path.GetDirectoryName(dir);
+            string rows = System.IO.File.ReadAllText(System.IO.Path.Combine(dir, "Assets", "Config", "cnf_gameplay.json")).TrimEnd().TrimEnd(']');
             VillageTests.ParseText(Conf.BaseConf<Conf.GameplayConfManager>.Instance, rows + ",{\"key\":\"IntegratedTraining\",\"data\":\"1\"}]");
             VillageTests.Parse(Conf.BaseConf<Conf.ItemConfManager>.Instance, "cnf_client_items");
             DalteRen.hasGetCachedConfigs = false; // the item rows just read, not those of an earlier test

@@ -15,7 +15,7 @@ namespace Game.Tests
     /// The start chain as the README's start command runs it: the player stand-in (stubs/Player) from the
     /// boot scene's LuaGateway to the village of 2dtest, against the server stand-in (stubs/Server), each a
     /// child process as a person would start them; the server on free ports of 127.0.0.1, which a copy of
-    /// 002_Conf/Resources in the player's working folder names in its ServerConfig.
+    /// Assets/Resources in the player's working folder names in its ServerConfig.
     /// </summary>
     public class ChainTests
     {
@@ -31,7 +31,7 @@ namespace Game.Tests
             // the stand-ins are built beside the tests, in the same configuration
             string bin = Path.GetRelativePath(Path.Combine(root, "tests", "Game.Tests"), AppContext.BaseDirectory);
             string work = Path.Combine(Path.GetTempPath(), "chain-tests-" + Guid.NewGuid().ToString("N"));
-            string source = Path.Combine(root, "002_Conf", "Resources"), resources = Path.Combine(work, "002_Conf", "Resources");
+            string source = Path.Combine(root, "Assets", "Resources"), resources = Path.Combine(work, "Assets", "Resources");
             foreach (string file in Directory.GetFiles(source, "*", SearchOption.AllDirectories))
             {
                 string copy = Path.Combine(resources, Path.GetRelativePath(source, file));

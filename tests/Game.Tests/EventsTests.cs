@@ -67,13 +67,13 @@ namespace Game.Tests
             Assert.Equal(4, player.GetTownCenterLevel());
         }
     
-        /// <summary>Gives a config table manager its table from 002_Conf/Config as the server sends it, compressed.</summary>
+        /// <summary>Gives a config table manager its table from Assets/Config as the server sends it, compressed.</summary>
         internal static void LoadTable(Conf.AConf conf, string key)
         {
             DirectoryInfo dir = new DirectoryInfo(AppContext.BaseDirectory);
-            while (!Directory.Exists(Path.Combine(dir.FullName, "002_Conf", "Config")))
+            while (!Directory.Exists(Path.Combine(dir.FullName, "Assets", "Config")))
                 dir = dir.Parent;
-            byte[] json = File.ReadAllBytes(Path.Combine(dir.FullName, "002_Conf", "Config", key + ".json"));
+            byte[] json = File.ReadAllBytes(Path.Combine(dir.FullName, "Assets", "Config", key + ".json"));
             MemoryStream packed = new MemoryStream();
             using (ZLibStream z = new ZLibStream(packed, CompressionLevel.Optimal, true))
                 z.Write(json, 0, json.Length);

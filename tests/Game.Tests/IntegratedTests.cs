@@ -23,8 +23,8 @@ namespace Game.Tests
             BuildSceneManager village = ArmyTests.NewArmyVillage();
             // the gameplay table with the setting on, as the server's --gameplay IntegratedTraining=1 gives it
             string dir = AppContext.BaseDirectory;
-            while (!System.IO.Directory.Exists(System.IO.Path.Combine(dir, "002_Conf", "Config"))) dir = System.IO.Path.GetDirectoryName(dir);
-            string rows = System.IO.File.ReadAllText(System.IO.Path.Combine(dir, "002_Conf", "Config", "cnf_gameplay.json")).TrimEnd().TrimEnd(']');
+            while (!System.IO.Directory.Exists(System.IO.Path.Combine(dir, "Assets", "Config"))) dir = System.IO.Path.GetDirectoryName(dir);
+            string rows = System.IO.File.ReadAllText(System.IO.Path.Combine(dir, "Assets", "Config", "cnf_gameplay.json")).TrimEnd().TrimEnd(']');
             VillageTests.ParseText(Conf.BaseConf<Conf.GameplayConfManager>.Instance, rows + ",{\"key\":\"IntegratedTraining\",\"data\":\"1\"}]");
             ArmyTests.Place<Barracks>(village, new BarracksData(), WOEObjectID.BID_Barracks, 10, 10);
             return ArmyTests.Place<MilitaryCamp>(village, new MilitaryCampData(), WOEObjectID.BID_MilitaryCamp, 30, 30);

@@ -31,7 +31,7 @@ namespace Game.Tests
             typeof(SceneManager).GetField("mDictPrefabs", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         }
 
-        // The tables as the server sends them (002_Conf/Config, zlib-compressed), read by their
+        // The tables as the server sends them (Assets/Config, zlib-compressed), read by their
         // managers as a download does: Init, then ParseServerConf.
         static void LoadConf()
         {
@@ -46,8 +46,8 @@ namespace Game.Tests
         internal static void Parse(Conf.AConf conf, string key)
         {
             string dir = AppContext.BaseDirectory;
-            while (!Directory.Exists(Path.Combine(dir, "002_Conf", "Config"))) dir = Path.GetDirectoryName(dir);
-            ParseText(conf, File.ReadAllText(Path.Combine(dir, "002_Conf", "Config", key + ".json")));
+            while (!Directory.Exists(Path.Combine(dir, "Assets", "Config"))) dir = Path.GetDirectoryName(dir);
+            ParseText(conf, File.ReadAllText(Path.Combine(dir, "Assets", "Config", key + ".json")));
         }
 
         internal static void ParseText(Conf.AConf conf, string json)
