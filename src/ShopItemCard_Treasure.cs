@@ -151,14 +151,14 @@ public class ShopItemCard_Treasure : ShopItemCard
 
   private void Update()
   {
-    int num = 0;
+    int serverTime = 0;
     if ((double) Time.time - (double) this.mLastUpdateTime < 60.0 || this.mItemData == null)
       return;
     this.mLastUpdateTime = 0.0f;
     if (!((Object) null != (Object) this.m_TimeLabel))
       return;
-    num = (int) DalteRen.instance.GetServerTime();
-    this.m_TimeLabel.text = WOEUtility.ConvertToString(this.mItemData.coolDownTime - num + this.mItemData.lastBuyTime);
+    serverTime = (int) DalteRen.instance.GetServerTime();
+    this.m_TimeLabel.text = WOEUtility.ConvertToString(this.mItemData.coolDownTime - serverTime + this.mItemData.lastBuyTime);
   }
 
   public override void Init(AppStoreConfig data)
