@@ -171,10 +171,8 @@ public class ShopItemCard_Treasure : ShopItemCard
     this.m_Icon.MakePixelPerfect();
     this.m_IncomInfo.text = string.Empty;
     this.gpRedPacket.SetActive(true);
-    UILabel component1 = this.gpRedPacket.transform.Find("lbl_Title").GetComponent<UILabel>();
-    component1.text = data.title;
-    UILabel component2 = this.gpRedPacket.transform.Find("lbl_Info").GetComponent<UILabel>();
-    component2.text = data.desc;
+    this.gpRedPacket.transform.Find("lbl_Title").GetComponent<UILabel>().text = data.title;
+    this.gpRedPacket.transform.Find("lbl_Info").GetComponent<UILabel>().text = data.desc;
     this.m_OutgoResourceIcon.gameObject.SetActive(false);
     this.m_IncomeResourceIcon.gameObject.SetActive(false);
     this.m_IncomeResourceCount.gameObject.SetActive(false);
