@@ -41,8 +41,8 @@ public class MenuAvatarPanel : NewBaseUI {
         {
             avatar = Instantiate(go).GetComponent<PlayerAvatar>();
             avatar.transform.parent = PlayerAvatarPanel;
-            avatar.ChangeAvatar((int)PlayerManager.instance.Player.avatar);
-            avatar.ChangeAvatarFrame((int)PlayerManager.instance.Player.avatar_frame);
+            avatar.ChangeAvatar(PlayerManager.instance.Player.avatar);
+            avatar.ChangeAvatarFrame(PlayerManager.instance.Player.avatar_frame);
             avatar.EnableClick(false);
         }
 
@@ -299,7 +299,7 @@ public class MenuAvatarPanel : NewBaseUI {
     private void onChangeAvatarHandler(NewBaseEvent evt)
     {
         Debug.Log("ChoosedID::" + ChangeAvatarPanel.ChoosedId);
-        if (ChangeAvatarPanel.ChoosedId == -1 || ChangeAvatarPanel.ChoosedId == (int)PlayerManager.instance.Player.avatar)
+        if (ChangeAvatarPanel.ChoosedId == -1 || ChangeAvatarPanel.ChoosedId == PlayerManager.instance.Player.avatar)
         {
             return;
         }
@@ -313,7 +313,7 @@ public class MenuAvatarPanel : NewBaseUI {
     private void onChangeFrameHandler(NewBaseEvent evt)
     {
         Debug.Log("ChoosedFrameID::" + ChangeFramePanel.FrameId);
-        if (ChangeFramePanel.FrameId == -1 || ChangeFramePanel.FrameId == (int)PlayerManager.instance.Player.avatar_frame)
+        if (ChangeFramePanel.FrameId == -1 || ChangeFramePanel.FrameId == PlayerManager.instance.Player.avatar_frame)
         {
             return;
         }

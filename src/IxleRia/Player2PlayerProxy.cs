@@ -290,12 +290,12 @@ namespace IxleRia
             var player = PlayerManager.instance.Player;
             owner.uid = player.GUID;
             owner.nickName = player.GetNickName();
-            var avRef = BaseConf<CnfPlayerAvatarManager>.Instance.GetAvatarData((int)player.avatar);
+            var avRef = BaseConf<CnfPlayerAvatarManager>.Instance.GetAvatarData(player.avatar);
             if (null != avRef)
             {
                 owner.icon = avRef.image_rec;
             }
-            var avfRef = BaseConf<CnfPlayerAvatarManager>.Instance.GetAvatarFrameData((int)player.avatar_frame);
+            var avfRef = BaseConf<CnfPlayerAvatarManager>.Instance.GetAvatarFrameData(player.avatar_frame);
             if (null != avfRef)
             {
                 owner.frame = avfRef.image_rec;
