@@ -75,7 +75,7 @@ public class NaturalRespawnProbData
 	{
 		for (int i = 0; i < NATURAL_COUNT; i++) {
 			RespawnData data = new RespawnData ();
-			data.objectID = (WOEObjectID)(WOEObjectID.NID_CopperMineSmall + i);
+			data.objectID = WOEObjectID.NID_CopperMineSmall + i;
 			respawnData [i] = data;
 		}
 	}

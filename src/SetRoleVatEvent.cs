@@ -110,11 +110,11 @@ public class SetRoleVatEvent : NSSnsEvent
             {
                 if (i == PlayerData.SoliderTypeCount - 1)
                 {
-                    levelstr += tmpPlayer.GetSoldierLevel((WOEObjectID)(WOEObjectID.SOLDIER_WORKER + i));
+                    levelstr += tmpPlayer.GetSoldierLevel(WOEObjectID.SOLDIER_WORKER + i);
                 }
                 else
                 {
-                    levelstr = levelstr + tmpPlayer.GetSoldierLevel((WOEObjectID)(WOEObjectID.SOLDIER_WORKER + i)) + ";";
+                    levelstr = levelstr + tmpPlayer.GetSoldierLevel(WOEObjectID.SOLDIER_WORKER + i) + ";";
                 }
             }
             rcHs.Add("solider_levels", levelstr);
