@@ -94,7 +94,7 @@ public class OptionUI : CocUIBase
             modifyUserInfoBtn.SetActive(false);
         }
 
-        ((UIGrid)m_BarJF.transform.parent.GetComponent<UIGrid>()).repositionNow = true;
+        m_BarJF.transform.parent.GetComponent<UIGrid>().repositionNow = true;
     }
     public void OnEnable()
     {
