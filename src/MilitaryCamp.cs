@@ -218,7 +218,7 @@ public class MilitaryCamp : WOEBuilding
 		
 		foreach(Army avatar in mAvatarList)
 		{
-			MapPos pos = WOEUtility.WorldPosToMapPos(((avatar as WOEObject).transform as UnityEngine.Transform).position, ObjectType.OT_Avatar);
+			MapPos pos = WOEUtility.WorldPosToMapPos((avatar as WOEObject).transform.position, ObjectType.OT_Avatar);
 
 			if(AStarPath.instance.IsWalkable(pos))
 			{
