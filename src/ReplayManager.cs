@@ -124,7 +124,7 @@ public class ReplayManager : MonoBehaviour
 			{
                 // Frames left, clamped at 0; with 3000 total frames at frame 1000 and a 0.02 s
                 // fixed step, leftTime is ceil(2000 × 0.02) = 40 seconds.
-                int leftFrameCount = Mathf.Clamp(mReplayFrameCountTotal - mFixedUpdateCount, 0, (int)mReplayFrameCountTotal - mFixedUpdateCount);
+                int leftFrameCount = Mathf.Clamp(mReplayFrameCountTotal - mFixedUpdateCount, 0, mReplayFrameCountTotal - mFixedUpdateCount);
                 replayUpdate(Mathf.CeilToInt(leftFrameCount * Time.deltaTime), currentRecordNo);
 			}
 
