@@ -413,20 +413,17 @@ public class ReplayManager : MonoBehaviour
     public CryptoIntVar AddBlessingAttack(WOEObject obj, int atk)
     {
         // Passes straight through to BlessingItemManager, as do the two methods below.
-        CryptoIntVar attack = BlessingItemManager.Instance.AddBlessingAttack(obj, atk);
-        return attack;
+        return BlessingItemManager.Instance.AddBlessingAttack(obj, atk);
     }
 
     public CryptoIntVar AddBlessingHP(WOEObject obj, int hp)
     {
-        CryptoIntVar attack = BlessingItemManager.Instance.AddBlessingHP(obj, hp);
-        return attack;
+        return BlessingItemManager.Instance.AddBlessingHP(obj, hp);
     }
 
     public CryptoIntVar AddBlessingAnti(WOEObject obj, int type, WOEObjectID tgtId = WOEObjectID.ID_None)
     {
-        CryptoIntVar anti = BlessingItemManager.Instance.AddBlessingAnti(obj, type, tgtId);
-        return anti;
+        return BlessingItemManager.Instance.AddBlessingAnti(obj, type, tgtId);
     }
 
     private System.Collections.Generic.Dictionary<BlessingItemManager.ItemPlace, System.Collections.Generic.List<BlessingItemData>> dicAttBlessingItems = null;
