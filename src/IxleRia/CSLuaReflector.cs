@@ -97,8 +97,7 @@ namespace IxleRia
         public Component AddComponent(GameObject go, string comName)
         {
             Type tp = Type.GetType(comName);
-            Component com = go.AddComponent(tp);
-            return com;
+            return go.AddComponent(tp);
         }
         /// <summary>
         /// Activator.CreateInstance here needs a public parameterless constructor.
@@ -106,8 +105,7 @@ namespace IxleRia
         public object NewObject(string clsName)
         {
             Type tp = Type.GetType(clsName);
-            object o = Activator.CreateInstance(tp);
-            return o;
+            return Activator.CreateInstance(tp);
         }
         /// <summary>
         /// Looks up the member on the instance's runtime type; a null instance gives null.
@@ -117,8 +115,7 @@ namespace IxleRia
             if (inst == null)
                 return null;
             Type tp = inst.GetType();
-            object o = GetFieldByName(inst, tp, fldName);
-            return o;
+            return GetFieldByName(inst, tp, fldName);
         }
         /// <summary>
         /// Takes the type by name, so static members can be read with a null inst.
@@ -203,8 +200,7 @@ namespace IxleRia
             MethodInfo mdInfo = GetCustomMethodInfo(tp, mdName, args);
             if (mdInfo == null)
                 return null;
-            object ret = mdInfo.Invoke(inst, args);
-            return ret;
+            return mdInfo.Invoke(inst, args);
         }
 
         public object CallMethodByName(object inst, string tpName, string mdName)
@@ -217,8 +213,7 @@ namespace IxleRia
             MethodInfo mdInfo = GetCustomMethodInfo(tp, mdName, args);
             if (mdInfo == null)
                 return null;
-            object ret = mdInfo.Invoke(inst, args);
-            return ret;
+            return mdInfo.Invoke(inst, args);
         }
 
         /// <summary>
