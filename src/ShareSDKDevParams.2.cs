@@ -1,2 +1,0 @@
-using UnityEngine;
-using cn.sharesdk.unity3d;
