@@ -1,5 +1,0 @@
-public interface IRecAchMessageHandler
-{
-    void OnTargetTapped();
-    void OnTargetPressed(bool press);
-}
