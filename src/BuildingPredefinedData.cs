@@ -1,243 +1,475 @@
-/*
- * Describes buildings in two layers. BuildingBasePredefinedData holds the size, collider, cost
- * resource and protection settings shared by all buildings, and each building kind adds its own
- * upgradeData array of per-level rows derived from BuildingUpgradePredefinedData. The base class
- * has no level array, so code that reads a building's levels must use the concrete type, such as
- * StoragePredefinedData or DefencePredefinedData. Level rows share hit points, build cost, a build
- * time split into day, hour, minute and second, and the required town center level. Each derived
- * row adds the figures its kind needs, mostly as CryptoIntDefined fields with getters.
- */
 using UnityEngine;
+using System;
 using System.Collections.Generic;
 
-#region Data Definition
-
-[System.Serializable]
-public class BuildingUpgradePredefinedData //建筑通用升级数据
+[Serializable]
+public class GuaridianEaglePredefinedData : BuildingBasePredefinedData
 {
-    public CryptoIntDefined hitPoints = 0;           //生命值
-    public CryptoIntDefined buildCost = 0;            //建造费用
-    public CryptoIntDefined buildTimeDay = 0;           //建造时间,  "天"
-    public CryptoIntDefined buildTimeHour = 0;           //建造时间, "小时"
+	public CryptoIntDefined antiArmor = 0;
 
-    /// <summary>
-    /// Minute and second are plain ints, unlike day and hour, so they are read without any
-    /// conversion.
-    /// </summary>
-    public int buildTimeMinute;           //建造时间, "分"
-    public int buildTimeSecond;            //建造时间，"秒"
+	public FavoriteTarget favoriteTarget;
+	public List<WOEObjectID> avoidObjects;
+	public int additionalEffect; 
+	public DamageType damageType;
+	public float forbidRange;
+	public float areaAttackRange;
+	public float attackInterval;
+	public bool shakeCamera;
+	public int activeTimes;
+	public float attackRangeGroundAir;	//地空模式的攻击范围
+	public float attackRangeGround;		//地上模式的攻击范围
 
-    public int townCenterLevel;    //关联大本营等级
-    public void refresh()
-    {
-    }
+	public GuaridianEagleUpgradePredefinedData[] upgradeData;
 }
-
-[System.Serializable]
-public class BuildingBasePredefinedData //建筑基础数据
+[Serializable]
+public class TrapPredefinedData : DefencePredefinedData
 {
-    public int id;              //建筑Id，对应建筑枚举类型WOEObjectID
-    public string name;         //名字
-
-    public float uiYOffset;                      
-
-    public Resource buildResource;         //建造时的花费
-
-    /// <summary>
-    /// The building's own size and its collider size are separate fields. Together with the center
-    /// fields below, this lets the collider differ from the footprint in both size and position.
-    /// </summary>
-    public int buildingWidth;            //本身尺寸[宽]
-    public int buildingHeight;           //本身尺寸[高]
-
-    public int colliderWidth;            //碰撞体尺寸[宽]
-    public int colliderHeight;           //碰撞体尺寸[高]
-
-    public int colliderCenterX;          //碰撞体中心坐标[X]
-    public int colliderCenterY;          //碰撞体中心坐标[Y]
-    /// <summary>
-    /// Defaults to 1 and is stored as CryptoIntDefined, assigned from an int literal through that
-    /// type's conversion.
-    /// </summary>
-    public CryptoIntDefined destoryRate = 1;        //拆除费用比率
-
-    public Conf.ProType proType;             //保护类型
+	public List<WOEObjectID> immunityID;
 }
-
-[System.Serializable]
-public class TownCenterUpgradePredefinedData : BuildingUpgradePredefinedData {
-    public CryptoIntDefined m_maxStoredGold;       //数据中保存的黄金存储上限
-    public CryptoIntDefined m_maxStoredFood;        //数据中保存的粮食存储上限
-
-
-    public int maxStoredGold {
-        get { return (int)m_maxStoredGold; }
-    }
-    public int maxStoredFood {
-        get { return (int)m_maxStoredFood; }
-    }
-  
-}
-
-[System.Serializable]
-public class TownCenterPredefinedData : BuildingBasePredefinedData //大本营及城堡大本营的预制数据
+[Serializable]
+public class TrapTimePredefinedData : TrapPredefinedData
 {
-	public TownCenterUpgradePredefinedData[] upgradeData;  //大本营的升级数据
+	public CryptoIntDefined LastTimeDay;
+	public CryptoIntDefined LastTimeHour;
+	public CryptoIntDefined LastTimeMinute;
 }
-
-[System.Serializable]
-public class CollectorUpgradePredefinedData : BuildingUpgradePredefinedData {
-    public CryptoIntDefined m_resourcePerHour;     //每小时产生资源数
-    public CryptoIntDefined m_resourceMax;        //最大储量
-    public CryptoIntDefined m_resourceIconLimit;   //每收取几个资源冒一个资源Icon
-
-    /// <summary>
-    /// Unlike the town center's int getters, these return CryptoIntDefined unconverted, so callers
-    /// do the conversion themselves.
-    /// </summary>
-    public CryptoIntDefined resourcePerHour {
-        get { return m_resourcePerHour; }
-    }
-    public CryptoIntDefined resourceMax {
-        get { return m_resourceMax; }
-    }
-    public CryptoIntDefined resourceIconLimit {
-        get { return m_resourceIconLimit; }
-    }
-}
-
-[System.Serializable]
-public class CollectorPredefinedData : BuildingBasePredefinedData {
-    public float scale;                                 //缩放值
-    public Resource collectResource;           //此建筑搜集资源的类型
-    public CollectorUpgradePredefinedData[] upgradeData;//资源搜集器的升级数据
-}
-
-[System.Serializable]
-public class StorageUpgradePredefinedData : BuildingUpgradePredefinedData {
-    public CryptoIntDefined m_maxStored;           //最大存储量
-    
-    public CryptoIntDefined maxStored {
-        get { return m_maxStored; }
-    }
-}
-
-[System.Serializable]
-public class StoragePredefinedData : BuildingBasePredefinedData //仓库数据
+[Serializable]
+public class WallPredefinedData : BuildingBasePredefinedData
 {
-	public Resource storageResource;          //存储的资源类型
-	public StorageUpgradePredefinedData[] upgradeData;    //仓库的升级数据
+	public BuildingUpgradePredefinedData[] upgradeData;
 }
-
-[System.Serializable]
-public class BarrackUpgradePredefinedData : BuildingUpgradePredefinedData {
-    public CryptoIntDefined m_unitProduction;       //单位时间内产生的单位量
-    public CryptoIntDefined unitProduction {
-        get { return m_unitProduction; }
-    }
-}
-
-[System.Serializable]
-public class BarrackPredefinedData : BuildingBasePredefinedData //兵营数据
+[Serializable]
+public class EmpireCastleUpgradePredefinedData : BuildingUpgradePredefinedData
 {
-	public BarrackUpgradePredefinedData[] upgradeData;    //兵营的升级数据
+	public CryptoIntDefined m_housingSpace;	// 容量
+	public CryptoIntDefined housingSpace
+	{
+		get{ return m_housingSpace; }
+	}
 }
-
-
-[System.Serializable]
-public class MilitaryCampUpgradePredefinedData : BuildingUpgradePredefinedData {
-    public CryptoIntDefined m_housingSpace;              //军营的住房容量
-    public CryptoIntDefined housingSpace {
-        get { return m_housingSpace; }
-    }
-}
-[System.Serializable]
-public class MilitaryCampPredefinedData:BuildingBasePredefinedData
+[Serializable]
+public class EmpireCastlePredefinedData : BuildingBasePredefinedData
 {
-	public MilitaryCampUpgradePredefinedData[] upgradeData;//军营的数据
-}
+	public float attackRange;		// 攻击范围
 
-[System.Serializable]
-public class DefenceUpgradePredefinedData : BuildingUpgradePredefinedData {
-    public CryptoIntDefined m_attackValue;         //炮台攻击力
-    public CryptoIntDefined attackValue {
-        get { return m_attackValue; }
-    }
-}
+	public CryptoIntDefined m_requestInterval;			// 请求士兵/英雄的时间间隔
+	public CryptoIntDefined requestInterval
+	{
+		get{ return m_requestInterval; }
+	}
+	
+	public Resource CreateRes;		// 建造颗石头需要的资源类型
+	public CryptoIntDefined CreatePrice;		// 建造颗石头需要的资源数量
+	public CryptoFloatDefined StarPrice;		// 建造胜利之星需要的钻石数
 
-[System.Serializable]
-public class HellTowerUpgradePredefinedData : BuildingUpgradePredefinedData {
-    public CryptoIntDefined reloadCost;            //重装费用
-    public CryptoIntDefined m_singleAttackValue_0;     //单体攻击值  0 -> 物防
-    public CryptoIntDefined m_singleAttackValue_2;     //单体攻击值  2 -> 魔防
-    public CryptoIntDefined m_singleAttackValue_5;     //单体攻击值  5 -> 护甲
-    public CryptoIntDefined m_multiAttackValue;     //群体攻击值
-    public Resource reloadType;               //重装需要的资源类型
-    public CryptoIntDefined singleAttackValue_0 {
-        get { return m_singleAttackValue_0; }
-    }
-    public CryptoIntDefined singleAttackValue_2 {
-        get { return m_singleAttackValue_2; }
-    }
-    public CryptoIntDefined singleAttackValue_5 {
-        get { return m_singleAttackValue_5; }
-    }
-    public CryptoIntDefined multiAttackValue { get { return m_multiAttackValue; } }
+	public EmpireCastleUpgradePredefinedData[] upgradeData;
 }
-
-[System.Serializable]
-public class GuaridianEagleUpgradePredefinedData : BuildingUpgradePredefinedData {
-    public Resource reloadType;               //重装需要的资源类型
-    public CryptoIntDefined reloadCost;            //重装费用
-    public CryptoIntDefined m_attackValue;         //炮台攻击力
-    public CryptoIntDefined attackValue {
-        get { return m_attackValue; }
-    }
+[Serializable]
+public class LaboratoryUpgradePredefinedData : BuildingUpgradePredefinedData
+{
 }
+[Serializable]
+public class LaboratoryPredefinedData : BuildingBasePredefinedData
+{
+	public LaboratoryUpgradePredefinedData[] upgradeData;
+}
+[Serializable]
+public class HutUpgradePredefinedData : BuildingUpgradePredefinedData
+{
+}
+[Serializable]
+public class HutPredefinedData : BuildingBasePredefinedData
+{
+	public CryptoIntDefined[] gemNeed;		// 氏族内消化对应等级的驻地花费钻石数量
 
-[System.Serializable]
-public class DefencePredefinedData : BuildingBasePredefinedData //普通炮台的预制数据
+
+	public HutUpgradePredefinedData[] upgradeData;
+}
+[Serializable]
+public class ShrineUpgradePredefinedData : BuildingUpgradePredefinedData
+{
+}
+[Serializable]
+public class ShrinePredefinedData : BuildingBasePredefinedData
+{
+	public ShrineUpgradePredefinedData[] upgradeData;
+}
+[Serializable]
+public class RallyPointUpgradePredefinedData : BuildingUpgradePredefinedData
 {
 
-    public FavoriteTarget favoriteTarget;          //默认对最近的目标进行攻击
-    public List<WOEObjectID> avoidObjects;             //要避开的目标数组
-    public int additionalEffect;             //对目标的附加效果，定义在Type.cs中
-    public CryptoIntDefined antiArmor = 0;                 //对护甲防御的穿刺能力
-    public Targets targets;                //攻击目标类型
-    public DamageType damageType;            //攻击方式：单体、群体攻击
-
-    public float attackRange;               //攻击距离
-    public float forbidRange;
-    public float areaAttackRange;           //单体攻击时的散射范围
-    public float attackInterval;            //攻击从发炮到下次攻击之间的时间
-    public bool shakeCamera;                //攻击时是否摇晃摄像机
-    public DefenceUpgradePredefinedData[] upgradeData;//对应的等级表
 }
-
-[System.Serializable]
-public class HellTowerPredefinedData : BuildingBasePredefinedData //炼狱炮台的预制数据
+[Serializable]
+public class RallyPointPredefinedData : BuildingBasePredefinedData
 {
-    public FavoriteTarget favoriteTarget;          //默认对最近的目标进行攻击
-    public List<WOEObjectID> avoidObjects;             //要避开的目标数组
-    public int additionalEffect;             //对目标的附加效果，定义在Type.cs中
-    public CryptoIntDefined antiArmor = 0;                 //对护甲防御的穿刺能力
-    public Targets targets;                //攻击目标类型
-    public DamageType damageType;            //攻击方式：单体、群体攻击
-
-    public float attackRange;               //攻击距离
-    public float forbidRange;
-    public float areaAttackRange;           //单体攻击时的散射范围
-    public bool shakeCamera;                //攻击时是否摇晃摄像机
-
-    public int activeTimes;
-    public int multiAttackNum;
-    public float heroDamageRate;//对英雄的伤害倍数
-    public float ironArmyDamageRate;//对钢铁军团的伤害倍数
-
-    public float attackIntervalSingleMode;                //单体攻击时的攻击间隔
-    public float attackIntervalMultMode;             //群体攻击时的攻击间隔
-
-    public HellTowerUpgradePredefinedData[] upgradeData;//对应的等级表
+	public float attackRange;		// 攻击范围
+	public RallyPointUpgradePredefinedData[] upgradeData;
+}
+[Serializable]
+public class SmithypgradePredefinedData : BuildingUpgradePredefinedData
+{
+}
+[Serializable]
+public class VaultpgradePredefinedData : BuildingUpgradePredefinedData
+{
+	public CryptoIntDefined m_maxStored;		// 资源最大存储量
+	public CryptoIntDefined maxStored
+	{
+		get { return m_maxStored; }
+	}
+}
+[Serializable]
+public class ArchUpgradePredefinedData : BuildingUpgradePredefinedData
+{
+	public CryptoIntDefined m_dailyReward;		// 每天领取钻石数量
+	public CryptoIntDefined dailyReward
+	{
+		get { return m_dailyReward; }
+	}
+	public CryptoIntDefined m_heroHpBonus;	
+	public CryptoIntDefined heroHpBonus
+	{ get{return m_heroHpBonus;} }
 }
 
-#endregion
+[Serializable]
+public class SmithyPredefinedData : BuildingBasePredefinedData
+{
+	public SmithypgradePredefinedData[] upgradeData;
+}
+[Serializable]
+public class VaultPredefinedData : BuildingBasePredefinedData
+{
+	public Resource storageResource;
+	public CryptoFloatDefined m_returnRate;		// 资源返还率
+	public CryptoFloatDefined returnRate
+	{
+		get { return m_returnRate; }
+	}
+
+	public VaultpgradePredefinedData[] upgradeData;
+}
+[Serializable]
+public class ArchPredefinedData : BuildingBasePredefinedData
+{
+	public ArchUpgradePredefinedData[] upgradeData;
+}
+[Serializable]
+public class AlchemyUpgradePredefinedData : BuildingUpgradePredefinedData
+{
+	public CryptoIntDefined m_housingSpace = 0;		// 容量
+}
+[Serializable]
+public class AlchemyPredefinedData : BuildingBasePredefinedData
+{
+	public AlchemyUpgradePredefinedData[] upgradeData;
+}
+
+[Serializable]
+public class VipShipPredefinedData : BuildingBasePredefinedData
+{
+	public BuildingUpgradePredefinedData[] upgradeData;
+}
+[Serializable]
+public class DarkOilUpgradePredefinedData : BuildingUpgradePredefinedData
+{
+	public CryptoIntDefined m_unitProduction;
+	public CryptoIntDefined unitProduction
+	{
+		get{ return m_unitProduction; }
+	}
+}
+[Serializable]
+public class DarkOilPredefinedData : BuildingBasePredefinedData
+{
+	public DarkOilUpgradePredefinedData[] upgradeData;
+}
+
+
+
+public class BuildingPredefinedData : ScriptableObject
+{
+	public TownCenterPredefinedData townCenter;
+	public CollectorPredefinedData goldMine;
+	public StoragePredefinedData goldStorage;
+	public CollectorPredefinedData farm;
+	public StoragePredefinedData barn;
+	public BarrackPredefinedData barrack;
+	
+	public MilitaryCampPredefinedData militaryCamp;
+	public DefencePredefinedData archerTower;
+	public WallPredefinedData wall;
+	public EmpireCastlePredefinedData empireCastle;
+	public LaboratoryPredefinedData laboratory;
+	public DefencePredefinedData fireBombard;
+	public HutPredefinedData hut;
+	public DefencePredefinedData ballistaTower;
+	public DefencePredefinedData jupiterStatue;
+	public DefencePredefinedData vulcanStatue;
+	public DefencePredefinedData antiAirTower;
+	public ShrinePredefinedData shrine;
+	public TrapPredefinedData trapper;
+	public TrapTimePredefinedData trapperTime;
+	public TrapPredefinedData bomb;
+	public TrapTimePredefinedData bombTime;
+	public TrapPredefinedData bigBomb;
+	public TrapTimePredefinedData bigBombTime;
+	public TrapPredefinedData goldenBomb;
+	public TrapTimePredefinedData goldenBombTime;
+	public TrapPredefinedData fireworkBomb;
+	public TrapTimePredefinedData fireworkBombTime;
+	public TrapPredefinedData gFireworkBomb;
+	public TrapTimePredefinedData gFireworkBombTime;
+	public StoragePredefinedData gemBox;	
+	public RallyPointPredefinedData  rallyPoint; 
+	public SmithyPredefinedData smithy;
+	public VaultPredefinedData vault;
+	public ArchPredefinedData arch;
+	public AlchemyPredefinedData alchemy;
+	public VipShipPredefinedData ship;
+
+	public DarkOilPredefinedData darkOil;
+	public StoragePredefinedData ironStorage;
+
+	public HellTowerPredefinedData hellTower;
+	public GuaridianEaglePredefinedData guardianEagle;
+
+	
+	private Dictionary<WOEObjectID, BuildingBasePredefinedData> mDict;
+	public Dictionary<WOEObjectID, BuildingBasePredefinedData> BuildDict
+	{
+		get
+		{
+			if(mDict==null)
+			{
+				InitDictionary();
+			}
+			
+			return mDict;
+		}
+	}
+
+	public BuildingBasePredefinedData GetData(WOEObjectID objectID)
+	{
+		InitDictionary();
+		if(mDict.ContainsKey(objectID) == false)
+		{
+			return null;
+		}
+		return mDict[objectID];
+	}
+
+	private Dictionary<WOEObjectID, BuildingUpgradePredefinedData[]> mDictUpgrade;
+	public BuildingUpgradePredefinedData GetUpgradeData(WOEObjectID objectID,int level)
+	{
+		InitDictionary();
+		if(mDictUpgrade.ContainsKey(objectID) == false)
+		{
+			return null;
+		}
+
+		if(mDictUpgrade[objectID] == null || mDictUpgrade[objectID].Length == 0)
+		{
+			return null;
+		}
+
+		if(level > mDictUpgrade[objectID].Length-1)
+		{
+			level = mDictUpgrade[objectID].Length-1;
+		}
+		return mDictUpgrade[objectID][level];
+	}
+	
+	
+
+	public int GetMaxLevel(WOEObjectID objectID)
+	{
+		if(mDictUpgrade==null)
+		{
+			InitDictionary();
+		}
+
+		if(mDictUpgrade.ContainsKey(objectID) == false)
+		{
+			return 0;
+		}
+		return mDictUpgrade[objectID].Length - 1;
+	}
+
+	public void refresh()
+	{
+		// 建筑表修改做兼容处理
+		GetUpgradeData(WOEObjectID.BID_TownCenter,0);
+
+		foreach(KeyValuePair<WOEObjectID, BuildingUpgradePredefinedData[]> data in mDictUpgrade)
+		{
+			if(data.Value == null)
+			{	continue;}
+			for(int i =0;i < data.Value.Length;++i)
+			{
+				data.Value[i].refresh();
+            }
+		}
+
+        townCenter.id = WOEObjectID.BID_TownCenter.GetHashCode();
+        goldMine.id = WOEObjectID.BID_GoldMine.GetHashCode();
+        goldStorage.id = WOEObjectID.BID_GoldStorage.GetHashCode();
+        farm.id = WOEObjectID.BID_Farm.GetHashCode();
+        barn.id = WOEObjectID.BID_Barn.GetHashCode();
+        barrack.id = WOEObjectID.BID_Barracks.GetHashCode();
+        militaryCamp.id = WOEObjectID.BID_MilitaryCamp.GetHashCode();
+        archerTower.id = WOEObjectID.BID_ArcherTower.GetHashCode();
+        wall.id = WOEObjectID.BID_Wall.GetHashCode();
+        empireCastle.id = WOEObjectID.BID_EmpireCastle.GetHashCode();
+        laboratory.id = WOEObjectID.BID_Laboratory.GetHashCode();
+        fireBombard.id = WOEObjectID.BID_FireBombard.GetHashCode();
+        hut.id = WOEObjectID.BID_Hut.GetHashCode();
+        ballistaTower.id = WOEObjectID.BID_BallistaTower.GetHashCode();
+        jupiterStatue.id = WOEObjectID.BID_JupiterStatue.GetHashCode();
+        vulcanStatue.id = WOEObjectID.BID_VulcanStatue.GetHashCode();
+        antiAirTower.id = WOEObjectID.BID_AntiAirTower.GetHashCode();
+        shrine.id = WOEObjectID.BID_Shrine.GetHashCode();
+        trapper.id = WOEObjectID.TID_Trapper.GetHashCode();
+        trapperTime.id = WOEObjectID.TID_Trapper_Time.GetHashCode();
+        bomb.id = WOEObjectID.TID_Bomb.GetHashCode();
+        bombTime.id = WOEObjectID.TID_Bomb_Time.GetHashCode();
+        bigBomb.id = WOEObjectID.TID_BigBomb.GetHashCode();
+        bigBombTime.id = WOEObjectID.TID_BigBomb_Time.GetHashCode();
+        goldenBomb.id = WOEObjectID.TID_GoldenBomb.GetHashCode();
+        goldenBombTime.id = WOEObjectID.TID_GoldenBomb_Time.GetHashCode();
+        fireworkBomb.id = WOEObjectID.TID_FireworkBomb.GetHashCode();
+        fireworkBombTime.id = WOEObjectID.TID_FireworkBomb_Time.GetHashCode();
+        gFireworkBomb.id = WOEObjectID.TID_GFireworkBomb.GetHashCode();
+        gFireworkBombTime.id = WOEObjectID.TID_GFireworkBomb_Time.GetHashCode();
+        gemBox.id = WOEObjectID.BID_GemBox.GetHashCode();
+        rallyPoint.id = WOEObjectID.BID_RallyPoint.GetHashCode();
+        smithy.id = WOEObjectID.BID_Smithy.GetHashCode();
+        vault.id = WOEObjectID.BID_Vault.GetHashCode();
+        arch.id = WOEObjectID.BID_Arch.GetHashCode();
+        alchemy.id = WOEObjectID.BID_AlchemyFactory.GetHashCode();
+        ship.id = WOEObjectID.BID_VipShip.GetHashCode();
+        darkOil.id = WOEObjectID.BID_DarkOilFactory.GetHashCode();
+        ironStorage.id = WOEObjectID.BID_IronStorage.GetHashCode();
+        hellTower.id = WOEObjectID.BID_HellTower.GetHashCode();
+        guardianEagle.id = WOEObjectID.BID_GuardianEagle.GetHashCode();		
+	}
+
+
+	private void InitDictionary()
+	{
+        if(mDict==null)
+		{
+			mDict = new Dictionary<WOEObjectID, BuildingBasePredefinedData>();
+			mDict.Add(WOEObjectID.BID_TownCenter, townCenter);
+			mDict.Add(WOEObjectID.BID_GoldMine, goldMine);
+			mDict.Add(WOEObjectID.BID_GoldStorage, goldStorage);
+			mDict.Add(WOEObjectID.BID_Farm, farm);
+			mDict.Add(WOEObjectID.BID_Barn, barn);
+			mDict.Add(WOEObjectID.BID_Barracks, barrack);
+			mDict.Add(WOEObjectID.BID_MilitaryCamp, militaryCamp);
+			mDict.Add(WOEObjectID.BID_ArcherTower, archerTower);
+			mDict.Add(WOEObjectID.BID_Wall, wall);
+			mDict.Add(WOEObjectID.BID_EmpireCastle, empireCastle);
+			mDict.Add(WOEObjectID.BID_Laboratory, laboratory);
+			mDict.Add(WOEObjectID.BID_FireBombard, fireBombard);
+			mDict.Add(WOEObjectID.BID_Hut, hut);
+			mDict.Add(WOEObjectID.BID_BallistaTower, ballistaTower);
+			mDict.Add(WOEObjectID.BID_VulcanStatue, vulcanStatue);
+			mDict.Add(WOEObjectID.BID_JupiterStatue, jupiterStatue);
+			mDict.Add(WOEObjectID.BID_AntiAirTower, antiAirTower);
+			mDict.Add(WOEObjectID.BID_Shrine, shrine);
+			mDict.Add(WOEObjectID.BID_GemBox, gemBox);
+			mDict.Add(WOEObjectID.TID_Trapper, trapper);
+			mDict.Add(WOEObjectID.TID_Trapper_Time, trapperTime);
+			mDict.Add(WOEObjectID.TID_Bomb, bomb);
+			mDict.Add(WOEObjectID.TID_Bomb_Time, bombTime);
+			mDict.Add(WOEObjectID.TID_BigBomb, bigBomb);
+			mDict.Add(WOEObjectID.TID_BigBomb_Time, bigBombTime);
+			mDict.Add(WOEObjectID.TID_GoldenBomb, goldenBomb);
+			mDict.Add(WOEObjectID.TID_GoldenBomb_Time, goldenBombTime);
+			mDict.Add(WOEObjectID.TID_FireworkBomb, fireworkBomb);
+			mDict.Add(WOEObjectID.TID_FireworkBomb_Time, fireworkBombTime);
+			mDict.Add(WOEObjectID.TID_GFireworkBomb, gFireworkBomb);
+			mDict.Add(WOEObjectID.TID_GFireworkBomb_Time, gFireworkBombTime);
+			mDict.Add(WOEObjectID.BID_RallyPoint, rallyPoint);
+			mDict.Add(WOEObjectID.BID_Smithy, smithy);
+			mDict.Add(WOEObjectID.BID_Vault, vault);
+			mDict.Add(WOEObjectID.BID_Arch, arch);
+			mDict.Add(WOEObjectID.BID_AlchemyFactory, alchemy);
+			mDict.Add(WOEObjectID.BID_VipShip, ship);
+			mDict.Add(WOEObjectID.BID_DarkOilFactory, darkOil);
+			mDict.Add(WOEObjectID.BID_IronStorage, ironStorage);
+			mDict.Add(WOEObjectID.BID_HellTower, hellTower);
+            mDict.Add(WOEObjectID.BID_GuardianEagle, guardianEagle);
+        }
+
+		if(mDictUpgrade==null)
+		{
+			mDictUpgrade = new Dictionary<WOEObjectID, BuildingUpgradePredefinedData[]>();
+			mDictUpgrade.Add(WOEObjectID.BID_TownCenter, townCenter.upgradeData);
+			mDictUpgrade.Add(WOEObjectID.BID_GoldMine, goldMine.upgradeData);
+			mDictUpgrade.Add(WOEObjectID.BID_GoldStorage, goldStorage.upgradeData);
+			mDictUpgrade.Add(WOEObjectID.BID_Farm, farm.upgradeData);
+			mDictUpgrade.Add(WOEObjectID.BID_Barn, barn.upgradeData);
+			mDictUpgrade.Add(WOEObjectID.BID_Barracks, barrack.upgradeData);
+			mDictUpgrade.Add(WOEObjectID.BID_MilitaryCamp, militaryCamp.upgradeData);
+			mDictUpgrade.Add(WOEObjectID.BID_ArcherTower, archerTower.upgradeData);
+			mDictUpgrade.Add(WOEObjectID.BID_Wall, wall.upgradeData);
+			mDictUpgrade.Add(WOEObjectID.BID_EmpireCastle, empireCastle.upgradeData);
+			mDictUpgrade.Add(WOEObjectID.BID_Laboratory, laboratory.upgradeData);
+			mDictUpgrade.Add(WOEObjectID.BID_FireBombard, fireBombard.upgradeData);
+			mDictUpgrade.Add(WOEObjectID.BID_Hut, hut.upgradeData);
+			mDictUpgrade.Add(WOEObjectID.BID_BallistaTower, ballistaTower.upgradeData);
+			mDictUpgrade.Add(WOEObjectID.BID_VulcanStatue, vulcanStatue.upgradeData);
+			mDictUpgrade.Add(WOEObjectID.BID_JupiterStatue, jupiterStatue.upgradeData);
+			mDictUpgrade.Add(WOEObjectID.BID_AntiAirTower, antiAirTower.upgradeData);
+			mDictUpgrade.Add(WOEObjectID.BID_Shrine, shrine.upgradeData);
+			mDictUpgrade.Add(WOEObjectID.BID_GemBox, gemBox.upgradeData);
+			mDictUpgrade.Add(WOEObjectID.TID_Trapper, trapper.upgradeData);
+			mDictUpgrade.Add(WOEObjectID.TID_Trapper_Time, trapperTime.upgradeData);
+			mDictUpgrade.Add(WOEObjectID.TID_Bomb, bomb.upgradeData);
+			mDictUpgrade.Add(WOEObjectID.TID_Bomb_Time, bombTime.upgradeData);
+			mDictUpgrade.Add(WOEObjectID.TID_BigBomb, bigBomb.upgradeData);
+			mDictUpgrade.Add(WOEObjectID.TID_BigBomb_Time, bigBombTime.upgradeData);
+			mDictUpgrade.Add(WOEObjectID.TID_GoldenBomb, goldenBomb.upgradeData);
+			mDictUpgrade.Add(WOEObjectID.TID_GoldenBomb_Time, goldenBombTime.upgradeData);
+			mDictUpgrade.Add(WOEObjectID.TID_FireworkBomb, fireworkBomb.upgradeData);
+			mDictUpgrade.Add(WOEObjectID.TID_FireworkBomb_Time, fireworkBombTime.upgradeData);
+			mDictUpgrade.Add(WOEObjectID.TID_GFireworkBomb, gFireworkBomb.upgradeData);
+			mDictUpgrade.Add(WOEObjectID.TID_GFireworkBomb_Time, gFireworkBombTime.upgradeData);
+			mDictUpgrade.Add(WOEObjectID.BID_RallyPoint, rallyPoint.upgradeData);
+			mDictUpgrade.Add(WOEObjectID.BID_Smithy, smithy.upgradeData);
+			mDictUpgrade.Add(WOEObjectID.BID_Vault, vault.upgradeData);
+			mDictUpgrade.Add(WOEObjectID.BID_Arch, arch.upgradeData);
+			mDictUpgrade.Add(WOEObjectID.BID_AlchemyFactory, alchemy.upgradeData);
+			mDictUpgrade.Add(WOEObjectID.BID_VipShip, ship.upgradeData);
+			mDictUpgrade.Add(WOEObjectID.BID_DarkOilFactory, darkOil.upgradeData);
+			mDictUpgrade.Add(WOEObjectID.BID_IronStorage, ironStorage.upgradeData);
+			mDictUpgrade.Add(WOEObjectID.BID_HellTower, hellTower.upgradeData);
+            mDictUpgrade.Add(WOEObjectID.BID_GuardianEagle, guardianEagle.upgradeData);
+        }
+    }
+
+}
+
+[Serializable]
+public class DecorationBasePreData : BuildingBasePredefinedData
+{
+	[HideInInspector]
+	public int mBuildCost;
+	
+	[HideInInspector]
+	public int buildCost
+	{
+		get { return mBuildCost ^ 0xFE; }
+	}
+	
+	//---------- RUNTIME ----------
+	
+	public int sBuildCost;  // plain
+	
+	//---------- RUNTIME ----------
+	public void refresh()
+	{
+		mBuildCost = (int)((sBuildCost) ^ 0xFE);
+	}
+}
