@@ -1,755 +1,741 @@
 using UnityEngine;
+using System.Collections;
 using System.Collections.Generic;
-using Conf;
 
-public class HeroIcon : MonoBehaviour
+public class HeroUI : CocUIBase
 {
-	public GameObject bgLock;
-	public GameObject bgUnlock;
-	public UISprite icon;
-	public GameObject btnBag;
-	public UILabel lblTime;
-	public UILabel lblLevel;
-	public UILabel lblLevelRequire;
-	public UILabel lblRecoverNow;
-	public GameObject level;
-    public UIFilledSprite mask;
-    public UISprite sprIconBox;
-
-	private HeroUI mHeroUI;
-	private HeroState mState;
-    private WOEObjectID mObjectID;
-    private bool mUnlocked;
-
-    private int mShrineLevel;
-
-	public WOEObjectID HeroId
+	private enum SubLabelType
 	{
-		get
-		{
-            return mObjectID;
-		}
+		None,
+		Equip,
+		Prop
 	}
 
-    public void Init(HeroUI heroUI, WOEObjectID objectID, bool unlocked)
-	{
-		mHeroUI = heroUI;
-		mObjectID = objectID;
-        mUnlocked = unlocked;
-        icon.spriteName = mObjectID.ToString().Replace("HID_",string.Empty) + "F";
+	public GameObject heroMain;
+	public GameObject heroAndBag;
+	public GameObject returnBtn;
 
-        if(null != sprIconBox)
-        {
-            WOEUtility.SetSpritePerfectScale(icon,sprIconBox.transform.localScale);
-        }
-        else
-        {
-            icon.MakePixelPerfect();
-        }
+	public UIGrid slotRoot;
+	public HeroSlot heroSlotPrefab;
+	public UIGrid heroRoot;
+	public HeroIcon heroIconPrefab;
 
-		lblTime.text = string.Empty;
-		mask.fillAmount = 0.0f;
-		if(null != lblRecoverNow)
-			lblRecoverNow.gameObject.SetActive(false);
+	public UISprite equipLabel;
+	public UISprite propLabel;
+	public Color unselectColor;
 
-        if (unlocked)
-        {
-            icon.grayScale = 0.0f;
-            bgLock.SetActive(false);
-            bgUnlock.SetActive(true);
-            if(null != btnBag)
-            	btnBag.SetActive(true);
-            level.SetActive(true);
+	public GameObject equipRoot;
+	public GameObject propRoot;
+	public BagSlot bagSlotPrefab;
 
-            if (null != lblLevelRequire)
-                lblLevelRequire.gameObject.SetActive(false);
-        }
-        else
-        {
-            icon.grayScale = 1.0f;
-            bgLock.SetActive(true);
-            bgUnlock.SetActive(false);
-            if(null != btnBag)
-            	btnBag.SetActive(false);
-            level.SetActive(false);
+	public UILabelEx titleLbl;
+	public UILabelEx countLbl;
+	public UILabelEx explainTitleLbl;
+	public UILabelEx explain1Lbl;
+	public UILabelEx explain2Lbl;
+	public UILabelEx explain3Lbl;
+	public UILabelEx explain4Lbl;
+	public UILabelEx explainTimeLbl;
 
-            if (null != lblLevelRequire)
-            {
-                lblLevelRequire.gameObject.SetActive(false);
-                mShrineLevel = (int)BaseConf<HeroConfManager>.Instance.GetData(objectID).shrineLevel;
-                lblLevelRequire.text = string.Format(LangMappingKeys.HM_LEVELLIMIT, mShrineLevel);
-            }
-        }
+	public Transform hero3dRoot;
+	public HeroInfoUI infoUI;
+	public SkillExplainUI skillUI;
 
-	}
-
-    public void Init(HeroUI heroUI, WOEObjectID objectID, bool unlocked, bool isExist)
-    {
-        Init(heroUI, objectID, unlocked);
-        icon.gameObject.SetActive(isExist);
-        GetComponent<Collider>().enabled = isExist;
-    }
-    public void Init(HeroUI heroUI, WOEObjectID objectID, bool unlocked, HeroState state)
-    {
-        Init(heroUI, objectID, unlocked);
-        HeroData data = null;
-        if(PlayerManager.instance.Player.heroDict.TryGetValue(objectID, out data))
-        {
-            lblLevel.text = data.level.ToString();
-        }
-        mState = state;
-    }
-
-    void GoToSub()
-    {
-        if (null != mHeroUI)
-            mHeroUI.GoToSub(mObjectID);
-    }
-
-    void Press()
-    {
-        if (!mUnlocked)
-        {
-            string text = string.Format(LangMappingKeys.HM_LEVELLIMIT, mShrineLevel);
-            DalteRen.instance.popupTips.PushTip(text);
-        }
-        else
-        {
-            if (null != mState)
-            {
-                if(mState.isHealth)
-                {
-                    if (null != mHeroUI)
-                        mHeroUI.Hire(mObjectID);
-                }
-                else
-                {
-                    int gemOfRecover = WOEUtility.ConvertTrainTimeToGem(mState.recoverTime);
-                    HeroRecoverConf conf = BaseConf<GameplayConfManager>.Instance.GetConfig<HeroRecoverConf>();
-                    int curCnt = ItemDataManager.Instance.getLeftNumber(conf.hero_recovery_code);
-                    CocGameManager.instance.gemPrompUI.RecoverHeroHP(mObjectID, gemOfRecover, curCnt);
-                }
-            }
-        }
-    }
-
-    void Update()
-    {
-		if (!mUnlocked || null == mState)
-			return;
-
-		if(mState.isHealth)
-		{
-
-			if(null != lblRecoverNow)
-				lblRecoverNow.gameObject.SetActive(false);
-			lblTime.text = string.Empty;
-			mask.fillAmount = 0.0f;
-			return;
-		}
-
-		if(null != lblRecoverNow)
-			lblRecoverNow.gameObject.SetActive(true);
-		lblTime.text = WOEUtility.ConvertToString(mState.recoverTime);
-		mask.fillAmount = 1.0f - mState.ratio;
-    }
-}
-
-public class HeroIconInDefence : MonoBehaviour
-{
-    public GameObject bgLock;
-    public GameObject bgUnlock;
-    public UISprite icon;
-    public UILabel lblHasDefenced;
-    public GameObject level;
-    public UILabel lblLevel;
-    public GameObject hasDefencedObj;
-    public GameObject curRallyEffectObj;
-
-    private HeroSetDefenceUI mHeroUI;
-    private HeroState mState;
-    private WOEObjectID mObjectID;
-    private bool mUnlocked;
-
-    private int mShrineLevel;
-
-    private bool mHasDefenced;
-    private bool mIsCurRally;
-
-    public bool hasDefenced
-    {
-        get { return mHasDefenced; }
-        set 
-        { 
-            mHasDefenced = value;
-            hasDefencedObj.SetActive(mHasDefenced);
-        }
-    }
-
-    public bool isCurRally
-    {
-        get { return mIsCurRally; }
-        set
-        {
-            mIsCurRally = value;
-            curRallyEffectObj.SetActive(mIsCurRally);
-        }
-    }
-
-    public WOEObjectID heroId
-    {
-        get
-        {
-            return mObjectID;
-        }
-    }
-
-    public void Init(HeroSetDefenceUI heroUI, WOEObjectID objectID, bool unlocked)
-    {
-        mHeroUI = heroUI;
-        mObjectID = objectID;
-        mUnlocked = unlocked;
-        mHasDefenced = false;
-        mIsCurRally = false;
-        icon.spriteName = mObjectID.ToString().Replace("HID_", string.Empty) + "F";
-        icon.MakePixelPerfect();
-
-        if (unlocked)
-        {
-            icon.grayScale = 0.0f;
-            bgLock.SetActive(false);
-            bgUnlock.SetActive(true);
-            level.SetActive(true);
-        }
-        else
-        {
-            icon.grayScale = 1.0f;
-            bgLock.SetActive(true);
-            bgUnlock.SetActive(false);
-            level.SetActive(false);
-            mShrineLevel = (int)BaseConf<HeroConfManager>.Instance.GetData(objectID).shrineLevel;
-        }
-    }
-
-    public void Init(HeroSetDefenceUI heroUI, WOEObjectID objectID, bool unlocked, bool isExist)
-    {
-        Init(heroUI, objectID, unlocked);
-        icon.gameObject.SetActive(isExist);
-        GetComponent<Collider>().enabled = isExist;
-    }
-    public void Init(HeroSetDefenceUI heroUI, WOEObjectID objectID, bool unlocked, HeroState state)
-    {
-        Init(heroUI, objectID, unlocked);
-        HeroData data = null;
-        if (PlayerManager.instance.Player.heroDict.TryGetValue(objectID, out data))
-        {
-            lblLevel.text = data.level.ToString();
-        }
-        mState = state;
-    }
-
-    void Press()
-    {
-        if (!mUnlocked)
-        {
-            string text = string.Format(LangMappingKeys.HM_LEVELLIMIT, mShrineLevel);
-            DalteRen.instance.popupTips.PushTip(text);
-        }
-        else
-        {
-            mHeroUI.ClickHeroIcon(this);
-        }
-    }
-}
-
-public class HeroInfoUI : MonoBehaviour
-{
-    public UILabel damage;
-    public UILabel damageAppend;
-    public UIFilledSprite damageProgress;
-
-    public UILabel hp;
-    public UILabel hpAppend;
-    public UIFilledSprite hpProgress;
-
-    public UILabel armor;
-    public UILabel armorAppend;
-    public UIFilledSprite armorPrgress;
-
-    public UILabel movementPrefix;
-    public UILabel movementValue;
-    public UILabel movementValueAppend;
-
-    public UILabel damageTypePrefix;
-    public UILabel damageTypeValue;
-
-    public UILabel targetTypePrefix;
-    public UILabel targetTypeValue;
-
-    public UILabel favoriteTargetPrefix;
-    public UILabel favoriteTargetValue;
-
-    public UILabel recoverPerPrefix;
-    public UILabel recoverPerValue;
-
-    public UILabel recoverRangePrefix;
-    public UILabel recoverRangeValue;
-
-    private WOEObjectID mObjectID;
-
-    public void Init(WOEObjectID objectID)
-    {
-        mObjectID = objectID;
-        HeroData data = null;
-        if(!PlayerManager.instance.Player.heroDict.TryGetValue(mObjectID,out data))
-            return;
-        HeroConfManager mgr = BaseConf<HeroConfManager>.Instance;
-        HeroConf preData = BaseConf<HeroConfManager>.Instance.GetData(objectID);
-        HeroUpgradeConf upgradeData = preData.upgradeData[data.level-1];
-        HeroUpgradeConf maxPreUgraData = preData.upgradeData[mgr.GetMaxLevel(objectID)-1];
-
-        damage.text = LangMappingKeys.ITT_DAMAGE + ":" + upgradeData.attackValue;
-        damageProgress.fillAmount = (float)upgradeData.attackValue/maxPreUgraData.attackValue;
-        hp.text = LangMappingKeys.ITT_HP + ":" + upgradeData.hitPoints;
-        hpProgress.fillAmount = (float)upgradeData.hitPoints / maxPreUgraData.hitPoints;
-        armor.text = LangMappingKeys.ITT_ARMOR + ":" + upgradeData.armorValue;
-        armorPrgress.fillAmount = (float)upgradeData.armorValue / maxPreUgraData.armorValue;
-
-        movementPrefix.text = LangMappingKeys.ITT_MOVEMENT + ":";
-        movementValue.text = preData.movementSpeed.ToString();
-
-        damageTypePrefix.text = LangMappingKeys.ITT_DAMAGETYPE + ":";
-        damageTypeValue.text = CocUIUtility.ConvertDamageType(preData.damageType);
-
-        targetTypePrefix.text = LangMappingKeys.ITT_TARGETTYPE + ":";
-        targetTypeValue.text = CocUIUtility.ConvertTargetType(preData.targets);
-
-        favoriteTargetPrefix.text = LangMappingKeys.ITT_FAVORITETARGET + ":";
-        favoriteTargetValue.text = CocUIUtility.ConvertFavoriteTarget(preData.favoriteTarget);
-        
-        int recoverMinute = Mathf.RoundToInt(1.0f / (float)preData.recoverPercent);
-        recoverPerPrefix.text = LangMappingKeys.ITT_REGTIME + ":";
-        recoverPerValue.text = WOEUtility.ConvertToString(recoverMinute);
-
-        HeroRecoverConf recoverconfig = BaseConf<GameplayConfManager>.Instance.GetConfig<HeroRecoverConf>();
-        float recoverpercent = recoverconfig.lostHpPercent;
-        recoverRangePrefix.text = LangMappingKeys.ITT_RecoverRange + ":";
-        recoverRangeValue.text = (int)(recoverpercent * 100) + "%";
-
-        UpdateAppendAttri();
-
-        if (BlessingItemManager.Instance.IsOpen)
-        {
-            BlessingToOldUI blessing = gameObject.GetComponent<BlessingToOldUI>();
-            if (blessing == null)
-            {
-                blessing = gameObject.AddComponent<BlessingToOldUI>();
-            }
-            if (blessing != null)
-            {
-                blessing.addToHeroInfo((int)mObjectID);
-            }
-        }
-    }
-
-    void OnEnable()
-    {
-        ItemDataManager.Instance.onEquipmentChanged = UpdateAppendAttri;
-    }
-    void OnDisable()
-    {
-        ItemDataManager.Instance.onEquipmentChanged = null;
-    }
-    void UpdateAppendAttri()
-    {
-        int appedDamageVal = 0;
-        int appedHPVal = 0;
-        int appedDefenceVal = 0;
-        float appedSpeedVal = 0;
-        
-        if (!BaseConf<GameSettingsConfManager>.Instance.hasItemSystem)
-        {
-            return;
-        }
-        HeroData currData = null;
-        if (PlayerManager.instance.Player.heroDict.TryGetValue(mObjectID,out currData))
-        {
-            foreach (Inv.Equipment equip in currData.equipment_list)
-            {
-                if (equip == null || !equip.IsValid)
-                {
-                    continue;
-                }
-                foreach(Inv.Item.Benefit b in equip.Benefits)
-                {
-                    float val = (float)b.val;
-                    switch (b.att)
-                    {
-                        case EConfig.Attrs.defense:
-                            appedDefenceVal += (int)val;
-                            break;
-                        case EConfig.Attrs.hit:
-                            appedDamageVal += (int)val;
-                            break;
-                        case EConfig.Attrs.hp:
-                            appedHPVal += (int)val;
-                            break;
-                        case EConfig.Attrs.speed:
-                            appedSpeedVal += val;
-                            break;
-                    }
-                }
-            }
-        }
-
-        BuildSceneManager sceneMgr = WOECamera.instance.buildSceneManager;
-        List<WOEObject> archList = sceneMgr.GetBuilding(WOEObjectID.BID_Arch);
-        if (archList.Count > 0)
-        {
-            Arch arch = archList[0] as Arch;
-            appedHPVal += arch.heroHpBonus;
-        }
-
-        damageAppend.text = (appedDamageVal == 0 ? string.Empty : "+" + appedDamageVal);
-        hpAppend.text = (appedHPVal == 0 ? string.Empty : "+" + appedHPVal);
-        armorAppend.text = (appedDefenceVal == 0 ? string.Empty : "+" + appedDefenceVal);
-        movementValueAppend.text = (appedSpeedVal == 0 ? string.Empty : "+" + appedSpeedVal);
-    }
-}
-
-public class HeroSetDefenceUI : CocUIBase
-{
-    public UIGrid heroRoot;
-    public HeroIconInDefence heroIconPrefab;
-
-    private RallyPoint mRallyPoint;
+	public Transform bagRoot;
+	public UIHerosAndBags bagPrefab;
+    private int mCurPage;
     private Shrine mShrine;
-    private HeroConfManager mPreData;
-    private HeroSlot[] mHeroSlots;
-    private int mSlotCount;
-    private WOEObjectID mCurObjectID;
+	private Conf.HeroConfManager mPreData;
+	private WOEObjectID mCurObjectID;
+	private WOESkillID mCurSkillID;
 
-    private List<HeroIconInDefence> heroIconList;
+	private HeroSlot[] mHeroSlots;
+	private int mSlotCount;
 
-    private PlayerData mPlayerData;
-    private System.Collections.Generic.Dictionary<WOEObjectID, Hero> mHeroDict;
+	private Transform mHeroTrans;
 
-    public void Init(Shrine shrine, RallyPoint rallyPoint)
-    {
-        Open(true);
-        mPlayerData = PlayerManager.instance.Player;
-        mHeroDict = WOECamera.instance.buildSceneManager.shrine.heroDict;
-        mRallyPoint = rallyPoint;
-        mShrine = shrine;
-        mPreData = BaseConf<HeroConfManager>.Instance;
+	private SubLabelType mSubLabelType;
 
-        initHeroList();
-        CheakHeroState();
+	private UIHerosAndBags mBag;
 
-    }
+	private int mCurHeroLevel;
 
-    private void initHeroList()
-    {
-        mCurObjectID = WOEObjectID.ID_None;
+	public UILabel levelLbl;
+	public UILabel expCurLbl;
+	public UILabel expNeedLbl;
+	public UIFilledSprite expProgress;
+	public UISprite skill1Icon;
 
-        int count = 0;
-        int maxCount = 0;
+	public UILabel vipItemNumLbl; // VIP-ALCHEMY
 
-        maxCount = BaseConf<BuildingConfManager>.Instance.shrine.upgradeData.Count - 1;
+	private CocUI.CustomUISettings mUISkillSettings = null;
 
-        heroIconList = new List<HeroIconInDefence>();
-        for (int i = 601; i < 635; i++)
+	public System.Action<int> evtHeroTabClick;
+
+
+	public void Init(WOEBuilding building)
+	{
+		Open(true);
+
+		mShrine = building as Shrine;
+       
+		mShrine.Reset();
+
+		mPreData = Conf.BaseConf<Conf.HeroConfManager>.Instance;
+
+		GoToMain();
+
+		mShrine.hireComplete = HireComplete;
+
+		pageNavigator.onPageChanged = onPageChanged;
+
+		if (null == mUISkillSettings)
+		{
+			mUISkillSettings = skillUI.transform.parent.GetComponent<CocUI.CustomUISettings>();
+		}
+	}
+
+	public UIPageNavigator pageNavigator;
+	private void onPageChanged(int page)
+	{
+        ClearHeroTrans();
+
+		mCurPage = page;
+
+		HeroData heroData = null;
+
+        if (mCurPage >= ItemDataManager.Instance.SelfData.heros.Count)
         {
-            WOEObjectID objectId = (WOEObjectID)i;
-            HeroIconInDefence obj = Instantiate(heroIconPrefab, Vector3.zero, Quaternion.identity) as HeroIconInDefence;
-            obj.transform.parent = heroRoot.transform;
-            obj.transform.localPosition = Vector3.one;
-            obj.transform.localScale = Vector3.one;
-            HeroState state = null;
-            if (mShrine.heroStateDict.TryGetValue(objectId, out state))
-            {
-                obj.Init(this, objectId, true, state);
-            }
-            else
-            {
-                obj.Init(this, objectId, false, (count < maxCount));
-            }
-            heroIconList.Add(obj);
-            ++count;
+            return;
         }
 
-        heroRoot.Reposition();
-    }
+		if (WOECamera.instance == null)
+		{
+			return;
+		}
 
-    public void ClickHeroIcon(HeroIconInDefence heroIcon)
-    {
-        if (heroIcon.hasDefenced)
+		heroData = ItemDataManager.Instance.SelfData.heros[mCurPage];
+
+		if (mSubLabelType == SubLabelType.Prop)
         {
-            RallyPoint rallyPoint = GetRallyPointByHeroId(heroIcon.heroId);
-            if (rallyPoint == WOECamera.instance.buildSceneManager.Selected.GetComponent<RallyPoint>())
-            {
-                CancelDefence(heroIcon.heroId);
-            }
-            else
-            {
-                SwitchDefence(heroIcon.heroId);
-            }
+			GoToSub((WOEObjectID)heroData.objectID);
+			SelectPropLabel();
         }
         else
         {
-            SetDefence(heroIcon.heroId);
-        }
-
-        CheakHeroState();
-    }
-
-    public void SetDefence(WOEObjectID heroId)
-    {
-        RallyPoint rallyPoint = WOECamera.instance.buildSceneManager.Selected.GetComponent<RallyPoint>();
-        if (rallyPoint != null)
-        {
-            if (rallyPoint.heroID != WOEObjectID.ID_None)
-            {
-                CancelDefence(rallyPoint.heroID);
-            }
-            HeroData herodata;
-            if (mPlayerData.heroDict.TryGetValue(heroId, out herodata))
-            {
-                herodata.defencePos = rallyPoint.BuildingData.leftTopPos;
-                herodata.IsDirty = true;
-                rallyPoint.heroID = heroId;
-                Hero hero;
-                if (mHeroDict.TryGetValue(heroId, out hero))
-                {
-                    hero.campID = rallyPoint.uID;
-                    MessageRouter.instance.RemoveDelayedMessage(hero.uID);
-                    MessageRouter.instance.SendSetStateMessage(WOEStateID.STATE_Seek, hero.uID, hero.uID, 0.0f);
-                }
-            }
-        }
-
-    }
-
-    public void CancelDefence(WOEObjectID heroId)
-    {
-        RallyPoint rallyPoint = GetRallyPointByHeroId(heroId);
-        if(rallyPoint != null)
-        {
-            rallyPoint.heroID = WOEObjectID.ID_None;
-            HeroData herodata;
-            if (mPlayerData.heroDict.TryGetValue(heroId, out herodata))
-            {
-                herodata.defencePos = -1;
-                herodata.IsDirty = true;
-            }
-            Hero hero;
-            if (mHeroDict.TryGetValue(heroId, out hero))
-            {
-                hero.campID = WOECamera.instance.buildSceneManager.shrine.uID;
-                MessageRouter.instance.RemoveDelayedMessage(hero.uID);
-                MessageRouter.instance.SendSetStateMessage(WOEStateID.STATE_Seek, hero.uID, hero.uID, 0.0f);
-            }
-        }
-
-        
-    }
-
-    public void SwitchDefence(WOEObjectID heroId)
-    {
-        RallyPoint rallyPoint = GetRallyPointByHeroId(heroId);
-        if (rallyPoint != null)
-        {
-            rallyPoint.heroID = WOEObjectID.ID_None;
-            HeroData herodata;
-            if (mPlayerData.heroDict.TryGetValue(heroId, out herodata))
-            {
-                herodata.defencePos = -1;
-                herodata.IsDirty = true;
-            }
-        }
-
-
-        rallyPoint = WOECamera.instance.buildSceneManager.Selected.GetComponent<RallyPoint>();
-        if (rallyPoint != null)
-        {
-            if (rallyPoint.heroID != WOEObjectID.ID_None)
-            {
-                CancelDefence(rallyPoint.heroID);
-            }
-            HeroData herodata;
-            if (mPlayerData.heroDict.TryGetValue(heroId, out herodata))
-            {
-                herodata.defencePos = rallyPoint.BuildingData.leftTopPos;
-                herodata.IsDirty = true;
-                rallyPoint.heroID = heroId;
-
-            }
-        }
-
-
-
-        Hero hero;
-        if (mHeroDict.TryGetValue(heroId, out hero))
-        {
-            hero.campID = rallyPoint.uID;
-            MessageRouter.instance.RemoveDelayedMessage(hero.uID);
-            MessageRouter.instance.SendSetStateMessage(WOEStateID.STATE_Seek, hero.uID, hero.uID, 0.0f);
+			GoToSub((WOEObjectID)heroData.objectID);
         }
     }
 
-    private void CheakHeroState()
-    {
-        RallyPoint rallyPoint = WOECamera.instance.buildSceneManager.Selected.GetComponent<RallyPoint>();
-
-        foreach (var heroIcon in heroIconList)
-        {
-            heroIcon.isCurRally = false;
-            RallyPoint rp = GetRallyPointByHeroId(heroIcon.heroId);
-            if (rp != null)
-            {
-                heroIcon.hasDefenced = true;
-            }
-            else
-            {
-                heroIcon.hasDefenced = false;
-            }
-            if (rallyPoint.heroID == heroIcon.heroId)
-            {
-                heroIcon.isCurRally = true;
-            }
-        }
-    }
-
-    private RallyPoint GetRallyPointByHeroId(WOEObjectID heroId)
-    {
-        SceneManager sceneMgr = WOECamera.instance.activeSceneManager;
-
-        List<WOEBuilding> buildingList = sceneMgr.GetBuildingList();
-        foreach(var building in buildingList)
-        {
-            RallyPoint rallyPoint = building as RallyPoint;
-            if(rallyPoint != null && rallyPoint.heroID == heroId)
-            {
-                return rallyPoint;
-            }
-        }
-
-        return null;
-    }
-
-
-    private void OnCloseClick()
-    {
-
-        ClearHeroIcon();
-        Close(false);
-    }
-
-    private void ClearHeroIcon()
-    {
-        for (int i = 0; i < heroRoot.transform.childCount; ++i)
-        {
-            Destroy(heroRoot.transform.GetChild(i).gameObject);
-        }
-    }
-}
-
-public class HeroSlot : MonoBehaviour
-{
-	public Color color;
-	public UISprite bg;
-	public UISprite icon;
-	public UILabel achievLbl;
-	public GameObject achievIcon;
-	public GameObject fireBtn;
-    public GameObject defenceRoot;
-    public GameObject cancelDefenceRoot;
-
-	private HeroUI mHeroUI;
-	private WOEObjectID mObjectID;
-
-	public void Init(int require)
+	private void GoToMain()
 	{
-		bg.color = color;
-		achievLbl.text = string.Format(LangMappingKeys.IBI_NeedTownLevelUnlock, require);
-		achievLbl.gameObject.SetActive(true);
-		achievIcon.SetActive(false);
-		fireBtn.SetActive(false);
-		icon.gameObject.SetActive(false);
-        defenceRoot.SetActive(false);
-        cancelDefenceRoot.SetActive(false);
+		mCurObjectID = WOEObjectID.ID_None;
+		heroMain.SetActive(true);
+		heroAndBag.SetActive(false);
+		returnBtn.SetActive(false);
+
+		mSlotCount = mPreData.SlotUnlockReqs.Count;
+
+		titleLbl.text = Conf.LangMappingKeys.HM_TITLE;
+		countLbl.text = string.Format(Conf.LangMappingKeys.HM_MAIN_COUNT, mShrine.slotHeroList.Count, mSlotCount);
+		explain2Lbl.text = string.Format(Conf.LangMappingKeys.HM_MAIN_EXPLAIN2, mPreData.SlotUnlockReqs[1]);
+		explain3Lbl.text = string.Format(Conf.LangMappingKeys.HM_MAIN_EXPLAIN3, mPreData.SlotUnlockReqs[2]);
+
+		mHeroSlots = new HeroSlot[mSlotCount];
+		for (int i=0; i<mSlotCount; ++i)
+		{
+			HeroSlot slot = Instantiate(heroSlotPrefab, Vector3.zero, Quaternion.identity) as HeroSlot;
+			slot.transform.parent = slotRoot.transform;
+			slot.transform.localPosition = Vector3.one;
+			slot.transform.localScale = Vector3.one;
+			slot.name += (i+1).ToString();
+			mHeroSlots[i] = slot;
+		}
+
+		slotRoot.Reposition();
+
+		for (int i=0; i<mShrine.slotHeroList.Count; ++i)
+		{
+			WOEObjectID objectID = mShrine.slotHeroList[i];
+			HeroState heroState = null;
+			mShrine.heroStateDict.TryGetValue(objectID, out heroState);
+			mHeroSlots[i].Init(this, objectID, heroState);
+		}
+
+		for (int i = mShrine.slotHeroList.Count; i < mHeroSlots.Length; ++i)
+		{
+			mHeroSlots[i].Init((int)mPreData.SlotUnlockReqs[i]);
+		}
+
+		var heroDict = PlayerManager.instance.Player.heroDict;
+		for (int i=0; i<mShrine.slotHeroList.Count; ++i)
+		{
+			WOEObjectID objectID = mShrine.slotHeroList[i];
+			if (!heroDict.ContainsKey(objectID))
+			{
+				continue;
+			}
+			HeroIcon icon = Instantiate(heroIconPrefab, Vector3.zero, Quaternion.identity) as HeroIcon;
+			icon.transform.parent = heroRoot.transform;
+			icon.transform.localPosition = Vector3.one;
+			icon.transform.localScale = Vector3.one;
+
+			HeroState heroState = null;
+			if (mShrine.heroStateDict.TryGetValue(objectID, out heroState))
+			{
+				icon.Init(this, objectID, true, heroState);
+			}
+		}
+
+		foreach (KeyValuePair<WOEObjectID, HeroData> kvp in heroDict)
+		{
+			WOEObjectID objectID = kvp.Key;
+			if (mShrine.slotHeroList.Contains(objectID))
+			{
+				continue;
+			}
+
+			HeroIcon icon = Instantiate(heroIconPrefab, Vector3.zero, Quaternion.identity) as HeroIcon;
+			icon.transform.parent = heroRoot.transform;
+			icon.transform.localPosition = Vector3.one;
+			icon.transform.localScale = Vector3.one;
+
+			HeroState heroState = null;
+			if (mShrine.heroStateDict.TryGetValue(objectID, out heroState))
+			{
+				icon.Init(this, objectID, true, heroState);
+			}
+		}
+
+		heroRoot.Reposition();
+
+        // En salir del skill menu desactivo para que al volver a entrar no me aparezca
+        ItemDataManager.Instance.onItemUsed = null;
+
+        RefreshVipAlchemyNum();	// VIP-ALCHEMY
 	}
 
-    public void Init(HeroUI heroUI,WOEObjectID id, HeroState state)
+	public void RefreshVipAlchemyNum()	// VIP-ALCHEMY
 	{
-		mHeroUI = heroUI;
-		mObjectID = id;
+		HeroRecoverConf heroRecoverConf = Conf.BaseConf<Conf.GameplayConfManager>.Instance.GetConfig<HeroRecoverConf>();
+		int vipHeroRecoverNum = PlayerManager.instance.Player.vip.GetNumber(VipAssets.PrivilegeType.Alchemy);
+		int leftNum = ItemDataManager.Instance.getLeftNumber(heroRecoverConf.hero_recovery_code);
+		string sText = "x" + vipHeroRecoverNum.ToString();
+		if (leftNum > 0)
+			sText += "+" + leftNum;
+		vipItemNumLbl.text = sText;		
+	}
 
-		bg.color = Color.white;
-		achievLbl.gameObject.SetActive(false);
-		achievIcon.SetActive(false);
+	public void GoToSub(WOEObjectID objectID)
+	{
+		mCurObjectID = objectID;
 
-        if(mObjectID == WOEObjectID.ID_None)
-        {
-            icon.gameObject.SetActive(false);
-            fireBtn.SetActive(false);
-            defenceRoot.SetActive(false);
-            cancelDefenceRoot.SetActive(false);
-       }
+		for (int iIndex = 0; iIndex < ItemDataManager.Instance.SelfData.heros.Count; iIndex++)
+		{
+			if (ItemDataManager.Instance.SelfData.heros[iIndex].objectID == (int)mCurObjectID)
+			{
+				mCurPage = iIndex;
+			}
+		}
+		int totalPage = 0;
+        totalPage = ItemDataManager.Instance.SelfData.heros.Count;
+
+		pageNavigator.initPage(mCurPage, totalPage);
+
+		HeroData dt = PlayerManager.instance.Player.heroDict[mCurObjectID];
+		mCurSkillID = Conf.BaseConf<Conf.HeroConfManager>.Instance.GetData(mCurObjectID).skillID;
+
+		heroAndBag.SetActive(true);
+		heroMain.SetActive(false);
+		returnBtn.SetActive(true);
+
+		ClearHeroIcon();
+
+		string name = string.Empty;
+		if (mCurObjectID == WOEObjectID.HID_Mercenary)
+		{
+			name = PlayerManager.instance.Player.GetNickName();
+		}
 		else
 		{
-			icon.gameObject.SetActive(true);
-            icon.spriteName = mObjectID.ToString().Replace("HID_",string.Empty) + "S";
-			icon.MakePixelPerfect();
-			fireBtn.SetActive(true);
-            HeroData herodata;
-            if (PlayerManager.instance.Player.heroDict.TryGetValue(id, out herodata))
-            {
-                if (herodata.defencePos == -1)
-                {
-                    defenceRoot.SetActive(true);
-                    cancelDefenceRoot.SetActive(false);
-                }
-                else
-                {
-                    defenceRoot.SetActive(false);
-                    cancelDefenceRoot.SetActive(true);
-                }
-            }
-			if(null != state)
+			name = Conf.LangMappingKeys.GetString(mCurObjectID.ToString().Replace("HID_", "HM_"));
+		}
+
+		if (dt.extra_slot > 0)
+		{
+			mUISkillSettings.SetUIIndex(1);
+		}
+		else
+		{
+			mUISkillSettings.SetUIIndex(0);
+		}
+
+		titleLbl.text = name;
+		skill1Icon.spriteName = "Skill-" + mCurSkillID;
+
+		mSubLabelType = SubLabelType.None;
+		SelectEquipLabel(true);
+
+		InitExp(mCurObjectID);
+
+		if (Conf.BaseConf<Conf.GameSettingsConfManager>.Instance.hasItemSystem )
+		{
+			if (mBag == null)
 			{
-				if(state.isHealth)
+				mBag = Instantiate(bagPrefab, Vector3.zero, Quaternion.identity) as UIHerosAndBags;
+				mBag.transform.parent = bagRoot;
+				mBag.transform.localPosition = new Vector3(0f, 0f, -10f);
+				mBag.transform.localScale = Vector3.one;
+				mBag.rootHeroUI = this;
+                mBag.setHeroById(mCurObjectID);
+			}
+			else
+            {
+                mBag.reload(0);
+				mBag.setHeroById(mCurObjectID);
+			}
+
+			if (null != mBag)
+			{
+				mBag.rotateTarget.target = mHeroTrans;
+			}
+		}
+
+		if (null != mBag)
+        {
+            mBag.SetDropCells(dt);
+        }
+
+
+        // Add listener.
+        ItemDataManager.Instance.onItemUsed = OnAddHeroExp;
+	}
+		
+	private void OnClickSkill()
+	{
+		if (mHeroTrans != null)
+		{
+			mHeroTrans.gameObject.SetActive(false);
+		}
+
+		skillUI.gameObject.SetActive(true);
+		int skillLevel = 0;
+		HeroData dt = null;
+		if (PlayerManager.instance.Player.heroDict.TryGetValue(mCurObjectID, out dt))
+		{
+			skillLevel = dt.SkillLevel;
+		}
+		skillUI.Init(mCurSkillID, skillLevel, OnCloseSkill);
+	}
+
+	private void OnHero1Click()
+	{
+        ClearHeroTrans();
+		GoToSub(WOEObjectID.HID_Centurion);
+	}
+
+	private void OnHero2Click()
+	{
+        ClearHeroTrans();
+		GoToSub(WOEObjectID.HID_Athena);
+	}
+
+	private void OnHero3Click()
+	{
+        ClearHeroTrans();
+		GoToSub(WOEObjectID.HID_Anthony);
+	}
+
+	private void OnCloseSkill()
+	{
+		if (mHeroTrans != null)
+		{
+			mHeroTrans.gameObject.SetActive(true);
+		}
+		SetHeroAnim(mHeroTrans, AnimationType.Idle);
+		skillUI.gameObject.SetActive(false);
+	}
+
+	public void OnCloseClick()
+	{
+        ClearHeroTrans();
+		ClearHeroIcon();
+
+		ItemDataManager.Instance.onItemUsed = null;
+
+		Close();
+
+		StopAllCoroutines();
+
+		ClearCfxs();
+	}
+
+	private void ClearCfxs()
+	{
+		if (null != mTwClr)
+		{
+			mTwClr.Reset();
+			mTwClr.enabled = false;
+			expProgress.color = mTwClr.from;
+		}
+		if (null != cfxHeroUpgrade)
+        {
+			cfxHeroUpgrade.gameObject.SetActive(false);
+        }
+	}
+
+	private void OnCloseImmediately()
+	{
+        ClearHeroTrans();
+		ClearHeroIcon();
+
+		Close(true);
+	}
+
+	private void OnReturnClick()
+	{
+        ClearHeroTrans();
+		GoToMain();
+	}
+
+	private void ClearHeroIcon()
+	{
+		for (int i=0; i<slotRoot.transform.childCount; ++i)
+		{
+			Destroy(slotRoot.transform.GetChild(i).gameObject);
+		}
+		for (int i=0; i<heroRoot.transform.childCount; ++i)
+		{
+			Destroy(heroRoot.transform.GetChild(i).gameObject);
+		}
+	}
+
+	/* server side */
+	public void Hire(WOEObjectID objectID)
+	{
+		mShrine.Hire(objectID);
+	}
+
+	public void Fire(WOEObjectID objectID)
+	{
+		mShrine.Fire(objectID);
+	}
+
+	public void Defence(WOEObjectID objectID)
+	{
+		mShrine.Defence(objectID);
+
+		OnCloseClick();
+	}
+
+	public void CancelDefence(WOEObjectID objectID)
+	{
+		mShrine.CancelDefence(objectID);
+	}
+
+	private void HireComplete(WOEObjectID objectID)
+	{
+		if (gameObject.activeSelf && heroMain.activeSelf)
+		{
+			int index = 0;
+			for (int i=0; i<mShrine.slotHeroList.Count; ++i)
+			{
+				if (mShrine.slotHeroList[i] == objectID)
 				{
-					icon.grayScale = 0.0f;
+					index = i;
+					break;
 				}
-				else
-				{
-					icon.grayScale = 1.0f;
-				}
+			}
+			HeroState heroState = null;
+			if (mShrine.heroStateDict.TryGetValue(objectID, out heroState))
+			{
+				mHeroSlots[index].Init(this, objectID, heroState);
 			}
 		}
 	}
 
-	void Fire()
+	private void SetHeroAnim(Transform tran, AnimationType type)
 	{
-		mHeroUI.Fire(mObjectID);
-
-        mObjectID = WOEObjectID.ID_None;
-		icon.gameObject.SetActive(false);
-		fireBtn.SetActive(false);
-        defenceRoot.SetActive(false);
-        cancelDefenceRoot.SetActive(false);
+		AnimControl anim = null;
+		if (null != tran)
+		{
+			anim = tran.GetComponentInChildren<AnimControl>();
+		}
+		
+		if (anim != null)
+		{
+			anim.ActionChange(type);
+		}
 	}
-    void Defence()
+
+	private void SelectEquipLabel()
+	{
+		SelectEquipLabel(false);
+	}
+	private void SelectEquipLabel(bool bClearHero)
+	{
+		if (mSubLabelType == SubLabelType.Equip)
+		{
+			return;
+		}
+
+		InitLabel(true);
+
+		hero3dRoot.localEulerAngles = Vector3.zero;
+
+		if (bClearHero || null == mHeroTrans)
+		{
+			mHeroTrans = WOECamera.instance.activeSceneManager.OnCreate(mCurObjectID, 1);
+			mHeroTrans.parent = hero3dRoot;
+			mHeroTrans.localPosition = Vector3.zero;
+			mHeroTrans.localScale = Vector3.one;
+			mHeroTrans.localEulerAngles = new Vector3(0f, 160f, 0f);
+			SetHeroAnim(mHeroTrans, AnimationType.Idle);
+
+			Hero hero = mHeroTrans.GetComponent<Hero>();
+			if (null != hero)
+			{
+				hero.HeroInUI = true;
+			}
+		}
+
+		if (null != mHeroTrans)
+		{
+			mHeroTrans.gameObject.SetActive(true);
+
+			SetHeroAnim(mHeroTrans, AnimationType.Idle);
+		}
+
+		if (null != evtHeroTabClick)
+		{
+			evtHeroTabClick(0);
+		}
+		
+		mSubLabelType = SubLabelType.Equip;
+	}
+
+	private void SelectPropLabel()
+	{
+		if (mSubLabelType == SubLabelType.Prop)
+		{
+			return;
+		}
+
+		if (null != mHeroTrans)
+		{
+			mHeroTrans.gameObject.SetActive(false);
+		}
+
+		InitLabel(false);
+
+		infoUI.Init(mCurObjectID);
+
+		if (null != evtHeroTabClick)
+		{
+			evtHeroTabClick(1);
+		}
+
+		mSubLabelType = SubLabelType.Prop;
+	}
+
+	private void InitLabel(bool equip)
+	{
+		equipLabel.color = equip ? Color.white : unselectColor;
+		propLabel.color = equip ? unselectColor : Color.white;
+
+		equipLabel.depth = equip ? 4 : 2;
+		propLabel.depth = equip ? 2 : 4;
+
+		equipRoot.SetActive(equip);
+		propRoot.SetActive(!equip);
+	}
+
+	private void ClearHeroTrans()
+	{
+		if (mHeroTrans != null)
+		{
+			Destroy(mHeroTrans.gameObject);
+			mHeroTrans = null;
+		}
+
+		if (null != mBag)
+		{
+			mBag.uploadMovedItems();
+		}
+	}
+
+	/**
+	 *  Exp Process Start
+	 * */
+	private void InitExp(WOEObjectID objectID)
+	{
+		HeroData heroData = null;
+		if (PlayerManager.instance.Player.heroDict.TryGetValue(objectID, out heroData))
+		{
+			mCurHeroLevel = heroData.level;
+			levelLbl.text = mCurHeroLevel.ToString();
+			expCurLbl.text = heroData.exp.ToString();
+			int totalExpNeed = heroData.UpgradeExp;
+			expNeedLbl.text = totalExpNeed.ToString();
+			expProgress.fillAmount = (float)heroData.exp / (float)totalExpNeed;
+		}
+	}
+
+	private void AddHeroExp(Inv.Item itRef)
+	{
+        Conf.ConsumableConf ccRef = null;
+        List<BenefitConfig> benefitCfgs = null;
+
+		HeroData heroData = null;
+
+		if (!(itRef.ItCf is Conf.ConsumableConf))
+		{
+			return;
+		}
+
+        ccRef = itRef.ItCf as Conf.ConsumableConf;
+		benefitCfgs = ccRef.Effects;
+
+		if (!PlayerManager.instance.Player.heroDict.TryGetValue(mCurObjectID, out heroData))
+		{
+			return;
+		}
+
+		HeroState state = null;
+		if (mShrine == null || !mShrine.heroStateDict.TryGetValue(mCurObjectID, out state))
+		{
+			return;
+		}
+
+		float value = 0;
+		foreach (BenefitConfig benefitCfg in benefitCfgs)
+		{
+			if (benefitCfg.att != EConfig.Attrs.exp)
+			{
+				continue;
+			}
+			value += (float)benefitCfg.val;
+		}
+
+		if (value <= 0)
+		{
+			return;
+		}
+
+        heroData.exp = (CryptoIntVar)((int)heroData.exp + (int)value);
+
+		Conf.HeroConf heroConf = Conf.BaseConf<Conf.HeroConfManager>.Instance.GetData(mCurObjectID);
+		Conf.HeroUpgradeConf upgradeConf = null;
+		int upgradeExpNeed = heroData.UpgradeExp;
+        while (heroData.exp >= upgradeExpNeed)
+		{
+			upgradeConf = heroConf.upgradeData[heroData.level - 1];
+			heroData.level++;
+			if ((int)heroData.level > heroConf.upgradeData.Count)
+			{
+                heroData.level = (CryptoIntVar)heroConf.upgradeData.Count;
+			}
+		
+			Conf.HeroUpgradeConf preConf = heroConf.upgradeData[heroData.level-1];
+			float hpPercent = (float)heroData.hp / (float)upgradeConf.hitPoints;
+			heroData.hp = (CryptoIntVar)Mathf.RoundToInt((int)preConf.hitPoints * hpPercent);
+			state.totalHp = preConf.hitPoints;
+
+            heroData.BasicHp = (int)preConf.hitPoints;
+			
+			if (propRoot.activeSelf)
+			{
+				infoUI.Init(mCurObjectID);
+			}
+            heroData.exp = (CryptoIntVar)((int)heroData.exp - upgradeExpNeed);
+			upgradeExpNeed = heroData.UpgradeExp;
+		}
+
+		heroData.IsDirty = true;
+		InitExp(mCurObjectID);
+	}
+
+    private void OnAddHeroExp(InvUseItemEvent uEvt)
     {
-        mHeroUI.Defence(mObjectID);
-        defenceRoot.SetActive(false);
-        cancelDefenceRoot.SetActive(true);
+		WOEObjectID objectID = WOEObjectID.HID_Mercenary;
+		HeroData heroData = null;
+
+        if (uEvt.UseType != InvUseItemEvent.ToWhat.Hero)
+        {
+            return;
+        }
+
+        objectID = uEvt.Data.hero.hero_id;
+
+        if (!PlayerManager.instance.Player.heroDict.TryGetValue(objectID, out heroData))
+        {
+            return;
+        }
+
+        HeroState state = null;
+        if (mShrine == null || !mShrine.heroStateDict.TryGetValue(objectID, out state))
+        {
+            return;
+        }
+
+        bool bLevelUp = false;
+
+        if ((int)heroData.level != uEvt.Data.hero.level)
+        {
+            bLevelUp = true;
+        }
+        heroData.level = (CryptoIntVar)uEvt.Data.hero.level;
+        heroData.exp = (CryptoIntVar)uEvt.Data.hero.left_exp;
+        heroData.ReInitProperties();
+
+        state.totalHp = (CryptoIntVar)heroData.TotalHp;
+
+        InitExp(objectID);
+
+        if (bLevelUp && null != cfxHeroUpgrade)
+        {
+            cfxHeroUpgrade.gameObject.SetActive(true);
+            cfxHeroUpgrade.Play();
+            
+            StopCoroutine("OnCfxHeroUpgradeEnd");
+            StartCoroutine("OnCfxHeroUpgradeEnd", 2f);
+        }
+
+        if (null == mTwClr)
+        {
+            mTwClr = expProgress.GetComponent<TweenColor>();
+        }
+
+        if (!bLevelUp && null != mTwClr)
+        {
+            mTwClr.Play(true);
+            StopCoroutine("OnAddHeroExpEnd");
+            StartCoroutine("OnAddHeroExpEnd", 2f);
+        }
     }
-    void CancelDefence()
-    {
-        mHeroUI.CancelDefence(mObjectID);
-        defenceRoot.SetActive(true);
-        cancelDefenceRoot.SetActive(false);
-    }
+
+
+	IEnumerator OnAddHeroExpEnd( float delay )
+	{
+		yield return new WaitForSeconds(delay);
+
+		mTwClr.Reset();
+		mTwClr.enabled = false;
+		expProgress.color = mTwClr.from;
+	}
+
+	IEnumerator OnCfxHeroUpgradeEnd( float delay )
+	{
+		yield return new WaitForSeconds(delay);
+
+		cfxHeroUpgrade.gameObject.SetActive(false);
+	}
+
+	/**
+	 * Exp Process End
+	 * */
+
+    public ParticleSystem cfxHeroUpgrade;
+
+    TweenColor mTwClr;
 }
