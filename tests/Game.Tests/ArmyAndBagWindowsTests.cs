@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    public class Army6Tests : IDisposable
+    public class ArmyAndBagWindowsTests : IDisposable
     {
         public void Dispose()
         {
