@@ -284,7 +284,7 @@ namespace Game.Tests
             GameObject.Find("SceneManager").GetComponent<ReplaySceneManager>().root = new GameObject("ReplayRoot").transform;
             var prefabs = (Dictionary<WOEObjectID, WOEObject>)typeof(SceneManager).GetField("mDictPrefabs", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
             prefabs[WOEObjectID.AID_Footman] = Resources.Load<WOEObject>("Avatar/SOLDIER_WORKER");
-            Battle2Tests.LogCard(game).transform.Find("Replay").SendMessage("OnClick");
+            BattleLogTests.LogCard(game).transform.Find("Replay").SendMessage("OnClick");
             CloudFadeUI.instance.animEndDelegate();
             Engine.Tick(0.02f);
             Hashtable town = new Hashtable { { "build_id", 1 }, { "build_type", 0 }, { "position", 20 * 44 + 20 }, { "level", 1 }, { "status", 0 }, { "update_end_time", 0 } };

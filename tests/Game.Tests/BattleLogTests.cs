@@ -7,7 +7,7 @@ using Xunit;
 namespace Game.Tests
 {
     // Revenge and replay from a battle log of the mail window; the village and game manager as VisitTests sets them up.
-    public class Battle2Tests : IDisposable
+    public class BattleLogTests : IDisposable
     {
         public void Dispose() { new VillageTests().Dispose(); }
 
