@@ -9,7 +9,7 @@ namespace Game.Tests
 {
     // The battle window's other jobs: the hero dungeon, the world war, the PvP stage, energy, the search that finds nobody,
     // the replay's buttons and the VIP's challenge and sweeps; the village and game manager as VisitTests sets them up.
-    public class Battle6Tests : IDisposable
+    public class BattleWindowTests : IDisposable
     {
         public void Dispose()
         {
