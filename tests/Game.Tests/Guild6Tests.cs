@@ -118,15 +118,15 @@ namespace Game.Tests
             PlayerManager.instance.Player.GuildInfo.EmpireChallengeDonateCount = 0;
             try
             {
-                using (Server.ChatServer socket = Chat2Tests.Socket(players, (string)member["uid"], (string)member["nickname"]))
+                using (Server.ChatServer socket = GuildChatTests.Socket(players, (string)member["uid"], (string)member["nickname"]))
                 {
                     api.GuildNotify = socket.GuildNotify; // as the server's start joins them
                     bool joined = false;
                     SocketMessageCenter.instance.RegisterScmd(11000, m => joined = true);
                     SocketMessageCenter.instance.SendJoinGuild();
-                    Assert.True(Chat2Tests.Frames(() => joined));
+                    Assert.True(GuildChatTests.Frames(() => joined));
                     LadderTests.Call(api, players, founder, new JsonObject { ["api_name"] = "union.buyChallenge" });
-                    Assert.True(Chat2Tests.Frames(() => PlayerManager.instance.Player.GuildInfo.EmpireChallengeDonateCount == 1));
+                    Assert.True(GuildChatTests.Frames(() => PlayerManager.instance.Player.GuildInfo.EmpireChallengeDonateCount == 1));
                 }
             }
             finally

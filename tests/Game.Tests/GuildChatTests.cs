@@ -12,7 +12,7 @@ using Xunit;
 namespace Game.Tests
 {
     // Guild chat, horn and soldiers through the socket and the server stand-in.
-    public class Chat2Tests : IDisposable
+    public class GuildChatTests : IDisposable
     {
         readonly string mData = Path.Combine(Path.GetTempPath(), "chat2-tests-" + Guid.NewGuid().ToString("N"));
 
