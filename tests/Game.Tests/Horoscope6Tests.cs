@@ -147,7 +147,7 @@ namespace Game.Tests
         [Fact]
         public void ActivityInfoBesideTheFlagsOpensTheirRewardsInfo()
         {
-            EmpireAndRankUI page = EWar6Tests.OwnGuildPage(out _);
+            EmpireAndRankUI page = EWarAndBlessingTests.OwnGuildPage(out _);
             DalteRen.instance.activityInfoUI = new GameObject("ActivityInfoUI").AddComponent<ActivityInfoUI>();
             DalteRen.instance.activityInfoUI.transform.SetParent(new GameObject("UI").transform);
             page.OnActivityEWarFlags();

@@ -9,7 +9,7 @@ namespace Game.Tests
 {
     // The empire war's flags, history and statistics in the guild page, the war map's other buttons, the entrance's other states,
     // the layout editor's other buttons, and the blessing's summon, sales and horoscope bag.
-    public class EWar6Tests : IDisposable
+    public class EWarAndBlessingTests : IDisposable
     {
         public void Dispose() { new VillageTests().Dispose(); }
 
