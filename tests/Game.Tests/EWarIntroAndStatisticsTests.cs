@@ -7,7 +7,7 @@ using Xunit;
 namespace Game.Tests
 {
     // The war map's intro, and the war statistics' team tabs with their cards.
-    public class EWar7Tests : IDisposable
+    public class EWarIntroAndStatisticsTests : IDisposable
     {
         public void Dispose() { new VillageTests().Dispose(); }
 
