@@ -8,7 +8,7 @@ using Xunit;
 namespace Game.Tests
 {
     // Faults seen when the README's job commands were run from a clean clone (issue 35), each through the game's own code.
-    public class Faults6Tests : IDisposable
+    public class JobCommandFaultsTests : IDisposable
     {
         public void Dispose()
         {
