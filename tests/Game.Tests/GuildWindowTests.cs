@@ -9,7 +9,7 @@ namespace Game.Tests
 {
     // The guild window's challenges, invitations and management, the ranking's rewards and rules, the recommended
     // achievement and the missions' detail, as the village's buttons open them.
-    public class Guild6Tests : IDisposable
+    public class GuildWindowTests : IDisposable
     {
         public void Dispose() { new VillageTests().Dispose(); }
 
