@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    public class Heroes6Tests : IDisposable
+    public class HeroWindowTests : IDisposable
     {
         public void Dispose()
         {
