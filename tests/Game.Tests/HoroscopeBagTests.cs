@@ -8,7 +8,7 @@ namespace Game.Tests
 {
     // The horoscope bag's blessings dragged (equipped onto the town center's places, moved in the bag, compounded one onto another),
     // the town center's blessing button, and the guild page's activity info beside the war's flags.
-    public class Horoscope6Tests : IDisposable
+    public class HoroscopeBagTests : IDisposable
     {
         public void Dispose()
         {
