@@ -7,7 +7,7 @@ using Xunit;
 namespace Game.Tests
 {
     // The server's Lua push, blessing, red packets and CD keys, from where the game offers them.
-    public class Rewards2Tests : IDisposable
+    public class LuaPushBlessingAndRedPacketTests : IDisposable
     {
         public void Dispose()
         {
