@@ -29,7 +29,7 @@ namespace Game.Tests
             ArmyTests.Place<EmpireCastle>(village, new GuildCastleData { isComplete = true }, WOEObjectID.BID_EmpireCastle, 10, 10);
             PlayerManager.instance.Player.GUID = "me";
             PlayerManager.instance.Player.GuildInfo.HasGuild = false;
-            Start6Tests.PopupAvatars();
+            StartAndAccountsTests.PopupAvatars();
             NewChatManagerV2 chat = new GameObject("NewChatManagerV2").AddComponent<NewChatManagerV2>();
             chat.msgGrid = new GameObject("msgGrid");
             chat.pfbChat = Resources.Load<GameObject>("2dtest/NewChatMessage");
