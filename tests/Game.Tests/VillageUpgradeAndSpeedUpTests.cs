@@ -10,7 +10,7 @@ using Xunit;
 namespace Game.Tests
 {
     // The village's busy barracks, repair and speed-ups, in the army's village (ArmyTests).
-    public class Village3Tests : IDisposable
+    public class VillageUpgradeAndSpeedUpTests : IDisposable
     {
         public void Dispose() { new VillageTests().Dispose(); }
 
