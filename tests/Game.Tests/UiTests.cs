@@ -136,20 +136,20 @@ namespace Game.Tests
             {
                 VillageTests.Parse(Conf.BaseConf<Conf.HeroConfManager>.Instance, "cnf_client_heros-cnf_client_hero_restriction"); // it hires its mercenary
                 ItemDataManager.Instance.OnLoginItemDataReceived(new System.Collections.Hashtable());
-                Village6Tests.Selected<Shrine>(WOEObjectID.BID_Shrine, new BuildingData());
+                VillageBuildingTests.Selected<Shrine>(WOEObjectID.BID_Shrine, new BuildingData());
                 VillageTests.Parse(Conf.BaseConf<Conf.NewShopConfManager>.Instance, "cnf_item_new_consumables");
                 ShopItemDatabase.InitShopItemDatabase();
                 CocGameManager.instance.ShopUI = Object.Instantiate(Resources.Load<GameObject>("2dtest/ShopUI"));
                 new GameObject("RecAchArrowRoot").AddComponent<RecAchArrowRoot>();
 
-                Village6Tests.Operate("BOInfo").SendMessage("OnClick");
+                VillageBuildingTests.Operate("BOInfo").SendMessage("OnClick");
                 Assert.Equal("Hero Shrine (Level 1)", CocGameManager.instance.buildingInfoUI.m_Title.text);
-                Village6Tests.Operate("BOBuyHero").SendMessage("OnClick");
+                VillageBuildingTests.Operate("BOBuyHero").SendMessage("OnClick");
                 ShopItemCard_Other athena = CocGameManager.instance.ShopUI.GetComponentsInChildren<ShopItemCard_Other>()[1];
                 Assert.Equal("Hero: Athena", athena.m_ItemName.text);
                 Assert.Equal("Ranged hero, throw a deadly spear with shockwave across the whole map", athena.m_Intro.text);
             }
-            finally { new Village6Tests().Dispose(); }
+            finally { new VillageBuildingTests().Dispose(); }
         }
     }
 }
