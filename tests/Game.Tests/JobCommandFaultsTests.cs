@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    // Faults seen when the README's job commands were run from a clean clone (issue 35), each through the game's own code.
+    // Faults seen when the README's job commands were run from a clean clone, each through the game's own code.
     public class JobCommandFaultsTests : IDisposable
     {
         public void Dispose()

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    // The new chat's messages of its own and the e-mail login (step 6): the village scene as VillageTests sets it up.
+    // The new chat's messages of its own and the e-mail login: the village scene as VillageTests sets it up.
     public class NewChatAndEmailLoginTests : IDisposable
     {
         public void Dispose()

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    // Settings, start, accounts and developer tools (step 6): the village scene as VillageTests sets it up.
+    // Settings, start, accounts and developer tools: the village scene as VillageTests sets it up.
     public class StartAndAccountsTests : IDisposable
     {
         public void Dispose()

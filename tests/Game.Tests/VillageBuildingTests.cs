@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    // The village's building jobs of step 6 (info, cancel, sell, towers, walls, decorations, help, share), in the army's village (ArmyTests).
+    // The village's building jobs (info, cancel, sell, towers, walls, decorations, help, share), in the army's village (ArmyTests).
     public class VillageBuildingTests : IDisposable
     {
         public void Dispose()
