@@ -1,5 +1,5 @@
 // Stand-in for the game's servers, part of the HTTP API (Api): single player (its energy, each challenge's best stars and
-// its loot kept); the VIP's sweep of a won challenge is ApiBattle6's.
+// its loot kept); the VIP's sweep of a won challenge is ApiDungeonAndChallenges's.
 using System;
 using System.Text.Json.Nodes;
 

@@ -53,7 +53,7 @@ namespace Server
                         }
                         if (Str(a["battle_id"]) == Str(p["war_battle"]) && req["saveBattleLog"] is JsonObject log)
                         {
-                            a["log"] = log.DeepClone(); // the attack's record, for its replay (ApiEWar6)
+                            a["log"] = log.DeepClone(); // the attack's record, for its replay (ApiEWarRecords)
                             SaveUnions();
                         }
                     }

@@ -66,7 +66,7 @@ namespace Server
                             return ans;
                         }
                     }
-                    ans = WarReplay(Str(req["battle_id"])) ?? ans; // else an empire war attack's (ApiEWar6)
+                    ans = WarReplay(Str(req["battle_id"])) ?? ans; // else an empire war attack's (ApiEWarRecords)
                     ans["code"] = ans["log"] == null ? 1 : 0;
                     break;
             }
