@@ -119,7 +119,7 @@ namespace Server
                     case "battle.revenge":
                     case "battle.saveBattleMap":
                     case "battle.getBattleLog":
-                        ans = Battle2(p, req, api);
+                        ans = RevengeAndReplay(p, req, api);
                         break;
                     case "api.getBattleRoleVar":
                         ans = BattleRoleVar(mPlayers.ByUid(Str(req["uid"])));
@@ -199,7 +199,7 @@ namespace Server
                     case "api.buyEnergy":
                     case "vip.raidSingle":
                     case "vip.raidSingleChallenge":
-                        ans = Battle6(p, req, api);
+                        ans = DungeonEnergyAndSweeps(p, req, api);
                         break;
                     case "challenge.challenge":
                     case "challenge.cmdCalls":
@@ -223,7 +223,7 @@ namespace Server
                         ans = DailyIron(p);
                         break;
                     case "vip.raidUnion":
-                        ans = Guild6(p, req, api);
+                        ans = GuildChallenges(p, req, api);
                         break;
                     case "mission.pickNewMission":
                         ans = PickMission(p, req);
@@ -276,7 +276,7 @@ namespace Server
                         break;
                     // the blessing
                     case string blessing when blessing.StartsWith("Blessing."):
-                        ans = Blessing6(p, req, api) ?? Blessing(p, req, api);
+                        ans = BlessingButtonsAndHoroscope(p, req, api) ?? Blessing(p, req, api);
                         break;
                     case "redpack.sendPersonalPack":
                         ans = RedPack(p, req);
@@ -309,7 +309,7 @@ namespace Server
                         ans = UploadMapData(req);
                         break;
                     case "setting.getBattleReplay":
-                        ans = EWar6(p, req, api);
+                        ans = EWarRecords(p, req, api);
                         break;
                     // the ladder
                     case string upward when upward.StartsWith("upward."):
@@ -317,14 +317,14 @@ namespace Server
                         break;
                     // the guilds
                     case string union when union.StartsWith("union."):
-                        ans = Guild(p, req, api) ?? Guild6(p, req, api) ?? Ok();
+                        ans = Guild(p, req, api) ?? GuildChallenges(p, req, api) ?? Ok();
                         break;
                     // the layout editor's map slots, the wonder and the empire war
                     case string ewar when ewar.StartsWith("map.") || ewar.StartsWith("wonder.") || ewar.StartsWith("unionwar."):
-                        ans = EWar(p, req, api) ?? EWar6(p, req, api) ?? Ok();
+                        ans = EWar(p, req, api) ?? EWarRecords(p, req, api) ?? Ok();
                         break;
                     case string attack when attack.StartsWith("unionbattle."):
-                        ans = EWarBattle(p, req, api) ?? EWar6(p, req, api) ?? Ok();
+                        ans = EWarBattle(p, req, api) ?? EWarRecords(p, req, api) ?? Ok();
                         break;
                     default:
                         ans = Ok();
@@ -477,7 +477,7 @@ namespace Server
             ans["getSinglePlayData"] = SingleAnswer(p, req, "api.getSinglePlayData");
             ans["getAccBuildings"] = new JsonObject { ["code"] = 0, ["items"] = p["acc_buildings"] is JsonArray acc ? acc.DeepClone() : new JsonArray() };
             ans["trainingQueue"] = Stored(p, "trainingQueue");
-            ans["getUserChallenge"] = Guild6(p, req, "union.getUserChallenge");
+            ans["getUserChallenge"] = GuildChallenges(p, req, "union.getUserChallenge");
             ans["getUpwardConfig"] = UpwardConfig();
             ans["getEquips"] = new JsonObject { ["code"] = 0, ["equip"] = new JsonArray(), ["army"] = new JsonArray(), ["build"] = new JsonArray() }; // no blessing placed
             ans["getProfile"] = Profile(p);

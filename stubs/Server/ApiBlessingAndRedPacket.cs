@@ -18,11 +18,11 @@ namespace Server
         }
 
         /// <summary>
-        /// Blessing.getBlessingData: the gods open (the first, and one summoned for a blessing: Blessing6; "1" each open one), the blessings on the altar (lottery_bag,
+        /// Blessing.getBlessingData: the gods open (the first, and one summoned for a blessing: BlessingButtonsAndHoroscope; "1" each open one), the blessings on the altar (lottery_bag,
         /// its size), gold, gems, the bag's free places and the blessings left (a new player has VIP 0's row's). Blessing.bless (no_id, a
         /// god's rank): pays the god's gold for a blessing of cnf_blessing onto the altar, kept; -30005 where the gold is
         /// short, -30010 with no blessings left, -30002 with the altar full. Blessing.getBag: the player's blessings
-        /// in its bag and on its heroes, army and buildings (those equipped: Blessing6).
+        /// in its bag and on its heroes, army and buildings (those equipped: BlessingButtonsAndHoroscope).
         /// </summary>
         JsonObject Blessing(JsonObject p, JsonObject req, string api)
         {

@@ -15,7 +15,7 @@ namespace Server
         const int LowBlessingQuality = 1;
 
         /// <summary>The answer to one of these Blessing.* apis; null for another api.</summary>
-        JsonObject Blessing6(JsonObject p, JsonObject req, string api)
+        JsonObject BlessingButtonsAndHoroscope(JsonObject p, JsonObject req, string api)
         {
             if (api != "Blessing.buyAdvancedBless" && api != "Blessing.sellLowItems" && api != "Blessing.saveAllHighToBag" && api != "Blessing.vipBless"
                 && api != "Blessing.getMaxQuality" && api != "Blessing.setMaxQuality" && api != "Blessing.sellItems"

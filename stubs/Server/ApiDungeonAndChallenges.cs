@@ -109,7 +109,7 @@ namespace Server
             return ans;
         }
 
-        JsonObject Battle6(JsonObject p, JsonObject req, string api)
+        JsonObject DungeonEnergyAndSweeps(JsonObject p, JsonObject req, string api)
         {
             JsonObject s = SinglePlay(p);
             JsonObject ans = Ok();

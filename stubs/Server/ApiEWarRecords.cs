@@ -11,7 +11,7 @@ namespace Server
     public sealed partial class Api
     {
         /// <summary>The answer to one of these unionwar.* apis, from and into the kept guilds; null for another api.</summary>
-        JsonObject EWar6(JsonObject p, JsonObject req, string api)
+        JsonObject EWarRecords(JsonObject p, JsonObject req, string api)
         {
             JsonObject ans = Ok();
             switch (api)

@@ -13,7 +13,7 @@ namespace Server
 
         /// <summary>The answer to the guild's challenges (union.getUserChallenge, union.updateEmpireChallenge, union.buyChallenge,
         /// vip.raidUnion), union.getRandomPlayers, union.updateUnionData and the guild's level (its stars bought, its level up); null for another api.</summary>
-        JsonObject Guild6(JsonObject p, JsonObject req, string api)
+        JsonObject GuildChallenges(JsonObject p, JsonObject req, string api)
         {
             if (api == "union.getRandomPlayers")
             {

@@ -6,7 +6,7 @@ namespace Server
 {
     public sealed partial class Api
     {
-        JsonObject Battle2(JsonObject p, JsonObject req, string api)
+        JsonObject RevengeAndReplay(JsonObject p, JsonObject req, string api)
         {
             JsonObject ans = Ok();
             switch (api)
