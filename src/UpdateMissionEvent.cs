@@ -95,7 +95,7 @@ public class UpdateMissionEvent : NSSnsEvent
 		get {
 			if (mData == null)
 			{
-				mData = SgJson.JsonDataReflector.Instance.getCustomObjectFromJsonData<MissionData>(RecvData) as MissionData;
+				mData = SgJson.JsonDataReflector.Instance.getCustomObjectFromJsonData<MissionData>(RecvData);
 			}
 			return mData;
 		}

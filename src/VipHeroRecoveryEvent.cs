@@ -54,7 +54,7 @@ public class VipHeroRecoveryEvent : NSSnsEvent
 	public void getData()
 	{
 		VipHeroRecoveryData serverRecv = null;
-		serverRecv = SgJson.JsonDataReflector.Instance.getCustomObjectFromJsonData<VipHeroRecoveryData>(RecvData) as VipHeroRecoveryData;
+		serverRecv = SgJson.JsonDataReflector.Instance.getCustomObjectFromJsonData<VipHeroRecoveryData>(RecvData);
 
 		if (serverRecv.code != 0)
 			return;

@@ -573,10 +573,10 @@ public class WOEDataManager : MonoBehaviour
                     alchemy.trainStartTime = Convert.ToInt32(jObject[@"train_start_time"]);
 
                     ArrayList arry = jObject["train_list"] as ArrayList;
-                    alchemy.trainList = (List<ArmyData>)SgJson.JsonDataReflector.Instance.getCustomGenericObjectFromArray<List<ArmyData>>(arry);
+                    alchemy.trainList = SgJson.JsonDataReflector.Instance.getCustomGenericObjectFromArray<List<ArmyData>>(arry);
 
                     arry = jObject["alchemy_list"] as ArrayList;
-                    alchemy.alchemyList = (List<ArmyData>)SgJson.JsonDataReflector.Instance.getCustomGenericObjectFromArray<List<ArmyData>>(arry);
+                    alchemy.alchemyList = SgJson.JsonDataReflector.Instance.getCustomGenericObjectFromArray<List<ArmyData>>(arry);
 
                     buildData = alchemy;
                 }

@@ -43,7 +43,7 @@ namespace SnsWonder
 			{
 				if (mData == null)
 				{
-					mData = SgJson.JsonDataReflector.Instance.getCustomObjectFromJsonData<ServerEnhanceData>(RecvData) as ServerEnhanceData;
+					mData = SgJson.JsonDataReflector.Instance.getCustomObjectFromJsonData<ServerEnhanceData>(RecvData);
 				}
 				return mData;
 			}

@@ -55,7 +55,7 @@ namespace SnsWonder
 			{
 				if (mData == null)
 				{
-					mData = SgJson.JsonDataReflector.Instance.getCustomObjectFromJsonData<ServerWonderData>(RecvData) as ServerWonderData;
+					mData = SgJson.JsonDataReflector.Instance.getCustomObjectFromJsonData<ServerWonderData>(RecvData);
 				}
 				return mData;
 			}
