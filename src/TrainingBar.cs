@@ -78,7 +78,7 @@ public class TrainingBar : WOEObjectUI
 		mEndTime = (int)DalteRen.instance.GetServerTime() + leftTime;
 		mTotalTime = trainingTime;
 		
-		mBuilding = gameObject.GetComponent<WOEBuilding>() as WOEBuilding;
+		mBuilding = gameObject.GetComponent<WOEBuilding>();
 		
 		if (mObjectUI == null) {
 			InitObjectUI( ObjectUIType.TrainingBar );
@@ -131,7 +131,7 @@ public class TrainingBar : WOEObjectUI
 		//complete this training
 		if( mLeftTime <= 0 )
 		{
-			TrainingBuilding building = gameObject.GetComponent<TrainingBuilding>() as TrainingBuilding;
+			TrainingBuilding building = gameObject.GetComponent<TrainingBuilding>();
 			if(building != null)
 			{
 				building.CompleteTrain();

@@ -70,7 +70,7 @@ public class TutRoot : MonoBehaviour, ITutMessageHandler
         m_PeopleMask.SetActive(true);
         m_ArrowGameObject = m_Arrow.gameObject;
         m_ArrowGameObject.SetActive(false);
-        var on_tap = m_PeopleMask.AddComponent<TutClickMessagerSender>() as TutClickMessagerSender;
+        var on_tap = m_PeopleMask.AddComponent<TutClickMessagerSender>();
         on_tap.mMessageReceiver = this;
         mTapCallback = null;
         mDefaultTipLocalizationId = m_TipLabel.localizationId;
@@ -154,7 +154,7 @@ public class TutRoot : MonoBehaviour, ITutMessageHandler
 
         if (mTapCallbackObject != null)
             Destroy(mTapCallbackObject);
-        mTapCallbackObject = gameObject.AddComponent<TutClickMessagerSender>() as TutClickMessagerSender;
+        mTapCallbackObject = gameObject.AddComponent<TutClickMessagerSender>();
         mTapCallbackObject.mMessageReceiver = this;
 
         m_OperateMask.ShowMask();
