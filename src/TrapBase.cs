@@ -189,8 +189,8 @@ public class TrapBase : Defence
             }
 
 
-            mode |= (int)BuildingOperate.Type.OPERATE_Info;
-            mode |= (int)BuildingOperate.Type.OPERATE_Sell;
+            mode |= BuildingOperate.Type.OPERATE_Info;
+            mode |= BuildingOperate.Type.OPERATE_Sell;
 
             return mode;
         }

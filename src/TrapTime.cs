@@ -144,14 +144,14 @@ public class TrapTime : TrapBase
             }
 
 
-            mode |= (int)BuildingOperate.Type.OPERATE_Info;
-            mode |= (int)BuildingOperate.Type.OPERATE_Sell;
+            mode |= BuildingOperate.Type.OPERATE_Info;
+            mode |= BuildingOperate.Type.OPERATE_Sell;
 
             if (!effective)
-                mode |= (int)BuildingOperate.Type.OPERATE_Repair;
+                mode |= BuildingOperate.Type.OPERATE_Repair;
 
             if (BuildMgr.GetNeedRepairTrap().Count != 0)
-                mode |= (int)BuildingOperate.Type.OPERATE_RepairAll;
+                mode |= BuildingOperate.Type.OPERATE_RepairAll;
 
             return mode;
         }

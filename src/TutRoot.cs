@@ -273,7 +273,7 @@ public class TutRoot : MonoBehaviour, ITutMessageHandler
 
     WOEObject CreateEnemy(WOEObjectID id, int x, int y, int level)
     {
-        var data = new AvatarData(id, (int)level, new MapPos(x, y), true);
+        var data = new AvatarData(id, level, new MapPos(x, y), true);
         var avatar = WOECamera.instance.activeSceneManager.OnCreate(data);
         var s1 = avatar.GetComponent<ArmyStateMachine_BuildMode>();
         Destroy(s1);

@@ -467,7 +467,7 @@ public class UIEnhancement : MonoBehaviour {
 			enhanceType = EnhanceType.artifact;
 		}
 
-		float offsetByLevel = BaseConf<ItemConfManager>.Instance.GetRequiredOffset((int)minLevel, enhanceType);
+		float offsetByLevel = BaseConf<ItemConfManager>.Instance.GetRequiredOffset(minLevel, enhanceType);
 		resCfg.res = nCfg.upgradeDatas[index].enhance_required_res_type;
 		resCfg.number = (int)((int)nCfg.upgradeDatas[index].enhance_required_res_num * offsetByLevel);
 		requirements.Add(resCfg);

@@ -316,7 +316,7 @@ public class VipPanel : CocUIBase {
 		int t_exp_foreground_width = 255;
 		if( mCurrentLevel < 11 ){
 			int t_nextPrice = WOEUtility.Price4VipLevel(mCurrentLevel+1);
-			float percent = (float)mCurrentCost/t_nextPrice;
+			float percent = mCurrentCost/t_nextPrice;
 			float target = percent*t_exp_foreground_width+1;
 			
 			exp_foreground.localScale = new Vector3(target,exp_foreground.localScale.y,exp_foreground.localScale.z);

@@ -600,7 +600,7 @@ public class Wall : WOEBuilding
             cfxBalefire.startColor = balefireColors[lv];
         }
         
-        int WallIndex = (int) (level);
+        int WallIndex = level;
         string clipName = "Wall{0}glow";
         string dirClipName = string.Format(clipName, WallIndex);
         foreach (tk2dSpriteAnimator ani in tk2dAnimBalefiles)
