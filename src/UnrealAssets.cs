@@ -32,7 +32,7 @@ public class UnrealAssets : ScriptableObject {
     private static UnrealAssets _instance = null;
     public static UnrealAssets Instance {
         get {
-            if ((Object)null == (Object)_instance) { _instance = GameDataLoader.Load<UnrealAssets>(RES_NAME); }
+            if (null == _instance) { _instance = GameDataLoader.Load<UnrealAssets>(RES_NAME); }
             return _instance;
         }
     }
