@@ -93,8 +93,8 @@ public class TrainingInfoUI : UnityEngine.MonoBehaviour
 
         int tt = (int)avt.trainingTime;
 
-        int iiss = BaseConf<GameplayConfManager>.Instance.GetConfField("IntegratedTraining");
-        if (iiss>0)
+        int integratedTraining = BaseConf<GameplayConfManager>.Instance.GetConfField("IntegratedTraining");
+        if (integratedTraining>0)
         {
             CocData.IntegratedTrainingData.CArmyRef cArmy = IntegratedTrainingManager.Instance.Data.GetCArmyConf(id);
             tt = cArmy.TrainingTime;
