@@ -146,7 +146,7 @@ public class UIIntegrate : MonoBehaviour
     void initPlansData()
     {
         // 重新准备Plans数据
-        int num = 0;
+        int pageCount = 0;
         Item itInteg = null;
         if (mCurTab == TabSk.Plans)
         { mPlans = mDataMgr.getCategories<Compound>(); }
@@ -168,8 +168,8 @@ public class UIIntegrate : MonoBehaviour
             mPlans.Insert(0, itInteg);
         }
 
-        num = (mPlans.Count - 1) / mNumInPage + 1;
-        pageNavigator.initPage(mCurPage, num);
+        pageCount = (mPlans.Count - 1) / mNumInPage + 1;
+        pageNavigator.initPage(mCurPage, pageCount);
     }
 
     void attachCellEvents()

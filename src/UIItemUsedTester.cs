@@ -35,8 +35,8 @@ public class UIItemUsedTester : MonoBehaviour
 
     public void openPopDialog(UIItemRef uiRef)
     {
-        bool flag = this.open(uiRef);
-        if (flag == false)
+        bool opened = this.open(uiRef);
+        if (opened == false)
         {
             return;
         }
@@ -54,8 +54,8 @@ public class UIItemUsedTester : MonoBehaviour
 
     public void openUnarmedDialog(UIItemRef uiRef)
     {
-        bool flag = this.open(uiRef);
-        if (flag == false)
+        bool opened = this.open(uiRef);
+        if (opened == false)
         {
             return;
         }
