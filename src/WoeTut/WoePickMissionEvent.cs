@@ -17,8 +17,7 @@ namespace WoeTut
         {
             get
             {
-                WoeTutorialData wtDat = JsonDataReflector.Instance.getCustomObjectFromJsonData<WoeTutorialData>(RecvData);
-                return wtDat;
+                return JsonDataReflector.Instance.getCustomObjectFromJsonData<WoeTutorialData>(RecvData);
             }
         }
     }
@@ -40,8 +39,7 @@ namespace WoeTut
         {
             get
             {
-                ServerMissionData sMData = JsonDataReflector.Instance.getCustomObjectFromJsonData<ServerMissionData>(RecvData);
-                return sMData;
+                return JsonDataReflector.Instance.getCustomObjectFromJsonData<ServerMissionData>(RecvData);
             }
         }
 

@@ -45,8 +45,7 @@ namespace WoeTut
         {
             get
             {
-                int cv = complete_val;
-                return cv;
+                return complete_val;
             }
         }
 

@@ -129,8 +129,7 @@ namespace WoeTut
 
         public int GetBuildCount(WOEObjectID bid)
         {
-            int cnt = WOECamera.instance.buildSceneManager.GetBuildingCount(bid);
-            return cnt;
+            return WOECamera.instance.buildSceneManager.GetBuildingCount(bid);
         }
 
         public int GetBuildLevelCount(int iid, int lv)

@@ -145,8 +145,7 @@ namespace WoeTut
         {
             get
             {
-                List<WoeMissionData> srcLst = mData.ActiveMissions;
-                return srcLst;
+                return mData.ActiveMissions;
             }
         }
 
