@@ -137,7 +137,7 @@ public class Trojan : Army
 
             int x = startPos.x + dx;
             int y = startPos.y + dy;
-            while (x >= 0 && x < 44 && y >= 0 && y < 44)
+            while (x >= 0 && x < WOEUtility.MapWidth && y >= 0 && y < WOEUtility.MapHeight)
             {
                 WOEBuilding b = mapOverview[x, y];
                 if (null != b && b.objectID == WOEObjectID.BID_Wall && !walls.Contains(b))
@@ -197,7 +197,7 @@ public class Trojan : Army
             }
 
         }
-        for (int i = startPos.x + 1; i < 44; ++i)
+        for (int i = startPos.x + 1; i < WOEUtility.MapWidth; ++i)
         {
             //找最近的墙。
             MapPos pos1 = new MapPos(i, startPos.y);
@@ -218,7 +218,7 @@ public class Trojan : Army
             }
 
         }
-        for (int i = startPos.y + 1; i < 44; ++i)
+        for (int i = startPos.y + 1; i < WOEUtility.MapHeight; ++i)
         {
 
             //找最近的墙。
