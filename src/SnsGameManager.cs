@@ -407,19 +407,19 @@ public class SnsGameManager : MonoBehaviour
         //Handling result of asyncronous data getting result
 
         SearchOpponentEvent result = null;
-        GetAllBuildDataEvent result1 = null;
-        GetRoleVatEvent result2 = null;
-        GetBattleLogEvent result3 = null;
-        ChangeStatusEvent result4 = null;
-        SendSoldierEvent result47 = null;
-        GetFastBattleLogEvent result48 = null;
-        GetBattleIdsEvent result6 = null;
-        GetBattleResultEvent result7 = null;
-        AttackAppointPlayerEvent result8 = null;
-        GetAllMailEvent result9 = null;
-        GetAllItemsEvent result10 = null;
-        GetNewsByLangEvent result12 = null;
-        GetNextAwardTimeEvent result13 = null;
+        GetAllBuildDataEvent getAllBuildDataEvent = null;
+        GetRoleVatEvent getRoleVatEvent = null;
+        GetBattleLogEvent getBattleLogEvent = null;
+        ChangeStatusEvent changeStatusEvent = null;
+        SendSoldierEvent sendSoldierEvent = null;
+        GetFastBattleLogEvent getFastBattleLogEvent = null;
+        GetBattleIdsEvent getBattleIdsEvent = null;
+        GetBattleResultEvent getBattleResultEvent = null;
+        AttackAppointPlayerEvent attackAppointPlayerEvent = null;
+        GetAllMailEvent getAllMailEvent = null;
+        GetAllItemsEvent getAllItemsEvent = null;
+        GetNewsByLangEvent getNewsByLangEvent = null;
+        GetNextAwardTimeEvent getNextAwardTimeEvent = null;
         GetArchDailyAwardEvent getArchDailyAwardEvent = null;
         CheckWorldBattleRewardEvent checkWorldBattleReward = null;
         GetBattleRoleVarEvent getBattleRoleVarEvt = null;
@@ -457,7 +457,7 @@ public class SnsGameManager : MonoBehaviour
             {
                 if (isSearchNext == true)
                 {
-                    result4 = evt as ChangeStatusEvent;
+                    changeStatusEvent = evt as ChangeStatusEvent;
                     AutoMatchGame(isWorldBattle);
                 }
             }
@@ -507,8 +507,8 @@ public class SnsGameManager : MonoBehaviour
             }
             else if (evt is GetRoleVatEvent)
             {
-                result2 = evt as GetRoleVatEvent;
-                result2.getData();
+                getRoleVatEvent = evt as GetRoleVatEvent;
+                getRoleVatEvent.getData();
                 GetOpponentMapData();
             }
             else if (evt is GetBattleRoleVarEvent)
@@ -530,25 +530,25 @@ public class SnsGameManager : MonoBehaviour
             }
             else if (evt is GetAllBuildDataEvent)
             {
-                result1 = evt as GetAllBuildDataEvent;
-                result1.getData();
-                ReadyForBattle(result1.build_data, GameMode.MODE_Battle);
+                getAllBuildDataEvent = evt as GetAllBuildDataEvent;
+                getAllBuildDataEvent.getData();
+                ReadyForBattle(getAllBuildDataEvent.build_data, GameMode.MODE_Battle);
             }
         }
         else if (toMode == GameMode.MODE_Friend)
         {
             if (evt is GetRoleVatEvent)
             {
-                result2 = evt as GetRoleVatEvent;
-                result2.getData();
+                getRoleVatEvent = evt as GetRoleVatEvent;
+                getRoleVatEvent.getData();
                 GetOpponentMapData();
             }
             else if (evt is GetAllBuildDataEvent)
             {
-                result1 = evt as GetAllBuildDataEvent;
-                result1.getData();
+                getAllBuildDataEvent = evt as GetAllBuildDataEvent;
+                getAllBuildDataEvent.getData();
 
-                PlayerManager.instance.Opponent.BuildData = DalteRen.instance.ToLocalBuildFormat(result1.build_data);
+                PlayerManager.instance.Opponent.BuildData = DalteRen.instance.ToLocalBuildFormat(getAllBuildDataEvent.build_data);
                 WOEDataManager.instance.LoadFromString(PlayerManager.instance.Opponent.BuildData);
 
                 //reset battle
@@ -560,11 +560,11 @@ public class SnsGameManager : MonoBehaviour
             }
             else if (evt is SendSoldierEvent)
             {
-                result47 = evt as SendSoldierEvent;
-                if (result47.getData() == true)
+                sendSoldierEvent = evt as SendSoldierEvent;
+                if (sendSoldierEvent.getData() == true)
                 {
-                    WOECamera.instance.buildSceneManager.DestroyArmy(result47.SoldierID);
-                    int housingSpaceGet = (int)Conf.BaseConf<Conf.AvatarConfManager>.Instance.GetData(result47.SoldierID).housingSpace;
+                    WOECamera.instance.buildSceneManager.DestroyArmy(sendSoldierEvent.SoldierID);
+                    int housingSpaceGet = (int)Conf.BaseConf<Conf.AvatarConfManager>.Instance.GetData(sendSoldierEvent.SoldierID).housingSpace;
                     PlayerManager.instance.achievements[22].CurrentValue = PlayerManager.instance.achievements[22].CurrentValue + 1;
                     PlayerManager.instance.achievements[22].isDirty = true;
                     CocGameManager.instance.buildUI.CheckAchievemnet();
@@ -591,11 +591,11 @@ public class SnsGameManager : MonoBehaviour
         {
             if (evt is SendSoldierEvent)
             {
-                result47 = evt as SendSoldierEvent;
-                if (result47.getData() == true)
+                sendSoldierEvent = evt as SendSoldierEvent;
+                if (sendSoldierEvent.getData() == true)
                 {
-                    WOECamera.instance.buildSceneManager.DestroyArmy(result47.SoldierID);
-                    int housingSpaceGet = (int)Conf.BaseConf<Conf.AvatarConfManager>.Instance.GetData(result47.SoldierID).housingSpace;
+                    WOECamera.instance.buildSceneManager.DestroyArmy(sendSoldierEvent.SoldierID);
+                    int housingSpaceGet = (int)Conf.BaseConf<Conf.AvatarConfManager>.Instance.GetData(sendSoldierEvent.SoldierID).housingSpace;
                     PlayerManager.instance.achievements[22].CurrentValue = PlayerManager.instance.achievements[22].CurrentValue + 1;
                     PlayerManager.instance.achievements[22].isDirty = true;
                     CocGameManager.instance.buildUI.CheckAchievemnet();
@@ -618,8 +618,8 @@ public class SnsGameManager : MonoBehaviour
             }
             else if (evt is GetNewsByLangEvent)
             {
-                result12 = evt as GetNewsByLangEvent;
-                if (result12.getData() == true)
+                getNewsByLangEvent = evt as GetNewsByLangEvent;
+                if (getNewsByLangEvent.getData() == true)
                 {
                     HasCheckedAnnounce = true;
                     if (PlayerManager.instance.CheckNewsCount() > 0)
@@ -634,9 +634,9 @@ public class SnsGameManager : MonoBehaviour
             }
             else if (evt is GetFastBattleLogEvent)
             {
-                result48 = evt as GetFastBattleLogEvent;
+                getFastBattleLogEvent = evt as GetFastBattleLogEvent;
 
-                if (result48.getData() == true)
+                if (getFastBattleLogEvent.getData() == true)
                 {
                     HasCheckedFastLog = true;
                     if (NeedNews == false)
@@ -665,20 +665,20 @@ public class SnsGameManager : MonoBehaviour
             }
             else if (evt is GetBattleIdsEvent)
             {
-                result6 = evt as GetBattleIdsEvent;
-                result6.getData();
-                GetBattleResult(result6.BattleIDList);
+                getBattleIdsEvent = evt as GetBattleIdsEvent;
+                getBattleIdsEvent.getData();
+                GetBattleResult(getBattleIdsEvent.BattleIDList);
             }
             else if (evt is GetBattleResultEvent)
             {
-                result7 = evt as GetBattleResultEvent;
-                result7.getData();
+                getBattleResultEvent = evt as GetBattleResultEvent;
+                getBattleResultEvent.getData();
                 GetAllMails();
             }
             else if (evt is GetAllMailEvent)
             {
-                result9 = evt as GetAllMailEvent;
-                result9.getData();
+                getAllMailEvent = evt as GetAllMailEvent;
+                getAllMailEvent.getData();
                 if (!isUpdateMails)
                 {
                 GetAllItems();
@@ -690,15 +690,15 @@ public class SnsGameManager : MonoBehaviour
             }
             else if( evt is GetAllItemsEvent)
             {
-                result10 = evt as GetAllItemsEvent;
-                result10.getData();
+                getAllItemsEvent = evt as GetAllItemsEvent;
+                getAllItemsEvent.getData();
                 GetNextAwardTime();
                 
             }        
             else if (evt is GetNextAwardTimeEvent)
             {
-                result13 = evt as GetNextAwardTimeEvent;
-                result13.getData();
+                getNextAwardTimeEvent = evt as GetNextAwardTimeEvent;
+                getNextAwardTimeEvent.getData();
                 NeedUpdateRewardTime = false;
 
                 DalteRen.instance.InitFeedBack();
@@ -708,15 +708,15 @@ public class SnsGameManager : MonoBehaviour
             else if (evt is AttackAppointPlayerEvent)
             {
               
-                result8 = evt as AttackAppointPlayerEvent;
-                if (result8.getData())
+                attackAppointPlayerEvent = evt as AttackAppointPlayerEvent;
+                if (attackAppointPlayerEvent.getData())
                 {
-                    PlayerManager.instance.Opponent.GUID = result8.opponet_id;
-                    PlayerManager.instance.battleData.BattleID = result8.battle_id;
-                    PlayerManager.instance.battleData.AttackPoints = result8.attackPoints;
-                    PlayerManager.instance.battleData.BeAttackPoints = result8.beAttackPoints;
-                    PlayerManager.instance.battleData.ExtraAwards = result8.extra_awards;
-                    PlayerManager.instance.battleData.WarPoints = result8.warPoints;
+                    PlayerManager.instance.Opponent.GUID = attackAppointPlayerEvent.opponet_id;
+                    PlayerManager.instance.battleData.BattleID = attackAppointPlayerEvent.battle_id;
+                    PlayerManager.instance.battleData.AttackPoints = attackAppointPlayerEvent.attackPoints;
+                    PlayerManager.instance.battleData.BeAttackPoints = attackAppointPlayerEvent.beAttackPoints;
+                    PlayerManager.instance.battleData.ExtraAwards = attackAppointPlayerEvent.extra_awards;
+                    PlayerManager.instance.battleData.WarPoints = attackAppointPlayerEvent.warPoints;
 
                     PlayerManager.instance.battleData.LootGold = 0;
                     PlayerManager.instance.battleData.LootOil = 0;
@@ -727,15 +727,15 @@ public class SnsGameManager : MonoBehaviour
                 }
                 else
                 {
-                    if (result8.target_status == "online")
+                    if (attackAppointPlayerEvent.target_status == "online")
                     {
                         DalteRen.instance.popupTips.PushTip(Conf.LangMappingKeys.GetString("SCM_NOATTACKFORONLINE"));
                     }
-                    else if (result8.target_status == "onattack")
+                    else if (attackAppointPlayerEvent.target_status == "onattack")
                     {
                         DalteRen.instance.popupTips.PushTip(Conf.LangMappingKeys.GetString("SCM_NOATTACKFORUNDERATTACK"));
                     }
-                    else if (result8.target_status == "onshield")
+                    else if (attackAppointPlayerEvent.target_status == "onshield")
                     {
                         DalteRen.instance.popupTips.PushTip(Conf.LangMappingKeys.GetString("SCM_NOATTACKFORSHIELD"));
                     }
@@ -767,14 +767,14 @@ public class SnsGameManager : MonoBehaviour
         {
             if (evt is GetBattleLogEvent)
             {
-                result3 = evt as GetBattleLogEvent;
-                result3.getData();
+                getBattleLogEvent = evt as GetBattleLogEvent;
+                getBattleLogEvent.getData();
                 
                 ReplayManager.instance.StartReplay();
 
                 //update Blessing
-                SendGetEquipsEvent.EquipsData bAtt = result3.BlessingAttData;
-                SendGetEquipsEvent.EquipsData bDef = result3.BlessingDefData;
+                SendGetEquipsEvent.EquipsData bAtt = getBattleLogEvent.BlessingAttData;
+                SendGetEquipsEvent.EquipsData bDef = getBattleLogEvent.BlessingDefData;
 
                 if (bAtt != null)
                 {
