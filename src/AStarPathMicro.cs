@@ -160,7 +160,7 @@ public class AStarPathMicro : AStarPathBase
                                 {
                                     if(mAvatar.objectID == WOEObjectID.AID_Flamen && (mAvatar as Army).friend)
                                     {
-                                        newG += (int)INFINITY_MAX;
+                                        newG += INFINITY_MAX;
                                     }
                                     else
                                     {
@@ -212,7 +212,7 @@ public class AStarPathMicro : AStarPathBase
                                 {
                                     if(mAvatar.objectID == WOEObjectID.AID_Flamen && (mAvatar as Army).friend)
                                     {
-                                        newG += (int)INFINITY_MAX;
+                                        newG += INFINITY_MAX;
                                     }
                                     else
                                     {
