@@ -148,11 +148,11 @@ public class AStarPathMicro : AStarPathBase
                             int newG = 0;
                             if(Mathf.Abs(newX - currentX) == 1 && Mathf.Abs(newY - currentY) == 1)
                             {
-                                newG = 14;
+                                newG = DIAGONAL_COST;
                             }
                             else
                             {
-                                newG = 10;
+                                newG = NON_DIAGONAL_COST;
                             }
                             if(mWalkAblity[newX, newY].objectID == WOEObjectID.BID_Wall)
                             {
@@ -164,13 +164,13 @@ public class AStarPathMicro : AStarPathBase
                                     }
                                     else
                                     {
-                                        newG += 100;
+                                        newG += WALL_COST;
                                     }
                                 }
                             }
 
                             mGCost[newX, newY] = mGCost[currentX, currentY] + newG;
-                            mHCost[mOpenList[m]] = 10 * (Mathf.Abs(newX - targetMapPos.x) + Mathf.Abs(newY - targetMapPos.y));
+                            mHCost[mOpenList[m]] = NON_DIAGONAL_COST * (Mathf.Abs(newX - targetMapPos.x) + Mathf.Abs(newY - targetMapPos.y));
                             mFCost[mOpenList[m]] = mGCost[newX, newY] + mHCost[mOpenList[m]];
 
                             mParentX[newX, newY] = currentX;
@@ -199,11 +199,11 @@ public class AStarPathMicro : AStarPathBase
                             int newG = 0;
                             if(Mathf.Abs(newX - currentX) == 1 && Mathf.Abs(newY - currentY) == 1)
                             {
-                                newG = 14;
+                                newG = DIAGONAL_COST;
                             }
                             else
                             {
-                                newG = 10;
+                                newG = NON_DIAGONAL_COST;
                             }
 
                             if(mWalkAblity[newX, newY].objectID == WOEObjectID.BID_Wall)
@@ -216,7 +216,7 @@ public class AStarPathMicro : AStarPathBase
                                     }
                                     else
                                     {
-                                        newG += 100;
+                                        newG += WALL_COST;
                                     }
                                 }
                             }
