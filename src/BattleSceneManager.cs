@@ -1227,7 +1227,7 @@ public class BattleSceneManager : HighLimitSceneManger
         
         foreach (KeyValuePair<WOEObjectID, CryptoIntVar> pair in mDictMilitary)
         {
-            if ((int)(pair.Key) > 600 && (int)(pair.Key) < 635)
+            if (pair.Key > WOEObjectID.HID_Begin && pair.Key < WOEObjectID.HID_End)
             {
                 mCurArmyID = pair.Key;
                 ++mCreateArmyCount;
