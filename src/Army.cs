@@ -523,7 +523,7 @@ public abstract class Army : WOEAvatar
     public void LevelChange(int level)
     {
         //設定NPC的level upgrade效果
-        if (200 <= (int)objectID && 202 + PlayerData.SoliderTypeCount > (int)objectID)
+        if (WOEObjectID.AID_Farmer <= objectID && WOEObjectID.AID_Footman + PlayerData.SoliderTypeCount > objectID)
         {
             Conf.AvatarConf theConf = Conf.BaseConf<Conf.AvatarConfManager>.Instance.GetConf(objectID);
             string name = theConf.name;
