@@ -1421,10 +1421,10 @@ public class BuildSceneManager : LowLimitSceneManager
                 gem = WOEUtility.ConvertTrainTimeToGemEx(nTimeCount);
             }
             else
-                gem = WOEUtility.ConvertTrainTimeToGem((int)((currBuilding as TrainingBuilding).totalTime));
+                gem = WOEUtility.ConvertTrainTimeToGem((currBuilding as TrainingBuilding).totalTime);
         }
         else
-            gem = WOEUtility.ConvertTrainTimeToGem((int)((currBuilding as AlchemyFactory).totalTime));
+            gem = WOEUtility.ConvertTrainTimeToGem((currBuilding as AlchemyFactory).totalTime);
         if (mPlayerData.GetGem() >= gem)
         {
             CocGameManager.instance.gemPrompUI.ConfirmUseDiamond(new CConfirmUseDiamond_Train(gem, currBuilding));
