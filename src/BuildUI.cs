@@ -85,8 +85,8 @@ public class BuildUI : MonoBehaviour {
             avatar.SetUnLock(true);
             avatar.EnableClick(true);
 
-            avatar.ChangeAvatar((int)PlayerManager.instance.Player.avatar);
-            avatar.ChangeAvatarFrame((int)PlayerManager.instance.Player.avatar_frame);
+            avatar.ChangeAvatar(PlayerManager.instance.Player.avatar);
+            avatar.ChangeAvatarFrame(PlayerManager.instance.Player.avatar_frame);
             avatar.AddEventListener(PlayerAvatarEvent.Click, OnOpenAvatarPanelHandler);
         }
 
@@ -197,7 +197,7 @@ public class BuildUI : MonoBehaviour {
         {
             if (avatar != null)
             {
-                avatar.ChangeAvatar((int)ptrPlayerData.avatar);
+                avatar.ChangeAvatar(ptrPlayerData.avatar);
             }
 
             ptrPlayerData.NeedUpdatePlayerAvatarIcon = false;
@@ -205,7 +205,7 @@ public class BuildUI : MonoBehaviour {
         else if(ptrPlayerData.NeedUpdatePlayerAvatarFrame)
         {
             if(avatar != null)
-                avatar.ChangeAvatarFrame((int)ptrPlayerData.avatar_frame);
+                avatar.ChangeAvatarFrame(ptrPlayerData.avatar_frame);
             ptrPlayerData.NeedUpdatePlayerAvatarFrame = false;
         }
 
@@ -215,7 +215,7 @@ public class BuildUI : MonoBehaviour {
 			townCenterLevel = list[0].level;
 		}
 
-		if ((int)PlayerManager.instance.Player.UnlockWorldWarLevel <= townCenterLevel) {
+		if (PlayerManager.instance.Player.UnlockWorldWarLevel <= townCenterLevel) {
 				BGExploit.gameObject.SetActive(true);
 				IconExploit.gameObject.SetActive(true);
 				ExpolitTxt.gameObject.SetActive(true);
@@ -258,7 +258,7 @@ public class BuildUI : MonoBehaviour {
 			if (PlayerManager.instance.Player.WaitUpdateShieldEndTimeUI) {
 				lblShieldTime.text = LangMappingKeys.IRT_CHK_WAIT;
 			} else if (ptrPlayerData.GetShieldTime() > DalteRen.instance.GetServerTime()) {
-				lblShieldTime.text = WOEUtility.ConvertToString((int)ptrPlayerData.GetShieldTime() - (int)DalteRen.instance.GetServerTime());
+				lblShieldTime.text = WOEUtility.ConvertToString(ptrPlayerData.GetShieldTime() - (int)DalteRen.instance.GetServerTime());
 			} else {
 				lblShieldTime.text = LangMappingKeys.IRT_NONE;
 			}
