@@ -63,7 +63,7 @@ public class ChangeAvatarPanel : NewEventDispatcher
                         avatar.gameObject.GetComponent<UIDragPanelContents>().draggablePanel = DraggablePanel;
 
                         avatar.AddEventListener(PlayerAvatarEvent.Click, onChooseAvatarHandler);
-                        if (id.id == (int)PlayerManager.instance.Player.avatar)
+                        if (id.id == PlayerManager.instance.Player.avatar)
                         {
                             avatar.IsChoosed = true;
                         }
@@ -104,7 +104,7 @@ public class ChangeAvatarPanel : NewEventDispatcher
                 avatar.gameObject.GetComponent<UIDragPanelContents>().draggablePanel = DraggablePanel;
 
                 avatar.AddEventListener(PlayerAvatarEvent.Click, onChooseAvatarHandler);
-                if (item.id == (int)PlayerManager.instance.Player.avatar)
+                if (item.id == PlayerManager.instance.Player.avatar)
                 {
                     avatar.IsChoosed = true;
                 }

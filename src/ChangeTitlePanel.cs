@@ -70,7 +70,7 @@ public class ChangeTitlePanel : NewEventDispatcher
                         title.AddEventListener(PlayerAvatarEvent.Click, onChooseTitleHandler);
                         listTitles.Add(title);
 
-                        if (item.id == (int)PlayerManager.instance.Player.avatar_title)
+                        if (item.id == PlayerManager.instance.Player.avatar_title)
                         {
                             title.IsChoosed = true;
                         }
@@ -112,7 +112,7 @@ public class ChangeTitlePanel : NewEventDispatcher
                 title.AddEventListener(PlayerAvatarEvent.Click, onChooseTitleHandler);
                 listTitles.Add(title);
 
-                if (item.id == (int)PlayerManager.instance.Player.avatar_title)
+                if (item.id == PlayerManager.instance.Player.avatar_title)
                 {
                     title.IsChoosed = true;
                 }
