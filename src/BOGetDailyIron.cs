@@ -55,7 +55,7 @@ public class BOGetDailyIron : BuildingOperate
 			{
                 VipData vip = PlayerManager.instance.Player.vip;
                 int vipLevel = BaseConf<VipConfManager>.Instance.GetVipLevel(vip.cost);
-                int v =  (int)BaseConf<VipConfManager>.Instance.GetIronNum(vipLevel);
+                int v =  BaseConf<VipConfManager>.Instance.GetIronNum(vipLevel);
 
                 if (PlayerManager.instance.Player.GetIron() + v
                     > PlayerManager.instance.Player.GetIronMax())

@@ -21,7 +21,7 @@ public class BOMulUpgrade : BuildingOperate
     {
         base.Init(building);
         
-        mUpgradeCost = (int)building.upgradeCost;
+        mUpgradeCost = building.upgradeCost;
         lblUpgradeNum.text = mUpgradeCost.ToString();
         
         goldIcon.gameObject.SetActive(false);

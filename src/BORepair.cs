@@ -25,7 +25,7 @@ public class BORepair : BuildingOperate
     {
         base.Init(building);
         
-        mRepairCost = (int)(building.upgradeCost / 2);
+        mRepairCost = building.upgradeCost / 2;
         lblRepireNum.text = mRepairCost.ToString();
         
         goldIcon.gameObject.SetActive(false);

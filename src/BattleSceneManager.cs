@@ -404,7 +404,7 @@ public class BattleSceneManager : HighLimitSceneManger
 
 		if (SnsGameManager.instance.IsRealBattle)
 		{
-			return (int)PlayerManager.instance.battleData.AttackPoints[mBattleStar];
+			return PlayerManager.instance.battleData.AttackPoints[mBattleStar];
 		}
 		else
 		{
@@ -423,7 +423,7 @@ public class BattleSceneManager : HighLimitSceneManger
 
         if( SnsGameManager.instance.IsRealBattle)
         {
-            return (int)PlayerManager.instance.battleData.WarPoints[mBattleStar];
+            return PlayerManager.instance.battleData.WarPoints[mBattleStar];
         }
         else
         {
