@@ -55,7 +55,7 @@ public class AnnounceLog : CocUIBase
 			if(i<LogNum)
 			{
 				GameObject goAnnounce = GameObject.Instantiate(AnnouncePrefab )as GameObject;
-				goAnnounce.transform.parent = AnnounceParent.transform as Transform;
+				goAnnounce.transform.parent = AnnounceParent.transform;
 				goAnnounce.transform.localScale = Vector3.one;
 				AnnounceCardUI cardItem = goAnnounce.GetComponent<AnnounceCardUI> ();
 				cardItem.InitAnnounce(PlayerManager.instance.announcemnets[i]);

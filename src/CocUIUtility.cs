@@ -646,7 +646,7 @@ public static class CocUIUtility
         retObj = System.Activator.CreateInstance<T>();
         foreach (SecurityElement childSElement in selment.Children)
         {
-            info = srcType.GetField((string)childSElement.Tag);
+            info = srcType.GetField(childSElement.Tag);
             if (null == info)
             {
                 continue;

@@ -248,7 +248,7 @@ namespace Conf
 				WOESkillID sid = (WOESkillID)Enum.Parse (typeof(WOESkillID),s ["type"].ToString ());
 				if (!mDict.ContainsKey (sid))
 					continue;
-				SkillConf conf = (SkillConf)mDict [sid];
+				SkillConf conf = mDict [sid];
 				CopyCombatDataToObject (s, conf, leveldataType);
 			}
 		}
