@@ -754,8 +754,7 @@ public static class CocUIUtility
     {
         int[] nextVals = new int[matchStr.Length];
         GetNextVal(matchStr, nextVals);
-        int ret = KMP(srcStr, matchStr, nextVals, startIndex);
-        return ret;
+        return KMP(srcStr, matchStr, nextVals, startIndex);
     }
 
     public static void GetNextVal(string matchStr, int[] next)
@@ -815,8 +814,7 @@ public static class CocUIUtility
     {
 
         string srcLowStr = srcStr.ToLower();
-        string retStr = Replace(srcStr, srcLowStr, matchStr, isRecursion);
-        return retStr;
+        return Replace(srcStr, srcLowStr, matchStr, isRecursion);
     }
 
     /// <summary>
@@ -830,17 +828,14 @@ public static class CocUIUtility
     public static string Replace(string srcStr, string srcLowStr, string matchStr, bool isRecursion)
     {
         string replaceStr = new string('*', matchStr.Length);
-        string retStr = Replace(srcStr, srcLowStr, matchStr, replaceStr, isRecursion);
-
-        return retStr;
+        return Replace(srcStr, srcLowStr, matchStr, replaceStr, isRecursion);
     }
 
     public static string Replace(string srcStr, string srcLowStr, string matchStr, string rpStr, bool isRecursion)
     {
         int[] next = new int[matchStr.Length];
         GetNextVal(matchStr, next);
-        string retStr = Replace(srcStr, srcLowStr, matchStr, rpStr, next, isRecursion);
-        return retStr;
+        return Replace(srcStr, srcLowStr, matchStr, rpStr, next, isRecursion);
     }
 
     public static string Replace(string srcStr, string srcLowStr, string matchStr, string rpStr, int[] nextVals, bool isRecursion)
