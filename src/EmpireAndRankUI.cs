@@ -1983,7 +1983,7 @@ public class EmpireAndRankUI : CocUIBase
 		for (int i = 0; i != count; i++)
 		{
 			GuildRankData player = list[i];
-			if (i < 6)
+			if (i < DeferredCardsCreator.kPageCardCount_Empire)
 			{
 				EmpireTopCardUI empireTopCardUI = CocUIUtility.CreateInstance<EmpireTopCardUI>(this.m_EmpireTopCardPrefab, parent);
 				empireTopCardUI.Init(this, player);
@@ -2068,7 +2068,7 @@ public class EmpireAndRankUI : CocUIBase
 		for (int i = 0; i != count; i++)
 		{
 			PlayerRankData playerRankData = ld[i];
-			if (i < 6)
+			if (i < DeferredCardsCreator.kPageCardCount_Empire)
 			{
 				PlayerTopCardUI playerTopCardUI = CocUIUtility.CreateInstance<PlayerTopCardUI>(this.m_PlayerTopCardPrefab, parent);
 				playerTopCardUI.Init(this, playerRankData);
@@ -2076,7 +2076,7 @@ public class EmpireAndRankUI : CocUIBase
 			}
 			else
 			{
-				this.mDCCProcessEmpire = DeferredCardsCreator.sInstance.SetTopPlayerCards(this, ld, this.m_TopListGrid, parent, this.m_PlayerTopCardPrefab, component, this.mListTopListCards, 6);
+				this.mDCCProcessEmpire = DeferredCardsCreator.sInstance.SetTopPlayerCards(this, ld, this.m_TopListGrid, parent, this.m_PlayerTopCardPrefab, component, this.mListTopListCards, DeferredCardsCreator.kPageCardCount_Empire);
 				break;
 			}
 		}
@@ -2153,7 +2153,7 @@ public class EmpireAndRankUI : CocUIBase
 		for (int i = 0; i != count; i++)
 		{
 			GuildMemberDetailData playerData = guildMemberDetail[i];
-			if (i < 6)
+			if (i < DeferredCardsCreator.kPageCardCount_Empire)
 			{
 				EmpireMemberCardUI empireMemberCardUI = CocUIUtility.CreateInstance<EmpireMemberCardUI>(this.m_EmpireMemberCardPrefab, parent);
 				empireMemberCardUI.Init(this, playerData, i, ref num);
@@ -2284,7 +2284,7 @@ public class EmpireAndRankUI : CocUIBase
 		for (int i = 0; i != count; i++)
 		{
 			BattleLogData data = battleLog[i];
-			if (i < 3)
+			if (i < DeferredCardsCreator.kPageCardCount_Inbox)
 			{
 				BattleLogCardUI battleLogCardUI = CocUIUtility.CreateInstance<BattleLogCardUI>(this.m_BattleLogCardPrefab, parent);
 				battleLogCardUI.Init(this, data);
@@ -2314,7 +2314,7 @@ public class EmpireAndRankUI : CocUIBase
 		for (int i = 0; i != count; i++)
 		{
 			WOEMailData d = mails[i];
-			if (i < 3)
+			if (i < DeferredCardsCreator.kPageCardCount_Inbox)
 			{
 				if (d is WOEMailData.Invite)
 				{
@@ -2367,7 +2367,7 @@ public class EmpireAndRankUI : CocUIBase
 		for (int i = 0; i != achievementConfs.Count; i++)
 		{
 			AchievementConf achievementConf = achievementConfs[i];
-			if (i < 3)
+			if (i < DeferredCardsCreator.kPageCardCount_Inbox)
 			{
 				AchievementCardUI achievementCardUI = CocUIUtility.CreateInstance<AchievementCardUI>(this.m_AchievementCardPrefab, parent);
 				achievementCardUI.gameObject.name = achievementCardUI.Init(this, achievementConf) + i.ToString() + "_" + this.m_AchievementCardPrefab.name;
