@@ -41,7 +41,7 @@ public class EmpireAndRankUI : CocUIBase
 				List<int> list = new List<int>();
 				for (int i = 0; i != this.m_Tabs.Length; i++)
 				{
-					bool flag = false;
+					bool hidden = false;
 					for (int j = 0; j < list.Count; j++)
 					{
 						if (i == list[j])
@@ -52,11 +52,11 @@ public class EmpireAndRankUI : CocUIBase
 								this.m_Tabs[i].m_FackTab_Back.SetActive(false);
 							}
 							this.m_Tabs[i].m_Text.gameObject.SetActive(false);
-							flag = true;
+							hidden = true;
 							break;
 						}
 					}
-					if (!flag)
+					if (!hidden)
 					{
 						if (i == this.m_SelectedTabIndex)
 						{
@@ -864,23 +864,23 @@ public class EmpireAndRankUI : CocUIBase
 	public static string GetRequirementString(int selectedId)
 	{
 		string text = string.Empty;
-		int num = 0;
+		int requirement = 0;
 		if (selectedId < 0)
 		{
 			selectedId = EmpireAndRankUI.s_RequirementString.Length - 1;
 		}
-		num = CocUIUtility.ConvertJoinEmpireRequirement(selectedId);
+		requirement = CocUIUtility.ConvertJoinEmpireRequirement(selectedId);
 		text = Conf.LangMappingKeys.GetString(EmpireAndRankUI.s_RequirementString[selectedId]);
-		text = string.Format(text, CocUIUtility.CalculateJoinEmpireRequirement(num));
+		text = string.Format(text, CocUIUtility.CalculateJoinEmpireRequirement(requirement));
 		return text;
 	}
 
 	private void OnTabClick(GameObject tab)
 	{
-		int num;
+		int tabIndex;
 		EmpireAndRankUI.Page page;
-		this.TabName2IndexAndPage(tab.name, out num, out page);
-		if (page != EmpireAndRankUI.Page.Empty && this.m_TabGroups[this.mTabGroup].Switch(num))
+		this.TabName2IndexAndPage(tab.name, out tabIndex, out page);
+		if (page != EmpireAndRankUI.Page.Empty && this.m_TabGroups[this.mTabGroup].Switch(tabIndex))
 		{
 			this.SwitchPage(page, EmpireAndRankUI.Page.Empty, null);
 			if (page == EmpireAndRankUI.Page.Inbox)
@@ -1208,10 +1208,10 @@ public class EmpireAndRankUI : CocUIBase
 
 	internal void OnReplaceAchievementCard(AchievementCardUI card, AchievementConf preData)
 	{
-		int num = this.mListBattleLogCards.IndexOf(card);
+		int index = this.mListBattleLogCards.IndexOf(card);
 		Transform parent = this.m_BattleLogGrid.transform;
 		Transform transform = card.transform;
-		this.mListBattleLogCards[num] = null;
+		this.mListBattleLogCards[index] = null;
 		Vector3 localPosition = transform.localPosition;
 		localPosition.x -= 900f;
 		CardFlyEffect cardFlyEffect = card.GetComponent<CardFlyEffect>();
@@ -1227,7 +1227,7 @@ public class EmpireAndRankUI : CocUIBase
 		Vector3 localPosition2 = transform.localPosition;
 		localPosition2.x += 900f;
 		AchievementRewardCardUI achievementRewardCardUI = CocUIUtility.CreateInstance<AchievementRewardCardUI>(this.m_AchievementRewardCardPrefab, parent, localPosition2, Vector3.one);
-		achievementRewardCardUI.Init(this, preData, num);
+		achievementRewardCardUI.Init(this, preData, index);
 		Vector3 localPosition3 = transform.localPosition;
 		CardFlyEffect cardFlyEffect2 = achievementRewardCardUI.GetComponent<CardFlyEffect>();
 		cardFlyEffect2.Play(localPosition3, 1800f, null);
@@ -1674,23 +1674,23 @@ public class EmpireAndRankUI : CocUIBase
 			string upgradeResName = CocUIUtility.ConvertResourceType(guildDetail.upgradeResType);
 			this.m_Lbl_PrefixUpgrade.text = string.Format(Conf.LangMappingKeys.IET_Upgrade_Empire_Need, upgradeResName);
 			this.m_Lbl_UpgradeNum.text = guildDetail.upgradeCost.ToString();
-			bool flag = false;
+			bool enoughRes = false;
 			switch (guildDetail.upgradeResType)
 			{
 			case Resource.RESOURCE_Food:
-				flag = (PlayerManager.instance.Player.GetFood() >= guildDetail.upgradeCost);
+				enoughRes = (PlayerManager.instance.Player.GetFood() >= guildDetail.upgradeCost);
 				break;
 			case Resource.RESOURCE_Gold:
-				flag = (PlayerManager.instance.Player.GetGold() >= guildDetail.upgradeCost);
+				enoughRes = (PlayerManager.instance.Player.GetGold() >= guildDetail.upgradeCost);
 				break;
 			case Resource.RESOURCE_Diamond:
-				flag = (PlayerManager.instance.Player.GetGem() >= guildDetail.upgradeCost);
+				enoughRes = (PlayerManager.instance.Player.GetGem() >= guildDetail.upgradeCost);
 				break;
 			case Resource.RESOURCE_Iron:
-				flag = (PlayerManager.instance.Player.GetIron() >= guildDetail.upgradeCost);
+				enoughRes = (PlayerManager.instance.Player.GetIron() >= guildDetail.upgradeCost);
 				break;
 			}
-			this.m_EditBtnEmpireLevelup.spriteName = ((!flag) ? "BtnRed" : "BtnGreen");
+			this.m_EditBtnEmpireLevelup.spriteName = ((!enoughRes) ? "BtnRed" : "BtnGreen");
 		}
 		this.m_EditBtnEmpireLevelup.MakePixelPerfect();
 		GameplayConfManager.NormalConfig config = Conf.BaseConf<GameplayConfManager>.Instance.GetConfig<GameplayConfManager.NormalConfig>();
@@ -1806,11 +1806,11 @@ public class EmpireAndRankUI : CocUIBase
 		}
 		SaveDataManager.instance.SaveTimeStamp(SaveDataManager.SAVETIMESTAMP.BattleLog, Convert.ToInt32(DalteRen.instance.GetServerTime()));
 		this.m_BattleLogTips.SetActive(false);
-		int num = PlayerManager.instance.CheckMailTipsCount();
-		if (num > 0)
+		int mailTipsCount = PlayerManager.instance.CheckMailTipsCount();
+		if (mailTipsCount > 0)
 		{
 			this.m_MailTips.SetActive(true);
-			this.m_MailTipNum.text = num.ToString();
+			this.m_MailTipNum.text = mailTipsCount.ToString();
 		}
 		else
 		{
@@ -1835,11 +1835,11 @@ public class EmpireAndRankUI : CocUIBase
 		}
 		SaveDataManager.instance.SaveTimeStamp(SaveDataManager.SAVETIMESTAMP.Mail, Convert.ToInt32(DalteRen.instance.GetServerTime()));
 		this.m_MailTips.SetActive(false);
-		int num = PlayerManager.instance.CheckBattleLogTipsCount();
-		if (num > 0)
+		int battleLogTipsCount = PlayerManager.instance.CheckBattleLogTipsCount();
+		if (battleLogTipsCount > 0)
 		{
 			this.m_BattleLogTips.SetActive(true);
-			this.m_BattleLogTipNum.text = num.ToString();
+			this.m_BattleLogTipNum.text = battleLogTipsCount.ToString();
 		}
 		else
 		{
@@ -1869,20 +1869,20 @@ public class EmpireAndRankUI : CocUIBase
 		this.ClearCards<EmpireChallengeCard>(this.mListEmpireChallengeCards);
 		PlayerData player = PlayerManager.instance.Player;
 		GuildInfoData guildInfo = player.GuildInfo;
-		long num = (long)DalteRen.instance.GetServerTime();
-		DateTime d = new DateTime(1970, 1, 1, 0, 0, 0);
-		DateTime d2 = new DateTime(num * 10000000L + d.Ticks);
-		if (d2 > this.mEmpireChallengeLSOD)
+		long serverTime = (long)DalteRen.instance.GetServerTime();
+		DateTime epoch = new DateTime(1970, 1, 1, 0, 0, 0);
+		DateTime now = new DateTime(serverTime * 10000000L + epoch.Ticks);
+		if (now > this.mEmpireChallengeLSOD)
 		{
 			player.EmpireChallengeCount = 0;
 			guildInfo.EmpireChallengeDonateCount = 0;
 		}
-		this.mEmpireChallengeLSOD = new DateTime(d2.Year, d2.Month, d2.Day, 23, 59, 59);
+		this.mEmpireChallengeLSOD = new DateTime(now.Year, now.Month, now.Day, 23, 59, 59);
 		this.m_EmpireChallengeDonateButton.SetActive(player.EmpireChallengeCooldown == 0 && guildInfo.EmpireChallengeDonateCount >= 0 && guildInfo.EmpireChallengeDonateCount <= 2);
-		int num2 = LevelSaveData.Instance.m_PlayerChallengeMinCount + guildInfo.EmpireChallengeDonateCount;
-		bool active = player.EmpireChallengeCount < num2 && player.EmpireChallengeCooldown == 0;
-		string text = string.Format("{0}/{1}", player.EmpireChallengeCount, num2);
-		if (player.EmpireChallengeCount > num2)
+		int challengeLimit = LevelSaveData.Instance.m_PlayerChallengeMinCount + guildInfo.EmpireChallengeDonateCount;
+		bool active = player.EmpireChallengeCount < challengeLimit && player.EmpireChallengeCooldown == 0;
+		string text = string.Format("{0}/{1}", player.EmpireChallengeCount, challengeLimit);
+		if (player.EmpireChallengeCount > challengeLimit)
 		{
 			text = "[FF0000]" + text;
 		}
@@ -1891,7 +1891,7 @@ public class EmpireAndRankUI : CocUIBase
 		this.m_EmpireChallegeSweepTickets.text = string.Format(Conf.LangMappingKeys.VIP_LeftEmpireOfRand, PlayerManager.instance.Player.vip.GetNumber(VipAssets.PrivilegeType.EmpireOfRaids));
 		Transform parent = this.m_EmpireChallengeGrid.transform;
 		UIDraggablePanel component = this.m_EmpireChallengeClipRoot.GetComponent<UIDraggablePanel>();
-		int num3 = 0;
+		int cardIndex = 0;
 		LevelSaveData.Stage stage;
 		if (LevelSaveData.Instance.mDictStages.TryGetValue("EmpireChallenge", out stage))
 		{
@@ -1902,7 +1902,7 @@ public class EmpireAndRankUI : CocUIBase
 				{
 					LevelSaveData.Challenge current = enumerator.Current;
 					EmpireChallengeCard empireChallengeCard = CocUIUtility.CreateInstance<EmpireChallengeCard>(this.m_EmpireChallengeCardPrefab, parent);
-					empireChallengeCard.name = this.m_EmpireChallengeCardPrefab.name + "_" + empireChallengeCard.Init(this, current, ++num3, active);
+					empireChallengeCard.name = this.m_EmpireChallengeCardPrefab.name + "_" + empireChallengeCard.Init(this, current, ++cardIndex, active);
 					this.mListEmpireChallengeCards.Add(empireChallengeCard);
 				}
 			}
@@ -1920,7 +1920,7 @@ public class EmpireAndRankUI : CocUIBase
 		{
 			ChallengeConf challengeConf = list[k];
 			EmpireChallengeCard empireChallengeCard2 = CocUIUtility.CreateInstance<EmpireChallengeCard>(this.m_EmpireChallengeCardPrefab, parent);
-			empireChallengeCard2.name = this.m_EmpireChallengeCardPrefab.name + "_" + empireChallengeCard2.Init(this, challengeConf, ++num3, active);
+			empireChallengeCard2.name = this.m_EmpireChallengeCardPrefab.name + "_" + empireChallengeCard2.Init(this, challengeConf, ++cardIndex, active);
 			this.mListEmpireChallengeCards.Add(empireChallengeCard2);
 		}
 		component.ResetPosition();
@@ -2015,16 +2015,16 @@ public class EmpireAndRankUI : CocUIBase
 		EmpireAwardDetailCardUI empireAwardDetailCardUI = CocUIUtility.CreateInstance<EmpireAwardDetailCardUI>(this.m_EmpireAwardDetailTitleCardPrefab, parent);
 		empireAwardDetailCardUI.name = "B";
 		this.mListTopListCards.Add(empireAwardDetailCardUI);
-		int num = 1;
+		int rank = 1;
 		int i = 0;
 		while (i != mTopEmpiresAwardsDetail.Length)
 		{
 			EmpireAwardDetailCardUI empireAwardDetailCardUI2 = CocUIUtility.CreateInstance<EmpireAwardDetailCardUI>(this.m_EmpireAwardDetailCardPrefab, parent);
-			empireAwardDetailCardUI2.Init(mTopEmpiresAwardsDetail, i, num);
-			empireAwardDetailCardUI2.name = "C" + num.ToString("d2");
+			empireAwardDetailCardUI2.Init(mTopEmpiresAwardsDetail, i, rank);
+			empireAwardDetailCardUI2.name = "C" + rank.ToString("d2");
 			this.mListTopListCards.Add(empireAwardDetailCardUI2);
 			i += 5;
-			num++;
+			rank++;
 		}
 		this.m_TopListGrid.sorted = true;
 		this.m_TopListGrid.Reposition();
@@ -2149,19 +2149,19 @@ public class EmpireAndRankUI : CocUIBase
 		Transform parent = this.m_TopListGrid.transform;
 		int count = guildMemberDetail.Count;
 		UIDraggablePanel component = this.m_EmpireDetailsClipRoot.GetComponent<UIDraggablePanel>();
-		int num = 10;
+		int remainKnightCount = 10;
 		for (int i = 0; i != count; i++)
 		{
 			GuildMemberDetailData playerData = guildMemberDetail[i];
 			if (i < DeferredCardsCreator.kPageCardCount_Empire)
 			{
 				EmpireMemberCardUI empireMemberCardUI = CocUIUtility.CreateInstance<EmpireMemberCardUI>(this.m_EmpireMemberCardPrefab, parent);
-				empireMemberCardUI.Init(this, playerData, i, ref num);
+				empireMemberCardUI.Init(this, playerData, i, ref remainKnightCount);
 				this.mListTopListCards.Add(empireMemberCardUI);
 			}
 			else
 			{
-				this.mDCCProcessEmpire = DeferredCardsCreator.sInstance.SetEmpireDetailCards(this, guildMemberDetail, this.m_TopListGrid, parent, this.m_EmpireMemberCardPrefab, component, this.mListTopListCards, num);
+				this.mDCCProcessEmpire = DeferredCardsCreator.sInstance.SetEmpireDetailCards(this, guildMemberDetail, this.m_TopListGrid, parent, this.m_EmpireMemberCardPrefab, component, this.mListTopListCards, remainKnightCount);
 				break;
 			}
 		}
@@ -2562,8 +2562,8 @@ public class EmpireAndRankUI : CocUIBase
 			return;
 		}
 		int i = this.mListBattleLogCards.Count;
-		int num = i;
-		float num2 = 0f;
+		int firstMovedIndex = i;
+		float posY = 0f;
 		for (int j = i - 1; j >= 0; j--)
 		{
 			InboxCardUI inboxCardUI = this.mListBattleLogCards[j];
@@ -2576,13 +2576,13 @@ public class EmpireAndRankUI : CocUIBase
 				}
 				cardFadeEffect.Play(0f, 4f, new System.Action<CardFadeEffect>(this.RemoveInboxCardCallback));
 				this.mListBattleLogCards.RemoveAt(j);
-				num = j;
-				num2 = inboxCardUI.transform.localPosition.y + inboxCardUI.Height / 2f + 10f;
+				firstMovedIndex = j;
+				posY = inboxCardUI.transform.localPosition.y + inboxCardUI.Height / 2f + 10f;
 			}
 		}
 		i = this.mListBattleLogCards.Count;
 		float cellHeight = this.m_BattleLogGrid.cellHeight;
-		for (int k = num; k < i; k++)
+		for (int k = firstMovedIndex; k < i; k++)
 		{
 			InboxCardUI inboxCardUI2 = this.mListBattleLogCards[k];
 			CardFlyEffect cardFlyEffect = inboxCardUI2.GetComponent<CardFlyEffect>();
@@ -2592,14 +2592,14 @@ public class EmpireAndRankUI : CocUIBase
 			}
 			if (k == 0)
 			{
-				num2 = 0f;
+				posY = 0f;
 			}
 			else
 			{
-				num2 -= inboxCardUI2.Height / 2f + 10f;
+				posY -= inboxCardUI2.Height / 2f + 10f;
 			}
-			cardFlyEffect.Play(new Vector3(0f, num2, 0f), 400f, null);
-			num2 -= inboxCardUI2.Height / 2f;
+			cardFlyEffect.Play(new Vector3(0f, posY, 0f), 400f, null);
+			posY -= inboxCardUI2.Height / 2f;
 		}
 		if (PlayerManager.instance.mails.Count == 0)
 		{
@@ -2621,11 +2621,11 @@ public class EmpireAndRankUI : CocUIBase
 		int j = 0;
 		while (j != i)
 		{
-			float num = 0f;
+			float posY = 0f;
 			InboxCardUI inboxCardUI = this.mListBattleLogCards[j];
 			if (inboxCardUI.mMailData != null && inboxCardUI.mMailData.MailId == mailId)
 			{
-				num = inboxCardUI.transform.localPosition.y + inboxCardUI.Height / 2f + 10f;
+				posY = inboxCardUI.transform.localPosition.y + inboxCardUI.Height / 2f + 10f;
 				this.mListBattleLogCards.RemoveAt(j);
 				CardFadeEffect cardFadeEffect = inboxCardUI.GetComponent<CardFadeEffect>();
 				if (cardFadeEffect == null)
@@ -2634,9 +2634,9 @@ public class EmpireAndRankUI : CocUIBase
 				}
 				cardFadeEffect.Play(0f, 4f, new System.Action<CardFadeEffect>(this.RemoveInboxCardCallback));
 				float cellHeight = this.m_BattleLogGrid.cellHeight;
-				int num2 = i - 1;
+				int remainingCount = i - 1;
 				int k = j;
-				while (k < num2)
+				while (k < remainingCount)
 				{
 					InboxCardUI inboxCardUI2 = this.mListBattleLogCards[k];
 					CardFlyEffect cardFlyEffect = inboxCardUI2.GetComponent<CardFlyEffect>();
@@ -2646,14 +2646,14 @@ public class EmpireAndRankUI : CocUIBase
 					}
 					if (k == 0)
 					{
-						num = 0f;
+						posY = 0f;
 					}
 					else
 					{
-						num -= inboxCardUI2.Height / 2f + 10f;
+						posY -= inboxCardUI2.Height / 2f + 10f;
 					}
-					cardFlyEffect.Play(new Vector3(0f, num, 0f), 400f, null);
-					num -= inboxCardUI2.Height / 2f;
+					cardFlyEffect.Play(new Vector3(0f, posY, 0f), 400f, null);
+					posY -= inboxCardUI2.Height / 2f;
 					k++;
 				}
 				break;
@@ -2714,17 +2714,17 @@ public class EmpireAndRankUI : CocUIBase
 
 	public void ResetPosition(List<InboxCardUI> list)
 	{
-		float num = 0f;
+		float nextTop = 0f;
 		for (int i = 0; i < list.Count; i++)
 		{
 			Vector3 zero = Vector3.zero;
-			zero.y -= num;
+			zero.y -= nextTop;
 			if (i > 0)
 			{
 				zero.y -= list[i].Height / 2f;
 			}
 			list[i].transform.localPosition = zero;
-			num = Math.Abs(zero.y) + list[i].Height / 2f + 10f;
+			nextTop = Math.Abs(zero.y) + list[i].Height / 2f + 10f;
 		}
 	}
 
@@ -2818,9 +2818,9 @@ public class EmpireAndRankUI : CocUIBase
 		{
 			this.m_TabGroups[this.mTabGroup].Init(false);
 		}
-		int num;
+		int tabIndex;
 		EmpireAndRankUI.Page page;
-		this.TabName2IndexAndPage(this.m_TabGroups[this.mTabGroup].m_Tabs[this.m_TabGroups[this.mTabGroup].m_SelectedTabIndex].m_FackTab.name, out num, out page);
+		this.TabName2IndexAndPage(this.m_TabGroups[this.mTabGroup].m_Tabs[this.m_TabGroups[this.mTabGroup].m_SelectedTabIndex].m_FackTab.name, out tabIndex, out page);
 		if (page != EmpireAndRankUI.Page.Empty)
 		{
 			this.SwitchPage(page, EmpireAndRankUI.Page.Empty, null);
@@ -2884,16 +2884,16 @@ public class EmpireAndRankUI : CocUIBase
 		{
 			PlayerData player = PlayerManager.instance.Player;
 			int number = player.vip.GetNumber(type);
-			int num = LevelSaveData.Instance.m_PlayerChallengeMinCount + player.GuildInfo.EmpireChallengeDonateCount;
-			string text = string.Format("{0}/{1}", player.EmpireChallengeCount, num);
-			if (player.EmpireChallengeCount > num)
+			int challengeLimit = LevelSaveData.Instance.m_PlayerChallengeMinCount + player.GuildInfo.EmpireChallengeDonateCount;
+			string text = string.Format("{0}/{1}", player.EmpireChallengeCount, challengeLimit);
+			if (player.EmpireChallengeCount > challengeLimit)
 			{
 				text = "[FF0000]" + text;
 			}
 			this.m_EmpireChallengeCount.text = Conf.LangMappingKeys.IET_EMPIRECHALL_COUNT + text;
 			this.m_EmpireChallengeStars.text = string.Format(Conf.LangMappingKeys.IET_EMPIRECHALL_STARS, player.EmpireChallengeStars);
 			this.m_EmpireChallegeSweepTickets.text = string.Format(Conf.LangMappingKeys.VIP_LeftEmpireOfRand, number);
-			if (player.EmpireChallengeCount >= num)
+			if (player.EmpireChallengeCount >= challengeLimit)
 			{
 				this.DisableAllCards();
 			}
