@@ -85,8 +85,7 @@ public class DebugSoldierMain : MonoBehaviour
 
     public void OnClickRemove(GameObject removeCard)
     {
-        DebugSoldierCard temp1 = removeCard.GetComponent<DebugSoldierCard>();
-        cardList.Remove(temp1);
+        cardList.Remove(removeCard.GetComponent<DebugSoldierCard>());
         Destroy(removeCard);
 
         StartCoroutine(WaitAndPrint());

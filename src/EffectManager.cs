@@ -458,8 +458,7 @@ public class EffectManager : MonoBehaviour
         go.transform.SetParent(atkRoot);
         go.transform.localPosition = Vector3.zero;
         go.transform.localScale = Vector3.one;
-        AEffect effectObj = go.GetComponent<AEffect>();
-        return effectObj;
+        return go.GetComponent<AEffect>();
     }
 
     public void UnSpawnLootObject(GameObject go)

@@ -42,8 +42,7 @@ public class GetUnionStatusEvent : NSSnsEvent
     {
         get
         {
-            UnionStatus result = JsonDataReflector.Instance.getCustomObjectFromJsonData<UnionStatus>(RecvData);
-            return result;
+            return JsonDataReflector.Instance.getCustomObjectFromJsonData<UnionStatus>(RecvData);
         }
     }
 }

@@ -28,7 +28,6 @@ public class InvitationInputEvent : NSSnsEvent
 
     public int getResult()
     {
-        int result = Convert.ToInt32(RecvData["code"]);
-        return result;
+        return Convert.ToInt32(RecvData["code"]);
     }
 }

@@ -434,8 +434,7 @@ namespace Conf
 					return CachedItemConfigs[i];
 				}
 			}
-			ItemConfig itemConf = BaseConf<NewShopConfManager>.Instance.GetConf(item_code);
-			return itemConf;
+			return BaseConf<NewShopConfManager>.Instance.GetConf(item_code);
 		}
 		
 		public int MaxCompoundLv(ItemConfig itCf)

@@ -10,8 +10,7 @@ namespace Gof {
         }
 
         public static WoeObserverProxy NewInstance() {
-            WoeObserverProxy wop = new WoeObserverProxy();
-            return wop;
+            return new WoeObserverProxy();
         }
 
 
