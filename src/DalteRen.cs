@@ -148,7 +148,7 @@ public class DalteRen : MonoBehaviour
         isYiJieNeedBindEmail = false;
 
         //keep the screen awake
-        Screen.sleepTimeout = (int)SleepTimeout.NeverSleep;
+        Screen.sleepTimeout = SleepTimeout.NeverSleep;
     }
 
     private void SetPlatformButtons()

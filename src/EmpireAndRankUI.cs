@@ -799,7 +799,7 @@ public class EmpireAndRankUI : CocUIBase
 		{
 			SnsGameManager.instance.BindAllSendData();
 			EWarSendBadgeRewardEvent eWarSendBadgeRewardEvent = new EWarSendBadgeRewardEvent();
-			eWarSendBadgeRewardEvent.SetIndex((int)dt.index);
+			eWarSendBadgeRewardEvent.SetIndex(dt.index);
 			eWarSendBadgeRewardEvent.SetSnsDlg(new System.Action<NSSnsEvent>(this.OnSnsRewardsReceived));
 			NSSnsProxy.Instance.addToSendQueue(eWarSendBadgeRewardEvent);
 		}

@@ -24,7 +24,7 @@ public class HeroName : WOEObjectUI {
 	
 	protected  override void UpdateWorldPos() {
 		mPos = transform.position ;
-		HealthBar hb = GetComponent<HealthBar>() as HealthBar;
+		HealthBar hb = GetComponent<HealthBar>();
 		if(hb!=null && hb.active)
 			mPos.y += mYOffset +0.5f;
 		else

@@ -466,7 +466,7 @@ public class InvitationPanel : CocUIBase
 
 
         int panelSY = 27;
-        int height = ORIGINAL_PANEL_HEIGHT + (int)((((num + 1)/2)+1) * LIST_H_GAP) + inviteMsgHeight + invitedMsgHeight;
+        int height = ORIGINAL_PANEL_HEIGHT + ((((num + 1)/2)+1) * LIST_H_GAP) + inviteMsgHeight + invitedMsgHeight;
         int y = panelSY - height / 2;
         panelBackground.transform.localScale = new Vector3(panelBackground.transform.localScale.x, height, panelBackground.transform.localScale.z);
         panelBackground.transform.localPosition = new Vector3(panelBackground.transform.localPosition.x, y, panelBackground.transform.localPosition.z);
