@@ -146,7 +146,7 @@ public class CustomMapSceneManager : LowLimitSceneManager
             return;
         }
 
-        int num = mPerFrameNum;
+        int leftThisFrame = mPerFrameNum;
 
         do 
         {
@@ -156,8 +156,8 @@ public class CustomMapSceneManager : LowLimitSceneManager
             WOEObject obj = OnCreate(svBld);
             MessageRouter.instance.SendMessage(WOEMessageID.MSG_RESERVED_Enter, obj.uID, obj.uID, 0.0f);
 
-            num--;
-        } while (mSavedBlds.Count > 0 && num > 0);
+            leftThisFrame--;
+        } while (mSavedBlds.Count > 0 && leftThisFrame > 0);
         
     }
 
@@ -208,18 +208,18 @@ public class CustomMapSceneManager : LowLimitSceneManager
         {
             mContinueWall = true;
         }
-        bool flag = false;
+        bool canPlace = false;
         if (null == mSelected && null != obj && obj.layer == LayerMask.NameToLayer("Ground"))//在空地上
         {
-            flag = true;
+            canPlace = true;
         }
 
         if (!IsTheSpaceCanPutWall(hitPos))//放置的墙在致命区直接扔
         {
-            flag = false;
+            canPlace = false;
         }
 
-        if (flag)
+        if (canPlace)
         {
             LockedDirCnf lkCnf = LockedDirCnf.Instance;
             if (lkCnf.IsDone)
@@ -262,7 +262,7 @@ public class CustomMapSceneManager : LowLimitSceneManager
         {
             return;
         }
-        bool flag = false;
+        bool createCard = false;
         if (null == mSelected)
         {
             if (obj.layer != LayerMask.NameToLayer("Ground"))
@@ -272,7 +272,7 @@ public class CustomMapSceneManager : LowLimitSceneManager
             else
             {
                 //当前选择卡片时，就创建卡片
-                flag = true;
+                createCard = true;
             }
         }
         else
@@ -323,7 +323,7 @@ public class CustomMapSceneManager : LowLimitSceneManager
             }
         }
 
-        if (flag)
+        if (createCard)
         {
             CreateSelectedCard(hitPos, null);
         }
@@ -493,12 +493,12 @@ public class CustomMapSceneManager : LowLimitSceneManager
             return false;
         }
 
-        bool flag = true;
+        bool canPutDown = true;
         foreach (WOEBuilding bd in mSelectVolList)
         {
             if (MapManager.instance.IsOccupancy(bd.BuildingRect))
             {
-                flag = false;
+                canPutDown = false;
             }
         }
         MapPos toPos = WOEUtility.WorldPosToMapPos(hitPos, ObjectType.OT_Building);
@@ -510,7 +510,7 @@ public class CustomMapSceneManager : LowLimitSceneManager
                 return false;
             }
             bd.SendMessage("Move", new MapPos(moveFactor));
-            bd.canPutDown = flag;
+            bd.canPutDown = canPutDown;
         }
         mOrginalSelectPos = toPos;
         return true;
