@@ -10,15 +10,8 @@ namespace Game.Tests
     // the town center's blessing button, and the guild page's activity info beside the war's flags.
     public class HoroscopeBagTests : IDisposable
     {
-        // The blessing's manager made anew in each test, under the settings it parses (another class's test may have left one).
-        public HoroscopeBagTests()
-        {
-            typeof(BlessingItemManager).GetField("_Instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-        }
-
         public void Dispose()
         {
-            typeof(BlessingItemManager).GetField("_Instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             BlessingUI.sSceneCameras = null;
             new VillageTests().Dispose();
         }

@@ -74,6 +74,7 @@ namespace Game.Tests
                 t.GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             foreach (Type t in new[] { typeof(WOECamera), typeof(ObjectUIPoolManager), typeof(MapManager), typeof(AStarPath), typeof(MessageRouter), typeof(RandomManager), typeof(WOEFileLog) })
                 t.GetField("mInstance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            typeof(BlessingItemManager).GetField("_Instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         }
 
         internal static SceneManager NewScene(GameMode mode, params WOEObjectID[] prefabIDs)
