@@ -314,9 +314,9 @@ namespace NordaNor
         }
 
         /// <summary>
-        /// Returns at once until an order reply has set packageID. Otherwise, -1 or any amount at
-        /// least the balance re-runs createOrder. With a balance of 60, either 60 or -1 re-runs it,
-        /// while 30 does nothing.
+        /// Returns at once until an order reply has set packageID. Otherwise, any amount at least the
+        /// balance re-runs createOrder, and -1 (the payment failed or was cancelled) ends the order.
+        /// With a balance of 60, 60 re-runs it, while 30 or -1 does nothing.
         /// </summary>
         public void PayCallBack(string realSaveNum)
         {
@@ -325,7 +325,7 @@ namespace NordaNor
             int realSaveInt = int.Parse(realSaveNum);
             if (realSaveInt == -1)  //预支付失败
             {
-                StartCoroutine(createOrder(packageID));
+                return;
             }
             else if (realSaveInt >= mUserOrderData.balance)
             {

@@ -296,5 +296,37 @@ namespace Game.Tests
                 platform.site_id = site;
             }
         }
+
+        // On the YYB site a payment the player cancels (the SDK reports -1, the pre-payment failed) ends the order: no new order
+        // is asked for (the order server's answer, the balance still short, would have the SDK offer the payment again).
+        [Fact]
+        public void YYBPaymentCancelledAsksForNoNewOrder()
+        {
+            VillageTests.NewVillage();
+            PlatformConfig platform = AssetsHelper.Instance.SvConfig.platformCf;
+            string orderUrl = platform.order_url, reply = System.IO.Path.GetTempFileName();
+            System.IO.File.WriteAllText(reply, "{\"code\": -1, \"balance\": 60}");
+            try
+            {
+                platform.order_url = new Uri(reply).AbsoluteUri;
+                NordaNor.YYBProxy yyb = new GameObject("_YYBProxy").AddComponent<NordaNor.YYBProxy>();
+                yyb.PayMode = new NordaNor.PayData { mode = (int)NordaNor.PayMode.PayType.Wx }; // the payment the player picked
+                System.Reflection.BindingFlags own = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+                typeof(NordaNor.YYBProxy).GetField("mUserRecord", own).SetValue(yyb, new NordaNor.YYBProxy.UserRecord { openid = "o-1" });
+                NordaNor.YYBProxy.OrderData order = new NordaNor.YYBProxy.OrderData { code = -1, balance = 60 };
+                typeof(NordaNor.YYBProxy).GetField("mUserOrderData", own).SetValue(yyb, order);
+                typeof(NordaNor.YYBProxy).GetField("packageID", own).SetValue(yyb, "p-1");
+
+                yyb.PayCallBack("-1");
+                for (int i = 0; i < 20; i++, System.Threading.Thread.Sleep(10)) Engine.Tick(0.02f);
+
+                Assert.Same(order, typeof(NordaNor.YYBProxy).GetField("mUserOrderData", own).GetValue(yyb));
+            }
+            finally
+            {
+                platform.order_url = orderUrl;
+                System.IO.File.Delete(reply);
+            }
+        }
     }
 }
