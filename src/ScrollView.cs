@@ -52,7 +52,10 @@ public class ScrollView : MonoBehaviour
                 LeftArrow.SetActive(true);
                 RightArrow.SetActive(false);
                 isDisplay = true;
-                NewChatManagerV2.instance.Open();
+                if (Conf.BaseConf<Conf.GameSettingsConfManager>.Instance.NewChat)
+                {
+                    NewChatManagerV2.instance.Open();
+                }
             }
             if (Conf.BaseConf<Conf.GameSettingsConfManager>.Instance.NewChat == false)
             {

@@ -131,6 +131,29 @@ namespace Game.Tests
             Assert.IsType<MsgChat>(chat.messageList[1]);
         }
 
+        // The chat the settings choose (NewChat 0) opened by its move button, a guild message unread: the chat shows, its unread
+        // tip goes, and the move button closes it again.
+        [Fact]
+        public void MoveButtonOpensAndClosesTheOldChat()
+        {
+            ChatManager chat = GuildChat();
+            ScrollView scroll = chat.scrollControl = chat.gameObject.AddComponent<ScrollView>();
+            scroll.clipMoveShow = new AnimationClip { name = "MoveShow" };
+            scroll.clipMoveHide = new AnimationClip { name = "MoveHide" };
+            Engine.FillBlankParts(scroll);
+            Engine.FillBlankParts(chat);
+            GameObject center = new GameObject("SocketMessageCenter");
+            center.SetActive(false);
+            center.AddComponent<SocketMessageCenter>().Scmd11150Handler(new protocol.s2c.Scmd11150 { c0_player_id = "p-2", c1_player_name = "Bob", e_message = "hello", d_message_id = "m-1", b_sendTime = int.MaxValue });
+            Assert.True(chat.ChatTip.activeSelf);
+
+            chat.SendMessage("OnClickMove");
+            Assert.True(scroll.isDisplay);
+            Assert.False(chat.ChatTip.activeSelf);
+            chat.SendMessage("OnClickMove");
+            Assert.False(scroll.isDisplay);
+        }
+
         // A member's chat (NewChat 0) shows a fellow member's soldier request from the socket (Scmd11152); its donate button opens
         // the panel of the camp's soldiers, a press on the footman's card sends it (union.sendSoldierV2), and the server's answer
         // takes it out of the camp and counts it on the panel.
