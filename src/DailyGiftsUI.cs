@@ -325,6 +325,8 @@ public class DailyGiftsUI : CocUIBase
 		DailyLoginRewardEvent.Rewards	reward = dailyRewards;
 		DailyAssets dAs = DailyAssets.Instance;
 		
+		if (null == reward)
+			return;
 		// 防止时间错乱
 		if (reward.day < 0)
 		{

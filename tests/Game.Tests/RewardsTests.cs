@@ -139,5 +139,20 @@ namespace Game.Tests
             Assert.Equal(600, PlayerManager.instance.Player.GetGold());
             Assert.False(cards[0].btnAccept.gameObject.activeSelf);
         }
+        // The daily gift test component started on the window before any day is answered: it starts, the window blank.
+        [Fact]
+        public void DailyGiftTestStartsBeforeAnyDayIsAnswered()
+        {
+            VillageTests.NewVillage(WOEObjectID.BID_TownCenter);
+            Mask();
+            GameObject root = new GameObject("UI");
+            DailyGiftsUI.Open(root.transform, null);
+            DailyGiftTest test = new GameObject("DailyGiftTest").AddComponent<DailyGiftTest>();
+            test.giftsUI = root.GetComponentInChildren<DailyGiftsUI>();
+
+            typeof(DailyGiftTest).GetMethod("Start", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(test, null);
+
+            Assert.Null(test.giftsUI.AcceptCard);
+        }
     }
 }
