@@ -517,7 +517,7 @@ public class UIDecompose : MonoBehaviour
         int number = 0;
         foreach(UIBrokenRef uiRef in uiBrokendowns)
         {
-            if(!uiRef.IsVisible)
+            if(!uiRef.IsVisible || !uiRef.uiRef.gameObject.activeSelf)
                 continue;
             number = getCodeNumber(codes,uiRef.uiRef.itRef.item_code);
             uiRef.setNumber(number);
@@ -527,14 +527,15 @@ public class UIDecompose : MonoBehaviour
 
     private int getCodeNumber(List<InvDecomposedItemsEvent.CodeInfo> codes, string item_code)
     {
+        int number = 0;
         foreach (InvDecomposedItemsEvent.CodeInfo codeInfo in codes)
         {
             if (item_code == codeInfo.item_code)
             {
-                return codeInfo.num;
+                number += codeInfo.num;
             }
         }
-        return 0;
+        return number;
     }
     #endregion
 
@@ -649,7 +650,6 @@ public class UIDecompose : MonoBehaviour
                 
                 PlayerManager.instance.Player.ChangeResByServerData(proto.Data.svRes);
                 clearUIDecompositons();
-                hideUIBrokenRefs();
                 refreshBrokendowns(proto.Data.ItemsCodes);
             }
         } else if (evt is InvClearDecomposedCDEvent)

@@ -105,6 +105,29 @@ namespace Game.Tests
             Assert.Equal(1, (int)ItemDataManager.Instance.SelfData.getItemByGuid("potion-1").stack);
         }
 
+        // Both swords onto the anvil, the decompose button: item.decomposeItems140909's answer (a potion from each, as the
+        // server lists them) shows the two potions gained on the anvil's broken-down slot.
+        [Fact]
+        public void DecomposedSwordsShowThePotionsGained()
+        {
+            UIBlacksmithshopCreator shop = NewForge();
+            shop.transform.Find("Tabs/Decompose").gameObject.SendMessage("OnClick");
+            for (int i = 0; i < 5; i++) Engine.Tick(0.1f);
+            shop.transform.Find("Decompose/Items").GetChild(0).gameObject.SendMessage("OnClick");
+            shop.transform.Find("Decompose/Items").GetChild(1).gameObject.SendMessage("OnClick");
+            shop.transform.Find("Decompose/Decompose").gameObject.SendMessage("OnClick");
+            shop.transform.Find("Decompose").GetComponent<UIDecompose>().snsReceived(SocialTests.Answered(new InvDecomposedItemsEvent(), new Hashtable
+            {
+                ["code"] = 0, ["item_codes"] = new ArrayList { new Hashtable { ["item_code"] = "exp_potion", ["num"] = 1 }, new Hashtable { ["item_code"] = "exp_potion", ["num"] = 1 } },
+                ["use_items"] = new ArrayList { new Hashtable { ["item_guid"] = "sword-1", ["item_code"] = "iron_sword", ["stack"] = 0 }, new Hashtable { ["item_guid"] = "sword-2", ["item_code"] = "iron_sword", ["stack"] = 0 } },
+                ["items"] = new ArrayList { new Hashtable { ["item_guid"] = "potion-1", ["item_code"] = "exp_potion", ["stack"] = 5 } },
+            }));
+
+            Transform broken = shop.transform.Find("Decompose/Broken0");
+            Assert.True(broken.gameObject.activeSelf);
+            Assert.Equal("2", broken.GetComponent<UIBrokenRef>().txtNum.text);
+        }
+
         // The compound page: the sword plan's card, confirmed, is chosen; the forge button; item.compoundItemV2's
         // answer (the plan and two potions used up, a new sword) puts the sword into the bag and takes the plan out.
         [Fact]
