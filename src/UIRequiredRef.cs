@@ -103,7 +103,23 @@ public class UIRequiredRef : MonoBehaviour {
 			uiResRef.transform.localScale = Vector3.one;
 			uiResRef.transform.localPosition = Vector3.zero;
 		} 
-		leftNum = PlayerManager.instance.Player.GetIron();
+		switch (rCf.res) {
+		case Resource.RESOURCE_Gold:
+			leftNum = PlayerManager.instance.Player.GetGold();
+			break;
+		case Resource.RESOURCE_Food:
+			leftNum = PlayerManager.instance.Player.GetFood();
+			break;
+		case Resource.RESOURCE_Diamond:
+			leftNum = PlayerManager.instance.Player.GetGem();
+			break;
+		case Resource.RESOURCE_WarPoints:
+			leftNum = PlayerManager.instance.Player.GetWarPoints();
+			break;
+		default:
+			leftNum = PlayerManager.instance.Player.GetIron();
+			break;
+		}
 	}
 
 	public void refreshUI() {

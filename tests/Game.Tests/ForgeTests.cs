@@ -149,6 +149,22 @@ namespace Game.Tests
             Assert.Null(ItemDataManager.Instance.SelfData.getItemByGuid("plan-1"));
         }
 
+        // A plan that also asks 10 food: its card, confirmed, shows the player's food against the 10 on the compound page.
+        [Fact]
+        public void PlanAskingFoodShowsThePlayersFood()
+        {
+            UIBlacksmithshopCreator shop = NewForge();
+            ((Conf.CompoundsConf)Conf.BaseConf<Conf.ItemConfManager>.Instance.getItemConfig("sword_plan")).require_rescoure = "[{\"res\":1,\"number\":10}]";
+            PlayerManager.instance.Player.InitFood(750);
+            PlayerManager.instance.Player.InitIron(0);
+            shop.transform.Find("Tabs/Integrate").gameObject.SendMessage("OnClick");
+            for (int i = 0; i < 5; i++) Engine.Tick(0.1f);
+            shop.transform.Find("Integrate/Plans").GetChild(0).gameObject.SendMessage("OnClick");
+            GameObject.Find("UIItemDialogBox(Clone)/Root/Buttons/Confirm").SendMessage("OnClick");
+
+            Assert.Equal("750/10", shop.transform.Find("Integrate/Root/Req1").GetComponent<UIRequiredRef>().txtRequireds.text);
+        }
+
         // The harmless mistake: a sword decomposed (the answer starts the anvil's countdown), the other sword onto the anvil,
         // the decompose button again: the countdown's tip, and the sword stays on the anvil.
         [Fact]
