@@ -116,9 +116,9 @@ public class UIInfoManager : MonoBehaviour
         if (itRef.ItCf is EquipmentConf) {
             cf = equipmentCf;
             if (itRef.place == Inv.Item.Type.EquipmentSlot)
-            { btnArm.gameObject.SetActive(true); }
-            else if (itRef.place == Inv.Item.Type.Stored)
             { btnUnarm.gameObject.SetActive(true); }
+            else if (itRef.place == Inv.Item.Type.Stored)
+            { btnArm.gameObject.SetActive(true); }
         }
         else if (itRef.ItCf is ConsumableConf) {
             cf = consumableCf;

@@ -89,6 +89,28 @@ namespace Game.Tests
         }
     
 
+        // The item info panel on the sword's card in the bag offers its arm button, which puts it on the mercenary; on the worn
+        // sword's card, its unarm button.
+        [Fact]
+        public void InfoPanelOffersArmInTheBagAndUnarmOnTheHero()
+        {
+            UIHerosAndBags bag = NewBag(40);
+            GameObject panel = new GameObject("UIInfoManager");
+            panel.SetActive(false);
+            UIInfoManager info = panel.AddComponent<UIInfoManager>();
+            Engine.FillBlankParts(info);
+            panel.SetActive(true);
+            Engine.Tick(0.1f);
+            info.open(bag.rootBagItems.transform.GetChild(1).GetComponent<UIItemRef>());
+            Assert.True(info.btnArm.gameObject.activeSelf);
+            Assert.False(info.btnUnarm.gameObject.activeSelf);
+            info.btnArm.gameObject.SendMessage("OnClick");
+            info.open(bag.rootHeroEquipments.transform.GetChild(0).GetComponent<UIItemRef>());
+
+            Assert.True(info.btnUnarm.gameObject.activeSelf);
+            Assert.False(info.btnArm.gameObject.activeSelf);
+        }
+
         // The bronze coin's card, used: the lottery machine opens on the server's gifts; its spin takes the coin
         // (lottery.useLotteryItem) and stops on the gift the server drew, with the tip; with no coin left it offers the shop.
         [Fact]
