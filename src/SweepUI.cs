@@ -86,11 +86,11 @@ public class SweepUI : MonoBehaviour
         }
         else if (evt is RaidSweepEvent)
         {
-            txtTitle.text = Conf.LangMappingKeys.VIP_SweepSuccess;
             rSweep = evt as RaidSweepEvent;
             txtContext.gameObject.SetActive(true);
             if (rSweep.Data.code == 0)
             {
+                txtTitle.text = Conf.LangMappingKeys.VIP_SweepSuccess;
                 imgr = ItemDataManager.Instance;
                 valCount = rSweep.Data.privilege.number;
                 txtContext.text = string.Format(Conf.LangMappingKeys.VIP_Awards, rSweep.Data.raid_star);

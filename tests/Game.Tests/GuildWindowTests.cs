@@ -141,7 +141,7 @@ namespace Game.Tests
         }
 
         // The sweep stays behind the VIP check: refused with its tip for a player without the privilege; with a paid level's
-        // sweeps (set here, as no start or setting can), it opens the sweep window.
+        // sweeps (set here, as no start or setting can), it opens the sweep window, which tells no success where the server refuses it.
         [Fact]
         public void ChallengeSweepNeedsTheVipsSweeps()
         {
@@ -149,6 +149,7 @@ namespace Game.Tests
             SweepUI sweep = new GameObject("SweepUI").AddComponent<SweepUI>();
             sweep.rootResultUI = new GameObject("Result");
             sweep.txtTitle = sweep.rootResultUI.AddComponent<UILabel>();
+            sweep.txtContext = new GameObject("Context").AddComponent<UILabel>();
             sweep.SendMessage("Start");
             PlayerManager.instance.Player.EmpireChallengeCount = 0;
             PlayerManager.instance.Player.GuildInfo.EmpireChallengeDonateCount = 1;
@@ -161,6 +162,11 @@ namespace Game.Tests
             PlayerManager.instance.Player.vip.privileges.Add(new PrivilegeData { type = VipAssets.PrivilegeType.EmpireOfRaids, number = 1 });
             card.transform.Find("Sweep").gameObject.SendMessage("OnClick");
             Assert.True(sweep.rootResultUI.activeSelf);
+            Assert.Equal("Sweeping", sweep.txtTitle.text);
+
+            // the server finds the sweeps used up (vip.raidUnion -7): its tip, and no success
+            VipManager.Instance.snsReceived(SocialTests.Answered(new RaidSweepEvent("A-2147483646"), new Hashtable { ["code"] = -7 }));
+            Assert.Equal(Conf.LangMappingKeys.VIP_RunOut, sweep.txtContext.text);
             Assert.Equal("Sweeping", sweep.txtTitle.text);
         }
 
