@@ -68,5 +68,10 @@ public class HoroscopeComposeSelect : NewEventDispatcher {
 			return type;
 		}
 	}
+	public int Type {
+		get {
+			return quilty;
+		}
+	}
 
 }

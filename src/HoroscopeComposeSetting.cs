@@ -44,7 +44,7 @@ public class HoroscopeComposeSetting : NewEventDispatcher {
 	public void SetQuality(int maxQuality) {
 		this.maxQuality = maxQuality;
 		foreach(HoroscopeComposeSelect select in listSelects){
-			if(select.Quilty == maxQuality) {
+			if(select.Type == maxQuality) {
 				select.SetClick(true);
 			}
 			else {

@@ -342,6 +342,20 @@ namespace Game.Tests
             Assert.False(setting.gameObject.activeSelf);
         }
 
+        // The setting open at white when Blessing.getMaxQuality answers blue: the blue row is the one chosen.
+        [Fact]
+        public void HoroscopeBagsSettingChoosesTheQualityAnsweredWhileOpen()
+        {
+            VillageTests.NewVillage();
+            HoroscopeUIRoot bag = UnityEngine.Object.Instantiate(Resources.Load<HoroscopeUIRoot>("BlessingUI/HoroscopeUIRoot"));
+            bag.snsReceived(SocialTests.Answered(new GetBlessMaxQualityEvent(), new Hashtable { { "code", 0 }, { "max_quality", 1 } }));
+            bag.OnClickSetting();
+            bag.snsReceived(SocialTests.Answered(new GetBlessMaxQualityEvent(), new Hashtable { { "code", 0 }, { "max_quality", 3 } }));
+
+            HoroscopeComposeSelect[] chosen = Array.FindAll(bag.GetComponentsInChildren<HoroscopeComposeSelect>(), c => c.Btn_Clicked.activeSelf);
+            Assert.Equal("BLESS_COMPOSE_SETTING_BLUE", Assert.Single(chosen).Label.text);
+        }
+
         // A blessing on the altar, touched, offers its sale (and, for a quality the bag takes, its pick-up): the sale sells it
         // (Blessing.sellItems), and the answer's gold shows.
         [Fact]
