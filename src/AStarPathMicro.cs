@@ -384,7 +384,7 @@ public class AStarPathMicro : AStarPathBase
         
         list.Sort(SortWalkableSurround);
         
-        return list[0].pos;
+        return list.Count > 0 ? list[0].pos : pos;
     }
 
     private void SearchWalkableSurround(Direct direct, MapPos pos, List<WalkableSurround> list)

@@ -57,6 +57,18 @@ namespace Game.Tests
             Assert.Equal(AStarPathBase.AStarResult.FOUND, finder.FindPath(new MapPos(10, 10), new MapPos(30, 12)));
         }
 
+        // A tile where a row and a column of buildings across the whole grid cross has no walkable tile in any of the four
+        // straight directions: its walkable surround is the tile itself.
+        [Fact]
+        public void MicroWalkableSurroundWhereTwoLinesOfBuildingsCrossIsTheTileItself()
+        {
+            AStarPathMicro finder = NewMicroFinder();
+            finder.UpdateGraph(new MapRect(new MapPos(0, 60), 132, 1), WOEObjectID.BID_TownCenter);
+            finder.UpdateGraph(new MapRect(new MapPos(60, 0), 1, 132), WOEObjectID.BID_TownCenter);
+
+            Assert.True(finder.GetWalkableSurround(new MapPos(60, 60)).Equals(60, 60));
+        }
+
         // The soldiers' finder behind AStarPath: a line of buildings across the whole grid leaves no
         // way through until a gap is opened in it through AStarPath.
         [Fact]
