@@ -148,7 +148,9 @@ namespace WoePet {
             if(mAssetsDict.ContainsKey(asset_name)) {
                 AssetBundleRef abRef = mAssetsDict[asset_name];
                 if(null == abRef) {
-                    mAssetsDict.Remove(asset_name);
+                    int waitIdx = mWaitPets.FindLastIndex(w => w.dt == dt);
+                    if(waitIdx >= 0)
+                        mWaitPets.RemoveAt(waitIdx);
                 }
                 else {
                     abRef.cnt--;
