@@ -632,7 +632,7 @@ public class ChatManager : MonoBehaviour
         for (int i = messageList.Count - 1; i >= 0; i--)
         {
             messageLabel = messageList[i];
-            if (messageLabel.PlayerID == data.c0_player_id && messageLabel is MsgSendSoldier)
+            if (messageLabel.MessageID == data.d_message_id && messageLabel is MsgSendSoldier)
             {
                 deleteList.Add(messageLabel);
                 sendTotalHeight -= messageLabel.height;

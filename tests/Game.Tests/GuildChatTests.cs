@@ -154,6 +154,20 @@ namespace Game.Tests
             Assert.False(scroll.isDisplay);
         }
 
+        // A fellow's red packet from the socket (Scmd11154) in a member's chat (NewChat 0) leaves his soldier request (Scmd11152) listed.
+        [Fact]
+        public void FellowsRedPacketLeavesHisSoldierRequestInTheOldChat()
+        {
+            ChatManager chat = GuildChat();
+            GameObject center = new GameObject("SocketMessageCenter");
+            center.SetActive(false);
+            SocketMessageCenter socket = center.AddComponent<SocketMessageCenter>();
+            socket.Scmd11152Handler(new protocol.s2c.Scmd11152 { c0_player_id = "p-2", c1_player_name = "Bob", d_message_id = "m-1", f_max = 10 });
+            socket.Scmd11154Handler(new protocol.s2c.Scmd11154 { c0_player_id = "p-2", c1_player_name = "Bob", d_message_id = "m-2", f_max = 5, g_desc = "A gift for the guild" });
+
+            Assert.Contains(chat.messageList, m => m.MessageID == "m-1");
+        }
+
         // A member's chat (NewChat 0) shows a fellow member's soldier request from the socket (Scmd11152); its donate button opens
         // the panel of the camp's soldiers, a press on the footman's card sends it (union.sendSoldierV2), and the server's answer
         // takes it out of the camp and counts it on the panel.
