@@ -995,11 +995,12 @@ public class SocketMessageCenter : MonoBehaviour
             }
             else if (args.a_code == 12)//升职
             {
-                string antiAddictionchar = LangMappingKeys.NT_LEFT;
+                string antiAddictionchar = LangMappingKeys.NT_PRMOTECAESAR;
 
                 string jobchar = LangMappingKeys.IET_JOB_CAESAR;
 
                 DalteRen.instance.popupTips.PushTip(String.Format(antiAddictionchar, jobchar));
+                return;
             } 
 
             GuildManager.instance.ClearGuildInfo(PlayerManager.instance.Player);

@@ -140,6 +140,23 @@ namespace Game.Tests
             Assert.Equal("Empire Campaign: 0/1", ui.m_EmpireChallengeCount.text);
         }
 
+        // The socket's guild notice of the member's promotion (Scmd11001, code 12) tips it, and the member stays in the guild.
+        [Fact]
+        public void PromotionNoticeKeepsTheMemberInTheGuild()
+        {
+            GuildWindow(out UILabel tips);
+            var prefabs = (System.Collections.Generic.Dictionary<WOEObjectID, WOEObject>)typeof(SceneManager).GetField("mDictPrefabs", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            prefabs[WOEObjectID.BID_EmpireCastle] = Resources.Load<WOEObject>("Buildings/BID_EmpireCastle");
+            ObjectUIPoolManager.instance.prefabs = Resources.Load<ObjectUIPoolManager>("2dtest/ObjectUIPoolManager").prefabs; // the castle's guild badge
+            ArmyTests.Place<EmpireCastle>(WOECamera.instance.buildSceneManager, new GuildCastleData { isComplete = true }, WOEObjectID.BID_EmpireCastle, 30, 30);
+            GameObject center = new GameObject("SocketMessageCenter");
+            center.SetActive(false);
+            center.AddComponent<SocketMessageCenter>().Scmd11001Handler(new protocol.s2c.Scmd11001 { a_code = 12 });
+
+            Assert.True(PlayerManager.instance.Player.GuildInfo.HasGuild);
+            Assert.Contains("was promoted to Caesar", tips.text);
+        }
+
         // The sweep stays behind the VIP check: refused with its tip for a player without the privilege; with a paid level's
         // sweeps (set here, as no start or setting can), it opens the sweep window, which tells no success where the server refuses it.
         [Fact]
